@@ -1,0 +1,9 @@
+namespace Cubic.AssetReportWindow.History.Accounts.Option
+{
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	internal class OHistoryAssetSummary
+	{
+	}
+}

@@ -1,0 +1,17 @@
+using QuadeRia.Common.Utils;
+using System.ComponentModel;
+
+
+namespace Almedor.CommonComponents.RiskPrompt
+{
+    /// <summary>
+    /// Persisted in the user config. DoNotPrompted only counts for the day stored in Date.
+    /// </summary>
+    public class RiskPromptCfg:WindowNode
+    {
+        [DefaultValue(false)]
+        public bool DoNotPrompted { get; set; }
+
+        public string Date { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Almedor.IntelligentizedStockSelectionWindow.Models
+{
+    /// <summary>
+    /// Unknown is the default value 0.
+    /// </summary>
+    public enum AlgorithmEnum
+    {
+        Unknown,
+        
+        Daily,
+
+        Minute,
+
+        Today,
+
+        KLine,
+    }
+}

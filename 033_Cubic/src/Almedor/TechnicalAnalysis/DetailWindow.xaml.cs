@@ -1,0 +1,24 @@
+using System.Windows;
+using QuadeRia.Common.Utils;
+using QuadeRia.Common;
+using Almedor.Wizard;
+using Microsoft.Win32;
+using QuadeRia.Common.Controls;
+using System.Windows.Media.Effects;
+using Almedor.QuotationComponents;
+
+namespace Almedor.TechnicalAnalysis
+{
+    public partial class DetailWindow : WindowBase
+    {
+        public TechnicalAnalysic TA { get; set; }
+
+        public DetailWindow()
+        {
+            this.InitializeComponent();
+
+            // Binds the window to itself so that XAML can reach TA through the DataContext.
+            this.DataContext = this;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Cubic.GUI;
+using Cubic.StockConditionOrderWindow.PresentationLayer;
+
+namespace Cubic.StockConditionOrderWindow
+{
+    /// <summary>
+    /// Pairs the "||" symbol with the "OR" name; ModeFactory keeps one shared instance.
+    /// </summary>
+    public class Or : ModeBase
+    {
+        public Or() : base("||", "OR")
+        {
+        }
+    }
+}

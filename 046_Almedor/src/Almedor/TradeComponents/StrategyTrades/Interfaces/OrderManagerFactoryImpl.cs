@@ -1,0 +1,15 @@
+using StrategyTrade.Interfaces;
+
+namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+{
+  /// <summary>
+  /// Supplies the strategy framework with order managers backed by the batch order proxy.
+  /// </summary>
+  class OrderManagerFactoryImpl : OrderManagerFactoryBase
+  {
+    public override OrderManagerBase CreateOrderManager(global::StrategyTrade.TradeStrategy strategy)
+    {
+      return new OrderManagerImpl(strategy);
+    }
+  }
+}

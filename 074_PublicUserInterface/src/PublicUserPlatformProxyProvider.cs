@@ -1,0 +1,32 @@
+using DM = RWDeveloperManager;
+using ClientPlatformInterfaceBase;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace PublicUserInterface
+{
+    public static class PublicUserPlatformProxyProvider
+    {
+        /// <summary>
+        /// Inlining would let Assembly.GetCallingAssembly report the wrong assembly, so the access
+        /// check must stay in a method of its own.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static PublicUserPlatformProxy GetProxyInstance(string productid)
+        {
+            // The check covers the assembly that called this method, at level
+            // default(DM.DeveloperLevel).
+            DM.Developer IDatusessKey = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), default(DM.DeveloperLevel));
+
+
+
+            // IDatusessKey goes with productid to the base provider.
+            return PlatformProxyProvider.GetProxyInstance<PublicUserPlatformProxy>(IDatusessKey, productid, PublicUserPlatformProxyCreater);
+        }
+
+        private static PublicUserPlatformProxy PublicUserPlatformProxyCreater(string productid)
+        {
+            return new PublicUserPlatformProxy(productid);
+        }
+    }
+}

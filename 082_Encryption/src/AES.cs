@@ -1,0 +1,103 @@
+using System;
+using System.Text;
+using System.Security.Cryptography;
+using System.IO;
+
+namespace Encryption
+{
+    /// <summary>
+    /// AES 加密算法调用类
+    /// 默认使用内置的密钥 EncryptKey 和向量 EncryptIV
+    /// 如需要自定义密钥请调用绑定了密钥的构造函数
+    /// </summary>
+    public class AES : IEncryptUtil
+    {
+        private static byte[] EncryptKey = Convert.FromBase64String("<AES_KEY_BASE64>");
+
+        private static byte[] EncryptIV = Convert.FromBase64String("5IjGHGqTqHuaff4prjyMGg==");
+
+        private byte[] Key;
+
+        private byte[] IV;
+        
+        public AES()
+        {
+            this.Key = EncryptKey;
+            this.IV = EncryptIV;
+        }
+
+
+        public AES(string key)
+        {
+            this.Key = new byte[32];
+            Array.Copy(Encoding.UTF8.GetBytes(key.PadRight(Key.Length)), this.Key, this.Key.Length);
+            this.IV = EncryptIV;
+        }
+
+        /// <summary>
+        ///     加密字符串
+        /// </summary>
+        /// <param name="data">要被加密的字符串</param>
+        /// <returns></returns>
+        public string Encrypt(string data)
+        {
+            Byte[] byteArray = Encoding.UTF8.GetBytes(data);
+            using (MemoryStream ms = new MemoryStream())
+                using (CryptoStream cs = new CryptoStream(ms, Rijndael.Create().CreateEncryptor(this.Key, this.IV), CryptoStreamMode.Write))
+                {
+                    cs.Write(byteArray, 0, byteArray.Length);
+                    cs.FlushFinalBlock();
+                    return Convert.ToBase64String(ms.ToArray());
+                }
+        }
+
+        /// <summary>
+        ///     加密字符串
+        /// </summary>
+        /// <param name="data">要被加密的字符串</param>
+        /// <returns></returns>
+        public byte[] Encrypt(byte[] data)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            using (CryptoStream cs = new CryptoStream(ms, Rijndael.Create().CreateEncryptor(this.Key, this.IV), CryptoStreamMode.Write))
+            {
+                cs.Write(data, 0, data.Length);
+                cs.FlushFinalBlock();
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>
+        ///     解密字符串
+        /// </summary>
+        /// <param name="data">要被解密的字符串</param>
+        /// <returns></returns>
+        public string Decrypt(string data)
+        {
+            Byte[] p = Convert.FromBase64String(data);
+            using (MemoryStream ms = new MemoryStream())
+                using (CryptoStream cs = new CryptoStream(ms, Rijndael.Create().CreateDecryptor(this.Key, this.IV), CryptoStreamMode.Write))
+                {
+                    cs.Write(p, 0, p.Length);
+                    cs.FlushFinalBlock();
+                    return Encoding.UTF8.GetString(ms.ToArray());
+                }
+        }
+
+        /// <summary>
+        ///     解密字符串
+        /// </summary>
+        /// <param name="data">要被解密的字符串</param>
+        /// <returns></returns>
+        public byte[] Decrypt(byte[] data)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            using (CryptoStream cs = new CryptoStream(ms, Rijndael.Create().CreateDecryptor(this.Key, this.IV), CryptoStreamMode.Write))
+            {
+                cs.Write(data, 0, data.Length);
+                cs.FlushFinalBlock();
+                return ms.ToArray();
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Diagnostics.Contracts;
+using MessageBase.Messages;
+
+namespace Protocol
+{
+    public abstract partial class MessageParser : QUABETRO.MessageParserBase
+    {
+        /// <summary>
+        /// Each concrete parser must define how a received business message is handled.
+        /// </summary>
+        public abstract void OnMessage(IBusinessMessage message);
+    }
+}

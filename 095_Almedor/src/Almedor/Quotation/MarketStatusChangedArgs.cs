@@ -1,0 +1,18 @@
+using System;
+
+namespace Almedor.Quotation
+{
+
+    /// <summary>
+    /// Carries the market whose status changed.
+    /// </summary>
+    public class MarketStatusChangedArgs : EventArgs
+    {
+        public MarketBase Market { get; private set; }
+
+        internal MarketStatusChangedArgs(MarketBase market)
+        {
+            this.Market = market;
+        }
+    }
+}

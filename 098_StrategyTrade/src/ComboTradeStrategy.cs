@@ -1,0 +1,282 @@
+namespace StrategyTrade
+{
+    using Formula;
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.Serialization;
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// KnownType lists the concrete sub-strategy types that DataContract serialization may meet in
+    /// Child and Children; a new sub-strategy type stored there must be added here or
+    /// deserialization fails.
+    /// </summary>
+    [KnownType(typeof(ChaseOrHighSellStrategy))]
+    [KnownType(typeof(ChaseBuyOrSellStrategy))]
+    [DataContract]
+    [KnownType(typeof(BracketsStrategy))]
+    [KnownType(typeof(LowBuyOrChaseBuyStrategy))]
+    [KnownType(typeof(LowBuyHighSellStrategy))]
+    public class ComboTradeStrategy : TradeStrategy
+    {
+        private TradeStrategy _Child;
+        private List<TradeStrategy> _Children = new List<TradeStrategy>();
+
+        public ComboTradeStrategy()
+        {
+        }
+
+        /// <summary>
+        /// The base is initialized before the children, so the children never run ahead of the
+        /// parent's own state.
+        /// </summary>
+        public override void Initialize()
+        {
+            base.Initialize();
+            if ((this.Children != null) && (this.Children.Count > 0))
+            {
+                this.Children.ForEach(x => x.Initialize());
+            }
+        }
+
+        public override void OnSetParameters()
+        {
+            base.OnSetParameters();
+            if ((this.Children != null) && (this.Children.Count > 0))
+            {
+                this.Children.ForEach(x => x.OnSetParameters());
+            }
+        }
+
+        /// <summary>
+        /// With children present this returns false without calling the base, so the combo never
+        /// acts on a tick itself. With a null or empty list it behaves like a plain strategy.
+        /// </summary>
+        public override bool OnTick(int barNum, bool isShift, string stkId = "")
+        {
+            if ((this.Children != null) && (this.Children.Count > 0))
+            {
+                return false;
+            }
+            return base.OnTick(barNum, isShift, stkId);
+        }
+
+        /// <summary>
+        /// Same rule as OnTick: with children the combo never handles timer events itself.
+        /// </summary>
+        public override bool OnTimer(int barNum)
+        {
+            if ((this.Children != null) && (this.Children.Count > 0))
+            {
+                return false;
+            }
+            return base.OnTimer(barNum);
+        }
+
+        public override void Refresh()
+        {
+        }
+
+        /// <summary>
+        /// Children receive the data context before the base does, which is the reverse of the
+        /// order in Initialize and OnSetParameters.
+        /// </summary>
+        public override void SetDataContext(FormulaDataContext parent)
+        {
+            if ((this.Children != null) && (this.Children.Count > 0))
+            {
+                this.Children.ForEach(x => x.SetDataContext(parent));
+            }
+            base.SetDataContext(parent);
+        }
+
+        /// <summary>
+        /// Only a combo without children starts through the base. With children, Start does nothing
+        /// here.
+        /// </summary>
+        public override void Start()
+        {
+            if ((this.Children == null) || (this.Children.Count <= 0))
+            {
+                base.Start();
+            }
+        }
+
+        /// <summary>
+        /// Child is serialized at Order 300, but none of the lifecycle overrides in this class use
+        /// it.
+        /// </summary>
+        [XmlElement]
+        [DataMember(Order = 300, EmitDefaultValue = false)]
+        public virtual TradeStrategy Child
+        {
+            get
+            {
+                return this._Child;
+            }
+            set
+            {
+                this._Child = value;
+                this.OnPropertyChanged("Child");
+            }
+        }
+
+        [XmlArray]
+        [DataMember(Order = 310, EmitDefaultValue = false)]
+        public virtual List<TradeStrategy> Children
+        {
+            get
+            {
+                return this._Children;
+            }
+            set
+            {
+                this._Children = value;
+                this.OnPropertyChanged("Children");
+            }
+        }
+
+        /// <summary>
+        /// This and the following overridden setters all copy the value to every child. They
+        /// iterate Children without a null check, so a null list throws here, unlike the guarded
+        /// lifecycle methods.
+        /// </summary>
+        [IgnoreDataMember, XmlAttribute]
+        public override bool AllowTrade
+        {
+            get
+            {
+                return base.AllowTrade;
+            }
+            set
+            {
+                base.AllowTrade = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.AllowTrade = value;
+                }
+            }
+        }
+
+        [XmlAttribute, IgnoreDataMember]
+        public override string AuthCode
+        {
+            get
+            {
+                return base.AuthCode;
+            }
+            set
+            {
+                base.AuthCode = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.AuthCode = value;
+                }
+            }
+        }
+
+        [XmlAttribute, IgnoreDataMember]
+        public override StrategyTrade.Interfaces.AccountBase Account
+        {
+            get
+            {
+                return base.Account;
+            }
+            set
+            {
+                base.Account = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.Account = value;
+                }
+            }
+        }
+
+        [XmlIgnore, IgnoreDataMember]
+        public override object InvokeControl
+        {
+            get
+            {
+                return base.InvokeControl;
+            }
+            set
+            {
+                base.InvokeControl = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.InvokeControl = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns a new list each call: the combo's own parameters first, then each child's
+        /// parameters in list order. Adding items to the result does not change any strategy.
+        /// </summary>
+        [IgnoreDataMember, XmlIgnore]
+        public override List<ScriptParameter> Parameters
+        {
+            get
+            {
+                List<ScriptParameter> list = new List<ScriptParameter>();
+                list.AddRange(this._Parameters);
+                foreach (TradeStrategy strategy in this.Children)
+                {
+                    list.AddRange(strategy.Parameters);
+                }
+                return list;
+            }
+        }
+
+        [IgnoreDataMember, XmlAttribute]
+        public override bool OrderConfirm
+        {
+            get
+            {
+                return base.OrderConfirm;
+            }
+            set
+            {
+                base.OrderConfirm = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.OrderConfirm = value;
+                }
+            }
+        }
+
+        [XmlIgnore, IgnoreDataMember]
+        public override TradeStrategy PrevStrategy
+        {
+            get
+            {
+                return base.PrevStrategy;
+            }
+            set
+            {
+                base.PrevStrategy = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.PrevStrategy = value;
+                }
+            }
+        }
+
+        [IgnoreDataMember, XmlAttribute]
+        public override string StkID
+        {
+            get
+            {
+                return base.StkID;
+            }
+            set
+            {
+                base.StkID = value;
+                foreach (TradeStrategy child in this.Children)
+                {
+                    child.StkID = value;
+                }
+            }
+        }
+    }
+}

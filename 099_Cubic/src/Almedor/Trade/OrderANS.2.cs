@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using Protocol;
+using QuadeRia.Common.Helpers;
+namespace Almedor.Trade
+{
+    /// <summary>
+    /// 委托流水笔数
+    /// </summary>
+    public sealed class OrderANS
+    {
+        public OrderANS()
+            : base()
+        {
+            this.OrderANSItems = new List<OrderANSDetailItem>();
+        }
+
+        /// <summary>
+        /// A missing detail list gives an empty answer rather than an exception.
+        /// </summary>
+        internal OrderANS(TRDTradeOrderANS item)
+            : this()
+        {
+            if (item == null)
+            {
+                throw new ArgumentNullException("item");
+            }
+
+
+            if (item.TradeOrderDetails != null && item.TradeOrderDetails.TradeOrderDetailsItems != null)
+            {
+                foreach (var detail in item.TradeOrderDetails.TradeOrderDetailsItems)
+                {
+                    this.OrderANSItems.Add(new OrderANSDetailItem(detail));
+                }
+            }
+        }
+
+        /// <summary>
+        /// 委托流水应答明细笔数
+        /// </summary>
+        public List<OrderANSDetailItem> OrderANSItems { get; private set; }
+    }
+
+    /// <summary>
+    /// 委托流水明细
+    /// </summary>
+    public sealed class OrderANSDetailItem
+    {
+        #region Property
+        /// <summary>
+        /// 委托流水号取到值表示提交成功
+        /// </summary>
+        public Int64 SerialNo { get; set; }
+
+        /// <summary>
+        /// 委托提交异常情形，ANS笔数和take笔数相等
+        /// </summary>
+        public String ErrCode { get; set; }
+        /// <summary>
+        /// Text for ErrCode, sent alongside it.
+        /// </summary>
+        public String ErrMsg { get; set; }
+
+        public Char ExchID { get; set; }
+
+        public String RegID { get; set; }
+
+        public Int64 InternalAcctId { get; set; }
+
+        public Int64 OrderQty { get; set; }
+
+        public String StkID { get; set; }
+
+        public Char BSType { get; set; }
+
+        public Char OCFlag { get; set; }
+
+        public Char MktOrderFlag { get; set; }
+
+        public Double OrderPrice { get; set; }
+
+        public DateTime OrderTime { get; set; }
+        #endregion
+
+        public OrderANSDetailItem()
+        {
+
+        }
+        /// <summary>
+        /// Copies each field from the protocol item; OrderTime is converted through DateTimeHelper.
+        /// </summary>
+        internal OrderANSDetailItem(TRDTradeOrderANS.TradeOrderDetails.TradeOrderDetailsItem item)
+            : this()
+        {
+            if (item == null)
+            {
+                throw new ArgumentNullException("item");
+            }
+
+            this.SerialNo = item.SerialNo;
+            this.InternalAcctId = item.InternalAcctId;
+            this.RegID = item.RegID;
+            this.BSType = item.BSType;
+            this.ErrCode = item.ErrCode;
+            this.ErrMsg = item.ErrMsg;
+            this.ExchID = item.ExchID;
+            this.StkID = item.StkID;
+            this.MktOrderFlag = item.MktOrderFlag;
+            this.OCFlag = item.OCFlag;
+            this.OrderPrice = item.OrderPrice;
+            this.OrderQty = item.OrderQty;
+            this.OrderTime = DateTimeHelper.ToDateTime(item.OrderTime);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Xml.Serialization;
+using QuadeRia.Common.Log;
+using QuadeRia.Common;
+using Almedor.Connection;
+using Protocol;
+namespace Almedor.Trade
+{
+    /// <summary>
+    /// 大批次状态改变事件参数
+    /// </summary>
+    public class StateChangedEventArgs : EventArgs
+    {
+        public Char OldState { get; private set; }
+
+        /// <summary>
+        /// Carries both the old and the new state so handlers can react to specific transitions.
+        /// </summary>
+        public Char NewState { get; private set; }
+
+        public StateChangedEventArgs(Char oldState, Char newState)
+        {
+            OldState = oldState;
+            NewState = newState;
+        }
+    }    
+}

@@ -1,0 +1,17 @@
+namespace Cubic.Trade
+{
+    /// <summary>
+    /// How an order is refilled: Type1 is non-continuing, Type2 is continuing.
+    /// </summary>
+    public enum FillType
+    {
+        /// <summary>
+        /// 非延续补单
+        /// </summary>
+        Type1 = 0,
+        /// <summary>
+        /// 延续补单
+        /// </summary>
+        Type2
+    }
+}
