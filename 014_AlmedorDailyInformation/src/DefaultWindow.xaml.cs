@@ -4,22 +4,22 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Commands;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using Protocol;
 using System.Windows.Input;
 using Quotation;
-using Almedor.Connection;
+using Cubic.Connection;
 using System.Collections.ObjectModel;
 using QuadeRia.Common;
 using Microsoft.Win32;
 using System.IO;
-using Almedor.GlobalInfo;
-using Almedor.Business;
+using Cubic.GlobalInfo;
+using Cubic.Business;
 
-namespace Almedor.DailyInformation
+namespace Cubic.DailyInformation
 {
     /// <summary>
     /// Panel showing the daily information categories for one stock or fund. SymbolAllInfomation
@@ -321,7 +321,7 @@ namespace Almedor.DailyInformation
 
         }
 
-        static Almedor.Quotation.SymbolField[] SubscribeFields = { SymbolField.Open, SymbolField.Settlement, SymbolField.PreSettlement, SymbolField.Close, SymbolField.ImbalanceQty, SymbolField.OverBoundRate, SymbolField.FMC, SymbolField.Turnover, SymbolField.Volume };
+        static Cubic.Quotation.SymbolField[] SubscribeFields = { SymbolField.Open, SymbolField.Settlement, SymbolField.PreSettlement, SymbolField.Close, SymbolField.ImbalanceQty, SymbolField.OverBoundRate, SymbolField.FMC, SymbolField.Turnover, SymbolField.Volume };
         public override void OnDispose()
         {
             base.OnDispose();

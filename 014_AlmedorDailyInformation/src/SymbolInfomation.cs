@@ -1,4 +1,4 @@
-namespace Almedor.DailyInformation
+namespace Cubic.DailyInformation
 {
     /// <summary>
     /// One information category of a symbol, as listed by the server.

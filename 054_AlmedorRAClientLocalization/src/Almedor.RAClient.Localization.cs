@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.RAClient.Localization {
+namespace Cubic.RAClient.Localization {
         /// <summary>
         /// Holds the Chinese texts shown in dialog boxes. The fields are mutable static strings, so
         /// any assignment changes the text everywhere it is read later.

@@ -1,4 +1,4 @@
-namespace Almedor.CreditOrderWindow.Localization {
+namespace Cubic.CreditOrderWindow.Localization {
     /// <summary>
     /// Inside this namespace, unqualified MessageBox means this class, not the dialog.
     /// </summary>

@@ -1,4 +1,4 @@
-namespace Almedor.OptionQuotationWindow.Localization
+namespace Cubic.OptionQuotationWindow.Localization
 {
     /// <summary>
     /// Name hides System.Windows.Forms.MessageBox where both namespaces are imported.

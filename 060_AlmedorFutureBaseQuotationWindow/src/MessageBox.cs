@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.FutureBaseQuotationWindow.Localization
+namespace Cubic.FutureBaseQuotationWindow.Localization
 {
     /// <summary>
     /// MessageBox的多语言资源类

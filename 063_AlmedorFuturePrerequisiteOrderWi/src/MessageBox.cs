@@ -1,4 +1,4 @@
-namespace Almedor.FuturePrerequisiteOrderWindow.Localization
+namespace Cubic.FuturePrerequisiteOrderWindow.Localization
 {
     /// <summary>
     /// Static mutable fields rather than constants, so assigning one at run time changes the text

@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.StockSimpleOrderWindow.Localization {
+namespace Cubic.StockSimpleOrderWindow.Localization {
     /// <summary>
     /// Shares this name with System.Windows.Forms.MessageBox, so files importing both namespaces
     /// must qualify it.

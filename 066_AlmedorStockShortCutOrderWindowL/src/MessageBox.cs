@@ -1,4 +1,4 @@
-namespace Almedor.StockShortCutOrderWindow.Localization
+namespace Cubic.StockShortCutOrderWindow.Localization
 {
 	/// <summary>
 	/// Chinese message-box texts; fields are not readonly, so any caller can reassign them.

@@ -1,4 +1,4 @@
-namespace Almedor.TreasuryStockWindow.Localization
+namespace Cubic.TreasuryStockWindow.Localization
 {
     public static class MessageBox
     {

@@ -1,4 +1,4 @@
-namespace Almedor.FutureSimpleOrderWindow.Localization
+namespace Cubic.FutureSimpleOrderWindow.Localization
 {
     /// <summary>
     /// Same simple name as System.Windows.Forms.MessageBox; qualify one where both namespaces are

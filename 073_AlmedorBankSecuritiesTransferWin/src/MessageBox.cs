@@ -1,4 +1,4 @@
-namespace Almedor.BankSecuritiesTransferWindow.Localization
+namespace Cubic.BankSecuritiesTransferWindow.Localization
 {
     /// <summary>
     /// Fields are static and not readonly, so any code can replace a text at runtime; the class

@@ -1,4 +1,4 @@
-namespace Almedor.SelfStockWindow.Localization
+namespace Cubic.SelfStockWindow.Localization
 {
     /// <summary>
     /// Name shadows System.Windows.MessageBox where both namespaces are imported.

@@ -1,4 +1,4 @@
-namespace Almedor.SystemMonitorWindow.Localization
+namespace Cubic.SystemMonitorWindow.Localization
 {
     /// <summary>
     /// Shares its name with the framework MessageBox, so callers may need this namespace qualified.

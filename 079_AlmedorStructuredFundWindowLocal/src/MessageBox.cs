@@ -1,4 +1,4 @@
-namespace Almedor.StructuredFundWindow.Localization
+namespace Cubic.StructuredFundWindow.Localization
 {
     /// <summary>
     /// Mutable static fields rather than constants, so the texts can be reassigned at runtime and

@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.FutureFastOrder.Localization
+namespace Cubic.FutureFastOrder.Localization
 {
     /// <summary>
     /// 消息提示

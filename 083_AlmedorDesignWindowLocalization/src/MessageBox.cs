@@ -1,4 +1,4 @@
-namespace Almedor.DesignWindow.Localization
+namespace Cubic.DesignWindow.Localization
 
 {
     /// <summary>

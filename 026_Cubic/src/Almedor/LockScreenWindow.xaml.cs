@@ -4,19 +4,19 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Almedor.Business;
-using Almedor.GlobalInfo;
-using Almedor.Config;
-using Almedor.Connection;
+using Cubic.Business;
+using Cubic.GlobalInfo;
+using Cubic.Config;
+using Cubic.Connection;
 using QUABETRO;
-using Almedor;
+using Cubic;
 using Protocol;
 using QuadeRia.Common;
-using Almedor.Config.Parameter;
+using Cubic.Config.Parameter;
 using QuadeRia.Config;
 using Plugins.Monitor;
 
-namespace Almedor
+namespace Cubic
 {
     /// <summary>
     /// LockScreenWindow.xaml 的交互逻辑
@@ -172,7 +172,7 @@ namespace Almedor
                     // message and code refresh below still run.
                     ConnectionHelper.RequestAsync(BusinessCenter.ConnectionCenter,
                                          NorraBex.Service.ConstService.Trade_CNS,
-                                         new AlmedorLockStatusChangeREQ() { ClientOptType = '5', SuccessFlg = 'N', memo = "密码错误" },
+                                         new CubicLockStatusChangeREQ() { ClientOptType = '5', SuccessFlg = 'N', memo = "密码错误" },
                                          null, 0);
                 }
                 catch

@@ -5,12 +5,12 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using QuadeRia.Common;
 using Protocol;
-using Almedor.Connection;
+using Cubic.Connection;
 using NorraBex.Service;
 using System.ComponentModel;
-using Almedor.Wizard;
+using Cubic.Wizard;
 
-namespace Almedor
+namespace Cubic
 {
     /// <summary>
     /// ResetLoginPasswordWindow.xaml 的交互逻辑
@@ -330,14 +330,14 @@ namespace Almedor
 
             this.IsVerifyButtonAvailable = false;
             Action start = () => { this.timer.Start(); };
-            AlmedorVerifyCodeREQ req = new AlmedorVerifyCodeREQ()
+            CubicVerifyCodeREQ req = new CubicVerifyCodeREQ()
             {
                 AuthCode = this.AccountName,
                 AuthCodeType = authCodeType
             };
             try
             {
-                AlmedorVerifyCodeANS ans = ConnectionHelper.Request<AlmedorVerifyCodeANS>(ConnectionCenter.ConnCenter, ConstService.Login, req);
+                CubicVerifyCodeANS ans = ConnectionHelper.Request<CubicVerifyCodeANS>(ConnectionCenter.ConnCenter, ConstService.Login, req);
                 this.verifyCode = (string)ans.LoginAnswer;
                 if (!ConnectionHelper.ResponseFailed(ans))
                 {
@@ -471,12 +471,12 @@ namespace Almedor
             prevLoginId = AccountName;
 
             ConnectionCenter.ConnCenter.CreateLogonSocket();
-            AlmedorLoginREQ req = new AlmedorLoginREQ();
+            CubicLoginREQ req = new CubicLoginREQ();
             req.LoginID = this.AccountName;
             req.LoginMode = 'E';
             ConnectionCenter.ConnCenter.SetClientConnInfo(req);
 
-            AlmedorLoginANS ans = ConnectionHelper.Request<AlmedorLoginANS>(ConnectionCenter.ConnCenter, ConstService.Login, req);
+            CubicLoginANS ans = ConnectionHelper.Request<CubicLoginANS>(ConnectionCenter.ConnCenter, ConstService.Login, req);
             if ((ConnectionHelper.ResponseFailed(ans) == true) || (ans.AuthCodeType == null))
             {
                 AccountValidate(false); //账号验证失败，退出

@@ -4,9 +4,9 @@ using System.Windows;
 using BLToolkit.Mapping;
 using BLToolkit.DataAccess;
 using QuadeRia.Common.Database;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor
+namespace Cubic
 {
     [TableName(Name = "ShortcutMenu")]
     public class SHORTCUTMENU : ModelBase<SHORTCUTMENU>

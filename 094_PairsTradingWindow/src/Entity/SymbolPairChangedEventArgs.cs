@@ -1,5 +1,5 @@
 using System;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
 namespace PairsTradingWindow.Entity
 {

@@ -4,9 +4,9 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using Almedor.BusinessDialog;
-using Almedor.Connection;
-using Almedor.Quotation;
+using Cubic.BusinessDialog;
+using Cubic.Connection;
+using Cubic.Quotation;
 using QUABETRO;
 using QuadeRia.Common;
 using QuadeRia.Common.Converters;
@@ -17,9 +17,9 @@ using OfficeOpenXml.Style;
 using Protocol;
 using PairsMessages;
 using ClientApiSharp;
-using Almedor.Contract.Support;
+using Cubic.Contract.Support;
 using PairsTradingWindow.Core;
-using Almedor.Msg;
+using Cubic.Msg;
 
 namespace PairsTradingWindow.Entity
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
-using Almedor.Wizard;
+using Cubic.Wizard;
 
 namespace PairsTradingWindow.Interactivity
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Almedor.Connection
+namespace Cubic.Connection
 {
 	/// <summary>ConnectionExceptionBase Exception</summary>
 	public class ConnectionExceptionBase : Exception

@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.Connection
+namespace Cubic.Connection
 {
     /// <summary>
     /// 连接被强制关闭事件参数

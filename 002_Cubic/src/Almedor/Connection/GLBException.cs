@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.Connection
+namespace Cubic.Connection
 {
 	/// <summary>연관선로 기본 Exception</summary>
 	public class GLBException : ConnectionExceptionBase

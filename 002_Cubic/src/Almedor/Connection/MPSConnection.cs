@@ -12,7 +12,7 @@ using System.Net;
 using Log4cb;
 using System.Management;
 
-namespace Almedor.Connection
+namespace Cubic.Connection
 {
     public class MPSConnection : ConnectionBase
     {
@@ -123,7 +123,7 @@ namespace Almedor.Connection
         public MPSConnection(IPEndPoint server)
             : base(server)
         {
-            this.AsyncRequestTimeoutWatcher = new Timer(this.TimeoutCheckCallback, null, 5 * 1000, Timeout.Infinite);
+            this.AsyncRequestTimeoutWatcher = new Timer(this.TimeoutCheckCallback, null, 5 * 1000, System.Threading.Timeout.Infinite);
         }
 
         internal static void Initialize()
@@ -182,7 +182,7 @@ namespace Almedor.Connection
             }
             finally
             {
-                this.AsyncRequestTimeoutWatcher.Change(5 * 1000, Timeout.Infinite);
+                this.AsyncRequestTimeoutWatcher.Change(5 * 1000, System.Threading.Timeout.Infinite);
             }
         }
         #endregion

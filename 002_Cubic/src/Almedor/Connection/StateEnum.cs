@@ -1,4 +1,4 @@
-namespace Almedor.Connection
+namespace Cubic.Connection
 {
     internal enum StateEnum : byte
     {

@@ -3,16 +3,16 @@ using System.Windows.Controls;
 using System.Windows;
 using Protocol;
 using Timing = System.Threading.Timer;
-using Almedor.Connection;
+using Cubic.Connection;
 using System.Windows.Threading;
-using Almedor.AccountManage.Protocol;
-using Almedor.GlobalInfo;
+using Cubic.AccountManage.Protocol;
+using Cubic.GlobalInfo;
 using QUABETRO;
-using Almedor.CommonComponents;
-using Almedor.Wizard;
+using Cubic.CommonComponents;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     /// <summary>
     /// 账户代码模板选择器

@@ -1,10 +1,10 @@
 using System.Collections.ObjectModel;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     using BLToolkit.Mapping;
-    using Almedor.Connection;
-    using Almedor.CommonComponents.DBOracle;
+    using Cubic.Connection;
+    using Cubic.CommonComponents.DBOracle;
     /// <summary>
     /// 附加账户列表
     /// </summary>

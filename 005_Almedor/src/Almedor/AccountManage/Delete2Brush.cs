@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     /// <summary>
     /// Picks a row style from a delete flag: true gives the disabled style, false the normal one.

@@ -1,4 +1,4 @@
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     /// <summary>
     /// Plain data holder; SupportAttributeList is stored raw, so callers must split it on commas

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Controls;
-using Almedor.AccountManage.Protocol;
+using Cubic.AccountManage.Protocol;
 using Protocol;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     public enum OperationMode
     {

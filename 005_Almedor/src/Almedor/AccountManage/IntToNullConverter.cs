@@ -4,7 +4,7 @@ using System.Windows.Markup;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     /// <summary>
     /// 0和空文本类型

@@ -8,22 +8,22 @@ using System.Windows.Input;
 using BLToolkit.Data.Linq;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
-using Almedor.Account;
-using Almedor.CommonComponents;
-using Almedor.GlobalInfo;
-using Almedor.Wizard;
-using Almedor.Connection;
+using Cubic.Account;
+using Cubic.CommonComponents;
+using Cubic.GlobalInfo;
+using Cubic.Wizard;
+using Cubic.Connection;
 using QuadeRia.Common.Database;
-using Almedor.Config;
-using Almedor.Config.Parameter;
+using Cubic.Config;
+using Cubic.Config.Parameter;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     /// <summary>
     /// SetPBAccount.xaml 的交互逻辑
     /// </summary>
-    public partial class SetPBAccount : Almedor.Wizard.WindowBase
+    public partial class SetPBAccount : Cubic.Wizard.WindowBase
     {
         private string fowardUrl;
         private ThirdSystemSetting config = null;
@@ -513,7 +513,7 @@ namespace Almedor.AccountManage
                 reqMsg.AccountInfoGroup.Items.Add(item);
                 // The reload and grid rebuild run only after the request returns without throwing.
                 // A failure leaves the window in Update mode with the edit still open.
-                RequestCenter.ReqCenter.Request(reqMsg, new Almedor.Connection.Timeout(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, new Cubic.Connection.Timeout(10 * 1000));
                 AccountCenter.Instance.ReloadMultiAccount(EditItem.InternalAcctID);
                 // OperationMode.Delete is used as the idle state after an operation. Editing and
                 // the move commands are blocked only in Add and Update.
@@ -551,7 +551,7 @@ namespace Almedor.AccountManage
                     reqMsg.AccountInfoGroup.Items.Add(item);
                 }
 
-                RequestCenter.ReqCenter.Request(reqMsg, new Almedor.Connection.Timeout(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, new Cubic.Connection.Timeout(10 * 1000));
 
                 #region 重新设置全局账号集合的值
 
@@ -630,7 +630,7 @@ namespace Almedor.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(acctItem);
 
-                RequestCenter.ReqCenter.Request(reqMsg, new Almedor.Connection.Timeout(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, new Cubic.Connection.Timeout(10 * 1000));
 
                 // The row is removed locally only after the server request succeeds. The login
                 // group entry is removed after that.
@@ -679,7 +679,7 @@ namespace Almedor.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(item2);
 
-                RequestCenter.ReqCenter.Request(reqMsg, new Almedor.Connection.Timeout(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, new Cubic.Connection.Timeout(10 * 1000));
 
                 // The grid is reordered only after the server request returns, so a failed request
                 // leaves the order unchanged.
@@ -756,7 +756,7 @@ namespace Almedor.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(item2);
 
-                RequestCenter.ReqCenter.Request(reqMsg, new Almedor.Connection.Timeout(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, new Cubic.Connection.Timeout(10 * 1000));
 
                 AccountInfos.Move(rowIndex, rowIndex + 1);
 

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     //用于“维护”功能中控制显示，“修改”和“删除”操作
     //去掉账户区分，统一采用删除模版控制右击菜单内容

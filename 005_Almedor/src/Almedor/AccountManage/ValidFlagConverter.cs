@@ -3,7 +3,7 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     [MarkupExtensionReturnType(typeof(IValueConverter))]
     [ValueConversion(typeof(Char), typeof(string))]

@@ -4,7 +4,7 @@ using System.Windows.Markup;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Almedor.AccountManage
+namespace Cubic.AccountManage
 {
     /// <summary>
     /// Picks a row style from a value type char: '0' gives the disabled style, anything else the

@@ -3,7 +3,7 @@ using System.Windows;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace Almedor.AuthcodeManagement
+namespace Cubic.AuthcodeManagement
 {
     public class LoginClientAccount : INotifyPropertyChanged , ITemplateFlag
     {

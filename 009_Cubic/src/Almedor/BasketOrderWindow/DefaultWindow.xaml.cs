@@ -1,4 +1,4 @@
-namespace Almedor.BasketOrderWindow
+namespace Cubic.BasketOrderWindow
 {
     using Business;
     using BusinessDialog;
@@ -59,14 +59,14 @@ namespace Almedor.BasketOrderWindow
                     | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
 
-        public Almedor.Account.AccountInfo AcctID
+        public Cubic.Account.AccountInfo AcctID
         {
-            get { return (Almedor.Account.AccountInfo)this.GetValue(AcctIDProperty); }
+            get { return (Cubic.Account.AccountInfo)this.GetValue(AcctIDProperty); }
             set { this.SetValue(AcctIDProperty, value); }
         }
         public event Wizard.PropertyChangedHandler AcctIDChanged;
         public static readonly DependencyProperty AcctIDProperty =
-        DependencyProperty.Register("AcctID", typeof(Almedor.Account.AccountInfo), typeof(DefaultWindow),
+        DependencyProperty.Register("AcctID", typeof(Cubic.Account.AccountInfo), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
                     | FrameworkPropertyMetadataOptions.Journal,
@@ -193,40 +193,40 @@ namespace Almedor.BasketOrderWindow
                     | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
 
-        public System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase> SourceSymbols
+        public System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase> SourceSymbols
         {
-            get { return (System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase>)this.GetValue(SourceSymbolsProperty); }
+            get { return (System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase>)this.GetValue(SourceSymbolsProperty); }
             set { this.SetValue(SourceSymbolsProperty, value); }
         }
         public event Wizard.PropertyChangedHandler SourceSymbolsChanged;
         public static readonly DependencyProperty SourceSymbolsProperty =
-        DependencyProperty.Register("SourceSymbols", typeof(System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase>), typeof(DefaultWindow),
+        DependencyProperty.Register("SourceSymbols", typeof(System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase>), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
                     | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
 
-        public System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase> BasketComboSymbol
+        public System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase> BasketComboSymbol
         {
-            get { return (System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase>)this.GetValue(BasketComboSymbolProperty); }
+            get { return (System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase>)this.GetValue(BasketComboSymbolProperty); }
             set { this.SetValue(BasketComboSymbolProperty, value); }
         }
         public event Wizard.PropertyChangedHandler BasketComboSymbolChanged;
         public static readonly DependencyProperty BasketComboSymbolProperty =
-        DependencyProperty.Register("BasketComboSymbol", typeof(System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase>), typeof(DefaultWindow),
+        DependencyProperty.Register("BasketComboSymbol", typeof(System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase>), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
                     | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
 
-        public System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase> BasketETFSymbol
+        public System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase> BasketETFSymbol
         {
-            get { return (System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase>)this.GetValue(BasketETFSymbolProperty); }
+            get { return (System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase>)this.GetValue(BasketETFSymbolProperty); }
             set { this.SetValue(BasketETFSymbolProperty, value); }
         }
         public event Wizard.PropertyChangedHandler BasketETFSymbolChanged;
         public static readonly DependencyProperty BasketETFSymbolProperty =
-        DependencyProperty.Register("BasketETFSymbol", typeof(System.Collections.ObjectModel.ObservableCollection<Almedor.Quotation.SymbolBase>), typeof(DefaultWindow),
+        DependencyProperty.Register("BasketETFSymbol", typeof(System.Collections.ObjectModel.ObservableCollection<Cubic.Quotation.SymbolBase>), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
                     | FrameworkPropertyMetadataOptions.Journal,
@@ -985,7 +985,7 @@ namespace Almedor.BasketOrderWindow
                         return;
                     }
 
-                    Almedor.Business.BasketManager.BasketGroup.Delete(cc);
+                    Cubic.Business.BasketManager.BasketGroup.Delete(cc);
                     BasketTabList_CollectionChanged();
                 });
             }

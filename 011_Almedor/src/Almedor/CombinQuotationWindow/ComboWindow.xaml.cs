@@ -1,4 +1,4 @@
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     /// <summary>
     /// Tells a shared dialog whether it is changing an existing item or creating a new one.

@@ -1,10 +1,10 @@
-using Almedor.CombinQuotationWindow.Models;
-using Almedor.Quotation;
+using Cubic.CombinQuotationWindow.Models;
+using Cubic.Quotation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     class DataService : IDataService
     {

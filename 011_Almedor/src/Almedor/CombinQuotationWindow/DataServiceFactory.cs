@@ -1,4 +1,4 @@
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     class DataServiceFactory
     {

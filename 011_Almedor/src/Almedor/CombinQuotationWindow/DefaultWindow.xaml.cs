@@ -1,9 +1,9 @@
 using System;
 using System.Windows;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     public class DefaultWindow : WindowBase
     {

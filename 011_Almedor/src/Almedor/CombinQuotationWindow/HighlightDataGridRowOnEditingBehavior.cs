@@ -1,11 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
-using Almedor.Wizard;
+using Cubic.Wizard;
 
 
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
 	/// <summary>
 	/// Marks the DataGrid row whose item is bound to EditingObject by setting the theme's on-modify

@@ -1,7 +1,7 @@
-using Almedor.CombinQuotationWindow.Models;
+using Cubic.CombinQuotationWindow.Models;
 using System.Collections.Generic;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     /// <summary>
     /// Store for saved stock baskets. The Try methods report failure by returning false and filling

@@ -1,7 +1,7 @@
-using Almedor.CombinQuotationWindow.Models;
+using Cubic.CombinQuotationWindow.Models;
 using System.Collections.Generic;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     /// <summary>
     /// 数据服务接口

@@ -4,13 +4,13 @@ using System.Windows.Controls;
 using System.Windows;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
-using Almedor.CombinQuotationWindow.Models;
-using Almedor.Wizard;
+using Cubic.CombinQuotationWindow.Models;
+using Cubic.Wizard;
 using Microsoft.Win32;
 using OfficeOpenXml;
 using System.IO;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     /// <summary>
     /// ReferenceInfo.xaml 的交互逻辑

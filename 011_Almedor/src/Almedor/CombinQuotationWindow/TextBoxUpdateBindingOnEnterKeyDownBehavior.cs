@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interactivity;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
 	public class TextBoxUpdateBindingOnEnterKeyDownBehavior : Behavior<TextBox>
 	{

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeRia.Common.Helpers;
-using Almedor.CombinQuotationWindow.Models;
-using Almedor.Quotation;
-using ChartItem = Almedor.Quotation.ChartBase.ChartItem;
-using Almedor.Connection;
+using Cubic.CombinQuotationWindow.Models;
+using Cubic.Quotation;
+using ChartItem = Cubic.Quotation.ChartBase.ChartItem;
+using Cubic.Connection;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     class TrackingAnalysisChartHelper
     {

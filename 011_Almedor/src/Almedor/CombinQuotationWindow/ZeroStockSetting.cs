@@ -1,6 +1,6 @@
 using QuadeRia.Common.Utils;
 
-namespace Almedor.CombinQuotationWindow
+namespace Cubic.CombinQuotationWindow
 {
     /// <summary>
     /// 标准券配置

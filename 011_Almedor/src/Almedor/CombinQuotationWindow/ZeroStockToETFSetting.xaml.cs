@@ -1,15 +1,15 @@
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using QuadeRia.Common;
-using Almedor.Business;
+using Cubic.Business;
 using QuadeRia.Common.Commands;
-using Almedor.Config;
-using Almedor.Quotation;
-namespace Almedor.CombinQuotationWindow
+using Cubic.Config;
+using Cubic.Quotation;
+namespace Cubic.CombinQuotationWindow
 {
     /// <summary>ZeroStockToETFSetting.xaml 的交互逻辑</summary>
     public class ZeroStockToETFSetting : WindowBase

@@ -2,16 +2,16 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-using Almedor.Config.User;
+using Cubic.Config.User;
 
-using Almedor;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.CommonComponents
+namespace Cubic.CommonComponents
 {
     /// <summary>
     /// DetailSymbolBS.xaml 的交互逻辑

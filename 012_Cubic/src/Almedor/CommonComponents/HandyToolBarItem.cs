@@ -8,10 +8,10 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using QuadeRia.Common.Helpers;
-using Almedor.Wizard;
-using Almedor.GlobalInfo;
+using Cubic.Wizard;
+using Cubic.GlobalInfo;
 
-namespace Almedor.CommonComponents
+namespace Cubic.CommonComponents
 {
     /// <summary>
     /// Toolbar shortcut that is reordered by dragging sideways inside its HandyToolBarContent.
@@ -79,7 +79,7 @@ namespace Almedor.CommonComponents
             BackImage = this.GetTemplateChild("PART_IMAGE") as Image;
             if (isStyleModel)
             {
-                SysMenuItem item = GlobalInfo.GlobalContext.UserContext.MenuInfos.FirstOrDefault(x => x.AlmedorRelation == this.AppKey);
+                SysMenuItem item = GlobalInfo.GlobalContext.UserContext.MenuInfos.FirstOrDefault(x => x.CubicRelation == this.AppKey);
                 if (item != null)
                 {
                     // Menu items with FuncType 9 all share the "ExchangeWebsiteIcon32" style, and

@@ -9,14 +9,14 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-using Almedor.Business;
-using Almedor.Config;
-using Almedor.Config.User;
-using Almedor.Connection;
-using Almedor.GlobalInfo;
-using Almedor.Quotation;
-using Almedor.Trade;
-using Almedor.Wizard;
+using Cubic.Business;
+using Cubic.Config;
+using Cubic.Config.User;
+using Cubic.Connection;
+using Cubic.GlobalInfo;
+using Cubic.Quotation;
+using Cubic.Trade;
+using Cubic.Wizard;
 
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
@@ -24,7 +24,7 @@ using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
 using QuadeRia.Controls;
 
-namespace Almedor.CommonComponents
+namespace Cubic.CommonComponents
 {
     /// <summary>
     /// 委托价格组件

@@ -8,11 +8,11 @@ using System.Windows.Input;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
-using Almedor.Wizard;
-using Almedor.Quotation;
-using Almedor.Business;
+using Cubic.Wizard;
+using Cubic.Quotation;
+using Cubic.Business;
 
-namespace Almedor.CommonComponents
+namespace Cubic.CommonComponents
 {
     public class SymbolSelectToolBar : WindowBase
     {

@@ -3,17 +3,17 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Almedor.Trade;
-using Almedor.Trade.Tools;
-using Almedor.Quotation;
-using Almedor.Account;
+using Cubic.Trade;
+using Cubic.Trade.Tools;
+using Cubic.Quotation;
+using Cubic.Account;
 using OfficeOpenXml;
-using Almedor.Business;
+using Cubic.Business;
 
-namespace Almedor.DiyComponents
+namespace Cubic.DiyComponents
 {
     /// <summary>
     /// Screen listing the day's credit (margin and short-sale) fills, filtered to one account or

@@ -5,14 +5,14 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using System.Windows.Threading;
-using Almedor.Account;
-using Almedor.Quotation;
-using Almedor.Business;
-namespace Almedor.DiyComponents
+using Cubic.Account;
+using Cubic.Quotation;
+using Cubic.Business;
+namespace Cubic.DiyComponents
 {
     /// <summary>
     /// FutureTreasury.xaml 的交互逻辑

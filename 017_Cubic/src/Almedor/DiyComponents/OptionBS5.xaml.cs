@@ -2,19 +2,19 @@ using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
-using Almedor.Business;
-using Almedor.Config;
-using Almedor.Config.User;
-using Almedor.Connection;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Business;
+using Cubic.Config;
+using Cubic.Config.User;
+using Cubic.Connection;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace Almedor.DiyComponents
+namespace Cubic.DiyComponents
 {
   public class OptionBS5 : WindowBase
   {
@@ -398,7 +398,7 @@ namespace Almedor.DiyComponents
     {
       if (name == "SymbolID" && value != null)
       {
-        SymbolBase symbol = Almedor.Business.BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
+        SymbolBase symbol = Cubic.Business.BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
         if (symbol != null && symbol.SymbolType != SymbolType.Bad)
           return;
       }
@@ -412,7 +412,7 @@ namespace Almedor.DiyComponents
     /// </summary>
     private void OptionBS5_SymbolIdChanged()
     {
-      SymbolBase symbol = Almedor.Business.BusinessCenter.QuotationCenter.GetSymbol(this.SymbolId);
+      SymbolBase symbol = Cubic.Business.BusinessCenter.QuotationCenter.GetSymbol(this.SymbolId);
       if (symbol != null && symbol != this.Symbol)
       {
         // The old subscription is dropped before Symbol changes, so the proxy stops delivering the

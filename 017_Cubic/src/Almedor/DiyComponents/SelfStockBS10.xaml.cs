@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.DiyComponents
+namespace Cubic.DiyComponents
 {
 	/// <summary>
 	/// SelfStockBS10.xaml 的交互逻辑
@@ -450,7 +450,7 @@ namespace Almedor.DiyComponents
 
 		private Config.User.SaleCategory MyConfig;
 
-		private Quotation.SubscribeProxy SP = new Almedor.Quotation.SubscribeProxy(SubscribeFields);
+		private Quotation.SubscribeProxy SP = new Cubic.Quotation.SubscribeProxy(SubscribeFields);
 
 		/// <summary>
 		/// Loads the XAML, then wires up configuration, commands and market events. This happens

@@ -8,18 +8,18 @@ using System.Windows.Input;
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
-using Almedor.Account;
-using Almedor.BusinessDialog;
-using Almedor.Config;
-using Almedor.Config.Parameter;
-using Almedor.Connection;
-using Almedor.Quotation;
-using Almedor.Trade;
-using Almedor.Trade.BaseBusiness.ApplyRedeem;
-using Almedor.Wizard;
-using Almedor.Business;
+using Cubic.Account;
+using Cubic.BusinessDialog;
+using Cubic.Config;
+using Cubic.Config.Parameter;
+using Cubic.Connection;
+using Cubic.Quotation;
+using Cubic.Trade;
+using Cubic.Trade.BaseBusiness.ApplyRedeem;
+using Cubic.Wizard;
+using Cubic.Business;
 
-namespace Almedor.ETFPurchaseRedemptionWindow
+namespace Cubic.ETFPurchaseRedemptionWindow
 {
     /// <summary>
     /// ETF基金申赎窗口
@@ -766,7 +766,7 @@ namespace Almedor.ETFPurchaseRedemptionWindow
                 // own handler.
                 return new DelegateCommand<Label, MouseButtonEventArgs, ETFBasket>((s, e, o) =>
                 {
-                    var bos = new Almedor.BusinessDialog.BasketPriceStrategy();
+                    var bos = new Cubic.BusinessDialog.BasketPriceStrategy();
                     bos.OpenButton = s;
                     bos.OwnerWindow = this.Window;
                     bos.PriceStrategyCode = o.PriceStrategy;
@@ -778,7 +778,7 @@ namespace Almedor.ETFPurchaseRedemptionWindow
         }
         private void bos_Unloaded(object sender, RoutedEventArgs e)
         {
-            var bos = sender as Almedor.BusinessDialog.BasketPriceStrategy;
+            var bos = sender as Cubic.BusinessDialog.BasketPriceStrategy;
             if (bos != null && bos.IsSure && bos.Stock != null)
             {
                 var iventory = bos.Stock as ETFBasket;
@@ -800,7 +800,7 @@ namespace Almedor.ETFPurchaseRedemptionWindow
             {
                 return new DelegateCommand<Label, MouseButtonEventArgs, ETFBasketItem>((s, e, o) =>
                 {
-                    var bps = new Almedor.BusinessDialog.BasketPriceStrategy();
+                    var bps = new Cubic.BusinessDialog.BasketPriceStrategy();
                     bps.OpenButton = s;
                     bps.OwnerWindow = this.Window;
                     bps.PriceStrategyCode = o.PriceStrategy;
@@ -812,7 +812,7 @@ namespace Almedor.ETFPurchaseRedemptionWindow
         }
         private void bps_Unloaded(object sender, RoutedEventArgs e)
         {
-            var bps = sender as Almedor.BusinessDialog.BasketPriceStrategy;
+            var bps = sender as Cubic.BusinessDialog.BasketPriceStrategy;
             if (bps != null && bps.IsSure && bps.Stock != null)
             {
                 var iventory = bps.Stock as ETFBasketItem;

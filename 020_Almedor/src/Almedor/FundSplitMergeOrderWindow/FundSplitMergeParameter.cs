@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.FundSplitMergeOrderWindow
+namespace Cubic.FundSplitMergeOrderWindow
 {
     /// <summary>
     /// Reference data for one fund in a split or merge. Each setter raises PropertyChanged only

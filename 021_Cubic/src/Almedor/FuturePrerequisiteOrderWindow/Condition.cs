@@ -1,4 +1,4 @@
-namespace Almedor.FuturePrerequisiteOrderWindow
+namespace Cubic.FuturePrerequisiteOrderWindow
 {
     enum ConditionType
     {

@@ -1,16 +1,16 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Almedor.Wizard;
-using Almedor.Trade;
+using Cubic.Wizard;
+using Cubic.Trade;
 using System.Windows.Controls;
-using Almedor.Trade.Tools;
+using Cubic.Trade.Tools;
 using QuadeRia.Common.Helpers;
-using Almedor.Business;
-using Almedor.Account;
+using Cubic.Business;
+using Cubic.Account;
 using QuadeRia.Common;
 
-namespace Almedor.FuturePrerequisiteOrderWindow
+namespace Cubic.FuturePrerequisiteOrderWindow
 {
     /// <summary>
     /// Window listing only conditional (trigger-based) orders, gathered across every account of

@@ -3,28 +3,28 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.Wizard;
-using Almedor.Trade;
-using Almedor.Quotation;
+using Cubic.Wizard;
+using Cubic.Trade;
+using Cubic.Quotation;
 using System.Collections.ObjectModel;
-using Almedor.Business;
-using Almedor.Account;
+using Cubic.Business;
+using Cubic.Account;
 using QuadeRia.Common.Commands;
 using System.Windows.Input;
 using QuadeRia.Common.Helpers;
 using BLToolkit.Aspects;
-using Almedor.Trade.Tools;
+using Cubic.Trade.Tools;
 using QuadeRia.Common.Asynchronous;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using QuadeRia.Common.Library;
 using Quotation;
 using RWDeveloperManager;
-using Almedor.CommonComponents;
+using Cubic.CommonComponents;
 using QuadeRia.RWDesigner;
 using System.Windows.Threading;
 using QuadeRia.Common;
-using Almedor.Common;
-namespace Almedor.FutureUCPickedOrderWindow
+using Cubic.Common;
+namespace Cubic.FutureUCPickedOrderWindow
 {
     /// <summary>
     /// Panel for two-sided conditional futures orders. Each saved entry holds two trigger prices,
@@ -100,7 +100,7 @@ namespace Almedor.FutureUCPickedOrderWindow
                 {
                     // DirectOrder is stored as 'Y' when confirmation is on and 'N' when it is off.
                     // OnFirstActived reads it back the same way.
-                    Almedor.Business.DataManage.SaveCONFIRMORDERData(new Business.CONFIRMORDER { MeunName = "FuturePrerequisiteOrder", DirectOrder = IsConfirm == true ? 'Y' : 'N' });
+                    Cubic.Business.DataManage.SaveCONFIRMORDERData(new Business.CONFIRMORDER { MeunName = "FuturePrerequisiteOrder", DirectOrder = IsConfirm == true ? 'Y' : 'N' });
                     OrderManager.Manager.SetConfirm(IsConfirm);
                 }
                 else
@@ -111,7 +111,7 @@ namespace Almedor.FutureUCPickedOrderWindow
 
             else
             {
-                Almedor.Business.DataManage.SaveCONFIRMORDERData(new Business.CONFIRMORDER { MeunName = "FuturePrerequisiteOrder", DirectOrder = IsConfirm == true ? 'Y' : 'N' });
+                Cubic.Business.DataManage.SaveCONFIRMORDERData(new Business.CONFIRMORDER { MeunName = "FuturePrerequisiteOrder", DirectOrder = IsConfirm == true ? 'Y' : 'N' });
                 OrderManager.Manager.SetConfirm(IsConfirm);
             }
         }
@@ -156,7 +156,7 @@ namespace Almedor.FutureUCPickedOrderWindow
                 _MulitAcctID.Add(x);
             });
             this.RecordList = this._MulitAcctID.RecordList;
-            Almedor.Business.CONFIRMORDER c= Almedor.Business.DataManage.GetCONFIRMORDERData("FuturePrerequisiteOrder");
+            Cubic.Business.CONFIRMORDER c= Cubic.Business.DataManage.GetCONFIRMORDERData("FuturePrerequisiteOrder");
             // A missing saved setting means confirmation is on.
             this.IsConfirm =c==null||c.DirectOrder == 'Y';
             base.OnFirstActived();

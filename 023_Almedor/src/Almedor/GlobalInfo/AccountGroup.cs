@@ -1,11 +1,11 @@
 using QuadeRia.Common.Helpers;
-using Almedor.Connection;
+using Cubic.Connection;
 using QUABETRO;
 using Protocol;
 using System;
 using System.Collections.Generic;
 
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Properties have private setters, so records are only filled by GetAccountGroups.

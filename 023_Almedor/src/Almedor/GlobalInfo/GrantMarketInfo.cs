@@ -1,10 +1,10 @@
-using Almedor.GlobalInfo.EntityClass;
+using Cubic.GlobalInfo.EntityClass;
 using QuadeRia.Common.Helpers;
 using Protocol;
 using QuadeRia.Common.Base.DataUtils;
 using QuadeRia.Common.Base.DataAccess;
 
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Immutable pairing of a market with the connection service used to reach it; values are fixed

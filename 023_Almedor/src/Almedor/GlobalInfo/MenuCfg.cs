@@ -1,4 +1,4 @@
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Plain holder for one menu entry's settings.

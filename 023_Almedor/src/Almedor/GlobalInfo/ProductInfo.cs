@@ -6,7 +6,7 @@ using Protocol;
 using QuadeRia.Common.Base.DataUtils;
 using QuadeRia.Common.Base.DataAccess;
 
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// A product as the server reports it, merged with this user's entitlement and trial or
@@ -42,14 +42,14 @@ namespace Almedor.GlobalInfo
         {
             List<ProductInfo> tProducts = new List<ProductInfo>();
             //获取客户管理平台所有产品信息
-             QRYAlmedorProductInfoANS tAlmedorProductInfo = RequestCenter.ReqCenter.Request<QRYAlmedorProductInfoANS>(new QRYAlmedorProductInfoREQ());
+             QRYCubicProductInfoANS tCubicProductInfo = RequestCenter.ReqCenter.Request<QRYCubicProductInfoANS>(new QRYCubicProductInfoREQ());
             // A null product group means no products at all, which is treated as a hard failure.
-            if (tAlmedorProductInfo.AlmedorProductInfoGroup == null)
+            if (tCubicProductInfo.CubicProductInfoGroup == null)
             {
                 throw new Exception("客户需要至少一个产品权限！");
             }
 
-            foreach (QRYAlmedorProductInfoANS.AlmedorProductInfo.AlmedorProductInfoItem productInfo in tAlmedorProductInfo.AlmedorProductInfoGroup)
+            foreach (QRYCubicProductInfoANS.CubicProductInfo.CubicProductInfoItem productInfo in tCubicProductInfo.CubicProductInfoGroup)
             {
                 tProducts.Add(new ProductInfo()
                 {

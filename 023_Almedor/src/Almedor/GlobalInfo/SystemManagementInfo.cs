@@ -1,7 +1,7 @@
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Notice record for binding; each setter raises PropertyChanged only when the value actually

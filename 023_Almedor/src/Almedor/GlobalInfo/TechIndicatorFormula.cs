@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// 技术指标公式

@@ -4,7 +4,7 @@ using QuadeRia.Common.Base.DataUtils;
 using QuadeRia.Common.Base.DataAccess;
 
 
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Third party trading system settings, loaded once from the server and cached for the process.

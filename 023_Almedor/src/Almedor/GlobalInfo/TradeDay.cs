@@ -1,4 +1,4 @@
-namespace Almedor.GlobalInfo
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Associates an exchange with a file path.

@@ -1,13 +1,13 @@
-namespace Almedor.IndexBaseQuotationWindow
+namespace Cubic.IndexBaseQuotationWindow
 {
     using System.ComponentModel;
-    using Almedor.Quotation;
+    using Cubic.Quotation;
 
     public class IndexInfo : INotifyPropertyChanged
     {
         private bool isCheck;
         public event PropertyChangedEventHandler PropertyChanged;
-        private Almedor.Quotation.SymbolBase symbol;
+        private Cubic.Quotation.SymbolBase symbol;
 
         public bool IsCheck
         {
@@ -24,7 +24,7 @@ namespace Almedor.IndexBaseQuotationWindow
             }
         }
 
-        public Almedor.Quotation.SymbolBase Symbol
+        public Cubic.Quotation.SymbolBase Symbol
         {
             get
             {

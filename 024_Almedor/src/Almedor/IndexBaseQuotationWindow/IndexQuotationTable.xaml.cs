@@ -6,18 +6,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using Almedor.Connection;
+using Cubic.Connection;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Almedor.Quotation;
-using Almedor.Wizard;
-using Almedor.Business;
+using Cubic.Quotation;
+using Cubic.Wizard;
+using Cubic.Business;
 using QuadeRia.Common.Commands;
 using System.Collections.ObjectModel;
-using Almedor.GlobalInfo.Symbols;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo.Symbols;
+using Cubic.GlobalInfo;
 
-namespace Almedor.IndexBaseQuotationWindow
+namespace Cubic.IndexBaseQuotationWindow
 {
     /// <summary>
     /// IndexQuotationTable.xaml 的交互逻辑

@@ -1,12 +1,12 @@
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
-using Almedor.Business;
-using Almedor.Connection;
-using Almedor.IntelligentizedStockSelectionWindow.Models;
-using Almedor.IntelligentizedStockSelectionWindow.Repositories;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Business;
+using Cubic.Connection;
+using Cubic.IntelligentizedStockSelectionWindow.Models;
+using Cubic.IntelligentizedStockSelectionWindow.Repositories;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using Formula;
 using Microsoft.Win32;
 using OfficeOpenXml;
@@ -18,12 +18,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
-namespace Almedor.IntelligentizedStockSelectionWindow
+namespace Cubic.IntelligentizedStockSelectionWindow
 {
     /// <summary>
     /// Interaction logic for DefaultWindow.xaml
     /// </summary>
-    public class DefaultWindow : Almedor.Wizard.WindowBase
+    public class DefaultWindow : Cubic.Wizard.WindowBase
     {
         #region Private Fields
 

@@ -1,4 +1,4 @@
-using Almedor.IntelligentizedStockSelectionWindow.Models;
+using Cubic.IntelligentizedStockSelectionWindow.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Resources;
 
-namespace Almedor.IntelligentizedStockSelectionWindow
+namespace Cubic.IntelligentizedStockSelectionWindow
 {
     /// <summary>
     /// DrawingBoard.xaml 的交互逻辑
@@ -30,7 +30,7 @@ namespace Almedor.IntelligentizedStockSelectionWindow
         static DrawingBoard()
         {
             // The pencil cursor is loaded once for all instances from an embedded resource.
-            StreamResourceInfo info = Application.GetResourceStream(new Uri("Almedor.IntelligentizedStockSelectionWindow;component/Cursors/pencel.cur", System.UriKind.Relative));
+            StreamResourceInfo info = Application.GetResourceStream(new Uri("Cubic.IntelligentizedStockSelectionWindow;component/Cursors/pencel.cur", System.UriKind.Relative));
             _pencelCursor = new Cursor(info.Stream);
         }
 

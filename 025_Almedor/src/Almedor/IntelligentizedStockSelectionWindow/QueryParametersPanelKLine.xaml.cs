@@ -4,11 +4,11 @@ using System.Collections.ObjectModel;
 using System.Windows;
 
 using QuadeRia.Common.Helpers;
-using Almedor.GlobalInfo;
-using Almedor.Wizard;
+using Cubic.GlobalInfo;
+using Cubic.Wizard;
 using Formula;
 
-namespace Almedor.IntelligentizedStockSelectionWindow
+namespace Cubic.IntelligentizedStockSelectionWindow
 {
     /// <summary>
     /// QueryParametersPanelKLine.xaml 的交互逻辑

@@ -1,17 +1,17 @@
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls.Generic;
-using Almedor.Business.GlobalMonitor;
-using Almedor.Config.User;
-using Almedor.GlobalInfo.Hq;
-using Almedor.IntelligentizedStockSelectionWindow.Repositories;
-using Almedor.Wizard;
+using Cubic.Business.GlobalMonitor;
+using Cubic.Config.User;
+using Cubic.GlobalInfo.Hq;
+using Cubic.IntelligentizedStockSelectionWindow.Repositories;
+using Cubic.Wizard;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
-namespace Almedor.IntelligentizedStockSelectionWindow
+namespace Cubic.IntelligentizedStockSelectionWindow
 {
     /// <summary>
     /// Window listing selected stocks, with buy, sell and trade zone flags mirrored from the user's

@@ -7,15 +7,15 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Linq.Expressions;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
-using Almedor.IntelligentizedStockSelectionWindow.Repositories;
-using Almedor.IntelligentizedStockSelectionWindow.Models;
+using Cubic.IntelligentizedStockSelectionWindow.Repositories;
+using Cubic.IntelligentizedStockSelectionWindow.Models;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using QuadeRia.Common;
 
-namespace Almedor.IntelligentizedStockSelectionWindow
+namespace Cubic.IntelligentizedStockSelectionWindow
 {
     /// <summary>
     /// StockTypesSelection.xaml 的交互逻辑

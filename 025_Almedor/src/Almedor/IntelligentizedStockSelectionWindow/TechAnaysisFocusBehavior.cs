@@ -2,12 +2,12 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-using Almedor.TechnicalAnalysis;
+using Cubic.TechnicalAnalysis;
 using Formula;
 
 using System.Windows.Interactivity;
 
-namespace Almedor.IntelligentizedStockSelectionWindow
+namespace Cubic.IntelligentizedStockSelectionWindow
 {
     /// <summary>
     /// Attached to a TechnicalAnalysic chart, keeps a focus range that ends at EndDate and spans

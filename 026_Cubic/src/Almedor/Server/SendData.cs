@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.Server
+namespace Cubic.Server
 {
     class SendData : IDisposable
     {

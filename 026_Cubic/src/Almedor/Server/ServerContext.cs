@@ -1,8 +1,8 @@
 using System.Threading;
 using System.Collections.Concurrent;
-using Almedor.Business;
+using Cubic.Business;
 using Log4cb;
-namespace Almedor.Server
+namespace Cubic.Server
 {
     class ServerContext
     {

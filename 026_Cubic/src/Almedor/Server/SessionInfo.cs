@@ -5,11 +5,11 @@ using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using System.Runtime.ExceptionServices;
-using Almedor.Business;
-using Almedor.Quotation;
+using Cubic.Business;
+using Cubic.Quotation;
 using Protocol;
 
-namespace Almedor.Server
+namespace Cubic.Server
 {
     // 会话信息
     class SessionInfo

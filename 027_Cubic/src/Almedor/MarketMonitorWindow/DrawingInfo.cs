@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-namespace Almedor.MarketMonitorWindow
+namespace Cubic.MarketMonitorWindow
 {
     /// <summary>
     /// Distinguishes a plate entry from a single stock entry.

@@ -3,23 +3,23 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Almedor.Connection;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Connection;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QUABETRO;
 using Protocol;
 using System.Threading;
 using QuadeRia.Common.Utils;
-using Almedor.Business;
+using Cubic.Business;
 using Timeout = System.Threading.Timeout;
 
 // ReSharper disable AssignNullToNotNullAttribute
 
 // ReSharper disable EmptyNamespace
 
-namespace Almedor.MarketMonitorWindow
+namespace Cubic.MarketMonitorWindow
 {
     /// <summary>
     /// MainWindow.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace Almedor.MarketMonitorWindow
+namespace Cubic.MarketMonitorWindow
 {
     internal class MarketUtils
     {

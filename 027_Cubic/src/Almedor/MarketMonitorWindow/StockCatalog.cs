@@ -1,4 +1,4 @@
-namespace Almedor.MarketMonitorWindow
+namespace Cubic.MarketMonitorWindow
 {
     /// <summary> 描述在商品目录树中的一个商品代码实体 </summary>
     internal class StockCatalog

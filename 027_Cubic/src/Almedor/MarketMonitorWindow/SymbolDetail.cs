@@ -1,6 +1,6 @@
 using System.Text;
 
-namespace Almedor.MarketMonitorWindow
+namespace Cubic.MarketMonitorWindow
 {
     /// <summary>
     /// Per-symbol snapshot combining the monitor response with the local symbol data.

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Data;
 using System.Windows.Markup;
 using RWDeveloperManager.BusinessEntities;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.OnLineMessServer
+namespace Cubic.OnLineMessServer
 {
     /// <summary>
     /// 当金额小数点后，是3位还是4位

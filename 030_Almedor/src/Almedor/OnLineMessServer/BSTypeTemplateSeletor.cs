@@ -2,7 +2,7 @@ using System.Windows.Controls;
 using System.Windows;
 using RWDeveloperManager.BusinessEntities;
 
-namespace Almedor.OnLineMessServer
+namespace Cubic.OnLineMessServer
 {
     /// <summary >
     /// 报价Template选择器

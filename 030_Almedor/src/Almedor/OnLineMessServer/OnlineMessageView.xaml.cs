@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Interop;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using System.Windows;
@@ -10,7 +10,7 @@ using RWDeveloperManager.BusinessEntities;
 using RWDeveloperManager.Common;
 
 
-namespace Almedor.OnLineMessServer
+namespace Cubic.OnLineMessServer
 {
     /// <summary>
     /// 查询委托回报界面

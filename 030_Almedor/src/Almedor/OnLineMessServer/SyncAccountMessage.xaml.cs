@@ -1,11 +1,11 @@
 using System;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System.Windows;
 using QuadeRia.Common.Helpers;
 
 using QUABETRO;
-using Almedor.Account;
-namespace Almedor.OnLineMessServer
+using Cubic.Account;
+namespace Cubic.OnLineMessServer
 {
     public class SyncAccountMessage : WindowBase
     {

@@ -1,20 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almedor.Wizard;
-using Almedor.QuotationComponents;
+using Cubic.Wizard;
+using Cubic.QuotationComponents;
 using System.Windows;
-using Almedor.Quotation;
-using Almedor.CommonComponents;
+using Cubic.Quotation;
+using Cubic.CommonComponents;
 using System.Windows.Controls;
 using System.Security.Policy;
 using System.Linq.Expressions;
 using QuadeRia.Common;
 using System.Windows.Threading;
-using Almedor.Quotation.CommonUIComponents;
+using Cubic.Quotation.CommonUIComponents;
 
 
-namespace Almedor.OptionQuotationWindow
+namespace Cubic.OptionQuotationWindow
 {
     public class OptionBidAskInfo
     {

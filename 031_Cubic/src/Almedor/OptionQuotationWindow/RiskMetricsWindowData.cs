@@ -1,9 +1,9 @@
-using Almedor.Quotation;
+using Cubic.Quotation;
 using System;
 using System.Threading;
 using System.ComponentModel;
 
-namespace Almedor.OptionQuotationWindow{
+namespace Cubic.OptionQuotationWindow{
 
 	public class RiskMetricsWindowData : INotifyPropertyChanged{
 		private DateTime? endDate;

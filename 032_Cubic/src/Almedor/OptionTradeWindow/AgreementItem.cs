@@ -1,8 +1,8 @@
 using QuadeRia.Common;
 using System;
-using Almedor.Account;
+using Cubic.Account;
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     /// <summary>
     /// Bindable record of one exercise agreement row; every setter raises PropertyChanged only when

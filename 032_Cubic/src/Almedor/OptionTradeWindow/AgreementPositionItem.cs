@@ -1,8 +1,8 @@
 using QuadeRia.Common;
 using System;
-using Almedor.Account;
+using Cubic.Account;
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     /// <summary>
     /// Bindable row for a position held under an agreement; setters notify only on a real change,

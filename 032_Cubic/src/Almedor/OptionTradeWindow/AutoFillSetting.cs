@@ -1,12 +1,12 @@
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System;
 using System.Windows;
-using Almedor.QuotationAlgrithm;
-using Almedor.Wizard.Helpers;
-using Almedor.Config;
+using Cubic.QuotationAlgrithm;
+using Cubic.Wizard.Helpers;
+using Cubic.Config;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     /// <summary>
     /// 期权策略 设置界面

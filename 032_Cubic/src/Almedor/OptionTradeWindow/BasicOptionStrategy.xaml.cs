@@ -1,12 +1,12 @@
 using System;
 using System.Windows;
-using Almedor.CommonComponent;
+using Cubic.CommonComponent;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Almedor.Wizard;
-using Almedor.Wizard.Helpers;
+using Cubic.Wizard;
+using Cubic.Wizard.Helpers;
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     /// <summary>
     /// 期权基础策略

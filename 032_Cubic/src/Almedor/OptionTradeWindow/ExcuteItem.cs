@@ -2,12 +2,12 @@ using System;
 using System.Linq;
 using System.ComponentModel;
 
-using Almedor.Trade;
-using Almedor.Quotation;
-using Almedor.Account;
-using Almedor.Account.Position;
+using Cubic.Trade;
+using Cubic.Quotation;
+using Cubic.Account;
+using Cubic.Account.Position;
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     /// <summary>
     /// One exercisable option line for an account. It holds net contracts, underlying stock and the

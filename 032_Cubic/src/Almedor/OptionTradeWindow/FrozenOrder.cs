@@ -1,11 +1,11 @@
-using Almedor.Account;
-using Almedor.Account.Position;
-using Almedor.Business;
-using Almedor.GlobalInfo;
-using Almedor.Quotation;
-using Almedor.Trade;
-using Almedor.TradeComponents;
-using Almedor.Wizard;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.Business;
+using Cubic.GlobalInfo;
+using Cubic.Quotation;
+using Cubic.Trade;
+using Cubic.TradeComponents;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 
@@ -13,7 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Animation;
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
 	/// <summary>
 	/// Window for locking or unlocking shares of the stock underlying the chosen option, as cover.

@@ -1,12 +1,12 @@
-using Almedor.QuotationComponents;
+using Cubic.QuotationComponents;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.BusinessDialog;
+using Cubic.BusinessDialog;
 using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     /// <summary>
     /// 期权行权指引 对datagrid中数据的处理

@@ -3,19 +3,19 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Collections.ObjectModel;
-using Almedor.Trade;
-using Almedor.Business;
+using Cubic.Trade;
+using Cubic.Business;
 using System.Threading;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using QuadeRia.Common;
 using System.Windows;
-using Almedor.Quotation;
-using Almedor.Config;
-using Almedor.Wizard;
+using Cubic.Quotation;
+using Cubic.Config;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
-using OptionStrategyProxyItem = Almedor.OptionTradeWindow.OptionStrategyProxyInfo.OptionStrategyProxyItem;
+using OptionStrategyProxyItem = Cubic.OptionTradeWindow.OptionStrategyProxyInfo.OptionStrategyProxyItem;
 
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
     public class OptionProxyInfo : INotifyPropertyChanged
     {

@@ -1,13 +1,13 @@
-namespace Almedor.OptionTradeWindow
+namespace Cubic.OptionTradeWindow
 {
-    using Almedor.Config.Parameter;
+    using Cubic.Config.Parameter;
     using QuadeRia.Common.Commands;
     using QuadeRia.Common.Helpers;
-    using Almedor.Account;
-    using Almedor.Config;
-    using Almedor.Quotation;
-    using Almedor.Trade;
-    using Almedor.Wizard;
+    using Cubic.Account;
+    using Cubic.Config;
+    using Cubic.Quotation;
+    using Cubic.Trade;
+    using Cubic.Wizard;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -152,7 +152,7 @@ namespace Almedor.OptionTradeWindow
             // The withdraw timeout is read when the window is first activated and passed to
             // AutoFill later. Changes to the setting after that are not picked up until the window
             // is opened again.
-            Almedor.Config.ConfigTool.GetNodeInGloabalParaConfig<WithdrawSetting>(out WithdrawSetting withdrawSetting);
+            Cubic.Config.ConfigTool.GetNodeInGloabalParaConfig<WithdrawSetting>(out WithdrawSetting withdrawSetting);
             this.WithdrawTimeout = withdrawSetting.WithdrawTimeout;
             ReadOnlyCollection<StrategyInfo> strategyInfos = StrategyInfo.StrategyInfos;
             // The list is rebuilt from the shared strategy collection. Each strategy added here

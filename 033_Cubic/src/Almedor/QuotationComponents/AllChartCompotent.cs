@@ -1,14 +1,14 @@
 using System;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using System.Xaml;
 using System.Windows;
 using System.Windows.Input;
-using Almedor.TrendAnalysis;
-using Almedor.TechnicalAnalysis;
+using Cubic.TrendAnalysis;
+using Cubic.TechnicalAnalysis;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     public class AllChartCompotent : WindowBase
     {

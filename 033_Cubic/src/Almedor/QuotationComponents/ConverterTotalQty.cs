@@ -3,10 +3,10 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using System.Globalization;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// Multi-value converter that formats a quantity, optionally scaled by a symbol's ConvertQty,

@@ -1,11 +1,11 @@
-using Almedor.GlobalInfo;
-using Almedor.Quotation;
+using Cubic.GlobalInfo;
+using Cubic.Quotation;
 using QuadeRia.Common;
 using Protocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     internal class DataService : IDataService
     {

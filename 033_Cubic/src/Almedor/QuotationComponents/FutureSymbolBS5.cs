@@ -1,13 +1,13 @@
-using Almedor.Business;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Business;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
 	/// <summary>
 	/// FutureSymbolBS5.xaml 的交互逻辑

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// Thumb whose template provides a Label named "myLabel".

@@ -1,14 +1,14 @@
 using QuadeRia.Common.Helpers;
-using Almedor.Connection;
-using Almedor.Quotation;
-using Almedor.Business;
-using Almedor.Wizard;
+using Cubic.Connection;
+using Cubic.Quotation;
+using Cubic.Business;
+using Cubic.Wizard;
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using Almedor.CommonComponents;
+using Cubic.CommonComponents;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// 配置权证列Component

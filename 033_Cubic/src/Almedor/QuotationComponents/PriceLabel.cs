@@ -12,13 +12,13 @@ using System.Windows.Interactivity;
 using System.Reflection;
 using Windows = System.Windows;
 using System.Windows.Interop;
-using Almedor.Business;
-using Almedor.Wizard;
-using Almedor.Quotation;
-using Almedor.Config;
-using Almedor.Config.User;
-using Almedor.Business.Converters;
-namespace Almedor.QuotationComponents
+using Cubic.Business;
+using Cubic.Wizard;
+using Cubic.Quotation;
+using Cubic.Config;
+using Cubic.Config.User;
+using Cubic.Business.Converters;
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// Label that shows one price field of Symbol, picked by name through PricePath, and colours it
@@ -210,15 +210,15 @@ namespace Almedor.QuotationComponents
             // such as "SellPrice1" gives S.
             if (PricePath == "KnockPrice")
             {
-                BSArea = Almedor.Business.BSArea.TB;
+                BSArea = Cubic.Business.BSArea.TB;
             }
             else if (PricePath.StartsWith("BuyPrice"))
             {
-                BSArea = Almedor.Business.BSArea.B;
+                BSArea = Cubic.Business.BSArea.B;
             }
             else
             {
-                BSArea = Almedor.Business.BSArea.S;
+                BSArea = Cubic.Business.BSArea.S;
             }
         }
 

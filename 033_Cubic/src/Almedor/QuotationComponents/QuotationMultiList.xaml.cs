@@ -1,6 +1,6 @@
 using BLToolkit.EditableObjects;
 using BLToolkit.Mapping;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
@@ -11,15 +11,15 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using Windows = System.Windows;
 using System.Windows.Interop;
-using Almedor.Business;
-using Almedor.CommonComponents;
-using Almedor.Quotation;
-using Almedor.Config;
-using Almedor.Config.User;
-using Almedor.Config.Parameter;
+using Cubic.Business;
+using Cubic.CommonComponents;
+using Cubic.Quotation;
+using Cubic.Config;
+using Cubic.Config.User;
+using Cubic.Config.Parameter;
 
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// Window with tabs that sets the exchange and security-type filters on the embedded quote list

@@ -1,16 +1,16 @@
-using Almedor.Business;
-using Almedor.Connection;
-using Almedor.GlobalInfo;
-using Almedor.Wizard;
+using Cubic.Business;
+using Cubic.Connection;
+using Cubic.GlobalInfo;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Protocol;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     public class SimpleSymbolCard : WindowBase
     {

@@ -2,16 +2,16 @@ using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
-using Almedor.Business;
-using Almedor.Config;
-using Almedor.Config.User;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Business;
+using Cubic.Config;
+using Cubic.Config.User;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using System;
 using System.Windows;
 using System.Windows.Input;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// 10挡买卖盘

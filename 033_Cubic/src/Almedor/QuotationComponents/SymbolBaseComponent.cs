@@ -7,16 +7,16 @@ using System.Windows.Input;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System.Collections.ObjectModel;
-using Almedor.Quotation;
-using Almedor.Business;
-using Almedor.Connection;
+using Cubic.Quotation;
+using Cubic.Business;
+using Cubic.Connection;
 using QuadeRia.Common.Contracts;
 using QuadeRia.Common.Commands;
-using Almedor.CommonComponents;
+using Cubic.CommonComponents;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// SymbolBaseComponent.xaml 的交互逻辑
@@ -72,16 +72,16 @@ namespace Almedor.QuotationComponents
 
         #region Symbol
 
-        public static readonly DependencyProperty SymbolProperty = DependencyProperty.Register("Symbol", typeof(Almedor.Quotation.SymbolBase), typeof(SymbolBaseComponent),
+        public static readonly DependencyProperty SymbolProperty = DependencyProperty.Register("Symbol", typeof(Cubic.Quotation.SymbolBase), typeof(SymbolBaseComponent),
             new FrameworkPropertyMetadata(
                 null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
                 | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
 
-        public Almedor.Quotation.SymbolBase Symbol
+        public Cubic.Quotation.SymbolBase Symbol
         {
-            get { return (Almedor.Quotation.SymbolBase)GetValue(SymbolProperty); }
+            get { return (Cubic.Quotation.SymbolBase)GetValue(SymbolProperty); }
             set { SetValue(SymbolProperty, value); }
         }
 

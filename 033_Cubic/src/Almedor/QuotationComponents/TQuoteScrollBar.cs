@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     public class TQuoteScrollBar : BindableScrollBar
     {

@@ -15,16 +15,16 @@ using QuadeRia.Common.Commands;
 using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
-using Almedor.Business;
+using Cubic.Business;
 using QuadeRia.Common.Windows;
-using Almedor.Quotation;
-using Almedor.Wizard;
-using Almedor.Config;
-using Almedor.Config.User;
-using Almedor.CommonComponents;
+using Cubic.Quotation;
+using Cubic.Wizard;
+using Cubic.Config;
+using Cubic.Config.User;
+using Cubic.CommonComponents;
 using QuadeRia.Common.Core;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// TQuotes.xaml 的交互逻辑

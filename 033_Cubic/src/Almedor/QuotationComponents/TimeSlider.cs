@@ -8,10 +8,10 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System.Resources;
 using System.Windows.Threading;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Quotation;
+using Cubic.Wizard;
 
-namespace Almedor.QuotationComponents
+namespace Cubic.QuotationComponents
 {
     /// <summary>
     /// Slider whose positions 1 to N each stand for one trading minute of the morning and afternoon
@@ -89,7 +89,7 @@ FrameworkPropertyMetadataOptions.Journal));
         FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
         FrameworkPropertyMetadataOptions.Journal));
         public static readonly DependencyProperty SymbolProperty = DependencyProperty.Register(
-"Symbol", typeof(Almedor.Quotation.SymbolBase), typeof(TimeSlider), new FrameworkPropertyMetadata(null,
+"Symbol", typeof(Cubic.Quotation.SymbolBase), typeof(TimeSlider), new FrameworkPropertyMetadata(null,
         FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
         FrameworkPropertyMetadataOptions.Journal));
         #endregion
@@ -99,7 +99,7 @@ FrameworkPropertyMetadataOptions.Journal));
         /// </summary>
         static TimeSlider()
         {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(Almedor.QuotationComponents.TimeSlider), new FrameworkPropertyMetadata(typeof(Almedor.QuotationComponents.TimeSlider)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(Cubic.QuotationComponents.TimeSlider), new FrameworkPropertyMetadata(typeof(Cubic.QuotationComponents.TimeSlider)));
         }
         public TimeSlider()
             : base()
@@ -717,9 +717,9 @@ FrameworkPropertyMetadataOptions.Journal));
         /// <summary>
         /// 数据提供者
         /// </summary>
-        public Almedor.Quotation.SymbolBase Symbol
+        public Cubic.Quotation.SymbolBase Symbol
         {
-            get { return (Almedor.Quotation.SymbolBase)GetValue(SymbolProperty); }
+            get { return (Cubic.Quotation.SymbolBase)GetValue(SymbolProperty); }
             set { SetValue(SymbolProperty, value); }
         }
         public void SetToLastUsable()

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// Holds the drawing state of one chart canvas: colours, target canvas, drawing context,

@@ -3,10 +3,10 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using QuadeRia.Common;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// Multi-value converter that computes change, change rate, amplitude or turnover rate for the

@@ -1,13 +1,13 @@
 using System.Windows;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using Microsoft.Win32;
 using QuadeRia.Common.Controls;
 using System.Windows.Media.Effects;
-using Almedor.QuotationComponents;
+using Cubic.QuotationComponents;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     public partial class DetailWindow : WindowBase
     {

@@ -8,7 +8,7 @@ using System.Linq;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// 坐标系绘图功能

@@ -1,18 +1,18 @@
 using QuadeRia.Common.Helpers;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using System.Linq;
 using Formula;
 using System.Collections.Generic;
 using Formula.Extends;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// 坐标系绘图的事件捕获

@@ -1,5 +1,5 @@
 using Formula;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System.Windows;
 using System;
 using QuadeRia.Common;
@@ -7,14 +7,14 @@ using QuadeRia.Common.Exceptions;
 using QuadeRia.Common.Helpers;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using System.Windows.Media;
 using QuadeRia.Common.Utils;
-using Almedor.Quotation.Cachers;
+using Cubic.Quotation.Cachers;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     public partial class MainCanvas
     {

@@ -1,6 +1,6 @@
 using Formula;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// 标题鼠标移动显示数据的处理

@@ -8,15 +8,15 @@ using System.Windows.Input;
 using System.Windows.Media;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
-using Almedor.Quotation;
-using Almedor.Quotation.Cachers;
-using Almedor.Wizard;
+using Cubic.Quotation;
+using Cubic.Quotation.Cachers;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using Formula;
 using Formula.Extends;
 using QuadeRia.Common.Exceptions;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// MainCanvas.xaml 的交互逻辑
@@ -948,7 +948,7 @@ namespace Almedor.TechnicalAnalysis
             int scale = 0;
             int unitCount = 0;
             double perValue = 0;
-            string format = "f" + Almedor.Quotation.QuotationCenter.QuotCenter.GetSymbol(indexRenders.FirstOrDefault(x => x != null).Index.DataContext.DataSource.StkID).Decimal;
+            string format = "f" + Cubic.Quotation.QuotationCenter.QuotCenter.GetSymbol(indexRenders.FirstOrDefault(x => x != null).Index.DataContext.DataSource.StkID).Decimal;
             if (Math.Round(max, 3) == Math.Round(min, 3))
             {
                 canvasInfo.YAxisInfo.Left = canvasInfo.Rect.Right - canvasInfo.YAxisInfo.Width;

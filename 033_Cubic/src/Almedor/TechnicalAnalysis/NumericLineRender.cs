@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using Formula;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
@@ -11,7 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// Renders one NumericLine as a curve, up/down columns or candle-style bars, and keeps the

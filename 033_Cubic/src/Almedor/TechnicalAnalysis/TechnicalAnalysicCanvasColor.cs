@@ -4,7 +4,7 @@ using System.Windows.Media;
 using QuadeRia.Common;
 using QuadeRia.Common.Themes;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// 画板的颜色设置

@@ -4,11 +4,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Almedor.TechnicalAnalysis;
+using Cubic.TechnicalAnalysis;
 using Formula;
 using Image = System.Windows.Controls.Image;
 
-namespace Almedor.TechnicalAnalysis
+namespace Cubic.TechnicalAnalysis
 {
     /// <summary>
     /// 标注线绘图类
@@ -92,7 +92,7 @@ namespace Almedor.TechnicalAnalysis
         /// 绘制标注线
         /// </summary>
         /// <param name="info"></param>
-        public override void Draw(Almedor.TechnicalAnalysis.CanvasInfo info)
+        public override void Draw(Cubic.TechnicalAnalysis.CanvasInfo info)
         {
             if (info.Colors == null)
                 return;

@@ -1,7 +1,7 @@
 using System;
 using QuadeRia.Common;
 
-namespace Almedor.TrendAnalysis
+namespace Cubic.TrendAnalysis
 {
     /// <summary>
     /// Horizontal layout of a chart; Right is derived, so only Left and Width are stored.

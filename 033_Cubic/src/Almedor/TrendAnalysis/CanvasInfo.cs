@@ -1,4 +1,4 @@
-namespace Almedor.TrendAnalysis
+namespace Cubic.TrendAnalysis
 {
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
@@ -14,8 +14,8 @@ namespace Almedor.TrendAnalysis
     {
         public CanvasInfo()
         {
-            this.XAxisInfo = new Almedor.TrendAnalysis.XAxisInfo();
-            this.YAxisInfo = new Almedor.TrendAnalysis.YAxisInfo();
+            this.XAxisInfo = new Cubic.TrendAnalysis.XAxisInfo();
+            this.YAxisInfo = new Cubic.TrendAnalysis.YAxisInfo();
             this.SymbolBrushDic = new Dictionary<string, System.Windows.Media.Brush>();
             this.InitialColors();
             // Fixed width reserved for the value axis.
@@ -29,8 +29,8 @@ namespace Almedor.TrendAnalysis
         public object Clone()
         {
             CanvasInfo info = base.MemberwiseClone() as CanvasInfo;
-            info.XAxisInfo = this.XAxisInfo.Clone() as Almedor.TrendAnalysis.XAxisInfo;
-            info.YAxisInfo = this.YAxisInfo.Clone() as Almedor.TrendAnalysis.YAxisInfo;
+            info.XAxisInfo = this.XAxisInfo.Clone() as Cubic.TrendAnalysis.XAxisInfo;
+            info.YAxisInfo = this.YAxisInfo.Clone() as Cubic.TrendAnalysis.YAxisInfo;
             info.Colors = this.Colors.Clone() as DrawingColors;
             return info;
         }

@@ -2,8 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using QuadeRia.Common.Helpers;
-using Almedor.Wizard;
-namespace Almedor.TrendAnalysis
+using Cubic.Wizard;
+namespace Cubic.TrendAnalysis
 {
     /// <summary>
     /// Interaction logic for DetailControl.xaml

@@ -1,6 +1,6 @@
-namespace Almedor.TrendAnalysis
+namespace Cubic.TrendAnalysis
 {
-    using Almedor.Quotation;
+    using Cubic.Quotation;
     using System;
     using System.Collections.Generic;
     using System.Windows.Media;
@@ -225,7 +225,7 @@ namespace Almedor.TrendAnalysis
             }
         }
 
-        public Almedor.Quotation.SymbolBase Symbol { get; private set; }
+        public Cubic.Quotation.SymbolBase Symbol { get; private set; }
 
         public double precision { get; private set; }
     }

@@ -1,7 +1,7 @@
-namespace Almedor.TrendAnalysis
+namespace Cubic.TrendAnalysis
 {
-    using Almedor.Quotation;
-    using Almedor.Wizard;
+    using Cubic.Quotation;
+    using Cubic.Wizard;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
@@ -88,7 +88,7 @@ namespace Almedor.TrendAnalysis
             if (!_contentLoaded)
             {
                 _contentLoaded = true;
-                Uri resourceLocator = new Uri("/Almedor.QuotationComponents;component/trendanalysis/control/summationbar.xaml", UriKind.Relative);
+                Uri resourceLocator = new Uri("/Cubic.QuotationComponents;component/trendanalysis/control/summationbar.xaml", UriKind.Relative);
                 Application.LoadComponent(this, resourceLocator);
             }
         }

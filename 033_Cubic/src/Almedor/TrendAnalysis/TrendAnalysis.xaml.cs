@@ -8,16 +8,16 @@ using System.Windows.Controls;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
-using Almedor.Business;
-using Almedor.GlobalInfo;
-using Almedor.Quotation.ChartBase;
-using Almedor.Quotation;
-using Almedor.TrendAnalysis.Painter;
-using Almedor.Wizard;
-using Almedor.Wizard.WindowManager;
+using Cubic.Business;
+using Cubic.GlobalInfo;
+using Cubic.Quotation.ChartBase;
+using Cubic.Quotation;
+using Cubic.TrendAnalysis.Painter;
+using Cubic.Wizard;
+using Cubic.Wizard.WindowManager;
 using System.Windows.Input;
 
-namespace Almedor.TrendAnalysis
+namespace Cubic.TrendAnalysis
 {
     public partial class TrendAnalysis : WindowBase
     {
@@ -51,7 +51,7 @@ namespace Almedor.TrendAnalysis
             this.DrawingDataProxy.OnRefresh += DrawingDataProxy_RefreshEvent;
             // The technical analysis menu item shows only if the user's menus include that
             // function.
-            if (!GlobalContext.UserContext.MenuInfos.Any(x => x.AlmedorRelation == MenuDllRelation.Relation.MKTTechnicalAnalysis))
+            if (!GlobalContext.UserContext.MenuInfos.Any(x => x.CubicRelation == MenuDllRelation.Relation.MKTTechnicalAnalysis))
                 AnalysisVisibility = Visibility.Collapsed;
         }
 

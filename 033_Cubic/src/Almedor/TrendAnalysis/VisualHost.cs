@@ -1,4 +1,4 @@
-namespace Almedor.TrendAnalysis
+namespace Cubic.TrendAnalysis
 {
     using System;
     using System.Windows;

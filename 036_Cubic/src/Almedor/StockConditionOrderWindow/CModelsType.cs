@@ -1,4 +1,4 @@
-namespace Almedor.StockConditionOrderWindow
+namespace Cubic.StockConditionOrderWindow
 {
     #region using
 
@@ -18,14 +18,14 @@ namespace Almedor.StockConditionOrderWindow
 
     #endregion using
   
-    #region using Almedor
+    #region using Cubic
 
-    using Almedor.Business;
-    using Almedor.Wizard;
-    using Almedor.GlobalInfo.Core;
-    using Almedor.GlobalInfo;
+    using Cubic.Business;
+    using Cubic.Wizard;
+    using Cubic.GlobalInfo.Core;
+    using Cubic.GlobalInfo;
 
-    #endregion using Almedor
+    #endregion using Cubic
 
 	/// <summary>
 	/// 定义比较类型

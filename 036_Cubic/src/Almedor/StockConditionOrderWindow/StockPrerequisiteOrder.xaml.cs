@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Almedor.StockConditionOrderWindow 
+namespace Cubic.StockConditionOrderWindow 
 {
     #region using
 
@@ -22,14 +22,14 @@ namespace Almedor.StockConditionOrderWindow
   
     #endregion
 
-    #region using Almedor
+    #region using Cubic
 
-    using Almedor.Business;
-    using Almedor.Wizard;
-    using Almedor.GlobalInfo.Core;
-    using Almedor.GlobalInfo;
+    using Cubic.Business;
+    using Cubic.Wizard;
+    using Cubic.GlobalInfo.Core;
+    using Cubic.GlobalInfo;
 
-    #endregion using Almedor
+    #endregion using Cubic
 
     /// <summary>
     /// Window for placing conditional stock orders; its layout comes from

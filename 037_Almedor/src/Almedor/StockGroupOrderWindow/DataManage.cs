@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BLToolkit.Data.Linq;
-using Almedor.Account;
-using Almedor.GlobalInfo;
+using Cubic.Account;
+using Cubic.GlobalInfo;
 using QuadeRia.Common.Utils;
 using System;
-using Almedor.CommonComponents.Data.Stock;
+using Cubic.CommonComponents.Data.Stock;
 
-namespace Almedor.StockGroupOrderWindow
+namespace Cubic.StockGroupOrderWindow
 {
     /// <summary>
     /// 数据管理数据库中数据
@@ -156,7 +156,7 @@ namespace Almedor.StockGroupOrderWindow
 			{
                 // Waits up to 15000 ms; any failure is wrapped so the caller sees one message with
                 // the cause attached.
-                ans = RequestCenter.ReqCenter.Request(new Protocol.QRYGroupOrderREQ(), (Almedor.Connection.Timeout)15000) as Protocol.QRYGroupOrderANS;
+                ans = RequestCenter.ReqCenter.Request(new Protocol.QRYGroupOrderREQ(), (Cubic.Connection.Timeout)15000) as Protocol.QRYGroupOrderANS;
 			}
 			catch (Exception ex)
 			{

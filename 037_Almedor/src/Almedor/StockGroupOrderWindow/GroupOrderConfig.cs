@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.StockGroupOrderWindow
+namespace Cubic.StockGroupOrderWindow
 {
     public class GroupOrderConfig : WindowNode
     {

@@ -1,8 +1,8 @@
-using Almedor.Account;
-using Almedor.Quotation;
-using Almedor.Trade;
+using Cubic.Account;
+using Cubic.Quotation;
+using Cubic.Trade;
 
-namespace Almedor.StockGroupOrderWindow
+namespace Cubic.StockGroupOrderWindow
 {
     /// <summary>
     /// 母单确认

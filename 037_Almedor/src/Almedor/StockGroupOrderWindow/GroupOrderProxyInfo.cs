@@ -4,19 +4,19 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using Almedor.Account;
-using Almedor.Business;
-using Almedor.Config;
-using Almedor.GlobalInfo;
-using Almedor.Quotation;
-using Almedor.Trade;
-using Almedor.Wizard;
+using Cubic.Account;
+using Cubic.Business;
+using Cubic.Config;
+using Cubic.GlobalInfo;
+using Cubic.Quotation;
+using Cubic.Trade;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using NorraBex = Almedor.GlobalInfo.NorraBex;
+using NorraBex = Cubic.GlobalInfo.NorraBex;
 using Protocol;
 
-namespace Almedor.StockGroupOrderWindow
+namespace Cubic.StockGroupOrderWindow
 {
     public class GroupOrderProxyInfo : INotifyPropertyChanged
     {
@@ -368,7 +368,7 @@ namespace Almedor.StockGroupOrderWindow
         #endregion
 
         #region 公开构造函数
-        internal GroupOrderProxyInfo(List<OrderItem> orderitems, Almedor.Trade.ViewInterface.ITradeConfirmation itc, BasketName name)
+        internal GroupOrderProxyInfo(List<OrderItem> orderitems, Cubic.Trade.ViewInterface.ITradeConfirmation itc, BasketName name)
             : this(name)
         {
             // Throws when the batch reports an error or no first answer arrived, so a constructed
@@ -474,7 +474,7 @@ namespace Almedor.StockGroupOrderWindow
             }
         }
 
-        internal OrderANS OrderImplementation(OrderInput input, Almedor.Connection.Timeout timeout)
+        internal OrderANS OrderImplementation(OrderInput input, Cubic.Connection.Timeout timeout)
         {
             var orderreq = new GroupTRDTradeOrderREQ() {
                 OrderMode = input.OrderMode,
@@ -511,8 +511,8 @@ namespace Almedor.StockGroupOrderWindow
                     };
                     orderreq.GroupOrderDetailsGroup.Items.Add(item);
                 }
-            GroupTRDTradeOrderANS orderans = Almedor.Connection.ConnectionHelper.Request<GroupTRDTradeOrderANS>
-                (Almedor.Connection.ConnectionCenter.ConnCenter,
+            GroupTRDTradeOrderANS orderans = Cubic.Connection.ConnectionHelper.Request<GroupTRDTradeOrderANS>
+                (Cubic.Connection.ConnectionCenter.ConnCenter,
                 NorraBex.Service.ConstService.Trade, orderreq, timeout);
             OrderANS ret = new OrderANS();
 

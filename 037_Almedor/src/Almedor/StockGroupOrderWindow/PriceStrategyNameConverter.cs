@@ -4,13 +4,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using System.Windows.Controls;
-using Almedor.StockGroupOrderWindow;
-using Almedor.Trade;
-using Almedor.Quotation;
+using Cubic.StockGroupOrderWindow;
+using Cubic.Trade;
+using Cubic.Quotation;
 
-namespace Almedor.StockGroupOrderWindow
+namespace Cubic.StockGroupOrderWindow
 {
     /// <summary>
     /// 价格策略名称显示转化器

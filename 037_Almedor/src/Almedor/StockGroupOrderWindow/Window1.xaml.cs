@@ -2,11 +2,11 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using System.Windows;
 
-namespace Almedor.StockGroupOrderWindow
+namespace Cubic.StockGroupOrderWindow
 {
     /// <summary>
     /// AddShortCut.xaml 的互动逻辑

@@ -1,15 +1,15 @@
 using System;
 using System.Linq;
-using Almedor.Account;
+using Cubic.Account;
 using QuadeRia.Common;
-using Almedor.Quotation;
-using Almedor.Account.Position;
+using Cubic.Quotation;
+using Cubic.Account.Position;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
-using Almedor.Trade;
+using Cubic.Trade;
 
 
-namespace Almedor.StockSimpleOrderWindow
+namespace Cubic.StockSimpleOrderWindow
 {
     /// <summary>
     /// One row of the account-group order grid: holds the computed quantity, side and estimated

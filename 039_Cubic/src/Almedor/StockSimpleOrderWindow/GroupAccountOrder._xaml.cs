@@ -1,16 +1,16 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Almedor.Account;
-using Almedor.Business;
-using Almedor.GlobalInfo;
-using Almedor.Quotation;
-using Almedor.Trade;
-using Almedor.Wizard;
+using Cubic.Account;
+using Cubic.Business;
+using Cubic.GlobalInfo;
+using Cubic.Quotation;
+using Cubic.Trade;
+using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.StockSimpleOrderWindow
+namespace Cubic.StockSimpleOrderWindow
 {
     /// <summary>
     /// GroupAccountOrder.xaml 的交互逻辑

@@ -4,11 +4,11 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using QuadeRia.Common;
-using Almedor.Trade;
+using Cubic.Trade;
 using System.Windows.Controls;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.StockSimpleOrderWindow
+namespace Cubic.StockSimpleOrderWindow
 {
     /// <summary>
     /// Column-header converter used inline as a markup extension: maps the BsType char to the

@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.StockSimpleOrderWindow
+namespace Cubic.StockSimpleOrderWindow
 {
     #region Enum
     //委託盤狀態

@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
-using Almedor.Trade;
-using Almedor.Quotation;
+using Cubic.Trade;
+using Cubic.Quotation;
 
-namespace Almedor.StockUCPickedOrderWindow
+namespace Cubic.StockUCPickedOrderWindow
 {
     /// <summary>
     /// One pending pair of conditional orders for one account and security, bound to the trading
@@ -50,8 +50,8 @@ namespace Almedor.StockUCPickedOrderWindow
         }
 
 
-        private Almedor.Trade.CNAcctID acctID;
-        public Almedor.Trade.CNAcctID AcctID
+        private Cubic.Trade.CNAcctID acctID;
+        public Cubic.Trade.CNAcctID AcctID
         {
             get { return this.acctID; }
             set
@@ -61,8 +61,8 @@ namespace Almedor.StockUCPickedOrderWindow
             }
         }
 
-        private Almedor.Quotation.SymbolBase symbol;
-        public Almedor.Quotation.SymbolBase Symbol
+        private Cubic.Quotation.SymbolBase symbol;
+        public Cubic.Quotation.SymbolBase Symbol
         {
             get { return this.symbol; }
             set

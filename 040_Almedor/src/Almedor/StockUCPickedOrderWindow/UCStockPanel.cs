@@ -4,16 +4,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Almedor.Account;
-using Almedor.Business;
-using Almedor.GlobalInfo;
-using Almedor.Trade;
-using Almedor.Wizard;
+using Cubic.Account;
+using Cubic.Business;
+using Cubic.GlobalInfo;
+using Cubic.Trade;
+using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.StockUCPickedOrderWindow
+namespace Cubic.StockUCPickedOrderWindow
 {
     /// <summary>
     /// this panel is designed for stock order input panel
@@ -267,7 +267,7 @@ namespace Almedor.StockUCPickedOrderWindow
                     }
                     // The price used is resolved from MktPrice, Price and BSFlag together. Amount
                     // and OrderPrice take no part in this estimate.
-                    long availAmt = currentAcct.GetStockEstimateQty(BSFlag, symbol, Almedor.Trade.OrderPrice.GetPrice(symbol, MktPrice, Price, BSFlag));
+                    long availAmt = currentAcct.GetStockEstimateQty(BSFlag, symbol, Cubic.Trade.OrderPrice.GetPrice(symbol, MktPrice, Price, BSFlag));
 
                     return new Tuple<bool, long, long, long, bool>(true, availAmt, symbol.LowBuyQtyLimit, 0, false);
                 };

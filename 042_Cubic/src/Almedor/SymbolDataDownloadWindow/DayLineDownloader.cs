@@ -11,12 +11,12 @@ using System.Windows;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Helpers;
-using Almedor.Connection;
-using Almedor.Quotation;
+using Cubic.Connection;
+using Cubic.Quotation;
 using Protocol;
 using QHDAP;
 
-namespace Almedor.SymbolDataDownloadWindow
+namespace Cubic.SymbolDataDownloadWindow
 {
 	public sealed class DayLineDownloader : IDownload, INotifyPropertyChanged
 	{

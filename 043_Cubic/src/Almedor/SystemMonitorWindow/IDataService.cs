@@ -6,7 +6,7 @@ using Mgmt.Fault;
 using Mgmt.Models;
 using System.ServiceModel;
 
-namespace Almedor.SystemMonitorWindow
+namespace Cubic.SystemMonitorWindow
 {
     interface IDataService
     {

@@ -18,7 +18,7 @@ using System.Windows.Threading;
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using Mgmt.Fault;
 using Mgmt.Models;
 using Mgmt.Utilities;
@@ -27,11 +27,11 @@ using TWaver.Network;
 using TWaver.Network.Interaction;
 using TWaver.Tree;
 using TWaver.Wpf;
-using Almedor.SystemMonitorWindow.Messages;
+using Cubic.SystemMonitorWindow.Messages;
 using Mgmt.Utilities.Messaging;
-using Almedor.SystemMonitorWindow.Models;
+using Cubic.SystemMonitorWindow.Models;
 
-namespace Almedor.SystemMonitorWindow
+namespace Cubic.SystemMonitorWindow
 {
     /// <summary>
     /// Topology.xaml 的交互逻辑

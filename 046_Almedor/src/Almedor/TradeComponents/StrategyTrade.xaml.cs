@@ -1,15 +1,15 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using StrategyTrade;
 using StrategyTrade.Interfaces;
 using RWDeveloperManager.CObjectEditor;
-using Almedor.TradeComponents.StrategyTrades;
-using Almedor.Quotation;
-using Almedor.TechnicalAnalysis;
+using Cubic.TradeComponents.StrategyTrades;
+using Cubic.Quotation;
+using Cubic.TechnicalAnalysis;
 
-namespace Almedor.TradeComponents
+namespace Cubic.TradeComponents
 {
     public partial class StrategyTrade
     {
@@ -18,7 +18,7 @@ namespace Almedor.TradeComponents
         /// follows symbol changes without caching; TechnicalAnalysic_SymbolIDChanged raises the
         /// change notice.
         /// </summary>
-        public Almedor.Quotation.SymbolBase Symbol
+        public Cubic.Quotation.SymbolBase Symbol
         {
             get
             {
@@ -108,7 +108,7 @@ namespace Almedor.TradeComponents
         /// </summary>
         static StrategyTrade()
         {
-            Almedor.TradeComponents.StrategyTrades.StrategyTradeCanvas.Initialize();
+            Cubic.TradeComponents.StrategyTrades.StrategyTradeCanvas.Initialize();
         }
 
         public static void Initialize()

@@ -4,12 +4,12 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.TradeSettingWindow
+namespace Cubic.TradeSettingWindow
 {
     /// <summary>
     /// 默认弹出式窗口
     /// </summary>
-    public class DefaultWindow : Almedor.Wizard.WindowBase
+    public class DefaultWindow : Cubic.Wizard.WindowBase
     {
         /// <summary>
         /// Stays null until OnFirstActived loads it. Init and SaveConfig both do nothing while it
@@ -46,7 +46,7 @@ namespace Almedor.TradeSettingWindow
         /// <summary>
         /// Declared alongside the property, like the other ...Changed events on this window.
         /// </summary>
-        public event Almedor.Wizard.PropertyChangedHandler AudioListChanged;
+        public event Cubic.Wizard.PropertyChangedHandler AudioListChanged;
 
         #endregion // AudioList
 
@@ -73,7 +73,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler BuyAreaFlagChanged;
+        public event Cubic.Wizard.PropertyChangedHandler BuyAreaFlagChanged;
         #endregion // BuyAreaFlag
 
         #region SellAreaFlag
@@ -97,7 +97,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler SellAreaFlagChanged;
+        public event Cubic.Wizard.PropertyChangedHandler SellAreaFlagChanged;
         #endregion // SellAreaFlag
 
         #region KnockAreaFlag
@@ -121,7 +121,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler KnockAreaFlagChanged;
+        public event Cubic.Wizard.PropertyChangedHandler KnockAreaFlagChanged;
 
         #endregion // KnockAreaFlag
 
@@ -146,7 +146,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler BPriceStrategyItemsChanged;
+        public event Cubic.Wizard.PropertyChangedHandler BPriceStrategyItemsChanged;
 
         /// <summary>
         /// 选中买入 价格策略
@@ -168,7 +168,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler BSelectPriceStrategyChanged;
+        public event Cubic.Wizard.PropertyChangedHandler BSelectPriceStrategyChanged;
         #endregion // 买入价格策略
 
         #region 卖出价格策略
@@ -192,7 +192,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler SPriceStrategyItemsChanged;
+        public event Cubic.Wizard.PropertyChangedHandler SPriceStrategyItemsChanged;
 
         /// <summary>
         /// 卖出选中价格策略
@@ -214,7 +214,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler SSelectPriceStrategyChanged;
+        public event Cubic.Wizard.PropertyChangedHandler SSelectPriceStrategyChanged;
         #endregion // 卖出价格策略
 
         #region 委托确认
@@ -238,7 +238,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler IsDelegationConfirmChanged;
+        public event Cubic.Wizard.PropertyChangedHandler IsDelegationConfirmChanged;
         #endregion // 委托确认
 
         #region 报价单位
@@ -259,7 +259,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler QtyTypeFlagChanged;
+        public event Cubic.Wizard.PropertyChangedHandler QtyTypeFlagChanged;
         #endregion // 报价单位
        
         #region 发送委托后是否清空输入位置的代码和数量
@@ -283,7 +283,7 @@ namespace Almedor.TradeSettingWindow
                                          FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                                          FrameworkPropertyMetadataOptions.Journal,
                                         DefaultPropertyChangedCallback));
-        public event Almedor.Wizard.PropertyChangedHandler IsRemoveInfoAfterSentOrderChanged;
+        public event Cubic.Wizard.PropertyChangedHandler IsRemoveInfoAfterSentOrderChanged;
         #endregion // 发送委托后是否清空输入位置的代码和数量
         #endregion // 依赖属性和通知属性
 
@@ -443,9 +443,9 @@ namespace Almedor.TradeSettingWindow
 
         #region OKButton
 
-        public Almedor.Wizard.IControlCommand OKButton
+        public Cubic.Wizard.IControlCommand OKButton
         {
-            get { return (Almedor.Wizard.IControlCommand)GetValue(OKButtonProperty); }
+            get { return (Cubic.Wizard.IControlCommand)GetValue(OKButtonProperty); }
             set { SetValue(OKButtonProperty, value); }
         }
 
@@ -453,20 +453,20 @@ namespace Almedor.TradeSettingWindow
         /// OKButton - 依赖属性
         /// </summary>
         public static readonly DependencyProperty OKButtonProperty =
-            DependencyProperty.Register("OKButton", typeof(Almedor.Wizard.IControlCommand),
+            DependencyProperty.Register("OKButton", typeof(Cubic.Wizard.IControlCommand),
                                         typeof(DefaultWindow),
                                          new FrameworkPropertyMetadata(DefaultControlCommandChangedCallback));
 
         /// <summary>
         /// OK saves the config and then closes the hosting window.
         /// </summary>
-        public Almedor.Wizard.IControlCommand DefaultOKButtonCommand
+        public Cubic.Wizard.IControlCommand DefaultOKButtonCommand
         {
             get
             {
                 // This name is passed to the command along with the action.
                 string name = "DefaultOKButtonCommand";
-                return new Almedor.Wizard.ControlCommand((cc) =>
+                return new Cubic.Wizard.ControlCommand((cc) =>
                 {
                     // SaveConfig runs before Close, so the values bound in the window are read
                     // while it is still open.
@@ -480,9 +480,9 @@ namespace Almedor.TradeSettingWindow
 
         #region CancelButton
 
-        public Almedor.Wizard.IControlCommand CancelButton
+        public Cubic.Wizard.IControlCommand CancelButton
         {
-            get { return (Almedor.Wizard.IControlCommand)GetValue(CancelButtonProperty); }
+            get { return (Cubic.Wizard.IControlCommand)GetValue(CancelButtonProperty); }
             set { SetValue(CancelButtonProperty, value); }
         }
 
@@ -490,20 +490,20 @@ namespace Almedor.TradeSettingWindow
         /// CancelButton - 依赖属性
         /// </summary>
         public static readonly DependencyProperty CancelButtonProperty =
-            DependencyProperty.Register("CancelButton", typeof(Almedor.Wizard.IControlCommand),
+            DependencyProperty.Register("CancelButton", typeof(Cubic.Wizard.IControlCommand),
                                         typeof(DefaultWindow),
                                          new FrameworkPropertyMetadata(DefaultControlCommandChangedCallback));
 
         /// <summary>
         /// Cancel closes the hosting window without saving.
         /// </summary>
-        public Almedor.Wizard.IControlCommand DefaultCancelButtonCommand
+        public Cubic.Wizard.IControlCommand DefaultCancelButtonCommand
         {
             get
             {
                 // This name is passed to the command along with the action.
                 string name = "DefaultCancelButtonCommand";
-                return new Almedor.Wizard.ControlCommand((cc) =>
+                return new Cubic.Wizard.ControlCommand((cc) =>
                 {
                     ((System.Windows.Window)this.Window).Close();
                 }, null, false, name);

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using QuadeRia.Common.Commands;
 using System.Windows.Input;
-using Almedor.Wizard.Localization;
+using Cubic.Wizard.Localization;
 using DevExpress.Xpf.Core;
 using System.Windows.Data;
 using QuadeRia.Common.Helpers;
@@ -14,7 +14,7 @@ using System.Collections.Specialized;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-namespace Almedor.Wizard
+namespace Cubic.Wizard
 {
     public class TabControl : ControlBase, IDesignerTool
     {
@@ -88,13 +88,13 @@ namespace Almedor.Wizard
 
 
 
-        private Almedor.Wizard.TabItem _SelectedTabItem;
+        private Cubic.Wizard.TabItem _SelectedTabItem;
         /// <summary>
         /// 当前选择数据项
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [XmlIgnore]
-        public Almedor.Wizard.TabItem SelectedTabItem
+        public Cubic.Wizard.TabItem SelectedTabItem
         {
             get { return _SelectedTabItem; }
             set
@@ -193,7 +193,7 @@ namespace Almedor.Wizard
             {
                 return new DelegateCommand(() =>
                 {
-                    Almedor.Wizard.TabItem newTabItem = null;
+                    Cubic.Wizard.TabItem newTabItem = null;
                     if (ItemsSource != null && ItemsSource is System.Collections.IList)
                     {
                         // The new data item's type is taken from the first generic argument of the
@@ -283,7 +283,7 @@ namespace Almedor.Wizard
         {
             get
             {
-                return new DelegateCommand<Almedor.Wizard.TabItem>(x =>
+                return new DelegateCommand<Cubic.Wizard.TabItem>(x =>
                 {
                     if (ItemsSource != null && ItemsSource is System.Collections.IList)
                     {
@@ -342,7 +342,7 @@ namespace Almedor.Wizard
                     {
                         return;
                     }
-                    Almedor.Wizard.TabItem ti = l.Tag as Almedor.Wizard.TabItem;
+                    Cubic.Wizard.TabItem ti = l.Tag as Cubic.Wizard.TabItem;
                     // The "+" placeholder tab can never be dragged, and a drag only starts while
                     // the parent window is in user DIY mode.
                     if (ti != null && ti.Header != "+")
@@ -376,8 +376,8 @@ namespace Almedor.Wizard
                     DXTabItem tempItem = e.Data.GetData(typeof(DXTabItem)) as DXTabItem;
                     if (tempItem != null)
                     {
-                        Almedor.Wizard.TabItem source = tempItem.Content as Almedor.Wizard.TabItem;
-                        Almedor.Wizard.TabItem target = l.Tag as Almedor.Wizard.TabItem;
+                        Cubic.Wizard.TabItem source = tempItem.Content as Cubic.Wizard.TabItem;
+                        Cubic.Wizard.TabItem target = l.Tag as Cubic.Wizard.TabItem;
                         // The "+" header marks the add-tab placeholder, so it can never be a drop
                         // target.
                         if (target != null && target.Header != "+")

@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using TorvaLix.DataUtils.Log;
 using DMPSBKLib;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// Usage is repeated on each subclass so every marker can only be placed once on a single enum

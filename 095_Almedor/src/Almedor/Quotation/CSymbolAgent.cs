@@ -4,7 +4,7 @@ using BLToolkit.Data;
 using RadarWave.WaveDogKit;
 using RadarWave.Client;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// Add is 0, so an unset ChangeType reads as Add.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// 线图返回包

@@ -8,11 +8,11 @@ using BLToolkit.ComponentModel;
 
 using Protocol;
 
-using Almedor.GlobalInfo.RequestCenter;
-using Almedor.GlobalInfo.DynamicConfigInfos;
-using Almedor.GlobalInfo.PropertyManagement;
+using Cubic.GlobalInfo.RequestCenter;
+using Cubic.GlobalInfo.DynamicConfigInfos;
+using Cubic.GlobalInfo.PropertyManagement;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// ETF基本信息表

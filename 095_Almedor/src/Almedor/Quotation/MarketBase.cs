@@ -7,11 +7,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using QuadeRia.Common.Helpers;
-using Almedor.Connection;
+using Cubic.Connection;
 using QUABETRO;
 using Protocol;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// 市场抽象对象，用于代表一个市场或一组相同属性的商品。在初始化市场时添加商品。
@@ -453,7 +453,7 @@ namespace Almedor.Quotation
             //通知服务器获取价差信息
             MKTGetPriceDiffReq req = new MKTGetPriceDiffReq();
             req.QuotationSource = Code;
-            var answer = ConnectionHelper.Request<MKTGetPriceDiffANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Almedor.Connection.Timeout)20000);
+            var answer = ConnectionHelper.Request<MKTGetPriceDiffANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Cubic.Connection.Timeout)20000);
             // An empty or missing answer counts as failure and throws. SetPriceDiff itself
             // silently ignores an empty answer.
             if (answer.PriceDiffSetGroup == null || answer.PriceDiffSetGroup.Count() == 0)
@@ -526,7 +526,7 @@ namespace Almedor.Quotation
             //通知服务器获取汇率信息
             MKTGetExchRateReq req = new MKTGetExchRateReq();
             req.QuotationSource = Code;
-            var answer = ConnectionHelper.Request<MKTGetExchRateANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Almedor.Connection.Timeout)20000);
+            var answer = ConnectionHelper.Request<MKTGetExchRateANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Cubic.Connection.Timeout)20000);
 
             // An empty answer throws here, while SetExchRate leaves the rates as they are.
             if (answer.ExchRateSetGroup == null || answer.ExchRateSetGroup.Count() == 0)
@@ -600,7 +600,7 @@ namespace Almedor.Quotation
                 req.StkID = stkIDString;
                 req.Flag = 0;   //0表示取全部
 
-                var answer = ConnectionHelper.Request<MKTGetQuotationANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Almedor.Connection.Timeout)10000);
+                var answer = ConnectionHelper.Request<MKTGetQuotationANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Cubic.Connection.Timeout)10000);
 
                 if (answer.SymbolQuotationGroup != null && answer.SymbolQuotationGroup.Count() > 0)
                 {

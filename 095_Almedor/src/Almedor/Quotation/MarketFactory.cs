@@ -1,7 +1,7 @@
 using System;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     internal static class MarketFactory
 	{

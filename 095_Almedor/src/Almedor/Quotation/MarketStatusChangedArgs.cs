@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     public class OptionSetting:System.ComponentModel.INotifyPropertyChanged
     {

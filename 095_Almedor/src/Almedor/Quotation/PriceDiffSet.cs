@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
 
     /// <summary>

@@ -8,7 +8,7 @@ using QuadeRia.Common.Exceptions;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Windows;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// Schema steps for the local quotation cache. Steps are kept in the order they are added, so a

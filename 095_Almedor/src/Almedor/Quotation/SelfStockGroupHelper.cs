@@ -5,9 +5,9 @@ using QuadeRia.Common.Helpers;
 
 using Protocol;
 
-using Almedor.GlobalInfo.RequestCenter;
+using Cubic.GlobalInfo.RequestCenter;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// Builds SETSelfStockItemsREQ requests whose UpdateFlag selects the action: '0' add items, '1'
@@ -44,7 +44,7 @@ namespace Almedor.Quotation
                 // '0' adds the single listed item to the named group.
                 req.UpdateFlag = '0';
 
-                ReqCenter.Request(req, Almedor.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
             }
             catch (Exception ex)
             {
@@ -66,7 +66,7 @@ namespace Almedor.Quotation
                 // '1' with no item group set removes the whole group, unlike DeleteSigleSelfStock,
                 // which sends the same flag with one item.
                 req.UpdateFlag = '1';
-                ReqCenter.Request(req, Almedor.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
             }
             catch (Exception ex)
             {
@@ -102,7 +102,7 @@ namespace Almedor.Quotation
                 // this symbol.
                 req.UpdateFlag = '1';
 
-                ReqCenter.Request(req, Almedor.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
             }
             catch (Exception ex)
             {
@@ -126,7 +126,7 @@ namespace Almedor.Quotation
                 req.OriGroupName = oldGroupName;
                 req.GroupName = newGroupName;
 
-                ReqCenter.Request(req, Almedor.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace Almedor.Quotation
                     });
                 }
 
-                ReqCenter.Request(req, Almedor.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
             }
             catch (Exception ex)
             {

@@ -1,7 +1,7 @@
 using System;
-using Almedor.Connection;
+using Cubic.Connection;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     public class SubscribeException:Exception
     {

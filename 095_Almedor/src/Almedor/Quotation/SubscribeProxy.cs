@@ -4,12 +4,12 @@ using System.Linq;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using System.Diagnostics;
-using AlmedorModel;
-using Almedor.Connection;
+using CubicModel;
+using Cubic.Connection;
 using QuadeRia.Common.Helpers;
 using NorraBex;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// 订阅代理

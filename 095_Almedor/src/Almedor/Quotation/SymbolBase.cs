@@ -1,4 +1,4 @@
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     using System;
     using System.Collections.Generic;
@@ -1711,7 +1711,7 @@ namespace Almedor.Quotation
         /// <summary>
         /// 取得K线数据
         /// </summary>
-        public virtual ChartBase GetCharts(ChartParameter Parameter, Almedor.Connection.Timeout timeout = Almedor.Connection.Timeout.Default)
+        public virtual ChartBase GetCharts(ChartParameter Parameter, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default)
         {
             // A chart whose InitCallbacks is null has finished loading. A non-null list means a
             // load is still in progress and holds the callbacks waiting for it.
@@ -1854,7 +1854,7 @@ namespace Almedor.Quotation
                     }
                 }
             };
-            symbol.CreateCharts(param, Callback, Almedor.Connection.Timeout.Slow);
+            symbol.CreateCharts(param, Callback, Cubic.Connection.Timeout.Slow);
         }
 
         /// <summary>
@@ -1893,7 +1893,7 @@ namespace Almedor.Quotation
         /// <summary>
         /// 取得逐笔对象
         /// </summary>
-        public virtual TickBase GetTicks(int pageSize, Almedor.Connection.Timeout timeout = Almedor.Connection.Timeout.Default)
+        public virtual TickBase GetTicks(int pageSize, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default)
         {
             lock (TickLock)
             {
@@ -2116,12 +2116,12 @@ namespace Almedor.Quotation
         /// <summary>
         /// 请求行情
         /// </summary>
-        public abstract bool GetQuotation(Almedor.Connection.Timeout timeout = Almedor.Connection.Timeout.Default);
+        public abstract bool GetQuotation(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default);
 
         /// <summary>
         /// 请求盘口
         /// </summary>
-        public abstract bool GetBidAsks(Almedor.Connection.Timeout timeout = Almedor.Connection.Timeout.Default);
+        public abstract bool GetBidAsks(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default);
 
         /// <summary>
         /// 取得买一到买十卖一到卖十的盘口商品，传入参数1-10
@@ -2177,9 +2177,9 @@ namespace Almedor.Quotation
         /// </summary>
         private readonly HashSet<string> subscribeFlag = new HashSet<string>();
 
-        internal Almedor.Connection.SubscribeItemEx[] GetSubscribeItem(SubscribeProxy sp)
+        internal Cubic.Connection.SubscribeItemEx[] GetSubscribeItem(SubscribeProxy sp)
         {
-            Almedor.Connection.SubscribeItemEx[] Request = null;
+            Cubic.Connection.SubscribeItemEx[] Request = null;
             // 按照订阅代理的要求取得订阅商品列表
             string[] message = sp.GetSubscribeMessages(this);
             // A null message list from the proxy means nothing to request, so the result is null.
@@ -2239,11 +2239,11 @@ namespace Almedor.Quotation
         /// <summary>
         /// 取消订阅代理，如果没有代理订阅商品，则抛出个取消订阅的指令，否则本次取消返回NULL
         /// </summary>
-        internal virtual Almedor.Connection.SubscribeItemEx[] RemoveSubscribe(SubscribeProxy proxy)
+        internal virtual Cubic.Connection.SubscribeItemEx[] RemoveSubscribe(SubscribeProxy proxy)
         {
             lock (this.Subscribes)
             {
-                Almedor.Connection.SubscribeItemEx[] result = null;
+                Cubic.Connection.SubscribeItemEx[] result = null;
 
                 // 已有订阅的转储KEY列表
                 HashSet<string> message = new HashSet<string>();
@@ -2287,19 +2287,19 @@ namespace Almedor.Quotation
         /// <summary>
         /// 订阅格式化（子类可以按照特定行情的方式进行格式化，实现父类抽象类方法，转换成子类具体的行情订阅指令）
         /// </summary>
-        protected Almedor.Connection.SubscribeItemEx[] OnSubscribeFormat(string[] message)
+        protected Cubic.Connection.SubscribeItemEx[] OnSubscribeFormat(string[] message)
         {
             // Subscribe and unsubscribe items are built the same way; the caller decides which
             // action they carry. Pushes for each key arrive at BroadcastQuotationCallback.
-            return message.Select(x => new Almedor.Connection.SubscribeItemEx(GetSubscribeKey(x), Market.Code, this.BroadcastQuotationCallback)).ToArray();
+            return message.Select(x => new Cubic.Connection.SubscribeItemEx(GetSubscribeKey(x), Market.Code, this.BroadcastQuotationCallback)).ToArray();
         }
 
         /// <summary>
         /// 反订阅格式化（子类可以按照特定行情的方式进行格式化，实现父类抽象类方法，转换成子类具体的行情订阅指令）
         /// </summary>
-        protected Almedor.Connection.SubscribeItemEx[] OnUnsubscribeFormat(string[] message)
+        protected Cubic.Connection.SubscribeItemEx[] OnUnsubscribeFormat(string[] message)
         {
-            return message.Select(x => new Almedor.Connection.SubscribeItemEx(GetSubscribeKey(x), Market.Code, this.BroadcastQuotationCallback)).ToArray();
+            return message.Select(x => new Cubic.Connection.SubscribeItemEx(GetSubscribeKey(x), Market.Code, this.BroadcastQuotationCallback)).ToArray();
         }
 
         /// <summary>
@@ -2318,7 +2318,7 @@ namespace Almedor.Quotation
         /// （订阅使用）
         /// </summary>
         /// <param name="item"></param>
-        protected virtual void BroadcastQuotationCallback(Almedor.Connection.BroadcastItem item)
+        protected virtual void BroadcastQuotationCallback(Cubic.Connection.BroadcastItem item)
         {
 
         }
@@ -2359,14 +2359,14 @@ namespace Almedor.Quotation
         /// <summary>
         /// 取得价量分析统计表数据
         /// </summary>
-        public PVAnalysis PVAnalysis(DateTime date, Almedor.Connection.Timeout timeout)
+        public PVAnalysis PVAnalysis(DateTime date, Cubic.Connection.Timeout timeout)
         {
             Messages.MKTGetPVAnalysisDataREQ REQ = new Messages.MKTGetPVAnalysisDataREQ();
             REQ.QuotationSource = this.Market.Code;
             REQ.StkID = this.ServerCode;
             REQ.TradeDate = DateTimeHelper.DateToInt(date);
 
-            Almedor.Connection.ResponseItem RI = Almedor.Connection.ConnectionCenter.ConnCenter.Request(this.Market.ConnectionService, REQ, timeout);
+            Cubic.Connection.ResponseItem RI = Cubic.Connection.ConnectionCenter.ConnCenter.Request(this.Market.ConnectionService, REQ, timeout);
             if (RI != null)
             {
                 // Returns null when no response arrives or the request fails.
@@ -2389,7 +2389,7 @@ namespace Almedor.Quotation
 
             // A null callback sends a null response handler. The callback is skipped when the
             // response is missing, failed or unparsable.
-            Almedor.Connection.ConnectionCenter.ConnCenter.RequestAsync(this.Market.ConnectionService, REQ, callback == null ? (Action<Almedor.Connection.ResponseItem>)null : x =>
+            Cubic.Connection.ConnectionCenter.ConnCenter.RequestAsync(this.Market.ConnectionService, REQ, callback == null ? (Action<Cubic.Connection.ResponseItem>)null : x =>
             {
                 if (x != null && callback != null)
                 {
@@ -2399,13 +2399,13 @@ namespace Almedor.Quotation
                         callback(pva);
                     }
                 }
-            }, Almedor.Connection.Timeout.Zero); // 请求异步是为模拟开发环境的异步环境。
+            }, Cubic.Connection.Timeout.Zero); // 请求异步是为模拟开发环境的异步环境。
         }
 
         /// <summary>
         /// 将包解析为价量结构
         /// </summary>
-        private PVAnalysis PriceVolumeAnalysis(Almedor.Connection.ResponseItem RI)
+        private PVAnalysis PriceVolumeAnalysis(Cubic.Connection.ResponseItem RI)
         {
             if ((object)RI == null || !RI.IsSuccess || (object)RI.Package == null)
             {

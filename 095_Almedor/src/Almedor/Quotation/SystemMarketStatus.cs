@@ -1,7 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using DMPSBKLib;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// These are public consts, so their values are compiled into callers. Changing one requires

@@ -8,7 +8,7 @@ using QuotationHistoryDataAccessProxy;
 using RadarWave.WaveDogKit;
 using RadarWave.Client;
 
-namespace Almedor.Quotation
+namespace Cubic.Quotation
 {
     /// <summary>
     /// The constructor is internal, so only this assembly can raise updates.

@@ -5,10 +5,10 @@ using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using QuadeRia.Common.Log;
 using QuadeRia.Common;
-using Almedor.Connection;
+using Cubic.Connection;
 using Protocol;
 using QuadeRia.Common.Helpers;
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     /// <summary>
     /// 批量委托代理，用于批量委托操作

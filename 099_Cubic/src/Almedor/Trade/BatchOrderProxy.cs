@@ -1,9 +1,9 @@
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 
-using Almedor.Connection;
-using Almedor.Trade.Tools;
-using Almedor.Trade.ViewInterface;
+using Cubic.Connection;
+using Cubic.Trade.Tools;
+using Cubic.Trade.ViewInterface;
 
 using Protocol;
 
@@ -15,9 +15,9 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 
-using Timeout = Almedor.Connection.Timeout;
+using Timeout = Cubic.Connection.Timeout;
 
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     /// <summary>
     /// 批量下单代理对象
@@ -30,10 +30,10 @@ namespace Almedor.Trade
         /// carries an error message. Details keep the response order, which the index pairing in
         /// FirstSentNewOrder and SendFillOrder depends on.
         /// </summary>
-        public static readonly Func<OrderInput, Almedor.Connection.Timeout, OrderANS> DefaultOrderFunc = (x, t) =>
+        public static readonly Func<OrderInput, Cubic.Connection.Timeout, OrderANS> DefaultOrderFunc = (x, t) =>
         {
             OrderResponse response =
-                Almedor.Trade.TradeCenter.TraCenter.Order(x, t);
+                Cubic.Trade.TradeCenter.TraCenter.Order(x, t);
             OrderANS ans = null;
             if (response != null)
             {
@@ -86,7 +86,7 @@ namespace Almedor.Trade
             foreach (var listgroup in keygroup)
             {
                 OrderItem item =
-                    new Almedor.Trade.OrderItem()
+                    new Cubic.Trade.OrderItem()
                     {
                         InternalAcctId = listgroup.Key.InternalAcctId,
                         ByPatchSerialNo = 0,
@@ -395,7 +395,7 @@ namespace Almedor.Trade
             // Recovery knows the batch number up front, unlike the first-send path.
             RecordQueryTool.BatchSerialNo = batchSerialNo;
             var recordList =
-                Almedor.Trade.TradeCenter.TraCenter.GetOrderRecordByFunc(x => x.BatchSerialNo == batchSerialNo);
+                Cubic.Trade.TradeCenter.TraCenter.GetOrderRecordByFunc(x => x.BatchSerialNo == batchSerialNo);
             if (recordList == null || recordList.Count == 0)
                 throw new BatchOrderProxyException(string.Format("根据批量委托号{0} 查询相关回报数据失败。", batchSerialNo))
                 {};

@@ -1,4 +1,4 @@
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     using System;
 

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Almedor.Account.Position;
-using Almedor.Connection;
-using Almedor.Quotation;
+using Cubic.Account.Position;
+using Cubic.Connection;
+using Cubic.Quotation;
 
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     /// <summary>
     /// 代理委托项目类

@@ -1,9 +1,9 @@
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     using System;
     using System.Linq;
-    using Almedor.Quotation;
-    using Almedor.Account;
+    using Cubic.Quotation;
+    using Cubic.Account;
 
     public class ConstMktFlag
     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Protocol;
 using QuadeRia.Common.Helpers;
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     /// <summary>
     /// 委托流水笔数

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using QUABETRO;
 
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     /// <summary>
     /// 委托应答明细对象

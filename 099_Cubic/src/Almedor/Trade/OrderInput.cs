@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using Protocol;
 using QUABETRO;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common;
 
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     public class OrderInput
     {

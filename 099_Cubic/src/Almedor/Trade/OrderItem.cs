@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using QUABETRO;
 using QuadeRia.Common;
-using Almedor.Account;
+using Cubic.Account;
 using QuadeRia.Common.Helpers;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using Protocol;
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     public class OrderItem : NotifyObjectBase
     {
@@ -101,7 +101,7 @@ namespace Almedor.Trade
             ConstMktFlag temp;
             // Only flags found in ConstMktPrice are priced; any other item is returned as the same
             // instance, not a copy.
-            if (Almedor.Trade.OrderPrice.ConstMktPrice.TryGetValue(MktOrderFlag, out temp))
+            if (Cubic.Trade.OrderPrice.ConstMktPrice.TryGetValue(MktOrderFlag, out temp))
             {
                 residx = this.Clone();
                 residx.MktOrderFlag = ' ';
@@ -113,7 +113,7 @@ namespace Almedor.Trade
                     // the strategy price is taken.
                     symbol.GetQuotation(10000);
                     symbol.GetBidAsks(10000);
-                    residx.OrderPrice = Almedor.Trade.OrderPrice.GetStrategyPrice(symbol,
+                    residx.OrderPrice = Cubic.Trade.OrderPrice.GetStrategyPrice(symbol,
                               temp.PriceStrategy,
                               residx.BSType, residx.OrderQty).Item1;
                 }

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
-using Almedor.Quotation;
-using Almedor.Trade;
+using Cubic.Quotation;
+using Cubic.Trade;
 
 using QuadeRia.Common;
 
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     public class OrderPrice : INotifyPropertyChanged, IDisposable
     {

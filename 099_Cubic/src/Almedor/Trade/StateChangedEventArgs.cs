@@ -2,9 +2,9 @@ using System;
 using System.Xml.Serialization;
 using QuadeRia.Common.Log;
 using QuadeRia.Common;
-using Almedor.Connection;
+using Cubic.Connection;
 using Protocol;
-namespace Almedor.Trade
+namespace Cubic.Trade
 {
     /// <summary>
     /// 大批次状态改变事件参数

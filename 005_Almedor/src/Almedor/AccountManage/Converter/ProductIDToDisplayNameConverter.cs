@@ -2,9 +2,9 @@ using System;
 using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.AccountManage.Converter
+namespace Cubic.AccountManage.Converter
 {
     [MarkupExtensionReturnType(typeof(IValueConverter))]
     [ValueConversion(typeof(string),typeof(string))]

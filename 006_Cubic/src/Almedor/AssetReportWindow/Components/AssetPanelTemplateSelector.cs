@@ -1,10 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.AssetReportWindow.Current.Asset;
-using Almedor.Wizard;
+using Cubic.AssetReportWindow.Current.Asset;
+using Cubic.Wizard;
 
-namespace Almedor.AssetReportWindow.Components
+namespace Cubic.AssetReportWindow.Components
 {
     /// <summary>
     /// Picks between two resources of the owning window: one template for a single asset item and
@@ -14,7 +14,7 @@ namespace Almedor.AssetReportWindow.Components
     {
         private WindowBase Window;
 
-        public AssetPanelTemplateSelector(Almedor.Wizard.WindowBase wb)
+        public AssetPanelTemplateSelector(Cubic.Wizard.WindowBase wb)
         {
             // The window is the only place templates are looked up, so a selector without one
             // could never return anything.

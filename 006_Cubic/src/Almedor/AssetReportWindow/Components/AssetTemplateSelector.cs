@@ -1,16 +1,16 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.AssetReportWindow.Current.Asset;
-using Almedor.Wizard;
+using Cubic.AssetReportWindow.Current.Asset;
+using Cubic.Wizard;
 
-namespace Almedor.AssetReportWindow.Components
+namespace Cubic.AssetReportWindow.Components
 {
     public class AssetHeaderTemplateSelector : DataTemplateSelector
     {
         private WindowBase Window;
 
-        public AssetHeaderTemplateSelector(Almedor.Wizard.WindowBase wb)
+        public AssetHeaderTemplateSelector(Cubic.Wizard.WindowBase wb)
         {
             if (wb == null) throw new ArgumentNullException("wb");
 
@@ -39,7 +39,7 @@ namespace Almedor.AssetReportWindow.Components
     {
         private WindowBase Window;
 
-        public AssetPositionTemplateSelector(Almedor.Wizard.WindowBase wb)
+        public AssetPositionTemplateSelector(Cubic.Wizard.WindowBase wb)
         {
             if (wb == null) throw new ArgumentNullException("wb");
 

@@ -2,10 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using QuadeRia.Common.Helpers;
-using Almedor.AssetReportWindow.History;
-using Almedor.Wizard;
+using Cubic.AssetReportWindow.History;
+using Cubic.Wizard;
 
-namespace Almedor.AssetReportWindow.Components
+namespace Cubic.AssetReportWindow.Components
 {
     public class HistoryPositionDetail : WindowBase
     {
@@ -50,7 +50,7 @@ namespace Almedor.AssetReportWindow.Components
     {
         private WindowBase Window;
 
-        public PositionTemplateSelector(Almedor.Wizard.WindowBase wb)
+        public PositionTemplateSelector(Cubic.Wizard.WindowBase wb)
         {
             if (wb == null) throw new ArgumentNullException("wb");
 

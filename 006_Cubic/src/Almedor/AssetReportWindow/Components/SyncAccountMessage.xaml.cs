@@ -3,14 +3,14 @@ using System.Windows;
 using System.Windows.Controls;
 using QuadeRia.Common.Helpers;
 
-using Almedor.Wizard;
+using Cubic.Wizard;
 
-namespace Almedor.AssetReportWindow.Components
+namespace Cubic.AssetReportWindow.Components
 {
     /// <summary>
     /// SyncAccountMessage.xaml ?逆??
     /// </summary>
-    public class SyncAccountMessage : Almedor.Wizard.WindowBase
+    public class SyncAccountMessage : Cubic.Wizard.WindowBase
     {
         #region 鞈?靘?閰?
         /// <summary>

@@ -1,6 +1,6 @@
-using Almedor.AssetReportWindow.Current.Asset;
+using Cubic.AssetReportWindow.Current.Asset;
 using System;
-namespace Almedor.AssetReportWindow.Core
+namespace Cubic.AssetReportWindow.Core
 {
 	/// <summary>
 	/// Checkable wrapper around an asset; new items start checked.

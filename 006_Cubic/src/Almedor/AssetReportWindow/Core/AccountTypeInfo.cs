@@ -1,7 +1,7 @@
 using QuadeRia.Common.Core;
-using Almedor.Account;
+using Cubic.Account;
 
-namespace Almedor.AssetReportWindow.Core
+namespace Cubic.AssetReportWindow.Core
 {
     /// <summary>
     /// Enumeration of account kinds with a display type name and the label used for the total asset

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almedor.Account;
-using Almedor.Account.Position;
-using Almedor.AssetReportWindow.Current.Accounts;
-using Almedor.AssetReportWindow.Current.Asset;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.AssetReportWindow.Current.Accounts;
+using Cubic.AssetReportWindow.Current.Asset;
 using QuadeRia.Common;
 using System.ComponentModel;
 using QuadeRia.Common.Collections.ObjectModel;
-using Almedor.Business;
+using Cubic.Business;
 using QuadeRia.Common.Utils;
 using System.IO;
 using OfficeOpenXml;
@@ -18,7 +18,7 @@ using OfficeOpenXml.Style;
 using QuadeRia.Common.Helpers;
 using Protocol;
 
-namespace Almedor.AssetReportWindow.Core
+namespace Cubic.AssetReportWindow.Core
 {
 	/// <summary>
 	/// Owns the account list, the checked subset and the per-type totals, and keeps them in step

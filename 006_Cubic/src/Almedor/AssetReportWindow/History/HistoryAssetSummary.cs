@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using QuadeRia.Common.Helpers;
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History
+namespace Cubic.AssetReportWindow.History
 {
     /// <summary>
     /// 资产统计记录基类

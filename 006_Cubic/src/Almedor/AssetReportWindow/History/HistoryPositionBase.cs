@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Almedor.AssetReportWindow.Core;
-using Almedor.AssetReportWindow.History.Quotation;
+using Cubic.AssetReportWindow.Core;
+using Cubic.AssetReportWindow.History.Quotation;
 using QuadeRia.Common.Helpers;
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History
+namespace Cubic.AssetReportWindow.History
 {
     /// <summary>
     /// 大部分证券通用的持仓记录，基类

@@ -1,8 +1,8 @@
 using System;
-using Almedor.AssetReportWindow.Core;
-using Almedor.AssetReportWindow.History.Quotation;
+using Cubic.AssetReportWindow.Core;
+using Cubic.AssetReportWindow.History.Quotation;
 
-namespace Almedor.AssetReportWindow.History
+namespace Cubic.AssetReportWindow.History
 {
     /// <summary>
     /// 通用的历史持仓记录

@@ -5,12 +5,12 @@ using System.Windows.Markup;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
-using Almedor.Account;
-using Almedor.Trade;
-using Almedor.Quotation;
-using Almedor.GlobalInfo;
+using Cubic.Account;
+using Cubic.Trade;
+using Cubic.Quotation;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// Multi-value converter that shows either a formatted limit price or a label for a non-limit

@@ -1,12 +1,12 @@
 using System;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
 using System.Windows.Markup;
 using System.Windows.Data;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 返回新价的价格类转换器（只返回概要内的价格）

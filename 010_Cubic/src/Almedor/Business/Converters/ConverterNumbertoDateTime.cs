@@ -3,7 +3,7 @@ using System.Windows.Markup;
 using System.Windows.Data;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// //传入的int型装换成DateTime类型

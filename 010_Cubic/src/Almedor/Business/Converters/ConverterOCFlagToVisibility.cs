@@ -5,10 +5,10 @@ using System.Windows.Markup;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
-using Almedor.Trade;
-using Almedor.Account;
+using Cubic.Trade;
+using Cubic.Account;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// Shows the element only for the order flags 'O', 'C' or 'A'. Everything else, including null

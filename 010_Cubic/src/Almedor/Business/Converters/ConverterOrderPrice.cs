@@ -6,11 +6,11 @@ using System.Linq;
 
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Helpers;
-using Almedor.Account;
-using Almedor.Trade;
-using Almedor.GlobalInfo;
+using Cubic.Account;
+using Cubic.Trade;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 订单价格转换器—主要用于根特殊订单返回对应描述

@@ -1,5 +1,5 @@
 using System;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Converters;
@@ -7,7 +7,7 @@ using QuadeRia.Common.Helpers;
 using System.Windows.Markup;
 using System.Windows.Data;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 根据价格及涨跌停板信息返回价格颜色类标志

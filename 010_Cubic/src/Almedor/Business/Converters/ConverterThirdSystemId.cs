@@ -6,9 +6,9 @@ using System.Linq;
 
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Helpers;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 根据ThirdSystemId来返回ThirdSystem名称的转换器

@@ -1,13 +1,13 @@
 using System;
 using System.Linq;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common.Utils;
 using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
 using System.Windows.Markup;
 using System.Windows.Data;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 总量格式转换器

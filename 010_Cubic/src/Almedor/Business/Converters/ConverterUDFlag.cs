@@ -5,7 +5,7 @@ using System.Windows.Markup;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 价格升降符号转换器

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Data;
 using System.Windows.Markup;
 using QuadeRia.Common.Converters;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 全局值转换器

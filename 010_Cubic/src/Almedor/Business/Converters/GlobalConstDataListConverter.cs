@@ -5,9 +5,9 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 全局常量List(支持多国语言)转换器

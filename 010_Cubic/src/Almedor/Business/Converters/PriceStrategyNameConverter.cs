@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.Business.Converters
+namespace Cubic.Business.Converters
 {
     /// <summary>
     /// 策略名转换

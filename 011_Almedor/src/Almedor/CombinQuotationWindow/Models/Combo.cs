@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using QuadeRia.Common;
-using Almedor.Connection;
-using Almedor.Quotation;
+using Cubic.Connection;
+using Cubic.Quotation;
 
-namespace Almedor.CombinQuotationWindow.Models
+namespace Cubic.CombinQuotationWindow.Models
 {
     /// <summary>
     /// 表示数据库存储的一条组合数据

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.CombinQuotationWindow.Models
+namespace Cubic.CombinQuotationWindow.Models
 {
     /// <summary>
     /// Input for add or modify. Code and TargetIndexSymbol are used only when adding.

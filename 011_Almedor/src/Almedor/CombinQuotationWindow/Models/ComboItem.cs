@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using QuadeRia.Common;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.CombinQuotationWindow.Models
+namespace Cubic.CombinQuotationWindow.Models
 {
     public class ComboItem : NotifyObjectBase
     {

@@ -2,9 +2,9 @@ using StockCalc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.CombinQuotationWindow.Models
+namespace Cubic.CombinQuotationWindow.Models
 {
     /// <summary>
     /// 跟踪分析数据

@@ -1,8 +1,8 @@
-using Almedor.Quotation;
+using Cubic.Quotation;
 using System;
 using System.Collections.Generic;
 
-namespace Almedor.CombinQuotationWindow.Models
+namespace Cubic.CombinQuotationWindow.Models
 {
     /// <summary>
     /// 跟踪分析的图表数据项

@@ -1,8 +1,8 @@
-using Almedor.Wizard;
-using Almedor.Wizard.WndControls.WinControls;
+using Cubic.Wizard;
+using Cubic.Wizard.WndControls.WinControls;
 using System.Windows.Media.Effects;
 
-namespace Almedor.CommonComponents.RiskPrompt
+namespace Cubic.CommonComponents.RiskPrompt
 {
     /// <summary>
     /// 外部与提示界面交互的数据类

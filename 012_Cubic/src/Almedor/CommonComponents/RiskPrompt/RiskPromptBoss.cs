@@ -10,18 +10,18 @@ using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
 
-using Almedor.Wizard;
+using Cubic.Wizard;
 using QuadeRia.Common;
-using Almedor.Config;
-using Almedor.GlobalInfo;
+using Cubic.Config;
+using Cubic.GlobalInfo;
 using QuadeRia.Common.Database;
 using QuadeRia.Common.Helpers;
-using Almedor.Account;
+using Cubic.Account;
 using QuadeRia.Common.Utils;
-using Almedor.Wizard.WndControls.WinControls;
+using Cubic.Wizard.WndControls.WinControls;
 
 
-namespace Almedor.CommonComponents.RiskPrompt
+namespace Cubic.CommonComponents.RiskPrompt
 {
     /// <summary>
     /// Hooks account status changes to the risk reminder check. Each instance subscribes once and

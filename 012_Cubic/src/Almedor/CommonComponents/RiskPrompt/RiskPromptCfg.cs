@@ -2,7 +2,7 @@ using QuadeRia.Common.Utils;
 using System.ComponentModel;
 
 
-namespace Almedor.CommonComponents.RiskPrompt
+namespace Cubic.CommonComponents.RiskPrompt
 {
     /// <summary>
     /// Persisted in the user config. DoNotPrompted only counts for the day stored in Date.

@@ -2,26 +2,26 @@ using System;
 using System.Windows;
 using System.Xml.Serialization;
 
-using Wizard = Almedor.Wizard;
-using Almedor.Wizard.WndControls.WinControls;
+using Wizard = Cubic.Wizard;
+using Cubic.Wizard.WndControls.WinControls;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Almedor.Wizard.WndControls.Panels;
-using Almedor.Wizard;
-using Almedor.Wizard.Editor;
-using Almedor.CommonComponents.General;
+using Cubic.Wizard.WndControls.Panels;
+using Cubic.Wizard;
+using Cubic.Wizard.Editor;
+using Cubic.CommonComponents.General;
 using QuadeRia.Common;
 using QuadeRia.Common.Database;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using QuadeRia.Common.Helpers;
-using Almedor.Wizard.Editor.FilterBar;
-using Almedor.Wizard.Editor.GridEx;
-using Almedor.Wizard.Editor.GridEx.MultiColSorting;
-using Almedor.Wizard.Editor.GridEx.Query;
-using Almedor.Wizard.Editor.GridEx.Summary;
-using Almedor.Wizard.WndControls.DynamicContentControl;
+using Cubic.Wizard.Editor.FilterBar;
+using Cubic.Wizard.Editor.GridEx;
+using Cubic.Wizard.Editor.GridEx.MultiColSorting;
+using Cubic.Wizard.Editor.GridEx.Query;
+using Cubic.Wizard.Editor.GridEx.Summary;
+using Cubic.Wizard.WndControls.DynamicContentControl;
 
-namespace Almedor.CommonComponents.RiskPrompt
+namespace Cubic.CommonComponents.RiskPrompt
 {
     /// <summary>
     /// RiskPromptDetail.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Almedor.Account;
+using Cubic.Account;
 
-namespace Almedor.CommonComponents.RiskPrompt
+namespace Cubic.CommonComponents.RiskPrompt
 {
     public class RiskPromptInfo
     {

@@ -12,7 +12,7 @@ using BLToolkit.Validation;
 using BLToolkit.ComponentModel;
 using QuadeRia.Common.Database;
 
-namespace Almedor.GlobalInfo.DBModels
+namespace Cubic.GlobalInfo.DBModels
 {
 	/// <summary>
 	/// Mapped to the GlobalConst table in the system database; a row is keyed by the pair ConstName

@@ -12,7 +12,7 @@ using BLToolkit.Validation;
 using BLToolkit.ComponentModel;
 using QuadeRia.Common.Database;
 
-namespace Almedor.GlobalInfo.DBModels
+namespace Cubic.GlobalInfo.DBModels
 {
 	[TableName(Name = "LocalVersionControl")]
 	public class LOCALVERSIONCONTROL:ModelBase<LOCALVERSIONCONTROL>

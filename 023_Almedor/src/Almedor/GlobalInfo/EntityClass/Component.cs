@@ -1,5 +1,5 @@
 using System.ComponentModel;
-namespace Almedor.GlobalInfo.EntityClass
+namespace Cubic.GlobalInfo.EntityClass
 {
     /// <summary>
     /// 组件

@@ -1,4 +1,4 @@
-namespace Almedor.GlobalInfo.EntityClass
+namespace Cubic.GlobalInfo.EntityClass
 {
     /// <summary>
     /// 服务器信息

@@ -7,7 +7,7 @@ using Protocol;
 using QuadeRia.Common.Base.DataUtils;
 using QuadeRia.Common.Base.DataAccess;
 
-namespace Almedor.GlobalInfo.EntityClass
+namespace Cubic.GlobalInfo.EntityClass
 {
     /// <summary>
     /// 当前市场状态

@@ -1,5 +1,5 @@
 using QuadeRia.Common.Core;
-namespace Almedor.GlobalInfo.Flags
+namespace Cubic.GlobalInfo.Flags
 {
     /// <summary>
     /// Buy or sell direction codes, each one character wide.

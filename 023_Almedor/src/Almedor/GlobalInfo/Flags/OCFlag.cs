@@ -1,6 +1,6 @@
 using QuadeRia.Common.Core;
 
-namespace Almedor.GlobalInfo.Flags
+namespace Cubic.GlobalInfo.Flags
 {
     /// <summary>
     /// 期货开平标识码

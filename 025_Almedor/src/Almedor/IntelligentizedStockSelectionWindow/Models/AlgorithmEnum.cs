@@ -1,4 +1,4 @@
-namespace Almedor.IntelligentizedStockSelectionWindow.Models
+namespace Cubic.IntelligentizedStockSelectionWindow.Models
 {
     /// <summary>
     /// Unknown is the default value 0.

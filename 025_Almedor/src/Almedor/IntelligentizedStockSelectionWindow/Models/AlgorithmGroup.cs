@@ -1,6 +1,6 @@
-using Almedor.Business;
+using Cubic.Business;
 
-namespace Almedor.IntelligentizedStockSelectionWindow.Models
+namespace Cubic.IntelligentizedStockSelectionWindow.Models
 {
     /// <summary>
     /// A named group of algorithms, identified by ID.

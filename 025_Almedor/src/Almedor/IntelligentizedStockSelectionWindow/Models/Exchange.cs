@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace Almedor.IntelligentizedStockSelectionWindow.Models
+namespace Cubic.IntelligentizedStockSelectionWindow.Models
 {
     /// <summary>
     /// Flag values, so All equals Shanghai | Shenzhen (3). The Display names are the labels shown

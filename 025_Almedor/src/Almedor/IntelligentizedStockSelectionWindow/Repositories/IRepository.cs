@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Almedor.IntelligentizedStockSelectionWindow.Models;
-using Almedor.Config.User;
+using Cubic.IntelligentizedStockSelectionWindow.Models;
+using Cubic.Config.User;
 
-namespace Almedor.IntelligentizedStockSelectionWindow.Repositories
+namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
 {
     /// <summary>
     /// Loads and saves the picker's algorithm groups, favourite algorithm IDs, lines, stock types,

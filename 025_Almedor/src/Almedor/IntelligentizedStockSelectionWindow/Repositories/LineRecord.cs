@@ -6,7 +6,7 @@ using QuadeRia.Common.Database;
 using System;
 using System.Collections.Generic;
 
-namespace Almedor.IntelligentizedStockSelectionWindow.Repositories
+namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
 {
     /// <summary>
     /// Maps rows of IntStockSelectionLines; each row is one selection line of one user, keyed by

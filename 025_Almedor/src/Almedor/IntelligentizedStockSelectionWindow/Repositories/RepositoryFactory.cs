@@ -1,4 +1,4 @@
-namespace Almedor.IntelligentizedStockSelectionWindow.Repositories
+namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
 {
     public class RepositoryFactory
     {

@@ -1,10 +1,10 @@
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 
-namespace Almedor.Logon.FirstLogonPage
+namespace Cubic.Logon.FirstLogonPage
 {
     /// <summary>
     /// FirstLogonPage1.xaml 的交互逻辑

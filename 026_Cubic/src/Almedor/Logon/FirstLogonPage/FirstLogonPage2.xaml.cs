@@ -1,5 +1,5 @@
-using Almedor.GlobalInfo;
-using Almedor.Wizard;
+using Cubic.GlobalInfo;
+using Cubic.Wizard;
 using System;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
@@ -12,7 +12,7 @@ using Protocol;
 using QUABETRO;
 using QuadeRia.Common;
 
-namespace Almedor.Logon.FirstLogonPage
+namespace Cubic.Logon.FirstLogonPage
 {
     /// <summary>
     /// FirstLogonPage2.xaml 的交互逻辑
@@ -143,13 +143,13 @@ namespace Almedor.Logon.FirstLogonPage
                 return;
             }
         
-            var req = new AlmedorLoginREQ();
+            var req = new CubicLoginREQ();
             req.LoginMode = 'R';
             req.MobilePhone = AuthCode.Text.Trim();
             Connection.ConnectionCenter.ConnCenter.CreateLogonSocket();
             Connection.ConnectionCenter.ConnCenter.SetClientConnInfo(req);
 
-            var ans = Connection.ConnectionHelper.Request<AlmedorLoginANS>
+            var ans = Connection.ConnectionHelper.Request<CubicLoginANS>
                 (Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Login, req, 20 * 1000);
             if (ans != null)
             {

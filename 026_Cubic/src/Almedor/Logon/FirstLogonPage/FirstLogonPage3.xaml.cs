@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 
-namespace Almedor.Logon.FirstLogonPage
+namespace Cubic.Logon.FirstLogonPage
 {
     /// <summary>
     /// FirstLogonPage3.xaml 的交互逻辑

@@ -1,13 +1,13 @@
-using Almedor.Quotation.SeriesProvider;
+using Cubic.Quotation.SeriesProvider;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using StockCalc;
-using Almedor.QuotationAlgrithm;
-using Almedor.BusinessDialog;
+using Cubic.QuotationAlgrithm;
+using Cubic.BusinessDialog;
 
-namespace Almedor.OptionTradeWindow.BasicOptionStrategyComponents
+namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 {
     /// <summary>
     /// 买购
@@ -56,7 +56,7 @@ namespace Almedor.OptionTradeWindow.BasicOptionStrategyComponents
         /// <summary>
         /// Only call symbols are accepted; a put throws ArgumentException before any state is set.
         /// </summary>
-        internal LongCall(Almedor.Quotation.CNOSymbol bcallsymbol)
+        internal LongCall(Cubic.Quotation.CNOSymbol bcallsymbol)
         {
             if (bcallsymbol.OptionCPFlag != 'C')
             {

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using BLToolkit.DataAccess;
 using QuadeRia.Common.Database;
 using QuadeRia.Controls;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using BLToolkit.Validation;
 
-namespace Almedor.QuotationComponents.DBModels
+namespace Cubic.QuotationComponents.DBModels
 {
     [TableName("SelfCreditSymbol")]
     public class SELFCREDITSYMBOL : ModelBase<SELFCREDITSYMBOL>

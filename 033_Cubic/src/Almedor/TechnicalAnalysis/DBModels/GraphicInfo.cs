@@ -1,9 +1,9 @@
 using QuadeRia.Common.Database;
 using BLToolkit.Validation;
 using BLToolkit.DataAccess;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 
-namespace Almedor.TechnicalAnalysis.DBModels
+namespace Cubic.TechnicalAnalysis.DBModels
 {
     /// <summary>
     /// Stored drawing positions for one chart graphic. Each row is tied to a ServerCode, a Period

@@ -1,15 +1,15 @@
 using System.Windows;
-using Almedor.Config;
-using Almedor.Config.Syst;
-using Almedor.Config.User;
-using Almedor.Config.ViewModel;
-using Almedor.StockGroupOrderWindow;
-using Almedor.Trade;
-using Almedor.Trade.ViewInterface;
-using Almedor.Wizard;
+using Cubic.Config;
+using Cubic.Config.Syst;
+using Cubic.Config.User;
+using Cubic.Config.ViewModel;
+using Cubic.StockGroupOrderWindow;
+using Cubic.Trade;
+using Cubic.Trade.ViewInterface;
+using Cubic.Wizard;
 using Messages;
 
-namespace Almedor.CommonComponents.GroupOrder
+namespace Cubic.CommonComponents.GroupOrder
 {
     /// <summary>
     /// 交易确认通知

@@ -1,4 +1,4 @@
-namespace Almedor.SystemMonitorWindow.Controls
+namespace Cubic.SystemMonitorWindow.Controls
 {
     using System.Windows;
     using System.Windows.Controls;

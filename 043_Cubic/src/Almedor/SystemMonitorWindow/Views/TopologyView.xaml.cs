@@ -4,18 +4,18 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using QuadeRia.Common;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using Mgmt.Models;
 using Mgmt.Utilities;
 using TWaver;
 using TWaver.Wpf;
 using Mgmt.Utilities.Messaging;
-using Almedor.SystemMonitorWindow.Messages;
+using Cubic.SystemMonitorWindow.Messages;
 
 using QuadeRia.Common.Helpers;
 
 
-namespace Almedor.SystemMonitorWindow.Views
+namespace Cubic.SystemMonitorWindow.Views
 {
     /// <summary>
     /// TopologyView.xaml 的交互逻辑

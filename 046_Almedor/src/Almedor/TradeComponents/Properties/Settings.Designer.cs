@@ -1,4 +1,4 @@
-namespace Almedor.TradeComponents.Properties {
+namespace Cubic.TradeComponents.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

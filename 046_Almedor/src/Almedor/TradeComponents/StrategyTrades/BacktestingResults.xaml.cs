@@ -2,13 +2,13 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Almedor.TradeComponents.StrategyTrades;
+using Cubic.TradeComponents.StrategyTrades;
 using System.ComponentModel;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using Formula.Functions;
 using Formula;
 
-namespace Almedor.TradeComponents.StrategyTrades
+namespace Cubic.TradeComponents.StrategyTrades
 {
     /// <summary>
     /// BacktestingResults.xaml 的交互逻辑

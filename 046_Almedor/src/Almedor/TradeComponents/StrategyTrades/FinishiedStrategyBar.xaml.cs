@@ -7,17 +7,17 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using Almedor.GlobalInfo;
-using Almedor.QuotationComponents.MarketPriceGrid;
-using Almedor.QuotationComponents.OptionChain;
-using Almedor.Quotation;
+using Cubic.GlobalInfo;
+using Cubic.QuotationComponents.MarketPriceGrid;
+using Cubic.QuotationComponents.OptionChain;
+using Cubic.Quotation;
 using StrategyTrade;
 using QuadeRia.Common.Commands;
-using Almedor.TradeComponents.StockPositonTrades;
+using Cubic.TradeComponents.StockPositonTrades;
 
 #endregion
 
-namespace Almedor.TradeComponents.StrategyTrades
+namespace Cubic.TradeComponents.StrategyTrades
 {
     /// <summary>
     /// FinishiedStrategyBar.xaml 的交互逻辑

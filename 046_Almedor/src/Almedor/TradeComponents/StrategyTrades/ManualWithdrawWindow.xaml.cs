@@ -3,10 +3,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Almedor.Wizard;
+using Cubic.Wizard;
 using System.Collections.ObjectModel;
 
-namespace Almedor.TradeComponents.StrategyTrades
+namespace Cubic.TradeComponents.StrategyTrades
 {
     public partial class ManualWithdrawWindow : WindowBase
     {

@@ -6,14 +6,14 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.ComponentModel;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using StrategyTrade;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Commands;
-using Almedor.Business;
+using Cubic.Business;
 
-namespace Almedor.TradeComponents.StrategyTrades
+namespace Cubic.TradeComponents.StrategyTrades
 {
 	/// <summary>
 	/// StrategyBar.xaml 的交互逻辑
@@ -64,9 +64,9 @@ namespace Almedor.TradeComponents.StrategyTrades
 																					}
 																					)));
 
-		public Almedor.Quotation.SymbolBase Symbol
+		public Cubic.Quotation.SymbolBase Symbol
 		{
-			get { return (Almedor.Quotation.SymbolBase)GetValue(SymbolProperty); }
+			get { return (Cubic.Quotation.SymbolBase)GetValue(SymbolProperty); }
 			set { SetValue(SymbolProperty, value); }
 		}
 		#endregion
@@ -246,7 +246,7 @@ namespace Almedor.TradeComponents.StrategyTrades
 
 		void Execution_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			Almedor.Wizard.ControlBase.Invoke(this.Dispatcher, new Action(() =>
+			Cubic.Wizard.ControlBase.Invoke(this.Dispatcher, new Action(() =>
 			{
 				ExecutionStrategy es = sender as ExecutionStrategy;
 				if (es == null)
@@ -280,7 +280,7 @@ namespace Almedor.TradeComponents.StrategyTrades
 
 		private void Strategy_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			Almedor.Wizard.ControlBase.Invoke(this.Dispatcher, new Action(() =>
+			Cubic.Wizard.ControlBase.Invoke(this.Dispatcher, new Action(() =>
 			{
 				TradeStrategy s = sender as TradeStrategy;
 				// Strategy events are handled on this bar's Dispatcher. Events from a strategy

@@ -1,10 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Almedor.TechnicalAnalysis;
+using Cubic.TechnicalAnalysis;
 
 
-namespace Almedor.TradeComponents.StrategyTrades
+namespace Cubic.TradeComponents.StrategyTrades
 {
     /// <summary>
     /// 策略Bars的Canvas

@@ -2,12 +2,12 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using StrategyTrade;
-using Almedor.GlobalInfo.Strategies;
-using Almedor.GlobalInfo.Strategies.Models;
-using Almedor.Wizard;
+using Cubic.GlobalInfo.Strategies;
+using Cubic.GlobalInfo.Strategies.Models;
+using Cubic.Wizard;
 using QuadeRia.Common;
 
-namespace Almedor.TradeComponents.StrategyTrades
+namespace Cubic.TradeComponents.StrategyTrades
 {
     /// <summary>
     /// 策略交易运行日志记录窗口

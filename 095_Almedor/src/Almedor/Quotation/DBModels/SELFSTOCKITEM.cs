@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Windows;
 using QuadeRia.Common.Database;
 
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using QuadeRia.Common;
 using QuadeRia.Common.Packaging;
-using Almedor.Constants;
-namespace Almedor.Quotation.DBModels
+using Cubic.Constants;
+namespace Cubic.Quotation.DBModels
 {
     [BLToolkit.DataAccess.TableName("SelfStockItem")]
     public class SELFSTOCKITEM : ModelBase<SELFSTOCKITEM>

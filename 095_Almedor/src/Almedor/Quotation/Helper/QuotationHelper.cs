@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.Quotation.Helper
+namespace Cubic.Quotation.Helper
 {
     /// <summary>
     /// Matching helpers for a symbol's AbbrNames list; a null symbol, null list or empty list never

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Almedor.Quotation;
-using Almedor.Account;
+using Cubic.Quotation;
+using Cubic.Account;
 using QuadeRia.Common.Utils;
-using Almedor.Account.Position;
+using Cubic.Account.Position;
 
-namespace Almedor.Trade.Helpers
+namespace Cubic.Trade.Helpers
 {
     internal class SimpleETFSymbolCompute : ETFSymbolComputeBase
     {

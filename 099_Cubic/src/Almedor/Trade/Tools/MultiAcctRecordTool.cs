@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading;
 using QuadeRia.Common;
 
-namespace Almedor.Trade.Tools
+namespace Cubic.Trade.Tools
 {
     /// <summary>
     /// 多账户委托汇总工具

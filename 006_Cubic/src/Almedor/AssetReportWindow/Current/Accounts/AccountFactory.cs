@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Almedor.Account;
-using Almedor.AssetReportWindow.Current.Asset;
+using Cubic.Account;
+using Cubic.AssetReportWindow.Current.Asset;
 
-namespace Almedor.AssetReportWindow.Current.Accounts
+namespace Cubic.AssetReportWindow.Current.Accounts
 {
     /// <summary>
     /// Builds the view for an account from its AcctAttribute character.

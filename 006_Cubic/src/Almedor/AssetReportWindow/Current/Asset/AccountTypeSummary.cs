@@ -1,8 +1,8 @@
-using Almedor.AssetReportWindow.Core;
+using Cubic.AssetReportWindow.Core;
 using System;
 using System.Collections.Generic;
 
-namespace Almedor.AssetReportWindow.Current.Asset
+namespace Cubic.AssetReportWindow.Current.Asset
 {
 	/// <summary>
 	/// Running total for one account type; instances sort by the type's SerialNumber, so the

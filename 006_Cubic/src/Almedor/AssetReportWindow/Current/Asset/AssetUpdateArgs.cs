@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.AssetReportWindow.Current.Asset
+namespace Cubic.AssetReportWindow.Current.Asset
 {
 	/// <summary>
 	/// Carries the asset whose figures changed.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almedor.AssetReportWindow.Core;
+using Cubic.AssetReportWindow.Core;
 
-namespace Almedor.AssetReportWindow.Current.Asset
+namespace Cubic.AssetReportWindow.Current.Asset
 {
     /// <summary>
     /// Bundle of one summary header and its position tables for a report export.

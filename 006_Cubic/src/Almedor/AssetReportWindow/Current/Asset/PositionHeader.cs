@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
-namespace Almedor.AssetReportWindow.Current.Asset
+namespace Cubic.AssetReportWindow.Current.Asset
 {
     /// <summary>
     /// Ordered name/value pairs forming the account summary line of an export; items keep their

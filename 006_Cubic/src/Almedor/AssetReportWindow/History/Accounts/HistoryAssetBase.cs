@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Almedor.Account;
-using Almedor.AssetReportWindow.Core;
-using Almedor.Business;
+using Cubic.Account;
+using Cubic.AssetReportWindow.Core;
+using Cubic.Business;
 using QuadeRia.Common.Collections.ObjectModel;
 using QuadeRia.Common.Helpers;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History.Accounts
+namespace Cubic.AssetReportWindow.History.Accounts
 {
     /// <summary>
     /// 历史资产账户基类

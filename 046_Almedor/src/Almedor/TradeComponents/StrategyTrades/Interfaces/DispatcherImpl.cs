@@ -3,7 +3,7 @@ using System.Windows.Threading;
 using System.Threading;
 using StrategyTrade.Interfaces;
 
-namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
     /// <summary>
     /// Runs strategy callbacks on the thread of the given WPF dispatcher.

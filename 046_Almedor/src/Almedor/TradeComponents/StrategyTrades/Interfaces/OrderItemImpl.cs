@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
     /// <summary>
     /// Exposes a Trade.BatchOrderProxyItemInfo as an OrderItemBase. Most members read through to

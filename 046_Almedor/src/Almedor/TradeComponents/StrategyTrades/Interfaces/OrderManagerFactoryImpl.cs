@@ -1,6 +1,6 @@
 using StrategyTrade.Interfaces;
 
-namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
   /// <summary>
   /// Supplies the strategy framework with order managers backed by the batch order proxy.

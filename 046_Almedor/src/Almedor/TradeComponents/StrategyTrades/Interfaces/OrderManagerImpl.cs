@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using StrategyTrade;
 using StrategyTrade.Interfaces;
-using Almedor.Trade;
-using Almedor.Business;
-using Almedor.Quotation;
-using Almedor.Wizard;
+using Cubic.Trade;
+using Cubic.Business;
+using Cubic.Quotation;
+using Cubic.Wizard;
 using OrderPriceType = StrategyTrade.Interfaces.OrderPriceType;
 
-namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
   class OrderManagerImpl : OrderManagerBase
   {

@@ -1,7 +1,7 @@
 using StrategyTrade.Interfaces;
-using Almedor.Account.Position;
+using Cubic.Account.Position;
 
-namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
     /// <summary>
     /// Adapts one account position record to the strategy engine's PositionBase. Each constructor

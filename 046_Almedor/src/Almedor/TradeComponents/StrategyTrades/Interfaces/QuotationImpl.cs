@@ -1,9 +1,9 @@
 using System;
 using StrategyTrade;
 using StrategyTrade.Interfaces;
-using Almedor.Quotation.QuotationCenter;
+using Cubic.Quotation.QuotationCenter;
 
-namespace Almedor.TradeComponents.StrategyTrades.Interfaces
+namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
     /// <summary>
     /// Quote source for strategies; every lookup wraps the quotation centre's symbol in a new
@@ -15,7 +15,7 @@ namespace Almedor.TradeComponents.StrategyTrades.Interfaces
         {
             // The result of QuotCenter.GetSymbol is wrapped without a null check; a property read
             // on the wrapper will fail if no symbol came back for the code.
-            return new SymbolInfoImpl(Almedor.Quotation.QuotationCenter.QuotCenter.GetSymbol(serverCode));
+            return new SymbolInfoImpl(Cubic.Quotation.QuotationCenter.QuotCenter.GetSymbol(serverCode));
         }
     }
 
@@ -28,9 +28,9 @@ namespace Almedor.TradeComponents.StrategyTrades.Interfaces
         /// <summary>
         /// Set once in the constructor; all members below dereference it.
         /// </summary>
-        Almedor.Quotation.SymbolBase Symbol;
+        Cubic.Quotation.SymbolBase Symbol;
 
-        public SymbolInfoImpl(Almedor.Quotation.SymbolBase symbol)
+        public SymbolInfoImpl(Cubic.Quotation.SymbolBase symbol)
         {
             this.Symbol = symbol;
         }
@@ -259,15 +259,15 @@ namespace Almedor.TradeComponents.StrategyTrades.Interfaces
                 // so a new quotation type must be added here too.
                 switch (Symbol.SymbolType)
                 {
-                    case Almedor.Quotation.SymbolType.Stock:
+                    case Cubic.Quotation.SymbolType.Stock:
                         return SymbolType.Stock;
-                    case Almedor.Quotation.SymbolType.Futures:
+                    case Cubic.Quotation.SymbolType.Futures:
                         return SymbolType.Futures;
-                    case Almedor.Quotation.SymbolType.Option:
+                    case Cubic.Quotation.SymbolType.Option:
                         return SymbolType.Option;
-                    case Almedor.Quotation.SymbolType.FundStock:
+                    case Cubic.Quotation.SymbolType.FundStock:
                         return SymbolType.FundStock;
-                    case Almedor.Quotation.SymbolType.OptionCTP:
+                    case Cubic.Quotation.SymbolType.OptionCTP:
                         return SymbolType.OptionCTP;
                     // Any quotation type not listed above is reported to strategies as Stock
                     // instead of raising an error.

@@ -1,15 +1,15 @@
 using QuadeRia.Common;
-using Almedor.Account;
-using Almedor.Account.Position;
-using Almedor.Connection;
-using Almedor.GlobalInfo;
-using Almedor.Messages.QuotationMessageDef;
-using Almedor.Quotation;
-using Almedor.Trade.BaseBusiness.BasketTrading;
-using Almedor.Trade.Helpers;
-using Almedor.Trade.Properties;
-using Almedor.Trade.Tools;
-using Almedor.Trade.ViewInterface;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.Connection;
+using Cubic.GlobalInfo;
+using Cubic.Messages.QuotationMessageDef;
+using Cubic.Quotation;
+using Cubic.Trade.BaseBusiness.BasketTrading;
+using Cubic.Trade.Helpers;
+using Cubic.Trade.Properties;
+using Cubic.Trade.Tools;
+using Cubic.Trade.ViewInterface;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,7 +17,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Threading;
 
-namespace Almedor.Trade.BaseBusiness.ApplyRedeem
+namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 {
     /// <summary>
     /// ETF申赎`查询单 (和`Ｑ``闪嗽≡叫匈Y料Y方格Y合)
@@ -36,12 +36,12 @@ namespace Almedor.Trade.BaseBusiness.ApplyRedeem
         /// <summary>
         /// 确认窗口接口类
         /// </summary>
-        public static Almedor.Trade.ViewInterface.IBasketTradeConfirmation IBasketTradeConfirmation;
+        public static Cubic.Trade.ViewInterface.IBasketTradeConfirmation IBasketTradeConfirmation;
 
         /// <summary>
         /// 委托确认接口
         /// </summary>
-        public Almedor.Trade.ViewInterface.ITradeConfirmation ITradeConfirmation;
+        public Cubic.Trade.ViewInterface.ITradeConfirmation ITradeConfirmation;
 
         //======================================================
         // 构造
@@ -143,12 +143,12 @@ namespace Almedor.Trade.BaseBusiness.ApplyRedeem
 
         public double EstimateCashComponent { get; private set; }
 
-        public Almedor.Quotation.SymbolBase Symbol
+        public Cubic.Quotation.SymbolBase Symbol
         {
             get { return this.symbol; }
             private set { this.symbol = value; OnPropertyChanged("Symbol"); }
         }
-        private Almedor.Quotation.SymbolBase symbol;
+        private Cubic.Quotation.SymbolBase symbol;
 
         //---------------------------------------------
         // 申赎
@@ -368,7 +368,7 @@ namespace Almedor.Trade.BaseBusiness.ApplyRedeem
         // 其他
         //---------------------------------------------
 
-        private readonly Almedor.Quotation.ETFSymbol ETFSymbol;
+        private readonly Cubic.Quotation.ETFSymbol ETFSymbol;
 
         private readonly CNAcctID CNAcctID;
 
@@ -791,9 +791,9 @@ namespace Almedor.Trade.BaseBusiness.ApplyRedeem
 
             // Uses GapQty and SellOrderQty as of the last UpdateQty. A quantity change alone does
             // not reprice until the next quote arrives.
-            this.StrategyPriceB = (double)Almedor.Trade.Helpers.OrderPrice.GetStrategyPrice(
+            this.StrategyPriceB = (double)Cubic.Trade.Helpers.OrderPrice.GetStrategyPrice(
                 this.Symbol, "AT", 'B', this.GapQty, 0).Item1;
-            this.StrategyPriceS = (double)Almedor.Trade.Helpers.OrderPrice.GetStrategyPrice(
+            this.StrategyPriceS = (double)Cubic.Trade.Helpers.OrderPrice.GetStrategyPrice(
                 this.Symbol, "AT", 'S', this.SellOrderQty, 0).Item1;
         }
 
@@ -842,20 +842,20 @@ namespace Almedor.Trade.BaseBusiness.ApplyRedeem
         // 常量
         //========================================================
 
-        private static readonly Almedor.Quotation.SymbolField[] SubscribeFields = new Almedor.Quotation.SymbolField[]
+        private static readonly Cubic.Quotation.SymbolField[] SubscribeFields = new Cubic.Quotation.SymbolField[]
         {
-            Almedor.Quotation.SymbolField.PrevClosePrice,
-            Almedor.Quotation.SymbolField.Status,
-            Almedor.Quotation.SymbolField.InterestRateQuote,
-            Almedor.Quotation.SymbolField.AskPrice,
-            Almedor.Quotation.SymbolField.BidPrice,
-            Almedor.Quotation.SymbolField.AskVolume,
-            Almedor.Quotation.SymbolField.BidVolume,
-            Almedor.Quotation.SymbolField.AskImpliedPrice,
-            Almedor.Quotation.SymbolField.AskImpliedVolume,
-            Almedor.Quotation.SymbolField.BidImpliedPrice,
-            Almedor.Quotation.SymbolField.BidImpliedVolume,
-            Almedor.Quotation.SymbolField.HistoryVolatilityRate
+            Cubic.Quotation.SymbolField.PrevClosePrice,
+            Cubic.Quotation.SymbolField.Status,
+            Cubic.Quotation.SymbolField.InterestRateQuote,
+            Cubic.Quotation.SymbolField.AskPrice,
+            Cubic.Quotation.SymbolField.BidPrice,
+            Cubic.Quotation.SymbolField.AskVolume,
+            Cubic.Quotation.SymbolField.BidVolume,
+            Cubic.Quotation.SymbolField.AskImpliedPrice,
+            Cubic.Quotation.SymbolField.AskImpliedVolume,
+            Cubic.Quotation.SymbolField.BidImpliedPrice,
+            Cubic.Quotation.SymbolField.BidImpliedVolume,
+            Cubic.Quotation.SymbolField.HistoryVolatilityRate
         };
     }
 }

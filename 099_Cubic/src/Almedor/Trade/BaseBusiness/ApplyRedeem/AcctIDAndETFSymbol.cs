@@ -1,7 +1,7 @@
-using Almedor.Quotation;
+using Cubic.Quotation;
 using System;
 
-namespace Almedor.Trade.BaseBusiness.ApplyRedeem
+namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 {
     /// <summary>
     /// 存放帐套和ETF商品的信息
@@ -35,7 +35,7 @@ namespace Almedor.Trade.BaseBusiness.ApplyRedeem
 
             this._ETFsymbol = etfsymbol;
 
-            var acctId = Almedor.Trade.TradeCenter.TraCenter.GetAcctID(internalAcctId) as CNAcctID;
+            var acctId = Cubic.Trade.TradeCenter.TraCenter.GetAcctID(internalAcctId) as CNAcctID;
 
             if (acctId == null)
             {

@@ -1,17 +1,17 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Almedor.Account;
-using Almedor.Account.Position;
-using Almedor.Quotation;
-using Almedor.Quotation.ETFSymbol;
-using Almedor.Trade;
-using Almedor.Trade.Helpers;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.Quotation;
+using Cubic.Quotation.ETFSymbol;
+using Cubic.Trade;
+using Cubic.Trade.Helpers;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using DateTimeHelper = QuadeRia.Common.Helpers.DateTimeHelper;
 
-namespace Almedor.Trade.BaseBusiness.ApplyRedeem
+namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 {
     /// <summary>
     /// Thrown when a constituent cannot be turned into a basket line.

@@ -1,4 +1,4 @@
-namespace Almedor.Trade.BaseBusiness.Basket
+namespace Cubic.Trade.BaseBusiness.Basket
 {
     /// <summary>
     /// Default auto-trade settings shared through BasketGroup.AutoSet; each instance starts with

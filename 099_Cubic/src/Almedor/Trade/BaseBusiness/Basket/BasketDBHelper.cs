@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using BLToolkit.Data.Linq;
 using QuadeRia.Common.Database;
-using Almedor.GlobalInfo;
+using Cubic.GlobalInfo;
 using BLToolkit.Data;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.Trade.BaseBusiness.Basket
+namespace Cubic.Trade.BaseBusiness.Basket
 {
     internal static class BasketDBHelper
     {

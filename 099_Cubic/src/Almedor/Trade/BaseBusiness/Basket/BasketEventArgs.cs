@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.Trade.BaseBusiness.Basket
+namespace Cubic.Trade.BaseBusiness.Basket
 {
     /// <summary>
     /// Event data carrying the basket tab that the event concerns.

@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
-using Almedor.Quotation;
-using Almedor.Trade.ViewInterface;
-using Almedor.Trade.BaseBusiness.Basket;
+using Cubic.Quotation;
+using Cubic.Trade.ViewInterface;
+using Cubic.Trade.BaseBusiness.Basket;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Almedor.GlobalInfo;
-using Almedor.Connection;
+using Cubic.GlobalInfo;
+using Cubic.Connection;
 
-namespace Almedor.Trade.BaseBusiness.Basket
+namespace Cubic.Trade.BaseBusiness.Basket
 {
     /// <summary>
     /// 篮子管理类

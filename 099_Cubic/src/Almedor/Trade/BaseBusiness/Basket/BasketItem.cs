@@ -1,12 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Almedor.Account.Position;
+using Cubic.Account.Position;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.Trade.BaseBusiness.Basket
+namespace Cubic.Trade.BaseBusiness.Basket
 {
     /// <summary>
     /// 代表篮子内一个标的的指令条目。

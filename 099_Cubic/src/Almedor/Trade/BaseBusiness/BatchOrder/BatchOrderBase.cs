@@ -1,14 +1,14 @@
 using BLToolkit.Reflection;
-using Almedor.Account;
-using Almedor.Connection;
-using Almedor.GlobalInfo;
-using Almedor.Quotation;
+using Cubic.Account;
+using Cubic.Connection;
+using Cubic.GlobalInfo;
+using Cubic.Quotation;
 using QuadeRia.Common;
 using QuadeRia.Common.Extensions;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Models;
-using Almedor.Trade.BaseBusiness.BatchOrder.GroupOrder;
-using Almedor.Trade.BaseBusiness.Common;
+using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
+using Cubic.Trade.BaseBusiness.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Threading;
 
-namespace Almedor.Trade.BaseBusiness.BatchOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder
 {
     public class BatchOrderBase<T> : TradeAccountBase, IDisposable
         where T : BatchOrderItem, new()

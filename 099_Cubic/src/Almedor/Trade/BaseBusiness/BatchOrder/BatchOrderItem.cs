@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeRia.Common.Helpers;
-using Almedor.Account;
-using Almedor.GlobalInfo;
-using Almedor.GlobalInfo.Helpers;
-using Almedor.GlobalInfo.Models;
-using Almedor.Quotation;
-using Almedor.Trade.BaseBusiness.BatchOrder.GroupOrder;
+using Cubic.Account;
+using Cubic.GlobalInfo;
+using Cubic.GlobalInfo.Helpers;
+using Cubic.GlobalInfo.Models;
+using Cubic.Quotation;
+using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
 using Protocol;
-namespace Almedor.Trade.BaseBusiness.BatchOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder
 {
     /// <summary>
     /// 合并交易

@@ -1,13 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Almedor.GlobalInfo;
-using Almedor.Trade.BaseBusiness.BatchOrder.GroupOrder;
+using Cubic.GlobalInfo;
+using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
 using Messages;
 using Protocol;
 using System.Linq;
 
-namespace Almedor.Trade.BaseBusiness.BatchOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder
 {
     /// <summary>
     /// 合单交易管理器
@@ -15,11 +15,11 @@ namespace Almedor.Trade.BaseBusiness.BatchOrder
     /// <typeparam name="W"></typeparam>
     /// <typeparam name="T"></typeparam>
     public class BatchOrderManager<W, T> : TradeAccountBase
-        where W : Almedor.Trade.BaseBusiness.BatchOrder.BatchOrderBase<T>
+        where W : Cubic.Trade.BaseBusiness.BatchOrder.BatchOrderBase<T>
         where T : BatchOrderItem, new()
     {
 
-        protected Almedor.Trade.BaseBusiness.BatchOrder.GroupOrder.BatchOrderConfig batchOrderConfig;
+        protected Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder.BatchOrderConfig batchOrderConfig;
 
         protected bool IsInitialized;
 

@@ -1,4 +1,4 @@
-namespace Almedor.Trade.BaseBusiness.BatchOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder
 {
     /// <summary>
     /// 全日交易状态

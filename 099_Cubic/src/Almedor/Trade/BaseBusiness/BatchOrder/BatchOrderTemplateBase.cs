@@ -3,17 +3,17 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common;
-using Almedor.Connection;
+using Cubic.Connection;
 using QuadeRia.Common.Helpers;
-using Almedor.Messages.Enums;
-using Almedor.Account;
-using Almedor.Account.Position;
-using Almedor.Messages;
+using Cubic.Messages.Enums;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.Messages;
 using System.Collections;
 
-namespace Almedor.Trade.BaseBusiness.BatchOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder
 {
     /// <summary>
     /// 批量下单模板
@@ -375,7 +375,7 @@ namespace Almedor.Trade.BaseBusiness.BatchOrder
                 }
             }
             // Called even on an empty list; any splitting happens in place on the returned list.
-            Almedor.Trade.OrderInput.TrySplitOrder(orderItems);
+            Cubic.Trade.OrderInput.TrySplitOrder(orderItems);
             return orderItems;
         }
 

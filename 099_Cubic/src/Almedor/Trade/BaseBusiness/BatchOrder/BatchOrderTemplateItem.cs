@@ -1,14 +1,14 @@
 using System;
 using System.Linq;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common;
-using Almedor.Connection;
+using Cubic.Connection;
 using QuadeRia.Common.Helpers;
-using Almedor.Messages.Enums;
-using Almedor.Account;
+using Cubic.Messages.Enums;
+using Cubic.Account;
  
 
-namespace Almedor.Trade.BaseBusiness.BatchOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder
 {
     /// <summary>
     /// 批量下单模板单项
@@ -60,7 +60,7 @@ namespace Almedor.Trade.BaseBusiness.BatchOrder
             }
             // Returns the price and the amount for the current quantity; the final argument is
             // always passed as 0.
-            var priceInfo = Almedor.Trade.OrderPrice.GetStrategyPrice(this.Symbol, PriceStrategy, this.BSType, this.OrderQty, 0);
+            var priceInfo = Cubic.Trade.OrderPrice.GetStrategyPrice(this.Symbol, PriceStrategy, this.BSType, this.OrderQty, 0);
             this.OrderPrice = (double)priceInfo.Item1;
             this.OrderAmt = (double)priceInfo.Item2;
         }

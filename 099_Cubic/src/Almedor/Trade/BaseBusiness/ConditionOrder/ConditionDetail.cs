@@ -1,4 +1,4 @@
-namespace Almedor.Trade.BaseBusiness.ConditionOrder
+namespace Cubic.Trade.BaseBusiness.ConditionOrder
 {
     /// <summary>
     /// Describes one clause of a condition. A PropertyName of "Time" marks the condition as

@@ -1,7 +1,7 @@
 using System;
-using Almedor.Trade.ViewInterface;
+using Cubic.Trade.ViewInterface;
 
-namespace Almedor.Trade.BaseBusiness.ConditionOrder
+namespace Cubic.Trade.BaseBusiness.ConditionOrder
 {
    /// <summary>
    /// Event data raised after a triggered condition has been handled, giving the condition code,

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Almedor.Quotation;
+using Cubic.Quotation;
 
-namespace Almedor.Trade.BaseBusiness.ConditionOrder
+namespace Cubic.Trade.BaseBusiness.ConditionOrder
 {
     /// <summary>
     /// One conditional order: a compiled formula over one or two symbols plus the order to place

@@ -7,13 +7,13 @@ using System.CodeDom.Compiler;
 using Microsoft.CSharp;
 using System.Reflection;
 using System.Threading;
-using Almedor.Quotation;
+using Cubic.Quotation;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Almedor.Trade.ViewInterface;
+using Cubic.Trade.ViewInterface;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.Trade.BaseBusiness.ConditionOrder
+namespace Cubic.Trade.BaseBusiness.ConditionOrder
 {
     /// <summary>
     /// Keeps the conditional orders, subscribes to quotes for their symbols and sends an order when
@@ -314,7 +314,7 @@ namespace Almedor.Trade.BaseBusiness.ConditionOrder
                         {
                             // The order is placed on a pool thread with a 10000 timeout value so
                             // the caller is not blocked.
-                            TradeCenter.TraCenter.Order(realinput, (Almedor.Connection.Timeout)10000);
+                            TradeCenter.TraCenter.Order(realinput, (Cubic.Connection.Timeout)10000);
                         }
                         catch (Exception ex)
                         {
@@ -328,7 +328,7 @@ namespace Almedor.Trade.BaseBusiness.ConditionOrder
                     {
                         try
                         {
-                            TradeCenter.TraCenter.Order(realinput, (Almedor.Connection.Timeout)10000);
+                            TradeCenter.TraCenter.Order(realinput, (Cubic.Connection.Timeout)10000);
                         }
                         catch (Exception ex)
                         {
@@ -515,8 +515,8 @@ namespace Almedor.Trade.BaseBusiness.ConditionOrder
         private string GenerateCodeBlocks(string formula)
         {
             string s = "using System;"
-                       + "using Almedor.Trade;"
-                       + "using Almedor.Quotation;"
+                       + "using Cubic.Trade;"
+                       + "using Cubic.Quotation;"
                        + "using QuadeRia.Common.Helpers;"
                        + "using QuadeRia.Common.Utils;"
                        + @"namespace Temp

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Almedor.AssetReportWindow.Current.Position;
+using Cubic.AssetReportWindow.Current.Position;
 
-namespace Almedor.AssetReportWindow.Current.Accounts.Option
+namespace Cubic.AssetReportWindow.Current.Accounts.Option
 {
     /// <summary>
     /// Option position summary; adds up today's open and close fees across every record of the

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Almedor.Account;
-using Almedor.Account.Position;
-using Almedor.AssetReportWindow.Current.Asset;
-using Almedor.AssetReportWindow.Core;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.AssetReportWindow.Current.Asset;
+using Cubic.AssetReportWindow.Core;
 
-namespace Almedor.AssetReportWindow.Current.Accounts.Stock
+namespace Cubic.AssetReportWindow.Current.Accounts.Stock
 {
     /// <summary>
     /// Stock account view; holds a single SPosition and mirrors the account figures into properties

@@ -1,9 +1,9 @@
 using System.Linq;
-using Almedor.Account.Position;
-using Almedor.AssetReportWindow.Core;
-using Almedor.AssetReportWindow.Current.Position;
+using Cubic.Account.Position;
+using Cubic.AssetReportWindow.Core;
+using Cubic.AssetReportWindow.Current.Position;
 
-namespace Almedor.AssetReportWindow.Current.Accounts.Stock
+namespace Cubic.AssetReportWindow.Current.Accounts.Stock
 {
     /// <summary>
     /// Stock position; holds the SRecord rows and exports them as a table.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Almedor.AssetReportWindow.Current.Position;
+using Cubic.AssetReportWindow.Current.Position;
 
-namespace Almedor.AssetReportWindow.Current.Accounts.Stock
+namespace Cubic.AssetReportWindow.Current.Accounts.Stock
 {
     /// <summary>
     /// Stock positions keep no totals; Refresh deliberately does nothing.

@@ -1,10 +1,10 @@
-using Almedor.Account.Position;
-using Almedor.AssetReportWindow.Current.Asset;
-using Almedor.AssetReportWindow.Current.Position;
-using Almedor.Business;
-using Almedor.Quotation;
+using Cubic.Account.Position;
+using Cubic.AssetReportWindow.Current.Asset;
+using Cubic.AssetReportWindow.Current.Position;
+using Cubic.Business;
+using Cubic.Quotation;
 
-namespace Almedor.AssetReportWindow.Current.Accounts.Stock
+namespace Cubic.AssetReportWindow.Current.Accounts.Stock
 {
     /// <summary>
     /// View model over one stock position record; amounts are taken from each source field's

@@ -1,10 +1,10 @@
 using System;
-using Almedor.Account;
-using Almedor.AssetReportWindow.Core;
+using Cubic.Account;
+using Cubic.AssetReportWindow.Core;
 using QuadeRia.Common.Helpers;
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History.Accounts.Credit
+namespace Cubic.AssetReportWindow.History.Accounts.Credit
 {
     /// <summary>
     /// 信用账户

@@ -1,6 +1,6 @@
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History.Accounts.Credit
+namespace Cubic.AssetReportWindow.History.Accounts.Credit
 {
     /// <summary>
     /// 信用账户历史资产信息

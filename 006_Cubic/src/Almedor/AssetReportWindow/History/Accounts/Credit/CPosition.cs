@@ -1,11 +1,11 @@
 using System;
-using Almedor.AssetReportWindow.Core;
-using Almedor.AssetReportWindow.History.Quotation;
-using Almedor.GlobalInfo;
+using Cubic.AssetReportWindow.Core;
+using Cubic.AssetReportWindow.History.Quotation;
+using Cubic.GlobalInfo;
 using QuadeRia.Common.Helpers;
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History.Accounts.Credit
+namespace Cubic.AssetReportWindow.History.Accounts.Credit
 {
     /// <summary>
     /// 信用账户持仓

@@ -1,6 +1,6 @@
 using System;
 
-namespace Almedor.AssetReportWindow.History.Accounts.Credit
+namespace Cubic.AssetReportWindow.History.Accounts.Credit
 {
     /// <summary>
     /// 信用账户持仓记录

@@ -1,10 +1,10 @@
 using System;
-using Almedor.Account;
-using Almedor.AssetReportWindow.Core;
+using Cubic.Account;
+using Cubic.AssetReportWindow.Core;
 using Protocol;
 using QuadeRia.Common.Helpers;
 
-namespace Almedor.AssetReportWindow.History.Accounts.Future
+namespace Cubic.AssetReportWindow.History.Accounts.Future
 {
     /// <summary>
     /// Futures account: the daily summaries include the margin in use, and the holdings come from

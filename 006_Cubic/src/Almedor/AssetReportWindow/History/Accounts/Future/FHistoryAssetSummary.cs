@@ -1,6 +1,6 @@
 using Protocol;
 
-namespace Almedor.AssetReportWindow.History.Accounts.Future
+namespace Cubic.AssetReportWindow.History.Accounts.Future
 {
     internal sealed class FHistoryAssetSummary : HistoryAssetSummary
     {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using QuadeRia.Common.Utils;
 
-namespace Almedor.Trade.BaseBusiness.BatchOrder.GroupOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder
 {
     /// <summary>
     /// Per-product settings where S, F, C and O prefix each side; price strategies default to "AT"

@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using System.Runtime.CompilerServices;
-using Almedor.Messages.WebServices;
-using Almedor.Messages.Enums;
-using Almedor.Account;
+using Cubic.Messages.WebServices;
+using Cubic.Messages.Enums;
+using Cubic.Account;
 using QuadeRia.Common.Helpers;
-using Almedor.Quotation;
+using Cubic.Quotation;
  
 
-namespace Almedor.Trade.BaseBusiness.BatchOrder.GroupOrder
+namespace Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder
 {
     /// <summary>
     /// 组合批量下单
