@@ -98,7 +98,7 @@ namespace Cubic.RAClient
                                         }
 
 
-                                        var pwd = string.Equals(oldPassword, this.Password) ? this.EncryptPassword : EncryptManager.GetEncryptUtil(EncryptAlgorithms.SHA1).Encrypt(this.Password);
+                                        var pwd = string.Equals(oldPassword, this.Password) ? this.EncryptPassword : EncryptManager.GetEncryptUtil(EncryptAlgorithms.SHA).Encrypt(this.Password);
                                         var ques = new QRYLoginRegisterREQ();
                                         ques.SetValue(FieldNumbers.LoginID, this.LoginId.Trim());
                                         ques.SetValue(FieldNumbers.LoginPwd, pwd);

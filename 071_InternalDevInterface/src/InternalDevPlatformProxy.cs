@@ -14,12 +14,12 @@ namespace InternalDevInterface
         }
 
         /// <summary>
-        /// Each use of the proxy checks its caller again at InternalDevelopment_1, the same level
+        /// Each use of the proxy checks its caller again at InternalDev, the same level
         /// required when it was handed out.
         /// </summary>
         protected override DM.Developer AccessValidation(Assembly ass)
         {
-            return DM.DeveloperManager.AccessValidation(ass, DM.DeveloperLevel.InternalDevelopment_1);
+            return DM.DeveloperManager.AccessValidation(ass, DM.DeveloperLevel.InternalDev);
         }
     }
 
@@ -32,7 +32,7 @@ namespace InternalDevInterface
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static InternalDevPlatformProxy GetProxyInstance(string productid)
         {
-            var dev = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DM.DeveloperLevel.InternalDevelopment_1);
+            var dev = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DM.DeveloperLevel.InternalDev);
 
             return PlatformProxyProvider.GetProxyInstance<InternalDevPlatformProxy>(dev, productid, InternalDevPlatformProxyCreater);
         }

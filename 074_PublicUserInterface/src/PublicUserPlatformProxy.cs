@@ -1,4 +1,3 @@
-using DM = RWDeveloperManager;
 using ClientPlatformInterfaceBase;
 using System.Reflection;
 
@@ -15,7 +14,7 @@ namespace PublicUserInterface
         /// </summary>
         protected override DM.Developer AccessValidation(Assembly ass)
         {
-            return DM.DeveloperManager.AccessValidation(ass, default(DM.DeveloperLevel));
+            return DM.DeveloperManager.AccessValidation(ass, DM.DeveloperLevel.PublicUser);
         }
     }
 }

@@ -1,4 +1,3 @@
-using DM = RWDeveloperManager;
 using ClientPlatformInterfaceBase;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -15,8 +14,8 @@ namespace PublicUserInterface
         public static PublicUserPlatformProxy GetProxyInstance(string productid)
         {
             // The check covers the assembly that called this method, at level
-            // default(DM.DeveloperLevel).
-            DM.Developer IDatusessKey = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), default(DM.DeveloperLevel));
+            // DM.DeveloperLevel.PublicUser.
+            DM.Developer IDatusessKey = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DM.DeveloperLevel.PublicUser);
 
 
 

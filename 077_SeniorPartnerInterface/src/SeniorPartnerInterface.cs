@@ -2,7 +2,6 @@ using System.Net.Sockets;
 
 using System.Runtime.CompilerServices;
 using System.Reflection;
-using DM = RWDeveloperManager;
 using ClientPlatformInterfaceBase;
 namespace SeniorPartnerInterface
 {
@@ -19,12 +18,12 @@ namespace SeniorPartnerInterface
 
 
         /// <summary>
-        /// Every proxy requires the Applicant level, the same level the provider checks before
+        /// Every proxy requires the SeniorPartner level, the same level the provider checks before
         /// creating one.
         /// </summary>
         protected override DM.Developer AccessValidation(Assembly ass)
         {
-            return DM.DeveloperManager.AccessValidation(ass, DM.DeveloperLevel.Applicant);
+            return DM.DeveloperManager.AccessValidation(ass, DM.DeveloperLevel.SeniorPartner);
         }
     }
 
@@ -38,7 +37,7 @@ namespace SeniorPartnerInterface
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SeniorPartnerPlatformProxy GetProxyInstance(string productid)
         {
-            DM.Developer developer = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DM.DeveloperLevel.Applicant);
+            DM.Developer developer = DM.DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DM.DeveloperLevel.SeniorPartner);
 
 
             return PlatformProxyProvider.GetProxyInstance(developer, productid, SeniorPartnerPlatformProxyCreater);

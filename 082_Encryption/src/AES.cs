@@ -7,12 +7,12 @@ namespace Encryption
 {
     /// <summary>
     /// AES 加密算法调用类
-    /// 默认使用内置的密钥 EncryptKey 和向量 EncryptIV
+    /// 默认使用配置（appSettings）中的密钥 EncryptKey 和内置的向量 EncryptIV
     /// 如需要自定义密钥请调用绑定了密钥的构造函数
     /// </summary>
     public class AES : IEncryptUtil
     {
-        private static byte[] EncryptKey = Convert.FromBase64String("<AES_KEY_BASE64>");
+        private static byte[] EncryptKey = EncryptManager.GetDefaultKey("AES_KEY_BASE64");
 
         private static byte[] EncryptIV = Convert.FromBase64String("5IjGHGqTqHuaff4prjyMGg==");
 
@@ -22,7 +22,7 @@ namespace Encryption
         
         public AES()
         {
-            this.Key = EncryptKey;
+            this.Key = EncryptKey ?? throw new InvalidOperationException("未配置默认AES密钥：appSettings 中缺少 AES_KEY_BASE64");
             this.IV = EncryptIV;
         }
 

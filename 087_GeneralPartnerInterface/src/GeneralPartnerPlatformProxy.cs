@@ -2,8 +2,8 @@ namespace GeneralPartnerInterface
 {
     using ClientPlatformInterfaceBase;
     using System.Reflection;
-    using DeveloperInfo = RWDeveloperManager.Developer;
-    using DM = RWDeveloperManager.DeveloperManager;
+    using DeveloperInfo = DM.Developer;
+    using DM = DM.DeveloperManager;
 
     /// <summary>
     /// General Partner平台代理
@@ -29,7 +29,7 @@ namespace GeneralPartnerInterface
         {
             // Repeats the Official-level check at use time against the assembly passed in, so a
             // proxy handed on to other code still checks whoever is calling it.
-            return DM.AccessValidation(ass, RWDeveloperManager.DeveloperLevel.Official);
+            return DM.AccessValidation(ass, global::DM.DeveloperLevel.GeneralPartner);
         }
     }
 }

@@ -3,7 +3,7 @@ namespace GeneralPartnerInterface
     using ClientPlatformInterfaceBase;
     using System.Reflection;
     using System.Runtime.CompilerServices;
-    using DM = RWDeveloperManager.DeveloperManager;
+    using DM = DM.DeveloperManager;
 
     /// <summary>
     /// 平台代理<see cref="GeneralPartnerPlatformProxy"/>
@@ -25,7 +25,7 @@ namespace GeneralPartnerInterface
             // Assembly.GetCallingAssembly reports the caller of this method only if the method is
             // not inlined into that caller, which is why NoInlining is set; the caller must be an
             // Official-level developer.
-            var dev = DM.AccessValidation(Assembly.GetCallingAssembly(), RWDeveloperManager.DeveloperLevel.Official);
+            var dev = DM.AccessValidation(Assembly.GetCallingAssembly(), global::DM.DeveloperLevel.GeneralPartner);
             // The validated developer and product id go to the shared provider, which calls the
             // factory below when it needs a new proxy for that key.
             return PlatformProxyProvider.GetProxyInstance<GeneralPartnerPlatformProxy>(dev, productid, GeneralPartnerPlatformProxyCreater);

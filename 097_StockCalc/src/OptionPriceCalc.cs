@@ -85,7 +85,7 @@ namespace StockCalc
             QLNet.Handle<QLNet.YieldTermStructure> flatTermStructure = new QLNet.Handle<QLNet.YieldTermStructure>(new QLNet.FlatForward(maturityDate, riskFreeRate, dayCounter));
             QLNet.Handle<QLNet.YieldTermStructure> flatDividendTS = new QLNet.Handle<QLNet.YieldTermStructure>(new QLNet.FlatForward(maturityDate, dividendYield, dayCounter));
             QLNet.Handle<QLNet.BlackVolTermStructure> flatVolTS = new QLNet.Handle<QLNet.BlackVolTermStructure>(new QLNet.BlackConstantVol(maturityDate, calendar, hisVolatility, dayCounter));
-            QLNet.StrikedTypePayoff payoff = new QLNet.PlainVanillaPayoff(optionType, strike);
+            QLNet.StrikedTypePayoff payoff = new QLNet.PlainVanillaPayoff((QLNet.Option.Type)optionType, strike);
             QLNet.BlackScholesMertonProcess bsmProcess = new QLNet.BlackScholesMertonProcess(underlyingH, flatDividendTS, flatTermStructure, flatVolTS);
             VanillaOption european = new VanillaOption(payoff, exercise);
 
@@ -204,11 +204,11 @@ namespace StockCalc
 
             if (calcExecPnl <= 0)
             {
-                currentPnl = (bstype == BSType.B ? -newprice : newprice);
+                currentPnl = (bstype == BSType.Buy ? -newprice : newprice);
             }
             else
             {
-                currentPnl = (bstype == BSType.B ? calcExecPnl - newprice : newprice - calcExecPnl);
+                currentPnl = (bstype == BSType.Buy ? calcExecPnl - newprice : newprice - calcExecPnl);
             }
 
             // Scales the per-unit result by the quantity and the contract multiplier.

@@ -216,11 +216,11 @@ namespace StockCalc
         /// <param name="y">标的变化率数列</param>
         public static double BetaCoefficient(IList<double> x, IList<double> y)
         {
-            // The code divides by the variance of y, not of x; a y with zero variance gives 0.
-            double variancey = Variance(y);
+            // Divides by the variance of the market x; an x with zero variance gives 0.
+            double variancex = Variance(x);
 
-            if (variancey != 0)
-                return Covariance(x, y) / variancey;
+            if (variancex != 0)
+                return Covariance(x, y) / variancex;
 
             return 0;
         }

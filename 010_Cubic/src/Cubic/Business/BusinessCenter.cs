@@ -30,7 +30,7 @@ namespace Cubic.Business
         /// </summary>
         public static void OnQuit()
         {
-            DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DeveloperLevel.Developer);
+            DeveloperManager.AccessValidation(Assembly.GetCallingAssembly(), DeveloperLevel.InternalDev);
 
             if (QuitEvent != null)
             {

@@ -187,7 +187,7 @@ namespace Cubic.Server
             }
 
             if (!Cubic.Connection.ConnectionCenter.ConnCenter.VerifyLoginUser(request.LoginID,
-                Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.Md5).Encrypt(request.LoginPwd)))
+                Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.MD5).Encrypt(request.LoginPwd)))
             {
                 response.ErrorMessage = ErrorMessages.InvalidUser.Clone();
                 SendbackResponse(session, request.RequestID, response);
