@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 
-using Mgmt.Fault;
 using Mgmt.Models;
 using System.ServiceModel;
 

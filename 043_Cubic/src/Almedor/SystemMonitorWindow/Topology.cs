@@ -19,7 +19,6 @@ using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using Cubic.Wizard;
-using Mgmt.Fault;
 using Mgmt.Models;
 using Mgmt.Utilities;
 using TWaver;
