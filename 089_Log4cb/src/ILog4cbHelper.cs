@@ -7,10 +7,6 @@ namespace Log4cb
     /// </summary>
     public interface ILog4cbHelper : IDisposable
     {
-        string LogName { get; }
-
-        void LogMsg(string format, params object[] args);
-
         void LogDebugMsg(string format, params object[] args);
         void LogDebugMsg(Log4cbType type, string format, params object[] args);
         void LogDebugMsg(Log4cbType type, Exception ex, string format, params object[] args);

@@ -16,14 +16,9 @@ namespace Log4cb
 
         public Log4cbHelper(string name, BuiltInModules? module)
         {
-            LogName = name;
             this.module = module.HasValue ? module.Value.ToString() : name;
             path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", name + ".log");
         }
-
-        public string LogName { get; private set; }
-
-        public void LogMsg(string format, params object[] args) { Write(LogLevel.Always, null, null, format, args); }
 
         public void LogDebugMsg(string format, params object[] args) { Write(LogLevel.Debug, null, null, format, args); }
         public void LogDebugMsg(Log4cbType type, string format, params object[] args) { Write(LogLevel.Debug, type, null, format, args); }

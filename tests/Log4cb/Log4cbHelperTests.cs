@@ -19,17 +19,15 @@ namespace Cubic.Tests.Log4cb
                 log.LogInfoMsg(Log4cbType.CONN, "i{0}", 2);
                 log.LogWarnMsg("w {x}");
                 log.LogErrMsg(new InvalidOperationException("boom"), "e{0}", 4);
-                log.LogMsg("always");
             }
             var lines = File.ReadAllLines(path).Where(l => l.Contains(" [Communication]")).ToArray();
             File.Delete(path);
 
-            Assert.Equal(5, lines.Length);
+            Assert.Equal(4, lines.Length);
             Assert.EndsWith("[Debug] [Communication] d1", lines[0]);
             Assert.EndsWith("[Info] [Communication] [CONN] i2", lines[1]);
             Assert.EndsWith("[Warn] [Communication] w {x}", lines[2]);
             Assert.EndsWith("[Error] [Communication] e4", lines[3]);
-            Assert.EndsWith("[Always] [Communication] always", lines[4]);
             Assert.True(DateTime.TryParse(lines[0].Substring(0, 23), out _));
         }
     }
