@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Cubic.AssetReportWindow.Core;
 using Cubic.AssetReportWindow.Components;
 using Cubic.Wizard;
-using QuadeRia.Controls.InputComboBox;
+using static QuadeRia.Controls.InputComboBox;
 using Cubic.AssetReportWindow.History.Quotation;
 using Cubic.GlobalInfo;
 using Cubic.CommonComponents;

@@ -9,7 +9,7 @@ using Cubic.CommonComponents;
 using Cubic.GlobalInfo;
 using Cubic.Wizard;
 
-using QuadeRia.Controls.InputComboBox;
+using static QuadeRia.Controls.InputComboBox;
 using QuadeRia.Common.Helpers;
 
 namespace Cubic.AssetReportWindow.Controls
