@@ -138,12 +138,16 @@ namespace QuadeRia.Controls
                 {
                     IsDropDownOpen = !Items.IsEmpty;
                 }
-                // Refilling the list may clear the selection and with it the typed text.
+                // Refilling the list may clear the selection and with it the typed text; opening the
+                // list may select the text, so the caret goes back after the typed text.
                 if (Text != text)
                 {
                     _selecting = true;
                     Text = text;
                     _selecting = false;
+                }
+                if (operation == OperationType.输入)
+                {
                     CaretIndex = text == null ? 0 : text.Length;
                 }
             }
