@@ -7,6 +7,8 @@ namespace BLToolkit.DataAccess
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
     public class TableNameAttribute : Attribute
     {
+        public TableNameAttribute() { }
+        public TableNameAttribute(string name) { Name = name; }
         public string Name { get; set; }
     }
 
