@@ -54,6 +54,7 @@ namespace BLToolkit.Data
 
         public DbManager SetCommand(string commandText, params IDbDataParameter[] commandParameters)
         {
+            Command?.Dispose();
             Command = Open().CreateCommand();
             Command.Transaction = Transaction;
             Command.CommandText = commandText;
@@ -190,7 +191,9 @@ namespace BLToolkit.Data
 
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing) Connection.Dispose();
+            if (!disposing) return;
+            Command?.Dispose();
+            Connection.Dispose();
         }
     }
 

@@ -26,7 +26,7 @@ namespace BLToolkit.Data.Linq
 
         public static int Delete<T>(this IQueryable<T> source)
         {
-            var b = SqlBuilder.Where(source.Expression, new List<string>(), out var where);
+            var b = SqlBuilder.Where(source.Expression, out var where);
             return Db(source).Execute("DELETE FROM [" + b.Map.Table + "]" + where, b.Args);
         }
 
@@ -37,7 +37,7 @@ namespace BLToolkit.Data.Linq
 
         public static int Update<T>(this IQueryable<T> source, Expression<Func<T, T>> setter)
         {
-            var b = SqlBuilder.Where(source.Expression, new List<string>(), out var where);
+            var b = SqlBuilder.Where(source.Expression, out var where);
             var sets = b.Assignments(setter).Select(a => a.Key + " = " + a.Value);
             return Db(source).Execute("UPDATE [" + b.Map.Table + "] SET " + string.Join(", ", sets) + where, b.Args);
         }
@@ -56,7 +56,7 @@ namespace BLToolkit.Data.Linq
         public static int Update<T>(this IUpdatable<T> source)
         {
             var u = (Updatable<T>)source;
-            var b = SqlBuilder.Where(u.Query.Expression, new List<string>(), out var where);
+            var b = SqlBuilder.Where(u.Query.Expression, out var where);
             var sets = u.Sets.Select(s => b.Column(((MemberExpression)s.Key.Body).Member.Name) + " = " + b.Param(s.Value));
             return Db(u.Query).Execute("UPDATE [" + b.Map.Table + "] SET " + string.Join(", ", sets) + where, b.Args);
         }

@@ -34,53 +34,59 @@ namespace BLToolkit.Data.Linq
             return new SqlBuilder(ObjectMap.Get(typeof(T)));
         }
 
-        public static bool CanSay(MethodCallExpression call)
-        {
-            try
-            {
-                var b = new SqlBuilder(ObjectMap.Get(call.Method.GetGenericArguments()[0]));
-                return call.Method.Name == "Where" ? b.Sql(call.Arguments[1]) != null : b.OrderKey(call) != null;
-            }
-            catch (NotSupportedException)
-            {
-                return false;
-            }
-        }
-
-        /// <summary>SELECT for a table with Where/OrderBy calls over it.</summary>
-        public static string Select(Expression query, out Type elementType, out List<object> args)
+        /// <summary>
+        /// SELECT for the table under a query and the Where/OrderBy calls next to it that SQL can
+        /// say; sqlPart is the last of those calls (the table itself when there is none).
+        /// </summary>
+        public static string Select(Expression query, out Expression sqlPart, out List<object> args)
         {
             var orders = new List<string>();
-            var b = Where(query, orders, out var where);
-            elementType = query.Type.GetGenericArguments()[0];
+            var b = Build(query, true, orders, out sqlPart, out var where);
             args = b.Args;
             return "SELECT * FROM [" + b.Map.Table + "]" + where + (orders.Count > 0 ? " ORDER BY " + string.Join(", ", orders) : "");
         }
 
         /// <summary>The builder of a query's table, with its " WHERE ..." (empty for none).</summary>
-        public static SqlBuilder Where(Expression query, List<string> orders, out string where)
+        public static SqlBuilder Where(Expression query, out string where)
+        {
+            return Build(query, false, new List<string>(), out var sqlPart, out where);
+        }
+
+        private static SqlBuilder Build(Expression query, bool partial, List<string> orders, out Expression sqlPart, out string where)
         {
             var calls = new List<MethodCallExpression>();
-            while (query is MethodCallExpression call)
+            while (query is MethodCallExpression call && call.Method.DeclaringType == typeof(Queryable))
             {
                 calls.Insert(0, call);
                 query = call.Arguments[0];
             }
             var b = new SqlBuilder(ObjectMap.Get(query.Type.GetGenericArguments()[0]));
             var conditions = new List<string>();
-            int group = 0;
+            int group = 0, argCount = 0;
+            sqlPart = query;
             foreach (var call in calls)
             {
-                if (call.Method.Name == "Where")
-                    conditions.Add("(" + b.Sql(call.Arguments[1]) + ")");
-                else if (call.Method.Name.StartsWith("ThenBy"))
-                    orders.Insert(group++, b.OrderKey(call));
-                else
+                try
                 {
-                    // A later OrderBy sorts first; the keys before it stay as ties' order.
-                    orders.Insert(0, b.OrderKey(call));
-                    group = 1;
+                    if (call.Method.Name == "Where")
+                        conditions.Add("(" + b.Sql(call.Arguments[1]) + ")");
+                    else if (call.Method.Name.StartsWith("ThenBy"))
+                        orders.Insert(group++, b.OrderKey(call));
+                    else
+                    {
+                        // A later OrderBy sorts first; the keys before it order its ties.
+                        orders.Insert(0, b.OrderKey(call));
+                        group = 1;
+                    }
                 }
+                catch (NotSupportedException)
+                {
+                    if (!partial) throw;
+                    b.Args.RemoveRange(argCount, b.Args.Count - argCount);
+                    break;
+                }
+                sqlPart = call;
+                argCount = b.Args.Count;
             }
             where = conditions.Count > 0 ? " WHERE " + string.Join(" AND ", conditions) : "";
             return b;
@@ -88,8 +94,8 @@ namespace BLToolkit.Data.Linq
 
         private string OrderKey(MethodCallExpression call)
         {
-            if (!call.Method.Name.StartsWith("OrderBy") && !call.Method.Name.StartsWith("ThenBy")) throw new NotSupportedException(call.Method.Name);
-            var key = (MemberExpression)((LambdaExpression)Unquote(call.Arguments[1])).Body;
+            if (!call.Method.Name.StartsWith("OrderBy") && !call.Method.Name.StartsWith("ThenBy") || call.Arguments.Count != 2) throw new NotSupportedException(call.Method.Name);
+            if (!(((LambdaExpression)Unquote(call.Arguments[1])).Body is MemberExpression key)) throw new NotSupportedException(call.ToString());
             return Column(key.Member.Name) + (call.Method.Name.EndsWith("Descending") ? " DESC" : "");
         }
 

@@ -67,8 +67,8 @@ namespace BLToolkit.Data.Linq
         /// <summary>Reads the rows of the SQL part, puts them in its place and runs the rest in memory.</summary>
         public TResult Execute<TResult>(Expression expression)
         {
-            var sqlPart = SqlPart(expression);
-            var select = SqlBuilder.Select(sqlPart, out var elementType, out var args);
+            var select = SqlBuilder.Select(expression, out var sqlPart, out var args);
+            var elementType = sqlPart.Type.GetGenericArguments()[0];
             var rows = (IEnumerable)typeof(DbManager).GetMethod("ExecuteList").MakeGenericMethod(elementType)
                 .Invoke(DbManager.SetCommand(select, DbManager.Parameters(args)), null);
             var local = Activator.CreateInstance(typeof(EnumerableQuery<>).MakeGenericType(elementType), rows);
@@ -76,25 +76,6 @@ namespace BLToolkit.Data.Linq
             if (rest.Type == typeof(TResult) || !typeof(IEnumerable).IsAssignableFrom(typeof(TResult)))
                 return (TResult)((IQueryProvider)local).Execute(rest);
             return (TResult)((IQueryProvider)local).CreateQuery(rest);
-        }
-
-        /// <summary>The innermost chain of Where/OrderBy calls over the table that SQL can say.</summary>
-        private static Expression SqlPart(Expression expression)
-        {
-            var calls = new List<MethodCallExpression>();
-            var e = expression;
-            while (e is MethodCallExpression call && call.Method.DeclaringType == typeof(Queryable))
-            {
-                calls.Add(call);
-                e = call.Arguments[0];
-            }
-            calls.Reverse();
-            foreach (var call in calls)
-            {
-                if (!SqlBuilder.CanSay(call)) break;
-                e = call;
-            }
-            return e;
         }
 
         private class Replacer : ExpressionVisitor
