@@ -95,7 +95,7 @@ namespace BLToolkit.Data.Linq
         private string OrderKey(MethodCallExpression call)
         {
             if (!call.Method.Name.StartsWith("OrderBy") && !call.Method.Name.StartsWith("ThenBy") || call.Arguments.Count != 2) throw new NotSupportedException(call.Method.Name);
-            if (!(((LambdaExpression)Unquote(call.Arguments[1])).Body is MemberExpression key)) throw new NotSupportedException(call.ToString());
+            if (!(((LambdaExpression)Unquote(call.Arguments[1])).Body is MemberExpression key) || !(key.Expression is ParameterExpression)) throw new NotSupportedException(call.ToString());
             return Column(key.Member.Name) + (call.Method.Name.EndsWith("Descending") ? " DESC" : "");
         }
 
