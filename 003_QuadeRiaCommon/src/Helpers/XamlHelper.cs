@@ -143,6 +143,16 @@ namespace QuadeRia.Common.Helpers
             }
         }
 
+        /// <summary>
+        /// Loads the XAML named after the component's class (e.g. TradeInquire.xaml) from the
+        /// root of the component's own assembly into the component.
+        /// </summary>
+        public static void InitializeComponent(object component)
+        {
+            Type type = component.GetType();
+            Application.LoadComponent(component, GetRelativeUri(type.Assembly, type.Name + ".xaml"));
+        }
+
         public static Uri GetRelativeUri(Assembly assembly, string partUri, UriKind kind = UriKind.Relative)
         {
             // A null assembly gives null instead of throwing.
