@@ -226,7 +226,7 @@ namespace QuadeRia.Common
             {
                 if (failure != null && error == null)
                     error = failure;
-                finished = --pending == 0 && !IsFinishied;
+                finished = --pending == 0 && started && !IsFinishied;
                 if (finished)
                     IsFinishied = true;
             }

@@ -41,8 +41,9 @@ namespace QuadeRia.Common
             get
             {
                 var app = Application.Current;
-                var main = app != null ? app.Dispatcher : System.Windows.Threading.Dispatcher.CurrentDispatcher;
-                if (current == null || current.dispatcher != main && app != null)
+                var main = app != null ? app.Dispatcher
+                    : current != null ? current.dispatcher : System.Windows.Threading.Dispatcher.CurrentDispatcher;
+                if (current == null || current.dispatcher != main)
                 {
                     current = new CommonDispatcher(main);
                 }

@@ -26,7 +26,8 @@ namespace Cubic.Tests.QuadeRiaCommon
         [Fact]
         public void FindsFlagsByCodeBeforeTheFlagClassIsTouched()
         {
-            Assert.Same(TestFlag.Hedge, FlagBase<string, TestFlag>.GetFlag("hedge"));
+            TestFlag found = FlagBase<string, TestFlag>.GetFlag("hedge");
+            Assert.Same(TestFlag.Hedge, found);
             Assert.Null(FlagBase<string, TestFlag>.GetFlag("ARB"));
             Assert.Null(FlagBase<string, TestFlag>.GetFlag(null));
             Assert.Same(TestFlag.Spec, FlagBase<string, TestFlag>.DefaultFlag);

@@ -56,9 +56,9 @@ namespace QuadeRia.Common.Commands
         public abstract void Execute(object parameter);
 
         /// <summary>
-        /// Argument index of the command parameter: an object[] parameter is spread over the
-        /// arguments; any other parameter is the first argument. Arguments are converted to the
-        /// type the delegate takes (e.g. a string from XAML to double).
+        /// Argument index of count from the command parameter: an object[] parameter is spread
+        /// over the arguments; any other parameter is the first argument. The argument is
+        /// converted to the type the delegate takes (e.g. a string from XAML to double).
         /// </summary>
         protected static T Arg<T>(object parameter, int index, int count)
         {
