@@ -1,4 +1,3 @@
-using Formula.Definition;
 
 namespace Formula
 {

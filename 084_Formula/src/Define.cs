@@ -1,5 +1,4 @@
 using System;
-using log4cb;
 
 
 namespace Formula
@@ -21,7 +20,11 @@ namespace Formula
         Variable,
         Index,
         UserFunction,
-        Object//对象
+        Object,//对象
+        Method,//脚本方法
+        AccessObject,//脚本对象类型
+        MethodParemmter,//方法参数
+        ExternalVariable//宿主设置的变量
     }
     /// <summary>
     /// UnDef means the type is unsupported. None means no value, such as a void method return; it

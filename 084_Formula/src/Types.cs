@@ -58,6 +58,7 @@ namespace Formula
         TIMEHHMM,//时间(HH:mm)
         TIMEHHMMSS,//时间(HH:mm:ss)
         Quantity,//手数
+        Ticks,//价差(最小变动单位数)
     }
 
     /// <summary>
@@ -75,7 +76,9 @@ namespace Formula
     public enum MarketStatus : byte
     {
         Closed = 0,  //闭市
-        Cleared = 1  //清盘(闭市清算)
+        Cleared = 1, //清盘(闭市清算)
+        Open,        //开市
+        NotOpen,     //未开市
     }
 
 }
