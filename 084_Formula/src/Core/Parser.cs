@@ -773,6 +773,8 @@ namespace Formula
                         }
                     }
                     result = Generator.CallFunction(symbol, args);
+                    if (result != null && !(result is LineBase))
+                        result = AsLine(result);
                     break;
                 case FormulaSymbolType.Parameter:
                 case FormulaSymbolType.MethodParemmter:
@@ -807,6 +809,25 @@ namespace Formula
                 return Member(symbol, null);
             }
             return result;
+        }
+
+        /// <summary>
+        /// A user function call as a series of its result, so it takes part in operators.
+        /// </summary>
+        static IExpression AsLine(IExpression e)
+        {
+            switch (e.DataType)
+            {
+                case DataType.Numeric:
+                    return new NumericLine() { Row = e.Row, Col = e.Col, GetDataFunc = (barNum, stkId, v) => Convert.ToDouble(e.Execute(v, barNum, stkId)) };
+                case DataType.String:
+                    return new StringLine() { Row = e.Row, Col = e.Col, GetDataFunc = (barNum, stkId, v) => e.Execute(v, barNum, stkId) as string };
+                case DataType.Boolean:
+                    return new BooleanLine() { Row = e.Row, Col = e.Col, GetDataFunc = (barNum, stkId, v) => true.Equals(e.Execute(v, barNum, stkId)) };
+                case DataType.Object:
+                    return new ObjectLine() { Row = e.Row, Col = e.Col, GetDataFunc = (barNum, stkId, v) => e.Execute(v, barNum, stkId) };
+            }
+            return e;
         }
 
         /// <summary>
