@@ -464,15 +464,15 @@ namespace Cubic.TechnicalAnalysisWindow
                                 }
                                 else if (item.Tag.ToString() == "DIVIDEND")
                                 {
-                                    this.TechnicalAnalysic.ExType = ExdividendType.DIVIDEND;
+                                    this.TechnicalAnalysic.ExType = ExdividendType.Dividend;
                                 }
                                 else if (item.Tag.ToString() == "FORWARD")
                                 {
-                                    this.TechnicalAnalysic.ExType = ExdividendType.FORWARD;
+                                    this.TechnicalAnalysic.ExType = ExdividendType.Forward;
                                 }
                                 else if (item.Tag.ToString() == "BACKWARD")
                                 {
-                                    this.TechnicalAnalysic.ExType = ExdividendType.BACKWARD;
+                                    this.TechnicalAnalysic.ExType = ExdividendType.Backward;
                                 }
                                 else
                                 {

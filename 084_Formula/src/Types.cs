@@ -41,6 +41,10 @@ namespace Formula
         Quarter,
         //年度
         Year,
+        //10分K线
+        Minute10,
+        //3日K线
+        Day3,
     }
 
   

@@ -625,7 +625,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
                     dynamic chartWin = win;
 
                     //为除权属性赋值
-                    chartWin.SetExType(ExdividendType.Ex_Dividend);                     //不复权
+                    chartWin.SetExType(ExdividendType.Dividend);                     //不复权
 
                     //为周期属性赋值
                     switch (CurrentAlgorithm.AlgorithmEnum)

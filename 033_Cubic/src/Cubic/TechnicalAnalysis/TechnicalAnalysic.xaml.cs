@@ -412,7 +412,7 @@ MA4:MA(CLOSE,M4);
         #region ExType
         public static readonly DependencyProperty ExTypeProperty =
             DependencyProperty.Register("ExType", typeof(ExdividendType), typeof(TechnicalAnalysic),
-            new FrameworkPropertyMetadata(ExdividendType.None, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
+            new FrameworkPropertyMetadata(ExdividendType.Dividend, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
 
         public event PropertyChangedHandler ExTypeChanged;
@@ -449,7 +449,7 @@ MA4:MA(CLOSE,M4);
             }
 
             if (symbol.SymbolType == Cubic.Quotation.SymbolType.Basic && symbol is CNSSymbol &&
-                this.ExType != ExdividendType.None)
+                this.ExType != ExdividendType.Dividend)
             {
                 // The same ex-dividend rules as in RetrieveDataSource apply. They are rebuilt on
                 // every change so switching types starts from a clean list.
@@ -882,7 +882,7 @@ MA4:MA(CLOSE,M4);
                 case Formula.Period.Second30:
                     parameter = new ChartParameter(ChartCategory.LogicTime, 30, 200);
                     break;
-                case Formula.Period.Minute1:
+                case Formula.Period.Minute:
                     parameter = new ChartParameter(ChartCategory.Minute, 1, 1);
                     break;
                 case Formula.Period.Minute5:
@@ -962,7 +962,7 @@ MA4:MA(CLOSE,M4);
                             {
                                 switch (this.Period)
                                 {
-                                    case Formula.Period.Minute1:
+                                    case Formula.Period.Minute:
                                         // One-minute charts open on the last min(240, RealCount)
                                         // bars instead of a fixed count. For example, Count 1000
                                         // and RealCount 500 give a view of 760..999.
@@ -1092,7 +1092,7 @@ MA4:MA(CLOSE,M4);
             // adjustment type is chosen. The list is cleared first, so repeated loads do not
             // duplicate entries.
             if (symb.SymbolType == Cubic.Quotation.SymbolType.Basic && symb is CNSSymbol &&
-                this.ExType != Formula.ExdividendType.None)
+                this.ExType != Formula.ExdividendType.Dividend)
             {
                 if (dataSource.ExdividendInfos == null)
                 {
@@ -2157,7 +2157,7 @@ J:c2;
 
             switch (this.Period)
             {
-                case Formula.Period.Minute1:
+                case Formula.Period.Minute:
                 case Formula.Period.Minute5:
                 case Formula.Period.Minute10:
                 case Formula.Period.Minute15:
