@@ -62,7 +62,6 @@ namespace Formula
         TIMEHHMM,//时间(HH:mm)
         TIMEHHMMSS,//时间(HH:mm:ss)
         Quantity,//手数
-        Ticks,//价差(最小变动单位数)
     }
 
     /// <summary>

@@ -193,7 +193,6 @@ namespace Formula
                     case ScriptParameterType.NUMBER:
                     case ScriptParameterType.PRICE:
                     case ScriptParameterType.Quantity:
-                    case ScriptParameterType.Ticks:
                         return DataType.Numeric;
                     case ScriptParameterType.BOOL:
                         return DataType.Boolean;
