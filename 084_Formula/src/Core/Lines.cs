@@ -95,7 +95,7 @@ namespace Formula
 
         internal static BooleanLine Const(bool value)
         {
-            return new BooleanLine() { ConstValue = value, GetDataFunc = (barNum, stkId, v) => value };
+            return new BooleanLine() { FormulaDataContext = null, ConstValue = value, GetDataFunc = (barNum, stkId, v) => value };
         }
 
         static BooleanLine Calc(BooleanLine l1, BooleanLine l2, Func<bool, bool, bool> f)
