@@ -69,6 +69,22 @@ H:G*2+VOL,VOLSTICK;");
         }
 
         [Fact]
+        public void TickAndParameterChangeRecomputeCachedBars()
+        {
+            var index = new ExtendIndex("C", "Input:N=1;\nA:CLOSE*N;");
+            var source = Bars("A", new double[] { 0, 0, 0, 10, 0 }, new double[] { 0, 0, 0, 11, 0 });
+            index.DataContext.AttachToDataSource(source);
+            Assert.Equal(new[] { 10, 11d }, Values(index, "A", 2));
+            source[1].Close = 12;
+            source[0].Close = 9;
+            index.DataContext.RaiseOnTickEvent(source, false);
+            // A tick drops the last bar only; the earlier bar keeps its cached value.
+            Assert.Equal(new[] { 10, 12d }, Values(index, "A", 2));
+            index.Parameters[0].SetValue(2);
+            Assert.Equal(new[] { 18, 24d }, Values(index, "A", 2));
+        }
+
+        [Fact]
         public void SyntaxErrorGivesRowAndColumn()
         {
             var index = new ExtendIndex("E", "A:MA(CLOSE,5);\nB:CLOSE+*2;\nC:NOSUCH(1);");
