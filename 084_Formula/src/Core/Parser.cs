@@ -260,13 +260,18 @@ namespace Formula
         Symbol Lookup(string name)
         {
             var key = name.ToUpper();
+            Symbol symbol;
             for (var i = Frames.Count - 1; i >= 0; i--)
             {
-                Symbol symbol;
                 if (Frames[i].Names.TryGetValue(key, out symbol))
                     return symbol;
             }
-            return Symbols[name];
+            symbol = Symbols[name];
+            // a variable the host set before the parse
+            var variable = symbol == null && IsScript ? RootScope.Variables.GetVariable(name) : null;
+            if (variable != null)
+                symbol = Symbols.AddVariableSymbol(name, variable.Value == null ? typeof(object) : variable.Value.GetType(), variable.Value, FormulaSymbolType.ExternalVariable);
+            return symbol;
         }
 
         /// <summary>
