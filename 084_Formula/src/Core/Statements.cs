@@ -216,8 +216,8 @@ namespace Formula
 
     /// <summary>
     /// Declares a variable in the running frame, or sets it when the frame has it already. The
-    /// value is an expression, a script parameter (its Value) or an index parameter (kept as the
-    /// line, read on each use).
+    /// value is an expression (its value now), a script parameter (its Value), or an index
+    /// parameter or named line (kept as the line, read at each use).
     /// </summary>
     class VariableDefine : ExpressionBase
     {
@@ -237,7 +237,7 @@ namespace Formula
             object value;
             if (Value is ScriptParameter)
                 value = (Value as ScriptParameter).Value;
-            else if (Value is LineBase)
+            else if (Value is IndexParameter || Value is LineBase && ((LineBase)Value).Name != null)
                 value = Value;
             else if (Value is IExpression)
                 value = (Value as IExpression).Execute(variables, barNum, stkId);
