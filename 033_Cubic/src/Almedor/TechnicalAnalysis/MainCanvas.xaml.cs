@@ -583,7 +583,7 @@ namespace Cubic.TechnicalAnalysis
             {
                 if (KIndex == null)
                 {
-                    return KLineType.Rectangle;
+                    return KLineType.K;
                 }
 
                 KLine klineLine = null;
@@ -596,7 +596,7 @@ namespace Cubic.TechnicalAnalysis
                     }
                 }
 
-                return klineLine == null ? KLineType.Rectangle : klineLine.LineType;
+                return klineLine == null ? KLineType.K : klineLine.LineType;
             }
             set
             {

@@ -76,7 +76,7 @@ namespace Cubic.TechnicalAnalysis
                         // Column and bar types are drawn from the zero line, so the minimum is
                         // pulled down to 0 to keep that baseline inside the axis range. Math.Min
                         // with a NaN minimum still gives NaN.
-                        if (NumericLine.LineType == LineType.蜡烛 || NumericLine.LineType == LineType.Stick || NumericLine.LineType == LineType.分时副图)
+                        if (NumericLine.LineType == LineType.VOLSTICK || NumericLine.LineType == LineType.COLORSTICK || NumericLine.LineType == LineType.STICK)
                         {
                             base.MinValue = Math.Min(0,base.MinValue);
                         }
@@ -195,11 +195,11 @@ namespace Cubic.TechnicalAnalysis
 
                     switch (NumericLine.LineType)
                     {
-                        case LineType.StickLine:
+                        case LineType.LINE:
                             linePoints.Add(new Point(positionX, positionY));
                             break;
-                        case LineType.Stick:
-                        case LineType.分时副图:
+                        case LineType.COLORSTICK:
+                        case LineType.STICK:
                             // A value drawn below the zero line (larger Y on screen) goes into the
                             // down list and is coloured as down.
                             List<Point> lstPoint = positionY > zeroPosition ? columnDownPoints : columnUpPoints;
@@ -208,7 +208,7 @@ namespace Cubic.TechnicalAnalysis
                             lstPoint.Add(new Point((i + 0.5) * info.XAxisInfo.PerWidth, zeroPosition));
                             lstPoint.Add(new Point((i + 0.5) * info.XAxisInfo.PerWidth, positionY));
                             break;
-                        case LineType.蜡烛:
+                        case LineType.VOLSTICK:
                             Brush columnColor = upColor;
                             Brush backColor = info.Colors.Background;
 
@@ -275,7 +275,7 @@ namespace Cubic.TechnicalAnalysis
                     double thickness = 1d;
                     switch (NumericLine.LineType)
                     {
-                        case LineType.蜡烛:
+                        case LineType.VOLSTICK:
                             // Segments are built from point pairs, so fewer than two points cannot
                             // form one.
                             if (columnUpPoints.Count >= 2)
@@ -289,22 +289,22 @@ namespace Cubic.TechnicalAnalysis
                                 info.Canvas, info.DrawingContext));
                             }
                             break;
-                        case LineType.Stick:
-                        case LineType.分时副图:
+                        case LineType.COLORSTICK:
+                        case LineType.STICK:
                             if (columnUpPoints.Count >= 2)
                             {
-                                // The Stick type uses up/down colours. The 分时副图 type draws both
+                                // The COLORSTICK type uses up/down colours. The STICK type draws both
                                 // lists in the single stick colour.
-                                Paths.Add(DrawHelper.Draw(DrawHelper.ConnectLineSegment(columnUpPoints, NumericLine.LineType == LineType.Stick ? upColor : stickLineColor, thickness),
+                                Paths.Add(DrawHelper.Draw(DrawHelper.ConnectLineSegment(columnUpPoints, NumericLine.LineType == LineType.COLORSTICK ? upColor : stickLineColor, thickness),
                                 info.Canvas, info.DrawingContext));
                             }
                             if (columnDownPoints.Count >= 2)
                             {
-                                Paths.Add(DrawHelper.Draw(DrawHelper.ConnectLineSegment(columnDownPoints, NumericLine.LineType == LineType.Stick ? downColor : stickLineColor, thickness),
+                                Paths.Add(DrawHelper.Draw(DrawHelper.ConnectLineSegment(columnDownPoints, NumericLine.LineType == LineType.COLORSTICK ? downColor : stickLineColor, thickness),
                                 info.Canvas, info.DrawingContext));
                             }
                             break;
-                        case LineType.StickLine:
+                        case LineType.LINE:
                             Paths.Add(DrawHelper.Draw(DrawHelper.DrawCurve(linePoints, lineColor, 1, info.XAxisInfo.PerWidth >= DrawHelper.MinXRectWidth),
                                 info.Canvas, info.DrawingContext));
                             break;

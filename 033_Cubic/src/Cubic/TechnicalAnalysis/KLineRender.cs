@@ -119,8 +119,8 @@ namespace Cubic.TechnicalAnalysis
 
             try
             {
-                if (this.KLine.LineType == KLineType.Day || 
-                    this.KLine.LineType == KLineType.Line)
+                if (this.KLine.LineType == KLineType.K || 
+                    this.KLine.LineType == KLineType.KR)
                 {
                     List<Point> purplePath = new List<Point>(2 * info.XAxisInfo.DataCount);
                     List<Point> deepredpath = new List<Point>(2 * info.XAxisInfo.DataCount);
@@ -158,9 +158,9 @@ namespace Cubic.TechnicalAnalysis
                             }
 
                             Brush splineColor = upcolor;
-                            // For Day a rising bar is hollow (filled with background), while for
-                            // Line it is filled with the rise colour.
-                            Brush stripColor = this.KLine.LineType == KLineType.Line ? upcolor : info.Colors.Background;
+                            // For K a rising bar is hollow (filled with background), while for
+                            // KR it is filled with the rise colour.
+                            Brush stripColor = this.KLine.LineType == KLineType.KR ? upcolor : info.Colors.Background;
                             List<Point> selectPath = purplePath;
                             // Because y is inverted, ClosePos > OpenPos means the close is below
                             // the open, i.e. a fall.
@@ -239,7 +239,7 @@ namespace Cubic.TechnicalAnalysis
                         }
                     }
                 }
-                else if (this.KLine.LineType == KLineType.Bar)
+                else if (this.KLine.LineType == KLineType.BAR)
                 {
                     List<Point> path1 = new List<Point>();
                     List<Point> path2 = new List<Point>();
@@ -333,7 +333,7 @@ namespace Cubic.TechnicalAnalysis
                         DrawHelper.Draw(focusedPath.ConnectLineSegment(info.Colors.Foreground, 6), info.Canvas, info.DrawingContext);
                     }
                 }
-                else if (this.KLine.LineType == KLineType.ClosePrice)
+                else if (this.KLine.LineType == KLineType.CLOSE)
                 {
                     // The close line is built as a numeric line with no cached inputs; each bar's
                     // value is read directly from the data source's Close.
@@ -393,7 +393,7 @@ namespace Cubic.TechnicalAnalysis
 
             // Close-price mode draws no own paths or rects, so hits are delegated to the
             // close-line renderer.
-            if (this.KLine.LineType == KLineType.ClosePrice)
+            if (this.KLine.LineType == KLineType.CLOSE)
             {
                 if (this.CloseLineRender != null)
                 {
