@@ -129,38 +129,35 @@ namespace Cubic.QuotationComponents
 
         void technicalAnalysic_PeriodChanged()
         {
-            // Maps the technical chart's period back to a view mode. Both minute periods give
-            // Onemin, both daily periods give Day, and any period not listed leaves ViewMode
-            // unchanged.
+            // Maps the technical chart's period back to a view mode; any period not listed leaves
+            // ViewMode unchanged.
             switch (technicalAnalysic.Period)
             {
-                case Formula.Period.PriceMinute:
-                case Formula.Period.data1m:
+                case Formula.Period.Minute:
                     ViewMode = ChartMode.Onemin;
                     break;
-                case Formula.Period.data5m:
+                case Formula.Period.Minute5:
                     ViewMode = ChartMode.Fivemin;
                     break;
-                case Formula.Period.data15m:
+                case Formula.Period.Minute15:
                     ViewMode = ChartMode.Fifteenmin;
                     break;
-                case Formula.Period.data30m:
+                case Formula.Period.Minute30:
                     ViewMode = ChartMode.Thirtymin;
                     break;
-                case Formula.Period.data60m:
+                case Formula.Period.Minute60:
                     ViewMode = ChartMode.Sixtymin;
                     break;
-                case Formula.Period.PriceDay:
-                case Formula.Period.data1day:
+                case Formula.Period.Day:
                     ViewMode = ChartMode.Day;
                     break;
-                case Formula.Period.PriceWeek:
+                case Formula.Period.Week:
                     ViewMode = ChartMode.Week;
                     break;
-                case Formula.Period.PriceMonth:
+                case Formula.Period.Month:
                     ViewMode = ChartMode.Month;
                     break;
-                case Formula.Period.PriceYear:
+                case Formula.Period.Year:
                     ViewMode = ChartMode.Year;
                     break;
             }
@@ -212,56 +209,56 @@ namespace Cubic.QuotationComponents
                 // In every period branch SymbolID is set before Period, so the chart holds the
                 // current symbol when its period changes.
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.data1m;
+                technicalAnalysic.Period = Formula.Period.Minute;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Fivemin)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.data5m;
+                technicalAnalysic.Period = Formula.Period.Minute5;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Fifteenmin)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.data15m;
+                technicalAnalysic.Period = Formula.Period.Minute15;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Thirtymin)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.data30m;
+                technicalAnalysic.Period = Formula.Period.Minute30;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Sixtymin)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.data60m;
+                technicalAnalysic.Period = Formula.Period.Minute60;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Day)
             {
                 technicalAnalysic.SymbolID = SymbolId;
                 // Day uses data1day, not PriceDay.
-                technicalAnalysic.Period = Formula.Period.data1day;
+                technicalAnalysic.Period = Formula.Period.Day;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Week)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.PriceWeek;
+                technicalAnalysic.Period = Formula.Period.Week;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Month)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.PriceMonth;
+                technicalAnalysic.Period = Formula.Period.Month;
                 FrameContent = technicalAnalysic;
             }
             else if (ViewMode == ChartMode.Year)
             {
                 technicalAnalysic.SymbolID = SymbolId;
-                technicalAnalysic.Period = Formula.Period.PriceYear;
+                technicalAnalysic.Period = Formula.Period.Year;
                 FrameContent = technicalAnalysic;
             }
             else
