@@ -337,7 +337,7 @@ namespace QUABETRO
             {
                 using (var writer = new BinaryWriter(ms))
                 {
-                    new UInt32Field(0, PackageLength).WriteToStream(writer, includePackageLength: false);
+                    new UInt32Field(0, PackageLength).WriteToStream(writer, includeTag: false);
                     writer.Write(headerData);
                     writer.Write(SendMessageDataBuffer);
                 }

@@ -7,7 +7,7 @@ using System.Diagnostics;
 namespace QUABETRO
 {
     [DebuggerNonUserCode]
-    internal static class TagManager
+    public static class TagManager
     {
         
         internal const string DefaultDeveloper = "";
@@ -274,7 +274,7 @@ namespace QUABETRO
         /// A per-developer view of the tag tables; all fields alias arrays held in the static
         /// dictionaries of TagManager.
         /// </summary>
-        internal sealed class TagSnapshot
+        public sealed class TagSnapshot
         {
             internal string Developer { get; private set; }
             internal Tag[] Tags;

@@ -86,11 +86,6 @@ namespace QUABETRO
             return (object)value == null ? 0 : value.Value;
         }
 
-        public static implicit operator Nullable<uint>(UInt32Field value)
-        {
-            return (object)value == null ? null : (Nullable<uint>)value.Value;
-        }
-
         public override int GetLength(bool includeTag)
         {
             int length = FieldDataLength;

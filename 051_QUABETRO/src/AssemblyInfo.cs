@@ -1,0 +1,2 @@
+// Reading this attribute (MessageFactory.Initialize does) builds the default tag tables.
+[assembly: DictAssemblyInitialize]
