@@ -29,9 +29,9 @@ namespace Protocol
                     FieldTagNums.AddRange(GetBaseFieldTags());
                     FieldTagNums.AddRange(new List<UInt16> 
                     { 
-                        FieldNumbers.InternalAcctId, 
-                        FieldNumbers.OrigSerialNo, 
-                        FieldNumbers.StatusCode, 
+                        global::Protocol.FieldNumbers.InternalAcctId, 
+                        global::Protocol.FieldNumbers.OrigSerialNo, 
+                        global::Protocol.FieldNumbers.StatusCode, 
                     });
                 }
             }

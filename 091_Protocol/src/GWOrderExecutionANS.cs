@@ -12,7 +12,7 @@ namespace Protocol
 	/// three.
 	/// </summary>
 	[DataContract(Namespace = "http://hts.dorsanex.com/Protocol")]
-	public sealed class GWOrderExecutionANS : BusinessMessage<GWOrderExecutionANS>
+	public sealed partial class GWOrderExecutionANS : BusinessMessage<GWOrderExecutionANS>
 	{
 		/// <summary>
 		/// A const is copied into every assembly that reads it, so changing this code means
@@ -209,7 +209,7 @@ namespace Protocol
 			{
 				// Writes go through SetStaticFieldValue rather than straight into StaticFields, so
 				// the base class handles the store. Assigning null casts cleanly to Field<int>.
-				this.SetStaticFieldValue<int>((int)FieldIndex.RspMsgID, (Field<int>)value);
+				this.SetStaticFieldValue<int>((int)FieldIndex.RspMsgID, value);
 			}
 		}
 
@@ -222,7 +222,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<int>((int)FieldIndex.SequenceNo, (Field<int>)value);
+				this.SetStaticFieldValue<int>((int)FieldIndex.SequenceNo, value);
 			}
 		}
 
@@ -235,7 +235,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.InternalAcctId, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.InternalAcctId, value);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.RegID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.RegID, value);
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.AcctID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.AcctID, value);
 			}
 		}
 
@@ -274,7 +274,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.CurrencyID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.CurrencyID, value);
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.AuthCode, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.AuthCode, value);
 			}
 		}
 
@@ -300,7 +300,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.LoginID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.LoginID, value);
 			}
 		}
 
@@ -317,7 +317,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.BSType, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.BSType, value);
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.BatchSerialNo, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.BatchSerialNo, value);
 			}
 		}
 
@@ -343,7 +343,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.OrderFlag, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.OrderFlag, value);
 			}
 		}
 
@@ -356,7 +356,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.Source, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.Source, value);
 			}
 		}
 
@@ -369,7 +369,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.Channel, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.Channel, value);
 			}
 		}
 
@@ -382,7 +382,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.OrigSerialNo, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.OrigSerialNo, value);
 			}
 		}
 
@@ -395,7 +395,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.SerialNo, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.SerialNo, value);
 			}
 		}
 
@@ -408,7 +408,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.ContractNo, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.ContractNo, value);
 			}
 		}
 
@@ -421,7 +421,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.KnockCode, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.KnockCode, value);
 			}
 		}
 
@@ -434,7 +434,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.KnockTime, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.KnockTime, value);
 			}
 		}
 
@@ -447,7 +447,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.OrderQty, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.OrderQty, value);
 			}
 		}
 
@@ -460,7 +460,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.TotalWithdrawQty, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.TotalWithdrawQty, value);
 			}
 		}
 
@@ -473,7 +473,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.TotalKnockQty, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.TotalKnockQty, value);
 			}
 		}
 
@@ -486,7 +486,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.KnockQty, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.KnockQty, value);
 			}
 		}
 
@@ -503,7 +503,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.KnockPrice, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.KnockPrice, value);
 			}
 		}
 
@@ -516,7 +516,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.KnockAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.KnockAmt, value);
 			}
 		}
 
@@ -529,7 +529,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.TotalKnockAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.TotalKnockAmt, value);
 			}
 		}
 
@@ -542,7 +542,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.ReckoningAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.ReckoningAmt, value);
 			}
 		}
 
@@ -555,7 +555,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.ExchID, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.ExchID, value);
 			}
 		}
 
@@ -568,7 +568,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.OrderTypeFlag, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.OrderTypeFlag, value);
 			}
 		}
 
@@ -581,7 +581,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.OrderTypeDetailFlag, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.OrderTypeDetailFlag, value);
 			}
 		}
 
@@ -594,7 +594,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.StkID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.StkID, value);
 			}
 		}
 
@@ -607,7 +607,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.OCFlag, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.OCFlag, value);
 			}
 		}
 
@@ -620,7 +620,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.F_hedgeFlag, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.F_hedgeFlag, value);
 			}
 		}
 
@@ -633,7 +633,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.ReportType, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.ReportType, value);
 			}
 		}
 
@@ -646,7 +646,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.ErrCode, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.ErrCode, value);
 			}
 		}
 
@@ -659,7 +659,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.ErrMsg, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.ErrMsg, value);
 			}
 		}
 
@@ -672,7 +672,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.MktOrderFlag, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.MktOrderFlag, value);
 			}
 		}
 
@@ -685,7 +685,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.TotalReckoningAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.TotalReckoningAmt, value);
 			}
 		}
 
@@ -702,7 +702,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.knockAvgPrice, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.knockAvgPrice, value);
 			}
 		}
 
@@ -715,7 +715,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.Commission, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.Commission, value);
 			}
 		}
 
@@ -728,7 +728,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<int>((int)FieldIndex.OrderMode, (Field<int>)value);
+				this.SetStaticFieldValue<int>((int)FieldIndex.OrderMode, value);
 			}
 		}
 
@@ -741,7 +741,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.OrderPrice, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.OrderPrice, value);
 			}
 		}
 
@@ -754,7 +754,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<int>((int)FieldIndex.FrontID, (Field<int>)value);
+				this.SetStaticFieldValue<int>((int)FieldIndex.FrontID, value);
 			}
 		}
 
@@ -767,7 +767,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<int>((int)FieldIndex.SessionID, (Field<int>)value);
+				this.SetStaticFieldValue<int>((int)FieldIndex.SessionID, value);
 			}
 		}
 
@@ -780,7 +780,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.OrderRef, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.OrderRef, value);
 			}
 		}
 
@@ -793,7 +793,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.BrokerID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.BrokerID, value);
 			}
 		}
 
@@ -806,7 +806,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.OrderLocalID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.OrderLocalID, value);
 			}
 		}
 
@@ -819,7 +819,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.OrderSysID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.OrderSysID, value);
 			}
 		}
 
@@ -832,7 +832,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.ThirdPartyPlatformFlag, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.ThirdPartyPlatformFlag, value);
 			}
 		}
 
@@ -845,7 +845,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.ThirdSystemId, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.ThirdSystemId, value);
 			}
 		}
 
@@ -858,7 +858,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.ByPatchSerialNo, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.ByPatchSerialNo, value);
 			}
 		}
 
@@ -871,7 +871,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.OrderTime, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.OrderTime, value);
 			}
 		}
 		
@@ -889,7 +889,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.FMatchCondition, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.FMatchCondition, value);
 			}
 		}
 		
@@ -905,7 +905,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.FOrderPriceType, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.FOrderPriceType, value);
 			}
 		}
 
@@ -919,7 +919,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.StopPrice, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.StopPrice, value);
 			}
 		}
 		
@@ -935,7 +935,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<short>((int)FieldIndex.NoUpdateUsableFlag, (Field<short>)value);
+				this.SetStaticFieldValue<short>((int)FieldIndex.NoUpdateUsableFlag, value);
 			}
 		}
 
@@ -949,7 +949,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.ClearTotalKnockAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.ClearTotalKnockAmt, value);
 			}
 		}
 		
@@ -962,7 +962,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<char>((int)FieldIndex.FundMarketID, (Field<char>)value);
+				this.SetStaticFieldValue<char>((int)FieldIndex.FundMarketID, value);
 			}
 		}
 		
@@ -975,7 +975,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.FundID, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.FundID, value);
 			}
 		}
 		
@@ -988,7 +988,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.CompactId, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.CompactId, value);
 			}
 		}
 		
@@ -1002,7 +1002,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<short>((int)FieldIndex.OptionUsedAssureFlag, (Field<short>)value);
+				this.SetStaticFieldValue<short>((int)FieldIndex.OptionUsedAssureFlag, value);
 			}
 		}
 		
@@ -1016,7 +1016,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<long>((int)FieldIndex.UsableFrozenQty, (Field<long>)value);
+				this.SetStaticFieldValue<long>((int)FieldIndex.UsableFrozenQty, value);
 			}
 		}
 		
@@ -1030,7 +1030,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.TotalCommission, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.TotalCommission, value);
 			}
 		}
 		
@@ -1044,7 +1044,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.ExchRate, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.ExchRate, value);
 			}
 		}
 		
@@ -1058,7 +1058,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.SettleReckoningAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.SettleReckoningAmt, value);
 			}
 		}
 		
@@ -1072,7 +1072,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<double>((int)FieldIndex.SettleTotalReckoningAmt, (Field<double>)value);
+				this.SetStaticFieldValue<double>((int)FieldIndex.SettleTotalReckoningAmt, value);
 			}
 		}
 		
@@ -1085,7 +1085,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.AppointNo, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.AppointNo, value);
 			}
 		}
 		
@@ -1098,7 +1098,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.TargetDeskId, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.TargetDeskId, value);
 			}
 		}
 		
@@ -1111,7 +1111,7 @@ namespace Protocol
 			}
 			set 
 			{
-				this.SetStaticFieldValue<string>((int)FieldIndex.TargetRegId, (Field<string>)value);
+				this.SetStaticFieldValue<string>((int)FieldIndex.TargetRegId, value);
 			}
 		}
 

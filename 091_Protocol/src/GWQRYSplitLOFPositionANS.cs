@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using QUABETRO;
-using Decimal = DMP.Decimal;
 
 namespace Protocol
 {

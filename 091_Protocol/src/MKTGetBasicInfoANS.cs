@@ -7,9 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using QUABETRO;
-using DMP.MDS;
-using PresentationLayer;
-using Dictionary;
 
 namespace Protocol {
   // _____________________________________________________________________.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using QUABETRO;
 using Protocol;
-using DMP.Common;
 
 namespace Protocol 
 {

@@ -1,5 +1,4 @@
 using QUABETRO;
-using DMP.Client;
 
 
 

@@ -1,5 +1,4 @@
 using QUABETRO;
-using DMP.JSON;
 
 namespace Protocol
 {

@@ -8,13 +8,6 @@ namespace Protocol
 {
     public abstract partial class MessageParser : MessageParserBase
     {
-        /// <summary>
-        /// Every virtual handler in this class ends here unless a subclass overrides it, so this is
-        /// the one place a subclass must implement to see all message types. The argument arrives
-        /// as the same object the typed handler received, including null, because no handler checks
-        /// it first.
-        /// </summary>
-        public abstract void OnMessage(IBusinessMessage message);
 
         /// <summary>
         /// Each typed handler only forwards to OnMessage. A subclass that overrides one of them and

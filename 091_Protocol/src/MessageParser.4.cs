@@ -8,14 +8,6 @@ namespace Protocol
 	public abstract partial class MessageParser : MessageParserBase
 	{
 
-		/// <summary>
-		/// This is the catch-all that every default handler in this class ends in. Subclasses must
-		/// implement it even if they override every typed handler, because the untyped override at
-		/// the bottom of the class also ends here. The same instance may receive both requests and
-		/// answers through it, so an implementation that cares about direction has to tell them
-		/// apart by the message's own type.
-		/// </summary>
-		public abstract void OnMessage(IBusinessMessage message);
 
 		/// <summary>
 		/// Every handler below follows the same rule: by default the typed message is forwarded

@@ -1,5 +1,4 @@
 using System.Diagnostics.Contracts;
-using MessageBase.Messages;
 
 namespace Protocol
 {

@@ -32,10 +32,10 @@ namespace Protocol
                     // one result per order.
                     FieldTagNums.AddRange(new List<UInt16> 
                     { 
-                        FieldNumbers.BatchSerialNo,
-		                FieldNumbers.FailCount,
-		                FieldNumbers.SuccessCount,
-		                FieldNumbers.PeriodTradeOrderDetails,
+                        global::Protocol.FieldNumbers.BatchSerialNo,
+		                global::Protocol.FieldNumbers.FailCount,
+		                global::Protocol.FieldNumbers.SuccessCount,
+		                global::Protocol.FieldNumbers.PeriodTradeOrderDetails,
                     });
                 }
             }
@@ -95,7 +95,7 @@ namespace Protocol
             /// <summary>
             /// The group tag comes from the answer's PeriodTradeOrderDetails field number.
             /// </summary>
-            public static readonly Tag TAGNUM = FieldNumbers.PeriodTradeOrderDetails;
+            public static readonly Tag TAGNUM = global::Protocol.FieldNumbers.PeriodTradeOrderDetails;
 
             /// <summary>
             /// Creating this static item loads the item type and fills its tag list before any
@@ -132,20 +132,20 @@ namespace Protocol
                             // is the item's field order.
                             FieldTagNums.AddRange(new List<UInt16>
                             { 
-                                FieldNumbers.CreateTime,
-		                        FieldNumbers.OrigSerialNo,
-		                        FieldNumbers.SerialNo,
-		                        FieldNumbers.InternalAcctId,
-		                        FieldNumbers.RegID,
-		                        FieldNumbers.ExchID,
-		                        FieldNumbers.StkID,
-		                        FieldNumbers.BSType,
-		                        FieldNumbers.OrderPrice,
-		                        FieldNumbers.OrderQty,
-		                        FieldNumbers.OrderTime,
-		                        FieldNumbers.StatusCode,
-		                        FieldNumbers.ErrCode,
-		                        FieldNumbers.ErrMsg,
+                                global::Protocol.FieldNumbers.CreateTime,
+		                        global::Protocol.FieldNumbers.OrigSerialNo,
+		                        global::Protocol.FieldNumbers.SerialNo,
+		                        global::Protocol.FieldNumbers.InternalAcctId,
+		                        global::Protocol.FieldNumbers.RegID,
+		                        global::Protocol.FieldNumbers.ExchID,
+		                        global::Protocol.FieldNumbers.StkID,
+		                        global::Protocol.FieldNumbers.BSType,
+		                        global::Protocol.FieldNumbers.OrderPrice,
+		                        global::Protocol.FieldNumbers.OrderQty,
+		                        global::Protocol.FieldNumbers.OrderTime,
+		                        global::Protocol.FieldNumbers.StatusCode,
+		                        global::Protocol.FieldNumbers.ErrCode,
+		                        global::Protocol.FieldNumbers.ErrMsg,
                             });
                         }
                     }

@@ -34,9 +34,9 @@ namespace Protocol
                     // sequence other code sees for this message.
                     FieldTagNums.AddRange(new List<UInt16> 
                     { 
-                        FieldNumbers.InternalAcctId, 
-                        FieldNumbers.OrderMode, 
-                        FieldNumbers.PeriodOrderDetails, 
+                        global::Protocol.FieldNumbers.InternalAcctId, 
+                        global::Protocol.FieldNumbers.OrderMode, 
+                        global::Protocol.FieldNumbers.PeriodOrderDetails, 
                     });
                 }
             }
@@ -94,7 +94,7 @@ namespace Protocol
             /// The group tag is the PeriodOrderDetails field number, which ties the group to its
             /// slot in the parent message.
             /// </summary>
-            public static readonly Tag TAGNUM = FieldNumbers.PeriodOrderDetails;
+            public static readonly Tag TAGNUM = global::Protocol.FieldNumbers.PeriodOrderDetails;
 
             /// <summary>
             /// A static instance is created when the class first loads, which also runs the item's
@@ -132,14 +132,14 @@ namespace Protocol
                             // item's field order.
                             FieldTagNums.AddRange(new List<UInt16>
                             { 
-                                FieldNumbers.OrigSerialNo,
-		                        FieldNumbers.ExchID,
-		                        FieldNumbers.StkID,
-		                        FieldNumbers.BSType,
-		                        FieldNumbers.OrderPrice,
-		                        FieldNumbers.OrderQty,
-                                FieldNumbers.BeginDate,
-                                FieldNumbers.EndDate,
+                                global::Protocol.FieldNumbers.OrigSerialNo,
+		                        global::Protocol.FieldNumbers.ExchID,
+		                        global::Protocol.FieldNumbers.StkID,
+		                        global::Protocol.FieldNumbers.BSType,
+		                        global::Protocol.FieldNumbers.OrderPrice,
+		                        global::Protocol.FieldNumbers.OrderQty,
+                                global::Protocol.FieldNumbers.BeginDate,
+                                global::Protocol.FieldNumbers.EndDate,
                             });
                         }
                     }

@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using SBA.Base.DataAccess;
-using DMP = SBA.Base.DataAccess.DMP;
+using DMP = QUABETRO;
 namespace Protocol
 {
 	[DataContract(Namespace = "http://hts.dorsanex.com/Protocol")]

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 using QUABETRO;
-using DMP.XmlOut;
-using DMP.JsonOut;
 
 #pragma warning disable 1591
 namespace Protocol

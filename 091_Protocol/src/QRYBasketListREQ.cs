@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using QUABETRO;
-using DMP.Converter;
-using DMP.Validator;
 
 namespace Protocol
 {

@@ -28,10 +28,10 @@ namespace Protocol
                     FieldTagNums.AddRange(GetBaseFieldTags());
                     FieldTagNums.AddRange(new List<UInt16> 
                     { 
-                        FieldNumbers.InternalAcctId, 
-                        FieldNumbers.CurrencyID, 
-                        FieldNumbers.TransferType, 
-                        FieldNumbers.TransferAmt, 
+                        global::Protocol.FieldNumbers.InternalAcctId, 
+                        global::Protocol.FieldNumbers.CurrencyID, 
+                        global::Protocol.FieldNumbers.TransferType, 
+                        global::Protocol.FieldNumbers.TransferAmt, 
                     });
                 }
             }

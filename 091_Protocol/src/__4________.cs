@@ -8,8 +8,8 @@ namespace Protocol
     using FieldNum = System.UInt16;
     using elem = System.UInt16;
     using MsgType = System.UInt32;
-    using GroupType = DMP.Tag;
-    using FieldType = DMP.Tag;
+    using GroupType = QUABETRO.Tag;
+    using FieldType = QUABETRO.Tag;
 
     /// <summary>
     /// 查询可提取资金

@@ -1,0 +1,85 @@
+namespace Protocol
+{
+    public sealed partial class GWOrderExecutionANS
+    {
+        /// <summary>
+        /// The slot of each own field: its place in the tag list, after the five base fields.
+        /// </summary>
+        private enum FieldIndex
+        {
+            RspMsgID = 5,
+            SequenceNo,
+            InternalAcctId,
+            RegID,
+            AcctID,
+            CurrencyID,
+            AuthCode,
+            LoginID,
+            BSType,
+            BatchSerialNo,
+            OrderFlag,
+            Source,
+            Channel,
+            OrigSerialNo,
+            SerialNo,
+            ContractNo,
+            KnockCode,
+            KnockTime,
+            OrderQty,
+            TotalWithdrawQty,
+            TotalKnockQty,
+            KnockQty,
+            KnockPrice,
+            KnockAmt,
+            TotalKnockAmt,
+            ReckoningAmt,
+            ExchID,
+            OrderTypeFlag,
+            OrderTypeDetailFlag,
+            StkID,
+            OCFlag,
+            F_hedgeFlag,
+            ReportType,
+            ErrCode,
+            ErrMsg,
+            MktOrderFlag,
+            TotalReckoningAmt,
+            knockAvgPrice,
+            Commission,
+            OrderMode,
+            OrderPrice,
+            FrontID,
+            SessionID,
+            OrderRef,
+            BrokerID,
+            OrderLocalID,
+            OrderSysID,
+            ThirdPartyPlatformFlag,
+            ThirdSystemId,
+            ByPatchSerialNo,
+            OrderTime,
+            FMatchCondition,
+            FOrderPriceType,
+            StopPrice,
+            NoUpdateUsableFlag,
+            ClearTotalKnockAmt,
+            FundMarketID,
+            FundID,
+            CompactId,
+            OptionUsedAssureFlag,
+            UsableFrozenQty,
+            TotalCommission,
+            ExchRate,
+            SettleReckoningAmt,
+            SettleTotalReckoningAmt,
+            AppointNo,
+            TargetDeskId,
+            TargetRegId,
+        }
+
+        private enum ReserveFieldIndex
+        {
+            DynamicComponent = 73,
+        }
+    }
+}
