@@ -94,8 +94,8 @@ namespace QUABETRO
             }
             if (buff.Length < offset + FieldDataLength) return buff.Length - (offset + FieldDataLength);
             Value = buff[offset] != 0;
-            offset += FieldDataLength;
             isNull = (buff[offset] == byte.MaxValue);
+            offset += FieldDataLength;
             return offset - index;
         }
 

@@ -94,8 +94,8 @@ namespace QUABETRO
             }
             if (buff.Length < offset + FieldDataLength) return buff.Length - (offset + FieldDataLength);
             Value = (char)buff[offset];
-            offset += FieldDataLength;
             isNull = (buff[offset] == byte.MaxValue);
+            offset += FieldDataLength;
             return offset - index;
         }
 

@@ -85,7 +85,7 @@ namespace QUABETRO
             FieldBase field = value as FieldBase;
             if (field == null)
             {
-                field = StaticFields[index] ?? _TagSnapshot.CreateField(FieldTagNums[index]);
+                field = StaticFields[index] ?? _TagSnapshot.ConvertToTag(FieldTagNums[index]).CreateField();
                 field.SetValue(value);
             }
             field.TagNum = FieldTagNums[index];

@@ -23,10 +23,12 @@ namespace QUABETRO
         }
 
         /// <summary>
-        /// A new field of the type registered for this tag, or null when none is.
+        /// A new field of the type registered for this tag, or null when none is. The message
+        /// assemblies register their types first.
         /// </summary>
         public FieldBase CreateField()
         {
+            MessageFactory.Initialize();
             return _Snapshot.CreateField(Num);
         }
 
