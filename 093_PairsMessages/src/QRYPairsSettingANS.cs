@@ -1,5 +1,4 @@
 using QUABETRO;
-using Messages;
 using Protocol;
 using System;
 using System.Collections.Generic;

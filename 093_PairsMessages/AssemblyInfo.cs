@@ -1,0 +1,2 @@
+// Reading this attribute (QUABETRO.MessageFactory.Initialize does) registers the messages of this assembly.
+[assembly: AppMessagesInitialize]
