@@ -5,7 +5,7 @@ using System.Xml;
 namespace QUABETRO
 {
     [System.Diagnostics.DebuggerNonUserCode]
-    public abstract class MessageManager
+    public abstract partial class MessageManager
     {
         static MessageManager()
         {

@@ -17,6 +17,7 @@ namespace PairsMessages
         }
         private void InitFields()
         {
+            RegisterDeclaredFields();
         } 
 		/// <summary>
 		/// 初始化PairsMessages中定义的所有自定义ICA消息

@@ -49,17 +49,9 @@ namespace FSArbMessages
             
         }
 
-        /// <summary>
-        /// The quantities of the holding groups are Int64 on tags that no Protocol message declares
-        /// (their tag range alone would make them Double).
-        /// </summary>
         private void InitFields()
         {
-            RegisterDictionary(FieldNumbers.BuyQty, "BuyQty", new Int64Field(FieldNumbers.BuyQty));
-            RegisterDictionary(FieldNumbers.TodayBuyQty, "TodayBuyQty", new Int64Field(FieldNumbers.TodayBuyQty));
-            RegisterDictionary(FieldNumbers.TodaySellQty, "TodaySellQty", new Int64Field(FieldNumbers.TodaySellQty));
-            RegisterDictionary(FieldNumbers.TodayOpenQty, "TodayOpenQty", new Int64Field(FieldNumbers.TodayOpenQty));
-            RegisterDictionary(FieldNumbers.TodayCloseQty, "TodayCloseQty", new Int64Field(FieldNumbers.TodayCloseQty));
+            RegisterDeclaredFields();
         }
 
         /// <summary>
