@@ -19,6 +19,8 @@ namespace QUABETRO
 
         public uint Code { get; private set; }
 
+        public override string Name { get { return GetType().Name; } }
+
         public bool IsPrepared { get; private set; }
 
         public byte[] SendDataBuffer { get; private set; }
