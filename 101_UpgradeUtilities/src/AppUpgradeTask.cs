@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using QuadeRia.Common;
 using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
 using System.Reflection;

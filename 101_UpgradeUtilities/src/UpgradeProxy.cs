@@ -6,6 +6,7 @@ namespace UpgradeUtilities
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Linq;
+    using QuadeRia.Common;
     using System.IO;
     using System.Threading;
     using System.Net;

@@ -161,14 +161,14 @@ namespace Cubic.Business
         /// </summary>
         private static bool confirmToPreceed(UpgradeResult result)
         {
-            if (result == UpgradeResult.Success)
+            if (result == UpgradeResult.Accomplished)
             {
                 return true;
             }
             else
             {
                 string msg = "";
-                if (result == UpgradeResult.Cancelled)
+                if (result == UpgradeResult.Canceled)
                 {
                     msg = "升级已取消，继续打开应用有可能产生未知错误，是否继续？";
                 }

@@ -59,10 +59,10 @@ namespace Cubic.Business
             AppUpgradeTask task = sender as AppUpgradeTask;
             if (task.Processed)
             {
-                UpgradeUtilities.UpgradeResult result = UpgradeUtilities.UpgradeResult.Success;
+                UpgradeUtilities.UpgradeResult result = UpgradeUtilities.UpgradeResult.Accomplished;
                 if (task.Status == AppUpgradeTask.TaskStatus.Cancel)
                 {
-                    result = UpgradeUtilities.UpgradeResult.Cancel;
+                    result = UpgradeUtilities.UpgradeResult.Canceled;
                 }
 
                 // The task may notify from a worker thread, so closing the window is marshalled to
