@@ -10,6 +10,14 @@ namespace Cubic.Wizard
     {
         OneWay,
         OneWayToSource,
-        TwoWay
+        TwoWay,
+        /// <summary>
+        /// 仅在窗体失去激活时向外触发
+        /// </summary>
+        OnWindowDeactiving,
+        /// <summary>
+        /// 双向，但元件第一次呈现之前不向外触发
+        /// </summary>
+        ExceptStartup
     }
 }

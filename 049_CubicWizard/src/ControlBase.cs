@@ -596,6 +596,22 @@ namespace Cubic.Wizard
 
         #region DecoratableObject
         /// <summary>
+        /// 把value加入委托source(事件add访问器使用)
+        /// </summary>
+        public static void CombineAction<T>(ref T source, T value) where T : class
+        {
+            source = Delegate.Combine(source as Delegate, value as Delegate) as T;
+        }
+
+        /// <summary>
+        /// 从委托source中移除value(事件remove访问器使用)
+        /// </summary>
+        public static void RemoveFromAction<T>(ref T source, T value) where T : class
+        {
+            source = Delegate.Remove(source as Delegate, value as Delegate) as T;
+        }
+
+        /// <summary>
         /// 以较快的方式来创建对象ControlBase对象，本方法主要用于自动控件.
         /// </summary>
         public static T CreateControl<T>() where T : ControlBase
@@ -917,7 +933,11 @@ namespace Cubic.Wizard
             SetupAutoTriggers();
             {
                 var autoTriggerAttribute = AutoTriggers.FirstOrDefault(x => x.PropertyName == e.Property.Name);
-                if (autoTriggerAttribute != null && autoTriggerAttribute.Mode != AutoTriggerMode.OneWayToSource)
+                // OneWay entries only take values from messages; OnWindowDeactiving entries publish
+                // when the window is deactivated, ExceptStartup ones only after the first render.
+                if (autoTriggerAttribute != null && autoTriggerAttribute.Mode != AutoTriggerMode.OneWay
+                    && autoTriggerAttribute.Mode != AutoTriggerMode.OnWindowDeactiving
+                    && (autoTriggerAttribute.Mode != AutoTriggerMode.ExceptStartup || bFirstActived))
                 {
                     AutoTrigger(autoTriggerAttribute.TriggerName, e.NewValue, e.Property);
                 }
@@ -2138,6 +2158,11 @@ namespace Cubic.Wizard
             if (IsDisposed)
             {
                 return;
+            }
+            SetupAutoTriggers();
+            foreach (var attribute in AutoTriggers.Where(x => x.Mode == AutoTriggerMode.OnWindowDeactiving).ToList())
+            {
+                AutoTrigger(attribute.TriggerName, AutoTirggerProperties[attribute.TriggerName].GetValue(this, null), null);
             }
             foreach (var childItem in this.EnumChildControlBases())
             {

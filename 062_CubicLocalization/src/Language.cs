@@ -25,4 +25,10 @@ namespace Cubic.Localization {
 
     }
 
+    // Cubic.Wizard
+    public static class Wizard {
+        // Header of a tab added in the window designer
+        public static string DefaultTabItemHeader = @"新页面";
+    }
+
 }

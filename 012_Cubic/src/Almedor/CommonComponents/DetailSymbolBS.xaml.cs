@@ -644,7 +644,7 @@ namespace Cubic.CommonComponents
         /// SymbolId is exposed for auto-triggering under the name "SymbolID". Its change event
         /// drives the resubscription in DetailSymbolBS_SymbolIdChanged.
         /// </summary>
-        [AutoTrigger("SymbolID", AutoTriggerMode.Force)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.TwoWay)]
         public string SymbolId
         {
             get

@@ -115,7 +115,7 @@ namespace Cubic.CommonComponents
         [DesignVisible(true)]
         [DisplayName("价格")]
         [Description("选择的市价方式，或输入的价格")]
-        [AutoTrigger("OrderPrice", AutoTriggerMode.OnPropertyChanged)]
+        [AutoTrigger("OrderPrice", AutoTriggerMode.TwoWay)]
         public double Price
         {
             get { return (double)GetValue(PriceProperty); }
@@ -499,7 +499,7 @@ namespace Cubic.CommonComponents
         [DesignVisible(true)]
         [DisplayName("证券代码")]
         [Description("当前的证券代码")]
-        [AutoTrigger("SymbolID", AutoTriggerMode.OnModifed)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.TwoWay)]
         public string SymbolID
         {
             get { return (string)GetValue(SymbolIDProperty); }

@@ -133,7 +133,7 @@ namespace Cubic.CommonComponents
         /// <summary>
         /// 品别代码
         /// </summary>
-        [AutoTrigger("SymbolID", AutoTriggerMode.AfterLocalValueChanged)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.TwoWay)]
         public string SymbolID
         {
             get { return (string)GetValue(SymbolIDProperty); }

@@ -914,10 +914,10 @@ namespace Cubic.DiyComponents
 						Wizard.ControlBase.DefaultPropertyChangedCallback));
 
 		/// <summary>
-		/// Marked to take part in SymbolID triggers in single mode. OnTrigger filters which symbols
+		/// Marked to take part in SymbolID triggers both ways. OnTrigger filters which symbols
 		/// get through.
 		/// </summary>
-		[Wizard.AutoTrigger("SymbolID", Wizard.AutoTriggerMode.Single)]
+		[Wizard.AutoTrigger("SymbolID", Wizard.AutoTriggerMode.TwoWay)]
 		public string SymbolId
 		{
 			get { return (string)GetValue(SymbolIdProperty); }

@@ -245,7 +245,7 @@ namespace Cubic.DiyComponents
 
         #region Property SymbolId
         ///<summary>合约代码</summary>
-        [AutoTrigger("SymbolID", AutoTriggerMode.Receive)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.OneWay)]
         public string SymbolId
         {
             get { return (string)GetValue(SymbolIdProperty); }

@@ -42,7 +42,7 @@ namespace Cubic.DiyComponents
         /// Bound to the incoming "SymbolID" trigger; that name differs in case from the property
         /// name.
         /// </summary>
-        [AutoTrigger("SymbolID", AutoTriggerMode.In)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.OneWay)]
         public String SymbolId
         {
             get { return (string)GetValue(SymbolIdProperty); }

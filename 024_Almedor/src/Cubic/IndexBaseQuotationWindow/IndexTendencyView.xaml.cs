@@ -38,7 +38,7 @@ namespace Cubic.IndexBaseQuotationWindow
                 SymbolField.LowLimited//跌停价
         };
 
-        [AutoTrigger("SymbolID", AutoTriggerMode.Trigger)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.TwoWay)]
         public string SymbolId
         {
             get { return (string)GetValue(SymbolIdProperty);}

@@ -96,7 +96,7 @@ namespace Cubic.OptionQuotationWindow
         /// <summary>
         /// The trigger name must match the "SymbolID" string tested in OnTrigger.
         /// </summary>
-        [AutoTrigger("SymbolID", AutoTriggerMode.OnlyTrigger)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.OneWayToSource)]
         public string SymbolId
         {
             get { return (string)GetValue(SymbolIdProperty); }

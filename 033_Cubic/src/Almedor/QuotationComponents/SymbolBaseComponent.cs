@@ -59,7 +59,7 @@ namespace Cubic.QuotationComponents
         /// <summary>
         /// 品种ID
         /// </summary>
-        [AutoTrigger("SymbolID", AutoTriggerMode.VisualLogical)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.TwoWay)]
         public string SymbolID
         {
             get { return (string)GetValue(SymbolIDProperty); }

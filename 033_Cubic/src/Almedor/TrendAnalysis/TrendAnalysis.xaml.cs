@@ -177,7 +177,7 @@ namespace Cubic.TrendAnalysis
 
         #region dependency
 
-        [AutoTrigger("SymbolID", AutoTriggerMode.Set)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.OneWay)]
         public string SymbolID
         {
             get { return (string)GetValue(SymbolIDProperty); }

@@ -24,7 +24,7 @@ namespace Cubic.TechnicalAnalysis
         public static readonly DependencyProperty GraphToolTypeProperty = DependencyProperty.Register("GraphToolType", typeof(GraphType), typeof(GraphToolsPanel),
             new FrameworkPropertyMetadata(GraphType.None, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
-        [AutoTrigger("GraphToolType", AutoTriggerMode.Event)]
+        [AutoTrigger("GraphToolType", AutoTriggerMode.TwoWay)]
         public GraphType GraphToolType
         {
             get { return (GraphType)GetValue(GraphToolTypeProperty); }

@@ -230,7 +230,7 @@ namespace Cubic.TechnicalAnalysis
         /// <summary>
         /// 指定绘图类型。
         /// </summary>
-        [AutoTrigger("GraphToolType", AutoTriggerMode.Always)]
+        [AutoTrigger("GraphToolType", AutoTriggerMode.TwoWay)]
         public GraphType GraphToolType
         {
             get

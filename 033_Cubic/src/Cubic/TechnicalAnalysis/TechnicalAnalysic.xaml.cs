@@ -304,7 +304,7 @@ namespace Cubic.TechnicalAnalysis
             new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal
                 , DefaultPropertyChangedCallback));
         public event PropertyChangedHandler SymbolIDChanged;
-        [Cubic.Wizard.AutoTrigger("SymbolID", Cubic.Wizard.AutoTriggerMode.Out)]
+        [Cubic.Wizard.AutoTrigger("SymbolID", Cubic.Wizard.AutoTriggerMode.OneWayToSource)]
         public string SymbolID
         {
             get { return (string)GetValue(SymbolIDProperty); }

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using QuadeRia.Common.Commands;
 using System.Windows.Input;
-using Cubic.Wizard.Localization;
 using DevExpress.Xpf.Core;
 using System.Windows.Data;
 using QuadeRia.Common.Helpers;
