@@ -9,7 +9,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using QuadeRia.Common.Helpers;
-using RWManager.Dev.DesignHelper;
 
 namespace Cubic.Wizard
 {

@@ -906,7 +906,9 @@ namespace Cubic.Wizard
             // XAML is still loading raise nothing. The auto-trigger step below runs either way.
             if (bInitialized)
             {
-                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed");
+                // Events with their own add/remove accessors keep their handlers in a field named with a
+                // leading underscore (SplitPanel, TabControl).
+                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed" || x.Name == "_" + e.Property.Name + "Changed");
                 if (field != null)
                 {
                     MulticastDelegate multicastDelegate = (MulticastDelegate)field.GetValue(this);

@@ -1,5 +1,4 @@
 using System;
-using Cubic.Core;
 
 
 namespace Cubic.Wizard

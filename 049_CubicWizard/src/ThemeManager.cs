@@ -107,7 +107,7 @@ namespace Cubic.Wizard
 
                 try
                 {
-                    Uri resourceLocater = XamlHelper.GetRelativeUri(themeinfo.ThemeAssembly, "StaticResources.xaml", UriKind.Relative);
+                    Uri resourceLocater = XamlHelper.GetRelativeUri(themeinfo.ThemeAssembly, "component/Skins/StaticResources.xaml", UriKind.Relative);
                     ResourceDictionary rd = System.Windows.Application.LoadComponent(resourceLocater) as ResourceDictionary;
                     if (rd != null)
                     {
