@@ -2,7 +2,6 @@ namespace Cubic.Wizard
 {
     using System;
     using System.Windows;
-    using Cubic.Wizard.language;
 
     /// <summary>
     /// 预置动作。

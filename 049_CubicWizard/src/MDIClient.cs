@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.Utils.API;
+using static QuadeRia.Common.Utils.API;
 using Windows = System.Windows;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Cubic.WPF;
 using System.Collections.Generic;
 
 namespace Cubic.Wizard

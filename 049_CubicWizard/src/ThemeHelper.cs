@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using QuadeRia.Common;
-using QuadeRia.Common.Logging.Helpers;
-using QuadeRia.Common.Win32.Helpers;
 using QuadeRia.Common.Helpers;
 
 namespace Cubic.Wizard

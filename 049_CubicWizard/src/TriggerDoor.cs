@@ -3,11 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.Logging.Helpers;
-using QuadeRia.Common.Win32.Helpers;
 using QuadeRia.Common.Utils;
-using DMP.Win32.Helpers;
-using QuadeRia.Common.Logging;
 
 namespace Cubic.Wizard
 {
