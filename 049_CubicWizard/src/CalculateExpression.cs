@@ -58,9 +58,9 @@ namespace Cubic.Wizard
             string className = "CalculateClass";
             CSharpCodeProvider codeProvider = new CSharpCodeProvider();
             var cp = new CompilerParameters();
-            cp.ReferencedAssemblies.Add("system.dll");
-            cp.ReferencedAssemblies.Add("system.data.dll");
-            cp.ReferencedAssemblies.Add("system.xml.dll");
+            cp.ReferencedAssemblies.Add("System.dll");
+            cp.ReferencedAssemblies.Add("System.Data.dll");
+            cp.ReferencedAssemblies.Add("System.Xml.dll");
             cp.ReferencedAssemblies.Add(Assembly.GetExecutingAssembly().ManifestModule.ToString());
 
             cp.GenerateExecutable = false;

@@ -123,7 +123,7 @@ namespace Cubic.Wizard
                         //Set propriety 
                         this.MDIParent.WindowStyle = System.Windows.WindowStyle.None;
                         this.MDIParent.ShowInTaskbar = false;
-                        this.MDIParent.ResizeMode = ResizeMode.NoResize;
+                        this.MDIParent.ResizeMode = System.Windows.ResizeMode.NoResize;
                         this.MDIParent.BorderThickness = new Thickness(0);
                         this.MDIParent.Title = "MDIClient";
                         this.MDIParent.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -425,7 +425,7 @@ namespace Cubic.Wizard
 				                 double.IsNaN(value.Width) ? w.ActualWidth : value.Width * pxScale.M11,
 				                 double.IsNaN(value.Height) ? w.ActualHeight : value.Height * pxScale.M22);
 				// NoResize windows keep their own size and are only moved.
-				if (w.ResizeMode != ResizeMode.NoResize)
+				if (w.ResizeMode != System.Windows.ResizeMode.NoResize)
 				{
 					w.Width = value.Width;
 					w.Height = value.Height;
@@ -435,7 +435,7 @@ namespace Cubic.Wizard
 			else
 			{
                 //Calculate pixel size
-				if (w.ResizeMode != ResizeMode.NoResize)
+				if (w.ResizeMode != System.Windows.ResizeMode.NoResize)
 				{
 					if (w.ActualWidth > MDIParent.ActualWidth)
 					{

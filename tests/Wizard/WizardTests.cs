@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Cubic.Wizard;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace Cubic.Tests.Wizard
 {
