@@ -373,4 +373,20 @@ namespace Cubic.Wizard
         }
         #endregion
     }
+
+    public static class WindowBaseExtension
+    {
+        /// <summary>
+        /// 模式显示,窗体关闭后调用closed
+        /// </summary>
+        public static bool? ShowDialog(this WindowBase window, object owner, Action closed)
+        {
+            bool? result = window.ShowDialog(owner);
+            if (closed != null)
+            {
+                closed();
+            }
+            return result;
+        }
+    }
 }
