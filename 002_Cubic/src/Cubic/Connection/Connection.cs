@@ -2,14 +2,11 @@ using System;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
-using log4cb;
 using System.Runtime.InteropServices;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Security;
 using QuadeRia.Common;
-using RWDeveloperManager;
-using OSUtility;
 namespace Cubic.Connection
 {
     enum ProtocolType : byte
@@ -79,7 +76,12 @@ namespace Cubic.Connection
         /// <summary>
         /// 心跳timeout
         /// </summary>
-        HeartBeatTimeout
+        HeartBeatTimeout,
+
+        /// <summary>
+        /// 被代理服务器断开
+        /// </summary>
+        OpenByProxyServer
     }
 
     /// <summary>

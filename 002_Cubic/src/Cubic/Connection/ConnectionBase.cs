@@ -178,7 +178,7 @@ namespace Cubic.Connection
         /// <param name="callback">回调函数</param>
         /// <param name="millisecondsTimeout">请求超时等待时间（单位：毫秒）</param>
         /// <param name="retry">是否重新建立连接尝试多次</param>
-        public virtual void SubscribeAsync(uint service, ref uint rid, long blRequestId, byte[] data, Action<ResponseItem> callback, int millisecondsTimeout = 0, bool retry = false)
+        public virtual void SubscribeAsync(uint service, ref uint rid, long blRequestId, byte[] data, Action<ResponseItem> callback = null, int millisecondsTimeout = 0, bool retry = false)
         {
             // Base throws; callers reach this only through subclasses that override it.
             throw new NotImplementedException();
@@ -230,7 +230,7 @@ namespace Cubic.Connection
         /// </summary>
         /// <param name="status">连接状态</param>
         /// <param name="message">连接信息</param>
-        protected void SetStatus(ConnectStatus status, string message)
+        protected void SetStatus(ConnectStatus status, string message = null)
         {
             // Status is written before handlers run, so a handler reading Status or IsReady
             // already sees the new value.

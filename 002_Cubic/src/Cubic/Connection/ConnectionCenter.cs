@@ -14,6 +14,7 @@ using Dorsanex.OSUtility;
 using QUABETRO;
 using Log4cb;
 using Protocol;
+using Package = Protocol.Package;
 
 namespace Cubic.Connection
 {
@@ -1102,7 +1103,7 @@ namespace Cubic.Connection
             // request.
             ri = conn.Request(req.Code, ref responserid, req.RequestID, new Package(req).GetBytes(), 5000, false);
             bool b = (ri != null && ri.Package != null &&
-                      ri.Package.Message != null && ri.Package.Message.Code == 0x00002EEA && !ConnectionHelper.ResponseFailed(ri.Package.Message));
+                      ri.Package.Message != null && ri.Package.Message.Code == 0x00002EE2 && !ConnectionHelper.ResponseFailed(ri.Package.Message));
             if (!b)
             {
                 if (ri == null || ri.Package == null || ri.Package.Message == null)
@@ -1705,7 +1706,7 @@ namespace Cubic.Connection
                     UIInvoke(rcallback, ri);
                 };
                 internalCallback = internalCallback1;
-                conn.ConnectionObject.RequestAsync(msg.Code, ref rid, msg.RequestID, pkg, internalCallback, timeout: (int) timeout);
+                conn.ConnectionObject.RequestAsync(msg.Code, ref rid, msg.RequestID, pkg, internalCallback, millisecondsTimeout: (int) timeout);
             }
             else
             {
@@ -2411,9 +2412,9 @@ namespace Cubic.Connection
                 SetClientConnInfo(req);
 
                 ResponseItem ri = ConnectionCenter.ConnCenter.Request(NorraBex.Service.ConstService.Login, req, Timeout.Short);
-                // Only the answer code is checked here, so a failed login answer with code 0x2EEA
+                // Only the answer code is checked here, so a failed login answer with code 0x2EE2
                 // is still treated as success.
-                if (ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != 0x00002EEA)
+                if (ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != 0x00002EE2)
                 {
                     throw new Exception("发送登录请求异常");
                 }

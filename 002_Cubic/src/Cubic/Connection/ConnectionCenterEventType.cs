@@ -1,5 +1,4 @@
 using QuadeRia.Common;
-using log4cb;
 
 namespace Cubic.Connection
 {

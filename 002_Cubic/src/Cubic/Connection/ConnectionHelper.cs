@@ -140,7 +140,7 @@ namespace Cubic.Connection
         /// <summary>
         /// 应答是否返回错误
         /// </summary>
-        public static bool ResponseFailed(IBusinessMessage ans)
+        public static bool ResponseFailed(this IBusinessMessage ans)
         {
             // A missing message or missing ErrorMessage counts as not failed.
             return ans != null 

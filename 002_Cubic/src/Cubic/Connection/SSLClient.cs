@@ -1,0 +1,204 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Cubic.Connection
+{
+    /// <summary>
+    /// MPSConnection 的 TCP 客户端：SSL 模式下数据走 TLS；设置了代理服务器时经 SOCKS5 代理连线。
+    /// </summary>
+    internal class SSLClient
+    {
+        internal readonly SocketModel _socketModel;
+        private readonly TcpClient client = new TcpClient();
+        private SslStream sslStream;
+
+        internal SSLClient(SocketModel socketModel)
+        {
+            this._socketModel = socketModel;
+        }
+
+        /// <summary>
+        /// 允许 TLS 1.2（.NET Framework 的 SslStream 按 ServicePointManager.SecurityProtocol 协商）
+        /// </summary>
+        internal static void Initialize()
+        {
+            ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
+        }
+
+        internal string ProxyServerIP { get; set; }
+        internal ushort ProxyServerPort { get; set; }
+        internal string ProxyUser { get; set; }
+        internal string ProxyPassword { get; set; }
+
+        internal bool Connected
+        {
+            get { return this.client.Connected; }
+        }
+
+        internal EndPoint LocalEndPoint
+        {
+            get { return this.client.Client.LocalEndPoint; }
+        }
+
+        /// <summary>
+        /// 在线程池中连线（含代理握手和 TLS 握手），完成后回调；连线失败时回调收到的 IsCompleted 为 false
+        /// </summary>
+        internal IAsyncResult BeginConnect(string ip, int port, AsyncCallback callback, object state)
+        {
+            var result = new ConnectResult(state);
+            Task.Run(() =>
+            {
+                try
+                {
+                    Connect(ip, port);
+                    result.IsCompleted = true;
+                }
+                catch (Exception ex)
+                {
+                    ConnectionCenter.Log.LogErrMsg(ex);
+                }
+                result.Event.Set();
+                if (callback != null)
+                    callback(result);
+            });
+            return result;
+        }
+
+        private void Connect(string ip, int port)
+        {
+            if (string.IsNullOrEmpty(this.ProxyServerIP))
+            {
+                this.client.Connect(ip, port);
+            }
+            else
+            {
+                this.client.Connect(this.ProxyServerIP, this.ProxyServerPort);
+                Socks5Connect(this.client.GetStream(), ip, port);
+            }
+            if (this._socketModel == SocketModel.SSL)
+            {
+                // 服务器地址来自登录服务器列表或 GLB 应答，证书不做校验
+                this.sslStream = new SslStream(this.client.GetStream(), false, (s, cert, chain, errors) => true);
+                this.sslStream.AuthenticateAsClient(ip);
+            }
+        }
+
+        /// <summary>
+        /// SOCKS5（RFC 1928/1929）：协商认证方式，需要时用户名密码认证，然后请求连到目标地址
+        /// </summary>
+        private void Socks5Connect(NetworkStream stream, string ip, int port)
+        {
+            bool hasUser = !string.IsNullOrEmpty(this.ProxyUser);
+            stream.Write(hasUser ? new byte[] { 5, 2, 0, 2 } : new byte[] { 5, 1, 0 }, 0, hasUser ? 4 : 3);
+            byte[] reply = ReadExactly(stream, 2);
+            if (reply[0] != 5 || (reply[1] != 0 && !(hasUser && reply[1] == 2)))
+                throw new IOException("代理服务器拒绝了认证方式");
+            if (reply[1] == 2)
+            {
+                byte[] user = Encoding.UTF8.GetBytes(this.ProxyUser);
+                byte[] pwd = Encoding.UTF8.GetBytes(this.ProxyPassword ?? "");
+                var auth = new MemoryStream();
+                auth.WriteByte(1);
+                auth.WriteByte((byte)user.Length);
+                auth.Write(user, 0, user.Length);
+                auth.WriteByte((byte)pwd.Length);
+                auth.Write(pwd, 0, pwd.Length);
+                stream.Write(auth.ToArray(), 0, (int)auth.Length);
+                if (ReadExactly(stream, 2)[1] != 0)
+                    throw new IOException("代理服务器用户名或密码错误");
+            }
+
+            byte[] address = IPAddress.Parse(ip).GetAddressBytes();
+            var request = new MemoryStream();
+            request.Write(new byte[] { 5, 1, 0, (byte)(address.Length == 4 ? 1 : 4) }, 0, 4);
+            request.Write(address, 0, address.Length);
+            request.WriteByte((byte)(port >> 8));
+            request.WriteByte((byte)port);
+            stream.Write(request.ToArray(), 0, (int)request.Length);
+
+            byte[] head = ReadExactly(stream, 4);
+            if (head[1] != 0)
+                throw new IOException("代理服务器连线失败：" + head[1]);
+            int rest = head[3] == 1 ? 4 : head[3] == 4 ? 16 : ReadExactly(stream, 1)[0];
+            ReadExactly(stream, rest + 2);
+        }
+
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            for (int read = 0; read < count; )
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n <= 0)
+                    throw new IOException("代理服务器断开了连线");
+                read += n;
+            }
+            return buffer;
+        }
+
+        internal IAsyncResult BeginReceive(byte[] buffer, int offset, int size, SocketFlags flags, AsyncCallback callback, object state)
+        {
+            if (this.sslStream != null)
+                return this.sslStream.BeginRead(buffer, offset, size, callback, state);
+            return this.client.Client.BeginReceive(buffer, offset, size, flags, callback, state);
+        }
+
+        internal int EndReceive(IAsyncResult ar)
+        {
+            if (this.sslStream != null)
+                return this.sslStream.EndRead(ar);
+            return this.client.Client.EndReceive(ar);
+        }
+
+        internal IAsyncResult BeginSend(byte[] buffer, int offset, int size, SocketFlags flags, AsyncCallback callback, object state)
+        {
+            if (this.sslStream != null)
+                return this.sslStream.BeginWrite(buffer, offset, size, callback, state);
+            return this.client.Client.BeginSend(buffer, offset, size, flags, callback, state);
+        }
+
+        /// <summary>
+        /// SSL 模式下写入不报告字节数，返回 0（调用方按请求的长度计）
+        /// </summary>
+        internal int EndSend(IAsyncResult ar)
+        {
+            if (this.sslStream == null)
+                return this.client.Client.EndSend(ar);
+            this.sslStream.EndWrite(ar);
+            return 0;
+        }
+
+        internal void Shutdown(SocketShutdown how)
+        {
+            this.client.Client.Shutdown(how);
+        }
+
+        internal void Close()
+        {
+            if (this.sslStream != null)
+                this.sslStream.Close();
+            this.client.Close();
+        }
+
+        private class ConnectResult : IAsyncResult
+        {
+            internal readonly ManualResetEvent Event = new ManualResetEvent(false);
+
+            internal ConnectResult(object state)
+            {
+                this.AsyncState = state;
+            }
+
+            public object AsyncState { get; private set; }
+            public WaitHandle AsyncWaitHandle { get { return this.Event; } }
+            public bool CompletedSynchronously { get { return false; } }
+            public bool IsCompleted { get; internal set; }
+        }
+    }
+}
