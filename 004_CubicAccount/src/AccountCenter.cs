@@ -7,7 +7,7 @@ using Cubic.Connection;
 using Traits;
 using NorraBex.Service;
 using Cubic.GlobalInfo;
-using Cubic.GlobalInfo.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 using QuadeRia.Common.DotNetExt;
 using global::AQifDataSwitcher;
 using Cubic.GlobalInfo.SubscribeCenter;

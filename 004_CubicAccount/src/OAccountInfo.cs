@@ -19,7 +19,7 @@ using RootLib.RDL;
 
 using NorraBex.Service;
 
-using Cubic.GlobalInfo.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 using Cubic.GlobalInfo;
 
 using QuadeRia.Common.Helpers;

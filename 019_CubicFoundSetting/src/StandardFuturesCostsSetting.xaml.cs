@@ -8,7 +8,7 @@ using Cubic.Business;
 using Cubic.FoundSetting.DataInfo;
 using Cubic.FoundSetting.Helper;
 using Cubic.GlobalInfo;
-using Cubic.GlobalInfo.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.LogHelper;

@@ -10,7 +10,7 @@ using Cubic.Business;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
-using Cubic.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 using Cubic.RWDependency;
 using Cubic.Trade;
 using QUABETRO;

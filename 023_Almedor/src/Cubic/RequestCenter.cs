@@ -1,9 +1,7 @@
 using System;
 using Protocol;
-using Messages;
 using Cubic.Connection;
-using System.Threading;
-namespace Cubic
+namespace Cubic.GlobalInfo
 {
     /// <summary>
     /// Process-wide singleton. Every request goes through the Query service.

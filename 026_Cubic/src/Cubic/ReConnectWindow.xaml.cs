@@ -92,7 +92,7 @@ namespace Cubic
                 {
                     switch (e.EventType)
                     {
-                        case ConnectionCenterEventType.Lost:
+                        case ConnectionCenterEventType.ConnectionClosed:
                             // Events that arrive before the first activation are dropped because
                             // the list does not exist yet; OnFirstActived rebuilds it from the
                             // connection centre.
@@ -111,7 +111,7 @@ namespace Cubic
                                 }
                             }
                             break;
-                        case ConnectionCenterEventType.ReadyState:
+                        case ConnectionCenterEventType.ConnectionReady:
                             if (this.ConnectionItems != null)
                             {
                                 lock (((ICollection)ConnectionItems).SyncRoot)
@@ -125,7 +125,7 @@ namespace Cubic
                                 }
                             }
                             break;
-                        case ConnectionCenterEventType.ConnectAdd:
+                        case ConnectionCenterEventType.AddConnection:
                             if (this.ConnectionItems != null)
                             {
                                 lock (((ICollection)ConnectionItems).SyncRoot)
@@ -141,7 +141,7 @@ namespace Cubic
                                 }
                             }
                             break;
-                        case ConnectionCenterEventType.ConnectRemove:
+                        case ConnectionCenterEventType.RemoveConnection:
                             if (this.ConnectionItems != null)
                             {
                                 lock (((ICollection)ConnectionItems).SyncRoot)
@@ -339,7 +339,7 @@ namespace Cubic
                 ConnectionCenter.ConnCenter.SetLogonConnection();
 
                 ConnectionCenter.ConnCenter.AllServiceConnection(NorraBex.Service.ConstService.Trade,
-                        NorraBex.Service.ConstService.Sidd, 20000);
+                        NorraBex.Service.ConstService.None, 20000);
                 ReConnectInfo = ReConnectSuccess;
             }
             catch (ServiceCenterNameChangedException ex)

@@ -402,7 +402,7 @@ namespace ETFArbitragingWindow.Chart
                 if (DayChartBase == null || (DayChartBase != null && !DayChartBase.Symbol.Equals(Symbol)))
                 {
                     //**下载然后等待
-                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Day, 1, (uint)_Days), Timeout.Second10);
+                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Day, 1, (uint)_Days), Timeout.Short);
                 }
                 // Reads the bar just before the shown days: 6 day bars with ActualDays 2 reads
                 // index 3.
@@ -469,7 +469,7 @@ namespace ETFArbitragingWindow.Chart
                 if (DayChartBase == null || (DayChartBase != null && !DayChartBase.Symbol.Equals(Symbol)))
                 {
                     //**下载然后等待
-                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Day, 1, (uint)_Days), Timeout.Second10);
+                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Day, 1, (uint)_Days), Timeout.Short);
                     if (DayChartBase == null)
                     {
                         throw new Exception("取日线数据失败");

@@ -212,7 +212,7 @@ namespace Cubic.Business
             {
                 return result;
             }
-            result = TradeCenter.TraCenter.PreTradeOrde(input, Timeout.DefaultOrderTimeout);
+            result = TradeCenter.TraCenter.PreTradeOrde(input, Timeout.Short);
             if (result != null)
             {
                 if (result.TRDPreTradeOrderANS != null)
@@ -242,7 +242,7 @@ namespace Cubic.Business
             OrderResponse result = null;
             if (input != null && input.OrderList != null && input.OrderList.Count > 0)
             {
-                result = TradeCenter.TraCenter.Order(input, Timeout.DefaultOrderTimeout);
+                result = TradeCenter.TraCenter.Order(input, Timeout.Short);
                 if (result != null)
                 {
                     if (!result.IsOrderAllSuccess)

@@ -103,7 +103,7 @@ namespace Cubic.MarketMonitorWindow
         /// </summary>
         private void ConnCenter_StateChange(object sender, ConnectionCenterEventArgs e)
         {
-            if (e.EventType == ConnectionCenterEventType.OnConnect)
+            if (e.EventType == ConnectionCenterEventType.ConnectionReady)
             {
                 if (e.Connection.Service.IsContainValue(NorraBex.Service.ConstService.Quot_CNS))
                 {

@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using Cubic.GlobalInfo;
 using System.Collections.ObjectModel;
 using Cubic.Connection;
-using Cubic.GlobalInfo.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 using System.Windows;
 using QUABETRO;
 
@@ -269,7 +269,7 @@ namespace Cubic.TechnicalAnalysis
                         // window stays open so the entry can be retried.
                         try
                         {
-                            ans = ReqCenter.Request(req, Cubic.Connection.Timeout.Mid) as Protocol.SetTechIndicatorFormulaANS;
+                            ans = ReqCenter.Request(req, Cubic.Connection.Timeout.Long) as Protocol.SetTechIndicatorFormulaANS;
                         }
                         catch (Exception exc)
                         {
@@ -397,7 +397,7 @@ namespace Cubic.TechnicalAnalysis
 
                         try
                         {
-                            ans = ReqCenter.Request(req, Cubic.Connection.Timeout.Mid) as Protocol.SetTechIndicatorFormulaANS;
+                            ans = ReqCenter.Request(req, Cubic.Connection.Timeout.Long) as Protocol.SetTechIndicatorFormulaANS;
                         }
                         catch (Exception exc)
                         {

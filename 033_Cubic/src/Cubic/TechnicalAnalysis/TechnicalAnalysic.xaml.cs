@@ -1065,7 +1065,7 @@ MA4:MA(CLOSE,M4);
             {
                 // GetCharts is given a query timeout. A null result means no data, and the method
                 // returns null instead of throwing.
-                chart = symb.GetCharts(cp, Cubic.Connection.Timeout.QueryInfo);
+                chart = symb.GetCharts(cp, Cubic.Connection.Timeout.Short);
                 if (chart == null)
                 {
                     return null;
@@ -2737,7 +2737,7 @@ J:c2;
                 {
                     // Each wrapper keeps its own price and volume subscription, released in
                     // OnDispose.
-                    this.SubProxy.Subscribe(symbol, Cubic.Connection.Timeout.QueryInfo);
+                    this.SubProxy.Subscribe(symbol, Cubic.Connection.Timeout.Short);
                 }
             }
 

@@ -8,7 +8,7 @@ using BLToolkit.ComponentModel;
 
 using Protocol;
 
-using Cubic.GlobalInfo.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 using Cubic.GlobalInfo.DynamicConfigInfos;
 using Cubic.GlobalInfo.PropertyManagement;
 

@@ -422,7 +422,7 @@ namespace Cubic.Quotation
                     {
                         switch (e.EventType)
                         {
-                            case ConnectionCenterEventType.ConnectionResumed:
+                            case ConnectionCenterEventType.ReConnectComplete:
                                 OnConnectionResumed();
                                 break;
 

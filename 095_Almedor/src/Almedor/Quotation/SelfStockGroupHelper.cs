@@ -5,7 +5,7 @@ using QuadeRia.Common.Helpers;
 
 using Protocol;
 
-using Cubic.GlobalInfo.RequestCenter;
+using static Cubic.GlobalInfo.RequestCenter;
 
 namespace Cubic.Quotation
 {
@@ -44,7 +44,7 @@ namespace Cubic.Quotation
                 // '0' adds the single listed item to the named group.
                 req.UpdateFlag = '0';
 
-                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Long);
             }
             catch (Exception ex)
             {
@@ -66,7 +66,7 @@ namespace Cubic.Quotation
                 // '1' with no item group set removes the whole group, unlike DeleteSigleSelfStock,
                 // which sends the same flag with one item.
                 req.UpdateFlag = '1';
-                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Long);
             }
             catch (Exception ex)
             {
@@ -102,7 +102,7 @@ namespace Cubic.Quotation
                 // this symbol.
                 req.UpdateFlag = '1';
 
-                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Long);
             }
             catch (Exception ex)
             {
@@ -126,7 +126,7 @@ namespace Cubic.Quotation
                 req.OriGroupName = oldGroupName;
                 req.GroupName = newGroupName;
 
-                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Long);
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace Cubic.Quotation
                     });
                 }
 
-                ReqCenter.Request(req, Cubic.Connection.Timeout.long_timeout);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Long);
             }
             catch (Exception ex)
             {

@@ -61,7 +61,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 同步订阅单个商品
         /// </summary>
-        public void Subscribe(SymbolBase symbol, ICollection<SymbolField> fields, Timeout timeout = Timeout.Seconds10)
+        public void Subscribe(SymbolBase symbol, ICollection<SymbolField> fields, Timeout timeout = Timeout.Short)
         {
             if (symbol == null) return;
             this.Subscribe(new SymbolBase[] { symbol }, fields, timeout);
@@ -70,7 +70,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 订阅单个商品
         /// </summary>
-        public void SubscribeAsync(SymbolBase symbol, ICollection<SymbolField> fields, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Default)
+        public void SubscribeAsync(SymbolBase symbol, ICollection<SymbolField> fields, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Short)
         {
             if (symbol == null) return;
             this.SubscribeAsync(new SymbolBase[] { symbol }, fields, callback, timeout);
@@ -79,7 +79,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 同步订阅单个商品
         /// </summary>
-        public void Subscribe(SymbolBase symbol, Timeout timeout = Timeout.Seconds10)
+        public void Subscribe(SymbolBase symbol, Timeout timeout = Timeout.Short)
         {
             if (symbol == null) return;
             this.Subscribe(new SymbolBase[] { symbol }, timeout);
@@ -89,7 +89,7 @@ namespace Cubic.Quotation
         /// 订阅单个商品
         /// 在使用完成后，再调用UnSubscribe来解订阅
         /// </summary>
-        public void SubscribeAsync(SymbolBase symbol, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Default)
+        public void SubscribeAsync(SymbolBase symbol, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Short)
         {
             if (symbol == null) return;
             this.SubscribeAsync(new SymbolBase[] { symbol }, callback, timeout);
@@ -98,7 +98,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 同步订阅多个商品
         /// </summary>
-        public void Subscribe(ICollection<SymbolBase> symbols, ICollection<SymbolField> fields, Timeout timeout = Timeout.Seconds10)
+        public void Subscribe(ICollection<SymbolBase> symbols, ICollection<SymbolField> fields, Timeout timeout = Timeout.Short)
         {
             // The field set can change only while this proxy holds no symbols. Each field's
             // numeric value indexes FieldMark, so it must be below SymbolBase.FieldCount.
@@ -119,7 +119,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 订阅多个商品
         /// </summary>
-        public void SubscribeAsync(ICollection<SymbolBase> symbols, ICollection<SymbolField> fields, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Default)
+        public void SubscribeAsync(ICollection<SymbolBase> symbols, ICollection<SymbolField> fields, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Short)
         {
             if (this.MySymbols != null && this._Fields != null && this.MySymbols.Any() && this._Fields.Count > 0)
                 throw new SubscribeException("不应该重新指定订阅字段");
@@ -137,7 +137,7 @@ namespace Cubic.Quotation
         /// 同步多个商品
         /// </summary>
         /// <remarks>需要在订阅之前指定订阅的字段</remarks>
-        public void Subscribe(ICollection<SymbolBase> symbols, Timeout timeout = Timeout.Seconds10)
+        public void Subscribe(ICollection<SymbolBase> symbols, Timeout timeout = Timeout.Short)
         {
             // Subscribe, UnSubscribe and Dispose calls on one proxy are serialized on the
             // instance. Async response handlers run outside this lock.
@@ -250,7 +250,7 @@ namespace Cubic.Quotation
         /// 订阅多个商品
         /// 在使用完成后，再调用UnSubscribe来解订阅
         /// </summary>
-        public void SubscribeAsync(ICollection<SymbolBase> symbols, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Default)
+        public void SubscribeAsync(ICollection<SymbolBase> symbols, Action<SubscribeProxy> callback = null, Timeout timeout = Timeout.Short)
         {
             lock (this)
             {

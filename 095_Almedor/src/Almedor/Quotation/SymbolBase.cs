@@ -1711,7 +1711,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 取得K线数据
         /// </summary>
-        public virtual ChartBase GetCharts(ChartParameter Parameter, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default)
+        public virtual ChartBase GetCharts(ChartParameter Parameter, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Short)
         {
             // A chart whose InitCallbacks is null has finished loading. A non-null list means a
             // load is still in progress and holds the callbacks waiting for it.
@@ -1854,7 +1854,7 @@ namespace Cubic.Quotation
                     }
                 }
             };
-            symbol.CreateCharts(param, Callback, Cubic.Connection.Timeout.Slow);
+            symbol.CreateCharts(param, Callback, Cubic.Connection.Timeout.PrettyLong);
         }
 
         /// <summary>
@@ -1893,7 +1893,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 取得逐笔对象
         /// </summary>
-        public virtual TickBase GetTicks(int pageSize, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default)
+        public virtual TickBase GetTicks(int pageSize, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Short)
         {
             lock (TickLock)
             {
@@ -2116,12 +2116,12 @@ namespace Cubic.Quotation
         /// <summary>
         /// 请求行情
         /// </summary>
-        public abstract bool GetQuotation(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default);
+        public abstract bool GetQuotation(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Short);
 
         /// <summary>
         /// 请求盘口
         /// </summary>
-        public abstract bool GetBidAsks(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Default);
+        public abstract bool GetBidAsks(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Short);
 
         /// <summary>
         /// 取得买一到买十卖一到卖十的盘口商品，传入参数1-10
@@ -2399,7 +2399,7 @@ namespace Cubic.Quotation
                         callback(pva);
                     }
                 }
-            }, Cubic.Connection.Timeout.Zero); // 请求异步是为模拟开发环境的异步环境。
+            }, Cubic.Connection.Timeout.None); // 请求异步是为模拟开发环境的异步环境。
         }
 
         /// <summary>

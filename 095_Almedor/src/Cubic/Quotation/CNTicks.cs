@@ -161,7 +161,7 @@ namespace Cubic.Quotation
                     ResponseItem resp = null;
                     try
                     {
-                        resp = ConnectionCenter.ConnCenter.Request(Symbol.Market.ConnectionService, request, Timeout.Miliseconds10000);
+                        resp = ConnectionCenter.ConnCenter.Request(Symbol.Market.ConnectionService, request, Timeout.Short);
                     }
                     catch (Exception ex)
                     {

@@ -27,7 +27,7 @@ namespace Cubic.Quotation
                 // that the signal subscription starts.
                 base.Initialize();
 
-                ReloadComboSymbols(Timeout.Miliseconds10000);
+                ReloadComboSymbols(Timeout.Short);
                 SubscribeSignal();
             }
             catch (Exception ex)
@@ -47,7 +47,7 @@ namespace Cubic.Quotation
             request.StockBasicInfoStaticVer = staticVersion;
             request.StockBasicInfoDynamicVer = dynamicVersion;
 
-            QRYBasketBasicInfoANS ans = ConnectionHelper.Request<QRYBasketBasicInfoANS>(ConnectionCenter.ConnCenter, ConnectionService, request, Timeout.Miliseconds20000);
+            QRYBasketBasicInfoANS ans = ConnectionHelper.Request<QRYBasketBasicInfoANS>(ConnectionCenter.ConnCenter, ConnectionService, request, Timeout.Long);
             if (ans == null || ConnectionHelper.ResponseFailed(ans))
             {
                 throw new Exception("市场行情异常");
@@ -71,7 +71,7 @@ namespace Cubic.Quotation
         /// </summary>
         protected override void OnClear(MKTSubscribeTradeStatusANS.MKTClearStockInfos infos)
         {
-            ReloadComboSymbols(Timeout.Miliseconds10000);
+            ReloadComboSymbols(Timeout.Short);
             foreach (SymbolBase symbol in Symbols.Values.ToList())
             {
                 symbol.OnClear(null);

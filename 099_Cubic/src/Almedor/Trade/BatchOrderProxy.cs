@@ -843,7 +843,7 @@ namespace Cubic.Trade
         /// <param name="itemdic">已委托数据条目</param>
         /// <param name="timeout">超时时间</param>
         /// <returns>委托应答数据</returns>
-        private OrderANS SendFillOrder(OrderInput input, Dictionary<OrderItem, BatchOrderProxyItemInfo> itemdic, Timeout timeout = Timeout.Default)
+        private OrderANS SendFillOrder(OrderInput input, Dictionary<OrderItem, BatchOrderProxyItemInfo> itemdic, Timeout timeout = Timeout.Short)
         {
             // Split before sending, so the count check below compares against the split list.
             input.TrySplitOrder();
@@ -938,7 +938,7 @@ namespace Cubic.Trade
                     // record.
                     if (ismsg) item.ErrorMsg = string.Empty;
                 }
-                return TradeCenter.TraCenter.WithdrawOrder(orderrecords, Timeout.Default, true);
+                return TradeCenter.TraCenter.WithdrawOrder(orderrecords, Timeout.Short, true);
             }
             return null;
         }
@@ -973,7 +973,7 @@ namespace Cubic.Trade
                     }
                 }
             }
-            return TradeCenter.TraCenter.WithdrawOrder(orderrecords, Timeout.Default, isManual);
+            return TradeCenter.TraCenter.WithdrawOrder(orderrecords, Timeout.Short, isManual);
         }
 
         /// <summary>
@@ -1150,7 +1150,7 @@ namespace Cubic.Trade
         /// <param name="orderfunc">委托函数</param>
         /// <returns></returns>
         public static BatchOrderProxy BatchOrderProxyCreator(System.Collections.Generic.List<OrderItem> orderitems,
-            int oderdemode = 0, ITradeConfirmation itc = null, Timeout timeout = Timeout.Default,
+            int oderdemode = 0, ITradeConfirmation itc = null, Timeout timeout = Timeout.Short,
             Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.Type1)
         {
             BatchOrderProxy result = null;

@@ -402,7 +402,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
         /// <summary>
         /// 撤销委托
         /// </summary>
-        public OrderResponse FundWithdrawOrder(OrderRecordBase record, Timeout timeout = Timeout.Infinity10)
+        public OrderResponse FundWithdrawOrder(OrderRecordBase record, Timeout timeout = Timeout.Short)
         {
             if (null == record)
             {
@@ -419,7 +419,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             return null;
         }
 
-        public OrderResponse FundWithdrawOrder(IEnumerable<OrderRecordBase> records, Timeout timeout = Timeout.Infinity10)
+        public OrderResponse FundWithdrawOrder(IEnumerable<OrderRecordBase> records, Timeout timeout = Timeout.Short)
         {
             if (null == records)
             {
@@ -447,7 +447,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
         /// <summary>
         /// Withdraws every pending record of this ticket.
         /// </summary>
-        public OrderResponse FundWithdrawOrder(Timeout timeout = Timeout.Infinity10)
+        public OrderResponse FundWithdrawOrder(Timeout timeout = Timeout.Short)
         {
             return TradeCenter.TraCenter.WithdrawOrder(this.RecordList, timeout, true);
         }
