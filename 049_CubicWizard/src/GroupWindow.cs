@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Interop;
 using QuadeRia.Common.Helpers;
 
 namespace Cubic.Wizard
@@ -68,6 +69,24 @@ namespace Cubic.Wizard
         public Rect WorkingArea
         {
             get { return MDIParent != null ? ViewHelper.GetWindowRect(MDIParent) : SystemParameters.WorkArea; }
+        }
+
+        /// <summary>
+        /// 移动窗体并设置大小(rect为窗体坐标)
+        /// </summary>
+        public void ResizeWindow(Rect rect)
+        {
+            ViewHelper.MoveWindow(this, rect);
+        }
+
+        /// <summary>
+        /// 把窗体放到owner窗体(为null时为屏幕工作区)的右下角
+        /// </summary>
+        public void RightBottomCornerWindow(HwndSource owner)
+        {
+            Rect area = owner == null ? SystemParameters.WorkArea : ViewHelper.GetWindowRect(owner.Handle);
+            Rect rect = ViewHelper.GetWindowRect(this);
+            this.MoveWindow(new Point(area.Right - rect.Width, area.Bottom - rect.Height));
         }
 
         private void SwitchMDI()

@@ -276,11 +276,7 @@ namespace Cubic.Wizard
             else if (ShowAtRightBottomCorner)
             {
                 gw.WindowStartupLocation = WindowStartupLocation.Manual;
-                gw.Loaded += (s, e) =>
-                {
-                    gw.Left = SystemParameters.WorkArea.Right - gw.ActualWidth;
-                    gw.Top = SystemParameters.WorkArea.Bottom - gw.ActualHeight;
-                };
+                gw.Loaded += (s, e) => gw.RightBottomCornerWindow(null);
             }
             gw.WindowState = WindowStartState;
             gw.Activated += (s, e) => OnWindowActivated();
