@@ -1,7 +1,7 @@
 using Cubic.Config;
 using Cubic.Config.User;
 using Cubic.Config.RW;
-using Cubic.Wizard.WindowManager;
+using static Cubic.Wizard.WindowManager;
 
 namespace Cubic.Business
 {

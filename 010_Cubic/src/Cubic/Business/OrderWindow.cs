@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Cubic.Wizard.WindowManager;
+using static Cubic.Wizard.WindowManager;
 using Cubic.Quotation;
 using Cubic.GlobalInfo;
 using Cubic.Config;

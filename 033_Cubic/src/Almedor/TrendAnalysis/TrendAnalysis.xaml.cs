@@ -14,7 +14,7 @@ using Cubic.Quotation.ChartBase;
 using Cubic.Quotation;
 using Cubic.TrendAnalysis.Painter;
 using Cubic.Wizard;
-using Cubic.Wizard.WindowManager;
+using static Cubic.Wizard.WindowManager;
 using System.Windows.Input;
 
 namespace Cubic.TrendAnalysis
