@@ -15,6 +15,7 @@ using QUABETRO;
 using Log4cb;
 using Protocol;
 using Package = Protocol.Package;
+using API = Dorsanex.OSUtility.API;
 
 namespace Cubic.Connection
 {
@@ -242,7 +243,7 @@ namespace Cubic.Connection
                                     // elsewhere.
                                     if (key.SubConnService == oldconnservice)
                                     {
-                                        if ((key.Service & (uint)conninfo.Service) == 0)
+                                        if ((key.Service & conninfo.Service.Value) == 0)
                                             SubInfo.Add(key, SubscribeTable[key]);
                                         else
                                             key.SubConnService = oldconnservice;
@@ -782,7 +783,7 @@ namespace Cubic.Connection
                             {
                                 if (key.SubConnService == subinfokey)
                                 {
-                                    if ((key.Service & (uint)connInfo.Service) == 0)
+                                    if ((key.Service & connInfo.Service.Value) == 0)
                                         SubInfo.Add(key, SubscribeTable[key]);
                                     else
                                         key.SubConnService = subinfokey;
@@ -1313,7 +1314,7 @@ namespace Cubic.Connection
             if (!args.Item.Symbol.StartsWith("Q"))
             {
                 Log.LogDebugMsg(Log4cbType.Transcation, "{0}收到一个交易RTS广播包,内容为{1}",
-                                ((ConnectionInfo)sender).ConnectionName, args.Item.Package.Message.ToLogString(true));
+                                ((ConnectionInfo)sender).ConnectionName, args.Item.Package.ToLogString(true));
             }
             //订阅表采用锁机制。
             //调哪个连线传过的Service,主要是应对订阅一个消息在不同的服务器都是混订阅
