@@ -1,6 +1,5 @@
 using System;
 using Protocol;
-using Messages;
 using Cubic.Connection;
 
 namespace Cubic

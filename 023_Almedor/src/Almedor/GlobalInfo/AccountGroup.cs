@@ -22,7 +22,7 @@ namespace Cubic.GlobalInfo
             try
             {
                 // Blocks for up to 15000 ms waiting for the reply.
-                ans = RequestCenter.ReqCenter.Request<QRYAccountGroupANS>(new QRYAccountGroupREQ(), 15000);
+                ans = RequestCenter.ReqCenter.Request<QRYAccountGroupANS>(new QRYAccountGroupREQ(), (Timeout)15000);
             }
             catch (Exception ex)
             {
@@ -34,21 +34,31 @@ namespace Cubic.GlobalInfo
 
             // If the request returned null instead of throwing, ans is null here and this
             // dereference throws NullReferenceException outside the logging catch.
-            if (ans.GroupAccountQRYGroup != null)
+            if (ans.GroupAccountANSGroup != null)
             {
                 AccountGroup newGroup;
-                foreach (var group in ans.GroupAccountQRYGroup)
+                foreach (var group in ans.GroupAccountANSGroup)
                 {
                     newGroup = new AccountGroup();
                     // Each casted field must match the reply row's type; an incompatible value
                     // throws InvalidCastException and aborts the whole list.
                     newGroup.AcctAttribute = (char)group.AcctAttribute;
-                    newGroup.InternalAcctId = (long)group.InternalAcctId;
-                    newGroup.AcctName = (String)group.AcctName;
-                    newGroup.GroupId = (int)group.GroupId;
+                    newGroup.GroupId = (int)(long)group.AcctGroupId;
                     newGroup.GroupName = (String)group.GroupName;
-                    newGroup.OrderRate = (int)group.OrderRate;
                     newGroup.SequenceNo = (int)group.SequenceNo;
+                    // One row per account of the group, carrying the group's fields.
+                    newGroup.GroupDetails = new List<AccountGroup>();
+                    if (group.GroupAccountDetailANSGroup != null)
+                        foreach (var detail in group.GroupAccountDetailANSGroup)
+                            newGroup.GroupDetails.Add(new AccountGroup
+                            {
+                                AcctAttribute = newGroup.AcctAttribute,
+                                GroupId = newGroup.GroupId,
+                                GroupName = newGroup.GroupName,
+                                InternalAcctId = (long)detail.InternalAcctId,
+                                AcctName = (String)detail.AcctName,
+                                SequenceNo = (int)detail.SequenceNo
+                            });
 
                     groups.Add(newGroup);
                 }
@@ -85,5 +95,6 @@ namespace Cubic.GlobalInfo
         /// 资产单元名称
         /// </summary>
         public String AcctName { get; private set; }
+        public List<AccountGroup> GroupDetails { get; private set; }
     }
 }

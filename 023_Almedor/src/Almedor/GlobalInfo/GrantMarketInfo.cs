@@ -1,8 +1,6 @@
 using Cubic.GlobalInfo.EntityClass;
 using QuadeRia.Common.Helpers;
 using Protocol;
-using QuadeRia.Common.Base.DataUtils;
-using QuadeRia.Common.Base.DataAccess;
 
 namespace Cubic.GlobalInfo
 {

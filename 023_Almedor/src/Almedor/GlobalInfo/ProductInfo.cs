@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeRia.Common.Helpers;
 using Protocol;
-using QuadeRia.Common.Base.DataUtils;
-using QuadeRia.Common.Base.DataAccess;
 
 namespace Cubic.GlobalInfo
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Protocol;
-using QuadeRia.Common.Base.DataUtils;
-using QuadeRia.Common.Base.DataAccess;
 
 
 namespace Cubic.GlobalInfo

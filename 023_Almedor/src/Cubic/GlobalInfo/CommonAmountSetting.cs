@@ -1,8 +1,6 @@
-using BLToolkit.Mapping;
 using BLToolkit.Data;
 using Cubic.GlobalInfo.DBModels;
 using QUABETRO;
-using Messages;
 using Cubic.Connection;
 using Cubic.GlobalInfo.EntityClass;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using BLToolkit.Mapping;
 using BLToolkit.Data;
 using BLToolkit.Data.Linq;
 using QUABETRO;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Protocol;
 using QUABETRO;
-using Messages;
 using Cubic.Connection;
 
 namespace Cubic.GlobalInfo

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Protocol;
-using Messages;
 using Cubic.Connection;
 
 using DataTable = System.Data.DataTable;

@@ -4,12 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 
 
 using BLToolkit.Data;
-using BLToolkit.Mapping;
 using BLToolkit.DataAccess;
-using BLToolkit.Reflection;
-using BLToolkit.Common;
 using BLToolkit.Validation;
-using BLToolkit.ComponentModel;
 using QuadeRia.Common.Database;
 
 namespace Cubic.GlobalInfo.DBModels

@@ -1,11 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using BLToolkit.Reflection;
 using QuadeRia.Common.Helpers;
 using Protocol;
-using QuadeRia.Common.Base.DataUtils;
-using QuadeRia.Common.Base.DataAccess;
 
 namespace Cubic.GlobalInfo.EntityClass
 {
