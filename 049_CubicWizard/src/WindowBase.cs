@@ -239,9 +239,16 @@ namespace Cubic.Wizard
             gw.ShowActivated = ShowActivated;
             gw.ShowInTaskbar = ShowInTaskBar;
             gw.ResizeMode = ResizeMode == ResizeMode.NoResize ? System.Windows.ResizeMode.NoResize : System.Windows.ResizeMode.CanResize;
-            if (ResizeMode == ResizeMode.AutoResize || double.IsNaN(Width) || double.IsNaN(Height))
+            // The window first takes the size of its content; a resizable window's content then
+            // follows the window.
+            gw.SizeToContent = SizeToContent.WidthAndHeight;
+            if (ResizeMode == ResizeMode.Normal)
             {
-                gw.SizeToContent = SizeToContent.WidthAndHeight;
+                gw.Loaded += (s, e) =>
+                {
+                    gw.SizeToContent = SizeToContent.Manual;
+                    Width = Height = double.NaN;
+                };
             }
             gw.Content = this;
             gw.SetBinding(System.Windows.Window.TitleProperty, new System.Windows.Data.Binding("Caption") { Source = this });
