@@ -21,7 +21,7 @@ namespace Cubic.Wizard
         public ViewDesigner()
         {
             this.Referrences = new List<string>();
-            this.Root = new Container { IsDefaultSelect = true, InUserDIY = true };
+            this.Root = new Container { IsDefaultSelect = true };
             this.Content = this.Root;
             this.PreviewMouseLeftButtonDown += ViewDesigner_PreviewMouseLeftButtonDown;
         }
