@@ -31,6 +31,8 @@ namespace Cubic.Wizard
             CommandBindings.Add(new CommandBinding(MaximizeCommand, (s, e) => WindowState = WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized));
             CommandBindings.Add(new CommandBinding(CloseCommand, (s, e) => Close()));
             CommandBindings.Add(new CommandBinding(MDICommand, (s, e) => SwitchMDI(), (s, e) => e.CanExecute = WindowManager.MDIClient != null));
+            // Keys the content leaves unhandled go to the global hotkeys, as in the main window.
+            KeyDown += (s, e) => e.Handled = HotkeyCenter.ProcessHotkey(e.Key);
         }
 
         /// <summary>
