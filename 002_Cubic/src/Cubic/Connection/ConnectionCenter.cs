@@ -14,6 +14,8 @@ using Dorsanex.OSUtility;
 using QUABETRO;
 using Log4cb;
 using Protocol;
+using Package = Protocol.Package;
+using API = Dorsanex.OSUtility.API;
 
 namespace Cubic.Connection
 {
@@ -241,7 +243,7 @@ namespace Cubic.Connection
                                     // elsewhere.
                                     if (key.SubConnService == oldconnservice)
                                     {
-                                        if ((key.Service & (uint)conninfo.Service) == 0)
+                                        if ((key.Service & conninfo.Service.Value) == 0)
                                             SubInfo.Add(key, SubscribeTable[key]);
                                         else
                                             key.SubConnService = oldconnservice;
@@ -781,7 +783,7 @@ namespace Cubic.Connection
                             {
                                 if (key.SubConnService == subinfokey)
                                 {
-                                    if ((key.Service & (uint)connInfo.Service) == 0)
+                                    if ((key.Service & connInfo.Service.Value) == 0)
                                         SubInfo.Add(key, SubscribeTable[key]);
                                     else
                                         key.SubConnService = subinfokey;
@@ -1102,7 +1104,7 @@ namespace Cubic.Connection
             // request.
             ri = conn.Request(req.Code, ref responserid, req.RequestID, new Package(req).GetBytes(), 5000, false);
             bool b = (ri != null && ri.Package != null &&
-                      ri.Package.Message != null && ri.Package.Message.Code == 0x00002EEA && !ConnectionHelper.ResponseFailed(ri.Package.Message));
+                      ri.Package.Message != null && ri.Package.Message.Code == 0x00002EE2 && !ConnectionHelper.ResponseFailed(ri.Package.Message));
             if (!b)
             {
                 if (ri == null || ri.Package == null || ri.Package.Message == null)
@@ -1312,7 +1314,7 @@ namespace Cubic.Connection
             if (!args.Item.Symbol.StartsWith("Q"))
             {
                 Log.LogDebugMsg(Log4cbType.Transcation, "{0}收到一个交易RTS广播包,内容为{1}",
-                                ((ConnectionInfo)sender).ConnectionName, args.Item.Package.Message.ToLogString(true));
+                                ((ConnectionInfo)sender).ConnectionName, args.Item.Package.ToLogString(true));
             }
             //订阅表采用锁机制。
             //调哪个连线传过的Service,主要是应对订阅一个消息在不同的服务器都是混订阅
@@ -1705,7 +1707,7 @@ namespace Cubic.Connection
                     UIInvoke(rcallback, ri);
                 };
                 internalCallback = internalCallback1;
-                conn.ConnectionObject.RequestAsync(msg.Code, ref rid, msg.RequestID, pkg, internalCallback, timeout: (int) timeout);
+                conn.ConnectionObject.RequestAsync(msg.Code, ref rid, msg.RequestID, pkg, internalCallback, millisecondsTimeout: (int) timeout);
             }
             else
             {
@@ -2411,9 +2413,9 @@ namespace Cubic.Connection
                 SetClientConnInfo(req);
 
                 ResponseItem ri = ConnectionCenter.ConnCenter.Request(NorraBex.Service.ConstService.Login, req, Timeout.Short);
-                // Only the answer code is checked here, so a failed login answer with code 0x2EEA
+                // Only the answer code is checked here, so a failed login answer with code 0x2EE2
                 // is still treated as success.
-                if (ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != 0x00002EEA)
+                if (ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != 0x00002EE2)
                 {
                     throw new Exception("发送登录请求异常");
                 }
