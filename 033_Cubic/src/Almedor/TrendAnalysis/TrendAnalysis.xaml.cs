@@ -14,7 +14,7 @@ using Cubic.Quotation.ChartBase;
 using Cubic.Quotation;
 using Cubic.TrendAnalysis.Painter;
 using Cubic.Wizard;
-using Cubic.Wizard.WindowManager;
+using static Cubic.Wizard.WindowManager;
 using System.Windows.Input;
 
 namespace Cubic.TrendAnalysis
@@ -177,7 +177,7 @@ namespace Cubic.TrendAnalysis
 
         #region dependency
 
-        [AutoTrigger("SymbolID", AutoTriggerMode.Set)]
+        [AutoTrigger("SymbolID", AutoTriggerMode.OneWay)]
         public string SymbolID
         {
             get { return (string)GetValue(SymbolIDProperty); }
