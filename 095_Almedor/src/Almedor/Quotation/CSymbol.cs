@@ -1,7 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using TorvaLix.DataUtils.Log;
-using DMPSBKLib;
 
 namespace Cubic.Quotation
 {

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using BLToolkit.Data;
-using RadarWave.WaveDogKit;
-using RadarWave.Client;
 
 namespace Cubic.Quotation
 {

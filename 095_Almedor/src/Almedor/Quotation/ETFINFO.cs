@@ -1,16 +1,11 @@
 using System;
 
 using BLToolkit.DataAccess;
-using BLToolkit.Mapping;
 using BLToolkit.Validation;
-using BLToolkit.Reflection;
-using BLToolkit.ComponentModel;
 
 using Protocol;
 
 using static Cubic.GlobalInfo.RequestCenter;
-using Cubic.GlobalInfo.DynamicConfigInfos;
-using Cubic.GlobalInfo.PropertyManagement;
 
 namespace Cubic.Quotation
 {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Data.Common;
 using BLToolkit.DataAccess;
 using QuadeRia.Common.Database;
-using QuadeRia.Common.EventAggregation;
 using QuadeRia.Common.Exceptions;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.Windows;
 
 namespace Cubic.Quotation
 {

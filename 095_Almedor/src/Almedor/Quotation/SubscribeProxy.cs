@@ -4,7 +4,6 @@ using System.Linq;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using System.Diagnostics;
-using CubicModel;
 using Cubic.Connection;
 using QuadeRia.Common.Helpers;
 using NorraBex;

@@ -2123,6 +2123,43 @@ namespace Cubic.Quotation
         /// </summary>
         public abstract bool GetBidAsks(Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Short);
 
+        /// <summary>请求快照（全部字段）</summary>
+        protected abstract void BeginInitAll();
+
+        /// <summary>以快照应答初始化全部字段</summary>
+        internal abstract bool InitAllResponse(Cubic.Connection.ResponseItem Response);
+
+        /// <summary>创建K线数据集</summary>
+        protected abstract ChartBase CreateCharts(ChartParameter parameter, ChartCallback callback = null,
+            Cubic.Connection.Timeout timeout = (Cubic.Connection.Timeout)20000);
+
+        /// <summary>创建逐笔数据集</summary>
+        protected abstract TickBase CreateTicks(int pageSize);
+
+        /// <summary>把时间对齐到线图周期的K线时间</summary>
+        public abstract DateTime Dock(ChartParameter param, DateTime dt);
+
+        /// <summary>商品当前是否在交易时段</summary>
+        public abstract bool IsOpened();
+
+        /// <summary>市场监控是否在开市时段</summary>
+        public abstract bool IsMarketMonitorOpened();
+
+        /// <summary>交易日内的逻辑分钟转为时间</summary>
+        public abstract DateTime TransLogicMinute(ChartParameter param, DateTime day, int logicMinute);
+
+        /// <summary>一个交易日的交易分钟数</summary>
+        public abstract int GetTotalMinutes();
+
+        /// <summary>时间转为交易日内的逻辑分钟</summary>
+        public abstract int GetLogicMinute(ChartParameter param, DateTime dateTime);
+
+        /// <summary>交易日内的逻辑秒转为时间</summary>
+        public abstract DateTime TransLogicSecond(ChartParameter param, DateTime day, int logicSecond);
+
+        /// <summary>时间转为交易日内的逻辑秒</summary>
+        public abstract int GetLogicSecond(ChartParameter param, DateTime dateTime);
+
         /// <summary>
         /// 取得买一到买十卖一到卖十的盘口商品，传入参数1-10
         /// </summary>

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using DMPSBKLib;
 
 namespace Cubic.Quotation
 {

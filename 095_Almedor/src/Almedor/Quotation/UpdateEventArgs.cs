@@ -1,12 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using BLToolkit.Data;
-using DMPSBKLib;
-using TorvaLix.DataUtils.Ini;
-using TorvaLix.DataUtils.Log;
-using QuotationHistoryDataAccessProxy;
-using RadarWave.WaveDogKit;
-using RadarWave.Client;
 
 namespace Cubic.Quotation
 {

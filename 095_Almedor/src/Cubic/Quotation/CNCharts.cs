@@ -9,7 +9,6 @@ using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
 
 using Cubic.Connection;
-using Protocol = Cubic.Protocol.Quotation;
 
 namespace Cubic.Quotation
 {

@@ -16,7 +16,7 @@ namespace Cubic.Quotation
     /// </summary>
     public abstract class CNMarketBase : MarketBase
     {
-        internal CNMarketBase(Cubic.GlobalInfo.NorraBex.Service connectionservice, string MarketCode, string marketName)
+        internal CNMarketBase(NorraBex.Service connectionservice, string MarketCode, string marketName)
             : base(connectionservice, MarketCode, marketName)
         {
         }
@@ -318,7 +318,7 @@ namespace Cubic.Quotation
 
         protected readonly string TableName;
 
-        internal CNMarket(Cubic.GlobalInfo.NorraBex.Service connectionservice, string MarketCode, string marketName, string tablename)
+        internal CNMarket(NorraBex.Service connectionservice, string MarketCode, string marketName, string tablename)
             : base(connectionservice, MarketCode, marketName)
         {
             TableName = tablename;

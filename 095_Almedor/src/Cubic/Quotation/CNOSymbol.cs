@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Cubic.Protocol;
+using Protocol;
 using Cubic.GlobalInfo;
 using StockCalc;
 
@@ -14,7 +14,7 @@ namespace Cubic.Quotation
 	/// </summary>
 	public class CNOSymbol : CNSymbol
 	{
-        public new CNOMarket Market
+        internal new CNOMarket Market
         {
             get
             {
@@ -253,7 +253,7 @@ namespace Cubic.Quotation
             IsCanOrderBS = true;
         }
 
-		protected override void UpdateStaticBasicInfo(Cubic.Protocol.MKTSubscribeBasicInfoANS item)
+		protected override void UpdateStaticBasicInfo(Protocol.MKTSubscribeBasicInfoANS item)
 		{
 			base.UpdateStaticBasicInfo(item);
             // These four static terms must be set before a pricing run. BasicStkId in particular
@@ -273,7 +273,7 @@ namespace Cubic.Quotation
             OptionType = item.OptionType;
 		}
 
-        protected override void UpdateDynamicBasicInfo(Cubic.Protocol.MKTSubscribeBasicInfoANS item)
+        protected override void UpdateDynamicBasicInfo(Protocol.MKTSubscribeBasicInfoANS item)
 		{
 			base.UpdateDynamicBasicInfo(item);
             HV = item.HV;
@@ -285,7 +285,7 @@ namespace Cubic.Quotation
             HV = item.HV;
 		}
 
-        protected override void UpdateTick(Cubic.Protocol.MKTSubscribeQuotationANS item)
+        protected override void UpdateTick(Protocol.MKTSubscribeQuotationANS item)
         {
             base.UpdateTick(item);
             // Greeks and derived values are recomputed after every tick update of the option,

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.MultiLanguage;
 using QuadeRia.Common.Utils;
 using Cubic.Connection;
 using Protocol;
@@ -11,6 +10,7 @@ using QUABETRO;
 using System.Collections;
 using QuadeRia.Common.Collections;
 using System.Threading;
+using Timeout = Cubic.Connection.Timeout;
 
 namespace Cubic.Quotation
 {

@@ -24,6 +24,40 @@ namespace Cubic.Quotation
         /// <summary>详细数据逐笔订阅</summary>
         private SubscribeProxy spTick = null;
 
+        /// <summary>
+        /// Reads the symbol's cached ticks of this trade day, subscribes the live ticks, fetches the
+        /// last page from the server, then replays what the subscription buffered meanwhile.
+        /// </summary>
+        internal CNTicks(SymbolBase symbol, List<TickItem> items, int pageSize)
+            : base(symbol, items, pageSize)
+        {
+            using (DBConnection dbcon = QuotationCenter.ConnectionPool.GetConnection())
+            {
+                foreach (TICKSCACHE t in TICKSCACHE.Records.Where(x => x.ServerCode == symbol.ServerCode && x.OccurTime >= symbol.Market.TradeDay.Date))
+                {
+                    CachedItems[t.Sequence] = new TickItem(t.Sequence, t.OccurTime, t.KnockPrice, t.DiffPrice, t.DiffRate, t.Volume,
+                                                           t.TotalVolume, t.Amount, t.InnerVolume, t.OutterVolume, t.PositDiff, t.TradeProperties);
+                }
+            }
+
+            spTick = new SubscribeProxy();
+            spTick.Update = OnTick;
+            spTick.Subscribe(symbol, CNSymbol.Fields_Tick);
+
+            int last = symbol.TickSequence;
+            GetRemainRecords(Math.Max(0, last - pageSize + 1), last);
+
+            lock (((System.Collections.ICollection)BroadcastItems).SyncRoot)
+            {
+                foreach (TickItem ti in BroadcastItems)
+                {
+                    AddTick(ti);
+                }
+                BroadcastItems.Clear();
+                Initialized = true;
+            }
+        }
+
         #region private methods
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic;
-using Protocol = LANLEBEX.DataExchange.Messages.SmartCubic;
 
 namespace Cubic.Quotation
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cubic;
 using Cubic.Connection;
-using Protocol = LANLEBEX.DataExchange.Messages.SmartCubic;
 using Cubic.GlobalInfo;
 
 namespace Cubic.Quotation

@@ -4,8 +4,6 @@ using QuadeRia.Common.Database;
 
 using Cubic.GlobalInfo;
 using QuadeRia.Common;
-using QuadeRia.Common.Packaging;
-using Cubic.Constants;
 namespace Cubic.Quotation.DBModels
 {
     [BLToolkit.DataAccess.TableName("SelfStockItem")]
