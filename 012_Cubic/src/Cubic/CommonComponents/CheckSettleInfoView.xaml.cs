@@ -104,9 +104,9 @@ namespace Cubic.CommonComponents
             request.ResultID = "00";
             request.QueryCode = CheckSettleInfoBoss.QueryCode;
             request.DynamicComponent = new QUABETRO.DynamicComponent();
-            request.DynamicComponent.SetValue(Protocol.FieldTags.InternalAcctId, SelectedAccountInfo.InternalAcctId);
-            request.DynamicComponent.SetValue(Protocol.FieldTags.BeginDate, DateTimeHelper.DateToInt(StartDate));
-            request.DynamicComponent.SetValue(Protocol.FieldTags.EndDate, DateTimeHelper.DateToInt(EndDate));
+            request.DynamicComponent.SetValue(Protocol.FieldNumbers.InternalAcctId, SelectedAccountInfo.InternalAcctId);
+            request.DynamicComponent.SetValue(Protocol.FieldNumbers.BeginDate, DateTimeHelper.DateToInt(StartDate));
+            request.DynamicComponent.SetValue(Protocol.FieldNumbers.EndDate, DateTimeHelper.DateToInt(EndDate));
             var requestANS = RequestCenter.ReqCenter.Request<Protocol.QRYCommonQueryANS>(request, new Timeout(10000));
 
             GetDataTable(requestANS);
@@ -147,7 +147,7 @@ namespace Cubic.CommonComponents
             component = component.Items[0].GetDynamicGroup();
             foreach (var item in component.Items)
             {
-                object val = item.GetValue(Protocol.FieldTags.ParaValue);
+                object val = item.GetValue(Protocol.FieldNumbers.ParaValue);
                 if (val != null)
                 {
                     sb.AppendLine(val.ToString());

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Input;
+using QuadeRia.Common.Commands;
+using QuadeRia.Common.Helpers;
+using Cubic.Config;
+using Cubic.Wizard;
+
+namespace Cubic.CommonComponents.RiskPrompt
+{
+    /// <summary>
+    /// The risk reminder list (menu key SystemMessage): RiskPromptBoss.Messages, a detail window
+    /// per message type, and "do not prompt again today" saved in the user config on close.
+    /// </summary>
+    public class RiskPromptBrief : WindowBase
+    {
+        public RiskPromptBrief()
+        {
+            Application.LoadComponent(this, XamlHelper.GetRelativeUri(@"RiskPrompt\RiskPromptBrief.xaml", UriKind.Relative));
+        }
+
+        public ObservableCollection<RiskMessage> Messages
+        {
+            get { return RiskPromptBoss.Messages; }
+        }
+
+        public bool DoNotPrompted { get; set; }
+
+        public ICommand ShowDetailCommand
+        {
+            get
+            {
+                return new DelegateCommand<RiskMessage>(message =>
+                {
+                    if (message == null) return;
+                    var detail = new RiskPromptDetail();
+                    detail.RiskCode = message.MsgType;
+                    detail.Show(Window);
+                });
+            }
+        }
+
+        protected override void OnSure()
+        {
+            RiskPromptCfg cfg;
+            ConfigTool.GetNodeInUserConfig<RiskPromptCfg>(out cfg);
+            if (cfg != null)
+            {
+                cfg.DoNotPrompted = DoNotPrompted;
+                cfg.Date = DateTime.Now.ToString("yyyy-MM-dd");
+                ConfigTool.SaveUserConfig<RiskPromptCfg>(cfg);
+            }
+            base.OnSure();
+        }
+    }
+}
