@@ -121,7 +121,7 @@ namespace Cubic.AuthcodeManagement
                 // fresh code.
                 return new ControlCommand(x =>
                 {
-                    /* 密码采用SM1加密，需解密之后再做校验。 */
+                    /* 密码采用AES加密，需解密之后再做校验。 */
                     if (string.IsNullOrWhiteSpace(LoginNewPwd))
                     {
                         MessageBox.Show("新密码为空！", "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -132,7 +132,7 @@ namespace Cubic.AuthcodeManagement
                         ValidateCode = string.Empty;
                         return;
                     }
-                    var decryService = EncryptManager.GetEncryptUtil(EncryptAlgorithms.SM1);
+                    var decryService = EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES);
                     // The entries are held encrypted, so the six-character minimum is measured on
                     // the decrypted text.
                     if (decryService.Decrypt(LoginNewPwd).Length < 6)

@@ -557,7 +557,7 @@ namespace Cubic.RegeditWindow
                         ValidateCode = string.Empty;
                         return;
                     }
-                    if (Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.RC2_ECB).Decrypt(LoginPwd).Length < 6)
+                    if (Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.AES).Decrypt(LoginPwd).Length < 6)
                     {
                         System.Windows.MessageBox.Show("原密码不能小于6位！", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
                         RefreshCheckCode = true; RefreshCheckCode = false;
@@ -571,7 +571,7 @@ namespace Cubic.RegeditWindow
                         ValidateCode = string.Empty;
                         return;
                     }
-                    if (Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.RC2_ECB).Decrypt(LoginNewPwd).Length < 6)
+                    if (Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.AES).Decrypt(LoginNewPwd).Length < 6)
                     {
                         System.Windows.MessageBox.Show("新密码不能小于6位！", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
                         RefreshCheckCode = true; RefreshCheckCode = false;
@@ -585,7 +585,7 @@ namespace Cubic.RegeditWindow
                         ValidateCode = string.Empty;
                         return;
                     }
-                    if (Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.RC2_ECB).Decrypt(SureLoginPwd).Length < 6)
+                    if (Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.AES).Decrypt(SureLoginPwd).Length < 6)
                     {
                         System.Windows.MessageBox.Show("确认密码不能小于6位！", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
                         RefreshCheckCode = true; RefreshCheckCode = false;

@@ -569,7 +569,7 @@ namespace Cubic
             bool isAutoLoginFlag = IsAutoLogin;
             _IsLogining = true;
             LoginInfo = "正在 连接中...";
-            if (!oldPassword.Equals(pbPwd.Password) && !string.IsNullOrWhiteSpace(EncryptManager.GetEncryptUtil((EncryptAlgorithms.AESECB)).Decrypt(pbPwd.EncryptPassword)))
+            if (!oldPassword.Equals(pbPwd.Password) && !string.IsNullOrWhiteSpace(EncryptManager.GetEncryptUtil((EncryptAlgorithms.AES)).Decrypt(pbPwd.EncryptPassword)))
             {
                 password = pbPwd.EncryptPassword;
             }

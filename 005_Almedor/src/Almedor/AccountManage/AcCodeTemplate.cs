@@ -443,7 +443,7 @@ namespace Cubic.AccountManage
                     _request.ExchID = MyAccountInfo.ExchID;
                     _request.InternalAcctId = MyAccountInfo.InternalAcctID;
                     var encryption = Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.MD5);
-                    var rsa=Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.RSA_2048);
+                    var rsa=Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.AES);
                     _request.NewPassword = (StringField)(encryption.Encrypt(rsa.Decrypt(NewPassword)));
                     _request.OldPassword = (StringField)(encryption.Encrypt(rsa.Decrypt(OldPassword)));
                     _request.RegID = MyAccountInfo.RegID;
