@@ -16,11 +16,9 @@ using System.Xml.Serialization;
 
 using QuadeRia.Common.Controls;
 using QuadeRia.Common;
-using QuadeRia.Common.Adorner;
 using QuadeRia.Common.Exceptions;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
-using QuadeRia.Common.Utils.Extension;
 
 namespace Cubic.Wizard
 {
