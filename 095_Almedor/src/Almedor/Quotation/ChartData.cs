@@ -47,58 +47,58 @@ namespace Cubic.Quotation
         {
             switch (peroid)
             {
-                case Formula.Period.min5:
+                case Formula.Period.Minute:
                     {
                         _ChartCategory = ChartCategory.Minute;
                         _CategoryParam = 1;
                     } break;
 
-                case Formula.Period.min5_5:
+                case Formula.Period.Minute5:
                     {
                         _ChartCategory = ChartCategory.Minute;
                         _CategoryParam =5 ;
                     } break;
-                case Formula.Period.min15:
+                case Formula.Period.Minute15:
                     {
                         _ChartCategory = ChartCategory.Minute;
                         _CategoryParam = 15;
                     } break;
-                case Formula.Period.min30:
+                case Formula.Period.Minute30:
                     {
                         _ChartCategory = ChartCategory.Minute;
                         _CategoryParam = 30;
                     } break;
-                case Formula.Period.min60:
+                case Formula.Period.Minute60:
                     {
                         _ChartCategory = ChartCategory.Minute;
                         _CategoryParam = 60;
                     } break;
-                case Formula.Period.minN:
+                case Formula.Period.MinuteN:
                     {
                         _ChartCategory = ChartCategory.Minute;
                         _CategoryParam = (uint)n;
                     } break;
-                case Formula.Period.day:
+                case Formula.Period.Day:
                     {
                         _ChartCategory = ChartCategory.Daily;
                         _CategoryParam = 1;
                     } break;
-                case Formula.Period.dayN:
+                case Formula.Period.DayN:
                     {
                         _ChartCategory = ChartCategory.Daily;
                         _CategoryParam = (uint)n;
                     } break;
-                case Formula.Period.week:
+                case Formula.Period.Week:
                     {
                         _ChartCategory = ChartCategory.Weekly;
                         _CategoryParam = 1;
                     } break;
-                case Formula.Period.month:
+                case Formula.Period.Month:
                     {
                         _ChartCategory = ChartCategory.Monthly;
                         _CategoryParam = 1;
                     } break;
-                case Formula.Period.Quater:
+                case Formula.Period.Quarter:
                     {
                         _ChartCategory = ChartCategory.Quarterly;
                         _CategoryParam = 1;
@@ -126,49 +126,49 @@ namespace Cubic.Quotation
                     case ChartCategory.Minute:
                         if(this._CategoryParam==1)
                     {
-                        return Formula.Period.min5;
+                        return Formula.Period.Minute;
                     }
                         else if (this._CategoryParam == 5)
                     {
-                        return Formula.Period.min5_5;
+                        return Formula.Period.Minute5;
                     }
                         else if (this._CategoryParam == 15)
                     {
-                        return Formula.Period.min15;
+                        return Formula.Period.Minute15;
                     }
                     else if (this._CategoryParam == 30)
                     {
-                        return Formula.Period.min30;
+                        return Formula.Period.Minute30;
                     }
                     else if (this._CategoryParam == 60)
                     {
-                        return Formula.Period.min60;
+                        return Formula.Period.Minute60;
                     }
                     else
                     {
-                        return Formula.Period.minN;
+                        return Formula.Period.MinuteN;
                     }
 
                     case ChartCategory.Daily:
                         if (this._CategoryParam == 1)
                     {
-                        return Formula.Period.day;
+                        return Formula.Period.Day;
                     }
                     else
                     {
-                        return Formula.Period.dayN;
+                        return Formula.Period.DayN;
                     }
 
                     case ChartCategory.Weekly:
-                        return Formula.Period.week;
+                        return Formula.Period.Week;
                     case ChartCategory.Monthly:
-                        return Formula.Period.month;
+                        return Formula.Period.Month;
                     case ChartCategory.Quarterly:
-                        return Formula.Period.Quater;
+                        return Formula.Period.Quarter;
                     case ChartCategory.Yearly:
                         return Formula.Period.Year;
                     default:
-                        return Formula.Period.day;
+                        return Formula.Period.Day;
                 }
             }
         }

@@ -49,7 +49,15 @@ namespace Cubic.Quotation
         /// <summary>
         /// 清算
         /// </summary>
-        Cleared = 1
+        Cleared = 1,
+        /// <summary>
+        /// 开市
+        /// </summary>
+        Open,
+        /// <summary>
+        /// 未开市
+        /// </summary>
+        NotOpen
     }
 
     /// <summary>

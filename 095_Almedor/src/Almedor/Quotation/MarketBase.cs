@@ -362,7 +362,7 @@ namespace Cubic.Quotation
                 subscribeList.Add(Code + ":02:??????????");
             }
 
-            ConnectionCenter.ConnCenter.SubscribeAsync(ConnectionService, subscribeList, Code, SignalSubscribeCallBack);
+            ConnectionCenter.ConnCenter.SubscribeAsync(ConnectionService, subscribeList, Code, SignalSubscribeCallBack, null);
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace Cubic.Quotation
                             {
                                 // Resubscribing is asynchronous; the setter returns before the new
                                 // subscription completes.
-                                item.SubscribeAsync(this, null);
+                                item.SubscribeAsync(this);
                             }
                             catch (Connection.ConnectionExceptionBase)
                             {
@@ -101,7 +101,7 @@ namespace Cubic.Quotation
                         {
                             try
                             {
-                                item.SubscribeAsync(this, null);
+                                item.SubscribeAsync(this);
                             }
                             catch (Connection.ConnectionExceptionBase)
                             {

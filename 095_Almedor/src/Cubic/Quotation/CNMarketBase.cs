@@ -69,7 +69,7 @@ namespace Cubic.Quotation
                 new QRYExchsTimeREQ	
                 {
                     GrantExchList = Code
-                }, 10000);
+                }, (Timeout)10000);
 
             // Only the first entry is used, because the request names just this market. An empty
             // answer leaves the day, status and quotation time unchanged.
@@ -80,7 +80,7 @@ namespace Cubic.Quotation
                 if (timeitem.TradeDate != null)
                 {
                     var tradeday = ((int)timeitem.TradeDate).ToDate();
-                    var status = (MarketStatus)(byte)timeitem.TradeStatus;
+                    var status = (MarketStatus)(char)timeitem.TradeStatus;
                     // A change of trading day is acted on only once a day has been set. On the
                     // first sync TradeDay is still MinValue, so nothing is cleared and the day is
                     // simply recorded.
@@ -98,11 +98,11 @@ namespace Cubic.Quotation
                         }
 
                         OnClear();
-                        if (status == MarketStatus.Close)
+                        if (status == MarketStatus.Closed)
                             OnClose();
 
                     }
-                    else if ((TradeDay == tradeday) && (Status != status) && (status == MarketStatus.Close))
+                    else if ((TradeDay == tradeday) && (Status != status) && (status == MarketStatus.Closed))
                     {
                         OnClose();
                     }
@@ -129,7 +129,7 @@ namespace Cubic.Quotation
             req.QuotationSource = Code;
             req.StockBasicInfoStaticVer = staticVersion;
             req.StockBasicInfoDynamicVer = dynamicVersion;
-            var ans = ConnectionHelper.Request<MKTGetBasicInfoANS>(ConnectionCenter.ConnCenter, ConnectionService, req, 60000);
+            var ans = ConnectionHelper.Request<MKTGetBasicInfoANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Timeout)60000);
             // A missing or failed answer throws. Callers either let initialization fail or log the
             // error on resume; the version fields are left as they were.
             if (ans == null || ans.ResponseFailed()) throw new Exception("市场行情异常");
@@ -190,7 +190,7 @@ namespace Cubic.Quotation
         {
             if (Item == null || Item.Package == null || Item.Package.Message == null) return;
                      
-            LogHelper.LogDebugMsg("收到市场信息的推送{0}", Item.Package.Message.ToLogString(true));
+            LogHelper.LogDebugMsg("收到市场信息的推送{0}", Item.Package.ToLogString(true));
 
             MKTSubscribeTradeStatusANS ans;
             switch (Item.Package.Message.Code)
@@ -204,12 +204,12 @@ namespace Cubic.Quotation
                         //更新市场状态
                         switch ((MarketStatus)(char)ans.TradeStatus)
                         {
-                            case MarketStatus.Close:
+                            case MarketStatus.Closed:
                                 {
                                     OnClose();
                                     break;
                                 }
-                            case MarketStatus.Clear:
+                            case MarketStatus.Cleared:
                                 {
                                     LogHelper.LogDebugMsg("收到清盘信号！");
                                     //检查是否是次日清盘
@@ -275,6 +275,32 @@ namespace Cubic.Quotation
                 }
             }
             return symbol;
+        }
+
+        /// <summary>
+        /// 根据查询到的基本资料(MKTGetBasicInfoANS)逐项更新或新建市场商品
+        /// </summary>
+        protected void UpdateSymbolBasicInfo(MKTGetBasicInfoANS ans)
+        {
+            if (ans == null || ans.SymbolBasicInfoGroup == null) return;
+
+            foreach (var item in ans.SymbolBasicInfoGroup.Items)
+            {
+                var symbol = GetSymbol(item.StkID) as CNSymbol;
+                if (symbol != null)
+                {
+                    symbol.UpdateBasicInfo(item);
+                }
+                else
+                {
+                    symbol = CreateNewSymbol(item.StkType, item.TradeType, item.ExchID, item.StkID, item.StkName);
+                    if (symbol != null)
+                    {
+                        symbol.UpdateBasicInfo(item);
+                        Add(symbol);
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BLToolkit.Data.Linq;
 using Cubic.Connection;
 using Protocol;
 using QuadeRia.Common.Database;

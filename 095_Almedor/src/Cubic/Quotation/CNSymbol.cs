@@ -33,21 +33,21 @@ namespace Cubic.Quotation
         /// when they raise events.
         /// </summary>
         public static readonly SymbolField[] Fields_Tick = GetSymbolField<TickFieldAttribute>().ToArray();
-        internal static readonly UpdateEventArgs UEA_Tick = new UpdateEventArgs(Message_Tick, Fields_Tick);
+        internal static readonly UpdateEventArgs UEA_Tick = new UpdateEventArgs(new[] { Message_Tick }, Fields_Tick);
         /// <summary>
         /// 五档盘口信息
         /// </summary>
         public static readonly string Message_BidAsk =
             new BidAskFieldAttribute().FieldTypeMessage;
         public static readonly SymbolField[] Fields_BidAsk = GetSymbolField<BidAskFieldAttribute>().ToArray();
-        internal static readonly UpdateEventArgs UEA_BidAsk = new UpdateEventArgs(Message_BidAsk, Fields_BidAsk);
+        internal static readonly UpdateEventArgs UEA_BidAsk = new UpdateEventArgs(new[] { Message_BidAsk }, Fields_BidAsk);
         /// <summary>
         /// 基本资料
         /// </summary>
         public static readonly string Message_BaseInfo =
             new BaseInfoFieldAttribute().FieldTypeMessage;
         public static readonly SymbolField[] Fields_BaseInfo = GetSymbolField<BaseInfoFieldAttribute>().ToArray();
-        internal static readonly UpdateEventArgs UEA_BaseInfo = new UpdateEventArgs(Message_BaseInfo, Fields_BaseInfo);
+        internal static readonly UpdateEventArgs UEA_BaseInfo = new UpdateEventArgs(new[] { Message_BaseInfo }, Fields_BaseInfo);
 
         /// <summary>
         /// 更新行情数据时使用的锁
@@ -183,7 +183,7 @@ namespace Cubic.Quotation
                 return default(CNCharts);
             }
 
-            i = new CNCharts(this, parameter);
+            i = new CNCharts(this, parameter, null);
             // A reference is taken and the chart is registered before data is fetched. If the
             // fetch throws, both steps are undone before rethrowing.
             i.AddReference();
@@ -288,7 +288,7 @@ namespace Cubic.Quotation
                     MKTGetQuotationANS ans = Response.Package.Message as MKTGetQuotationANS;
                     if (ans != null)
                     {
-                        if (ans.SymbolQuotationGroup != null && ans.SymbolQuotationGroup.RowCount > 0)
+                        if (ans.SymbolQuotationGroup != null && ans.SymbolQuotationGroup.Count > 0)
                         {
                             isSuccess = true;
                             bool isUpdateSuccess = false;
@@ -348,7 +348,7 @@ namespace Cubic.Quotation
                 MKTGetBidAskANS ans = Response.Package.Message as MKTGetBidAskANS;
                 if (ans != null)
                 {
-                    if (ans.SymbolBidAskGroup != null && ans.SymbolBidAskGroup.RowCount > 0)
+                    if (ans.SymbolBidAskGroup != null && ans.SymbolBidAskGroup.Count > 0)
                     {
                         isSuccess = true;
                         MKTGetBidAskANS.SymbolBidAsk.SymbolBidAskItem item = ans.SymbolBidAskGroup.Items[0];
@@ -637,7 +637,7 @@ namespace Cubic.Quotation
         /// <param name="item">推送消息.</param>
         protected virtual void UpdateTick(MKTSubscribeQuotationANS item)
         {
-            int nOccurTime = item.KnockTime;
+            int nOccurTime = (int)item.KnockTime;
             // A zero or negative time keeps the previous KnockTime and does not turn it into
             // midnight of the trade day.
             if (nOccurTime > 0)
@@ -676,7 +676,7 @@ namespace Cubic.Quotation
         /// <param name="item">推送消息.</param>
         protected virtual void UpdateTick(MKTGetSnapshotANS.SnapshotDetail.SnapshotDetailItem item)
         {
-            int nOccurTime = item.KnockTime;
+            int nOccurTime = (int)item.KnockTime;
             if (nOccurTime > 0)
             {
                 KnockTime = DateTimeHelper.AddTime(Market.TradeDay, nOccurTime);
@@ -714,7 +714,7 @@ namespace Cubic.Quotation
         {
             // This reply carries the trade time in OccurTime, not KnockTime, but it still feeds
             // KnockTime.
-            int nOccurTime = item.OccurTime;
+            int nOccurTime = (int)item.OccurTime;
             if (nOccurTime > 0)
             {
                 KnockTime = DateTimeHelper.AddTime(Market.TradeDay, nOccurTime);
@@ -771,7 +771,7 @@ namespace Cubic.Quotation
         /// <param name="ans">推送消息.</param>
         protected virtual void UpdateBidAsk(MKTSubscribeQuotationANS ans)
         {
-            int nOccurTime = ans.OccurTime;
+            int nOccurTime = (int)ans.OccurTime;
             // A non-positive time keeps the last OccurTime. GetBidAsks treats a non-null OccurTime
             // as having received the book.
             if (nOccurTime > 0)
@@ -837,7 +837,7 @@ namespace Cubic.Quotation
         /// <param name="ans"></param>
         protected virtual void UpdateBidAsk(MKTGetBidAskANS.SymbolBidAsk.SymbolBidAskItem ans)
         {
-            int nOccurTime = ans.OccurTime;
+            int nOccurTime = (int)ans.OccurTime;
             if (nOccurTime > 0)
             {
                 OccurTime = DateTimeHelper.AddTime(Market.TradeDay, nOccurTime);
@@ -901,7 +901,7 @@ namespace Cubic.Quotation
         /// <param name="ans"></param>
         protected virtual void UpdateBidAsk(MKTGetSnapshotANS.SnapshotDetail.SnapshotDetailItem ans)
         {
-            int nOccurTime = ans.OccurTime;
+            int nOccurTime = (int)ans.OccurTime;
             if (nOccurTime > 0)
             {
                 OccurTime = DateTimeHelper.AddTime(Market.TradeDay, nOccurTime);
@@ -1126,7 +1126,7 @@ namespace Cubic.Quotation
                 {
                     // A zero date means absent and becomes null. A bad date is logged and leaves
                     // the previous value, without stopping the other fields.
-                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate(item.BeginDate) : (DateTime?)null; //上市起始日
+                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate((int)item.BeginDate) : (DateTime?)null; //上市起始日
                 }
                 catch (Exception ex)
                 {
@@ -1134,7 +1134,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate(item.EndDate) : (DateTime?)null; //上市结束日
+                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate((int)item.EndDate) : (DateTime?)null; //上市结束日
                 }
                 catch (Exception ex)
                 {
@@ -1142,7 +1142,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate(item.AccountDate) : (DateTime?) null; //结算日期
+                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate((int)item.AccountDate) : (DateTime?) null; //结算日期
                 }
                 catch (Exception ex)
                 {
@@ -1207,7 +1207,7 @@ namespace Cubic.Quotation
 
                 try
                 {
-                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate(item.BeginDate) : (DateTime?)null; //上市起始日
+                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate((int)item.BeginDate) : (DateTime?)null; //上市起始日
                 }
                 catch (Exception ex)
                 {
@@ -1215,7 +1215,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate(item.EndDate) : (DateTime?) null; //上市结束日
+                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate((int)item.EndDate) : (DateTime?) null; //上市结束日
                 }
                 catch (Exception ex)
                 {
@@ -1223,7 +1223,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate(item.AccountDate) : (DateTime?) null; //结算日期
+                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate((int)item.AccountDate) : (DateTime?) null; //结算日期
                 }
                 catch (Exception ex)
                 {

@@ -41,6 +41,31 @@ namespace Cubic.Quotation
         /// through the refs and updates market times and trade day. Throws when there is no answer
         /// or the answer is a failure.
         /// </summary>
+        /// <summary>
+        /// 从服务器重新取得全部组合的基本资料, 更新已有的组合合约并加入新的
+        /// </summary>
+        internal void ReloadComboSymbols(Timeout timeout)
+        {
+            long staticVersion = 0, dynamicVersion = 0;
+            var ans = GetBasketBasicInfoAndUpdate(ref staticVersion, ref dynamicVersion);
+            StaticVersion = staticVersion;
+            DynamicVersion = dynamicVersion;
+            foreach (var item in ans.ComboBasicInfoGroup.Items)
+            {
+                var symbol = GetSymbol(item.StkID) as ComboSymbol;
+                if (symbol != null)
+                {
+                    symbol.UpdateComboBaseInfo(item);
+                }
+                else
+                {
+                    symbol = new ComboSymbol(this, item.StkID, item.StkName);
+                    symbol.UpdateComboBaseInfo(item);
+                    Add(symbol);
+                }
+            }
+        }
+
         protected QRYBasketBasicInfoANS GetBasketBasicInfoAndUpdate(ref long staticVersion, ref long dynamicVersion)
         {
             QRYBasketBasicInfoREQ request = new QRYBasketBasicInfoREQ();
