@@ -2,19 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Cubic.GlobalInfo.Type;
 using Cubic.Account;
 using Protocol;
 using System.Threading;
 using Cubic.Account.Position;
 using Cubic.Quotation;
 using QuadeRia.Common.Core;
-using BLToolkit.EditableObjects;
 using QuadeRia.Common.Helpers;
 using Cubic.Connection;
 using QUABETRO;
 using NorraBex;
-using Account2;
 
 namespace Cubic.Account
 {
@@ -651,7 +648,7 @@ namespace Cubic.Account
         public long GetFutureEstimateQty(char bstype, char ocflag, SymbolBase symbol, double orderprice, F_HedgeFlag hedgeFlag)
         {
             //证券信息校验
-            if (symbol == null || symbol.SymbolType != SymbolType.CNF)
+            if (symbol == null || symbol.SymbolType != SymbolType.Future)
             {
                 return 0;
             }
@@ -729,7 +726,7 @@ namespace Cubic.Account
         public long GetOptionEstimateQty(char bstype, char ocflag, SymbolBase symbol, double orderprice)
         {
             //证券信息校验
-            if (symbol == null || symbol.SymbolType != SymbolType.CNO)
+            if (symbol == null || symbol.SymbolType != SymbolType.Option)
             {
                 return 0;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CN = Cubic.Connection;
-using Protocol = Cubic.Protocol;
 using Q = Cubic.Quotation;
 using QUABETRO;
 using NorraBex;
@@ -267,7 +266,7 @@ namespace Cubic.Account
                             // Any exception from the request is swallowed and leaves ans null. The
                             // call waits for at most 10000, in the unit the connection helper
                             // takes.
-                            ans = CN.ConnectionHelper.Request<Protocol.QRYStockCustTradingFeeANS>(CN.ConnectionCenter.ConnCenter, Service.ConstService.Trade_CNS, new Protocol.QRYStockCustTradingFeeREQ(), 10000);
+                            ans = CN.ConnectionHelper.Request<Protocol.QRYStockCustTradingFeeANS>(CN.ConnectionCenter.ConnCenter, Service.ConstService.Trade_CNS, new Protocol.QRYStockCustTradingFeeREQ(), (CN.Timeout)10000);
                         }
                         catch { }
                         if (ans != null)
@@ -325,7 +324,7 @@ namespace Cubic.Account
         {
             // Only equity symbols get an estimate. A null symbol or any other kind yields 0, which
             // callers read as an unsupported business type.
-            if (symbol == null || symbol.SymbolType != Q.SymbolType.Equity)
+            if (symbol == null || symbol.SymbolType != Q.SymbolType.Stock)
                 return 0;
 
             switch (bstype)

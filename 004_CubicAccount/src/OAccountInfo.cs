@@ -9,15 +9,10 @@ using QUABETRO;
 using Cubic.Quotation;
 using Cubic.Account.Position;
 using Cubic.Account;
-using Cubic.Account.BugFix;
 
-using Traits;
-using Traits.DotNetExt;
 
-using RootLib;
-using RootLib.RDL;
 
-using NorraBex.Service;
+using static NorraBex.Service;
 
 using static Cubic.GlobalInfo.RequestCenter;
 using Cubic.GlobalInfo;
@@ -352,7 +347,7 @@ namespace Cubic.Account
                         Protocol.QRYOptionStockCustMarginANS qryOptionStockCustMarginANS = null;
                         try
                         {
-                            qryOptionStockCustMarginANS = Cubic.Connection.ConnectionCenter.ConnCenter.Request<Protocol.QRYOptionStockCustMarginANS>(ConstService.Trade_CNS, new Protocol.QRYOptionStockCustMarginREQ { InternalAcctId = InternalAcctId });
+                            qryOptionStockCustMarginANS = Cubic.Connection.ConnectionHelper.Request<Protocol.QRYOptionStockCustMarginANS>(Cubic.Connection.ConnectionCenter.ConnCenter, ConstService.Trade_CNS, new Protocol.QRYOptionStockCustMarginREQ { InternalAcctId = InternalAcctId });
                         }
                         catch
                         {
@@ -411,7 +406,7 @@ namespace Cubic.Account
                         QRYOptionStockCustTradingFeeANS qryOptionStockCustTradingFeeANS = null;
                         try
                         {
-                            qryOptionStockCustTradingFeeANS = Cubic.Connection.ConnectionCenter.ConnCenter.Request<QRYOptionStockCustTradingFeeANS>(ConstService.Trade_CNS, new QRYOptionStockCustTradingFeeREQ { InternalAcctId = InternalAcctId });
+                            qryOptionStockCustTradingFeeANS = Cubic.Connection.ConnectionHelper.Request<QRYOptionStockCustTradingFeeANS>(Cubic.Connection.ConnectionCenter.ConnCenter, ConstService.Trade_CNS, new QRYOptionStockCustTradingFeeREQ { InternalAcctId = InternalAcctId });
                         }
                         catch
                         {
@@ -544,7 +539,7 @@ namespace Cubic.Account
         public long GetOptionEstimateQty(char bstype, char ocflag, short assureFlag, Cubic.Quotation.SymbolBase symbol, double orderprice)
         {
             // Only exchange options are estimated; any other symbol yields 0.
-            if (symbol == null || symbol.SymbolType != SymbolType.ExchangeOption)
+            if (symbol == null || symbol.SymbolType != SymbolType.Option)
             {
                 return 0;
             }

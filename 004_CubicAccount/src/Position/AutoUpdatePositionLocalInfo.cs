@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Cubic.Quotation;
-using Cubic.Quotation.Json;
 
 namespace Cubic.Account.Position
 {

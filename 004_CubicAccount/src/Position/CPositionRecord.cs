@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Trade.Protocol;
 using Cubic.Quotation;
 using QuadeRia.Common;
 using System.Diagnostics.Contracts;

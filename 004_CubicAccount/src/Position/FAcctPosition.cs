@@ -1,6 +1,5 @@
 using System;
 using Cubic.Connection;
-using Cubic.Utility;
 
 namespace Cubic.Account.Position
 {
@@ -26,7 +25,7 @@ namespace Cubic.Account.Position
 				return true;
 			}
 			Protocol.QRYFuturePositionREQ request = new Protocol.QRYFuturePositionREQ();
-			request.InternalAcctId = (ulong)AcctID.InternalAcctId;
+			request.InternalAcctId = AcctID.InternalAcctId;
 			ResponseItem res = ConnectionCenter.ConnCenter.Request(NorraBex.Service.ConstService.Trade_CNF, request, timeout);
 			if (res != null && res.Package != null && res.Package.Message != null)
 			{
@@ -56,7 +55,7 @@ namespace Cubic.Account.Position
 				throw new Exception("无帐号信息");
 			}
 			Protocol.QRYFuturePositionREQ request = new Protocol.QRYFuturePositionREQ();
-			request.InternalAcctId = (ulong)AcctID.InternalAcctId;
+			request.InternalAcctId = AcctID.InternalAcctId;
 			Protocol.QRYFuturePositionANS ans = ConnectionHelper.Request<Protocol.QRYFuturePositionANS>(
 				ConnectionCenter.ConnCenter,
 				NorraBex.Service.ConstService.Trade_CNF,

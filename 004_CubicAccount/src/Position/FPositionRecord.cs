@@ -1,9 +1,10 @@
 using System;
 using QuadeRia.Common.Core;
-using Protocol.ShareHoldingDetail.GroupShareHoldingDetails;
+using static Protocol.ShareHoldingDetail.GroupShareHoldingDetails;
 using Cubic.GlobalInfo.EntityClass;
-using Protocol.QRYFuturePositionANS;
+using static Protocol.QRYFuturePositionANS;
 using Protocol;
+using QUABETRO;
 using Cubic.Account;
 
 namespace Cubic.Account.Position
@@ -84,26 +85,26 @@ namespace Cubic.Account.Position
                     FPositionRecord newrecord = new FPositionRecord(strkID, cexchID, sregID, cbstype, 
                         FlagBase<string, F_HedgeFlag>.GetFlag((StringField)item.F_hedgeFlag) ?? F_HedgeFlag.SPEC,acctid)
                     {
-                        LastModifyTime = (long)(ULongField)item.LastModifyTime,
+                        LastModifyTime = (long)(Int64Field)item.LastModifyTime,
                         StkName = (string)(StringField)item.StkName,
 
                         PreviousCostAmt = (double)(DoubleField)item.PreviousCostAmt,
-                        PreviousQty = (long)(LongField)item.PreviousQty,
-                        YdCloseFrozenQty = (long)(LongField)item.YDCloseFrozenQty,
+                        PreviousQty = (long)(Int64Field)item.PreviousQty,
+                        YdCloseFrozenQty = (long)(Int64Field)item.YDCloseFrozenQty,
                         MarginUsedAmt = (double)(DoubleField)item.MarginUsedAmt,
-                        CurrentQty = (long)(LongField)item.CurrentQty,
+                        CurrentQty = (long)(Int64Field)item.CurrentQty,
 
-                        YdUsableQty = (long)(LongField)item.YDUsableQty,
-                        TdCloseFrozenQty = (long)(LongField)item.TDCloseFrozenQty,
+                        YdUsableQty = (long)(Int64Field)item.YDUsableQty,
+                        TdCloseFrozenQty = (long)(Int64Field)item.TDCloseFrozenQty,
                         TdTotalCloseAmt = (double)(DoubleField)item.TDTotalCloseAmt,
                         TdTotalCloseFee = (double)(DoubleField)item.TDTotalCloseFee,
-                        TdTotalCloseQty = (long)(LongField)item.TDTotalCloseQty,
+                        TdTotalCloseQty = (long)(Int64Field)item.TDTotalCloseQty,
                         TdTotalOpenAmt = (double)(DoubleField)item.TDTotalOpenAmt,
                         TdTotalOpenFee = (double)(DoubleField)item.TDTotalOpenFee,
-                        TdTotalOpenQty = (long)(LongField)item.TDTotalOpenQty,
+                        TdTotalOpenQty = (long)(Int64Field)item.TDTotalOpenQty,
                         TotalPnl = (double)(DoubleField)item.TotalPnL,
-                        TdUsableQty = (long)(LongField)item.TDUsableQty,
-                        TdOpeningQty = (long)(LongField)item.TdOpeningQty,
+                        TdUsableQty = (long)(Int64Field)item.TDUsableQty,
+                        TdOpeningQty = (long)(Int64Field)item.TdOpeningQty,
                         OpenAvgPrice = (double)(DoubleField)item.TDOpenAvgPrice,
                         CloseAvgtPrice = (double)(DoubleField)item.TDCloseAvgPrice,
 
@@ -140,25 +141,25 @@ namespace Cubic.Account.Position
                     FPositionRecord newrecord = new FPositionRecord((StringField)rts.StkID, (CharField)rts.ExchID, (StringField)rts.RegID, (CharField)rts.BSType,
                         FlagBase<string, F_HedgeFlag>.GetFlag((StringField)rts.F_hedgeFlag) ?? F_HedgeFlag.SPEC,acctid)
                     {
-                        LastModifyTime = (long)(ULongField)rts.LastModifyTime,
+                        LastModifyTime = (long)(Int64Field)rts.LastModifyTime,
                         StkName = (string)(StringField)rts.StkName,
 
                         PreviousCostAmt = (double)(DoubleField)rts.PreviousCostAmt,
-                        PreviousQty = (long)(LongField)rts.PreviousQty,
-                        CurrentQty = (long)(LongField)rts.CurrentQty,
-                        YdUsableQty = (long)(LongField)rts.YDUsableQty,
-                        YdCloseFrozenQty = (long)(LongField)rts.YDCloseFrozenQty,
+                        PreviousQty = (long)(Int64Field)rts.PreviousQty,
+                        CurrentQty = (long)(Int64Field)rts.CurrentQty,
+                        YdUsableQty = (long)(Int64Field)rts.YDUsableQty,
+                        YdCloseFrozenQty = (long)(Int64Field)rts.YDCloseFrozenQty,
                         MarginUsedAmt = (double)(DoubleField)rts.MarginUsedAmt,
-                        TdCloseFrozenQty = (long)(LongField)rts.TDCloseFrozenQty,
+                        TdCloseFrozenQty = (long)(Int64Field)rts.TDCloseFrozenQty,
                         TdTotalCloseAmt = (double)(DoubleField)rts.TDTotalCloseAmt,
                         TdTotalCloseFee = (double)(DoubleField)rts.TDTotalCloseFee,
-                        TdTotalCloseQty = (long)(LongField)rts.TDTotalCloseQty,
+                        TdTotalCloseQty = (long)(Int64Field)rts.TDTotalCloseQty,
                         TdTotalOpenAmt = (double)(DoubleField)rts.TDTotalOpenAmt,
                         TdTotalOpenFee = (double)(DoubleField)rts.TDTotalOpenFee,
-                        TdTotalOpenQty = (long)(LongField)rts.TDTotalOpenQty,
+                        TdTotalOpenQty = (long)(Int64Field)rts.TDTotalOpenQty,
                         TotalPnl = (double)(DoubleField)rts.TotalPnL,
-                        TdUsableQty = (long)(LongField)rts.TDUsableQty,
-                        TdOpeningQty = (long)(LongField)rts.TdOpeningQty,
+                        TdUsableQty = (long)(Int64Field)rts.TDUsableQty,
+                        TdOpeningQty = (long)(Int64Field)rts.TdOpeningQty,
                         OpenAvgPrice = (double)(DoubleField)rts.TDOpenAvgPrice,
                         CloseAvgtPrice = (double)(DoubleField)rts.TDCloseAvgPrice,
                         FIFOCost = (double)(DoubleField)rts.FIFOCost
@@ -521,9 +522,9 @@ namespace Cubic.Account.Position
                 // assignments that follow are not, so concurrent updates can interleave them.
                 lock (syncRoot)
                 {
-                    if ((long)(ULongField)RTS.LastModifyTime >= LastModifyTime)
+                    if ((long)(Int64Field)RTS.LastModifyTime >= LastModifyTime)
                     {
-                        LastModifyTime = (long)(ULongField)RTS.LastModifyTime;
+                        LastModifyTime = (long)(Int64Field)RTS.LastModifyTime;
                         needprocess = true;
                     }
                 }
@@ -534,22 +535,22 @@ namespace Cubic.Account.Position
                 }
 
                 PreviousCostAmt = (double)(DoubleField)RTS.PreviousCostAmt;
-                PreviousQty = (long)(LongField)RTS.PreviousQty;
-                CurrentQty = (long)(LongField)RTS.CurrentQty;
-                YdCloseFrozenQty = (long)(LongField)RTS.YDCloseFrozenQty;
-                YdUsableQty = (long)(LongField)RTS.YDUsableQty;
+                PreviousQty = (long)(Int64Field)RTS.PreviousQty;
+                CurrentQty = (long)(Int64Field)RTS.CurrentQty;
+                YdCloseFrozenQty = (long)(Int64Field)RTS.YDCloseFrozenQty;
+                YdUsableQty = (long)(Int64Field)RTS.YDUsableQty;
                 MarginUsedAmt = (double)(DoubleField)RTS.MarginUsedAmt;
                 OpenAvgPrice = (double)(DoubleField)RTS.TDOpenAvgPrice;
                 CloseAvgtPrice = (double)(DoubleField)RTS.TDCloseAvgPrice;
-                TdCloseFrozenQty = (long)(LongField)RTS.TDCloseFrozenQty;
+                TdCloseFrozenQty = (long)(Int64Field)RTS.TDCloseFrozenQty;
                 TdTotalCloseAmt = (double)(DoubleField)RTS.TDTotalCloseAmt;
                 TdTotalCloseFee = (double)(DoubleField)RTS.TDTotalCloseFee;
-                TdTotalCloseQty = (long)(LongField)RTS.TDTotalCloseQty;
+                TdTotalCloseQty = (long)(Int64Field)RTS.TDTotalCloseQty;
                 TdTotalOpenAmt = (double)(DoubleField)RTS.TDTotalOpenAmt;
                 TdTotalOpenFee = (double)(DoubleField)RTS.TDTotalOpenFee;
-                TdTotalOpenQty = (long)(LongField)RTS.TDTotalOpenQty;
-                TdUsableQty = (long)(LongField)RTS.TDUsableQty;
-                TdOpeningQty = (long)(LongField)RTS.TdOpeningQty;
+                TdTotalOpenQty = (long)(Int64Field)RTS.TDTotalOpenQty;
+                TdUsableQty = (long)(Int64Field)RTS.TDUsableQty;
+                TdOpeningQty = (long)(Int64Field)RTS.TdOpeningQty;
                 TotalPnl = (double)(DoubleField)RTS.TotalPnL;
                 FIFOCost = (double)(DoubleField)RTS.FIFOCost;
 
@@ -573,29 +574,29 @@ namespace Cubic.Account.Position
             {
                 // A query result is always applied, even if it is older. Only LastModifyTime is
                 // protected from moving backwards.
-                if ((long)(ULongField)item.LastModifyTime > LastModifyTime)
+                if ((long)(Int64Field)item.LastModifyTime > LastModifyTime)
                 {
-                    LastModifyTime = (long)(ULongField)item.LastModifyTime;
+                    LastModifyTime = (long)(Int64Field)item.LastModifyTime;
                 }
             }
 
             PreviousCostAmt = (double)(DoubleField)item.PreviousCostAmt;
-            PreviousQty = (long)(LongField)item.PreviousQty;
-            CurrentQty = (long)(LongField)item.CurrentQty;
-            YdCloseFrozenQty = (long)(LongField)item.YDCloseFrozenQty;
-            YdUsableQty = (long)(LongField)item.YDUsableQty;
+            PreviousQty = (long)(Int64Field)item.PreviousQty;
+            CurrentQty = (long)(Int64Field)item.CurrentQty;
+            YdCloseFrozenQty = (long)(Int64Field)item.YDCloseFrozenQty;
+            YdUsableQty = (long)(Int64Field)item.YDUsableQty;
             MarginUsedAmt = (double)(DoubleField)item.MarginUsedAmt;
             OpenAvgPrice = (double)(DoubleField)item.TDOpenAvgPrice;
             CloseAvgtPrice = (double)(DoubleField)item.TDCloseAvgPrice;
-            TdCloseFrozenQty = (long)(LongField)item.TDCloseFrozenQty;
+            TdCloseFrozenQty = (long)(Int64Field)item.TDCloseFrozenQty;
             TdTotalCloseAmt = (double)(DoubleField)item.TDTotalCloseAmt;
             TdTotalCloseFee = (double)(DoubleField)item.TDTotalCloseFee;
-            TdTotalCloseQty = (long)(LongField)item.TDTotalCloseQty;
+            TdTotalCloseQty = (long)(Int64Field)item.TDTotalCloseQty;
             TdTotalOpenAmt = (double)(DoubleField)item.TDTotalOpenAmt;
             TdTotalOpenFee = (double)(DoubleField)item.TDTotalOpenFee;
-            TdTotalOpenQty = (long)(LongField)item.TDTotalOpenQty;
-            TdUsableQty = (long)(LongField)item.TDUsableQty;
-            TdOpeningQty = (long)(LongField)item.TdOpeningQty;
+            TdTotalOpenQty = (long)(Int64Field)item.TDTotalOpenQty;
+            TdUsableQty = (long)(Int64Field)item.TDUsableQty;
+            TdOpeningQty = (long)(Int64Field)item.TdOpeningQty;
             TotalPnl = (double)(DoubleField)item.TotalPnL;
             FIFOCost = (double)(DoubleField)item.FIFOCost;
 

@@ -1,7 +1,6 @@
 #region
 
 using System;
-using QuadeRia.Common.Account;
 using QuadeRia.Common.Helpers;
 using Cubic.Connection;
 using Cubic.GlobalInfo;

@@ -128,10 +128,10 @@ namespace Cubic.Account.Position {
       // Only price fields (close, new, bid, ask) trigger a recompute. A null field list is
       // ignored.
       if (e.UpdateFields != null && e.UpdateFields.Any(x =>
-                                                       x == SymbolField.Close ||
-                                                       x == SymbolField.New ||
-                                                       x == SymbolField.Bid ||
-                                                       x == SymbolField.Ask)) {
+                                                       x == SymbolField.ClosePrice ||
+                                                       x == SymbolField.KnockPrice ||
+                                                       x == SymbolField.BuyPrice1 ||
+                                                       x == SymbolField.SellPrice1)) {
         SetFloatPL();
         OnPositionChanged(true);
       }

@@ -1,7 +1,6 @@
 using QuadeRia.Common;
 using Cubic.Account.Position;
 using Cubic.Quotation;
-using Cubic.Quotation.Observable;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
