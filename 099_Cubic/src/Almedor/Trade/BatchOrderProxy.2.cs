@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
-using QuadeRia.Common.Log;
 using QuadeRia.Common;
 using Cubic.Connection;
 using Protocol;

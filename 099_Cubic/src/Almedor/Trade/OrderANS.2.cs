@@ -5,44 +5,6 @@ using QuadeRia.Common.Helpers;
 namespace Cubic.Trade
 {
     /// <summary>
-    /// 委托流水笔数
-    /// </summary>
-    public sealed class OrderANS
-    {
-        public OrderANS()
-            : base()
-        {
-            this.OrderANSItems = new List<OrderANSDetailItem>();
-        }
-
-        /// <summary>
-        /// A missing detail list gives an empty answer rather than an exception.
-        /// </summary>
-        internal OrderANS(TRDTradeOrderANS item)
-            : this()
-        {
-            if (item == null)
-            {
-                throw new ArgumentNullException("item");
-            }
-
-
-            if (item.TradeOrderDetails != null && item.TradeOrderDetails.TradeOrderDetailsItems != null)
-            {
-                foreach (var detail in item.TradeOrderDetails.TradeOrderDetailsItems)
-                {
-                    this.OrderANSItems.Add(new OrderANSDetailItem(detail));
-                }
-            }
-        }
-
-        /// <summary>
-        /// 委托流水应答明细笔数
-        /// </summary>
-        public List<OrderANSDetailItem> OrderANSItems { get; private set; }
-    }
-
-    /// <summary>
     /// 委托流水明细
     /// </summary>
     public sealed class OrderANSDetailItem

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using QuadeRia.Common.Log;
 using QuadeRia.Common;
 using Cubic.Connection;
 using Protocol;

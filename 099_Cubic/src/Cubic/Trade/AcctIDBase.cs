@@ -9,7 +9,7 @@ namespace Cubic.Trade
     using Cubic.Connection;
     using QuadeRia.Common;
     using QUABETRO;
-    using TradeCenter;
+    using static Cubic.Trade.TradeCenter;
     using QuadeRia.Common.Helpers;
 
     /// <summary>

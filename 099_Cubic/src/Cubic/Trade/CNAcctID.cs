@@ -8,7 +8,7 @@ namespace Cubic.Trade
     using QuadeRia.Common.Helpers;
     using QUABETRO;
     using Protocol;
-    using TradeCenter;
+    using static Cubic.Trade.TradeCenter;
 
     /// <summary>
     /// A股(上海A股指定交易/港股)账户编号。

@@ -1,5 +1,4 @@
 using System;
-using QuadeRia.Common.Core;
 using QuadeRia.Common.Helpers;
 using Protocol;
 using QUABETRO;
@@ -340,6 +339,42 @@ namespace Cubic.Trade
             #endregion
             return true;
         }
+        /// <summary>
+        /// A fill of this order: the figures of this fill and the order's running totals are
+        /// taken from the message; an older message or a status change that is not allowed is
+        /// dropped (false).
+        /// </summary>
+        internal override bool UpdateRecord(Protocol.TRDKnockExecutionANS knockRTS)
+        {
+            if (knockRTS.SequenceNo != null && this.SequenceNo > knockRTS.SequenceNo)
+            {
+                return false;
+            }
+            if (this.StatusCode != knockRTS.StatusCode && !IsCanUpdate(this.StatusCode, knockRTS.StatusCode))
+            {
+                LogHelper.LogErrMsg("收到的成交回报异常UniqueBizID：{0}", knockRTS.UniqueBizID);
+                return false;
+            }
+            if (knockRTS.SequenceNo != null)
+            {
+                this.SequenceNo = (int)knockRTS.SequenceNo;
+            }
+            this.StatusCode = knockRTS.StatusCode;
+            this.KnockQty = knockRTS.KnockQty;
+            this.KnockPrice = knockRTS.KnockPrice;
+            this.KnockAmt = knockRTS.KnockAmt;
+            this.ReckoningAmt = knockRTS.ReckoningAmt;
+            this.Commission = knockRTS.Commission;
+            this.TotalKnockQty = knockRTS.TotalKnockQty;
+            this.TotalKnockAmt = knockRTS.TotalKnockAmt;
+            this.TotalReckoningAmt = knockRTS.TotalReckoningAmt;
+            this.TotalCommission = knockRTS.TotalCommission;
+            this.KnockAvgPrice = knockRTS.knockAvgPrice;
+            this.UnKnockQty = this.OrderQty - this.WithdrawQty - this.TotalKnockQty;
+            this.LastKnockTime = DateTimeHelper.ToDateTime(knockRTS.KnockTime);
+            return true;
+        }
+
         //状态转化合理性
         private bool IsCanUpdate(string nowstatus,string targetstatus)
         {

@@ -1,7 +1,6 @@
 using Cubic.Account;
 using Cubic.Quotation;
 using QuadeRia.Common;
-using QuadeRia.Common.Core;
 using System;
 
 namespace Cubic.Trade.Helpers

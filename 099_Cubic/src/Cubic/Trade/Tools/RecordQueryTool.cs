@@ -7,7 +7,6 @@ using Cubic.Connection;
 using NorraBex;
 using QuadeRia.Common;
 using QUABETRO;
-using HTS_Core.Request;
 
 namespace Cubic.Trade.Tools
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using Cubic.Account;
 using Cubic.Account.Position;
 using Cubic.Quotation;
-using Cubic.Quotation.ETFSymbol;
+using static Cubic.Quotation.ETFSymbol;
 using Cubic.Trade;
 using Cubic.Trade.Helpers;
 using QuadeRia.Common;

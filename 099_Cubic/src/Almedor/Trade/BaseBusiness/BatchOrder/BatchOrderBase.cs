@@ -1,14 +1,10 @@
-using BLToolkit.Reflection;
 using Cubic.Account;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
 using QuadeRia.Common;
-using QuadeRia.Common.Extensions;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.Models;
 using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
-using Cubic.Trade.BaseBusiness.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;

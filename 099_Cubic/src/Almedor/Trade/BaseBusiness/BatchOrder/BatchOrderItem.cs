@@ -4,8 +4,6 @@ using System.Linq;
 using QuadeRia.Common.Helpers;
 using Cubic.Account;
 using Cubic.GlobalInfo;
-using Cubic.GlobalInfo.Helpers;
-using Cubic.GlobalInfo.Models;
 using Cubic.Quotation;
 using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
 using Protocol;

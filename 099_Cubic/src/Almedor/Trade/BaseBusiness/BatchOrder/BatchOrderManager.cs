@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Cubic.GlobalInfo;
 using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
-using Messages;
 using Protocol;
 using System.Linq;
 

@@ -7,10 +7,8 @@ using Cubic.Quotation;
 using QuadeRia.Common;
 using Cubic.Connection;
 using QuadeRia.Common.Helpers;
-using Cubic.Messages.Enums;
 using Cubic.Account;
 using Cubic.Account.Position;
-using Cubic.Messages;
 using System.Collections;
 
 namespace Cubic.Trade.BaseBusiness.BatchOrder

@@ -4,7 +4,6 @@ using Cubic.Quotation;
 using QuadeRia.Common;
 using Cubic.Connection;
 using QuadeRia.Common.Helpers;
-using Cubic.Messages.Enums;
 using Cubic.Account;
  
 

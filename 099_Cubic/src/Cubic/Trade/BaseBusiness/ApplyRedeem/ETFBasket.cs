@@ -4,19 +4,16 @@ using Cubic.Account.Position;
 using Cubic.Connection;
 using Cubic.Quotation;
 using Cubic.Trade.ViewInterface;
-using NameValue = QuadeRia.Common.NameValue;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using AssertException = QuadeRia.Common.Helpers.AssertException;
 using Timeout = Cubic.Connection.Timeout;
 using System;
 using QUABETRO;
 using Protocol;
-using Cubic.Trade.Reconstruction;
 
 namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 {

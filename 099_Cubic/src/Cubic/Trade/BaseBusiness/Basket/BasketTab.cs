@@ -14,7 +14,6 @@ using System.Windows.Threading;
 using Cubic.Account;
 using Cubic.Account.Position;
 using PositionRecordBase = Cubic.Account.Position.PositionRecordBase;
-using NorraBex = Cubic.Connection.NorraBex;
 
 namespace Cubic.Trade.BaseBusiness.Basket
 {

@@ -6,7 +6,7 @@ using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
 using Cubic.GlobalInfo;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using TradeCenter;
+using static Cubic.Trade.TradeCenter;
 using Cubic.Account.Position;
 
 namespace Cubic.Trade.BaseBusiness.BatchOrder

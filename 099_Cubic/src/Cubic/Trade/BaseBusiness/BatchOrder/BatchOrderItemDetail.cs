@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeRia.Common.Helpers;
-using TradeCenter;
+using static Cubic.Trade.TradeCenter;
 using QuadeRia.Common;
 using Cubic.GlobalInfo;
 using Cubic.Account;

@@ -2,48 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Quotation;
+using QuadeRia.Common;
 using Cubic.Account;
 using Cubic.GlobalInfo;
-using Cubic.TradeCenter;
-using Cubic.OrderBusiness;
 using QuadeRia.Common.Utils;
 using Cubic.Account.Position;
-using Cubic.TradeCenter.Order;
-using Cubic.MessageQueue;
 using Cubic.Connection;
 using Cubic.Trade.ViewInterface;
 
 namespace Cubic.Trade.BaseBusiness.FastOrder
 {
-    #region 价格触发时触发的事件参数类
-    /// <summary>
-    /// 核按钮触发时触发的事件参数类
-    /// </summary>
-    public class OnTouchedOrderDeleteEventArgs : EventArgs
-    {
-        /// <summary>
-        /// 触发该事件类型
-        /// </summary>
-        public NorraBex.BuySell BSType;
-
-        /// <summary>
-        /// 触发该事件价格
-        /// </summary>
-        public ExDouble TouchPrice;
-
-        /// <summary>
-        /// 构造函数
-        /// </summary>
-        /// <param name="bs"></param>
-        /// <param name="price"></param>
-        public OnTouchedOrderDeleteEventArgs(NorraBex.BuySell bs, ExDouble price)
-        {
-            BSType = bs;
-            TouchPrice = price;
-        }
-    }
-    #endregion
-
     #region 触发价格类
     /// <summary>
     /// 触发价格类

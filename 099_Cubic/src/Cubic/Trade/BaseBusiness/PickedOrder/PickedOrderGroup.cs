@@ -1,7 +1,6 @@
 using System;
 
 using Cubic.Quotation;
-using Cubic.Quotation.Abstraction;
 
 namespace Cubic.Trade.BaseBusiness.PickedOrder
 {

@@ -5,9 +5,7 @@ using System.Linq;
 using Cubic.GlobalInfo;
 using QuadeRia.Common;
 using Cubic.Quotation;
-using Cubic.Trade.GlobalInfo;
 using Cubic.Connection;
-using Cubic.Quotation.Abstraction;
 using Cubic.Trade.ViewInterface;
 
 namespace Cubic.Trade.BaseBusiness.PickedOrder

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using System.Runtime.CompilerServices;
-using Cubic.Messages.WebServices;
-using Cubic.Messages.Enums;
 using Cubic.Account;
 using QuadeRia.Common.Helpers;
 using Cubic.Quotation;
