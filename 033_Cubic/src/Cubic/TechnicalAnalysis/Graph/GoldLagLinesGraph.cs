@@ -144,19 +144,19 @@ namespace Cubic.TechnicalAnalysis.Graph
 
                 var pos5 = new List<Point>();
                
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.TopRight, out pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.TopRight, ref pos4) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopRight, rect.BottomRight, out pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopRight, rect.BottomRight, ref pos4) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.BottomLeft, rect.BottomRight, out pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.BottomLeft, rect.BottomRight, ref pos4) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.BottomLeft, out pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.BottomLeft, ref pos4) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
@@ -223,19 +223,19 @@ namespace Cubic.TechnicalAnalysis.Graph
 
                 var pos5 = new List<Point>();
 
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.TopRight, out pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.TopRight, ref pos4)) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopRight, rect.BottomRight, out pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopRight, rect.BottomRight, ref pos4)) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.BottomLeft, rect.BottomRight, out pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.BottomLeft, rect.BottomRight, ref pos4)) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.BottomLeft, out pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.BottomLeft, ref pos4)) == 1)
                 {
                     pos5.Add(new Point(pos4.X, pos4.Y));
                 }
