@@ -187,11 +187,11 @@ namespace QuadeRia.Common.Helpers
             MoveWindow(Handle(window), rect);
         }
 
-        public static void MoveWindow(IntPtr hwnd, Rect rect)
+        public static void MoveWindow(IntPtr hwnd, Rect rect, bool repaint = true)
         {
             Vector s = Scale(hwnd);
             API.MoveWindow(hwnd, (int)Math.Round(rect.X * s.X), (int)Math.Round(rect.Y * s.Y),
-                (int)Math.Round(rect.Width * s.X), (int)Math.Round(rect.Height * s.Y), true);
+                (int)Math.Round(rect.Width * s.X), (int)Math.Round(rect.Height * s.Y), repaint);
         }
 
         /// <summary>
