@@ -5,8 +5,8 @@ using System.Windows.Controls;
 namespace QuadeRia.Common.Controls
 {
     /// <summary>
-    /// Holds a control that is created only when first shown (or when MakeSureLoaded is called),
-    /// then raises ControlLoadedEvent so that enclosing controls can take in the new content.
+    /// Holds a control that is created only when it is first to be shown (MakeSureLoaded), then
+    /// raises ControlLoadedEvent so that enclosing controls can take in the new content.
     /// </summary>
     public class LazyLoadedControl : ContentControl
     {
@@ -23,17 +23,6 @@ namespace QuadeRia.Common.Controls
         {
             get { return (Type)GetValue(ContentTypeProperty); }
             set { SetValue(ContentTypeProperty, value); }
-        }
-
-        public LazyLoadedControl()
-        {
-            IsVisibleChanged += (sender, e) =>
-            {
-                if ((bool)e.NewValue)
-                {
-                    MakeSureLoaded();
-                }
-            };
         }
 
         /// <summary>
