@@ -225,7 +225,8 @@ namespace Cubic.TechnicalAnalysis
         /// <summary>
         /// Merges points that fall in the same pixel column. Segment pairs (see ConnectLineSegment)
         /// of one column become one vertical pair from their top to their bottom; the points of a
-        /// polyline (isPolyline) of one column become its first, top, bottom and last point.
+        /// polyline (isPolyline) of one column become its first, top, bottom and last point (fewer
+        /// than three stay as they are).
         /// </summary>
         public static List<Point> CombinVerticalPoints(List<Point> points, bool isPolyline = false)
         {
@@ -243,7 +244,11 @@ namespace Cubic.TechnicalAnalysis
                 end = Math.Min(end, points.Count);
                 List<Point> group = points.GetRange(start, end - start);
                 double x = points[start].X;
-                if (isPolyline)
+                if (isPolyline && group.Count <= 2)
+                {
+                    result.AddRange(group);
+                }
+                else if (isPolyline)
                 {
                     result.Add(group[0]);
                     result.Add(new Point(x, group.Min(p => p.Y)));
