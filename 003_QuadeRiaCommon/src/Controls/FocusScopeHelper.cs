@@ -45,13 +45,11 @@ namespace QuadeRia.Common.Controls
             }
             FocusManager.SetIsFocusScope(element, (bool)e.NewValue);
             element.RemoveHandler(UIElement.GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler(OnGotKeyboardFocus));
+            // The element remembered so far is kept, so a scope unloaded and loaded again (a tab
+            // page shown again) still returns focus to it.
             if ((bool)e.NewValue)
             {
                 element.AddHandler(UIElement.GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler(OnGotKeyboardFocus), true);
-            }
-            else
-            {
-                element.ClearValue(ActiveElementProperty);
             }
         }
 
