@@ -135,7 +135,7 @@ namespace Cubic.Config
             {
                 // The namespace string must match where the Common node classes live, or nodes
                 // cannot be mapped to types.
-                CommonConfigObject = new SystemConfig(configPath, "Cubic.Config.Common");
+                CommonConfigObject = new SystemConfig(configPath, "Cubic.Config.System");
                 IsCommonCreate = true;
             }
 		}
@@ -159,9 +159,7 @@ namespace Cubic.Config
 		{
             if (!IsGlobalCreate)
             {
-                // This uses the same namespace string as the common config. The parameter classes
-                // live in Cubic.Config.Parameter.
-                GlobalParaConfigObject = new GlobalParaConfig(configPath, "Cubic.Config.Common");
+                GlobalParaConfigObject = new GlobalParaConfig(configPath, "Cubic.Config.Parameter");
                 IsGlobalCreate = true;
             }
 		}
