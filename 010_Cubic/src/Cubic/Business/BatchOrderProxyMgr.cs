@@ -45,7 +45,7 @@ namespace Cubic.Business
             , Timeout timeout = (Timeout)(10 * 1000)
             , ITradeConfirmation itc = null
             , Func<OrderInput, Timeout, OrderANS> orderfunc = null
-            , FillType _filltype = FillType.按数量)
+            , FillType _filltype = FillType.Type1)
         {
             // The creator may return null. The manager is still marked initialised, so
             // IsErrorProxy reports true and State reports 'F'.
@@ -65,7 +65,7 @@ namespace Cubic.Business
         /// Rebuilds a proxy for an existing batch identified by its serial number, e.g. to keep
         /// tracking orders placed earlier.
         /// </summary>
-        public BatchOrderProxyMgr(long batchSerialNo, Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.按数量,
+        public BatchOrderProxyMgr(long batchSerialNo, Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.Type1,
                                    Func<List<OrderRecordBase>, List<Tuple<OrderItem, List<OrderRecordBase>>>> rearrangerecordfunc = null)
         {
             Proxy = BatchOrderProxy.BatchOrderProxyCreator(batchSerialNo, orderfunc, _filltype, rearrangerecordfunc);
@@ -107,7 +107,7 @@ namespace Cubic.Business
         /// Same rebuild as the serial-number constructor, but for an instance made with the
         /// parameterless constructor. Only allowed before any initialisation.
         /// </summary>
-        public void ReloadInit(long batchSerialNo, Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.按数量,
+        public void ReloadInit(long batchSerialNo, Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.Type1,
                                    Func<List<OrderRecordBase>, List<Tuple<OrderItem, List<OrderRecordBase>>>> rearrangerecordfunc = null)
         {
             if (this.IsInitialized)
@@ -167,7 +167,7 @@ namespace Cubic.Business
         /// <param name="ordermode"></param>
         /// <param name="basketID"></param>
         public void EndInit(int ordermode, string basketID = null, ITradeConfirmation tradeConfirmation = null,
-            Timeout timeout = (Timeout)(10 * 1000), Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.按数量)
+            Timeout timeout = (Timeout)(10 * 1000), Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.Type1)
         {
             if (this.IsInitialized)
             {

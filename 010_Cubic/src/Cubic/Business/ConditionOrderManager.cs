@@ -142,7 +142,7 @@ namespace Cubic.Business
                 // keeping it.
                 if (MessageBox.Show("是否继续监控此条件", "", MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
-                    return Trade.ViewInterface.ConfirmResult.Hold;
+                    return Trade.ViewInterface.ConfirmResult.NotSentNotDelete;
                 }
                 else
                 {
@@ -184,11 +184,11 @@ namespace Cubic.Business
             // Any close other than a successful confirmation falls through to the keep-monitoring
             // question.
             if (tlpci.IsSuccess)
-                return Trade.ViewInterface.ConfirmResult.Okay;
+                return Trade.ViewInterface.ConfirmResult.SentAndDelete;
 
             if (MessageBox.Show("是否继续监控此条件", "", MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
             {
-                return Trade.ViewInterface.ConfirmResult.Hold;
+                return Trade.ViewInterface.ConfirmResult.NotSentNotDelete;
             }
             return Trade.ViewInterface.ConfirmResult.Cancel;
         }

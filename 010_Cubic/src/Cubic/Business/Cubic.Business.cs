@@ -91,11 +91,11 @@ namespace Cubic.Business
             // A caller-supplied SymbolsSource takes precedence over the global symbol table.
             if (SymbolsSource != null)
             {
-                fsymbols = SymbolsSource.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Futures);
+                fsymbols = SymbolsSource.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Future);
             }
             else
             { 
-                fsymbols = QuotationCenter.QuotCenter.AllSymbols.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Futures);
+                fsymbols = QuotationCenter.QuotCenter.AllSymbols.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Future);
             }
             
             if (fsymbols != null && fsymbols.Any())
@@ -162,7 +162,7 @@ namespace Cubic.Business
             // An empty FutureExchList means futures from every exchange are allowed. Otherwise
             // only the listed exchanges are allowed.
             var fsymbols = QuotationCenter.QuotCenter.FilterSymbols(InputText,
-                x => (x.SymbolType == SymbolType.Futures && (FutureExchList.Count == 0 || FutureExchList.Contains(x.ExchID))), SymbolsSource);
+                x => (x.SymbolType == SymbolType.Future && (FutureExchList.Count == 0 || FutureExchList.Contains(x.ExchID))), SymbolsSource);
             if (fsymbols != null && fsymbols.Any())
             {
                 var time = ChangedTime;

@@ -32,7 +32,7 @@ namespace Cubic.Business
 
             // Only stock, futures and options symbols get an order window. Any other type shows a
             // message and returns.
-            if (symbol.SymbolType != SymbolType.股票 && symbol.SymbolType != SymbolType.期货 && symbol.SymbolType != SymbolType.期权)
+            if (symbol.SymbolType != SymbolType.Stock && symbol.SymbolType != SymbolType.Future && symbol.SymbolType != SymbolType.Option)
             {
                 MessageBox.Show("抱歉，现在不支持现货、期货和期权之外的商品下单。", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
@@ -65,7 +65,7 @@ namespace Cubic.Business
                 }
             }
 
-            if (symbol.SymbolType == SymbolType.股票)
+            if (symbol.SymbolType == SymbolType.Stock)
             {
                 // A stock with TransferOrder opens the transfer window. Its parameters are
                 // '^'-separated and carry no area, e.g. "600000^^^10.5^0" for price 10.5.
@@ -82,12 +82,12 @@ namespace Cubic.Business
                     ShowStockOrderWindow(param, isfindinwindow, win);
                 }
             }
-            else if (symbol.SymbolType == SymbolType.期货)
+            else if (symbol.SymbolType == SymbolType.Future)
             {
                 string param = string.Format("{0}|{1}|{2}", symbolid, area, price);
                 ShowFutureOrderWindow(param, isfindinwindow, win);
             }
-            else if (symbol.SymbolType == SymbolType.期权)
+            else if (symbol.SymbolType == SymbolType.Option)
             {
                 string param = string.Format("{0}|{1}|{2}", symbolid, area, price);
                 ShowOptionOrderWindow(param, isfindinwindow, win);

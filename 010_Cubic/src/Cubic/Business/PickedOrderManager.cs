@@ -125,7 +125,7 @@ namespace Cubic.Business
                     .Select(x => x.ExchID + x.StkID),Content ))
             {
             	if (MessageBox.Show("是否继续监控此条件", "", MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes) {
-            		return Trade.ViewInterface.ConfirmResult.Hold;
+            		return Trade.ViewInterface.ConfirmResult.NotSentNotDelete;
             	} else {
             		return Trade.ViewInterface.ConfirmResult.Cancel;
             	}
@@ -148,12 +148,12 @@ namespace Cubic.Business
             tlpci.ShowDialog(Content);
 
             if (tlpci.IsSuccess)
-                return Trade.ViewInterface.ConfirmResult.Okay;
+                return Trade.ViewInterface.ConfirmResult.SentAndDelete;
 
             // No is the default, so an accidental Enter drops the group.
             if (MessageBox.Show("是否继续监控此条件", "", MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
             {
-                return Trade.ViewInterface.ConfirmResult.Hold;
+                return Trade.ViewInterface.ConfirmResult.NotSentNotDelete;
             }
             return Trade.ViewInterface.ConfirmResult.Cancel;
         }

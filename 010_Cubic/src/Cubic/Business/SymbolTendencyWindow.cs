@@ -49,10 +49,10 @@ namespace Cubic.Business
         /// <returns>走势窗体</returns>
         private static WindowBase GetWindowBase(SymbolBase symbol)
         {
-            // Only FutSpot, Index, Stock and Option map to a chart key; any other type returns
+            // Only Future, Index, Stock and Option map to a chart key; any other type returns
             // null and the callers skip showing.
             WindowBase win = null;
-            if (symbol.SymbolType == SymbolType.FutSpot)
+            if (symbol.SymbolType == SymbolType.Future)
             {
                 // The chart window is created by key from the symbol's ServerCode, so each symbol
                 // type needs its own Relation key.

@@ -336,10 +336,10 @@ namespace Cubic.Business
                 win.Input = input;
                 win.ShowDialog(Content);
                 if (win.IsSuccess)
-                    return ConfirmResult.OkWithFastOrder;
-                return ConfirmResult.CancelWithFastOrder;
+                    return ConfirmResult.SentOrder;
+                return ConfirmResult.Cancel;
             }
-            return ConfirmResult.OkWithFastOrder;
+            return ConfirmResult.SentOrder;
         }
     }
 }

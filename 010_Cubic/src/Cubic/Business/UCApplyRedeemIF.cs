@@ -37,9 +37,9 @@ namespace Cubic.Business
                 UCConfirmStockOrder.Input = input;
                 UCConfirmStockOrder.ShowDialog(Content,
                     null);
-                return UCConfirmStockOrder.IsSuccess ? ConfirmResult.Confirmed : ConfirmResult.Canceled;
+                return UCConfirmStockOrder.IsSuccess ? ConfirmResult.SentOrder : ConfirmResult.Cancel;
             }
-            return ConfirmResult.Confirmed;
+            return ConfirmResult.SentOrder;
         }
 
         #endregion

@@ -175,7 +175,7 @@ namespace Cubic.Business
                     System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Warning,
                     System.Windows.MessageBoxResult.No) == System.Windows.MessageBoxResult.Yes)
                 {
-                    return ConfirmResult.NotSure;
+                    return ConfirmResult.NotSentNotDelete;
                 }
                 else
                 {
@@ -201,12 +201,12 @@ namespace Cubic.Business
             win.ShowDialog(Content);
 
             if (win.IsSuccess)
-                return ConfirmResult.Ok;
+                return ConfirmResult.SentAndDelete;
             if (System.Windows.MessageBox.Show("是否继续监控此条件", "",
                    System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Warning,
                    System.Windows.MessageBoxResult.No) == System.Windows.MessageBoxResult.Yes)
             {
-                return ConfirmResult.NotSure;
+                return ConfirmResult.NotSentNotDelete;
             }
             else
             {
@@ -228,7 +228,7 @@ namespace Cubic.Business
             win.Input = input;
             win.ShowDialog(Content);
             if (win.IsSuccess)
-                return ConfirmResult.Ok;
+                return ConfirmResult.SentAndDelete;
             return ConfirmResult.Cancel;
         }
     }

@@ -46,7 +46,7 @@ namespace Cubic.Business
 
 			// The task is created and subscribed before the dialog opens, since ShowDialog blocks
 			// until the window closes.
-			UpgradeTask = proxy.DownloadOrUpgradeApp(app, AppUpgradeTask.UpgradePart.All_ACOverwrite);
+			UpgradeTask = proxy.DownloadOrUpgradeApp(app, AppUpgradeTask.UpgradePart.All);
 			UpgradeTask.PropertyChanged += UpgradeTask_PropertyChanged;
         }
 
@@ -60,7 +60,7 @@ namespace Cubic.Business
             if (task.Processed)
             {
                 UpgradeUtilities.UpgradeResult result = UpgradeUtilities.UpgradeResult.Accomplished;
-                if (task.Status == AppUpgradeTask.TaskStatus.Cancel)
+                if (task.Status == AppUpgradeTask.TaskStatus.Canceled)
                 {
                     result = UpgradeUtilities.UpgradeResult.Canceled;
                 }

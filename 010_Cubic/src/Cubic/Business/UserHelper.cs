@@ -228,24 +228,24 @@ namespace Cubic.Business
 
         public static QtyType GetQtyType()
         {
-            // With no user setting, or no quantity mode in it, the result falls back to StockQty.
+            // With no user setting, or no quantity mode in it, the result falls back to Floor.
             TradeSetting ts = null;
             Cubic.Config.ConfigTool.GetNodeInUserConfig(out ts);
-            QtyType type = QtyType.StockQty;
-            // Any stored value other than the two named modes also gives StockQty.
+            QtyType type = QtyType.Floor;
+            // Any stored value other than the two named modes also gives Floor.
             if (null != ts && ts.BasicTrade.QtyType != null)
             {
                 if (ts.BasicTrade.QtyType.Value == (int)QuadeRia.Common.SystemCommon.QtyType.ProfessionalMode)
                 {
-                    type = QtyType.PMQty;
+                    type = QtyType.Ceiling;
                 }
                 else if (ts.BasicTrade.QtyType.Value == (int)QuadeRia.Common.SystemCommon.QtyType.DistributedMode)
                 {
-                    type = QtyType.DQty;
+                    type = QtyType.Round;
                 }
                 else
                 {
-                    type = QtyType.StockQty;
+                    type = QtyType.Floor;
                 }
             }
             return type;
