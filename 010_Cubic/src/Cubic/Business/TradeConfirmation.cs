@@ -329,7 +329,6 @@ namespace Cubic.Business
         public ConfirmResult TradeConfirmation(OrderInput input)
         {
             // With confirmation off, or no config loaded, the order goes ahead without a dialog.
-            // Both results keep the fast-order variants so the caller can tell this path apart.
             if (config != null && config.IsGeneralTradingDelegationConfirm)
             {
                 ConfirmStockOrder win = new ConfirmStockOrder();
