@@ -1,6 +1,5 @@
 using Cubic.Config;
 using Cubic.Config.User;
-using Cubic.Config.RW;
 using static Cubic.Wizard.WindowManager;
 
 namespace Cubic.Business

@@ -4,10 +4,8 @@ using Cubic.Quotation;
 using Cubic.Trade;
 using Cubic.Account;
 using Cubic.Config.User;
-using Cubic.Config.RW;
 using System.Collections.ObjectModel;
 using Cubic.Connection;
-using Cubic.Log;
 using Cubic.Trade.ViewInterface;
 
 namespace Cubic.Business

@@ -5,7 +5,6 @@ using Cubic.Quotation;
 using Cubic.GlobalInfo;
 using Cubic.Config;
 using Cubic.Config.User;
-using Cubic.Config.RW;
 using System.Windows;
 
 namespace Cubic.Business

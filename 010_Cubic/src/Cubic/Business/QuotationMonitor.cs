@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using RWDeveloperManager;
-using RWDeveloperManager.Monitor;
 using Cubic.Quotation;
 using System.Windows;
 
