@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows;
 using Cubic.GlobalInfo;
 using Cubic.Wizard;
-using QuadeRia.Common.ConfigurationManager;
 using UpgradeUtilities;
 
 namespace Cubic.Business
