@@ -5,6 +5,9 @@ using System.Windows.Markup;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 
+// XAML that other parts load at run time names these converters as business:X.
+[assembly: XmlnsDefinition("http://www.torvalix.com/GUI/Business", "Cubic.Business.Converters")]
+
 namespace Cubic.Business.Converters
 {
     /// <summary>
