@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Ecip.Messages.Access;
 
 using Cubic.Trade;
 using Cubic.Wizard;

@@ -131,16 +131,16 @@ namespace Cubic.CommonComponents
             //按类型取对应的数量配置
             switch (type)
             {
-                case Cubic.GlobalInfo.AmountType.Stock:
+                case AmountType.Stock:
                     this.Setting = GlobalContext.UserContext.CommonAmountSetting.StockAmountSetting;
                     break;
-                case Cubic.GlobalInfo.AmountType.Credit:
+                case AmountType.Credit:
                     this.Setting = GlobalContext.UserContext.CommonAmountSetting.CreditAmountSetting;
                     break;
-                case Cubic.GlobalInfo.AmountType.Future:
+                case AmountType.Future:
                     this.Setting = GlobalContext.UserContext.CommonAmountSetting.FutureAmountSetting;
                     break;
-                case Cubic.GlobalInfo.AmountType.Option:
+                case AmountType.Option:
                     this.Setting = GlobalContext.UserContext.CommonAmountSetting.OptionAmountSetting;
                     break;
                 default:

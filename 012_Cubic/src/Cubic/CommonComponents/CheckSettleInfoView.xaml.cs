@@ -107,7 +107,7 @@ namespace Cubic.CommonComponents
             request.DynamicComponent.SetValue(Protocol.FieldNumbers.InternalAcctId, SelectedAccountInfo.InternalAcctId);
             request.DynamicComponent.SetValue(Protocol.FieldNumbers.BeginDate, DateTimeHelper.DateToInt(StartDate));
             request.DynamicComponent.SetValue(Protocol.FieldNumbers.EndDate, DateTimeHelper.DateToInt(EndDate));
-            var requestANS = RequestCenter.ReqCenter.Request<Protocol.QRYCommonQueryANS>(request, new Timeout(10000));
+            var requestANS = RequestCenter.ReqCenter.Request<Protocol.QRYCommonQueryANS>(request, (Timeout)10000);
 
             GetDataTable(requestANS);
         }
@@ -147,7 +147,7 @@ namespace Cubic.CommonComponents
             component = component.Items[0].GetDynamicGroup();
             foreach (var item in component.Items)
             {
-                object val = item.GetValue(Protocol.FieldNumbers.ParaValue);
+                object val = item.GetValue(Protocol.FieldNumbers.ParaValue, null);
                 if (val != null)
                 {
                     sb.AppendLine(val.ToString());

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 
 using QuadeRia.Common.Helpers;
 using Cubic.Wizard;
+using TabControl = System.Windows.Controls.TabControl;
 
 namespace Cubic.CommonComponents
 {

@@ -5,33 +5,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using DMPClientBusiness.Order;
-using RWBusiness.Order;
 using Cubic.Account;
 using QUABETRO;
 using Cubic.Account.Position;
 using System.Collections.ObjectModel;
 using Cubic.Wizard;
 using System.Windows.Threading;
-using QuadeRia.Order;
-using QuadeRia.Order.Views;
-using QuadeRia.Document;
-using QuadeRia.Document.Views;
-using QuadeRia.Order.ViewModels;
-using QuadeRia.Controls.Views.OrderGrid;
-using QuadeRia.Quote.Views;
-using QuadeRia.Quote;
 using Cubic.Wizard;
-using QuadeRia.Text;
-using Cubic.Account.QueryOrder;
 using Protocol;
-using Cubic.Controls;
-using QuadeRia.Trade;
-using QuadeRia.Trade.Views;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using DMPClientBusiness.Quote;
-using QuadeRia.Controls.ViewModels.OrderGrid;
 
 namespace Cubic.CommonComponents
 {

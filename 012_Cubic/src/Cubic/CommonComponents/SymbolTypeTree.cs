@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Cubic.Business;
-using Cubic.Utils;
 using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using Cubic.Quotation;

@@ -1,5 +1,4 @@
 using Cubic.Wizard;
-using Cubic.Wizard.WndControls.WinControls;
 using System.Windows.Media.Effects;
 
 namespace Cubic.CommonComponents.RiskPrompt

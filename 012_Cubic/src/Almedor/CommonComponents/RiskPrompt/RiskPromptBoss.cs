@@ -18,7 +18,6 @@ using QuadeRia.Common.Database;
 using QuadeRia.Common.Helpers;
 using Cubic.Account;
 using QuadeRia.Common.Utils;
-using Cubic.Wizard.WndControls.WinControls;
 
 
 namespace Cubic.CommonComponents.RiskPrompt

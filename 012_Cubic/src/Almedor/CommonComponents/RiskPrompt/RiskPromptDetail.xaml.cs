@@ -3,23 +3,13 @@ using System.Windows;
 using System.Xml.Serialization;
 
 using Wizard = Cubic.Wizard;
-using Cubic.Wizard.WndControls.WinControls;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Cubic.Wizard.WndControls.Panels;
 using Cubic.Wizard;
-using Cubic.Wizard.Editor;
-using Cubic.CommonComponents.General;
 using QuadeRia.Common;
 using QuadeRia.Common.Database;
 using Cubic.GlobalInfo;
 using QuadeRia.Common.Helpers;
-using Cubic.Wizard.Editor.FilterBar;
-using Cubic.Wizard.Editor.GridEx;
-using Cubic.Wizard.Editor.GridEx.MultiColSorting;
-using Cubic.Wizard.Editor.GridEx.Query;
-using Cubic.Wizard.Editor.GridEx.Summary;
-using Cubic.Wizard.WndControls.DynamicContentControl;
 
 namespace Cubic.CommonComponents.RiskPrompt
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using QuadeRia.Common.Database;
 using BLToolkit.Data.Linq;
 using BLToolkit.Data;
-using BLToolkit.Data.DataProvider;
 using BLToolkit.DataAccess;
 using Cubic.GlobalInfo;
 

@@ -5,7 +5,6 @@ using Protocol;
 using QUABETRO;
 using Cubic.GlobalInfo;
 using Cubic.Account;
-using Cubic.Common;
 using Cubic.Connection;
 
 namespace Cubic.CommonComponents.RiskPrompt
@@ -38,7 +37,7 @@ namespace Cubic.CommonComponents.RiskPrompt
                 // still add rows.
                 try
                 {
-                    Tag internalKey = "InternalAcctId";
+                    Tag internalKey = (Tag)"InternalAcctId";
                     QRYCommonQueryREQ orderReq = new QRYCommonQueryREQ();
                     orderReq.ResultID = "00";
                     orderReq.QueryCode = this.RiskType;

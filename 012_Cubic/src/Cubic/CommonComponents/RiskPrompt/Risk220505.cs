@@ -5,7 +5,6 @@ using Protocol;
 using QUABETRO;
 using Cubic.GlobalInfo;
 using Cubic.Account;
-using Cubic.Common;
 
 namespace Cubic.CommonComponents.RiskPrompt
 {
@@ -38,8 +37,8 @@ namespace Cubic.CommonComponents.RiskPrompt
                 // the rest.
                 try
                 {
-                    Tag internalKey = "InternalAcctId";
-                    Tag futureStkID = "FutureStkID";
+                    Tag internalKey = (Tag)"InternalAcctId";
+                    Tag futureStkID = (Tag)"FutureStkID";
                     QRYCommonQueryREQ orderReq = new QRYCommonQueryREQ();
                     orderReq.QueryCode = this.RiskType;
                     orderReq.ResultID = "00";

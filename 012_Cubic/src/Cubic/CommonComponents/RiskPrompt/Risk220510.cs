@@ -5,7 +5,6 @@ using Protocol;
 using QUABETRO;
 using Cubic.GlobalInfo;
 using Cubic.Account;
-using Cubic.Common;
 
 namespace Cubic.CommonComponents.RiskPrompt
 {
@@ -38,7 +37,7 @@ namespace Cubic.CommonComponents.RiskPrompt
                 // accounts are still queried.
                 try
                 {
-                    Tag internalKey = "InternalAcctId";
+                    Tag internalKey = (Tag)"InternalAcctId";
                     QRYCommonQueryREQ orderReq = new QRYCommonQueryREQ();
                     orderReq.QueryCode = this.RiskType;
                     orderReq.ResultID = "00";

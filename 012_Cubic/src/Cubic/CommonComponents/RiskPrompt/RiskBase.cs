@@ -11,7 +11,6 @@ using QUABETRO;
 using Cubic.GlobalInfo;
 using QueryResult;
 using System.Data;
-using Cubic.Common;
 using QuadeRia.Common.Database;
 using BLToolkit.Data.Linq;
 
@@ -86,7 +85,7 @@ namespace Cubic.CommonComponents.RiskPrompt
                     column.Operation = columnField.GetValue(FieldNumbers.Operation, "") as string;
                     // Tag is built from the dictionary name; a column whose tag is null or has Num
                     // 0 keeps no Tag, and GetDataTable leaves that cell empty.
-                    Tag tag = column.DictName;
+                    Tag tag = (Tag)column.DictName;
                     if (tag != null && tag.Num != 0)
                     {
                         column.Tag = tag;
