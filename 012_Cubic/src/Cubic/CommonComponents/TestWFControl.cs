@@ -15,7 +15,7 @@ namespace Cubic.CommonComponents
 {
 	public class TestWFControl : WindowBase
 	{
-		private WFControl WFControl
+		private WFControlHost WFControl
 		{
 			get;
 			set;
