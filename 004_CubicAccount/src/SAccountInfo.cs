@@ -17,7 +17,12 @@ namespace Cubic.Account
         internal SAccountInfo(char attribute, long internalAcctId)
             : base(attribute, internalAcctId)
         {
-            Position = new SAcctPosition(this);
+            base.Position = new SAcctPosition(this);
+        }
+
+        public new SAcctPosition Position
+        {
+            get { return (SAcctPosition)base.Position; }
         }
 
         private double needSettleAmt;
@@ -92,7 +97,7 @@ namespace Cubic.Account
         {
             if (symbol == null)
                 return 0;
-            return ((SAcctPosition)Position).GetRecord(symbol.Code, symbol.ExchID).UsableQty;
+            return Position.GetRecord(symbol.Code, symbol.ExchID).UsableQty;
         }
 
         /// <summary>买入所需金额(含佣金)</summary>

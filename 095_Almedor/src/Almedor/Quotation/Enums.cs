@@ -71,6 +71,14 @@ namespace Cubic.Quotation
         Future = 2,
         IGroup = 3,
         Option = 4,
+        /// <summary>
+        /// 场外(柜台)产品
+        /// </summary>
+        OTC = 5,
+        /// <summary>
+        /// 非标准商品(现货)
+        /// </summary>
+        NonStandardCommodity = 6,
     }
 
     /// <summary>

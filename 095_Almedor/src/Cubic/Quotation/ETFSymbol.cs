@@ -19,9 +19,10 @@ namespace Cubic.Quotation
             public string StkName { get; internal set; }
             public SymbolBase Symbol { get; internal set; }
             public char ReplaceFlag { get; internal set; }
-            public long ExecuteQty { get; internal set; }
+            public int ExecuteQty { get; internal set; }
             public double PremiumRate { get; internal set; }
             public double ApplyCashReplaceAmt { get; internal set; }
+            public ETFSymbol ETFSymbol { get; internal set; }
         }
 
         private List<Constituent> constituents;
@@ -64,7 +65,8 @@ namespace Cubic.Quotation
                         ReplaceFlag = x.ReplaceFlag,
                         ExecuteQty = x.ExecuteQty,
                         PremiumRate = x.PremiumRate,
-                        ApplyCashReplaceAmt = x.ETFApplyCashReplaceAmt
+                        ApplyCashReplaceAmt = x.ETFApplyCashReplaceAmt,
+                        ETFSymbol = this
                     }).ToList();
                 }
                 return constituents;

@@ -405,7 +405,7 @@ namespace Cubic.Trade
             input.TrySplitOrder();
 
             // Waits up to 10000 ms regardless of other timeouts in this class.
-            var ans = OrderFunc(input, 10000);
+            var ans = OrderFunc(input, (Cubic.Connection.Timeout)10000);
             if (ans == null)
             {
                 throw new BatchOrderProxyException("未收到委托应答，无法继续操作。");
@@ -484,7 +484,7 @@ namespace Cubic.Trade
                 }
 
                 // Uses a fixed 10000 ms, not the millisecondsTimeout argument.
-                return TradeCenter.TraCenter.WithdrawOrder(orderrecords, 10000,true);
+                return TradeCenter.TraCenter.WithdrawOrder(orderrecords, (Cubic.Connection.Timeout)10000,true);
             }
             return null;
         }

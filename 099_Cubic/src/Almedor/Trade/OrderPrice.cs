@@ -92,7 +92,7 @@ namespace Cubic.Trade
                     {
                         // Futures and non-standard commodities take the last price instead of the
                         // opposite book.
-                        if (Symbol.SymbolType == SymbolType.ExFutures ||
+                        if (Symbol.SymbolType == SymbolType.Future ||
                             Symbol.SymbolType == SymbolType.NonStandardCommodity)
                         {
                             Price = Symbol.GetLastPrice();
@@ -300,7 +300,7 @@ namespace Cubic.Trade
                     var quoDataItem = symbol.GetBidAsk(i);
                     ExDouble price = quoDataItem.SellPrice;//报单价格
                     long vol = quoDataItem.SellQualtity;//档位可使用数量
-                    if (price > 0 && vol > 0)
+                    if (price > 0.0 && vol > 0)
                     {
                         tmpltc = price;
                         tmpExpect += price * symbol.ContractTimes * (tempOrderqty > vol ? vol : tempOrderqty);
@@ -341,7 +341,7 @@ namespace Cubic.Trade
                     var quoDataItem = symbol.GetBidAsk(i);
                     ExDouble price = quoDataItem.BuyPrice;
                     long vol = quoDataItem.BuyQualtity;
-                    if (price > 0 && vol > 0)
+                    if (price > 0.0 && vol > 0)
                     {
                         tmpltc = price;
                         tmpExpect += price * symbol.ContractTimes * (tempOrderqty > vol ? vol : tempOrderqty);

@@ -519,25 +519,9 @@ namespace Cubic.Trade
         /// <returns>账户编号对象。</returns>
         internal static AcctIDBase CreateAcctID(AccountInfo acct)
         {
-            AcctIDBase acctId = null;
-
-            // Every supported attribute currently maps to CNAcctID; any other attribute throws
-            // instead of returning null.
-            switch (acct.AcctAttribute)
-            {
-                case CubicConstant.AcctAttribute.FCurrency:                     //港元账户
-                case CubicConstant.AcctAttribute.SPCurrency:                    //上海港元现金账户
-                    acctId = new CNAcctID(acct);
-                    break;
-                case CubicConstant.AcctAttribute.Cash:                          //现金账户
-                    acctId = new CNAcctID(acct);
-                    break;
-                case CubicConstant.AcctAttribute.OptionCash:                    //期权账户
-                    acctId = new CNAcctID(acct);
-                    break;
-                default:
-                    throw new AcctIDException("账户属性错误");
-            }
+            // Every account attribute (cash, credit, futures, options, HK-dollar) keeps its order
+            // book the same way, so each gets a CNAcctID.
+            AcctIDBase acctId = new CNAcctID(acct);
 
             return acctId;
         }

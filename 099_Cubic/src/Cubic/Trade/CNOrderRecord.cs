@@ -1,3 +1,4 @@
+using QuadeRia.Common.Core;
 using System;
 using QuadeRia.Common.Helpers;
 using Protocol;
@@ -31,7 +32,7 @@ namespace Cubic.Trade
             this.ExchID = item.ExchID;
             this.KnockQty = item.KnockQty;
             this.TotalKnockQty = KnockQty;
-            this.OrderPrice = item.OrderPrice;
+            this.OrderPrice = (double)item.OrderPrice;
             this.OrderQty = item.OrderQty;
             this.OrigSerialNo = item.OrigSerialNo;
             this.ByPatchSerialNo = item.ByPatchSerialNo;
@@ -52,15 +53,15 @@ namespace Cubic.Trade
 
             //以下数据需查交易所成交后更新
             this.KnockPrice = 0;
-            this.KnockAvgPrice = item.knockAvgPrice;
-            this.KnockAmt = item.KnockAmt;
-            this.Commission = item.Commission;
-            this.TotalCommission = item.Commission;
+            this.KnockAvgPrice = (double)item.knockAvgPrice;
+            this.KnockAmt = (double)item.KnockAmt;
+            this.Commission = (double)item.Commission;
+            this.TotalCommission = (double)item.Commission;
             this.F_MatchCondition = item.F_MatchCondition;
             this.F_OrderPriceType = item.F_OrderPriceType;
-            this.StopPrice = item.StopPrice;
+            this.StopPrice = (double)item.StopPrice;
             this.OptionUsedAssureFlag = item.OptionUsedAssureFlag;
-            this.ReckoningAmt = item.ReckoningAmt;
+            this.ReckoningAmt = (double)item.ReckoningAmt;
             this.TotalKnockAmt = KnockAmt;
             this.TotalReckoningAmt = ReckoningAmt;
             this.OrderTypeFlag = item.OrderTypeFlag;
@@ -123,11 +124,11 @@ namespace Cubic.Trade
             // Unlike the query constructor, a bad order time here is not caught and stops the
             // record from being built.
             this.OrderTime = DateTimeHelper.ToDateTime(item.OrderTime);
-            this.OrderPrice = item.OrderPrice;
+            this.OrderPrice = (double)item.OrderPrice;
             this.OrderQty = item.OrderQty;
             this.F_MatchCondition = item.F_MatchCondition;
             this.F_OrderPriceType = item.F_OrderPriceType;
-            this.StopPrice = item.StopPrice;
+            this.StopPrice = (double)item.StopPrice;
             this.OptionUsedAssureFlag = item.OptionUsedAssureFlag;
             this.OrigSerialNo = item.OrigSerialNo;
             this.ByPatchSerialNo = item.ByPatchSerialNo;
@@ -168,14 +169,14 @@ namespace Cubic.Trade
             this.ContractNo = item.ContractNo;
             this.ExchID = item.ExchID;
             this.TotalKnockQty = this.KnockQty = item.KnockQty;
-            this.KnockAvgPrice = item.KnockPrice;
-            this.TotalKnockAmt = this.KnockAmt = item.KnockAmt;
-            this.TotalReckoningAmt = this.ReckoningAmt = item.ReckoningAmt;
-            this.Commission = item.Commission;
-            this.TotalCommission = item.TotalCommission;
+            this.KnockAvgPrice = (double)item.KnockPrice;
+            this.TotalKnockAmt = this.KnockAmt = (double)item.KnockAmt;
+            this.TotalReckoningAmt = this.ReckoningAmt = (double)item.ReckoningAmt;
+            this.Commission = (double)item.Commission;
+            this.TotalCommission = (double)item.TotalCommission;
             this.F_MatchCondition = item.F_MatchCondition;
             this.F_OrderPriceType = item.F_OrderPriceType;
-            this.StopPrice = item.StopPrice;
+            this.StopPrice = (double)item.StopPrice;
             this.OptionUsedAssureFlag = item.OptionUsedAssureFlag;
             this.OrderTypeFlag = item.OrderTypeFlag;
             this.OrderTypeDetailFlag = item.OrderTypeDetailFlag;
@@ -214,16 +215,16 @@ namespace Cubic.Trade
             this.ContractNo = item.ContractNo;
             this.ExchID = item.ExchID;
             this.TotalKnockQty = this.KnockQty = item.KnockQty;
-            this.KnockAvgPrice = item.KnockPrice;
-            this.TotalKnockAmt = this.KnockAmt = item.KnockAmt;
-            this.TotalReckoningAmt = this.ReckoningAmt = item.ReckoningAmt;
-            this.Commission = item.Commission;
+            this.KnockAvgPrice = (double)item.KnockPrice;
+            this.TotalKnockAmt = this.KnockAmt = (double)item.KnockAmt;
+            this.TotalReckoningAmt = this.ReckoningAmt = (double)item.ReckoningAmt;
+            this.Commission = (double)item.Commission;
             // Total commission is set to this one fill's commission, because the record stands for
             // a single fill.
-            this.TotalCommission = item.Commission;
+            this.TotalCommission = (double)item.Commission;
             this.F_MatchCondition = item.F_MatchCondition;
             this.F_OrderPriceType = item.F_OrderPriceType;
-            this.StopPrice = item.StopPrice;
+            this.StopPrice = (double)item.StopPrice;
             this.OptionUsedAssureFlag = item.OptionUsedAssureFlag;
             this.StatusCode = item.StatusCode;
             this.StkId = item.StkID;
@@ -262,15 +263,15 @@ namespace Cubic.Trade
             this.TotalKnockQty = item.KnockQty;
             this.WithdrawQty = item.WithdrawQty;
             this.KnockQty = item.KnockQty;
-            this.ReckoningAmt = item.ReckoningAmt;
-            this.TotalReckoningAmt = item.ReckoningAmt;
+            this.ReckoningAmt = (double)item.ReckoningAmt;
+            this.TotalReckoningAmt = (double)item.ReckoningAmt;
 
-            this.KnockAvgPrice = item.knockAvgPrice;
-            this.KnockAmt = item.KnockAmt;
-            this.TotalKnockAmt = item.KnockAmt;
+            this.KnockAvgPrice = (double)item.knockAvgPrice;
+            this.KnockAmt = (double)item.KnockAmt;
+            this.TotalKnockAmt = (double)item.KnockAmt;
 
-            this.Commission = item.Commission;
-            this.TotalCommission = item.Commission;
+            this.Commission = (double)item.Commission;
+            this.TotalCommission = (double)item.Commission;
             this.ErrMsg = item.ErrMsg;
             try
             {
@@ -361,15 +362,15 @@ namespace Cubic.Trade
             }
             this.StatusCode = knockRTS.StatusCode;
             this.KnockQty = knockRTS.KnockQty;
-            this.KnockPrice = knockRTS.KnockPrice;
-            this.KnockAmt = knockRTS.KnockAmt;
-            this.ReckoningAmt = knockRTS.ReckoningAmt;
-            this.Commission = knockRTS.Commission;
+            this.KnockPrice = (double)knockRTS.KnockPrice;
+            this.KnockAmt = (double)knockRTS.KnockAmt;
+            this.ReckoningAmt = (double)knockRTS.ReckoningAmt;
+            this.Commission = (double)knockRTS.Commission;
             this.TotalKnockQty = knockRTS.TotalKnockQty;
-            this.TotalKnockAmt = knockRTS.TotalKnockAmt;
-            this.TotalReckoningAmt = knockRTS.TotalReckoningAmt;
-            this.TotalCommission = knockRTS.TotalCommission;
-            this.KnockAvgPrice = knockRTS.knockAvgPrice;
+            this.TotalKnockAmt = (double)knockRTS.TotalKnockAmt;
+            this.TotalReckoningAmt = (double)knockRTS.TotalReckoningAmt;
+            this.TotalCommission = (double)knockRTS.TotalCommission;
+            this.KnockAvgPrice = (double)knockRTS.knockAvgPrice;
             this.UnKnockQty = this.OrderQty - this.WithdrawQty - this.TotalKnockQty;
             this.LastKnockTime = DateTimeHelper.ToDateTime(knockRTS.KnockTime);
             return true;
@@ -431,7 +432,7 @@ namespace Cubic.Trade
                 InternalAcctId = this.InternalAcctId,
                 MktOrderFlag = this.MktOrderFlag == NorraBex.Trade.LimitOrderFalg ? null : (CharField)this.MktOrderFlag,
                 OCFlag = this.OCFlag,
-                OrderPrice = this.OrderPrice,
+                OrderPrice = (double)this.OrderPrice,
                 OrderQty = this.OrderQty,
                 OrderTypeDetailFlag = this.OrderTypeDetailFlag,
                 OrderTypeFlag = this.OrderTypeFlag,

@@ -12,6 +12,10 @@ namespace Cubic.Trade
         /// <summary>
         /// 延续补单
         /// </summary>
-        Type2
+        Type2,
+        /// <summary>
+        /// 一次全额(买入数量按整手向上取整)
+        /// </summary>
+        FillOrKill
     }
 }

@@ -458,7 +458,7 @@ namespace Cubic.Trade
                 msgItem.F_MatchCondition = item.F_MatchCondition;
                 msgItem.F_OrderPriceType = item.F_OrderPriceType;
                 msgItem.StopPrice = (double)item.StopPrice;
-                msgItem.OptionUsedAssureFlag = (int)item.OptionUsedAssureFlag;
+                msgItem.OptionUsedAssureFlag = (short)item.OptionUsedAssureFlag;
                 req.PreOrderDetailsGroup.Items.Add(msgItem);
             }
             if (req.PreOrderDetailsGroup.Items.Count > 0)

@@ -1,3 +1,4 @@
+using QuadeRia.Common.Core;
 using Cubic.Account;
 using Cubic.Quotation;
 using QuadeRia.Common;

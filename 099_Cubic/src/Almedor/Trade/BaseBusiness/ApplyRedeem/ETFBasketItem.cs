@@ -417,7 +417,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
         {
             // A stopped symbol is unchecked and locked, and its cache is cleared so auto-fill
             // cannot restore it.
-            if (this.Symbol.Status == SymbolStatus.Stop) { this.IsChecked = false; this.IsCheckedChangeEnable = false; this.IsCheckEnableCache = false; }
+            if (this.Symbol.Status == SymbolStatus.Suspension) { this.IsChecked = false; this.IsCheckedChangeEnable = false; this.IsCheckEnableCache = false; }
 
             if (this.Basket.IsOrder) { this.IsAllowQtyModify = false; }
 

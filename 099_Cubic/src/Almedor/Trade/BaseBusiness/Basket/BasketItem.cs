@@ -329,7 +329,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
         {
             // A suspended symbol is unchecked and locked here. Nothing in this method unlocks it
             // again.
-            if (this.Symbol.Status == SymbolStatus.Suspend)
+            if (this.Symbol.Status == SymbolStatus.Suspension)
             {
                 this.IsChecked = false;
                 this.IsCheckedChangeEnable = false;

@@ -489,7 +489,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             SymbolSP.Init = SymbolSP.Update = SP_Update;
             try
             {
-                SymbolSP.Subscribe(sblist, 10000);
+                SymbolSP.Subscribe(sblist, (Timeout)10000);
             }
             catch
             {
@@ -584,7 +584,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                         ,
                         InternalAcctId = oi.InternalAcctId
                         ,
-                        OrderPrice = oi.OrderPrice
+                        OrderPrice = (double)oi.OrderPrice
                         ,
                         OrderQty = oi.OrderQty
                         ,
@@ -1063,7 +1063,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
             #region 发送委托
             var proxy = BatchOrderProxy.BatchOrderProxyCreator(
-                items, OrderMode, null, 20000
+                items, OrderMode, null, (Cubic.Connection.Timeout)20000
                 , OrderImplementation, FillType.Type1
                 );
             #endregion

@@ -671,7 +671,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                             ExchID = item.ExchID,
                             MktOrderFlag = item.MktOrderFlag,
                             InternalAcctId = item.InternalAcctId,
-                            OrderPrice = item.OrderPrice,
+                            OrderPrice = (double)item.OrderPrice,
                             OrderQty = item.OrderQty,
                             OrderTypeDetailFlag = item.OrderTypeDetailFlag,
                             OrderTypeFlag = item.OrderTypeFlag,
@@ -956,7 +956,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                 if (confirmresult) return null;
             }
             //委托
-            var proxy = BatchOrderProxy.BatchOrderProxyCreator(items, OrderMode, null, 20000, OrderImplementation, FillType.Type1);
+            var proxy = BatchOrderProxy.BatchOrderProxyCreator(items, OrderMode, null, (Cubic.Connection.Timeout)20000, OrderImplementation, FillType.Type1);
             if (proxy != null)
             {
                 rtn = proxy.FirstOrderANS;
@@ -1226,8 +1226,8 @@ namespace Cubic.Trade.BaseBusiness.Basket
                         //撤单 达到撤单时间  且 指令是活的 且 (限价委托且未成交、涨跌停板价格触及、 非限价委托 ) 
                         if (item.IsNeedWithdrawAndOrder() &&
                             item.Item.CanWithdrawOrder(!isAutoFill) &&
-                            !((item.Symbol.Status == SymbolStatus.UpLimit && BSType == 'B') ||
-                            (item.Symbol.Status == SymbolStatus.DownLimit && BSType == 'S')))
+                            !((item.Symbol.Status == SymbolStatus.SurgedLimit && BSType == 'B') ||
+                            (item.Symbol.Status == SymbolStatus.DeclineLimit && BSType == 'S')))
                         {
                             items.Add(item.Item);
                         }

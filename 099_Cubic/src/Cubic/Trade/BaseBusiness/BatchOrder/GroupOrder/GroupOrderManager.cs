@@ -93,7 +93,7 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder
                     MktOrderFlag = item.MktOrderFlag,
                     InternalAcctId = item.InternalAcctId,
                     OCFlag = item.OCFlag,
-                    OrderPrice = item.OrderPrice,
+                    OrderPrice = (double)item.OrderPrice,
                     OrderQty = item.OrderQty,
                     OrderTypeDetailFlag = item.OrderTypeDetailFlag,
                     OrderTypeFlag = item.OrderTypeFlag,
