@@ -24,11 +24,11 @@ namespace Cubic.CommonComponents
         /// </summary>
         private static Quotation.SymbolField[] SubscribeFields = new Quotation.SymbolField[]
         {
-            SymbolField.NativeCode,
-            SymbolField.SymbolName,
-            SymbolField.LastPrice,
-            SymbolField.Close,
-            SymbolField.Volume,
+            SymbolField.Code,
+            SymbolField.Name,
+            SymbolField.KnockPrice,
+            SymbolField.ClosePrice,
+            SymbolField.TotalKnockQty,
             SymbolField.SellPrice1,
             SymbolField.SellQty1,
             SymbolField.SellPrice2,
@@ -49,7 +49,7 @@ namespace Cubic.CommonComponents
             SymbolField.BuyQty4,
             SymbolField.BuyPrice5,
             SymbolField.BuyQty5,
-            SymbolField.Status,
+            SymbolField.TradeStatus,
         };
 
         private SubscribeProxy SP = new SubscribeProxy(SubscribeFields);
@@ -393,7 +393,7 @@ namespace Cubic.CommonComponents
             {
                 // Only a clear of the shown symbol's own market resets the bars. The values are
                 // the same empty state set on a symbol change.
-                if (this.Symbol != null && this.Symbol.Market == e.Market && e.Market.Status == MarketStatus.Clear)
+                if (this.Symbol != null && this.Symbol.Market == e.Market && e.Market.Status == MarketStatus.Cleared)
                 {
                     WidthRate = new GridLength(1, GridUnitType.Star);
                     WidthRate1 = new GridLength(0, GridUnitType.Star);

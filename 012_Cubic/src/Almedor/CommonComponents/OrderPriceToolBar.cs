@@ -604,10 +604,10 @@ namespace Cubic.CommonComponents
         /// True while the control itself sets the price, which turns off DisplayPrice validation.
         /// </summary>
         private bool IsSelfChanged;
-        private static readonly SymbolField[] SubscribeFields = { SymbolField.VBPData, 
-                                                                SymbolField.OBPData,
-                                                                SymbolField.VBVData,
-                                                                SymbolField.OBVData,
+        private static readonly SymbolField[] SubscribeFields = { SymbolField.BuyPrice1, 
+                                                                SymbolField.SellPrice1,
+                                                                SymbolField.BuyQty1,
+                                                                SymbolField.SellQty1,
                                                                 SymbolField.VBNData,
                                                                 SymbolField.OBNData
                                                               };
