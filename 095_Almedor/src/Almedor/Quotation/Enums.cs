@@ -715,5 +715,25 @@ namespace Cubic.Quotation
         /// 委比=(委买总量-委卖总量)/（委买总量+委卖总量）?100%
         /// </summary>
         VolumeRate,
+        /// <summary>
+        /// 隐含卖价
+        /// </summary>
+        AskImpliedPrice,
+        /// <summary>
+        /// 隐含卖量
+        /// </summary>
+        AskImpliedVolume,
+        /// <summary>
+        /// 隐含买价
+        /// </summary>
+        BidImpliedPrice,
+        /// <summary>
+        /// 隐含买量
+        /// </summary>
+        BidImpliedVolume,
+        /// <summary>
+        /// 历史波动率
+        /// </summary>
+        HistoryVolatilityRate,
     }
 }

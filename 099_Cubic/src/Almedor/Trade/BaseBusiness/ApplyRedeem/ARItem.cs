@@ -82,7 +82,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             // Init and Update share one handler so the first snapshot and later ticks both refresh
             // the strategy prices.
             SP.Update += SP_Update;
-            SP.SubscribeAsync(Symbol, null);
+            SP.SubscribeAsync(Symbol);
             // Seeds prices right away instead of waiting for the first push. GapQty and
             // SellOrderQty are still 0 at this point, so the first prices use zero quantity.
             SP_Update(Symbol, null);
@@ -95,7 +95,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             BasketTab.BasketAllCompleteEvent += BasketTab_BasketRemoveEvent;
 
             //订阅持仓变化消息
-            lock (BasketTab.AllBasketItems.SyncRoot)
+            lock (((System.Collections.ICollection)BasketTab.AllBasketItems).SyncRoot)
             {
                 // Enumeration happens under the list's SyncRoot so the item list cannot change
                 // while handlers are attached. Dispose detaches under the same lock.
@@ -513,7 +513,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
             // Mirrors the constructor's subscription on BasketTab items. SP is disposed first so
             // quote updates stop before teardown.
-            lock (BasketTab.AllBasketItems.SyncRoot)
+            lock (((System.Collections.ICollection)BasketTab.AllBasketItems).SyncRoot)
             {
                 foreach (ETFBasketItem item in BasketTab.AllBasketItems)
                 {
@@ -788,9 +788,9 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
             // Uses GapQty and SellOrderQty as of the last UpdateQty. A quantity change alone does
             // not reprice until the next quote arrives.
-            this.StrategyPriceB = (double)Cubic.Trade.Helpers.OrderPrice.GetStrategyPrice(
+            this.StrategyPriceB = (double)Cubic.Trade.OrderPrice.GetStrategyPrice(
                 this.Symbol, "AT", 'B', this.GapQty, 0).Item1;
-            this.StrategyPriceS = (double)Cubic.Trade.Helpers.OrderPrice.GetStrategyPrice(
+            this.StrategyPriceS = (double)Cubic.Trade.OrderPrice.GetStrategyPrice(
                 this.Symbol, "AT", 'S', this.SellOrderQty, 0).Item1;
         }
 
@@ -841,13 +841,13 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
         private static readonly Cubic.Quotation.SymbolField[] SubscribeFields = new Cubic.Quotation.SymbolField[]
         {
-            Cubic.Quotation.SymbolField.PrevClosePrice,
-            Cubic.Quotation.SymbolField.Status,
-            Cubic.Quotation.SymbolField.InterestRateQuote,
-            Cubic.Quotation.SymbolField.AskPrice,
-            Cubic.Quotation.SymbolField.BidPrice,
-            Cubic.Quotation.SymbolField.AskVolume,
-            Cubic.Quotation.SymbolField.BidVolume,
+            Cubic.Quotation.SymbolField.ClosePrice,
+            Cubic.Quotation.SymbolField.TradeStatus,
+            Cubic.Quotation.SymbolField.AccuredInterest,
+            Cubic.Quotation.SymbolField.SellPrice1,
+            Cubic.Quotation.SymbolField.BuyPrice1,
+            Cubic.Quotation.SymbolField.SellQty1,
+            Cubic.Quotation.SymbolField.BuyQty1,
             Cubic.Quotation.SymbolField.AskImpliedPrice,
             Cubic.Quotation.SymbolField.AskImpliedVolume,
             Cubic.Quotation.SymbolField.BidImpliedPrice,

@@ -27,9 +27,9 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
         /// </summary>
         private static readonly SymbolField[] SubscribeFields = new SymbolField[]
         {
-                SymbolField.ASKP,SymbolField.BIDP,SymbolField.NEWP,
-                SymbolField.TYPE,SymbolField.STATUS,
-                SymbolField.VARIETYSTATUS,SymbolField.VARIETYSTATUS
+                SymbolField.SellPrice1,SymbolField.BuyPrice1,SymbolField.KnockPrice,
+                SymbolField.Type,SymbolField.TradeStatus,
+                SymbolField.TradingPhaseStatus,SymbolField.TradingPhaseStatus
         };
 
         public event EventHandler<ConditionOrderEventArgs> OnSentOrderEvent;
@@ -322,7 +322,7 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                         }
                     });
                 }
-                else if (orderresult == ConfirmResult.SentAndHang)
+                else if (orderresult == ConfirmResult.SentNotDelete)
                 {
                     ThreadPool.QueueUserWorkItem((x) =>
                     {
@@ -369,7 +369,7 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
         {
             SubscribeProxy result = new SubscribeProxy(SubscribeFields);
             result.Update = SP_Update;
-            result.SubscribeAsync(sb, null);
+            result.SubscribeAsync(sb);
             return result;
 
 

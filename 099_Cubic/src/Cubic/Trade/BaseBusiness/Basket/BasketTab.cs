@@ -335,7 +335,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
             QtyStrategy = qstry;
 
             ETFSymbol = etfsymbol;
-            OrderTime = Helpers.DateTimeHelper.Now;
+            OrderTime = QuadeRia.Common.Helpers.DateTimeHelper.Now;
             // In this test, ETFSymbol on the left is the property and the one after "is" is the
             // type.
             if (ETFSymbol is ETFSymbol)
@@ -432,7 +432,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
 
             BatchSerialNo = batchSerialNo;
             ExpectedAmt = totalamt;
-            OrderTime = Helpers.DateTimeHelper.ToDateTime(orderTime);
+            OrderTime = QuadeRia.Common.Helpers.DateTimeHelper.ToDateTime(orderTime);
             // This rebuilds the batch from the server by serial number. The items below come from
             // its order lines, not from the constituent list.
             Proxy = BatchOrderProxy.BatchOrderProxyCreator(BatchSerialNo.Value, OrderImplementation, FillType.Type1, null);
@@ -589,8 +589,8 @@ namespace Cubic.Trade.BaseBusiness.Basket
             {
                 // A connection failure is swallowed so the basket can still be built offline. Any
                 // other failure disposes the basket subscription and is rethrown.
-                BaseketSP.SubscribeAsync(BasketSymbol, null);
-                SymbolSP.SubscribeAsync(AllBasketItems.Select(x => x.Symbol).ToList(), null);
+                BaseketSP.SubscribeAsync(BasketSymbol);
+                SymbolSP.SubscribeAsync(AllBasketItems.Select(x => x.Symbol).ToList());
             }
             catch (Connection.ConnectionExceptionBase)
             {
@@ -685,7 +685,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                 }
             }
 
-            var ans = Connection.ConnectionHelper.Request<Protocol.BasketTRDTradeOrderANS>(Connection.ConnectionCenter.ConnCenter, NorraBex.Service.Trade, req, timeout);
+            var ans = Connection.ConnectionHelper.Request<Protocol.BasketTRDTradeOrderANS>(Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, timeout);
             OrderANS rtn = new OrderANS();
             // A null answer still returns an OrderANS, left at its default values.
             if (ans != null)
@@ -721,7 +721,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                         rtnitem.OrderPrice = item.OrderPrice;
                         rtnitem.OrderQty = item.OrderQty;
                         // OrderTime is copied only when the server sent a positive value.
-                        if (item.OrderTime > 0) rtnitem.OrderTime = Helpers.DateTimeHelper.ToDateTime(item.OrderTime);
+                        if (item.OrderTime > 0) rtnitem.OrderTime = QuadeRia.Common.Helpers.DateTimeHelper.ToDateTime(item.OrderTime);
                         rtnitem.RegID = item.RegID;
                         rtnitem.SerialNo = item.SerialNo;
                         rtnitem.StkID = item.StkID;
@@ -800,7 +800,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                         item.ItemStatus = "F";
                         canFillOrder = true;
                     }
-                    else if (item.Item.CanWithdrawOrder(ignoreFailState: true))
+                    else if (item.Item.CanWithdrawOrder(true))
                     {
                         item.Status = '4';
                         item.ItemStatus = "W";
@@ -926,7 +926,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                     };
                     expectedAmount = expectedAmount + newitem.OrderQty * newitem.OrderPrice;
                     items.Add(newitem);//每次点击委托时更新委托时间
-                    item.LastFillTime = Helpers.DateTimeHelper.Now;
+                    item.LastFillTime = QuadeRia.Common.Helpers.DateTimeHelper.Now;
                 }
             }
             // This throws when no checked item has a nonzero quantity, before any confirmation is
@@ -979,7 +979,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
 
                             if (ansdata != null)
                             {
-                                OrderTime = Helpers.DateTimeHelper.ToDateTime(ansdata.OrderTime);
+                                OrderTime = QuadeRia.Common.Helpers.DateTimeHelper.ToDateTime(ansdata.OrderTime);
                                 Status = '1';
                             }
                         }
@@ -1068,7 +1068,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                     {
                         if (item.IsChecked && item.Item != null && item.Item.CanFillOrder())
                         {
-                            item.LastFillTime = Helpers.DateTimeHelper.Now;
+                            item.LastFillTime = QuadeRia.Common.Helpers.DateTimeHelper.Now;
                             bsitems.Add(item);//这两个列表的条目是一一对应的
                             // The fill price comes from the global auto buy or sell price
                             // strategy, not from the item's own PriceStrategy. It is priced for
@@ -1121,7 +1121,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
             // Setting IsAutoFill clears IsAutoFillEnable, so a second call returns here until auto
             // fill is stopped.
             if (!IsAutoFillEnable) return;
-            Now = Helpers.DateTimeHelper.Now;
+            Now = QuadeRia.Common.Helpers.DateTimeHelper.Now;
             WithdrawTimeout = timeout;
             IsAutoFill = true;
             // One withdraw pass runs right away, so orders that are already due are cancelled
@@ -1156,7 +1156,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                         // FillOrder can block for up to a second per tick. A Set from StopAutoFill
                         // ends the loop.
                         if (autoWithdrawFillLock.WaitOne(1000)) break;
-                        DateTime now = Helpers.DateTimeHelper.Now;
+                        DateTime now = QuadeRia.Common.Helpers.DateTimeHelper.Now;
                         // WithdrawTimeout is in seconds and is measured from the AutoFill call.
                         // For example, 300 stops the loop once more than 300000 ms have passed.
                         if ((now - Now).TotalMilliseconds > WithdrawTimeout * 1000)
@@ -1197,7 +1197,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                 {
                     //补单 达到补单时间  且 (活的并且状态是成功的限价委托 或者 全部成交) 
                     Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, item.GetAutoFillPrice(), ' ');
-                    item.LastFillTime = Helpers.DateTimeHelper.Now;
+                    item.LastFillTime = QuadeRia.Common.Helpers.DateTimeHelper.Now;
                 }
             }
             Proxy.CommitFillOrder(10000);
@@ -1618,12 +1618,12 @@ namespace Cubic.Trade.BaseBusiness.Basket
         /// <summary>
         /// 订阅篮子ETF代码行情 ExStatus
         /// </summary>
-        private readonly SubscribeProxy BaseketSP = new SubscribeProxy(new SymbolField[] { SymbolField.ExStatus });
+        private readonly SubscribeProxy BaseketSP = new SubscribeProxy(new SymbolField[] { SymbolField.TradeStatus });
 
         /// <summary>
         /// 订阅篮子成分股代码行情 BidPrice ExStatus Last UpDown
         /// </summary>
-        private readonly SubscribeProxy SymbolSP = new SubscribeProxy(new SymbolField[] { SymbolField.BidPrice, SymbolField.ExStatus, SymbolField.Last, SymbolField.UpDown });
+        private readonly SubscribeProxy SymbolSP = new SubscribeProxy(new SymbolField[] { SymbolField.BuyPrice1, SymbolField.TradeStatus, SymbolField.KnockPrice, SymbolField.Diff });
         #endregion
 
         #endregion

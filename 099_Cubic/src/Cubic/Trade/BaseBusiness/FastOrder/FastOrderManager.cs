@@ -676,7 +676,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                                 long lastqty = newinput.Any() ? newinput.Sum(x => x.OrderQty) : 0;
                                                 OrderItem newitem = CopyItem(item);
                                                 newitem.OrderQty = item.OrderQty - i > tempqty ? tempqty : item.OrderQty - i;
-                                                if (temsymbol.SymbolType == SymbolType.EquitySecurity)
+                                                if (temsymbol.SymbolType == SymbolType.Stock)
                                                 {
                                                     // For equities, sell pieces are trimmed so the batch
                                                     // total never exceeds the usable position. Once the
@@ -696,7 +696,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                         else
                                         {
                                             OrderItem newitem = CopyItem(item);
-                                            if (temsymbol.SymbolType == SymbolType.EquitySecurity)
+                                            if (temsymbol.SymbolType == SymbolType.Stock)
                                             {
                                                 if (newitem.OrderQty > usableqty)
                                                 {
@@ -706,7 +706,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                             // Only equities with TradeType "A0" get the odd-lot
                                             // sell adjustment, applied against the usable quantity
                                             // and the lot size.
-                                            if (temsymbol.SymbolType == SymbolType.EquitySecurity && temsymbol.TradeType == "A0")
+                                            if (temsymbol.SymbolType == SymbolType.Stock && temsymbol.TradeType == "A0")
                                             {
                                                 // The lot size comes from the managed Symbol, not
                                                 // from temsymbol, so this assumes the item is for
@@ -786,7 +786,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                                 long lastqty = newinput.Any() ? newinput.Sum(x => x.OrderQty) : 0;
                                                 OrderItem newitem = CopyItem(item);
                                                 newitem.OrderQty = tempqty;
-                                                if (temsymbol.SymbolType == SymbolType.EquitySecurity)
+                                                if (temsymbol.SymbolType == SymbolType.Stock)
                                                 {
                                                     if (lastqty + newitem.OrderQty > usableqty)
                                                     {
@@ -802,7 +802,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                         else
                                         {
                                             OrderItem newitem = CopyItem(item);
-                                            if (temsymbol.SymbolType == SymbolType.EquitySecurity && temsymbol.TradeType == "A0")
+                                            if (temsymbol.SymbolType == SymbolType.Stock && temsymbol.TradeType == "A0")
                                             {
                                                 newitem.OrderQty = OrderQtyHelper.AdjustSellOrderQty(newitem.OrderQty, usableqty, Symbol.LowBuyQtyLimit);
                                             }
@@ -830,7 +830,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
         private long GetUsableQty(OrderItem item, SymbolBase symbol, AccountInfo acct)
         {
             long usablequty = 0;
-            if (symbol.SymbolType == SymbolType.FutureSecurity)
+            if (symbol.SymbolType == SymbolType.Future)
             {
                 // A missing hedge flag defaults to speculation when looking up the registration
                 // and the position.
@@ -842,7 +842,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     usablequty = GetFutureUsableQtyByOCFlag(item, futurerecord);
                 }
             }
-            else if (symbol.SymbolType == SymbolType.EquitySecurity)
+            else if (symbol.SymbolType == SymbolType.Stock)
             {
                 // Equity positions are matched by exchange plus code. No match means a usable
                 // quantity of 0.
@@ -852,7 +852,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     usablequty = record.UsableQty;
                 }
             }
-            else if (symbol.SymbolType == SymbolType.OptionContractCombine)
+            else if (symbol.SymbolType == SymbolType.IGroup)
             {
                 F_HedgeFlag tempHedgeFlag = item.HedgeFlag == null ? F_HedgeFlag.SPEC : item.HedgeFlag;
                 OBSPositionRecord optionRecord = null;
@@ -931,7 +931,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
         private int GetAutoSplitQty(char bstype, bool ismktorder)
         {
             long qty = 0;
-            if (Symbol.SymbolType == SymbolType.EquitySecurity)
+            if (Symbol.SymbolType == SymbolType.Stock)
             {
                 long lowqty = Symbol.LowBuyQtyLimit;
                 if (lowqty > 0)
@@ -957,7 +957,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.FutureSecurity)
+            else if (Symbol.SymbolType == SymbolType.Future)
             {
                 int lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -980,7 +980,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.OptionContractCombine)
+            else if (Symbol.SymbolType == SymbolType.IGroup)
             {
                 int lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1018,7 +1018,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
         {
             long minqty = 0;
             long lowqty = 0;
-            if (Symbol.SymbolType == SymbolType.EquitySecurity)
+            if (Symbol.SymbolType == SymbolType.Stock)
             {
                 lowqty = Symbol.LowBuyQtyLimit;
                 if (lowqty > 0)
@@ -1040,7 +1040,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.FutureSecurity)
+            else if (Symbol.SymbolType == SymbolType.Future)
             {
                 lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1059,7 +1059,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.OptionContractCombine)
+            else if (Symbol.SymbolType == SymbolType.IGroup)
             {
                 lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1524,7 +1524,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     TradeCenter.TraCenter.Order(input, (Timeout)10000);
                     return result;
                 }
-                else if (result == ConfirmResult.SentButNotDelete)
+                else if (result == ConfirmResult.SentNotDelete)
                 {
                     TradeCenter.TraCenter.Order(input, (Timeout)10000);
                     return result;
