@@ -13,6 +13,9 @@ namespace Cubic.CommonComponents
         public static readonly DependencyProperty PasswordProperty = DependencyProperty.Register("Password", typeof(string), typeof(PasswordControl),
             new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnPasswordChanged));
 
+        public static readonly DependencyProperty EncryptPasswordProperty = DependencyProperty.Register("EncryptPassword", typeof(string), typeof(PasswordControl),
+            new FrameworkPropertyMetadata(string.Empty));
+
         private readonly PasswordBox box = new PasswordBox();
 
         public PasswordControl()
@@ -27,9 +30,11 @@ namespace Cubic.CommonComponents
             set { SetValue(PasswordProperty, value); }
         }
 
+        /// <summary>Follows Password; empty while no password is typed.</summary>
         public string EncryptPassword
         {
-            get { return EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES).Encrypt(Password ?? string.Empty); }
+            get { return (string)GetValue(EncryptPasswordProperty); }
+            set { SetValue(EncryptPasswordProperty, value); }
         }
 
         private static void OnPasswordChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -37,6 +42,7 @@ namespace Cubic.CommonComponents
             var control = (PasswordControl)d;
             string text = (string)e.NewValue ?? string.Empty;
             if (control.box.Password != text) control.box.Password = text;
+            control.EncryptPassword = text.Length == 0 ? string.Empty : EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES).Encrypt(text);
         }
 
         public new bool Focus()
