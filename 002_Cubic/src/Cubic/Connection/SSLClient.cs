@@ -145,21 +145,21 @@ namespace Cubic.Connection
         internal IAsyncResult BeginReceive(byte[] buffer, int offset, int size, SocketFlags flags, AsyncCallback callback, object state)
         {
             if (this.sslStream != null)
-                return this.sslStream.BeginRead(buffer, offset, size, callback, state);
+                return AsAsyncResult(this.sslStream.ReadAsync(buffer, offset, size), callback, state);
             return this.client.Client.BeginReceive(buffer, offset, size, flags, callback, state);
         }
 
         internal int EndReceive(IAsyncResult ar)
         {
             if (this.sslStream != null)
-                return this.sslStream.EndRead(ar);
+                return ((Task<int>)ar).GetAwaiter().GetResult();
             return this.client.Client.EndReceive(ar);
         }
 
         internal IAsyncResult BeginSend(byte[] buffer, int offset, int size, SocketFlags flags, AsyncCallback callback, object state)
         {
             if (this.sslStream != null)
-                return this.sslStream.BeginWrite(buffer, offset, size, callback, state);
+                return AsAsyncResult(this.sslStream.WriteAsync(buffer, offset, size).ContinueWith(t => { t.GetAwaiter().GetResult(); return 0; }), callback, state);
             return this.client.Client.BeginSend(buffer, offset, size, flags, callback, state);
         }
 
@@ -170,8 +170,28 @@ namespace Cubic.Connection
         {
             if (this.sslStream == null)
                 return this.client.Client.EndSend(ar);
-            this.sslStream.EndWrite(ar);
-            return 0;
+            return ((Task<int>)ar).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// TLS reads and writes go through ReadAsync/WriteAsync, so that the read always waiting on
+        /// the link does not hold up a write (Mono's SslStream BeginRead/BeginWrite serialize them).
+        /// </summary>
+        private static IAsyncResult AsAsyncResult(Task<int> task, AsyncCallback callback, object state)
+        {
+            var source = new TaskCompletionSource<int>(state);
+            task.ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    source.TrySetException(t.Exception.InnerExceptions);
+                else if (t.IsCanceled)
+                    source.TrySetCanceled();
+                else
+                    source.TrySetResult(t.Result);
+                if (callback != null)
+                    callback(source.Task);
+            }, TaskScheduler.Default);
+            return source.Task;
         }
 
         internal void Shutdown(SocketShutdown how)

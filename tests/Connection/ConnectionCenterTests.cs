@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Cubic.Connection;
+using NorraBex;
+using Protocol;
+using Xunit;
+using Package = Protocol.Package;
+using Timeout = Cubic.Connection.Timeout;
+
+namespace Cubic.Tests.Connection
+{
+    // One class: the tests share the ConnectionCenter singleton and must not run side by side.
+    public class ConnectionCenterTests
+    {
+        private static readonly ConnectionCenter Center = ConnectionCenter.ConnCenter;
+
+        public ConnectionCenterTests()
+        {
+            Center.Reset();
+        }
+
+        private static byte[] Glb(string name)
+        {
+            return new Package(new QRYGLBANS { ServiceCenterName = name }).GetBytes();
+        }
+
+        private static MpsServer ServeLine(Service service)
+        {
+            var server = new MpsServer();
+            Assert.True(Center.BuildConnection(server.EndPoint, service, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
+            return server;
+        }
+
+        [Fact]
+        public void RequestComesBackAsResponseItemOrTimesOut()
+        {
+            using (var server = ServeLine(Service.ConstService.Trade_CNS))
+            {
+                server.OnRequest = (code, package) => code == QRYGLBREQ.MSGCODE ? Glb("center") : null;
+
+                ResponseItem answered = Center.Request(Service.ConstService.Trade_CNS, new QRYGLBREQ { Flag = 1 }, (Timeout)5000);
+                ResponseItem unanswered = Center.Request(Service.ConstService.Trade_CNS, new CubicLogoutREQ(), (Timeout)300);
+
+                Assert.True(answered.IsSuccess);
+                Assert.Equal("center", (string)((QRYGLBANS)answered.Package.Message).ServiceCenterName);
+                Assert.False(unanswered.IsSuccess);
+                Assert.Equal("-1", unanswered.ErrorCode);
+                Assert.Null(unanswered.Package);
+            }
+        }
+
+        [Fact]
+        public void FrameWithBadCheckByteDropsTheLine()
+        {
+            using (var server = ServeLine(Service.ConstService.Trade_CNF))
+            using (var closed = new ManualResetEvent(false))
+            {
+                EventHandler<ConnectionCenterEventArgs> onChange = (s, e) =>
+                {
+                    if (e.EventType == ConnectionCenterEventType.ConnectionClosed && e.Service == Service.ConstService.Trade_CNF)
+                        closed.Set();
+                };
+                Center.StatusChanged += onChange;
+                try
+                {
+                    byte[] frame = MpsServer.Frame(0, new byte[0]);
+                    frame[3] = 1;
+                    server.SendToAll(frame);
+
+                    Assert.True(closed.WaitOne(5000));
+                }
+                finally
+                {
+                    Center.StatusChanged -= onChange;
+                }
+            }
+        }
+
+        [Fact]
+        public void BroadcastReachesItsSubscriberInOrder()
+        {
+            using (var server = ServeLine(Service.ConstService.Quot_CNS))
+            using (var all = new ManualResetEvent(false))
+            {
+                server.OnRequest = (code, package) => new Package(new SubscribeANS()).GetBytes();
+                var received = new List<string>();
+                Action<BroadcastItem> callback = item =>
+                {
+                    lock (received)
+                    {
+                        received.Add((string)((QRYGLBANS)item.Package.Message).ServiceCenterName);
+                        if (received.Count == 20) all.Set();
+                    }
+                };
+
+                Assert.True(Center.Subscribe(Service.ConstService.Quot_CNS, "QFF:01", "QFF", callback, (Timeout)5000).IsSuccess);
+                server.SendToAll(MpsServer.Broadcast("QFF:02", Glb("other")));
+                for (int i = 0; i < 20; i++)
+                    server.SendToAll(MpsServer.Broadcast("QFF:01", Glb(i.ToString())));
+
+                Assert.True(all.WaitOne(5000));
+                Assert.Equal(Enumerable.Range(0, 20).Select(i => i.ToString()), received);
+            }
+        }
+
+        [Fact]
+        public void ServiceLineLoginIsAcceptedOnTheLoginAnswer()
+        {
+            using (var server = new MpsServer())
+            {
+                var modes = new List<char>();
+                server.OnRequest = (code, package) =>
+                {
+                    if (code == QRYGLBREQ.MSGCODE)
+                    {
+                        var glb = new QRYGLBANS { ServiceCenterName = "center", GlbDetailsGroup = new QRYGLBANS.GlbDetails() };
+                        glb.GlbDetailsGroup.Add(new QRYGLBANS.GlbDetails.GlbDetailsItem { Service = 0x100, ServerIP = "127.0.0.1", ServerPort = server.EndPoint.Port, ConnectionName = "query", ServerName = "local" });
+                        return new Package(glb).GetBytes();
+                    }
+                    modes.Add((char)((CubicLoginREQ)new Package(package, 0).Message).LoginMode);
+                    return new Package(new CubicLoginANS()).GetBytes();
+                };
+
+                Assert.True(Center.ConnectionLogin(server.EndPoint, (Timeout)5000));
+                Center.AllServiceConnection(Service.ConstService.Query, Service.ConstService.None, (Timeout)5000);
+
+                Assert.True(Center.GetConnectionInfo(Service.ConstService.Query).IsReady);
+                Assert.Equal(new[] { 'S' }, modes);
+            }
+        }
+    }
+}
