@@ -115,7 +115,7 @@ namespace Cubic.Business
                     {
                         // Each queued add carries the generation that was current when it was
                         // queued, so it can tell later whether its refresh has been superseded.
-                        var tempitem = new t<long, SymbolBase>(time, s);
+                        var tempitem = new { Time = time, Symbol = s };
                         CommonDispatcher.Dispatcher.BeginInvoke(new System.Action(() => {
                             // This must read the field, not ChangedTime, because the property
                             // getter advances the counter on every read. Items queued by an
@@ -178,7 +178,7 @@ namespace Cubic.Business
                     {
                         // Each queued add carries the generation that was current when it was
                         // queued, so it can tell later whether its refresh has been superseded.
-                        var tempitem = new t<long, SymbolBase>(time, s);
+                        var tempitem = new { Time = time, Symbol = s };
                         CommonDispatcher.Dispatcher.BeginInvoke(new System.Action(() => {
                             // This must read the field, not ChangedTime, because reading the
                             // property would advance the counter. Stale items from a previous

@@ -25,7 +25,7 @@ namespace Cubic.Business
         {
             // Unsubscribe first so a later reload does not hook the owner's KeyDown a second time.
             this.Loaded -= new RoutedEventHandler(F10Provider_Loaded);
-            Owner = Helpers.ViewHelper.TryFindParentWPF<ControlBase>(this);
+            Owner = ViewHelper.TryFindParentWPF<ControlBase>(this);
             if (Owner != null)
             {
                 Owner.KeyDown+=new KeyEventHandler(Owner_KeyDown);

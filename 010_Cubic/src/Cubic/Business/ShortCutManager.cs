@@ -148,7 +148,7 @@ namespace Cubic.Business
                     if (list.Count == 0) return;
 
                     OrderInput orderinput = new OrderInput();
-                    orderinput.OrderMode = OrderMode.ShortOrder;
+                    orderinput.OrderMode = (int)OrderMode.ShortOrder;
                     foreach (var t in list)
                     {
                         // An entry whose symbol is not found is skipped rather than failing the

@@ -98,7 +98,7 @@ namespace Cubic.Business
                 if (stockorder.IsSuccess)
                 {
                     //隔夜委托
-                    if (input.OrderMode == OrderMode.Normal)
+                    if (input.OrderMode == (int)OrderMode.Normal)
                     {
                         if (input != null && input.OrderList.Count() > 0)
                         {

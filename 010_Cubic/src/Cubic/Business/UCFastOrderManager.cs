@@ -66,7 +66,7 @@ namespace Cubic.Business
 
         public int TileTicks { set { Manager.TileTicks = value; } }
 
-        public UCTouchedPriceOrderMode TouchedPriceMode { set { Manager.TouchedPriceMode = value; } }
+        public UCTouchedPriceOrderMode TouchedPriceMode { set { Manager.TouchedPriceMode = (TouchedPriceOrderMode)value; } }
 
         public int TouchedOrderTicks { set { Manager.TouchedOrderTicks = value; } }
 
