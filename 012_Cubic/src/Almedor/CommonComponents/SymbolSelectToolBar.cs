@@ -667,7 +667,7 @@ namespace Cubic.CommonComponents
                 return false;
             // This returns before the order-permission, exchange, caller-filter and button checks.
             // A combo symbol is therefore governed only by IsShowComboSymbol.
-            if (sb.SymbolType == SymbolType.SecRiskType)
+            if (sb.SymbolType == SymbolType.IGroup)
             {
                 if (IsShowComboSymbol)
                     return true;
@@ -692,13 +692,13 @@ namespace Cubic.CommonComponents
                 && StockButtonVisibility != System.Windows.Visibility.Visible
                 && OptionButtonVisibility != System.Windows.Visibility.Visible)
                 return true;
-            if (FuturesButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.SecFuturesType)
+            if (FuturesButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.Future)
                 return false;
-            if (IndexButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.SecIndexType)
+            if (IndexButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.Index)
                 return false;
-            if (StockButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.SecStockType)
+            if (StockButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.Stock)
                 return false;
-            if (OptionButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.SecOptionType)
+            if (OptionButtonVisibility != System.Windows.Visibility.Visible && sb.SymbolType == SymbolType.Option)
                 return false;
             return true;
         }
@@ -728,7 +728,7 @@ namespace Cubic.CommonComponents
                             // the result again. The result is re-checked with TestSymbol so the
                             // picker cannot select a symbol this toolbar's filters exclude. Focus
                             // is restored whether or not anything was chosen.
-                            if (iw.DialogResult && TestSymbol(iw.Result))
+                            if (iw.DialogResult == true && TestSymbol(iw.Result))
                                 SelectSymbol = iw.Result;
                             InitFocus();
                         };
@@ -757,7 +757,7 @@ namespace Cubic.CommonComponents
                     handler = (o, e) =>
                     {
                         sw.Disposed -= handler;
-                        if (sw.DialogResult && TestSymbol(sw.Result))
+                        if (sw.DialogResult == true && TestSymbol(sw.Result))
                             SelectSymbol = sw.Result;
                         InitFocus();
                     };
@@ -784,7 +784,7 @@ namespace Cubic.CommonComponents
                     handler = (o, e) =>
                     {
                         fw.Disposed -= handler;
-                        if (fw.DialogResult && TestSymbol(fw.Result))
+                        if (fw.DialogResult == true && TestSymbol(fw.Result))
                             SelectSymbol = fw.Result;
                         InitFocus();
                     };
@@ -811,7 +811,7 @@ namespace Cubic.CommonComponents
                     handler = (o, e) =>
                     {
                         ow.Disposed -= handler;
-                        if (ow.DialogResult && TestSymbol(ow.Result))
+                        if (ow.DialogResult == true && TestSymbol(ow.Result))
                             SelectSymbol = ow.Result;
                         InitFocus();
                     };

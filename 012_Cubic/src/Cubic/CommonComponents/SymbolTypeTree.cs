@@ -99,7 +99,7 @@ namespace Cubic.CommonComponents
 			StockList.Clear();
 			// The query runs lazily during the loop below, once per selection, over every known
 			// symbol.
-			var list = BusinessCenter.QuotationCenter.AllSymbols.Where(x => x.SymbolType == SymbolType_EM.ST_STOCK
+			var list = BusinessCenter.QuotationCenter.AllSymbols.Where(x => x.SymbolType == SymbolType_EM.Stock
 						  && x.Type == SymbolType
 						  && (tradetype == null || tradetype.Contains(x.TradeType)));
 			foreach (var symbol in list)
