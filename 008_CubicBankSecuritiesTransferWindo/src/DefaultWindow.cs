@@ -136,7 +136,7 @@ namespace Cubic.BankSecuritiesTransferWindow
             // This is a synchronous request with a timeout of up to 10000 ms during Loaded. A null
             // answer leaves _bankTransferParas null, and ProcessTranslateOrder then applies no
             // per-bank password rule.
-            var ans = GlobalInfo.RequestCenter.ReqCenter.Request(req, 10000) as QRYBankTransferParaANS;
+            var ans = GlobalInfo.RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)10000) as QRYBankTransferParaANS;
 
 			_bankTransferParas = ans != null ? ans.BankTransferParasGroup : null;
 

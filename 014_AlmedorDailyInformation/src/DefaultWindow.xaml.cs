@@ -123,7 +123,7 @@ namespace Cubic.DailyInformation
                         // This is a blocking call with a 10-second timeout, made from the
                         // property-changed handler. On an exception the scroll position is left
                         // unreset.
-                        ans = RequestCenter.ReqCenter.Request(req, 10 * 1000) as MKTGetStkInfomationANS;
+                        ans = RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)(10 * 1000)) as MKTGetStkInfomationANS;
                     }
                     catch (Exception ex)
                     {
@@ -207,7 +207,7 @@ namespace Cubic.DailyInformation
                 MKTGetStkInfomationANS ans = null;
                 try
                 {
-                    ans = RequestCenter.ReqCenter.Request(req, 10 * 1000) as MKTGetStkInfomationANS;
+                    ans = RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)(10 * 1000)) as MKTGetStkInfomationANS;
                 }
                 catch (Exception ex)
                 {
@@ -268,7 +268,7 @@ namespace Cubic.DailyInformation
                     MKTGetStkInfomationANS ans = null;
                     try
                     {
-                        ans = RequestCenter.ReqCenter.Request(req, 10 * 1000) as MKTGetStkInfomationANS;
+                        ans = RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)(10 * 1000)) as MKTGetStkInfomationANS;
                     }
                     catch (Exception ex)
                     {

@@ -475,7 +475,7 @@ namespace Cubic.FoundSetting {
         private void GetCommision() {
             try {
                 var req = new QRYFutureStdCommisionREQ();
-                var resMessage = ReqCenter.Request(req, 10000);
+                var resMessage = ReqCenter.Request(req, (Cubic.Connection.Timeout)10000);
                 var ans = resMessage as QRYFutureStdCommisionANS;
                 // Reloads the whole list from the server and replaces the collection instead of
                 // patching rows.
@@ -679,7 +679,7 @@ namespace Cubic.FoundSetting {
                 } else if (AddOrUpdate == OperationMode.Update) {
                     req.UpdateFlag = '2';
                 }
-                ReqCenter.Request(req, 10000);
+                ReqCenter.Request(req, (Cubic.Connection.Timeout)10000);
                 _editItem.AddOrUpdate = 'D';
                 // Only now are the edited values written back to the row, after the request has
                 // returned; if the request throws, the catch below leaves the row and the editing
@@ -792,7 +792,7 @@ namespace Cubic.FoundSetting {
                 req.F_productId = item.F_ProductID;
                 // Only the key fields and the delete flag are sent; the rates are not needed.
                 req.UpdateFlag = '1';
-                ReqCenter.Request(req, 10000);
+                ReqCenter.Request(req, (Cubic.Connection.Timeout)10000);
                 // After a delete the list is reloaded from the server rather than having the row
                 // removed locally.
                 GetCommision();

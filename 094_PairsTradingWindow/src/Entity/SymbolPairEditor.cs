@@ -636,7 +636,7 @@ namespace PairsTradingWindow.Entity
                     StkID = item.Symbol.Code
                 });
             }
-            var item1 = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, 10000);
+            var item1 = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, (Cubic.Connection.Timeout)10000);
             if (item1 != null && item1.IsSuccess && item1.Package != null && item1.Package.MsgCode == 10036012u)
             {
                 var ans = item1.Package.Message as QRYHisPairsSpreadANS;

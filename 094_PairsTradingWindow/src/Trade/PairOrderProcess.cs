@@ -40,7 +40,7 @@ namespace PairsTradingWindow.Trade
 
         internal static void InitPairOrderProcess()
         {
-            ResponseItem task = PairsTradingWindow.Core.PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, new QRYPairsTradeInfoREQ(), 10000);
+            ResponseItem task = PairsTradingWindow.Core.PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, new QRYPairsTradeInfoREQ(), (Cubic.Connection.Timeout)10000);
 
             // Only an answer with message code 10036002 is treated as the trade info list. Any
             // other answer leaves the list empty.

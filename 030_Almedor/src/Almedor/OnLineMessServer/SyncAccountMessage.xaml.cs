@@ -44,7 +44,7 @@ namespace Cubic.OnLineMessServer
                     Protocol.SyncAccountInfoANS ans = null;
                     // Blocks the calling thread for up to 15000 ms (fifteen seconds). A timeout or
                     // an answer of another type comes back as null and is reported as failure.
-                    ans = GlobalInfo.RequestCenter.ReqCenter.Request(req, 15000) as Protocol.SyncAccountInfoANS;
+                    ans = GlobalInfo.RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)15000) as Protocol.SyncAccountInfoANS;
                     // Success needs a non-null answer carrying an error message whose code equals
                     // SUCCESS. A missing ErrorMessage counts as failure.
                     if (ans == null || ans.ErrorMessage == null || ans.ErrorMessage.ErrCode != Protocol.ErrorMessages.SUCCESS)
