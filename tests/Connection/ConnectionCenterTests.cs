@@ -30,6 +30,7 @@ namespace Cubic.Tests.Connection
         {
             var server = new MpsServer();
             Assert.True(Center.BuildConnection(server.EndPoint, service, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
+            Assert.True(server.ClientReady.WaitOne(5000));
             return server;
         }
 

@@ -6,6 +6,7 @@ using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Cubic.Tests.Connection
@@ -23,6 +24,9 @@ namespace Cubic.Tests.Connection
 
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         private readonly List<Stream> clients = new List<Stream>();
+
+        /// <summary>Set once a client has finished the TLS handshake and can be sent to.</summary>
+        public readonly ManualResetEvent ClientReady = new ManualResetEvent(false);
 
         public Func<uint, byte[], byte[]> OnRequest = (code, package) => null;
 
@@ -105,6 +109,7 @@ namespace Cubic.Tests.Connection
                 var stream = new SslStream(client.GetStream());
                 stream.AuthenticateAsServer(Certificate);
                 lock (clients) clients.Add(stream);
+                ClientReady.Set();
                 while (true)
                 {
                     byte[] head = Read(stream, 7);
