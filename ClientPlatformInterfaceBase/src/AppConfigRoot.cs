@@ -23,14 +23,16 @@ namespace ClientPlatformInterfaceBase
         {
             if (doc == null)
                 return;
-            if (doc.RootNode != null && doc.RootNode.Children != null)
+            // A config that was never saved has no file yet, so its root is created here.
+            Node root = doc.RootNode ?? doc.CreateRootNode(this.NodeName);
+            if (root.Children != null)
             {
-                foreach (Node item in doc.RootNode.Children.ToList())
+                foreach (Node item in root.Children.ToList())
                 {
                     item.Delete();
                 }
             }
-            this.UpdateNodeInfo(doc.RootNode);
+            this.UpdateNodeInfo(root);
             doc.Save();
         }
 
