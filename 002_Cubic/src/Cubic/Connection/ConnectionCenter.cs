@@ -1533,7 +1533,7 @@ namespace Cubic.Connection
         /// <param name="symbols"></param>
         /// <param name="sType"></param>
         /// <param name="scallback"></param>
-        public void SubscribeAsync(NorraBex.Service service, List<String> symbols, String sType, Action<BroadcastItem> scallback, Action<ResponseItem> rcallback, Timeout timeout = Timeout.None)
+        public void SubscribeAsync(NorraBex.Service service, List<String> symbols, String sType, Action<BroadcastItem> scallback, Action<ResponseItem> rcallback = null, Timeout timeout = Timeout.None)
         {
             Subscribe(service,
                         true,
