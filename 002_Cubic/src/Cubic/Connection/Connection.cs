@@ -90,13 +90,14 @@ namespace Cubic.Connection
     public enum Timeout
     {
         /// <summary>
-        /// Each step is a multiple of 10000: Short 10000, Long 20000, PrettyLong 60000, TwoMinLong
-        /// 120000. None is zero.
+        /// Each step is a multiple of 10000: Short 10000, Long 20000, PrettyLong 60000, Seconds100
+        /// 100000, TwoMinLong 120000. None is zero.
         /// </summary>
         None  = 0,
         Short = 1 * 10000,
         Long = 2 * 10000,
         PrettyLong = 6 * 10000,
+        Seconds100 = 10 * 10000,
         TwoMinLong = 12 * 10000,
     }
 
