@@ -89,7 +89,7 @@ namespace Cubic.Account
 
         private readonly List<AccountInfo> accountInfos = new List<AccountInfo>();
 
-        private AccountCenter()
+        internal AccountCenter()
         {
         }
 
@@ -164,7 +164,12 @@ namespace Cubic.Account
             {
                 req.AccountInfoGroupGroup.Items.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = item.InternalAcctId });
             }
-            var ans = ConnectionHelper.Request<QRYMultiAccountANS>(ConnectionCenter.ConnCenter, ConstService.Trade_CNS, req, Timeout.Long);
+            AddAccounts(items, ConnectionHelper.Request<QRYMultiAccountANS>(ConnectionCenter.ConnCenter, ConstService.Trade_CNS, req, Timeout.Long));
+        }
+
+        /// <summary>Builds the accounts of the logon items with their figures from the answer.</summary>
+        internal void AddAccounts(IList<QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem> items, QRYMultiAccountANS ans)
+        {
             int sequence = 0;
             foreach (var item in items)
             {
