@@ -164,12 +164,26 @@ namespace Cubic.Account
             {
                 req.AccountInfoGroupGroup.Items.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = item.InternalAcctId });
             }
-            AddAccounts(items, ConnectionHelper.Request<QRYMultiAccountANS>(ConnectionCenter.ConnCenter, ConstService.Trade_CNS, req, Timeout.Long));
+            var ans = ConnectionHelper.Request<QRYMultiAccountANS>(ConnectionCenter.ConnCenter, ConstService.Trade_CNS, req, Timeout.Long);
+            foreach (var acct in AddAccounts(items, ans))
+            {
+                ConnectionCenter.ConnCenter.SubscribeAsync(ConstService.Trade, acct.InternalAcctId.ToString(), RTSType, OnRTSBroadcast, null);
+                if (acct.IsLoginCheck)
+                {
+                    acct.Initialize();
+                }
+                var handler = AccountStatusChangedEvent;
+                if (handler != null)
+                {
+                    handler(this, new AccountStatusChangedArgs(acct));
+                }
+            }
         }
 
-        /// <summary>Builds the accounts of the logon items with their figures from the answer.</summary>
-        internal void AddAccounts(IList<QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem> items, QRYMultiAccountANS ans)
+        /// <summary>Builds the accounts of the logon items with their figures from the answer; returns the new ones.</summary>
+        internal List<AccountInfo> AddAccounts(IList<QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem> items, QRYMultiAccountANS ans)
         {
+            var added = new List<AccountInfo>();
             int sequence = 0;
             foreach (var item in items)
             {
@@ -210,17 +224,9 @@ namespace Cubic.Account
                     old.Dispose();
                 }
                 acct.AccountRTSEvent += OnAccountRTS;
-                ConnectionCenter.ConnCenter.SubscribeAsync(ConstService.Trade, acct.InternalAcctId.ToString(), RTSType, OnRTSBroadcast, null);
-                if (acct.IsLoginCheck)
-                {
-                    acct.Initialize();
-                }
-                var handler = AccountStatusChangedEvent;
-                if (handler != null)
-                {
-                    handler(this, new AccountStatusChangedArgs(acct));
-                }
+                added.Add(acct);
             }
+            return added;
         }
 
         private static AccountInfo CreateAccount(char attribute, long internalAcctId)
