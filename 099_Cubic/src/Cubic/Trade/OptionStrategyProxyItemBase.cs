@@ -9,6 +9,5 @@ namespace Cubic.Trade
     public abstract class OptionStrategyProxyItemBase : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
-
     }
 }
