@@ -39,7 +39,23 @@ namespace Cubic.Account
         public string CurrencyID { get; internal set; }
         public int SequenceNo { get; internal set; }
         public List<RegInfo> RegList { get; private set; }
-        public AcctPositionBase Position { get; protected set; }
+        private AcctPositionBase position;
+        /// <summary>持仓; while a window holds AutoUpdatePositionLocalInfo, a position change recounts the account</summary>
+        public AcctPositionBase Position
+        {
+            get { return position; }
+            protected set
+            {
+                position = value;
+                position.PositionChanged += (s, e) =>
+                {
+                    if (AccountCenter.Instance != null && AccountCenter.Instance.IsUpdateLocalInfo)
+                    {
+                        UpdateLocalInfo(e.IsOnlyQuotation);
+                    }
+                };
+            }
+        }
 
         private bool isLoginCheck;
         /// <summary>账户已通过登录校验(可交易)</summary>
