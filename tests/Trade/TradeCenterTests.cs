@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LoginItem = Protocol.QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem;
 using System.Threading;
 using Cubic.Account;
 using Cubic.Connection;
@@ -17,7 +18,7 @@ namespace Cubic.Tests.Trade
 {
     public class TradeCenterTests
     {
-        /// <summary>The trade server of one logged-in cash account 7; it keeps every request it gets.</summary>
+        /// <summary>The trade server of cash account 7; it keeps every request it gets.</summary>
         private static MpsServer TradeServer(List<IBusinessMessage> requests)
         {
             var server = new MpsServer();
@@ -25,12 +26,6 @@ namespace Cubic.Tests.Trade
             {
                 var message = new Package(bytes, 0).Message;
                 lock (requests) requests.Add(message);
-                if (code == QRYLoginInfoREQ.MSGCODE)
-                {
-                    var login = new QRYLoginInfoANS { LoginMultiAccountGroup = new QRYLoginInfoANS.LoginMultiAccount() };
-                    login.LoginMultiAccountGroup.Add(new QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem { InternalAcctId = 7, AcctID = "1001", AcctAttribute = 'S', LastLoginValidFlag = 'Y' });
-                    return new Package(login).GetBytes();
-                }
                 if (code == QRYMultiAccountREQ.MSGCODE)
                 {
                     var figures = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
@@ -46,7 +41,7 @@ namespace Cubic.Tests.Trade
                 return new Package(new SubscribeANS()).GetBytes();
             };
             var center = ConnectionCenter.ConnCenter;
-            foreach (Service service in new Service[] { Service.ConstService.Login, Service.ConstService.Trade_CNS, Service.ConstService.Trade_CNF })
+            foreach (Service service in new Service[] { Service.ConstService.Trade_CNS, Service.ConstService.Trade_CNF })
                 Assert.True(center.BuildConnection(server.EndPoint, service, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
             return server;
         }
@@ -68,7 +63,10 @@ namespace Cubic.Tests.Trade
             {
                 try
                 {
-                    AccountCenter.Initialize();
+                    // The accounts of the logon list (AccountCenter.Initialize asks the login line for it).
+                    var accounts = new AccountCenter();
+                    typeof(AccountCenter).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { accounts });
+                    accounts.AddAccounts(new List<LoginItem> { new LoginItem { InternalAcctId = 7, AcctID = "1001", AcctAttribute = 'S', LastLoginValidFlag = 'Y' } });
                     TradeCenter.Initialize();
                     var acct = AccountCenter.Instance.GetAccount<SAccountInfo>(7);
                     var orders = TradeCenter.TraCenter.GetCNAcctID(7);
