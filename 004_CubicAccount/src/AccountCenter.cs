@@ -249,7 +249,14 @@ namespace Cubic.Account
         private void Unsubscribe(AccountInfo acct)
         {
             acct.AccountRTSEvent -= OnAccountRTS;
-            ConnectionCenter.ConnCenter.Unsubscribe(ConstService.Trade, acct.InternalAcctId.ToString(), RTSType, OnRTSBroadcast);
+            try
+            {
+                ConnectionCenter.ConnCenter.Unsubscribe(ConstService.Trade, acct.InternalAcctId.ToString(), RTSType, OnRTSBroadcast);
+            }
+            catch (ConnectionExceptionBase)
+            {
+                // Without a trade line there is no subscription left to cancel.
+            }
         }
 
         private void OnRTSBroadcast(BroadcastItem item)
