@@ -215,7 +215,7 @@ namespace StrategyTrade
 			try
 			{
 				// An activity that never started is only uninitialized and is not closed.
-				if (activity.State == ActivityState.Uninitialized)
+				if (activity.State == ActivityState.Initialized)
 				{
 					activity.Uninitialize();
 					return;

@@ -86,8 +86,8 @@ namespace StrategyTrade
             {
                 ///上限价格 = @TriggerPrice +@N * @OrderPriceUnit；
                 ///下限价格 = @TriggerPrice - @N * @OrderPriceUnit；
-                this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.Price, this.TriggerPrice + 10 * symbol.OrderPriceUnit, null, string.Empty));
-                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.Price, this.TriggerPrice - 10 * symbol.OrderPriceUnit, null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.PRICE, this.TriggerPrice + 10 * symbol.OrderPriceUnit, null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, this.TriggerPrice - 10 * symbol.OrderPriceUnit, null, string.Empty));
             }
             else
             {
@@ -95,8 +95,8 @@ namespace StrategyTrade
                 Execution.QuantityStrategy.Type = QuantityStrategyType.KnockQuantity;
                 ///上限价格 = @单笔成交均价 +@N * @OrderPriceUnit；
                 ///下限价格 = @单笔成交均价 - @N * @OrderPriceUnit；
-                this.AddScriptParameter(new ScriptParameter("UpTicks", "上限价差", ScriptParameterType.Ticks, 10.0, null, string.Empty));
-                this.AddScriptParameter(new ScriptParameter("DownTicks", "下限价差", ScriptParameterType.Ticks, 10.0, null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("UpTicks", "上限价差", ScriptParameterType.NUMBER, 10.0, null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("DownTicks", "下限价差", ScriptParameterType.NUMBER, 10.0, null, string.Empty));
             }
         }
 

@@ -74,8 +74,8 @@ namespace StrategyTrade
             ChaseBuy.OCFlag = ChaseSell.OCFlag = OCFlag;
             if (PrevStrategy == null)
             {
-                AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.Double, 0, null, OCFlag == "O" ? "当最新价高于此价格，会开多头仓" : "当最新价高于此价格，会平多头仓"));
-                AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.Double, 0, null, OCFlag == "O" ? "当最新价低于此价格，会开空头仓" : "当最新价低于此价格，会平空头仓"));
+                AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.NUMBER, 0, null, OCFlag == "O" ? "当最新价高于此价格，会开多头仓" : "当最新价高于此价格，会平多头仓"));
+                AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.NUMBER, 0, null, OCFlag == "O" ? "当最新价低于此价格，会开空头仓" : "当最新价低于此价格，会平空头仓"));
                 var symbol = StrategyTradeCenter.Quotation.GetSymbol(StkID);
                 if (symbol != null)
                 {
@@ -91,13 +91,13 @@ namespace StrategyTrade
                 Execution.QuantityStrategy.Type = QuantityStrategyType.KnockQuantity;
                 AddScriptParameter(new ScriptParameter("UpTicks",
                                                        "上限价差",
-                                                       ScriptParameterType.Int,
+                                                       ScriptParameterType.NUMBER,
                                                        10d,
                                                        null,
                                                        OCFlag == "O" ? "触发价=[成交均价]+[上限价差]。当最新价高于触发价时，会开多头仓" : "触发价=[成交均价]+[上限价差]。当最新价高于触发价时，会平多头仓"));
                 AddScriptParameter(new ScriptParameter("DownTicks",
                                                        "下限价差",
-                                                       ScriptParameterType.Int,
+                                                       ScriptParameterType.NUMBER,
                                                        -10d,
                                                        null,
                                                        OCFlag == "O" ? "触发价=[成交均价]+[下限价差]。当最新价低于触发价时，会开空头仓" : "触发价=[成交均价]+[下限价差]。当最新价低于触发价时，会平空头仓"));

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
 using StrategyTrade.Interfaces;
+using static StrategyTrade.Strategy;
 using Formula;
 
 namespace StrategyTrade
@@ -107,8 +108,8 @@ namespace StrategyTrade
                     upComment = string.Format("当最新价高于此价格，会高卖");
                     downComment = string.Format("当最新价低于此价格，会追卖");
                 }
-                this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.Price, 0, null, upComment));
-                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.Price, 0, null, downComment));
+                this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.PRICE, 0, null, upComment));
+                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, 0, null, downComment));
 
                 if (symbol != null )
                 {
@@ -146,8 +147,8 @@ namespace StrategyTrade
                 }
                 // DownTicks defaults to -10 so the lower trigger sits below the average fill
                 // price, while UpTicks sits +10 above it.
-                this.AddScriptParameter(new ScriptParameter("UpTicks", "上限价差", ScriptParameterType.Ticks,10.0, null, OCFlag == OCFlagOpen ? "" : ""));
-                this.AddScriptParameter(new ScriptParameter("DownTicks","下限价差", ScriptParameterType.Ticks,-10.0, null, OCFlag == OCFlagOpen ? "" : ""));
+                this.AddScriptParameter(new ScriptParameter("UpTicks", "上限价差", ScriptParameterType.NUMBER,10.0, null, OCFlag == OCFlagOpen ? "" : ""));
+                this.AddScriptParameter(new ScriptParameter("DownTicks","下限价差", ScriptParameterType.NUMBER,-10.0, null, OCFlag == OCFlagOpen ? "" : ""));
             }
         }
 

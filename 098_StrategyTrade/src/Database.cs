@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Common;
-using BLToolkit.Aspects;
 using BLToolkit.Data;
 using BLToolkit.DataAccess;
-using BLToolkit.EditableObjects;
-using BLToolkit.Mapping;
+using QuadeRia.Common.Database;
 using BLToolkit.Validation;
-using BLToolkit.Reflection;
 
 namespace StrategyTrade
 {

@@ -135,7 +135,7 @@ namespace StrategyTrade
                 {
                     // Only the first character of bsFlag and ocFlag is sent, so bsFlag must not be
                     // empty. An empty ocFlag is sent as '\0'.
-                    order.Order(this.TriggerInfo.BarNum, this.TradeStrategy.Account, symbol.ServerCode, bsFlag[0], (int)qty, double.IsNaN(price) ? StrategyTrade.Interfaces.OrderPriceType.MarketPrice : StrategyTrade.Interfaces.OrderPriceType.LimitPrice, price, 'A', string.IsNullOrWhiteSpace(ocFlag) ? '\0' : ocFlag[0], orderConfirm, 0x1388);
+                    order.Order(this.TriggerInfo.BarNum, this.TradeStrategy.Account, symbol.ServerCode, bsFlag[0], (int)qty, double.IsNaN(price) ? StrategyTrade.Interfaces.OrderPriceType.MarketOrder : StrategyTrade.Interfaces.OrderPriceType.LimitOrder, price, 'A', string.IsNullOrWhiteSpace(ocFlag) ? '\0' : ocFlag[0], orderConfirm, 0x1388);
                     // Confirmation is asked for only on the first attempt; retries are sent
                     // without it.
                     orderConfirm = false;
@@ -209,17 +209,17 @@ namespace StrategyTrade
                 this.PriceStrategy.OnSetParameters();
                 this.QuantityStrategy.OnSetParameters();
                 this.WithdrawStrategy.OnSetParameters();
-                if ((this.PriceStrategy.Type != PriceStrategyType.NoSetPrice))
+                if ((this.PriceStrategy.Type != PriceStrategyType.None))
                 {
                     // Strategy values take priority. The trigger's values are used only when the
-                    // strategy type is NoSetPrice or NoSetQuantity.
+                    // strategy type is None.
                     this.KnockPrice = this.OrderPrice = this.PriceStrategy.OrderPrice;
                 }
                 else if ((this.TriggerInfo != null) && (this.TriggerInfo.OrderPrice.HasValue))
                 {
                     this.KnockPrice = this.OrderPrice = this.TriggerInfo.OrderPrice.Value;
                 }
-                if (this.QuantityStrategy.Type != QuantityStrategyType.NoSetQuantity)
+                if (this.QuantityStrategy.Type != QuantityStrategyType.None)
                 {
                     this.KnockQty = this.OrderQty = this.QuantityStrategy.OrderQty;
                 }
@@ -308,7 +308,7 @@ namespace StrategyTrade
             this.KnockQty = 0L;
             this.KnockPrice = 0.0;
             this.RealOrderQty = 0L;
-            if (this.PriceStrategy.Type != PriceStrategyType.NoSetPrice)
+            if (this.PriceStrategy.Type != PriceStrategyType.None)
             {
                 this.OrderPrice = this.PriceStrategy.OrderPrice;
             }
@@ -316,7 +316,7 @@ namespace StrategyTrade
             {
                 this.OrderPrice = this.TriggerInfo.OrderPrice.Value;
             }
-            if (this.QuantityStrategy.Type != QuantityStrategyType.NoSetQuantity)
+            if (this.QuantityStrategy.Type != QuantityStrategyType.None)
             {
                 this.OrderQty = this.QuantityStrategy.OrderQty;
             }

@@ -1,3 +1,5 @@
+using QuadeRia.Common.Database;
+
 namespace StrategyTrade
 {
     public interface IDBUpdater

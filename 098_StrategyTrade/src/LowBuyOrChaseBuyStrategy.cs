@@ -102,13 +102,13 @@ namespace StrategyTrade
         
                 AddScriptParameter(new ScriptParameter("UpPrice",
                                                        "上限价格",
-                                                       ScriptParameterType.Double,
+                                                       ScriptParameterType.NUMBER,
                                                        0,
                                                        null,
                                                        hintUpstr));
                 AddScriptParameter(new ScriptParameter("DownPrice",
                                                        "下限价格",
-                                                       ScriptParameterType.Double,
+                                                       ScriptParameterType.NUMBER,
                                                        0,
                                                        null,
                                                        hintDownstr));
@@ -149,7 +149,7 @@ namespace StrategyTrade
                 }
                 AddScriptParameter(new ScriptParameter("UpTicks",
                                                        "上限价差",
-                                                       ScriptParameterType.Int,
+                                                       ScriptParameterType.NUMBER,
                                                        10d,
                                                        null,
                                                        hintUpstr));
@@ -157,7 +157,7 @@ namespace StrategyTrade
                 // added to the fill price.
                 AddScriptParameter(new ScriptParameter("DownTicks",
                                                        "下限价差",
-                                                       ScriptParameterType.Int,
+                                                       ScriptParameterType.NUMBER,
                                                        -10d,
                                                        null,
                                                        hintDownstr));

@@ -184,9 +184,9 @@ namespace StrategyTrade
             // Default to the first bid/ask level so BidAskPrice always has a level to read.
             this.BidAsk = "①";
             this._Parameters = new List<ScriptParameter>(new[] {
-                new ScriptParameter("OrderPrice", "委托价格", ScriptParameterType.DoubleType, 0.0, null, string.Empty),
-                new ScriptParameter("Ticks", "委托价差档位", ScriptParameterType.IntegerType, 0.0, null, "委托价格=触发价格+委托价差档位*最小单位"),
-                new ScriptParameter("BidAsk", "委托盘口价", ScriptParameterType.ListSelection, "①", new List<object>() { "①", "②", "③", "④", "⑤" }, "委托时使用的盘口价格")
+                new ScriptParameter("OrderPrice", "委托价格", ScriptParameterType.NUMBER, 0.0, null, string.Empty),
+                new ScriptParameter("Ticks", "委托价差档位", ScriptParameterType.NUMBER, 0.0, null, "委托价格=触发价格+委托价差档位*最小单位"),
+                new ScriptParameter("BidAsk", "委托盘口价", ScriptParameterType.LIST, "①", new List<object>() { "①", "②", "③", "④", "⑤" }, "委托时使用的盘口价格")
             });
         }
 

@@ -145,8 +145,8 @@ namespace StrategyTrade
         public QuantityStrategy()
         {
             this._Parameters = new List<ScriptParameter>(new[] {
-                new ScriptParameter("OrderQty", "委托数量", ScriptParameterType.QuantityType, 0.0, null, ""),
-                new ScriptParameter("SplitCounts", "拆单方案", ScriptParameterType.IndexSelection, 0, null, "")
+                new ScriptParameter("OrderQty", "委托数量", ScriptParameterType.Quantity, 0.0, null, ""),
+                new ScriptParameter("SplitCounts", "拆单方案", ScriptParameterType.LIST, 0, null, "")
             });
         }
 

@@ -277,7 +277,7 @@ namespace StrategyTrade
             this.Initialize();
             this.DataContext.LogHelper.LogDebugMsg("编译脚本：{0}", scriptText);
             this.ScriptText = scriptText;
-            this.Parser = new Parser(string.Empty, scriptText, ScannerType.TradeScript, this.ExecutionScope, new ScriptFormulaSymbols(null, ExecutionScope));
+            this.Parser = new Parser(string.Empty, scriptText, ScannerType.Script, this.ExecutionScope, new ScriptFormulaSymbols(null, ExecutionScope));
             this.Parser.Generator = new ScriptGenerator(this.Parser, this);
             //清理挂载的监听视图变更事件
             this.DataContext.ClearAttachedEventHander();
@@ -459,7 +459,7 @@ namespace StrategyTrade
             {
                 return null;
             }
-            if (obj1.DataType == DataType.Void || (op != "!" && obj2.DataType == DataType.Void))
+            if (obj1.DataType == DataType.None || (op != "!" && obj2.DataType == DataType.None))
             {
                 throw new Exception(string.Format("参与{0}运算的表达式数据类型不正确", op));
             }

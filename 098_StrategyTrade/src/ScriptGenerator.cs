@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Runtime.Remoting.Contexts;
 using StrategyTrade;
 using Formula.Extends;
-using Config;
 
 namespace StrategyTrade
 {
@@ -211,7 +210,7 @@ namespace StrategyTrade
             try
             {
                 if (symbol == null) return null;
-                else if (symbol.Type == FormulaSymbolType.Function)
+                else if (symbol.Type == FormulaSymbolType.SystemFunction || symbol.Type == FormulaSymbolType.Method)
                 {
                     // Constructors are tried in reflection order and the first one that accepts
                     // the arguments wins; a conversion failure just moves on to the next.

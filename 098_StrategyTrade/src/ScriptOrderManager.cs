@@ -17,7 +17,7 @@ namespace StrategyTrade
             {
                 return false;
             }
-            this.ScriptStrategy.OnSendOrder(barNum, serverCode, bsFlag, ocFlag , price, qty);
+            this.ScriptStrategy.SendOrder(barNum, serverCode, bsFlag, ocFlag , price, qty);
             return true;
         }
     }

@@ -1,6 +1,4 @@
 using Formula;
-using Formula.LineTypes;
-using Formula.Statements;
 using StrategyTrade.ScriptObjects;
 using System;
 using System.Collections.Generic;
@@ -343,7 +341,7 @@ namespace StrategyTrade
             // other types just get it as a fixed script variable.
             if (SymbolType == SymbolType.Future || SymbolType == SymbolType.Option)
             {
-                AddScriptParameter(new ScriptParameter("BSFlag", "买卖方向", ScriptParameterType.Enum, BSFlag, new List<object>() { "B-买入", "S-卖出" }, string.Empty));
+                AddScriptParameter(new ScriptParameter("BSFlag", "买卖方向", ScriptParameterType.LIST, BSFlag, new List<object>() { "B-买入", "S-卖出" }, string.Empty));
             }
             else
             {
@@ -606,12 +604,12 @@ namespace StrategyTrade
                 if (IsValid())
                 {
                     // In NextBar mode the script runs on the previous bar, and only when the bar
-                    // shifts; in SameBar mode it runs on every tick for the current bar.
+                    // shifts; in IntraBar mode it runs on every tick for the current bar.
                     if (isShift && TriggerMode == TriggerMode.NextBar)
                     {
                         Script.CallFunction("OnTick", barNum - 1, stkId, null);
                     }
-                    else if (TriggerMode == TriggerMode.SameBar)
+                    else if (TriggerMode == TriggerMode.IntraBar)
                     {
                         Script.CallFunction("OnTick", barNum, stkId, null);
                     }

@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 
 using Formula;
 using StrategyTrade.Interfaces;
+using static StrategyTrade.Strategy;
 
 namespace StrategyTrade
 {
@@ -45,7 +46,7 @@ namespace StrategyTrade
                 this.AddScriptParameter(new ScriptParameter(
                     Strategy.PARMNAME_BSFlag, 
                     "买卖方向",
-                    ScriptParameterType.Options, 
+                    ScriptParameterType.LIST, 
                     BSFlag,
                     new List<object> { "B-买入", "S-卖出" },
                     string.Empty));

@@ -255,9 +255,9 @@ namespace StrategyTrade
             try
             {
                 ActivityExecutionContext context = sender as ActivityExecutionContext;
-                // Nothing is treated as an error; Prepared ignores ticks until the strategy is
+                // Unprepared is treated as an error; Prepared ignores ticks until the strategy is
                 // running.
-                if (Strategy.StrategyState == StrategyState.Nothing)
+                if (Strategy.StrategyState == StrategyState.Unprepared)
                 {
                     throw new Exception("策略状态异常");
                 }
@@ -326,7 +326,7 @@ namespace StrategyTrade
             try
             {
                 ActivityExecutionContext context = sender as ActivityExecutionContext;
-                if (Strategy.StrategyState == StrategyState.Nothing)
+                if (Strategy.StrategyState == StrategyState.Unprepared)
                 {
                     throw new Exception("策略状态异常");
                 }

@@ -1,6 +1,5 @@
 using Log4cb;
 using BLToolkit.Data;
-using BLToolkit.Mapping;
 using BLToolkit.DataAccess;
 
 namespace StrategyTrade

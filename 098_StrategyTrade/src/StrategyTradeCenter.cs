@@ -3,6 +3,7 @@ using System.Linq;
 using System.IO;
 using BLToolkit.Data;
 using BLToolkit.DataAccess;
+using QuadeRia.Common.Database;
 using Log4cb;
 using Formula;
 using Formula.Extends;

@@ -4,9 +4,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Net.Sockets;
 using System.Runtime.Serialization.Json;
-using BLToolkit.Mapping;
-using Formula.BinaryTree.LogicTree;
-using Formula.Formula;
 using BLToolkit.DataAccess;
 
 namespace StrategyTrade

@@ -1,8 +1,6 @@
-using BLToolkit.Mapping;
 using Formula;
-using Formula.Helpers;
 using StrategyTrade.Interfaces;
-using StrategyTradeCenter;
+using static StrategyTrade.StrategyTradeCenter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +16,11 @@ namespace StrategyTrade
     [KnownType(typeof(ScriptStrategy))]
     public class TradeStrategy : DetailStrategyBase
     {
+        /// <summary>
+        /// Name under which a StrategyActivity leaves its strategy in the workflow context.
+        /// </summary>
+        public const string PARMNAME_LatestTradeStrategy = "LatestTradeStrategy";
+
         private string _BSFlag = string.Empty;
         private string _OCFlag = string.Empty;
 
@@ -661,7 +664,7 @@ namespace StrategyTrade
             // The direction is shown as an editable parameter when TypeInfo is missing or the
             // symbol is a future or option.
             if (TypeInfo == null || ((si != null) && ((si.SymbolType == SymbolType.Future) || (si.SymbolType == SymbolType.Option))))
-                AddScriptParameter(new ScriptParameter("BSFlag", "买卖方向", ScriptParameterType.Option, BSFlag, new List<object> { "B-买入", "S-卖出" }, string.Empty));
+                AddScriptParameter(new ScriptParameter("BSFlag", "买卖方向", ScriptParameterType.LIST, BSFlag, new List<object> { "B-买入", "S-卖出" }, string.Empty));
             if (Trigger != null)
                 Trigger.Initialize();
             if (Execution != null)

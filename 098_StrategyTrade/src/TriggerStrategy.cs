@@ -205,13 +205,13 @@ namespace StrategyTrade {
             // The full set of parameters is always created; the Parameters getter filters them by
             // type.
             this._Parameters = new List<ScriptParameter>() {
-                 new ScriptParameter("TriggerPrice", "触发价格", ScriptParameterType.Float, 0.0) 
-                ,new ScriptParameter("FloatTicks", "浮动价差", ScriptParameterType.Int, 10.0)
-                ,new ScriptParameter("KnockTicks", "成交价格价差", ScriptParameterType.Int, 10.0, null,
+                 new ScriptParameter("TriggerPrice", "触发价格", ScriptParameterType.NUMBER, 0.0) 
+                ,new ScriptParameter("FloatTicks", "浮动价差", ScriptParameterType.NUMBER, 10.0)
+                ,new ScriptParameter("KnockTicks", "成交价格价差", ScriptParameterType.NUMBER, 10.0, null,
                         "触发价格 = 前一个策略成交价格 + 【成交价格价差】* 最小单位")
-                ,new ScriptParameter("StartTime", "起始时间", ScriptParameterType.TimeSpan, "09:30")
-                ,new ScriptParameter("EndTime", "结束时间", ScriptParameterType.TimeSpan, "15:30")
-                ,new ScriptParameter("Interval", "时间间隔", ScriptParameterType.Int, "30", null,
+                ,new ScriptParameter("StartTime", "起始时间", ScriptParameterType.TIMEHHMM, "09:30")
+                ,new ScriptParameter("EndTime", "结束时间", ScriptParameterType.TIMEHHMM, "15:30")
+                ,new ScriptParameter("Interval", "时间间隔", ScriptParameterType.NUMBER, "30", null,
                     "单位：秒")
             };
         }

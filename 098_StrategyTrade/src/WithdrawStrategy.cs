@@ -5,9 +5,8 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using Formula;
-using Formula.Helper;
 using StrategyTrade.Interfaces;
-using StrategyTradeCenter;
+using static StrategyTrade.StrategyTradeCenter;
 
 namespace StrategyTrade
 {
@@ -237,8 +236,8 @@ namespace StrategyTrade
 			// Defaults are a 5-second interval and the first quote level "①".
 			this._Parameters = new List<ScriptParameter>
 			{
-				new ScriptParameter("Interval","时间间隔", ScriptParameterType.Integer,5, null,"定时进行撤单、补单操作的时间间隔，单位：秒。设置范围1-60秒。"),
-				new ScriptParameter("ReOrderPrice","补单盘口", ScriptParameterType.SelectorText,"①", new List<object>{"①","②","③","④","⑤"}, "自动补单时使用的盘口价格"),
+				new ScriptParameter("Interval","时间间隔", ScriptParameterType.NUMBER,5, null,"定时进行撤单、补单操作的时间间隔，单位：秒。设置范围1-60秒。"),
+				new ScriptParameter("ReOrderPrice","补单盘口", ScriptParameterType.LIST,"①", new List<object>{"①","②","③","④","⑤"}, "自动补单时使用的盘口价格"),
 			};
 		}
 

@@ -126,9 +126,9 @@ namespace StrategyTrade
             iterator = 1;
             _Parameters = new List<ScriptParameter>() 
                 { 
-                    new ScriptParameter("Count", "执行次数", ScriptParameterType.Int, 2d, null,"循环执行策略的次数"),
-                    new ScriptParameter("IteratePriceType", "迭代价格", ScriptParameterType.List, "N", new List<object>(){"N-最新价", "K-成交价", "F-固定价"},"循环执行时每次执行的价格基础"),
-                    new ScriptParameter("Ticks", "价差", ScriptParameterType.Int, 0,null,"触发价格 = 迭代价格 + 价差 * 最小单位") 
+                    new ScriptParameter("Count", "执行次数", ScriptParameterType.NUMBER, 2d, null,"循环执行策略的次数"),
+                    new ScriptParameter("IteratePriceType", "迭代价格", ScriptParameterType.LIST, "N", new List<object>(){"N-最新价", "K-成交价", "F-固定价"},"循环执行时每次执行的价格基础"),
+                    new ScriptParameter("Ticks", "价差", ScriptParameterType.NUMBER, 0,null,"触发价格 = 迭代价格 + 价差 * 最小单位") 
                 };
         }
 

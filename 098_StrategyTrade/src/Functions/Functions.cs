@@ -11,6 +11,10 @@ namespace StrategyTrade.Functions
     public class OutputDebugString:StringLine
     {
         public StringLine Line;
+        public OutputDebugString(StringLine line)
+        {
+            Line = line;
+        }
 
         protected override string OnGetData(int barNum, string stkId = "", Variables variables = null)
         {
@@ -34,6 +38,10 @@ namespace StrategyTrade.Functions
     class Finish : BooleanLine
     {
         private readonly BooleanLine Withdraw;
+        public Finish(BooleanLine withdraw = null)
+        {
+            Withdraw = withdraw;
+        }
 
         protected override bool OnGetData(int barNum, string stkId = "", Variables variables = null)
         {
@@ -59,6 +67,10 @@ namespace StrategyTrade.Functions
     class Abort : BooleanLine
     {
         private readonly BooleanLine Withdraw;
+        public Abort(BooleanLine withdraw = null)
+        {
+            Withdraw = withdraw;
+        }
 
         protected override bool OnGetData(int barNum, string stkId = "", Variables variables = null)
         {

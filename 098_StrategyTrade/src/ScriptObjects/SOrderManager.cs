@@ -1,5 +1,4 @@
 using Formula;
-using Formula.LineTypes;
 using StrategyTrade.Interfaces;
 using System;
 

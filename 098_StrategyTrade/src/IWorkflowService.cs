@@ -1,0 +1,9 @@
+namespace StrategyTrade
+{
+    /// <summary>
+    /// A service a Workflow holds (AddService) and its activities look up by type (GetService).
+    /// </summary>
+    public interface IWorkflowService
+    {
+    }
+}
