@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using Formula;
+using StrategyTrade;
+using StrategyTrade.Interfaces;
+using Xunit;
+
+namespace Cubic.Tests.StrategyTrade
+{
+    public class StrategyTradeTests
+    {
+        private class Symbol : SymbolInfoBase
+        {
+            public override string ServerCode => "600000";
+            public override char ExchId => 'S';
+            public override double KnockPrice => 0;
+            public override int Decimal => 2;
+            public override double OrderPriceUnit => 0.01;
+            public override double MaxOrderPrice => 1000;
+            public override double MinOrderPrice => 0.01;
+            public override long LowBuyQtyLimit => 0;
+            public override long LowSellQtyLimit => 0;
+            public override long HighBuyQtyLimit => 0;
+            public override long HighSellQtyLimit => 0;
+            public override int MaxLimitOrderQty => 1000000;
+            public override int MinLimitOrderQty => 1;
+            public override int MaxMarketOrderQty => 1000000;
+            public override int MinMarketOrderQty => 1;
+            public override double BuyPrice1 => 0;
+            public override double BuyPrice2 => 0;
+            public override double BuyPrice3 => 0;
+            public override double BuyPrice4 => 0;
+            public override double BuyPrice5 => 0;
+            public override double BuyPrice6 => 0;
+            public override double BuyPrice7 => 0;
+            public override double BuyPrice8 => 0;
+            public override double BuyPrice9 => 0;
+            public override double BuyPrice10 => 0;
+            public override double SellPrice1 => 0;
+            public override double SellPrice2 => 0;
+            public override double SellPrice3 => 0;
+            public override double SellPrice4 => 0;
+            public override double SellPrice5 => 0;
+            public override double SellPrice6 => 0;
+            public override double SellPrice7 => 0;
+            public override double SellPrice8 => 0;
+            public override double SellPrice9 => 0;
+            public override double SellPrice10 => 0;
+            public override SymbolType SymbolType => SymbolType.Stock;
+        }
+
+        private class Quotation : QuotationBase
+        {
+            public override SymbolInfoBase GetSymbol(string serverCode) => new Symbol();
+        }
+
+        // The host's order interface: records each order sent.
+        private class Orders : OrderFactoryBase
+        {
+            public readonly List<string> Sent = new List<string>();
+            public override OrderBase CreateOrder(TradeStrategy strategy) => new SentOrder(this);
+
+            private class SentOrder : OrderBase
+            {
+                private readonly Orders owner;
+                private bool sent;
+                public SentOrder(Orders owner) : base(null) { this.owner = owner; }
+                public override IEnumerable<TradeError> GetErrors() { yield break; }
+                public override IEnumerable<OrderItemBase> GetOrderItems() { yield break; }
+                public override bool IsOrderSuccess => sent;
+                public override bool IsOrderCanceled => false;
+                public override OrderState State => sent ? OrderState.Ordered : OrderState.Error;
+                public override void Withdraw() { }
+                public override void Order(int barNum, AccountBase account, string serverCode, char bsFlag, long orderQty,
+                    OrderPriceType opt, double price, char marketOrderFlag, char ocFlag, bool confirm, int timeout)
+                {
+                    sent = true;
+                    owner.Sent.Add(string.Format("{0} {1} {2} {3} {4} {5}", barNum, serverCode, bsFlag, orderQty, opt, price));
+                }
+            }
+        }
+
+        private static Orders Host()
+        {
+            var orders = new Orders();
+            StrategyTradeCenter.Quotation = new Quotation();
+            StrategyTradeCenter.OrderManagerFactory = orders;
+            return orders;
+        }
+
+        private static StrategyDataContext Closes(params double[] closes)
+        {
+            var source = new LineDataSource() { StkID = "600000" };
+            foreach (var c in closes)
+                source[source.Count] = new LineData() { Open = c, High = c, Low = c, Close = c };
+            var context = new StrategyDataContext();
+            context.AttachToDataSource(source);
+            return context;
+        }
+
+        [Fact]
+        public void ScriptOnTickBuysThroughTheHostOrders()
+        {
+            var orders = Host();
+            var strategy = new ScriptStrategy("S", 0, SymbolType.Stock) { StkID = "600000" };
+            strategy.SetDataContext(Closes(10, 12));
+            strategy.ScriptText = @"function void OnTick()
+{
+    if (CLOSE > 11) { Buy(CLOSE, 2); }
+}";
+            Assert.True(strategy.CompileScript(), strategy.CompileErrorInfo);
+            strategy.Initialize();
+            strategy.Start();
+
+            strategy.OnTick(0, false, "600000");
+            Assert.Empty(orders.Sent);
+            strategy.OnTick(1, false, "600000");
+            Assert.Equal(new[] { "1 600000 B 2 LimitOrder 12" }, orders.Sent);
+        }
+
+        [Fact]
+        public void StopLossSellsWhenThePriceFallsToItsTrigger()
+        {
+            var orders = Host();
+            var strategy = new StopLossStrategy() { StkID = "600000" };
+            strategy.SetDataContext(Closes(10, 9.8, 9.5, 9.4));
+            strategy.Initialize();
+            strategy.SetParameterValue("TriggerPrice", 9.5);
+            strategy.SetParameterValue("OrderQty", 100.0);
+            strategy.OnSetParameters();
+            strategy.Start();
+
+            for (var bar = 0; bar < 4; bar++)
+                strategy.OnTick(bar);
+            Assert.Equal(new[] { "2 600000 S 100 LimitOrder 9.5" }, orders.Sent);
+        }
+    }
+}
