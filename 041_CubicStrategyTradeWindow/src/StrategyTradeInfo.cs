@@ -58,8 +58,8 @@ namespace Cubic.StrategyTradeWindow
             get { return String.Format("{0}-{1}", SymbolCode, SymbolName); }
         }
 
-        private StrategyTrade _StrategyTradeControl;
-        public StrategyTrade StrategyTradeControl
+        private global::Cubic.TradeComponents.StrategyTrade _StrategyTradeControl;
+        public global::Cubic.TradeComponents.StrategyTrade StrategyTradeControl
         {
             get { return _StrategyTradeControl; }
             set 

@@ -6,8 +6,8 @@ namespace Cubic.TradeComponents.StrategyTrades
     using Cubic.Quotation;
     using QuadeRia.Common.Helpers;
     using Formula;
-    using StrategyTrade;
-    using StrategyTrade.Interfaces;
+    using global::StrategyTrade;
+    using global::StrategyTrade.Interfaces;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -10,7 +10,7 @@ namespace Cubic.TradeComponents.StrategyTrades
     using Cubic.Quotation;
     using Cubic.Wizard;
     using Formula;
-    using StrategyTrade;
+    using global::StrategyTrade;
     using QuadeRia.Common.Utils;
 
     /// <summary>
@@ -72,11 +72,11 @@ namespace Cubic.TradeComponents.StrategyTrades
             get { return this._TradeStrategy is ScriptStrategy; }
         }
 
-        StrategyTrade.TriggerMode _TriggerMode;
+        global::StrategyTrade.TriggerMode _TriggerMode;
         /// <summary>
         /// 触发模式
         /// </summary>
-		public StrategyTrade.TriggerMode TriggerMode
+		public global::StrategyTrade.TriggerMode TriggerMode
         {
             get { return this._TriggerMode; }
             set

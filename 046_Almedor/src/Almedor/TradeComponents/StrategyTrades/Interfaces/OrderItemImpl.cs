@@ -7,7 +7,7 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
     /// Exposes a Trade.BatchOrderProxyItemInfo as an OrderItemBase. Most members read through to
     /// the wrapped item on each call.
     /// </summary>
-    class OrderItemImpl:StrategyTrade.Interfaces.OrderItemBase,INotifyPropertyChanged
+    class OrderItemImpl:global::StrategyTrade.Interfaces.OrderItemBase,INotifyPropertyChanged
     {
         #region
         public event PropertyChangedEventHandler PropertyChanged;
@@ -35,7 +35,7 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
         /// <summary>
         /// A new AccountImpl is built on every read, so two reads never return the same instance.
         /// </summary>
-        public override StrategyTrade.Interfaces.AccountBase Account { get { return new AccountImpl(OII.AcctID); } }
+        public override global::StrategyTrade.Interfaces.AccountBase Account { get { return new AccountImpl(OII.AcctID); } }
         public override long TotalOrderQty { get { return OII.TotalOrderQty; } }
         public override long OrigOrderQty { get { return OII.OrigOrderQty; } }
         public override double OrderPrice { get{ return _OrderPrice;}}
@@ -55,16 +55,16 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
         /// Adapters over the same wrapped item hash equally.
         /// </summary>
         public override int GetHashCode() { return OII.GetHashCode(); }
-        public override void FillOrder(StrategyTrade.Interfaces.OrderPriceType opt, double price, char mktOrderFlg)
+        public override void FillOrder(global::StrategyTrade.Interfaces.OrderPriceType opt, double price, char mktOrderFlg)
         {
             // Any price type other than the two mapped below is sent as a limit order.
             Trade.OrderPriceType ot = Trade.OrderPriceType.LimitOrder;
             switch (opt)
             {
-                case StrategyTrade.Interfaces.OrderPriceType.LimitOrder:
+                case global::StrategyTrade.Interfaces.OrderPriceType.LimitOrder:
                     ot = Trade.OrderPriceType.LimitOrder;
                     break;
-                case StrategyTrade.Interfaces.OrderPriceType.MarketOrder:
+                case global::StrategyTrade.Interfaces.OrderPriceType.MarketOrder:
                     ot = Trade.OrderPriceType.MarketOrder;
                     break;
             }
