@@ -105,7 +105,7 @@ namespace Cubic.Tests.StrategyTrade
             strategy.SetDataContext(Closes(10, 12));
             strategy.ScriptText = @"function void OnTick()
 {
-    if (CLOSE > 11) { Buy(CLOSE, 2); }
+    if (CLOSE > 11) { Buy(CLOSE, 2); Abort(false); }
 }";
             Assert.True(strategy.CompileScript(), strategy.CompileErrorInfo);
             strategy.Initialize();
@@ -115,6 +115,7 @@ namespace Cubic.Tests.StrategyTrade
             Assert.Empty(orders.Sent);
             strategy.OnTick(1, false, "600000");
             Assert.Equal(new[] { "1 600000 B 2 LimitOrder 12" }, orders.Sent);
+            Assert.Equal(StrategyState.Prepared, strategy.StrategyState);
         }
 
         [Fact]
