@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.Remoting.Activation;
 using System.Runtime.Remoting.Contexts;
 using System.Threading;
+using Log4cb;
 
 namespace Formula
 {
@@ -48,6 +49,17 @@ namespace Formula
         {
             get { return _Quotation ?? (Parent == null ? null : Parent.Quotation); }
             set { _Quotation = value; }
+        }
+
+        static readonly ILog4cbHelper DefaultLogHelper = new Log4cbHelper("Formula", null);
+        ILog4cbHelper _LogHelper;
+        /// <summary>
+        /// The log of this context, else of its parent, else the formula engine's own.
+        /// </summary>
+        public ILog4cbHelper LogHelper
+        {
+            get { return _LogHelper ?? (Parent == null ? DefaultLogHelper : Parent.LogHelper); }
+            set { _LogHelper = value; }
         }
 
         /// <summary>

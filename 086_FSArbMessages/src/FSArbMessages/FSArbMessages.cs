@@ -51,7 +51,7 @@ namespace FSArbMessages
 
         private void InitFields()
         {
-
+            RegisterDeclaredFields();
         }
 
         /// <summary>

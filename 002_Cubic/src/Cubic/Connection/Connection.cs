@@ -2,14 +2,11 @@ using System;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
-using log4cb;
 using System.Runtime.InteropServices;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Security;
 using QuadeRia.Common;
-using RWDeveloperManager;
-using OSUtility;
 namespace Cubic.Connection
 {
     enum ProtocolType : byte
@@ -79,7 +76,12 @@ namespace Cubic.Connection
         /// <summary>
         /// 心跳timeout
         /// </summary>
-        HeartBeatTimeout
+        HeartBeatTimeout,
+
+        /// <summary>
+        /// 被代理服务器断开
+        /// </summary>
+        OpenByProxyServer
     }
 
     /// <summary>
@@ -88,13 +90,14 @@ namespace Cubic.Connection
     public enum Timeout
     {
         /// <summary>
-        /// Each step is a multiple of 10000: Short 10000, Long 20000, PrettyLong 60000, TwoMinLong
-        /// 120000. None is zero.
+        /// Each step is a multiple of 10000: Short 10000, Long 20000, PrettyLong 60000, Seconds100
+        /// 100000, TwoMinLong 120000. None is zero.
         /// </summary>
         None  = 0,
         Short = 1 * 10000,
         Long = 2 * 10000,
         PrettyLong = 6 * 10000,
+        Seconds100 = 10 * 10000,
         TwoMinLong = 12 * 10000,
     }
 
