@@ -49,7 +49,15 @@ namespace Cubic.Quotation
         /// <summary>
         /// 清算
         /// </summary>
-        Cleared = 1
+        Cleared = 1,
+        /// <summary>
+        /// 开市
+        /// </summary>
+        Open,
+        /// <summary>
+        /// 未开市
+        /// </summary>
+        NotOpen
     }
 
     /// <summary>
@@ -63,6 +71,14 @@ namespace Cubic.Quotation
         Future = 2,
         IGroup = 3,
         Option = 4,
+        /// <summary>
+        /// 场外(柜台)产品
+        /// </summary>
+        OTC = 5,
+        /// <summary>
+        /// 非标准商品(现货)
+        /// </summary>
+        NonStandardCommodity = 6,
     }
 
     /// <summary>
@@ -699,5 +715,25 @@ namespace Cubic.Quotation
         /// 委比=(委买总量-委卖总量)/（委买总量+委卖总量）?100%
         /// </summary>
         VolumeRate,
+        /// <summary>
+        /// 隐含卖价
+        /// </summary>
+        AskImpliedPrice,
+        /// <summary>
+        /// 隐含卖量
+        /// </summary>
+        AskImpliedVolume,
+        /// <summary>
+        /// 隐含买价
+        /// </summary>
+        BidImpliedPrice,
+        /// <summary>
+        /// 隐含买量
+        /// </summary>
+        BidImpliedVolume,
+        /// <summary>
+        /// 历史波动率
+        /// </summary>
+        HistoryVolatilityRate,
     }
 }

@@ -2,48 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Quotation;
+using QuadeRia.Common;
 using Cubic.Account;
 using Cubic.GlobalInfo;
-using Cubic.TradeCenter;
-using Cubic.OrderBusiness;
 using QuadeRia.Common.Utils;
 using Cubic.Account.Position;
-using Cubic.TradeCenter.Order;
-using Cubic.MessageQueue;
 using Cubic.Connection;
 using Cubic.Trade.ViewInterface;
 
 namespace Cubic.Trade.BaseBusiness.FastOrder
 {
-    #region 价格触发时触发的事件参数类
-    /// <summary>
-    /// 核按钮触发时触发的事件参数类
-    /// </summary>
-    public class OnTouchedOrderDeleteEventArgs : EventArgs
-    {
-        /// <summary>
-        /// 触发该事件类型
-        /// </summary>
-        public NorraBex.BuySell BSType;
-
-        /// <summary>
-        /// 触发该事件价格
-        /// </summary>
-        public ExDouble TouchPrice;
-
-        /// <summary>
-        /// 构造函数
-        /// </summary>
-        /// <param name="bs"></param>
-        /// <param name="price"></param>
-        public OnTouchedOrderDeleteEventArgs(NorraBex.BuySell bs, ExDouble price)
-        {
-            BSType = bs;
-            TouchPrice = price;
-        }
-    }
-    #endregion
-
     #region 触发价格类
     /// <summary>
     /// 触发价格类
@@ -708,7 +676,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                                 long lastqty = newinput.Any() ? newinput.Sum(x => x.OrderQty) : 0;
                                                 OrderItem newitem = CopyItem(item);
                                                 newitem.OrderQty = item.OrderQty - i > tempqty ? tempqty : item.OrderQty - i;
-                                                if (temsymbol.SymbolType == SymbolType.EquitySecurity)
+                                                if (temsymbol.SymbolType == SymbolType.Stock)
                                                 {
                                                     // For equities, sell pieces are trimmed so the batch
                                                     // total never exceeds the usable position. Once the
@@ -728,7 +696,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                         else
                                         {
                                             OrderItem newitem = CopyItem(item);
-                                            if (temsymbol.SymbolType == SymbolType.EquitySecurity)
+                                            if (temsymbol.SymbolType == SymbolType.Stock)
                                             {
                                                 if (newitem.OrderQty > usableqty)
                                                 {
@@ -738,7 +706,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                             // Only equities with TradeType "A0" get the odd-lot
                                             // sell adjustment, applied against the usable quantity
                                             // and the lot size.
-                                            if (temsymbol.SymbolType == SymbolType.EquitySecurity && temsymbol.TradeType == "A0")
+                                            if (temsymbol.SymbolType == SymbolType.Stock && temsymbol.TradeType == "A0")
                                             {
                                                 // The lot size comes from the managed Symbol, not
                                                 // from temsymbol, so this assumes the item is for
@@ -818,7 +786,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                                 long lastqty = newinput.Any() ? newinput.Sum(x => x.OrderQty) : 0;
                                                 OrderItem newitem = CopyItem(item);
                                                 newitem.OrderQty = tempqty;
-                                                if (temsymbol.SymbolType == SymbolType.EquitySecurity)
+                                                if (temsymbol.SymbolType == SymbolType.Stock)
                                                 {
                                                     if (lastqty + newitem.OrderQty > usableqty)
                                                     {
@@ -834,7 +802,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                                         else
                                         {
                                             OrderItem newitem = CopyItem(item);
-                                            if (temsymbol.SymbolType == SymbolType.EquitySecurity && temsymbol.TradeType == "A0")
+                                            if (temsymbol.SymbolType == SymbolType.Stock && temsymbol.TradeType == "A0")
                                             {
                                                 newitem.OrderQty = OrderQtyHelper.AdjustSellOrderQty(newitem.OrderQty, usableqty, Symbol.LowBuyQtyLimit);
                                             }
@@ -862,7 +830,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
         private long GetUsableQty(OrderItem item, SymbolBase symbol, AccountInfo acct)
         {
             long usablequty = 0;
-            if (symbol.SymbolType == SymbolType.FutureSecurity)
+            if (symbol.SymbolType == SymbolType.Future)
             {
                 // A missing hedge flag defaults to speculation when looking up the registration
                 // and the position.
@@ -874,7 +842,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     usablequty = GetFutureUsableQtyByOCFlag(item, futurerecord);
                 }
             }
-            else if (symbol.SymbolType == SymbolType.EquitySecurity)
+            else if (symbol.SymbolType == SymbolType.Stock)
             {
                 // Equity positions are matched by exchange plus code. No match means a usable
                 // quantity of 0.
@@ -884,7 +852,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     usablequty = record.UsableQty;
                 }
             }
-            else if (symbol.SymbolType == SymbolType.OptionContractCombine)
+            else if (symbol.SymbolType == SymbolType.IGroup)
             {
                 F_HedgeFlag tempHedgeFlag = item.HedgeFlag == null ? F_HedgeFlag.SPEC : item.HedgeFlag;
                 OBSPositionRecord optionRecord = null;
@@ -963,7 +931,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
         private int GetAutoSplitQty(char bstype, bool ismktorder)
         {
             long qty = 0;
-            if (Symbol.SymbolType == SymbolType.EquitySecurity)
+            if (Symbol.SymbolType == SymbolType.Stock)
             {
                 long lowqty = Symbol.LowBuyQtyLimit;
                 if (lowqty > 0)
@@ -989,7 +957,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.FutureSecurity)
+            else if (Symbol.SymbolType == SymbolType.Future)
             {
                 int lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1012,7 +980,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.OptionContractCombine)
+            else if (Symbol.SymbolType == SymbolType.IGroup)
             {
                 int lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1050,7 +1018,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
         {
             long minqty = 0;
             long lowqty = 0;
-            if (Symbol.SymbolType == SymbolType.EquitySecurity)
+            if (Symbol.SymbolType == SymbolType.Stock)
             {
                 lowqty = Symbol.LowBuyQtyLimit;
                 if (lowqty > 0)
@@ -1072,7 +1040,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.FutureSecurity)
+            else if (Symbol.SymbolType == SymbolType.Future)
             {
                 lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1091,7 +1059,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     }
                 }
             }
-            else if (Symbol.SymbolType == SymbolType.OptionContractCombine)
+            else if (Symbol.SymbolType == SymbolType.IGroup)
             {
                 lowqty = ismktorder ? Symbol.MinMarketOrderQty : Symbol.MinLimitOrderQty;
                 if (lowqty > 0)
@@ -1556,7 +1524,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                     TradeCenter.TraCenter.Order(input, (Timeout)10000);
                     return result;
                 }
-                else if (result == ConfirmResult.SentButNotDelete)
+                else if (result == ConfirmResult.SentNotDelete)
                 {
                     TradeCenter.TraCenter.Order(input, (Timeout)10000);
                     return result;
