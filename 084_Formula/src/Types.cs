@@ -41,6 +41,10 @@ namespace Formula
         Quarter,
         //年度
         Year,
+        //10分K线
+        Minute10,
+        //3日K线
+        Day3,
     }
 
   
@@ -75,7 +79,9 @@ namespace Formula
     public enum MarketStatus : byte
     {
         Closed = 0,  //闭市
-        Cleared = 1  //清盘(闭市清算)
+        Cleared = 1, //清盘(闭市清算)
+        Open,        //开市
+        NotOpen,     //未开市
     }
 
 }

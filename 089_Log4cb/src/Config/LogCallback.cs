@@ -1,3 +1,5 @@
+using QuadeRia.Common.Utils;
+
 namespace Log4cb.Config
 {
     /// <summary>
