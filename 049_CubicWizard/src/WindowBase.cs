@@ -310,6 +310,9 @@ namespace Cubic.Wizard
             }
             gw.UnloadedControls.Clear();
             this.Dispose();
+            // Released from the closed window, so that a window kept alive (AutoDisposed false)
+            // can be shown again in a new one.
+            gw.Content = null;
         }
         #endregion
 
