@@ -1,7 +1,7 @@
+using QuadeRia.Common.Core;
 using Cubic.Account;
 using Cubic.Quotation;
 using QuadeRia.Common;
-using QuadeRia.Common.Core;
 using System;
 
 namespace Cubic.Trade.Helpers
