@@ -98,7 +98,7 @@ namespace Cubic.Business
                 if (stockorder.IsSuccess)
                 {
                     //隔夜委托
-                    if (input.OrderMode == OrderMode.Normal)
+                    if (input.OrderMode == (int)OrderMode.Normal)
                     {
                         if (input != null && input.OrderList.Count() > 0)
                         {
@@ -329,17 +329,16 @@ namespace Cubic.Business
         public ConfirmResult TradeConfirmation(OrderInput input)
         {
             // With confirmation off, or no config loaded, the order goes ahead without a dialog.
-            // Both results keep the fast-order variants so the caller can tell this path apart.
             if (config != null && config.IsGeneralTradingDelegationConfirm)
             {
                 ConfirmStockOrder win = new ConfirmStockOrder();
                 win.Input = input;
                 win.ShowDialog(Content);
                 if (win.IsSuccess)
-                    return ConfirmResult.OkWithFastOrder;
-                return ConfirmResult.CancelWithFastOrder;
+                    return ConfirmResult.SentOrder;
+                return ConfirmResult.Cancel;
             }
-            return ConfirmResult.OkWithFastOrder;
+            return ConfirmResult.SentOrder;
         }
     }
 }
