@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Cubic.Business;
-using Cubic.Utils;
 using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using Cubic.Quotation;
@@ -100,7 +99,7 @@ namespace Cubic.CommonComponents
 			StockList.Clear();
 			// The query runs lazily during the loop below, once per selection, over every known
 			// symbol.
-			var list = BusinessCenter.QuotationCenter.AllSymbols.Where(x => x.SymbolType == SymbolType_EM.ST_STOCK
+			var list = BusinessCenter.QuotationCenter.AllSymbols.Where(x => x.SymbolType == SymbolType_EM.Stock
 						  && x.Type == SymbolType
 						  && (tradetype == null || tradetype.Contains(x.TradeType)));
 			foreach (var symbol in list)
