@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using Cubic.Quotation;
 using Cubic.Business;
 using Cubic.Connection;
-using QuadeRia.Common.Contracts;
 using QuadeRia.Common.Commands;
 using Cubic.CommonComponents;
 

@@ -16,7 +16,6 @@ using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
 using Cubic.Business;
-using QuadeRia.Common.Windows;
 using Cubic.Quotation;
 using Cubic.Wizard;
 using Cubic.Config;

@@ -6,7 +6,6 @@ using QuadeRia.Common;
 using Cubic.Quotation;
 using Cubic.Wizard;
 using System.Collections.ObjectModel;
-using QuadeRia.Common.UIThreadInvoker;
 using QuadeRia.Common.Helpers;
 using System.Linq;
 

@@ -12,8 +12,6 @@ using QuadeRia.Common.Helpers;
 using System.Collections.ObjectModel;
 using QuadeRia.Common.Commands;
 using Cubic.Business;
-using QuadeRia.Controls.Misc.Controls;
-using Messages;
 
 namespace Cubic.QuotationComponents
 {

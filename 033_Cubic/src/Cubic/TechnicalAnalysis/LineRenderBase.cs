@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using Formula;
-using Formula.Helper;
 
 namespace Cubic.TechnicalAnalysis
 {

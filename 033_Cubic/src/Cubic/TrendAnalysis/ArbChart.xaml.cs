@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using Cubic.Wizard;
 using Cubic.Quotation;
-using Cubic.Formula;
 using System.Windows.Media.Animation;
 
 namespace Cubic.TrendAnalysis

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Cubic.Wizard;
-using Cubic.Bll;
 using Cubic.Quotation;
 using Cubic.Quotation.ChartBase;
 using Cubic.Business;
@@ -15,7 +14,6 @@ using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
 using Cubic.Quotation.QuotationCenter;
 using Cubic.QuotationComponents;
-using Cubic.QuotationComponents.QuotationPageMenu;
 
 namespace Cubic.TrendAnalysis
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Cubic.Wizard;
-using DataCommon = Cubic.Account.DataCommon;
 
 namespace Cubic.TrendAnalysis
 {

@@ -9,7 +9,6 @@ using Cubic.Wizard;
 using System.Windows.Controls;
 using Cubic.CommonComponents;
 using QuadeRia.Common.Utils;
-using Cubic.TechnicalAnalysis.Configuration;
 using Cubic.TechnicalAnalysis.Graph;
 
 namespace Cubic.TechnicalAnalysis.Graph

@@ -1,7 +1,5 @@
 using System.Windows;
 using Cubic.Quotation;
-using Cubic.Quotation.KLine;
-using Quotation.KLine;
 
 
 
