@@ -5,6 +5,7 @@ using Protocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SortDirection = System.ComponentModel.ListSortDirection;
 namespace Cubic.QuotationComponents
 {
     internal class DataService : IDataService

@@ -101,5 +101,9 @@ namespace Cubic.QuotationComponents
         /// 交易所+代码，排序时特别使用
         /// </summary>
         ExchIDStkID,
+        /// <summary>
+        /// 不排序（本地查询）
+        /// </summary>
+        None = -1,
     }
 }
