@@ -68,31 +68,31 @@ namespace Cubic.QuotationComponents
 		#region private Field
 		private static SymbolField[] SubscribeFields =
 		{
-			SymbolField.CLOSE,
-			SymbolField.MARKET_STATUS,
-			SymbolField.STATUS,
-			SymbolField.DATE,
-			SymbolField.INIT_DATE,
-			SymbolField.BUY_PRICE1,
-			SymbolField.BUY_PRICE2,
-			SymbolField.BUY_PRICE3,
-			SymbolField.BUY_PRICE4,
-			SymbolField.BUY_PRICE5,
-			SymbolField.BUY_VOLUME1,
-			SymbolField.BUY_VOLUME2,
-			SymbolField.BUY_VOLUME3,
-			SymbolField.BUY_VOLUME4,
-			SymbolField.BUY_VOLUME5,
-			SymbolField.SELL_PRICE1,
-			SymbolField.SELL_PRICE2,
-			SymbolField.SELL_PRICE3,
-			SymbolField.SELL_PRICE4,
-			SymbolField.SELL_PRICE5,
-			SymbolField.SELL_VOLUME1,
-			SymbolField.SELL_VOLUME2,
-			SymbolField.SELL_VOLUME3,
-			SymbolField.SELL_VOLUME4,
-			SymbolField.SELL_VOLUME5,
+			SymbolField.ClosePrice,
+			SymbolField.TradingPhaseStatus,
+			SymbolField.TradeStatus,
+			SymbolField.AccountDate,
+			SymbolField.AccountDate,
+			SymbolField.BuyPrice1,
+			SymbolField.BuyPrice2,
+			SymbolField.BuyPrice3,
+			SymbolField.BuyPrice4,
+			SymbolField.BuyPrice5,
+			SymbolField.BuyQty1,
+			SymbolField.BuyQty2,
+			SymbolField.BuyQty3,
+			SymbolField.BuyQty4,
+			SymbolField.BuyQty5,
+			SymbolField.SellPrice1,
+			SymbolField.SellPrice2,
+			SymbolField.SellPrice3,
+			SymbolField.SellPrice4,
+			SymbolField.SellPrice5,
+			SymbolField.SellQty1,
+			SymbolField.SellQty2,
+			SymbolField.SellQty3,
+			SymbolField.SellQty4,
+			SymbolField.SellQty5,
 		};
 
 
@@ -159,7 +159,7 @@ namespace Cubic.QuotationComponents
 			{
 				// Only the opening auction of the displayed contract's own market resizes the
 				// panels; other markets and other statuses leave the current sizes untouched.
-				if(Symbol != null && Symbol.Market == e.Market && e.Market.Status == MarketStatus.OpenAuction)
+				if(Symbol != null && Symbol.Market == e.Market && e.Market.Status == MarketStatus.Open)
 				{
 						// All four panels default to a weight of 0*, so until the first opening
 						// auction they take no space; setting each to 1* shares the space equally.

@@ -48,7 +48,7 @@ namespace Cubic.QuotationComponents
         /// Every subscription from this panel requests exactly these fields, for the option and for
         /// its underlying alike.
         /// </summary>
-        private static readonly SymbolField[] SubscribeFields = new SymbolField[] { SymbolField.最新价, SymbolField.昨收价, SymbolField.昨持仓量, SymbolField.今开盘, SymbolField.涨跌, SymbolField.涨跌幅, SymbolField.成交量, SymbolField.持仓量, SymbolField.现量, SymbolField.档位价, SymbolField.档位量 };
+        private static readonly SymbolField[] SubscribeFields = new SymbolField[] { SymbolField.KnockPrice, SymbolField.ClosePrice, SymbolField.PreOpenPosition, SymbolField.OpenPrice, SymbolField.Diff, SymbolField.DiffRate, SymbolField.TotalKnockQty, SymbolField.OpenPosition, SymbolField.KnockQty, SymbolField.BuyPrice1, SymbolField.BuyQty1 };
         private SubscribeProxy SP = new SubscribeProxy(SubscribeFields);
 
         public OptionComponent()

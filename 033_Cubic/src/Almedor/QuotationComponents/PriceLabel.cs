@@ -1,5 +1,3 @@
-using BLToolkit.EditableObjects;
-using BLToolkit.Mapping;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
@@ -210,15 +208,15 @@ namespace Cubic.QuotationComponents
             // such as "SellPrice1" gives S.
             if (PricePath == "KnockPrice")
             {
-                BSArea = Cubic.Business.BSArea.TB;
+                BSArea = Cubic.Business.BSArea.KnockArea;
             }
             else if (PricePath.StartsWith("BuyPrice"))
             {
-                BSArea = Cubic.Business.BSArea.B;
+                BSArea = Cubic.Business.BSArea.BuyArea;
             }
             else
             {
-                BSArea = Cubic.Business.BSArea.S;
+                BSArea = Cubic.Business.BSArea.SellArea;
             }
         }
 
@@ -226,15 +224,15 @@ namespace Cubic.QuotationComponents
         {
             if (MyConfig != null)
             {
-                if (BSArea == BSArea.B)
+                if (BSArea == BSArea.BuyArea)
                 {
                     ThemeHelper.SetBSFlag(this, MyConfig.BuyAreaCategory.ToString());
                 }
-                else if (BSArea == BSArea.S)
+                else if (BSArea == BSArea.SellArea)
                 {
                     ThemeHelper.SetBSFlag(this, MyConfig.SellAreaCategory.ToString());
                 }
-                else if (BSArea == BSArea.TB)
+                else if (BSArea == BSArea.KnockArea)
                 {
                     ThemeHelper.SetBSFlag(this, MyConfig.KnockAreaCategory.ToString());
                 }

@@ -1,5 +1,3 @@
-using BLToolkit.EditableObjects;
-using BLToolkit.Mapping;
 using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
@@ -10,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
 using Windows = System.Windows;
+using TabControl = System.Windows.Controls.TabControl;
 using System.Windows.Interop;
 using Cubic.Business;
 using Cubic.CommonComponents;

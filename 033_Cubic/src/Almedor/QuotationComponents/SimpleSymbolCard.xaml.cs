@@ -43,7 +43,7 @@ namespace Cubic.QuotationComponents
         private SubscribeProxy SP = new SubscribeProxy(SubscribeFields);
 
         private static SymbolField[] SubscribeFields = new SymbolField[] { 
-            SymbolField.FCLOSE, SymbolField.Name, SymbolField.PriceRate
+            SymbolField.ClosePrice, SymbolField.Name, SymbolField.DiffRate
         };
 
         public SimpleSymbolCard()
@@ -93,7 +93,7 @@ namespace Cubic.QuotationComponents
             if (name == "SymbolID" && value != null)
             {
                 SymbolBase sb = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
-                if (sb != null && sb.SymbolType != SymbolType.MarketCode) { return; }
+                if (sb != null && sb.SymbolType != SymbolType.Stock) { return; }
             }
             base.OnTrigger(source, name, value);
         }

@@ -46,51 +46,51 @@ namespace Cubic.QuotationComponents
         /// </summary>
         private static SymbolField[] SubscribeFields = new SymbolField[] 
     { 
-        SymbolField.Close, 
-        SymbolField.RestStatus,
-        SymbolField.SymbolStatus, 
-        SymbolField.LastPrice,
-        SymbolField.Total_Volume,
-        SymbolField.Buy1,
-        SymbolField.Buy2,
-        SymbolField.Buy3,
-        SymbolField.Buy4,
-        SymbolField.Buy5,
-        SymbolField.Buy6,
-        SymbolField.Buy7,
-        SymbolField.Buy8,
-        SymbolField.Buy9,
-        SymbolField.Buy10,
-        SymbolField.Sell1,
-        SymbolField.Sell2,
-        SymbolField.Sell3,
-        SymbolField.Sell4,
-        SymbolField.Sell5,
-        SymbolField.Sell6,
-        SymbolField.Sell7,
-        SymbolField.Sell8,
-        SymbolField.Sell9,
-        SymbolField.Sell10,
-        SymbolField.BuyVolume1,
-        SymbolField.BuyVolume2,
-        SymbolField.BuyVolume3,
-        SymbolField.BuyVolume4,
-        SymbolField.BuyVolume5,
-        SymbolField.BuyVolume6,
-        SymbolField.BuyVolume7,
-        SymbolField.BuyVolume8,
-        SymbolField.BuyVolume9,
-        SymbolField.BuyVolume10,
-        SymbolField.SellVolume1,
-        SymbolField.SellVolume2,
-        SymbolField.SellVolume3,
-        SymbolField.SellVolume4,
-        SymbolField.SellVolume5,
-        SymbolField.SellVolume6,
-        SymbolField.SellVolume7,
-        SymbolField.SellVolume8,
-        SymbolField.SellVolume9,
-        SymbolField.SellVolume10
+        SymbolField.ClosePrice, 
+        SymbolField.SuspendedFlag,
+        SymbolField.TradeStatus, 
+        SymbolField.KnockPrice,
+        SymbolField.TotalKnockQty,
+        SymbolField.BuyPrice1,
+        SymbolField.BuyPrice2,
+        SymbolField.BuyPrice3,
+        SymbolField.BuyPrice4,
+        SymbolField.BuyPrice5,
+        SymbolField.BuyPrice6,
+        SymbolField.BuyPrice7,
+        SymbolField.BuyPrice8,
+        SymbolField.BuyPrice9,
+        SymbolField.BuyPrice10,
+        SymbolField.SellPrice1,
+        SymbolField.SellPrice2,
+        SymbolField.SellPrice3,
+        SymbolField.SellPrice4,
+        SymbolField.SellPrice5,
+        SymbolField.SellPrice6,
+        SymbolField.SellPrice7,
+        SymbolField.SellPrice8,
+        SymbolField.SellPrice9,
+        SymbolField.SellPrice10,
+        SymbolField.BuyQty1,
+        SymbolField.BuyQty2,
+        SymbolField.BuyQty3,
+        SymbolField.BuyQty4,
+        SymbolField.BuyQty5,
+        SymbolField.BuyQty6,
+        SymbolField.BuyQty7,
+        SymbolField.BuyQty8,
+        SymbolField.BuyQty9,
+        SymbolField.BuyQty10,
+        SymbolField.SellQty1,
+        SymbolField.SellQty2,
+        SymbolField.SellQty3,
+        SymbolField.SellQty4,
+        SymbolField.SellQty5,
+        SymbolField.SellQty6,
+        SymbolField.SellQty7,
+        SymbolField.SellQty8,
+        SymbolField.SellQty9,
+        SymbolField.SellQty10
     };
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Cubic.QuotationComponents
                 // the ratio is computed once the subscription starts, not only on live ticks.
                 SP.Init = SP_Update;
                 SP.SimulateUpdate = SP_Update;
-                SP.SubscribeAsync(Symbol, null);
+                SP.SubscribeAsync(Symbol);
             }
         }
 
@@ -163,7 +163,7 @@ namespace Cubic.QuotationComponents
                 // stops trading, the ratio goes back to an even split.
                 if (Symbol != null && Symbol.Market == e.Market)
                 {
-                    if (e.Market.Status == MarketStatus.NoTrading)
+                    if (e.Market.Status == MarketStatus.Closed)
                     {
                         WidthRate = new GridLength(1, GridUnitType.Star);
                     }
@@ -183,7 +183,7 @@ namespace Cubic.QuotationComponents
                         // Linked panels receive only ordinary instruments; an index or other
                         // non-normal symbol ends the trigger here, before the base class passes it
                         // on. Null values and unknown ids still pass.
-                        if (symb != null && symb.SymbolType != SymbolType.Normal)
+                        if (symb != null && symb.SymbolType != SymbolType.Stock)
                         {
                             return;
                         }
@@ -262,7 +262,7 @@ namespace Cubic.QuotationComponents
                 {
                     if (Symbol != null)
                     {
-                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Buy, this);
+                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.BuyArea, this);
                     }
                 });
                 return cmd;
@@ -277,7 +277,7 @@ namespace Cubic.QuotationComponents
                 {
                     if (Symbol != null)
                     {
-                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Sell, this);
+                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.SellArea, this);
                     }
                 });
                 return cmd;
@@ -292,7 +292,7 @@ namespace Cubic.QuotationComponents
                 {
                     if (Symbol != null)
                     {
-                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Knock, this);
+                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.KnockArea, this);
                     }
                 });
                 return cmd;

@@ -91,15 +91,15 @@ namespace Cubic.QuotationComponents
         /// </summary>
         static SymbolField[] SubscribeFields =new SymbolField[]
         {
-            SymbolField.PreClosePrice,
-            SymbolField.CurPrice,
+            SymbolField.ClosePrice,
+            SymbolField.KnockPrice,
             SymbolField.OpenPrice,
-            SymbolField.HighestPrice,
-            SymbolField.LowestPrice,
-            SymbolField.Volume,
-            SymbolField.PriceChange,
-            SymbolField.PriceChangePercent,
-            SymbolField.Amount,
+            SymbolField.HighPrice,
+            SymbolField.LowPrice,
+            SymbolField.TotalKnockQty,
+            SymbolField.Diff,
+            SymbolField.DiffRate,
+            SymbolField.TotalKnockAmt,
         };
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace Cubic.QuotationComponents
                 // tied to at most one symbol, so updates for a previously shown security stop
                 // arriving.
                 this.SP.UnSubscribeAll();
-                this.SP.SubscribeAsync(Symbol, null);
+                this.SP.SubscribeAsync(Symbol);
             }
             // An unknown or empty ID clears both the subscription and Symbol, so the panel never
             // keeps showing quotes for the last valid security.

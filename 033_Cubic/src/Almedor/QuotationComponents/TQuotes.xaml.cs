@@ -184,17 +184,17 @@ namespace Cubic.QuotationComponents
 
         private SubscribeProxy _underlyingSubscribeProxy = new SubscribeProxy(new[]
                                                                 {
-                                                                        SymbolField.ClientQuotation.ClosePrice,
-                                                                        SymbolField.ClientQuotation.SellPrice1,
-                                                                        SymbolField.ClientQuotation.BuyPrice1,
-                                                                        SymbolField.ClientQuotation.NewPrice
+                                                                        SymbolField.ClosePrice,
+                                                                        SymbolField.SellPrice1,
+                                                                        SymbolField.BuyPrice1,
+                                                                        SymbolField.KnockPrice
                                                                 });
         private SubscribeProxy _optionsSubscribeProxy = new SubscribeProxy(new[]
                                                                 {
-                                                                        SymbolField.ClientQuotation.ClosePrice,
-                                                                        SymbolField.ClientQuotation.SellPrice1,
-                                                                        SymbolField.ClientQuotation.BuyPrice1,
-                                                                        SymbolField.ClientQuotation.NewPrice
+                                                                        SymbolField.ClosePrice,
+                                                                        SymbolField.SellPrice1,
+                                                                        SymbolField.BuyPrice1,
+                                                                        SymbolField.KnockPrice
                                                                 });
 
         #endregion
@@ -629,7 +629,7 @@ namespace Cubic.QuotationComponents
                                 // The Knock, Buy and Sell commands differ only in the symbol side
                                 // and the BSArea passed. The Knock commands use BSArea.B, Buy uses
                                 // A and Sell uses S. cc is the price bound from the clicked cell.
-                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.B, this);
+                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.BuyArea, this);
                             }
                         });
             }
@@ -657,7 +657,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.PutSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.B, this);
+                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.BuyArea, this);
                             }
                         });
             }
@@ -686,7 +686,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.CallSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.A, this);
+                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }
@@ -714,7 +714,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.CallSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.S, this);
+                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }
@@ -744,7 +744,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.PutSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.A, this);
+                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }
@@ -772,7 +772,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.PutSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.S, this);
+                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }

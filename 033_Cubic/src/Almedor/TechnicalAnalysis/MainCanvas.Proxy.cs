@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Cubic.Quotation;
 using System.Windows.Media;
 using QuadeRia.Common.Utils;
-using Cubic.Quotation.Cachers;
 using System.Collections.Generic;
 using System.Linq;
 

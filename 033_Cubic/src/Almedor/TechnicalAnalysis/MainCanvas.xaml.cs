@@ -9,7 +9,6 @@ using System.Windows.Media;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
 using Cubic.Quotation;
-using Cubic.Quotation.Cachers;
 using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 using Formula;

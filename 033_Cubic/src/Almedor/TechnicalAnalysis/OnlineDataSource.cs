@@ -193,7 +193,7 @@ namespace Cubic.TechnicalAnalysis
             // Open, high, low, close and the average price are adjusted with the same type, time
             // and dividend list. Volume, amount, open position and settlement price are copied as
             // they are.
-            if (ExType != ExdividendType.不复权)
+            if (ExType != ExdividendType.Dividend)
             {
                 low = Formula.Functions.ExdividendHelper.CalculateExdividend(ExType, low, item.OccurTime, ExdividendInfos);
                 open = Formula.Functions.ExdividendHelper.CalculateExdividend(ExType, open, item.OccurTime, ExdividendInfos);

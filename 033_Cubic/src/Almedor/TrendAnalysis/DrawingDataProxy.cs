@@ -73,9 +73,9 @@ namespace Cubic.TrendAnalysis
                 double num = 0.0;
                 if (this.Symbol != null)
                 {
-                    if (this.Symbol.SymbolType == SymbolType.Fund)
+                    if (this.Symbol.SymbolType == SymbolType.Stock)
                     {
-                        this.DisplaySymbolType = SymbolType.Fund;
+                        this.DisplaySymbolType = SymbolType.Stock;
                     }
                     else
                     {

@@ -133,13 +133,13 @@ namespace Cubic.TrendAnalysis
                 this.IndexVisiblity = System.Windows.Visibility.Visible;
                 this.FutureVisiblity = System.Windows.Visibility.Collapsed;
             }
-            else if (symbol.SymbolType == SymbolType.Fund)
+            else if (symbol.SymbolType == SymbolType.Stock)
             {
                 this.StockVisiblity = System.Windows.Visibility.Visible;
                 this.IndexVisiblity = System.Windows.Visibility.Visible;
                 this.FutureVisiblity = System.Windows.Visibility.Collapsed;
             }
-            else if (symbol.SymbolType == SymbolType.Bond)
+            else if (symbol.SymbolType == SymbolType.Stock)
             {
                 this.StockVisiblity = System.Windows.Visibility.Visible;
                 this.IndexVisiblity = System.Windows.Visibility.Visible;

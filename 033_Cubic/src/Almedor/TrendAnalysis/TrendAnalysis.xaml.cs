@@ -10,7 +10,7 @@ using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
 using Cubic.Business;
 using Cubic.GlobalInfo;
-using Cubic.Quotation.ChartBase;
+using static Cubic.Quotation.ChartBase;
 using Cubic.Quotation;
 using Cubic.TrendAnalysis.Painter;
 using Cubic.Wizard;
@@ -194,7 +194,7 @@ namespace Cubic.TrendAnalysis
             if (symbol != null && Symbol != symbol)
             {
                 this.Symbol = symbol;
-                if (Symbol.SymbolType == SymbolType.Source)
+                if (Symbol.SymbolType == SymbolType.Future)
                     AnalysisVisibility = Visibility.Collapsed;
                 // The new symbol is loaded before the old overlays are removed, and the painter is
                 // chosen only after that.
@@ -264,7 +264,7 @@ namespace Cubic.TrendAnalysis
                 this.Painter = MyStockPainter;
             else if (Symbol.SymbolType == SymbolType.Index)
                 this.Painter = MyIndexPainter;
-            else if (Symbol.SymbolType == SymbolType.Future || Symbol.SymbolType == SymbolType.Source)
+            else if (Symbol.SymbolType == SymbolType.Future || Symbol.SymbolType == SymbolType.Future)
             {
 
                 // Futures and source symbols: exchange 'F' uses the futures painter, 'X' uses the

@@ -75,12 +75,12 @@ namespace Cubic.QuotationComponents
         /// </summary>
         static private SymbolField[] SubscribeFields = new SymbolField[]
 		{
-			SymbolField.Future_LastToSettRatio,
-			SymbolField.Future_LastToChangeRatio,
-			SymbolField.Future_Bid1State,
-			SymbolField.Future_Bid1OuterLot,
-			SymbolField.Future_Bid1InnerLot,
-            SymbolField.Future_totalVol
+			SymbolField.PreSettlementPrice,
+			SymbolField.DiffRate,
+			SymbolField.TradingPhaseStatus,
+			SymbolField.OuterVolume,
+			SymbolField.InnerVolume,
+            SymbolField.TotalKnockQty
 		};
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace Cubic.QuotationComponents
                 {
                     if (Symbol != null)
                     {
-                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Buy, this);
+                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.BuyArea, this);
                     }
                 });
             }
@@ -226,7 +226,7 @@ namespace Cubic.QuotationComponents
                 {
                     if (Symbol != null)
                     {
-                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Sell, this);
+                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.SellArea, this);
                     }
                 });
             }
@@ -244,7 +244,7 @@ namespace Cubic.QuotationComponents
                     if (Symbol != null)
                     {
                         // The open-position command always opens as a buy-open order.
-                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Buy_Open, this);
+                        OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.BuyArea, this);
                     }
                 });
             }
@@ -400,7 +400,7 @@ namespace Cubic.QuotationComponents
 
                     // Once the contract's market ends trading, the bar is reset to 1* against 0*
                     // so leftover volumes from the session are no longer shown.
-                    if (e.Market.Status == MarketStatus.EndTrading)
+                    if (e.Market.Status == MarketStatus.Closed)
                     {
                         WidthRate = new GridLength(1, GridUnitType.Star);
                         WidthRate1 = new GridLength(0, GridUnitType.Star);

@@ -143,7 +143,7 @@ namespace Cubic.QuotationComponents
             CommonDispatcher.Dispatcher.Invoke(new Action(() =>
                 {
                     // Clears only when the selected symbol's own market enters CloseReadyNetChg.
-                    if (Symbol != null && Symbol.Market == e.Market && e.Market.Status == MarketStatus.CloseReadyNetChg)
+                    if (Symbol != null && Symbol.Market == e.Market && e.Market.Status == MarketStatus.Closed)
                     {
                         SubPriceList.Clear();
                     }

@@ -614,7 +614,7 @@ namespace Cubic.QuotationComponents
                 #region 绘制头部数据
                 if (_Symbol != null)
                 {
-                    if (_Symbol.SymbolType == Cubic.Quotation.SymbolType.Future || (_Symbol.SymbolType == Cubic.Quotation.SymbolType.FuturesCombination && _Symbol.ExchID == 'F'))
+                    if (_Symbol.SymbolType == Cubic.Quotation.SymbolType.Future || (_Symbol.SymbolType == Cubic.Quotation.SymbolType.IGroup && _Symbol.ExchID == 'F'))
                     {
                         for (int i = 0; i < ColAreaCount; i++)
                         {
@@ -655,7 +655,7 @@ namespace Cubic.QuotationComponents
                 // Futures and exchange 'F' futures combinations use the seven-column layout with
                 // position change. Every other symbol uses the six-column layout, indexed through
                 // ColumnInfos[5].
-                if (_Symbol.SymbolType == Cubic.Quotation.SymbolType.Future || (_Symbol.SymbolType == Cubic.Quotation.SymbolType.FuturesCombination && _Symbol.ExchID == 'F'))//对仓差字段，我们只有当期货的时候才显示
+                if (_Symbol.SymbolType == Cubic.Quotation.SymbolType.Future || (_Symbol.SymbolType == Cubic.Quotation.SymbolType.IGroup && _Symbol.ExchID == 'F'))//对仓差字段，我们只有当期货的时候才显示
                 {
                     //期货没有昨收盘要拿昨结算价格
                     var pricePre = _Symbol.PreSettlementPrice;

@@ -42,29 +42,29 @@ namespace Cubic.QuotationComponents
         private static SymbolField[] SubscribeFields = new SymbolField[]{
                 SymbolField.InnerVolume,
                 SymbolField.OuterVolume,
-                SymbolField.Check,
-                SymbolField.Price,
-                SymbolField.High,
-                SymbolField.B1P,
-                SymbolField.B2P,
-                SymbolField.B3P,
-                SymbolField.B4P,
-                SymbolField.B5P,
-                SymbolField.B1V,
-                SymbolField.B2V,
-                SymbolField.B3V,
-                SymbolField.B4V,
-                SymbolField.B5V,
-                SymbolField.S1P,
-                SymbolField.S2P,
-                SymbolField.S3P,
-                SymbolField.S4P,
-                SymbolField.S5P,
-                SymbolField.S1V,
-                SymbolField.S2V,
-                SymbolField.S3V,
-                SymbolField.S4V,
-                SymbolField.S5V
+                SymbolField.TradeStatus,
+                SymbolField.KnockPrice,
+                SymbolField.HighPrice,
+                SymbolField.BuyPrice1,
+                SymbolField.BuyPrice2,
+                SymbolField.BuyPrice3,
+                SymbolField.BuyPrice4,
+                SymbolField.BuyPrice5,
+                SymbolField.BuyQty1,
+                SymbolField.BuyQty2,
+                SymbolField.BuyQty3,
+                SymbolField.BuyQty4,
+                SymbolField.BuyQty5,
+                SymbolField.SellPrice1,
+                SymbolField.SellPrice2,
+                SymbolField.SellPrice3,
+                SymbolField.SellPrice4,
+                SymbolField.SellPrice5,
+                SymbolField.SellQty1,
+                SymbolField.SellQty2,
+                SymbolField.SellQty3,
+                SymbolField.SellQty4,
+                SymbolField.SellQty5
             };
         
         #endregion
@@ -274,7 +274,7 @@ namespace Cubic.QuotationComponents
                 // bar is sized right after subscribing and not only on the next live tick.
                 SP.Init = SP_Update;
                 SP.SimulateUpdate = SP_Update;
-                SP.SubscribeAsync(Symbol, null);
+                SP.SubscribeAsync(Symbol);
             }
 
             //Symbol不存在取消订阅 
@@ -296,7 +296,7 @@ namespace Cubic.QuotationComponents
                 {
                     // On entering continuous trading the bar returns to 1*, so it does not show a
                     // ratio left over from the earlier session.
-                    if (e.Market.Status == MarketStatus.Contiuous)
+                    if (e.Market.Status == MarketStatus.Open)
                     {
                         this.WidthRate = new GridLength(1, GridUnitType.Star);
                     }
@@ -311,7 +311,7 @@ namespace Cubic.QuotationComponents
             {
                 var symbol = Business.BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
 
-                if (symbol != null && symbol.SymbolType != SymbolType.Normal)
+                if (symbol != null && symbol.SymbolType != SymbolType.Stock)
                 {
                     return;
                 }
@@ -389,7 +389,7 @@ namespace Cubic.QuotationComponents
                         else if (Symbol!=null)
                         {
                             // With no symbol loaded and price filling off, a click does nothing.
-                            OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Buy, this);
+                            OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.BuyArea, this);
                         }
                     }
                     );
@@ -417,7 +417,7 @@ namespace Cubic.QuotationComponents
                            }
                            else if (Symbol != null)
                            {
-                               OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.Sell, this);
+                               OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.SellArea, this);
                            }
 
                        });
@@ -445,7 +445,7 @@ namespace Cubic.QuotationComponents
                            }
                            else if (Symbol != null)
                            {
-                               OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.KnockIn, this);
+                               OrderWindow.Show(Symbol.ServerCode, cc, false, BSArea.KnockArea, this);
                            }
 
                        });

@@ -439,7 +439,7 @@ namespace Cubic.QuotationComponents
         {
             if (Symbol != null)
             {
-                if (Symbol.SymbolType == SymbolType.Futures)
+                if (Symbol.SymbolType == SymbolType.Future)
                 {
                     TemplateKey = "FuturesTemplate";
                 }
@@ -668,7 +668,7 @@ namespace Cubic.QuotationComponents
                     {
                         wb = Cubic.Wizard.WindowManager.WindowCreator.CreateWindowByKey(MenuDllRelation.Relation.MKTIndexDetail, SymbolId, false);
                     }
-                    else if (Symbol.SymbolType == SymbolType.Futures)
+                    else if (Symbol.SymbolType == SymbolType.Future)
                     {
                         wb = Cubic.Wizard.WindowManager.WindowCreator.CreateWindowByKey(MenuDllRelation.Relation.MKTFutureDetail, SymbolId, false);
                     }

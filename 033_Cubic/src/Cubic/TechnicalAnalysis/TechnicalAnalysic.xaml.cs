@@ -166,7 +166,7 @@ namespace Cubic.TechnicalAnalysis
                 var lineData = DataView[CursorXValue];
                 switch (Period)
                 {
-                    case Period.Minute1:
+                    case Period.Minute:
                     case Period.Minute5:
                     case Period.Minute10:
                     case Period.Minute15:
@@ -296,7 +296,7 @@ namespace Cubic.TechnicalAnalysis
 
         #region symbolID
         private Cubic.Quotation.SubscribeProxy Subscribe = new SubscribeProxy(SubscribeFields);
-        private static Cubic.Quotation.SymbolField[] SubscribeFields = new Cubic.Quotation.SymbolField[] { Cubic.Quotation.SymbolField.MsgFillPrice,
+        private static Cubic.Quotation.SymbolField[] SubscribeFields = new Cubic.Quotation.SymbolField[] { Cubic.Quotation.SymbolField.KnockPrice,
         Cubic.Quotation.SymbolField.ClosePrice };
 
         public static readonly DependencyProperty SymbolIDProperty =
@@ -448,7 +448,7 @@ MA4:MA(CLOSE,M4);
                 return;
             }
 
-            if (symbol.SymbolType == Cubic.Quotation.SymbolType.Basic && symbol is CNSSymbol &&
+            if (symbol.SymbolType == Cubic.Quotation.SymbolType.Stock && symbol is CNSSymbol &&
                 this.ExType != ExdividendType.Dividend)
             {
                 // The same ex-dividend rules as in RetrieveDataSource apply. They are rebuilt on
@@ -868,19 +868,19 @@ MA4:MA(CLOSE,M4);
             switch (this.Period)
             {
                 case Formula.Period.Second:
-                    parameter = new ChartParameter(ChartCategory.LogicTime, 1, 200);
+                    parameter = new ChartParameter(ChartCategory.Second, 1, 200);
                     break;
                 case Formula.Period.Second5:
-                    parameter = new ChartParameter(ChartCategory.LogicTime, 5, 200);
+                    parameter = new ChartParameter(ChartCategory.Second, 5, 200);
                     break;
                 case Formula.Period.Second10:
-                    parameter = new ChartParameter(ChartCategory.LogicTime, 10, 200);
+                    parameter = new ChartParameter(ChartCategory.Second, 10, 200);
                     break;
                 case Formula.Period.Second15:
-                    parameter = new ChartParameter(ChartCategory.LogicTime, 15, 200);
+                    parameter = new ChartParameter(ChartCategory.Second, 15, 200);
                     break;
                 case Formula.Period.Second30:
-                    parameter = new ChartParameter(ChartCategory.LogicTime, 30, 200);
+                    parameter = new ChartParameter(ChartCategory.Second, 30, 200);
                     break;
                 case Formula.Period.Minute:
                     parameter = new ChartParameter(ChartCategory.Minute, 1, 1);
@@ -898,19 +898,19 @@ MA4:MA(CLOSE,M4);
                     parameter = new ChartParameter(ChartCategory.Minute, 60, 200);
                     break;
                 case Formula.Period.Day3:
-                    parameter = new ChartParameter(ChartCategory.Day, 1, 200);
+                    parameter = new ChartParameter(ChartCategory.Daily, 1, 200);
                     break;
                 case Formula.Period.Week:
-                    parameter = new ChartParameter(ChartCategory.Week, 1, 200);
+                    parameter = new ChartParameter(ChartCategory.Weekly, 1, 200);
                     break;
                 case Formula.Period.Month:
-                    parameter = new ChartParameter(ChartCategory.Month, 1, 200);
+                    parameter = new ChartParameter(ChartCategory.Monthly, 1, 200);
                     break;
                 case Formula.Period.Year:
-                    parameter = new ChartParameter(ChartCategory.Year, 1, 200);
+                    parameter = new ChartParameter(ChartCategory.Yearly, 1, 200);
                     break;
                 default:
-                    parameter = new ChartParameter(ChartCategory.LogicDay, 1, 200);
+                    parameter = new ChartParameter(ChartCategory.Daily, 1, 200);
                     break;
             }
             #endregion
@@ -1091,7 +1091,7 @@ MA4:MA(CLOSE,M4);
             // Ex-dividend records are copied only for basic CNSSymbol instruments and only when an
             // adjustment type is chosen. The list is cleared first, so repeated loads do not
             // duplicate entries.
-            if (symb.SymbolType == Cubic.Quotation.SymbolType.Basic && symb is CNSSymbol &&
+            if (symb.SymbolType == Cubic.Quotation.SymbolType.Stock && symb is CNSSymbol &&
                 this.ExType != Formula.ExdividendType.Dividend)
             {
                 if (dataSource.ExdividendInfos == null)
@@ -1279,7 +1279,7 @@ MA4:MA(CLOSE,M4);
                 DateTime dtViewStart = this.DataView[0].DateTime;
                 // After combining, the view keeps its first date. The start index is recounted
                 // because the padded sources have more bars before it.
-                int viewStartOffset = this.TempCacheDataSource[this.DataSource.StkID].Where(x => x.DateTime < dtViewStart).Count();
+                int viewStartOffset = this.TempCacheDataSource[this.DataSource.StkID].Where(x => x.Value.DateTime < dtViewStart).Count();
                 SetViewInfo(viewStartOffset, viewStartOffset + this.DataView.Count - 1);
                 this.Refresh();
             }
@@ -1585,7 +1585,7 @@ J:c2;
                                 this.SelectedRange.Visibility = System.Windows.Visibility.Visible;
                                 Mouse.Capture(this, CaptureMode.Element);
                             }
-                            else if (this.CursorOperation == Cubic.TechnicalAnalysis.CursorOperation.MoveView && this.CanMouseMoveViewRange)
+                            else if (this.CursorOperation == Cubic.TechnicalAnalysis.CursorOperation.Move && this.CanMouseMoveViewRange)
                             {
                                 this.Cursor = Cursors.Hand;
                                 // The pixel drag is converted to whole bars. For example, PerWidth
@@ -1672,7 +1672,7 @@ J:c2;
 
                             bShowDetailWindow = true;//用于指定是否打开详细数据窗口
 
-                            this.DetailWindow.Show(this, true);
+                            this.DetailWindow.Show(this.Window, true);
                             this.Focus();
                             // When the user closes the detail window, the reference is cleared so
                             // the next double-click builds a new one.
@@ -2727,7 +2727,7 @@ J:c2;
         {
             private SymbolBase SymbolBase = null;
             private MarketImpl MarketBase = null;
-            private SubscribeProxy SubProxy = new SubscribeProxy(new List<SymbolField>() { SymbolField.CurrentPrice, SymbolField.Volume });
+            private SubscribeProxy SubProxy = new SubscribeProxy(new List<SymbolField>() { SymbolField.KnockPrice, SymbolField.TotalKnockQty });
 
             public SymbolImpl(SymbolBase symbol)
             {

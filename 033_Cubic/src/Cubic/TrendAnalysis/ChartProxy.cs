@@ -150,7 +150,7 @@ namespace Cubic.TrendAnalysis
                 MarketTimes = a1;
                 // Asks for Days * MinutesPerDay one-minute bars so that up to Days full sessions
                 // are covered. The reply comes asynchronously through CallBack.
-                Symbol.BeginChart(new ChartParameter(ChartCategory.Chart1, 1, (uint)(_Days * MinutesPerDay)), CallBack);
+                Symbol.BeginChart(new ChartParameter(ChartCategory.Minute, 1, (uint)(_Days * MinutesPerDay)), CallBack);
             }
             catch (Connection.ConnectionExceptionBase ex)
             {
@@ -204,7 +204,7 @@ namespace Cubic.TrendAnalysis
             {
 
                 // At settlement the data is rebuilt once so the chart reflects the closed day.
-                if (e.Market.Status == MarketStatus.Settlement)
+                if (e.Market.Status == MarketStatus.Cleared)
                 {
                     LogHelper.LogMsg(string.Format("ChartProxy收到清盘信号SymbolID={0} Market={1} Status={2}",
                         Symbol.ServerCode, e.Market, e.Market.Status));

@@ -8,11 +8,11 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Cubic.Wizard;
 using Cubic.Quotation;
-using Cubic.Quotation.ChartBase;
+using static Cubic.Quotation.ChartBase;
 using Cubic.Business;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
-using Cubic.Quotation.QuotationCenter;
+using static Cubic.Quotation.QuotationCenter;
 using Cubic.QuotationComponents;
 
 namespace Cubic.TrendAnalysis
@@ -150,7 +150,7 @@ namespace Cubic.TrendAnalysis
             QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke((Action)(() =>
             {
                 // Only a close status clears the charts. Every other status change is ignored.
-                if (e.Market.Status == MarketStatus.Close)
+                if (e.Market.Status == MarketStatus.Closed)
                 {
                     if (Detail != null)
                     {

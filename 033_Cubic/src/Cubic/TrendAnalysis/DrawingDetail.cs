@@ -187,7 +187,7 @@ namespace Cubic.TrendAnalysis
             Price = string.Format("{0:N" + symbol.Decimal + "}", price);
             // Futures volume, or any symbol with ConvertQty 0, is shown raw, so the division below
             // never runs with a zero divisor.
-            if (symbol.SymbolType == Cubic.Quotation.SymbolType.Futures || symbol.ConvertQty == 0)//只有期货没有转换系数
+            if (symbol.SymbolType == Cubic.Quotation.SymbolType.Future || symbol.ConvertQty == 0)//只有期货没有转换系数
             {
                 Volume = volumn.ToString();
             }

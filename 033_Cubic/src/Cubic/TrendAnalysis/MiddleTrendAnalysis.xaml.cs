@@ -90,7 +90,7 @@ namespace Cubic.TrendAnalysis
                     PriceCanvas.SetPainter(MyIndexPainter);
                     VolumeCanvas.SetPainter(MyIndexPainter);
                 }
-                else if (Symbol.SymbolType == SymbolType.CommodityFutures)
+                else if (Symbol.SymbolType == SymbolType.Future)
                 {
                     if (Symbol.ExchID == 'F')
                     {
@@ -103,7 +103,7 @@ namespace Cubic.TrendAnalysis
                         VolumeCanvas.SetPainter(MyCommodityFuturesPainter);
                     }
                 }
-                else if (Symbol.SymbolType == SymbolType.Friends)
+                else if (Symbol.SymbolType == SymbolType.Future)
                 {
                     if (Symbol.ExchID == 'F')
                     {

@@ -8,13 +8,12 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Cubic.Quotation;
 using Cubic.Business;
-using Cubic.Quotation.ChartBase;
+using static Cubic.Quotation.ChartBase;
 using Cubic.GlobalInfo;
 using Cubic.TrendAnalysis.Painter;
 using Cubic.Wizard;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using Cubic.Quotation.Messages.Datas;
 
 namespace Cubic.TrendAnalysis
 {
@@ -86,7 +85,7 @@ namespace Cubic.TrendAnalysis
                 // stock painter.
                 DrawingDataProxy.SetSymbol(Symbol, 1);
 
-                if (Symbol.SymbolType == SymbolType.Futures)
+                if (Symbol.SymbolType == SymbolType.Future)
                 {
                     PriceCanvas.SetPainter(MyFuturePainter);
                 }
@@ -127,7 +126,7 @@ namespace Cubic.TrendAnalysis
                 // SymbolID triggers are dropped for any known symbol that is not a fund. An
                 // unknown code or a fund falls through to the base handling.
                 SymbolBase symbol = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
-                if (symbol != null && symbol.SymbolType != Quotation.SymbolType.Fund)
+                if (symbol != null && symbol.SymbolType != Quotation.SymbolType.Stock)
                 {
                     return;
                 }

@@ -46,7 +46,7 @@ namespace Cubic.TrendAnalysis.Painter
 
                 // Non-index comparison series are drawn day by day. A 15-unit gap is added before
                 // and after each day, and the curve is drawn again as each day is added.
-                if (item.Key.SymbolType != SymbolType.MarketIndexValue)
+                if (item.Key.SymbolType != SymbolType.Index)
                 {
                     // An instrument with fewer days than the main chart is shifted right by the
                     // missing days, so its last day lines up with the main chart's.

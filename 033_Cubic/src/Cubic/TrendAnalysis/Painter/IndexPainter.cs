@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
-using Cubic.Quotation.ChartBase;
+using static Cubic.Quotation.ChartBase;
 using Cubic.GlobalInfo;
 using Cubic.Business;
 using Cubic.Account;

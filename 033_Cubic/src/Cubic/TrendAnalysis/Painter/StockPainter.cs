@@ -1,5 +1,5 @@
 using System.Windows;
-using Cubic.Quotation.ChartBase;
+using static Cubic.Quotation.ChartBase;
 using Cubic.GlobalInfo;
 using Cubic.Business;
 using Cubic.Account;
