@@ -215,7 +215,7 @@ namespace Cubic.QuotationComponents
 
         public TQuotes()
         {
-            Application.LoadComponent(this, XamlHelper.GetRelativeUri("TQuote\\TQuotes.xaml", UriKind.Relative));
+            Application.LoadComponent(this, XamlHelper.GetRelativeUri("TQuote/TQuotes.xaml", UriKind.Relative));
             // Subscription handlers and default commands are wired only at run time on the UI
             // thread. In the designer, or off that thread, the commands stay null.
             if (ViewHelper.IsInDesignMode || !ApplicaionHelper.IsInMainThread)

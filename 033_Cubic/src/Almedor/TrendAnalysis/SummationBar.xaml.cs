@@ -10,8 +10,7 @@ namespace Cubic.TrendAnalysis
     using System.Windows.Controls;
     using System.Windows.Markup;
 
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public class SummationBar : WindowBase, IComponentConnector
+    public partial class SummationBar : WindowBase
     {
         public static readonly DependencyProperty FutureVisiblityProperty = DependencyProperty.Register("FutureVisiblity", typeof(Visibility), typeof(SummationBar), new FrameworkPropertyMetadata(Visibility.Visible, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
         public static readonly DependencyProperty IndexVisiblityProperty = DependencyProperty.Register("IndexVisiblity", typeof(System.Windows.Visibility), typeof(SummationBar), new FrameworkPropertyMetadata(Visibility.Visible, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
@@ -19,9 +18,6 @@ namespace Cubic.TrendAnalysis
         public static readonly DependencyProperty StockVisiblityProperty = DependencyProperty.Register("StockVisiblity", typeof(System.Windows.Visibility), typeof(SummationBar), new FrameworkPropertyMetadata(Visibility.Visible, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
         public static readonly DependencyProperty SymbolIDProperty = DependencyProperty.Register("SymbolID", typeof(string), typeof(SummationBar), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
 
-        internal Button SureButton;
-        internal Button CancelButton;
-        private bool _contentLoaded;
 
         public SummationBar()
         {
@@ -82,35 +78,7 @@ namespace Cubic.TrendAnalysis
             }
         }
 
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (!_contentLoaded)
-            {
-                _contentLoaded = true;
-                Uri resourceLocator = new Uri("/Cubic.QuotationComponents;component/trendanalysis/control/summationbar.xaml", UriKind.Relative);
-                Application.LoadComponent(this, resourceLocator);
-            }
-        }
 
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0"), EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            int num = connectionId;
-            switch (num)
-            {
-                case 1:
-                    this.SureButton = (Button)target;
-                    this.SureButton.Click += new RoutedEventHandler(this.SureButton_Click);
-                    return;
-
-                case 2:
-                    this.CancelButton = (Button)target;
-                    this.CancelButton.Click += new RoutedEventHandler(this.CancelButton_Click);
-                    return;
-            }
-            this._contentLoaded = true;
-        }
 
         protected override void OnKeyDown(System.Windows.Input.KeyEventArgs e)
         {
