@@ -273,7 +273,7 @@ namespace Cubic.TechnicalAnalysis
             }
 
             // Skipped in the designer and off the main thread, so PenCursor can stay null there.
-            var streamResourceInfo = Application.GetResourceStream(XamlHelper.GetRelativeUri("/TechnicalAnalysis/Icons/pen.cur", UriKind.Relative));
+            var streamResourceInfo = Application.GetResourceStream(XamlHelper.GetRelativeUri("TechnicalAnalysis/Icons/pen.cur", UriKind.Relative));
 
             PenCursor = new Cursor(streamResourceInfo.Stream);
         }
