@@ -36,7 +36,7 @@ namespace Cubic.QuotationComponents
             var queries = from s in allSymbols
                           where exchArray.Contains(s.ExchID) && !string.IsNullOrEmpty(s.Type)
                           && stkTypeArray.Contains(s.Type) && tradeTypeArray.Contains(s.TradeType)
-                          && s.SymbolType == SymbolType.Stock
+                          && s.SymbolType != SymbolType.IGroup
                           select s;
 
             // A symbol listed more than once in AllSymbols is counted only once.
@@ -80,7 +80,7 @@ namespace Cubic.QuotationComponents
                 var tradeTypeArray = GetTradeTypeStrings(queryParameter.TradeType);
                 queries = from s in allSymbols
                           where exchArray.Contains(s.ExchID) && stkTypeArray.Contains(s.Type)
-                          && tradeTypeArray.Contains(s.TradeType) && s.SymbolType == SymbolType.Stock
+                          && tradeTypeArray.Contains(s.TradeType) && s.SymbolType != SymbolType.IGroup
                           select s;
             }
             // Exchange/code order is sorted on two keys, and both keys follow the same direction.

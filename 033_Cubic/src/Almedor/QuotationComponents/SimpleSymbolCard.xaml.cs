@@ -93,7 +93,7 @@ namespace Cubic.QuotationComponents
             if (name == "SymbolID" && value != null)
             {
                 SymbolBase sb = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
-                if (sb != null && sb.SymbolType != SymbolType.Stock) { return; }
+                if (sb != null && sb.SymbolType == SymbolType.IGroup) { return; }
             }
             base.OnTrigger(source, name, value);
         }
