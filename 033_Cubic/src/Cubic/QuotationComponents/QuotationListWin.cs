@@ -83,6 +83,15 @@ namespace Cubic.QuotationComponents
         public event PropertyChangedHandler TradeTypeChanged;
 
         /// <summary>
+        /// The list is first filled when it is shown; after that the owner reloads it.
+        /// </summary>
+        protected override void OnFirstActived()
+        {
+            base.OnFirstActived();
+            Reload();
+        }
+
+        /// <summary>
         /// Queries the list again for the current exchange, kind, trade type and ranking. An answer
         /// to an earlier query that arrives late is dropped.
         /// </summary>
