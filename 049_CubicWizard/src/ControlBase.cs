@@ -16,11 +16,9 @@ using System.Xml.Serialization;
 
 using QuadeRia.Common.Controls;
 using QuadeRia.Common;
-using QuadeRia.Common.Adorner;
 using QuadeRia.Common.Exceptions;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
-using QuadeRia.Common.Utils.Extension;
 
 namespace Cubic.Wizard
 {
@@ -596,6 +594,22 @@ namespace Cubic.Wizard
 
         #region DecoratableObject
         /// <summary>
+        /// 把value加入委托source(事件add访问器使用)
+        /// </summary>
+        public static void CombineAction<T>(ref T source, T value) where T : class
+        {
+            source = Delegate.Combine(source as Delegate, value as Delegate) as T;
+        }
+
+        /// <summary>
+        /// 从委托source中移除value(事件remove访问器使用)
+        /// </summary>
+        public static void RemoveFromAction<T>(ref T source, T value) where T : class
+        {
+            source = Delegate.Remove(source as Delegate, value as Delegate) as T;
+        }
+
+        /// <summary>
         /// 以较快的方式来创建对象ControlBase对象，本方法主要用于自动控件.
         /// </summary>
         public static T CreateControl<T>() where T : ControlBase
@@ -890,7 +904,9 @@ namespace Cubic.Wizard
             // XAML is still loading raise nothing. The auto-trigger step below runs either way.
             if (bInitialized)
             {
-                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed");
+                // Events with their own add/remove accessors keep their handlers in a field named with a
+                // leading underscore (SplitPanel, TabControl).
+                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed" || x.Name == "_" + e.Property.Name + "Changed");
                 if (field != null)
                 {
                     MulticastDelegate multicastDelegate = (MulticastDelegate)field.GetValue(this);
@@ -917,7 +933,11 @@ namespace Cubic.Wizard
             SetupAutoTriggers();
             {
                 var autoTriggerAttribute = AutoTriggers.FirstOrDefault(x => x.PropertyName == e.Property.Name);
-                if (autoTriggerAttribute != null && autoTriggerAttribute.Mode != AutoTriggerMode.OneWayToSource)
+                // OneWay entries only take values from messages; OnWindowDeactiving entries publish
+                // when the window is deactivated, ExceptStartup ones only after the first render.
+                if (autoTriggerAttribute != null && autoTriggerAttribute.Mode != AutoTriggerMode.OneWay
+                    && autoTriggerAttribute.Mode != AutoTriggerMode.OnWindowDeactiving
+                    && (autoTriggerAttribute.Mode != AutoTriggerMode.ExceptStartup || bFirstActived))
                 {
                     AutoTrigger(autoTriggerAttribute.TriggerName, e.NewValue, e.Property);
                 }
@@ -2138,6 +2158,11 @@ namespace Cubic.Wizard
             if (IsDisposed)
             {
                 return;
+            }
+            SetupAutoTriggers();
+            foreach (var attribute in AutoTriggers.Where(x => x.Mode == AutoTriggerMode.OnWindowDeactiving).ToList())
+            {
+                AutoTrigger(attribute.TriggerName, AutoTirggerProperties[attribute.TriggerName].GetValue(this, null), null);
             }
             foreach (var childItem in this.EnumChildControlBases())
             {
