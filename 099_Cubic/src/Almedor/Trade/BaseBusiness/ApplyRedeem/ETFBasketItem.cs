@@ -4,7 +4,7 @@ using System.Linq;
 using Cubic.Account;
 using Cubic.Account.Position;
 using Cubic.Quotation;
-using Cubic.Quotation.ETFSymbol;
+using static Cubic.Quotation.ETFSymbol;
 using Cubic.Trade;
 using Cubic.Trade.Helpers;
 using QuadeRia.Common;
@@ -417,7 +417,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
         {
             // A stopped symbol is unchecked and locked, and its cache is cleared so auto-fill
             // cannot restore it.
-            if (this.Symbol.Status == SymbolStatus.Stop) { this.IsChecked = false; this.IsCheckedChangeEnable = false; this.IsCheckEnableCache = false; }
+            if (this.Symbol.Status == SymbolStatus.Suspension) { this.IsChecked = false; this.IsCheckedChangeEnable = false; this.IsCheckEnableCache = false; }
 
             if (this.Basket.IsOrder) { this.IsAllowQtyModify = false; }
 

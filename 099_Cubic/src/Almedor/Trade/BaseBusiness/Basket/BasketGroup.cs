@@ -269,7 +269,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                                     BatchSerialNo = item.BatchSerialNo,
                                     BSType = item.BSType,
                                     KnockAmt = item.KnockAmt,
-                                    OrderTime = item.OrderTime.ToDateTime(),
+                                    OrderTime = ((long)item.OrderTime).ToDateTime(),
                                     ExpectedAmt = item.TotalAmt,
                                 });
                             }

@@ -4,19 +4,16 @@ using Cubic.Account.Position;
 using Cubic.Connection;
 using Cubic.Quotation;
 using Cubic.Trade.ViewInterface;
-using NameValue = QuadeRia.Common.NameValue;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using AssertException = QuadeRia.Common.Helpers.AssertException;
 using Timeout = Cubic.Connection.Timeout;
 using System;
 using QUABETRO;
 using Protocol;
-using Cubic.Trade.Reconstruction;
 
 namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 {
@@ -492,7 +489,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             SymbolSP.Init = SymbolSP.Update = SP_Update;
             try
             {
-                SymbolSP.Subscribe(sblist, 10000);
+                SymbolSP.Subscribe(sblist, (Timeout)10000);
             }
             catch
             {
@@ -587,7 +584,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                         ,
                         InternalAcctId = oi.InternalAcctId
                         ,
-                        OrderPrice = oi.OrderPrice
+                        OrderPrice = (double)oi.OrderPrice
                         ,
                         OrderQty = oi.OrderQty
                         ,
@@ -1066,7 +1063,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
             #region 发送委托
             var proxy = BatchOrderProxy.BatchOrderProxyCreator(
-                items, OrderMode, null, 20000
+                items, OrderMode, null, (Cubic.Connection.Timeout)20000
                 , OrderImplementation, FillType.Type1
                 );
             #endregion
