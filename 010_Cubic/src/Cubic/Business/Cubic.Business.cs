@@ -91,11 +91,11 @@ namespace Cubic.Business
             // A caller-supplied SymbolsSource takes precedence over the global symbol table.
             if (SymbolsSource != null)
             {
-                fsymbols = SymbolsSource.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Futures);
+                fsymbols = SymbolsSource.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Future);
             }
             else
             { 
-                fsymbols = QuotationCenter.QuotCenter.AllSymbols.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Futures);
+                fsymbols = QuotationCenter.QuotCenter.AllSymbols.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Future);
             }
             
             if (fsymbols != null && fsymbols.Any())
@@ -115,7 +115,7 @@ namespace Cubic.Business
                     {
                         // Each queued add carries the generation that was current when it was
                         // queued, so it can tell later whether its refresh has been superseded.
-                        var tempitem = new t<long, SymbolBase>(time, s);
+                        var tempitem = new { Time = time, Symbol = s };
                         CommonDispatcher.Dispatcher.BeginInvoke(new System.Action(() => {
                             // This must read the field, not ChangedTime, because the property
                             // getter advances the counter on every read. Items queued by an
@@ -162,7 +162,7 @@ namespace Cubic.Business
             // An empty FutureExchList means futures from every exchange are allowed. Otherwise
             // only the listed exchanges are allowed.
             var fsymbols = QuotationCenter.QuotCenter.FilterSymbols(InputText,
-                x => (x.SymbolType == SymbolType.Futures && (FutureExchList.Count == 0 || FutureExchList.Contains(x.ExchID))), SymbolsSource);
+                x => (x.SymbolType == SymbolType.Future && (FutureExchList.Count == 0 || FutureExchList.Contains(x.ExchID))), SymbolsSource);
             if (fsymbols != null && fsymbols.Any())
             {
                 var time = ChangedTime;
@@ -178,7 +178,7 @@ namespace Cubic.Business
                     {
                         // Each queued add carries the generation that was current when it was
                         // queued, so it can tell later whether its refresh has been superseded.
-                        var tempitem = new t<long, SymbolBase>(time, s);
+                        var tempitem = new { Time = time, Symbol = s };
                         CommonDispatcher.Dispatcher.BeginInvoke(new System.Action(() => {
                             // This must read the field, not ChangedTime, because reading the
                             // property would advance the counter. Stale items from a previous
