@@ -10,11 +10,9 @@ using Cubic.Wizard;
 using System.Windows;
 using Cubic.Business.Base;
 using QuadeRia.Common.Commands;
-using PairsTradingWindow.Common;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using System.Windows.Controls;
-using Cubic.Wizard.Interface;
 
 namespace PairsTradingWindow.Component
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using ClientPlatformInterfaceBase;
 using Cubic.Account;
 using Cubic.Connection;
-using NorraBex.Service;
+using static NorraBex.Service;
 using PairsMessages;
 using PairsTradingWindow.Core;
 using Protocol;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using BLToolkit.Data.Linq;
 using BLToolkit.DataAccess;
-using BLToolkit.Mapping;
 using ClientPlatformInterfaceBase;
 using QuadeRia.Common.Database;
 using QuadeRia.Common.Helpers;

@@ -1,6 +1,5 @@
 using System;
 using BLToolkit.DataAccess;
-using BLToolkit.Mapping;
 using BLToolkit.Validation;
 using QuadeRia.Common.Database;
 

@@ -16,10 +16,7 @@ using OfficeOpenXml;
 using OfficeOpenXml.Style;
 using Protocol;
 using PairsMessages;
-using ClientApiSharp;
-using Cubic.Contract.Support;
 using PairsTradingWindow.Core;
-using Cubic.Msg;
 
 namespace PairsTradingWindow.Entity
 {

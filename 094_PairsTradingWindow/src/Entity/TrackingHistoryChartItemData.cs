@@ -1,4 +1,3 @@
-using QuadeRia.Controls.Differ;
 using System;
 using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ using Cubic.Business;
 using Cubic.Quotation;
 using Cubic.Trade;
 using QuadeRia.Common;
-using Cubic.ClientPlatform;
 using Cubic.BusinessDialog;
 
 namespace PairsTradingWindow.Trade
