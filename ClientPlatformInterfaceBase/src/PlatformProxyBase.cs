@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Cubic.Account;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
+using Cubic.Quotation;
 using Log4cb;
 using Protocol;
 using QuadeRia.Common.Database;
@@ -37,6 +39,33 @@ namespace ClientPlatformInterfaceBase
         {
             AccessValidation(Assembly.GetCallingAssembly());
             return ConnectionCenter.ConnCenter.Request(service, req, timeout);
+        }
+
+        /// <summary>
+        /// 按内部账户号取已登录的资金账户，没有时为 null
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AccountInfo GetAccount(long internalAcctId)
+        {
+            AccessValidation(Assembly.GetCallingAssembly());
+            return AccountCenter.Instance.GetAccount(internalAcctId);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetAccount<T>(long internalAcctId) where T : AccountInfo
+        {
+            AccessValidation(Assembly.GetCallingAssembly());
+            return AccountCenter.Instance.GetAccount<T>(internalAcctId);
+        }
+
+        /// <summary>
+        /// 按服务器代码（市场代码+证券代码）取证券，没有时为 null
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public SymbolBase GetSymbol(string serverCode)
+        {
+            AccessValidation(Assembly.GetCallingAssembly());
+            return QuotationCenter.QuotCenter.GetSymbol(serverCode);
         }
 
         /// <summary>

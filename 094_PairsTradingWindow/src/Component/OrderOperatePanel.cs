@@ -8,7 +8,6 @@ using PairsTradingWindow.Entity;
 using System.Windows.Input;
 using Cubic.Wizard;
 using System.Windows;
-using Cubic.Business.Base;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
@@ -154,19 +153,19 @@ namespace PairsTradingWindow.Component
         {
             AllDirection = new List<OperateDirection>() 
             { 
-                OperateDirection.LongOperation,
-                OperateDirection.ShortOperation
+                OperateDirection.Forward,
+                OperateDirection.Backward
             };
 
             AllStatus = new List<ArbitrageStatus>() 
             { 
-                ArbitrageStatus.WaitCondition,
-                ArbitrageStatus.WaitOperation,
+                ArbitrageStatus.Opening,
+                ArbitrageStatus.Opened,
                 ArbitrageStatus.Transfering,
-                ArbitrageStatus.TransferFail,
+                ArbitrageStatus.Transferred,
                 ArbitrageStatus.Closing,
-                ArbitrageStatus.CloseFail,
-                ArbitrageStatus.CloseComplete
+                ArbitrageStatus.SomeClosed,
+                ArbitrageStatus.Closed
             };
 
             ProcessItems = new ObservableCollection<OrderProcessItem>();
@@ -204,7 +203,7 @@ namespace PairsTradingWindow.Component
             // active (closing, waiting for a condition or transferring).
             ProcessDetailItems = new ObservableCollection<PairOrderProcess>(
                 AllProcesses.Where(x => x.Process.IsHasOrderItem &&
-                (x.Process.Status == ArbitrageStatus.Closing || x.Process.Status == ArbitrageStatus.WaitCondition || x.Process.Status == ArbitrageStatus.Transfering))
+                (x.Process.Status == ArbitrageStatus.Closing || x.Process.Status == ArbitrageStatus.Opening || x.Process.Status == ArbitrageStatus.Transfering))
                 .Select(x => x.Process));
 
             // Selects the first tab, or null when no process qualifies.

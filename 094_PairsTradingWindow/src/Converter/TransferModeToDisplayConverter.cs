@@ -49,7 +49,7 @@ namespace PairsTradingWindow.Converter
                         }
                         return Visibility.Collapsed;
                     }
-                    else if (strValue.TransferMode ==TransferMode.ChangePosition)
+                    else if (strValue.TransferMode ==TransferMode.NewOpen)
                     {
                         // Change-position: buy side shows key 11, sell side key 12.
                         if (strValue.BSType == 'B' && curKeyStr =="11")

@@ -664,7 +664,7 @@ namespace PairsTradingWindow.Entity
         /// Only last price is requested. Status and accrued interest are read from the symbol
         /// objects as they stand.
         /// </summary>
-        SubscribeProxy SubProxy = new SubscribeProxy(new[] { SymbolField.LastPrice });
+        SubscribeProxy SubProxy = new SubscribeProxy(new[] { SymbolField.KnockPrice });
         readonly object UpdateObject = new object();
 
 		
@@ -782,13 +782,13 @@ namespace PairsTradingWindow.Entity
             lock (UpdateObject)
             {
                 //涨停数
-                SurgedLimitCount = group1.Count(x => x.Symbol.Status == SymbolStatus.Surged) + group2.Count(x => x.Symbol.Status == SymbolStatus.Surged);
+                SurgedLimitCount = group1.Count(x => x.Symbol.Status == SymbolStatus.SurgedLimit) + group2.Count(x => x.Symbol.Status == SymbolStatus.SurgedLimit);
 
                 //停牌数
                 SuspensionCount = group1.Count(x => x.Symbol.Status == SymbolStatus.Suspension) + group2.Count(x => x.Symbol.Status == SymbolStatus.Suspension);
 
                 //跌停数
-                DeclineLimitCount = group1.Count(x => x.Symbol.Status == SymbolStatus.Declined) + group2.Count(x => x.Symbol.Status == SymbolStatus.Declined);
+                DeclineLimitCount = group1.Count(x => x.Symbol.Status == SymbolStatus.DeclineLimit) + group2.Count(x => x.Symbol.Status == SymbolStatus.DeclineLimit);
             }
         }
 

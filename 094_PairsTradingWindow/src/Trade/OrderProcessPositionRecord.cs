@@ -247,7 +247,7 @@ namespace PairsTradingWindow.Trade
         {
             // Only last price or accrued interest changes affect the figures, so other quote
             // fields skip the recompute.
-            if (e.UpdateFields.Any(x => x == SymbolField.LastPrice || x == SymbolField.AccuredInterest))
+            if (e.UpdateFields.Any(x => x == SymbolField.KnockPrice || x == SymbolField.AccuredInterest))
             {
                 Update();
             }

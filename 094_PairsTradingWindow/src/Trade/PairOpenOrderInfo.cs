@@ -28,7 +28,7 @@ namespace PairsTradingWindow.Trade
             this.Pair = pair;
             this.Direction = direction;
 
-            if (Direction == Entity.OperateDirection.LongA_ShortB)
+            if (Direction == Entity.OperateDirection.Forward)
             {
                 foreach (Entity.SymbolGroupItem item in Pair.Group1)
                 {

@@ -262,7 +262,7 @@ namespace PairsTradingWindow.Trade
             // Orders go out in mode 26 with a 20000 timeout, and fills are not handled by the
             // proxy itself.
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(openorder.OrderItems.Select(x => x.PairOrderItem).Cast<OrderItem>().ToList(),
-                PairOrderProcess.OrderMode, 20000,
+                PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
                 null, OrderImplementation, FillType.NotHandlingFill);
 
             // A failed build throws before the process is added to the list, so OpenOrder
@@ -489,7 +489,7 @@ namespace PairsTradingWindow.Trade
                         if (IsException)
                             return;
 
-                        arg.OrderItem.FillOrder(OrderPriceType.Market, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
+                        arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
                         if (uiitem != null)
                         {
                             uiitem.LastFillTime = DateTimeHelper.Now;
@@ -614,18 +614,18 @@ namespace PairsTradingWindow.Trade
             // The bar widths are star ratios of filled to unfilled value. With 3000 filled out of
             // 9000, the filled column gets 3000 / 6000 = 0.5 star. When nothing is filled it gets
             // Epsilon, and when everything is filled and the total is non-zero it gets MaxValue.
-            if (this.BuyTotalAmt != this.BuyKnockAmt || this.BuyTotalAmt == 0)
+            if (this.BuyTotalAmt != this.BuyKnockAmt || this.BuyTotalAmt == 0d)
             {
-                this.BuyLength = new System.Windows.GridLength(this.BuyTotalAmt - this.BuyKnockAmt != 0 && this.BuyKnockAmt > 0 ? (this.BuyKnockAmt / (this.BuyTotalAmt - this.BuyKnockAmt)).RealValue : double.Epsilon, System.Windows.GridUnitType.Star);
+                this.BuyLength = new System.Windows.GridLength(this.BuyTotalAmt - this.BuyKnockAmt != 0d && this.BuyKnockAmt > 0d ? (this.BuyKnockAmt / (this.BuyTotalAmt - this.BuyKnockAmt)).RealValue : double.Epsilon, System.Windows.GridUnitType.Star);
             }
             else
             {
                 this.BuyLength = new System.Windows.GridLength(double.MaxValue, System.Windows.GridUnitType.Star);
             }
 
-            if (this.SellTotalAmt != this.SellKnockAmt || this.SellTotalAmt == 0)
+            if (this.SellTotalAmt != this.SellKnockAmt || this.SellTotalAmt == 0d)
             {
-                this.SellLength = new System.Windows.GridLength(this.SellTotalAmt - this.SellKnockAmt != 0 && this.SellKnockAmt > 0 ? (this.SellKnockAmt / (this.SellTotalAmt - this.SellKnockAmt)).RealValue : double.Epsilon, System.Windows.GridUnitType.Star);
+                this.SellLength = new System.Windows.GridLength(this.SellTotalAmt - this.SellKnockAmt != 0d && this.SellKnockAmt > 0d ? (this.SellKnockAmt / (this.SellTotalAmt - this.SellKnockAmt)).RealValue : double.Epsilon, System.Windows.GridUnitType.Star);
             }
             else
             {
@@ -649,7 +649,7 @@ namespace PairsTradingWindow.Trade
                     item.Status = '5';
                     item.ItemStatus = "F";
                 }
-                else if (item.ItemInfo != null && item.ItemInfo.CanWithdrawOrder())
+                else if (item.ItemInfo != null && item.ItemInfo.CanWithdrawOrder(true))
                 {
                     item.Status = '4';
                     item.ItemStatus = "W";
@@ -688,7 +688,7 @@ namespace PairsTradingWindow.Trade
                     {
                         fillable = true;
                     }
-                    else if (item.ItemInfo != null && item.ItemInfo.CanWithdrawOrder())
+                    else if (item.ItemInfo != null && item.ItemInfo.CanWithdrawOrder(true))
                     {
                         withdrawable = true;
                     }
@@ -1151,7 +1151,7 @@ namespace PairsTradingWindow.Trade
         /// <summary>
         /// 行情订阅
         /// </summary>
-        SubscribeProxy SubProxy = new SubscribeProxy(new SymbolField[] { SymbolField.BA, SymbolField.MD, SymbolField.PR });
+        SubscribeProxy SubProxy = new SubscribeProxy(new SymbolField[] { SymbolField.BuyPrice1, SymbolField.SellPrice1, SymbolField.KnockPrice });
 
         /// <summary>
         /// 交易暂停标识
@@ -1255,7 +1255,7 @@ namespace PairsTradingWindow.Trade
             if (withdrawdata.Count > 0)
             {
                 foreach (var pair in withdrawdata)
-                    responseros.Add(pair.Key.WithdrawOrder(pair.Value));
+                    responseros.Add(pair.Key.WithdrawOrder(pair.Value, true));
             }
 
             return responseros;
@@ -1297,7 +1297,7 @@ namespace PairsTradingWindow.Trade
                         orderdata[item.OrderProxy].Add(item);
                     }
 
-                    item.OrderProxy.AppendFillOrderItem(item.ItemInfo, OrderPriceType.Market, GetPrice(item.ItemInfo.Symbol, item.ItemInfo.BSType, item.ItemInfo.DiffQty), ' ');
+                    item.OrderProxy.AppendFillOrderItem(item.ItemInfo, OrderPriceType.MarketOrder, GetPrice(item.ItemInfo.Symbol, item.ItemInfo.BSType, item.ItemInfo.DiffQty), ' ');
                     item.LastFillTime = DateTimeHelper.Now;
                 }
             }
@@ -1362,9 +1362,9 @@ namespace PairsTradingWindow.Trade
                     if (item.IsChecked)
                     {
                         // Checked items whose symbol is closed for that side are not withdrawn.
-                        if (item.ItemInfo.Symbol.Status == SymbolStatus.ClosedCanNotBuy && item.ItemInfo.BSType == 'B')
+                        if (item.ItemInfo.Symbol.Status == SymbolStatus.SurgedLimit && item.ItemInfo.BSType == 'B')
                             continue;
-                        if (item.ItemInfo.Symbol.Status == SymbolStatus.ClosedCanNotSell && item.ItemInfo.BSType == 'S')
+                        if (item.ItemInfo.Symbol.Status == SymbolStatus.DeclineLimit && item.ItemInfo.BSType == 'S')
                             continue;
                         if (withdrawdata.ContainsKey(item.OrderProxy))
                         {
@@ -1381,7 +1381,7 @@ namespace PairsTradingWindow.Trade
                 {
                     // The first pass withdraws the checked orders. The timer then refills them.
                     foreach (var pair in withdrawdata)
-                        pair.Key.WithdrawOrder(pair.Value);
+                        pair.Key.WithdrawOrder(pair.Value, false);
                 }
             }
             finally
@@ -1440,7 +1440,7 @@ namespace PairsTradingWindow.Trade
                             item.OrderProxy.BeginFillOrder();
                             orders.Add(item.OrderProxy);
                         }
-                        item.OrderProxy.AppendFillOrderItem(item.ItemInfo, OrderPriceType.Market, GetPrice(item.ItemInfo.Symbol, item.ItemInfo.BSType, item.ItemInfo.DiffQty), ' ');
+                        item.OrderProxy.AppendFillOrderItem(item.ItemInfo, OrderPriceType.MarketOrder, GetPrice(item.ItemInfo.Symbol, item.ItemInfo.BSType, item.ItemInfo.DiffQty), ' ');
                         item.LastFillTime = DateTimeHelper.Now;
                     }
                 }
@@ -1483,9 +1483,9 @@ namespace PairsTradingWindow.Trade
                 // next refill waits for a later tick in which they can be filled.
                 if (item.IsChecked && IsNeedWithdrawAndOrder(item))
                 {
-                    if (item.ItemInfo.Symbol.Status == SymbolStatus.ClosedCanNotBuy && item.ItemInfo.BSType == 'B')
+                    if (item.ItemInfo.Symbol.Status == SymbolStatus.SurgedLimit && item.ItemInfo.BSType == 'B')
                         continue;
-                    if(item.ItemInfo.Symbol.Status == SymbolStatus.ClosedCanNotSell && item.ItemInfo.BSType == 'S')
+                    if(item.ItemInfo.Symbol.Status == SymbolStatus.DeclineLimit && item.ItemInfo.BSType == 'S')
                         continue;
                     if (withdrawdata.ContainsKey(item.OrderProxy))
                     {
@@ -1506,7 +1506,7 @@ namespace PairsTradingWindow.Trade
                 if (withdrawdata.Count > 0)
                 {
                     foreach (var pair in withdrawdata)
-                        pair.Key.WithdrawOrder(pair.Value);
+                        pair.Key.WithdrawOrder(pair.Value, false);
                 }
             }
             catch (NotConnectException)
@@ -1611,7 +1611,7 @@ namespace PairsTradingWindow.Trade
 
             // Suspended symbols and quantities that round to zero or below are dropped. The info
             // can therefore be empty, and callers remove such infos.
-            items.RemoveAll(x => x == null || x.Symbol.Status == SymbolStatus.Suspended || x.OrderQty <= 0);
+            items.RemoveAll(x => x == null || x.Symbol.Status == SymbolStatus.Suspension || x.OrderQty <= 0);
 
             PairCloseOrderInfo closeinfo = new PairCloseOrderInfo(this, items);
             return closeinfo;
@@ -1644,7 +1644,7 @@ namespace PairsTradingWindow.Trade
             int prekey = this.OrderStep;
             OrderStep = 2;
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(orderinfo.OrderItems.Select(x => x.RealOrderItem).ToList(),
-                 PairOrderProcess.OrderMode, 20000,
+                 PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
                  null, OrderImplementation, FillType.NotHandlingFill);
 
             if (orderproxy.IsErrorProxy)
@@ -1787,7 +1787,7 @@ namespace PairsTradingWindow.Trade
                     long orderqty = item.ExecuteQty * this.OrderQty;
                     // New legs use the stock account when one is set, and the credit account
                     // otherwise.
-                    Cubic.Account.AccountInfo account = this.SAccount ?? this.CAccount;
+                    Cubic.Account.AccountInfo account = (Cubic.Account.AccountInfo)this.SAccount ?? this.CAccount;
                     items.Add(new PairTransferOrderInfoItem(account, item.Symbol, orderqty, ordertype, 1, TransferMode.NewOpen,null, orderqty));
                 }
 
@@ -1866,12 +1866,12 @@ namespace PairsTradingWindow.Trade
                     //新增
                     char ordertype = Direction == OperateDirection.Forward ? 'S' : 'B';
                     long orderqty = item.ExecuteQty * this.OrderQty;
-                    Cubic.Account.AccountInfo account = this.SAccount ?? this.CAccount;
+                    Cubic.Account.AccountInfo account = (Cubic.Account.AccountInfo)this.SAccount ?? this.CAccount;
                     items.Add(new PairTransferOrderInfoItem(account, item.Symbol, orderqty, ordertype, 2, TransferMode.NewOpen, null, orderqty));
                 }
             }
             // Suspended symbols and legs with no quantity are dropped.
-            items.RemoveAll(x => x == null || x.Symbol.Status == SymbolStatus.Suspended || x.OrderQty <= 0);
+            items.RemoveAll(x => x == null || x.Symbol.Status == SymbolStatus.Suspension || x.OrderQty <= 0);
 
             PairTransferOrderInfo transferinfo = new PairTransferOrderInfo(this, items);
             return transferinfo;
@@ -1896,7 +1896,7 @@ namespace PairsTradingWindow.Trade
             // Step 1 makes requests report the transfer status.
             OrderStep = 1;
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(orderinfo.OrderItems.Select(x => x.RealOrderItem).ToList(),
-                PairOrderProcess.OrderMode, 20000,
+                PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
                 null, OrderImplementation, FillType.NotHandlingFill);
 
             if (orderproxy.IsErrorProxy)
@@ -1944,8 +1944,8 @@ namespace PairsTradingWindow.Trade
             PairsTradeOrderREQ req = new PairsTradeOrderREQ()
             {
                 ArbitrageNo = this.ArbitrageNo,
-                ArbitrageStatus = (this.OrderStep == 0 ? 0 : (this.OrderStep == 1 ? 2 : 4)),
-                ArbitrageType = (int)this.Direction,
+                ArbitrageStatus = (short)(this.OrderStep == 0 ? 0 : (this.OrderStep == 1 ? 2 : 4)),
+                ArbitrageType = (short)this.Direction,
                 OpenSpread = OpenSpread,
                 CloseSpread = closespread.HasValue ? (QUABETRO.DoubleField)closespread.Value : null,
                 OrderQty = this.OrderQty,
