@@ -1,3 +1,4 @@
+using Cubic.CombinQuotationWindow.Models;
 using System;
 using System.Windows;
 using Cubic.Quotation;

@@ -10,15 +10,8 @@ using System.Windows.Automation;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
-using QuadeRia.Common.Controls.Wpf;
 using Cubic.Wizard;
 using QuadeRia.Common.Collections.ObjectModel;
-using Trade.Instruments.Symbols;
-using Trade;
-using Cubic.Utilities;
-using Cubic.Quotation.InstrSect;
-using Trade.Instruments.Holdings;
-using Messages;
 using FSArbMessages;
 
 namespace FSArbitragingWindow

@@ -1,10 +1,10 @@
+using Cubic.CombinQuotationWindow.Models;
 using System;
 using System.Linq;
 using Cubic.Quotation;
 using System.ComponentModel;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Cubic.GlobalInfo.Config;
 using Cubic.GlobalInfo;
 using System.Collections.ObjectModel;
 

@@ -2,21 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Arb.Localization;
 using Cubic.Business;
 using Cubic.GlobalInfo;
 using Cubic.Trade;
 using FSArbMessages;
 using Protocol;
-using Cubic.Log;
-using UniversalParsingLibrary;
 using System.Collections.ObjectModel;
 using Cubic.Connection;
 using NorraBex;
 using ClientPlatformInterfaceBase;
-using FSArbitragingWindow.Extensions;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.ViewModel;
 namespace FSArbitragingWindow
 {
     public partial class BasketOrder
@@ -148,7 +143,7 @@ namespace FSArbitragingWindow
         /// Send callback for BatchOrderProxyMgr. Turns the proxy's order lines into a trade request
         /// and returns null when the server reports an error code other than SUCCESS.
         /// </summary>
-        public OrderANS Order(OrderInput input, Timeout timeout)
+        public OrderANS Order(OrderInput input, Cubic.Connection.Timeout timeout)
         {
             var details = new FSArbTRDOrderREQ.FSArbOrderDetails();
             foreach (var item in input.OrderList)

@@ -1,3 +1,4 @@
+using Cubic.CombinQuotationWindow.Models;
 using System;
 using System.Linq;
 using System.Collections.ObjectModel;

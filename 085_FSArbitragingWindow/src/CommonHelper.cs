@@ -1,6 +1,5 @@
 using Cubic.Account;
 using Cubic.Quotation;
-using Messages;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;

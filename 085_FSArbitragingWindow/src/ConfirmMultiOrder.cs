@@ -7,7 +7,6 @@ using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Cubic.Business;
 using System.Linq;
-using Messages;
 using FSArbMessages;
 
 

@@ -11,12 +11,10 @@ using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
 using static Cubic.GlobalInfo.RequestCenter;
-using Cubic.RWDependency;
 using Cubic.Trade;
 using QUABETRO;
 using FSArbMessages;
 using Protocol;
-using FSArbitragingWindow.Common;
 using FSArbitragingWindow;
 
 

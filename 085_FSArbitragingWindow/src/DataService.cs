@@ -1,4 +1,4 @@
-using Arb.Localization;
+using Cubic.CombinQuotationWindow.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

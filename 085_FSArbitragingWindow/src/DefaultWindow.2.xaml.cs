@@ -5,35 +5,24 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Interactivity;
 using System.Windows.Threading;
-using Connection;
 using NorraBex;
 using QUABETRO;
 using Cubic.Connection;
-using PushSrvSvrProtocol;
 using InternalDevInterface;
 using Cubic.Trade;
 using Cubic.Wizard;
 using FSArbMessages;
 using Protocol;
 using System.Windows.Controls;
-using QuadeRia.Menu;
-using Messages;
 using Cubic.Business;
 using System.Collections.Specialized;
 using Cubic.Quotation;
 using Cubic.CommonComponents;
 using QuadeRia.Common;
 using System.Xml.Linq;
-using Cubic.Window;
-using Cubic.File;
 using QuadeRia.Common.Helpers;
 using Cubic.GlobalInfo;
-using FSArbitragingWindow.Manager;
-using RWDeveloperManager;
-using QuadeRia.Skins;
 using QuadeRia.Common.Collections.ObjectModel;
-using QuadeRia.Common.Helpers.Import;
-using FSArbitragingWindow.Exceptions;
 
 namespace FSArbitragingWindow
 {

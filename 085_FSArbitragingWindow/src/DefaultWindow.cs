@@ -9,7 +9,6 @@ using System.Windows.Input;
 using FSArbMessages;
 using QUABETRO;
 using Cubic.Trade;
-using Cubic.Trade.MarketOrder;
 using QuadeRia.Common;
 using Cubic.Connection;
 using System.Windows;

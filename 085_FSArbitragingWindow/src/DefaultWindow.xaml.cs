@@ -7,28 +7,19 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System;
-using ClientCommonInterface;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Cubic.Account;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
 using Cubic.QuotationComponents;
-using Cubic.Trade.Compliance;
 using Cubic.Business;
-using Cubic.Trade.Message;
 using Cubic.Trade;
-using FSArbitragingWindow.DTO;
 using Cubic.Connection;
 using Cubic.Wizard;
-using QuadeRia.Common.Extensions;
 using QuadeRia.Common.Commands;
 using Cubic.Config.Parameter;
 using Cubic.Config;
-using F.S.Message;
-using Message;
-using Cubic.GlobalInfo.Scope;
-using Cubic.Config.Quotation;
 
 namespace FSArbitragingWindow
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using QuadeRia.Common;
 using Cubic.Quotation;
-using Cubic.Trade.Business;
 
 namespace FSArbitragingWindow
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cubic.QuotationComponents.Quotation;
 using Cubic.Quotation;
 using Cubic.Business;
 using Cubic.Wizard;
@@ -11,10 +10,8 @@ using QuadeRia.Common.Utils;
 using QuadeRia.Common.Helpers;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Cubic.Account.CurrentOrders;
 using FSArbMessages;
 using QuadeRia.Common;
-using Trade;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using QUABETRO;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Trade;
+using Cubic.Business;
 using Cubic.GlobalInfo;
 using FSArbMessages;
 
