@@ -1,0 +1,63 @@
+using System.Reflection;
+using Cubic.Connection;
+using Cubic.Quotation;
+using Cubic.Tests.Connection;
+using Cubic.Tests.Quotation;
+using NorraBex;
+using PairsTradingWindow.Entity;
+using Protocol;
+using Xunit;
+
+namespace Cubic.Tests.PairsTrading
+{
+    public class PairsTradingTests
+    {
+        private static SymbolBase Priced(CNFMarket market, string code, double price)
+        {
+            var symbol = new CNFSymbol(market, code, code) { IsInitBasicInformation = true };
+            symbol.GetType().GetMethod("BroadcastQuotationCallback", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(symbol,
+                new object[] { QuotationTests.Push("QFF:03:####" + code, new MKTSubscribeQuotationANS { SequenceNo = 1, TickSequenceNo = 1, StkID = code, KnockPrice = price, KnockQty = 1 }) });
+            return symbol;
+        }
+
+        [Fact]
+        public void EditorSpreadsAndWeightsFollowTheBasketValues()
+        {
+            var market = QuotationTests.Market();
+            typeof(MarketBase).GetProperty("ConnectionService").GetSetMethod(true).Invoke(market, new object[] { (Service)Service.ConstService.Quot_CNF });
+            ConnectionCenter.ConnCenter.Reset();
+            // The editor subscribes each symbol it adds on the market's quote line.
+            using (var server = new MpsServer { OnRequest = (code, bytes) => new Package(new SubscribeANS()).GetBytes() })
+            {
+                Assert.True(ConnectionCenter.ConnCenter.BuildConnection(server.EndPoint, Service.ConstService.Quot_CNF, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
+                try
+                {
+                    Check(market);
+                }
+                finally
+                {
+                    ConnectionCenter.ConnCenter.Reset();
+                }
+            }
+        }
+
+        private static void Check(CNFMarket market)
+        {
+            var editor = new SymbolPairEditor();
+            editor.AddSymbolGroup1(Priced(market, "IF2401", 10), 60);
+            editor.AddSymbolGroup1(Priced(market, "IF2402", 20), 20);
+            editor.AddSymbolGroup2(Priced(market, "IF2403", 11), 100);
+
+            // Group 1 is worth 1000, group 2 1100: forward (1100 - 1000) / 1000, backward the reverse.
+            Assert.Equal(0.1, editor.ForwardSpread, 9);
+            Assert.Equal(-0.1, editor.BackwardSpread, 9);
+            Assert.Equal(0.6, editor.Group1[0].Weight, 9);
+            Assert.Equal(0.4, editor.Group1[1].Weight, 9);
+
+            // A multiplier change recomputes only its own direction.
+            editor.ForwardOpportunitySetting.Multiplier3 = 2;
+            Assert.Equal(0.05, editor.ForwardSpread, 9);
+            Assert.Equal(-0.1, editor.BackwardSpread, 9);
+        }
+    }
+}
