@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using System.Windows.Markup;
-using RWDeveloperManager.BusinessEntities;
 using Cubic.Quotation;
 
 namespace Cubic.OnLineMessServer

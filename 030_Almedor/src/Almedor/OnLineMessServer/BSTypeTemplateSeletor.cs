@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using RWDeveloperManager.BusinessEntities;
 
 namespace Cubic.OnLineMessServer
 {

@@ -4,10 +4,7 @@ using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using System.Windows;
-using QuadeRia.Common.ValueConverters;
 using System.Windows.Controls;
-using RWDeveloperManager.BusinessEntities;
-using RWDeveloperManager.Common;
 
 
 namespace Cubic.OnLineMessServer
