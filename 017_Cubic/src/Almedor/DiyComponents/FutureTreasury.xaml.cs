@@ -54,7 +54,7 @@ namespace Cubic.DiyComponents
             {
                 SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol(code);
                 if (symbol == null) continue;
-                if (symbol.SymbolType != SymbolType.EquityFund) continue;
+                if (symbol.SymbolType != SymbolType.Future) continue;
                 list.Add(symbol);
             }
             // Building the collection once and assigning it raises a single property change,
@@ -82,7 +82,7 @@ namespace Cubic.DiyComponents
                 // The same filter as the first load applies here, so only equity-fund symbols the
                 // quote center knows are added, and a code already listed is not added twice.
                 if (symbol != null && !TreasuryStockList.Contains(symbol) &&
-                    symbol.SymbolType == SymbolType.EquityFund)
+                    symbol.SymbolType == SymbolType.Future)
                     TreasuryStockList.Insert(0, symbol);
             }));
         }

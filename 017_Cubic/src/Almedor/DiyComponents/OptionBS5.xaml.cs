@@ -399,7 +399,7 @@ namespace Cubic.DiyComponents
       if (name == "SymbolID" && value != null)
       {
         SymbolBase symbol = Cubic.Business.BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
-        if (symbol != null && symbol.SymbolType != SymbolType.Bad)
+        if (symbol != null && symbol.SymbolType != SymbolType.Option)
           return;
       }
       base.OnTrigger(source, name, value);
@@ -468,7 +468,7 @@ namespace Cubic.DiyComponents
     {
       CommonDispatcher.Dispatcher.Invoke((Delegate) new Action(() =>
       {
-        if (this.Symbol == null || this.Symbol.Market != e.Market || e.Market.Status != MarketStatus.Trading)
+        if (this.Symbol == null || this.Symbol.Market != e.Market || e.Market.Status != MarketStatus.Open)
           return;
         this.WidthRate = new GridLength(1.0, GridUnitType.Star);
         this.WidthRate1 = new GridLength(0.0, GridUnitType.Star);
@@ -699,7 +699,7 @@ namespace Cubic.DiyComponents
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.Buy), (WindowBase) this, TradeType.Clearing);
+          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.BuyArea), (WindowBase) this, TradeType.Option);
         }));
       }
     }
@@ -727,7 +727,7 @@ namespace Cubic.DiyComponents
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.Sell), (WindowBase) this, TradeType.Clearing);
+          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.SellArea), (WindowBase) this, TradeType.Option);
         }));
       }
     }
@@ -755,7 +755,7 @@ namespace Cubic.DiyComponents
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.Knock), (WindowBase) this, TradeType.Clearing);
+          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.KnockArea), (WindowBase) this, TradeType.Option);
         }));
       }
     }

@@ -435,10 +435,10 @@ namespace Cubic.DiyComponents
 		/// </summary>
 		private static readonly Quotation.SymbolField[] SubscribeFields = new []
 		{
-			Quotation.SymbolField.PreClosePrice,
+			Quotation.SymbolField.ClosePrice,
 
-			Quotation.SymbolField.Turnover,
-			Quotation.SymbolField.NowPrice,
+			Quotation.SymbolField.TotalKnockAmt,
+			Quotation.SymbolField.KnockPrice,
 			Quotation.SymbolField.InnerVolume,
 			Quotation.SymbolField.OuterVolume,
 
@@ -542,7 +542,7 @@ namespace Cubic.DiyComponents
 				var s = Business.BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
 				if (s != null)
 				{
-					if (s.SymbolType != Quotation.SymbolType.Custom)
+					if (s.SymbolType != Quotation.SymbolType.Stock)
 					{
 						return;
 					}
@@ -970,7 +970,7 @@ namespace Cubic.DiyComponents
 					// With no symbol shown, the command does nothing instead of opening an empty
 					// order window.
 					if (Symbol != null)
-						Business.OrderWindow.Show(Symbol.ServerCode, cc, true, Business.BSArea.Buy, this, Business.TradeType.SelfStockBuySell);
+						Business.OrderWindow.Show(Symbol.ServerCode, cc, true, Business.BSArea.BuyArea, this, Business.TradeType.StockOrder);
 				});
 			}
 		}
@@ -996,7 +996,7 @@ namespace Cubic.DiyComponents
 				{
 					// With no symbol shown, the command does nothing.
 					if (Symbol != null)
-						Business.OrderWindow.Show(Symbol.ServerCode, cc, true, Business.BSArea.Sell, this, Business.TradeType.SelfStockBuySell);
+						Business.OrderWindow.Show(Symbol.ServerCode, cc, true, Business.BSArea.SellArea, this, Business.TradeType.StockOrder);
 				});
 			}
 		}
@@ -1022,7 +1022,7 @@ namespace Cubic.DiyComponents
 				{
 					// With no symbol shown, the command does nothing.
 					if (Symbol != null)
-						Business.OrderWindow.Show(Symbol.ServerCode, cc, true, Business.BSArea.Knock, this, Business.TradeType.SelfStockBuySell);
+						Business.OrderWindow.Show(Symbol.ServerCode, cc, true, Business.BSArea.KnockArea, this, Business.TradeType.StockOrder);
 				});
 			}
 		}

@@ -9,13 +9,9 @@ using Cubic.Trade.Tools;
 using Cubic.Quotation;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
-using RWDeveloperManager;
-using QuadeRia.Controls.UIFeedback.Indicator;
 using Cubic.Business;
 using Cubic.GlobalInfo;
-using Cubic.Imports;
 using OfficeOpenXml;
-using Cubic.QuotationComponents;
 using Cubic.Account;
 
 namespace Cubic.DiyComponents
@@ -23,7 +19,7 @@ namespace Cubic.DiyComponents
     /// <summary>
     /// CreditNonDelegationKnock.xaml 的交互逻辑
     /// </summary>
-    [Serializable]
+    [System.Serializable]
     public class CreditNonDelegationKnockComponent : WindowBase, ICreditExportExcelSheet
     {
         public CreditNonDelegationKnockComponent()

@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using OfficeOpenXml;
-using Account;
 using Cubic.Quotation;
 using System.Windows.Media;
 
@@ -49,7 +48,7 @@ namespace Cubic.DiyComponents
         }
         public event PropertyChangedHandler RecordListChanged;
 
-        public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool), typeof(OptionKnockSearchComponent),
+        public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool), typeof(OptionPositionSerachComponent),
             new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public bool IsChecked
         {
@@ -260,6 +259,20 @@ namespace Cubic.DiyComponents
                 });
             }
         }
+        /// <summary>
+        /// Asks the server to resync the bound account, as the stock position search does.
+        /// </summary>
+        private void SyncSearchOrder()
+        {
+            if (AcctID == null)
+            {
+                return;
+            }
+            Protocol.SyncAccountInfoREQ request = new Protocol.SyncAccountInfoREQ();
+            request.InternalAcctId = AcctID.InternalAcctId;
+            Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, (Cubic.Connection.Timeout)(10 * 1000));
+        }
+
         private AutoUpdatePositionLocalInfo AutoUpdatePosition;
         /// <summary>
         /// Rebuilds the list from scratch: it resets the query tool, re-adds the current account,

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using Cubic.Wizard;
 using Cubic.Quotation;
-using Cubic.Chart2d;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
 using Cubic.Business;
@@ -71,7 +70,7 @@ namespace Cubic.DiyComponents
                     {
                         // Non-option contracts are dropped here, so the chart never switches to
                         // them.
-                        if (symbol.SymbolType != SymbolType.O)
+                        if (symbol.SymbolType != SymbolType.Option)
                         {
                             return;
                         }

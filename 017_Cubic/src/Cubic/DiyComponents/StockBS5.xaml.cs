@@ -14,15 +14,10 @@ using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.Log;
-using QuadeRia.Common.Multilanguage;
-using QuadeRia.Common.Multilanguage.Cultures;
 using QuadeRia.Common.Utils;
 using QuadeRia.Controls;
 using Cubic.GlobalInfo;
 using QuadeRia.Common.Controls;
-using Cubic.Drawing;
-using Cubic.Client;
 using System.Windows.Threading;
 
 namespace Cubic.DiyComponents
@@ -281,11 +276,11 @@ namespace Cubic.DiyComponents
         /// </summary>
         private static readonly SymbolField[] SubscribeFields = new[]
             {
-                SymbolField.LastPrice,
+                SymbolField.KnockPrice,
                 SymbolField.SettlementPrice,
-                SymbolField.AvgPrice,
-                SymbolField.Volume,
-                SymbolField.Position,
+                SymbolField.KnockAvgPrice,
+                SymbolField.TotalKnockQty,
+                SymbolField.OpenPosition,
                 SymbolField.BuyPrice1,
                 SymbolField.BuyPrice2,
                 SymbolField.BuyPrice3,
@@ -423,7 +418,7 @@ namespace Cubic.DiyComponents
                 var symbol = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
                 if (symbol != null)
                 {
-                    if (symbol.SymbolType != SymbolType.Other)
+                    if (symbol.SymbolType != SymbolType.Stock)
                     {
                         return;
                     }
@@ -832,7 +827,7 @@ namespace Cubic.DiyComponents
                     {
                         // This opens a buy order window for the current symbol's server code at
                         // the clicked price.
-                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.Buy, this, TradeType.ApiTrade);
+                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.BuyArea, this, TradeType.StockOrder);
                     }
                 });
             }
@@ -858,7 +853,7 @@ namespace Cubic.DiyComponents
                     {
                         // This opens a sell order window at the clicked price, using the same
                         // rules as the buy command.
-                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.Sell, this, TradeType.ApiTrade);
+                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.SellArea, this, TradeType.StockOrder);
                     }
                 });
             }
@@ -884,7 +879,7 @@ namespace Cubic.DiyComponents
                     {
                         // This opens the order window in the Knock area at the clicked price, for
                         // the current symbol's server code.
-                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.Knock, this, TradeType.ApiTrade);
+                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.KnockArea, this, TradeType.StockOrder);
                     }
                 });
             }

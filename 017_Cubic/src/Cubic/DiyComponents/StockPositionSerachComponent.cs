@@ -14,19 +14,11 @@ using Cubic.Quotation;
 using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
-using Cubic.Account.Workflp;
 using QuadeRia.Common.Helpers;
 using Protocol;
 using QUABETRO;
 using Cubic.GlobalInfo;
-using QuadeRia.Common.Encrypt.cfca;
-using DMP.Shared.Pool;
-using Cubic.Account.Workflow;
-using Trade;
-using Share.Common;
 using System.Xml.Linq;
-using WHC.Framework.Threading;
-using Cubic.Account.Config;
 using OfficeOpenXml;
 
 namespace Cubic.DiyComponents
@@ -525,7 +517,7 @@ namespace Cubic.DiyComponents
             try
             {
                 string name = "";
-                if (TradeType == TradeType.CASH)
+                if (TradeType == TradeType.StockOrder)
                 {
                     name = "现货持仓";
                 }
@@ -538,11 +530,11 @@ namespace Cubic.DiyComponents
                 ExcelWorksheet excelSheet = excelPackage.Workbook.Worksheets.Add(name);
                 //表头设为第一行
 
-                string txt_cu_has = TradeType == TradeType.CASH ? "持仓数" : "投资组合数";
-                string txt_cu_as = TradeType == TradeType.CASH ? "可用数" : "名义数量";
-                string txt_CASH_DRB = TradeType == TradeType.CASH ? "买入冻结" : "换入浮动";
-                string txt_CASH_DCC = TradeType == TradeType.CASH ? "卖出冻结" : "换出冻结";
-                string txt_CASH_DSOP = TradeType == TradeType.CASH ? "当日卖出盈亏" : "当日换出盈亏";
+                string txt_cu_has = TradeType == TradeType.StockOrder ? "持仓数" : "投资组合数";
+                string txt_cu_as = TradeType == TradeType.StockOrder ? "可用数" : "名义数量";
+                string txt_CASH_DRB = TradeType == TradeType.StockOrder ? "买入冻结" : "换入浮动";
+                string txt_CASH_DCC = TradeType == TradeType.StockOrder ? "卖出冻结" : "换出冻结";
+                string txt_CASH_DSOP = TradeType == TradeType.StockOrder ? "当日卖出盈亏" : "当日换出盈亏";
 
                 excelSheet.Cells[1, 1].Value = "代码";
                 excelSheet.Cells[1, 2].Value = "名称";
@@ -610,7 +602,7 @@ namespace Cubic.DiyComponents
         /// </summary>
         public static readonly DependencyProperty TradeTypeProperty = DependencyProperty.Register(
   "TradeType", typeof(TradeType), typeof(StockPositionSerachComponent),
-  new FrameworkPropertyMetadata(TradeType.CASH, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
+  new FrameworkPropertyMetadata(TradeType.StockOrder, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
       DefaultPropertyChangedCallback));
         public TradeType TradeType
         {

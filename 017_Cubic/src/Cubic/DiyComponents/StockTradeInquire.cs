@@ -1,28 +1,21 @@
 using QuadeRia.Common;
 using QuadeRia.Common.Commands;
-using QuadeRia.Common.Encrypt.cfca;
 using QuadeRia.Common.Helpers;
 using Cubic.Account;
-using Cubic.Account.Messages;
 using Cubic.Account.Position;
-using Cubic.BusinessObject;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
 using Cubic.Wizard;
 using Cubic.Connection;
 using QUABETRO;
-using DMP.Shared.Pool;
 using Protocol;
 using System;
 using System.Windows;
-using Cubic.QuotationComponents.StockQuotationLib;
 using QuadeRia.Common.Config;
-using WHC.Framework.Threading;
 using QuadeRia.Common.Controls;
 using System.Windows.Threading;
 using Cubic.Business;
 using System.Windows.Controls;
-using QuadeRia.Common.Container;
 
 namespace Cubic.DiyComponents
 {

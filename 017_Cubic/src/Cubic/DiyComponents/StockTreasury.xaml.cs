@@ -114,12 +114,12 @@ namespace Cubic.DiyComponents
 
             // 'S' and 'C' accounts are listed for A/B shares and 'F' accounts for funds. Any other
             // or null SymbolType takes every logged-in account.
-            if (symbolType == Cubic.Quotation.SymbolType.CommonABShare)
+            if (symbolType == Cubic.Quotation.SymbolType.Stock)
             {
                 accountInfos = AccountCenter.Instance.AccountInfos.Where(x => x.IsLoginCheck && (x.AcctAttribute == 'S' || x.AcctAttribute == 'C')).ToList();
             }
 
-            else if (symbolType == Cubic.Quotation.SymbolType.FundSecurity)
+            else if (symbolType == Cubic.Quotation.SymbolType.Future)
             {
                 accountInfos = AccountCenter.Instance.AccountInfos.Where(x => x.IsLoginCheck && x.AcctAttribute == 'F').ToList();
             }
