@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Cubic.Wizard;
 using StrategyTrade;
 using StrategyTrade.Interfaces;
-using RWDeveloperManager.CObjectEditor;
 using Cubic.TradeComponents.StrategyTrades;
 using Cubic.Quotation;
 using Cubic.TechnicalAnalysis;

@@ -21,7 +21,7 @@ namespace Cubic.TradeComponents
     /// </summary>
     public class CreditSimpleOrder : WindowBase
     {
-        private Config.User.TradeSetting MyConfig;
+        private Cubic.Config.User.TradeSetting MyConfig;
         public static readonly DependencyProperty SymbolIDProperty = DependencyProperty.Register("SymbolID", typeof(string), typeof(CreditSimpleOrder),
            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
@@ -296,7 +296,7 @@ namespace Cubic.TradeComponents
             Application.LoadComponent(this, QuadeRia.Common.Helpers.XamlHelper.GetRelativeUri("CreditSimpleOrder.xaml", UriKind.Relative));
 
             if (QuadeRia.Common.Helpers.ViewHelper.IsInDesignMode || !ApplicaionHelper.IsInMainThread) return;
-            Config.ConfigTool.GetNodeInUserConfig<Config.User.TradeSetting>(out MyConfig);
+            Cubic.Config.ConfigTool.GetNodeInUserConfig<Cubic.Config.User.TradeSetting>(out MyConfig);
 
             SymbolsSource = new List<SymbolBase>();
             Business.BusinessCenter.AccountCenter.CreditStockChanged += new EventHandler<CreditStockChangedEventArgs>(AccountCenter_CreditStockChanged);

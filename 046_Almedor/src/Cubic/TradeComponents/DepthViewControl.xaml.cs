@@ -10,8 +10,6 @@ using Cubic.Business;
 using QuadeRia.Controls;
 using Cubic.Account;
 using System.Media;
-using DMP.GlobalInfo;
-using Cubic.TradeComponents.OrderDialogs;
 
 namespace Cubic.TradeComponents
 {

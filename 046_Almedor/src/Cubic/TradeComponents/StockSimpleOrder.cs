@@ -31,7 +31,7 @@ namespace Cubic.TradeComponents
         /// <summary>
         /// 客户端本地参数
         /// </summary>
-        TradeSetting MyConfig;
+        Cubic.Config.User.TradeSetting MyConfig;
         /// <summary>
         /// 产品参数-预埋单参数
         /// </summary>

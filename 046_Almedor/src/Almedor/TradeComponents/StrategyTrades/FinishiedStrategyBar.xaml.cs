@@ -8,12 +8,9 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Cubic.GlobalInfo;
-using Cubic.QuotationComponents.MarketPriceGrid;
-using Cubic.QuotationComponents.OptionChain;
 using Cubic.Quotation;
 using StrategyTrade;
 using QuadeRia.Common.Commands;
-using Cubic.TradeComponents.StockPositonTrades;
 
 #endregion
 

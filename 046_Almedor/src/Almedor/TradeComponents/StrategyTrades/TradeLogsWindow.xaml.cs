@@ -2,8 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using StrategyTrade;
-using Cubic.GlobalInfo.Strategies;
-using Cubic.GlobalInfo.Strategies.Models;
 using Cubic.Wizard;
 using QuadeRia.Common;
 

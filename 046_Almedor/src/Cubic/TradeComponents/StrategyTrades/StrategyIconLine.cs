@@ -1,7 +1,5 @@
 namespace Cubic.TradeComponents.StrategyTrades
 {
-    using BLToolkit.Data.DataProvider;
-    using BLToolkit.Reflection;
     using Cubic.Business;
     using Cubic.Quotation;
     using QuadeRia.Common.Helpers;

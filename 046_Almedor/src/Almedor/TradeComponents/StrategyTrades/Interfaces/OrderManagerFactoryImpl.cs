@@ -5,9 +5,9 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
   /// <summary>
   /// Supplies the strategy framework with order managers backed by the batch order proxy.
   /// </summary>
-  class OrderManagerFactoryImpl : OrderManagerFactoryBase
+  class OrderManagerFactoryImpl : OrderFactoryBase
   {
-    public override OrderManagerBase CreateOrderManager(global::StrategyTrade.TradeStrategy strategy)
+    public override OrderBase CreateOrder(global::StrategyTrade.TradeStrategy strategy)
     {
       return new OrderManagerImpl(strategy);
     }

@@ -11,7 +11,7 @@ using OrderPriceType = StrategyTrade.Interfaces.OrderPriceType;
 
 namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
-  class OrderManagerImpl : OrderManagerBase
+  class OrderManagerImpl : OrderBase
   {
     private BatchOrderProxyMgr _OrderProxyMgr;
     public BatchOrderProxyMgr OrderProxyMgr

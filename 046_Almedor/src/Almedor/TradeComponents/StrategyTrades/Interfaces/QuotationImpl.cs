@@ -1,7 +1,7 @@
 using System;
 using StrategyTrade;
 using StrategyTrade.Interfaces;
-using Cubic.Quotation.QuotationCenter;
+using static Cubic.Quotation.QuotationCenter;
 
 namespace Cubic.TradeComponents.StrategyTrades.Interfaces
 {
