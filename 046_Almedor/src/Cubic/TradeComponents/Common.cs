@@ -124,4 +124,15 @@ namespace Cubic.TradeComponents
         GeneralOrder = 0x01,
         TouchOrder = 0x02
     }
+
+    static class ObjectExtensions
+    {
+        /// <summary>
+        /// True when the object is not null.
+        /// </summary>
+        public static bool IsNotNull(this object obj)
+        {
+            return obj != null;
+        }
+    }
 }

@@ -282,9 +282,9 @@ namespace Cubic.TradeComponents
 
         private static SymbolField[] SubscribeFields = new SymbolField[] 
         {
-           SymbolField.AskPrice1,
-           SymbolField.BidPrice1,
-           SymbolField.LastPrice
+           SymbolField.SellPrice1,
+           SymbolField.BuyPrice1,
+           SymbolField.KnockPrice
         };
         private SubscribeProxy SP = new SubscribeProxy(SubscribeFields);
 
@@ -1133,7 +1133,7 @@ namespace Cubic.TradeComponents
             }
 
             OrderInput input = new OrderInput();
-            input.OrderMode = OrderMode.Trade;
+            input.OrderMode = (int)Trade.OrderMode.Normal;
             OrderItem item = new OrderItem();
             item.InternalAcctId = AcctID.InternalAcctId;
             item.BSType = BSFlag;
@@ -1151,7 +1151,7 @@ namespace Cubic.TradeComponents
 
             // The order may be split into several before sending.
             input.TrySplitOrder();
-            OrderResponse result = TradeConfirmation.SentOrder(input, TradeType.Stock, this);
+            OrderResponse result = TradeConfirmation.SentOrder(input, TradeType.StockOrder, this);
             if (result != null)
             {
                 //下单成功后按配置清除输入框

@@ -112,11 +112,11 @@ namespace Cubic.TradeComponents
             {
                 if (Symbol == null)
                 {
-                    b = (orb.OrderMode == SubscribeType.ByCode) || (orb.OrderMode == SubscribeType.ByGroup);
+                    b = (orb.OrderMode == (int)OrderMode.GeneralOrder) || (orb.OrderMode == (int)OrderMode.TouchOrder);
                 }
                 else
                 {
-                    b = orb.StkId == Symbol.Code && orb.ExchID == Symbol.ExchID && ((orb.OrderMode == SubscribeType.ByCode) || (orb.OrderMode == SubscribeType.ByGroup));
+                    b = orb.StkId == Symbol.Code && orb.ExchID == Symbol.ExchID && ((orb.OrderMode == (int)OrderMode.GeneralOrder) || (orb.OrderMode == (int)OrderMode.TouchOrder));
                 }
             }
             return b;

@@ -208,7 +208,7 @@ namespace Cubic.TradeComponents
         /// </summary>
         internal event SaveSettingHandler SettingSave;
 
-        internal UCFastOrder MyConfig;
+        internal Config.UCFastOrder MyConfig;
 
         /// <summary>
         /// Set only in the constructor. It decides both the caption and IsFuture.
@@ -304,16 +304,16 @@ namespace Cubic.TradeComponents
         /// </summary>
         private UCTouchedPriceOrderMode GetTouchedPriceOrderMode()
         {
-            UCTouchedPriceOrderMode mode = UCTouchedPriceOrderMode.Limit;
+            UCTouchedPriceOrderMode mode = UCTouchedPriceOrderMode.LimitPriceOrder;
             // GetValueOrDefault(false) already returns false for null, so the second check never
             // changes the outcome.
             if(this.MarketPriceOrder.GetValueOrDefault(false) && this.MarketPriceOrder != null)
             {
-                mode = UCTouchedPriceOrderMode.Market;
+                mode = UCTouchedPriceOrderMode.MarketPriceOrder;
             }
             else if(this.LimitPriceOrder)
             {
-                mode = UCTouchedPriceOrderMode.Limit;
+                mode = UCTouchedPriceOrderMode.LimitPriceOrder;
             }
 
             return mode;
@@ -326,11 +326,11 @@ namespace Cubic.TradeComponents
         /// </summary>
         private void SetTouchedPriceOrderMode(UCTouchedPriceOrderMode value)
         {
-            if(value == UCTouchedPriceOrderMode.Market)
+            if(value == UCTouchedPriceOrderMode.MarketPriceOrder)
             {
                 this.MarketPriceOrder = true;
             }
-            else if(value == UCTouchedPriceOrderMode.Limit)
+            else if(value == UCTouchedPriceOrderMode.LimitPriceOrder)
             {
                 this.LimitPriceOrder = true;
             }

@@ -558,7 +558,7 @@ namespace Cubic.TradeComponents
             if (name == "SymbolID" && value != null)
             {
                 var symbol = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
-                if (null != symbol && symbol.SymbolType != QuotationConst.SymbolType_Future)
+                if (null != symbol && symbol.SymbolType != SymbolType.Future)
                     return;
             }
             base.OnTrigger(source, name, value);
@@ -901,7 +901,7 @@ namespace Cubic.TradeComponents
                     return;
                 }
 
-                if (s == null || s.SymbolType != QuotationConst.SymbolType_Future)
+                if (s == null || s.SymbolType != SymbolType.Future)
                     this.CurrentSymbol = null;
                 else
                     this.CurrentSymbol = s;
@@ -1050,7 +1050,7 @@ namespace Cubic.TradeComponents
 
             input.OrderList.Add(oi.ToRealPriceItem());
        
-            var addOrderResponse= TradeConfirmation.SentOrder(input, TradeType.Futures, this);
+            var addOrderResponse= TradeConfirmation.SentOrder(input, TradeType.FutureOrder, this);
 
             // The amount is reset only when a response came back and the user setting asks for it.
             // Window closing below depends solely on IsCloseWindowAfterSentOrder.

@@ -863,7 +863,7 @@ namespace Cubic.TradeComponents
                 }
                 else if (CurrentAccount.AcctAttribute == 'F')
                 {
-                    FAcctPosition fPosition = CurrentAccount.Position.Positions as FAcctPosition;
+                    FAcctPosition fPosition = CurrentAccount.Position as FAcctPosition;
                     if (fPosition != null)
                     {
                         string mainRegId = CurrentAccount.GetMainRegIDByExchID(CurrentSymbol.ExchID);
@@ -989,7 +989,7 @@ namespace Cubic.TradeComponents
                         FAccountInfo account = CurrentAccount as FAccountInfo;
                         if (account != null)
                         {
-                            FAcctPosition fPosition = CurrentAccount.Position.Positions as FAcctPosition;
+                            FAcctPosition fPosition = CurrentAccount.Position as FAcctPosition;
                             if (fPosition != null)
                             {
                                 string mainRegId = CurrentAccount.GetMainRegIDByExchID(CurrentSymbol.ExchID);
@@ -1485,7 +1485,7 @@ namespace Cubic.TradeComponents
                         {
                             window.Parameters = String.Format("{0}|{1}^{2}", AcctID.InternalAcctId, CurrentSymbol.ProductID, CurrentSymbol.BasicStkId);
                         }
-                        window.Show(this);
+                        window.Show(this.Window);
                     }
                 });
             }
@@ -1556,7 +1556,7 @@ namespace Cubic.TradeComponents
             }
 
             OrderInput orderInput = new OrderInput();
-            orderInput.OrderMode = OrderingMode.Normal; // 申报方式为：0 正常申报
+            orderInput.OrderMode = (int)Trade.OrderMode.Normal; // 申报方式为：0 正常申报
             OrderItem orderItem = new OrderItem();
             orderItem.OrderTypeFlag = "2"; // 交易委托
             orderItem.OrderTypeDetailFlag = "20";
@@ -1584,7 +1584,7 @@ namespace Cubic.TradeComponents
             orderItem.HedgeFlag = F_HedgeFlag;
             orderInput.OrderList.Add(orderItem.ToRealPriceItem());
 
-            OrderResponse response = TradeConfirmation.SentOrder(orderInput, TradeType.OptionOrder, this);
+            OrderResponse response = TradeConfirmation.SentOrder(orderInput, TradeType.Option, this);
 
             // 如果下单成功，并且设置下单成功后清空界面，那么清空界面
             if (response != null && MyConfig.BasicTrade.TradeWindow.IsRemoveInfoAfterSentOrder)

@@ -282,7 +282,7 @@ namespace Cubic.TradeComponents
                     var symbol = QuotationCenter.QuotCenter.GetSymbol(SymbolID);
                     if (symbol != null)
                     {
-                        if (symbol.SymbolType == SymbolType.Transaction ||
+                        if (symbol.SymbolType == SymbolType.Stock ||
                             symbol.SymbolType == SymbolType.Index)//只有股票和指数才存在这种情况
                         {
                             return new Tuple<bool, string>(true, symbol.ServerCode);
@@ -308,7 +308,7 @@ namespace Cubic.TradeComponents
         /// quotes.
         /// </summary>
         static SymbolField[] SubscribeFields = new SymbolField[]{
-            SymbolField.Last,SymbolField.AMOUNTUNIT, SymbolField.SATURATION_DOWN//默认一个价格
+            SymbolField.KnockPrice,SymbolField.TradeUnit, SymbolField.MinOrderPrice//默认一个价格
         };
         #endregion
 
@@ -352,7 +352,7 @@ namespace Cubic.TradeComponents
             base.OnFirstActived();
             // The trade type wins over orientation when picking the template; SetTemplate repeats
             // this order once a symbol is known.
-            if (TradeType == TradeType.ReturnSwapOrder)
+            if (TradeType == TradeType.RSOrder)
             {
                 // 回购专户券源维护模板
                 TemplateKey = "RSOrderTemplate";
@@ -691,7 +691,7 @@ namespace Cubic.TradeComponents
 
                 // The trade type has priority over the symbol type; after that "A6" is tested on
                 // Type and "A5" on TradeType.
-                if (TradeType == TradeType.ReturnSwapOrder)
+                if (TradeType == TradeType.RSOrder)
                 {
                     TemplateKey = "RSOrderTemplate";
                 }
@@ -767,7 +767,7 @@ namespace Cubic.TradeComponents
             {
                 var sb = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
                 //限定商品类型（委托窗口禁止做这些类型的交易）
-                if (sb != null && sb.SymbolType != SymbolType.Transaction)
+                if (sb != null && sb.SymbolType != SymbolType.Stock)
                 {
                     return;
                 }
@@ -1107,7 +1107,7 @@ namespace Cubic.TradeComponents
                 }
 
                 //只接收现货的商品
-                if (sb != null && sb.SymbolType == SymbolType.Transaction)
+                if (sb != null && sb.SymbolType == SymbolType.Stock)
                 {
                     CurrentSymbol = sb;
                 }
@@ -1251,7 +1251,7 @@ namespace Cubic.TradeComponents
             //限价单的委托价格是否非法
             else if (MktOrderFlg.Equals(' ') && Price <= 0)
             {
-                if (TradeType == TradeType.ReturnSwapOrder)
+                if (TradeType == TradeType.RSOrder)
                 {
                     info = "请填写互换申请价格";
                 }
@@ -1262,7 +1262,7 @@ namespace Cubic.TradeComponents
             }
             else if (Amount <= 0)
             {
-                if (TradeType == TradeType.ReturnSwapOrder)
+                if (TradeType == TradeType.RSOrder)
                 {
                     info = "请填写互换申请数量";
                 }
@@ -1404,10 +1404,10 @@ namespace Cubic.TradeComponents
             }
 
             // Transfer orders are sent with the ordinary trade type; only repo-swap keeps its own.
-            TradeType tt = TradeType.OrdinaryOrder;
-            if (this.TradeType == TradeType.ReturnSwapOrder)
+            TradeType tt = TradeType.StockOrder;
+            if (this.TradeType == TradeType.RSOrder)
             {
-                tt = TradeType.ReturnSwapOrder;
+                tt = TradeType.RSOrder;
             }
             bool bypassDoubleCheck = false;
             // With pre-placed orders turned on ('Y'), the confirmation's double check is skipped.
@@ -1501,7 +1501,7 @@ namespace Cubic.TradeComponents
         }
         public event PropertyChangedHandler TradeTypeChanged;
 
-        public static readonly DependencyProperty TradeTypeProperty = DependencyProperty.Register("TradeType", typeof(TradeType), typeof(StockSimpleOrder), new FrameworkPropertyMetadata(TradeType.OrdinaryOrder, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty TradeTypeProperty = DependencyProperty.Register("TradeType", typeof(TradeType), typeof(StockSimpleOrder), new FrameworkPropertyMetadata(TradeType.StockOrder, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
 
         /// <summary>

@@ -951,9 +951,9 @@ namespace Cubic.TradeComponents
         #region 订阅相关
         private static SymbolField[] SubscribeFields = new[]
                      {
-                         SymbolField.LastPrice,
-                         SymbolField.LimitUpPrice,
-                         SymbolField.LimitDownPrice,
+                         SymbolField.KnockPrice,
+                         SymbolField.MaxOrderPrice,
+                         SymbolField.MinOrderPrice,
                          SymbolField.BuyPrice1,
                          SymbolField.BuyQty1,
                          SymbolField.BuyPrice2,
@@ -1925,7 +1925,7 @@ namespace Cubic.TradeComponents
             }
             else
             {
-                if (price <= 0)
+                if (price <= 0d)
                 {
 
                 }
@@ -2213,7 +2213,7 @@ namespace Cubic.TradeComponents
         // 以序列里第一个价格为参照给界面传递数据
         private void SetViewInfoByFirstPrice(ExDouble firstprice)
         {
-            if (firstprice == 0)
+            if (firstprice == 0d)
             {
                 return;
             }
@@ -2319,7 +2319,7 @@ namespace Cubic.TradeComponents
         // 以序列里最后一个价格为参照给界面传递数据
         private void SetViewInfoByLastPrice(ExDouble lastprice)
         {
-            if (lastprice == 0)
+            if (lastprice == 0d)
             {
                 return;
             }
@@ -2401,7 +2401,7 @@ namespace Cubic.TradeComponents
             ExDouble firstprice = OrderPriceInfo1.Price;
             // When fewer than 30 ticks of levels remain above the top row, 100 more are added so
             // the next scrolls find stored items.
-            if ((AllPrice.Keys.Max() - firstprice) / (ExDouble)Symbol.GetOrderPriceUnit(false, firstprice) < 30)  //添加价位集合保证向下滚动的时候有足够的价位供滚动
+            if ((AllPrice.Keys.Max() - firstprice) / (ExDouble)Symbol.GetOrderPriceUnit(false, firstprice) < 30d)  //添加价位集合保证向下滚动的时候有足够的价位供滚动
             {
                 SetPriceUP(100);
             }
@@ -2430,7 +2430,7 @@ namespace Cubic.TradeComponents
             }
 
             ExDouble lastprice = OrderPriceInfo20.Price;
-            if ((lastprice - AllPrice.Keys.Min()) / (ExDouble)Symbol.GetOrderPriceUnit(true, AllPrice.Keys.Min()) < 30)
+            if ((lastprice - AllPrice.Keys.Min()) / (ExDouble)Symbol.GetOrderPriceUnit(true, AllPrice.Keys.Min()) < 30d)
             {
                 SetPriceDown(100);
             }
@@ -2761,7 +2761,7 @@ namespace Cubic.TradeComponents
             CommonDispatcher.Dispatcher.Invoke(new Action(() =>
             {
                 flag = orb != null && orb.StkId == Symbol.TradeCode && orb.ExchID == Symbol.ExchID
-                    && orb.UnKnockQty > 0 && (orb.OrderMode == (int)OrderMode.GeneralOrder || orb.OrderMode == (int)OrderMode.ConditionOrder)
+                    && orb.UnKnockQty > 0 && (orb.OrderMode == (int)OrderMode.GeneralOrder || orb.OrderMode == (int)OrderMode.TouchOrder)
                     && orb.MktOrderFlag == NorraBex.Trade.LimitOrderFalg;
             }));
 
@@ -2789,7 +2789,7 @@ namespace Cubic.TradeComponents
                             // must be an option symbol for the cast to give the product fields.
                             winbase.Parameters = string.Format("{0}|{1}^{2}", AcctID.InternalAcctId, o.ProductID, o.BasicStkId);
                         }
-                        winbase.Show(this, false);
+                        winbase.Show(this.Window, false);
                     }
                 });
             }
@@ -2831,7 +2831,7 @@ namespace Cubic.TradeComponents
                         // at 10000 ticks per click so the ladder does not build an excessive
                         // number of levels at once.
                         ExDouble price = MaxOrderPriceInfo.Price - (ExDouble)Symbol.GetOrderPriceUnit(false, MaxOrderPriceInfo.Price);
-                        if ((price - OrderPriceInfo1.Price) / (ExDouble)Symbol.OrderPriceUnit > 10000)
+                        if ((price - OrderPriceInfo1.Price) / (ExDouble)Symbol.OrderPriceUnit > 10000d)
                         {
                             SetViewInfoByFirstPrice(OrderPriceInfo1.Price + (ExDouble)(Symbol.OrderPriceUnit * 10000));
                         }
@@ -2863,7 +2863,7 @@ namespace Cubic.TradeComponents
                         ExDouble price = MinOrderPriceInfo.Price + (ExDouble)Symbol.OrderPriceUnit;
                         if (Symbol.OrderPriceUnit != 0)
                         {
-                            if ((OrderPriceInfo20.Price - price) / (ExDouble)Symbol.OrderPriceUnit > 10000)
+                            if ((OrderPriceInfo20.Price - price) / (ExDouble)Symbol.OrderPriceUnit > 10000d)
                             {
                                 SetViewInfoByLastPrice(OrderPriceInfo20.Price - (ExDouble)(Symbol.OrderPriceUnit * 10000));
                             }

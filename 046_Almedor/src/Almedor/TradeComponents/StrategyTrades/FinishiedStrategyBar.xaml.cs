@@ -118,8 +118,8 @@ namespace Cubic.TradeComponents.StrategyTrades
 
                 SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol(TradeInfo.StkId);
 
-                if (symbol != null && (symbol.SymbolType == SymbolType.CALL ||
-                    symbol.SymbolType == SymbolType.PUT))
+                if (symbol != null && (symbol.SymbolType == Cubic.Quotation.SymbolType.Option ||
+                    symbol.SymbolType == Cubic.Quotation.SymbolType.Option))
                 {
                     OCFlagVisibility = Visibility.Visible;
                 }

@@ -114,7 +114,7 @@ namespace Cubic.TradeComponents.StrategyTrades
             }
             // Only a FullOrder state marks the window finished; after that no withdraw or re-order
             // is sent from it.
-            if (OrderManager.State == global::StrategyTrade.Interfaces.OrderState.FullOrder)
+            if (OrderManager.State == global::StrategyTrade.Interfaces.OrderState.AllKnocked)
             {
                 this.IsFinishied = true;
             }
@@ -209,7 +209,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                 if(oii.CanFillOrder() && !oii.IsWithdrawing && !Double.IsNaN(price))
                 {                    
                     // Resubmits at a fixed price; the last argument is passed as a blank flag.
-                    oii.FillOrder(global::StrategyTrade.Interfaces.OrderPriceType.Pinned, price, ' ');
+                    oii.FillOrder(global::StrategyTrade.Interfaces.OrderPriceType.LimitOrder, price, ' ');
                     oii.EditFlag("LastOptTime", QuadeRia.Common.Helpers.DateTimeHelper.Now);
                 }
             }

@@ -54,8 +54,8 @@ namespace Cubic.TradeComponents.StrategyTrades
                                                                                                 // Visible only for the two one-cancels-the-other
                                                                                                 // symbol types. Nothing here sets it back. It is
                                                                                                 // passed on to the manual withdraw window.
-                                                                                                if (sb.SymbolType == SymbolType.OneCancelTheOther
-                                                                                                    || sb.SymbolType == SymbolType.OneCancelTheOtherNew)
+                                                                                                if (sb.SymbolType == Cubic.Quotation.SymbolType.Future
+                                                                                                    || sb.SymbolType == Cubic.Quotation.SymbolType.Option)
                                                                                                 {
                                                                                                     s.OCFlagVisibility = System.Windows.Visibility.Visible;
                                                                                                 }
@@ -319,17 +319,17 @@ namespace Cubic.TradeComponents.StrategyTrades
 			{
 				switch (s.StrategyState)
 				{
-					case StrategyState. 监听:
+					case StrategyState.Listening:
 						this.State = StrategyBarState.Listening;
 						break;
-					case StrategyState.等待:
+					case StrategyState.Prepared:
 						this.State = StrategyBarState.Waiting;
 						break;
-					case StrategyState.运行:
+					case StrategyState.Triggered:
 						this.State = StrategyBarState.Running;
 						break;
-					case StrategyState.完成:
-					case StrategyState.停止:
+					case StrategyState.Finished:
+					case StrategyState.Unprepared:
 						this.State = StrategyBarState.Paused;
 						break;
 					// Any other StrategyState leaves State as it was.
@@ -384,12 +384,12 @@ namespace Cubic.TradeComponents.StrategyTrades
 			// This relies on the numeric order of StrategyState: a double-click does something
 			// only while the state is exactly 运行, unlike the icon handler, which blocks 运行 and
 			// every higher value.
-			if (this.Strategy.StrategyState != StrategyState.运行)
+			if (this.Strategy.StrategyState != StrategyState.Triggered)
 				return;
 
 			// Only double-clicks whose nearest StackPanel is MainInfo open the window, so
 			// double-clicks on the close button or outside the icon row are ignored here.
-			System.Windows.Input.IInputElement inputElement = System.Windows.Input.Mouse.DirectlyOver;
+			System.Windows.IInputElement inputElement = System.Windows.Input.Mouse.DirectlyOver;
 			StackPanel sp = (inputElement is StackPanel) ? inputElement as StackPanel : ViewHelper.TryFindParentWPF<StackPanel>(inputElement as DependencyObject);
 			if (sp != this.MainInfo)
 				return;
@@ -614,18 +614,16 @@ namespace Cubic.TradeComponents.StrategyTrades
 
 				switch (this.Strategy.Trigger.Type)
 				{
-					case TriggerStrategyType.价格实时触发:
+					case TriggerStrategyType.KnockPrice:
 						return new BitmapImage(new Uri("Icons/P.png", UriKind.Relative));
-					case TriggerStrategyType.价格回落触发:
+					case TriggerStrategyType.FloatDownPrice:
 						return new BitmapImage(new Uri("Icons/P-.png", UriKind.Relative));
-					case TriggerStrategyType.价格反弹触发:
+					case TriggerStrategyType.FloatUpPrice:
 						return new BitmapImage(new Uri("Icons/P+.png", UriKind.Relative));
 					// Both moving-average cross triggers share the same icon.
-					case TriggerStrategyType.均线上穿触发:
+					case TriggerStrategyType.Script:
 						return new BitmapImage(new Uri("Icons/PL.png", UriKind.Relative));
-					case TriggerStrategyType.均线下穿触发:
-						return new BitmapImage(new Uri("Icons/PL.png", UriKind.Relative));
-					case TriggerStrategyType.定时触发:
+					case TriggerStrategyType.Timer:
 						return new BitmapImage(new Uri("Icons/闹表.png", UriKind.Relative));
                     default:
                         return null;
@@ -645,13 +643,13 @@ namespace Cubic.TradeComponents.StrategyTrades
 
 				switch (this.Strategy.Execution.PriceStrategy.Type)
 				{
-					case PriceStrategyType.指定价格:
+					case PriceStrategyType.FixPrice:
 						return new BitmapImage(new Uri("Icons/P.png", UriKind.Relative));
-					case PriceStrategyType.目标价格:
+					case PriceStrategyType.TriggerPriceAndTicks:
 						return new BitmapImage(new Uri("Icons/PT.png", UriKind.Relative));
-					case PriceStrategyType.市场价格:
+					case PriceStrategyType.BidAskPrice:
 						return new BitmapImage(new Uri("Icons/PM.png", UriKind.Relative));
-					case PriceStrategyType.市价价格:
+					case PriceStrategyType.MarketPrice:
 						return new BitmapImage(new Uri("Icons/PB.png", UriKind.Relative));
                     default:
                         return null;
@@ -669,11 +667,11 @@ namespace Cubic.TradeComponents.StrategyTrades
                     return null;
 				switch (this.Strategy.Execution.QuantityStrategy.Type)
 				{
-					case QuantityStrategyType.固定数量:
+					case QuantityStrategyType.FixQuantity:
 						return new BitmapImage(new Uri("Icons/QF.png", UriKind.Relative));
-					case QuantityStrategyType.当前数量:
+					case QuantityStrategyType.KnockQuantity:
 						return new BitmapImage(new Uri("Icons/QL.png", UriKind.Relative));
-					case QuantityStrategyType.剩余数量:
+					case QuantityStrategyType.HoldQuantity:
 						return new BitmapImage(new Uri("Icons/QH.png", UriKind.Relative));
                     default:
                         return null;
@@ -693,9 +691,9 @@ namespace Cubic.TradeComponents.StrategyTrades
                 switch (this.Strategy.Execution.WithdrawStrategy.Type)
 				{
 					// Only these two withdraw types have icons; any other gives null.
-					case WithdrawStrategyType.不撤单:
+					case WithdrawStrategyType.Manual:
 						return new BitmapImage(new Uri("Icons/无穷.png", UriKind.Relative));
-					case WithdrawStrategyType.定时撤单:
+					case WithdrawStrategyType.Timer:
 						return new BitmapImage(new Uri("Icons/闹表.png", UriKind.Relative));
                     default:
                         return null;
@@ -716,7 +714,7 @@ namespace Cubic.TradeComponents.StrategyTrades
 
 			// This relies on the numeric order of StrategyState: 运行 and every member with a larger
 			// value block editing. Only states below 运行 may change parameters.
-			if ((int)this.Strategy.StrategyState >= (int)StrategyState.运行)
+			if ((int)this.Strategy.StrategyState >= (int)StrategyState.Triggered)
 			{
 				MessageBox.Show("当前状态不允许修改策略参数", "提示信息", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				return;

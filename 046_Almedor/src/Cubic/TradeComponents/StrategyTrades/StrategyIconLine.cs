@@ -288,7 +288,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                 this.OrderLine = sil;
             }
 
-            public OrderState _State = OrderState.Successful;
+            public OrderState _State = OrderState.AllKnocked;
 
             /// <summary>
             /// 是否正常委托
@@ -344,10 +344,10 @@ namespace Cubic.TradeComponents.StrategyTrades
                     BSFlag = bsFlag,
                     OCFlag = ocFlag,
                     OrderPrice = price,
-                    OrderQty = symbol.SymbolType == SymbolType.Futures || symbol.SymbolType == SymbolType.Option ? 1 : 100,
+                    OrderQty = symbol.SymbolType == Cubic.Quotation.SymbolType.Future || symbol.SymbolType == Cubic.Quotation.SymbolType.Option ? 1 : 100,
                     Type = 0
                 };
-                this._State = OrderState.Successful;
+                this._State = OrderState.AllKnocked;
                 // By default the fill is at the order price; the checks below override this when
                 // the price falls outside the bar range.
                 this.orderInfo.KnockPrice = this.orderInfo.OrderPrice;
@@ -358,11 +358,11 @@ namespace Cubic.TradeComponents.StrategyTrades
                     || this.orderInfo.BSFlag == 'B' && this.orderInfo.OrderPrice < ld.Low)
                 {
                     // 做空之后超出最高价
-                    if (TradeStrategy.Execution.WithdrawStrategy.Type != WithdrawStrategyType.RepeatOrder)
+                    if (TradeStrategy.Execution.WithdrawStrategy.Type != WithdrawStrategyType.Testing)
                     {
                         // Without repeat-order withdrawal, the unfillable order is marked as
                         // filled at the bar close.
-                        this._State = OrderState.Successful;
+                        this._State = OrderState.AllKnocked;
                         this.orderInfo.KnockPrice = ld.Close;
                     }
                     else
@@ -370,7 +370,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                         // With repeat-order withdrawal, the order is shown as a pending order
                         // (Type 1) with no fill price. The marker then plots at OrderPrice because
                         // KnockPrice is NaN.
-                        this._State = OrderState.Canceled;
+                        this._State = OrderState.Withdrawed;
                         this.orderInfo.KnockPrice = double.NaN;
                         this.orderInfo.Type = 1;
                         EventHandler<WithdrawStrategy.OrderInfoEventArgs> handler = null;
@@ -629,9 +629,9 @@ namespace Cubic.TradeComponents.StrategyTrades
                                 // strategy becomes repeat-order, so replayed bars can show pending
                                 // and filled markers. Orders are routed through SimulateOrder.
                                 s.AllowTrade = true;
-                                if (s.Execution.WithdrawStrategy.Type == WithdrawStrategyType.None)
+                                if (s.Execution.WithdrawStrategy.Type == WithdrawStrategyType.Manual)
                                 {
-                                    s.Execution.WithdrawStrategy.Type = WithdrawStrategyType.RepeatOrder;
+                                    s.Execution.WithdrawStrategy.Type = WithdrawStrategyType.Testing;
                                 }
                                 s.Order = new SimulateOrder(this, s);
                             }

@@ -129,7 +129,7 @@ namespace Cubic.TradeComponents.StrategyTrades
             StrategyParams paramset = null;
             if (detailStrategy.Parameters.Count <= 0) return false;
             // The parameters are backed up before editing so that a cancel can restore them.
-            detailStrategy.Parameters.ForEach(x => x.Backup());
+            var backup = detailStrategy.Parameters.Select(x => x.Value).ToList();
             TradeStrategy ts = null;
             DetailStrategyBase curoutter = detailStrategy;
             // Walks up the Parent chain to the nearest TradeStrategy, which may be the strategy
@@ -164,10 +164,10 @@ namespace Cubic.TradeComponents.StrategyTrades
                 {
                     try
                     {
-                        bool? ret = paramset.ShowDialog(Window.GetWindow(element));
+                        bool? ret = paramset.ShowDialog(System.Windows.Window.GetWindow(element));
                         if (!ret.HasValue || !ret.Value)
                         {
-                            detailStrategy.Parameters.ForEach(x => x.Restore()); // 参数还原
+                            for (int i = 0; i < backup.Count; i++) detailStrategy.Parameters[i].Value = backup[i]; // 参数还原
                             detailStrategy.OnSetParameters();
                             return false;
                         }
@@ -249,7 +249,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                         EnumValues = ((List<object>)p.EnumValues)
                             .Select(x => x.ToString()).ToList(),
                         ControlType = (int)p.Type,
-                        InputFormat = p.Type != ScriptParameterType.Double || symbol == null || symbol.SymbolType != SymbolType.Futures && symbol.SymbolType != SymbolType.Option ? "9.0" : "5.0"
+                        InputFormat = p.Type != ScriptParameterType.PRICE || symbol == null || symbol.SymbolType != Cubic.Quotation.SymbolType.Future && symbol.SymbolType != Cubic.Quotation.SymbolType.Option ? "9.0" : "5.0"
                     };
                     if (paramInfo.EnumValues != null && paramInfo.EnumValues.Count > 0 && paramInfo.EnumValues[0] != null)
                     {

@@ -17,7 +17,7 @@ namespace Cubic.TradeComponents.StrategyTrades
         {
             StrategyTradeCenter.Quotation = new QuotationImpl();
             StrategyTradeCenter.OrderManagerFactory = new OrderManagerFactoryImpl();
-            StrategyTradeCenter.Dispatcher = new DispatcherImpl();
+            StrategyTradeCenter.Dispatcher = new DispatcherImpl(System.Windows.Threading.Dispatcher.CurrentDispatcher);
         }
 
         public ObservableCollection<WorkflowUI> WorkflowUIs { get; } = new ObservableCollection<WorkflowUI>();

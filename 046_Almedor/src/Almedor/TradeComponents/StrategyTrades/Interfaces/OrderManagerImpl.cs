@@ -75,13 +75,13 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
         switch (OrderProxyMgr.State)
         {
           case '1':
-            return OrderState.Working;
+            return OrderState.Ordered;
           case '2':
-            return OrderState.Ended;
+            return OrderState.AllKnocked;
           case '3':
-            return OrderState.Cancelling;
+            return OrderState.Withdrawed;
           default:
-            return OrderState.Working;
+            return OrderState.Ordered;
         }
       }
     }
@@ -113,14 +113,14 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
       }
       
       // Price types other than limit or market fall back to limit.
-      Trade.OrderPriceType trOrderPriceType = Trade.OrderPriceType.LimitePrice;
+      Trade.OrderPriceType trOrderPriceType = Trade.OrderPriceType.LimitOrder;
       switch (opt)
       {
-        case OrderPriceType.LimitePrice:
-          trOrderPriceType = Trade.OrderPriceType.LimitePrice;
+        case OrderPriceType.LimitOrder:
+          trOrderPriceType = Trade.OrderPriceType.LimitOrder;
           break;
-        case OrderPriceType.MarketPrice:
-          trOrderPriceType = Trade.OrderPriceType.MarketPrice;
+        case OrderPriceType.MarketOrder:
+          trOrderPriceType = Trade.OrderPriceType.MarketOrder;
           break;
         default:
           break;
@@ -138,8 +138,8 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
         InternalAcctId = acct.Account.InternalAcctId,
         BSType = bsFlag,
         RegID = acct.Account.GetMainRegIDByExchID(stk.ExchID),
-        MktOrderFlag = trOrderPriceType == Trade.OrderPriceType.MarketPrice ? marketOrderFlag : ' ',
-        OrderPrice = trOrderPriceType == Trade.OrderPriceType.LimitePrice ? price : 0,
+        MktOrderFlag = trOrderPriceType == Trade.OrderPriceType.MarketOrder ? marketOrderFlag : ' ',
+        OrderPrice = trOrderPriceType == Trade.OrderPriceType.LimitOrder ? price : 0,
         ExchID = stk.ExchID,
         OrderQty = orderQty,
         StkID = stk.TradeCode,

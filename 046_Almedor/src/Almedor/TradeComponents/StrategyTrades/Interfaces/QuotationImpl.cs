@@ -261,14 +261,10 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
                 {
                     case Cubic.Quotation.SymbolType.Stock:
                         return SymbolType.Stock;
-                    case Cubic.Quotation.SymbolType.Futures:
-                        return SymbolType.Futures;
+                    case Cubic.Quotation.SymbolType.Future:
+                        return SymbolType.Future;
                     case Cubic.Quotation.SymbolType.Option:
                         return SymbolType.Option;
-                    case Cubic.Quotation.SymbolType.FundStock:
-                        return SymbolType.FundStock;
-                    case Cubic.Quotation.SymbolType.OptionCTP:
-                        return SymbolType.OptionCTP;
                     // Any quotation type not listed above is reported to strategies as Stock
                     // instead of raising an error.
                     default:
