@@ -51,6 +51,8 @@ namespace Cubic.Account
             {
                 Instance.AddAccounts(login.LoginMultiAccountGroup.Items);
             }
+            Instance.AccountGroups = Cubic.GlobalInfo.AccountGroup.GetAccountGroups();
+            Instance.AccountGroupChanged?.Invoke();
         }
 
         public static void Uninitialize()
@@ -103,7 +105,7 @@ namespace Cubic.Account
 
         public bool IsUpdateLocalInfo { get; set; }
 
-        public event EventHandler AccountGroupChanged;
+        public event Action AccountGroupChanged;
 
         /// <summary>账户加入或重新载入</summary>
         public event EventHandler<AccountStatusChangedArgs> AccountStatusChangedEvent;
@@ -249,7 +251,14 @@ namespace Cubic.Account
         private void Unsubscribe(AccountInfo acct)
         {
             acct.AccountRTSEvent -= OnAccountRTS;
-            ConnectionCenter.ConnCenter.Unsubscribe(ConstService.Trade, acct.InternalAcctId.ToString(), RTSType, OnRTSBroadcast);
+            try
+            {
+                ConnectionCenter.ConnCenter.Unsubscribe(ConstService.Trade, acct.InternalAcctId.ToString(), RTSType, OnRTSBroadcast);
+            }
+            catch (ConnectionExceptionBase)
+            {
+                // Without a trade line there is no subscription left to cancel.
+            }
         }
 
         private void OnRTSBroadcast(BroadcastItem item)

@@ -80,7 +80,7 @@ namespace QuadeRia.Common.Core
 
         public static explicit operator TValue(FlagBase<TValue, TSelf> flag)
         {
-            return flag.Value;
+            return flag == null ? default(TValue) : flag.Value;
         }
 
         public override string ToString()
