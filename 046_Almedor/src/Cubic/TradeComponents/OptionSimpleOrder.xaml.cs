@@ -1485,7 +1485,7 @@ namespace Cubic.TradeComponents
                         {
                             window.Parameters = String.Format("{0}|{1}^{2}", AcctID.InternalAcctId, CurrentSymbol.ProductID, CurrentSymbol.BasicStkId);
                         }
-                        window.Show(this.Window);
+                        window.Show(this);
                     }
                 });
             }

@@ -2789,7 +2789,7 @@ namespace Cubic.TradeComponents
                             // must be an option symbol for the cast to give the product fields.
                             winbase.Parameters = string.Format("{0}|{1}^{2}", AcctID.InternalAcctId, o.ProductID, o.BasicStkId);
                         }
-                        winbase.Show(this.Window, false);
+                        winbase.Show(this, false);
                     }
                 });
             }
