@@ -38,7 +38,6 @@ namespace Cubic.TradeComponents.StrategyTrades
                 ui.BackTestingResults.Release();
             }
             WorkflowUIs.Clear();
-            Children.Clear();
         }
     }
 }
