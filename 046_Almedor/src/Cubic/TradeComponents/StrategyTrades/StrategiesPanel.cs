@@ -13,6 +13,7 @@ namespace Cubic.TradeComponents.StrategyTrades
         public StrategiesPanel()
         {
             DisplayMemberPath = "Name";
+            Loaded += (s, e) => Refresh();
         }
 
         /// <summary>
