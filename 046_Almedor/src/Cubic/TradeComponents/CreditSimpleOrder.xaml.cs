@@ -21,7 +21,7 @@ namespace Cubic.TradeComponents
     /// </summary>
     public class CreditSimpleOrder : WindowBase
     {
-        private Config.User.TradeSetting MyConfig;
+        private Cubic.Config.User.TradeSetting MyConfig;
         public static readonly DependencyProperty SymbolIDProperty = DependencyProperty.Register("SymbolID", typeof(string), typeof(CreditSimpleOrder),
            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
@@ -282,9 +282,9 @@ namespace Cubic.TradeComponents
 
         private static SymbolField[] SubscribeFields = new SymbolField[] 
         {
-           SymbolField.AskPrice1,
-           SymbolField.BidPrice1,
-           SymbolField.LastPrice
+           SymbolField.SellPrice1,
+           SymbolField.BuyPrice1,
+           SymbolField.KnockPrice
         };
         private SubscribeProxy SP = new SubscribeProxy(SubscribeFields);
 
@@ -296,7 +296,7 @@ namespace Cubic.TradeComponents
             Application.LoadComponent(this, QuadeRia.Common.Helpers.XamlHelper.GetRelativeUri("CreditSimpleOrder.xaml", UriKind.Relative));
 
             if (QuadeRia.Common.Helpers.ViewHelper.IsInDesignMode || !ApplicaionHelper.IsInMainThread) return;
-            Config.ConfigTool.GetNodeInUserConfig<Config.User.TradeSetting>(out MyConfig);
+            Cubic.Config.ConfigTool.GetNodeInUserConfig<Cubic.Config.User.TradeSetting>(out MyConfig);
 
             SymbolsSource = new List<SymbolBase>();
             Business.BusinessCenter.AccountCenter.CreditStockChanged += new EventHandler<CreditStockChangedEventArgs>(AccountCenter_CreditStockChanged);
@@ -1133,7 +1133,7 @@ namespace Cubic.TradeComponents
             }
 
             OrderInput input = new OrderInput();
-            input.OrderMode = OrderMode.Trade;
+            input.OrderMode = (int)Trade.OrderMode.Normal;
             OrderItem item = new OrderItem();
             item.InternalAcctId = AcctID.InternalAcctId;
             item.BSType = BSFlag;
@@ -1151,7 +1151,7 @@ namespace Cubic.TradeComponents
 
             // The order may be split into several before sending.
             input.TrySplitOrder();
-            OrderResponse result = TradeConfirmation.SentOrder(input, TradeType.Stock, this);
+            OrderResponse result = TradeConfirmation.SentOrder(input, TradeType.StockOrder, this);
             if (result != null)
             {
                 //下单成功后按配置清除输入框
