@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cubic.Connection;
 using Cubic.Quotation;
-using Cubic.Quotation.ChartBase;
+using static Cubic.Quotation.ChartBase;
 using System.Windows;
 using QuadeRia.Common.Helpers;
 

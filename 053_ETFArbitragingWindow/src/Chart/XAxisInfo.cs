@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using ClientPlatformInterfaceBase;
-using Cubic.GlobalInfo.Share;
 
 namespace ETFArbitragingWindow.Chart
 {
