@@ -46,3 +46,15 @@ namespace ETFArbitragingWindow.Model
         Redemption
     }
 }
+
+namespace ETFArbitragingWindow.Model
+{
+    /// <summary>
+    /// 发起操作的界面：主界面或详情界面（决定对话框的所有者）
+    /// </summary>
+    public enum ParentWindow
+    {
+        MainWindow,
+        DetailWindow
+    }
+}
