@@ -304,7 +304,7 @@ namespace FSArbitragingWindow
                 double replaceCash = 0;
                 foreach (var item in this.ComboSymbol.Items)
                 {
-                    if (item.Status == SymbolStatus.Halt && item.Symbol != null)
+                    if (item.Status == SymbolStatus.Suspension && item.Symbol != null)
                     {
                         replaceCash += item.ExecuteQty * item.Symbol.ClosePrice;
                     }

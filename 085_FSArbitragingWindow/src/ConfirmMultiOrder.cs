@@ -543,7 +543,7 @@ namespace FSArbitragingWindow
                                 order.Symbol = Cubic.Business.BusinessCenter.QuotationCenter.GetSymbol(string.Concat(d.ExchID, d.StkID));
                                 // Futures legs are sent to the basket's futures account. Every
                                 // other symbol type uses its stock account.
-                                if (order.Symbol.SymbolType == Cubic.Quotation.SymbolType.启胜期货)
+                                if (order.Symbol.SymbolType == Cubic.Quotation.SymbolType.Future)
                                 {
                                     order.AcctID = Cubic.Trade.TradeCenter.TraCenter.GetAcctID(info.FutureInternalAcctId);
                                 }
@@ -569,18 +569,18 @@ namespace FSArbitragingWindow
                             // their amount is scaled by ContractTimes. For example, a price of
                             // 3000, quantity 2 and ContractTimes 300 give 1,800,000. Futures opens
                             // and stock legs with any other direction are left out of every total.
-                            if (item.BSType == 'B' && item.Symbol.SymbolType == Cubic.Quotation.SymbolType.启胜证券)
+                            if (item.BSType == 'B' && item.Symbol.SymbolType == Cubic.Quotation.SymbolType.Stock)
                             {
                                 // The sum is done in ExDouble and then cast back to double.
                                 BuyAmt = (double)((ExDouble)BuyAmt + item.OrderPrice * item.OrdQty);
                                 BuyCount += 1;
                             }
-                            else if ((item.BSType == 'S' || item.BSType == 'T') && item.Symbol.SymbolType == Cubic.Quotation.SymbolType.启胜证券)
+                            else if ((item.BSType == 'S' || item.BSType == 'T') && item.Symbol.SymbolType == Cubic.Quotation.SymbolType.Stock)
                             {
                                 SellAmt = (double)((ExDouble)SellAmt + item.OrderPrice * item.OrdQty);
                                 SellCount += 1;
                             }
-                            else if (item.OCFlag == 'C' && item.Symbol.SymbolType == Cubic.Quotation.SymbolType.启胜期货)
+                            else if (item.OCFlag == 'C' && item.Symbol.SymbolType == Cubic.Quotation.SymbolType.Future)
                             {
                                 CloseAmt = (double)((ExDouble)CloseAmt + item.OrderPrice * item.OrdQty * item.Symbol.ContractTimes);
                                 CloseCount += 1;

@@ -351,7 +351,7 @@ namespace FSArbitragingWindow
                                 {
                                     // Symbols that are suspended with SuspendedFlag 'T' get no
                                     // top-up order line.
-                                    if (item.Symbol.Status == SymbolStatus.Suspend && item.Symbol.SuspendedFlag == 'T')
+                                    if (item.Symbol.Status == SymbolStatus.Suspension && item.Symbol.SuspendedFlag == 'T')
                                     {
                                         continue;
                                     }

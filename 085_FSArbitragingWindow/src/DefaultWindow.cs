@@ -241,7 +241,7 @@ namespace FSArbitragingWindow
                                     break;
                                 }
                             }
-                            if (symbol.Status != SymbolStatus.Trading || symbol.SuspendedFlag != 'T')
+                            if (symbol.Status != SymbolStatus.Normal || symbol.SuspendedFlag != 'T')
                             {
                                 var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitrageNo == item.ArbitrageNo && p.StkId == hold.StkId && p.StatusEnum.IsIn(ProxyStatus.UnCommit, ProxyStatus.Waitting, ProxyStatus.Running, ProxyStatus.UnConfirm));
                                 // Quantity already being worked by a live proxy for this arbitrage

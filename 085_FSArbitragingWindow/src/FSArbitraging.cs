@@ -845,7 +845,7 @@ namespace FSArbitragingWindow
                         totalCount = totalCount + 1;
                         // Suspended stocks, or stocks without a symbol, are counted in the total
                         // but not in the numerator.
-                        if (stockHoldingItem.Symbol != null && stockHoldingItem.Symbol.Status != SymbolStatus.Suspended)
+                        if (stockHoldingItem.Symbol != null && stockHoldingItem.Symbol.Status != SymbolStatus.Suspension)
                         {
                             count = count + 1;
                         }
@@ -856,7 +856,7 @@ namespace FSArbitragingWindow
                     if ((stockHoldingItem.CurrentQty - zeroWaitCompleted - stockHoldingItem.ShouldQty) > 0)
                     {
                         totalZeroCount = totalZeroCount + 1;
-                        if (stockHoldingItem.Symbol != null && stockHoldingItem.Symbol.Status != SymbolStatus.Suspended)
+                        if (stockHoldingItem.Symbol != null && stockHoldingItem.Symbol.Status != SymbolStatus.Suspension)
                         {
                             zeroCount = zeroCount + 1;
                         }

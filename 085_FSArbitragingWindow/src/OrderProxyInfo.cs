@@ -278,29 +278,29 @@ namespace FSArbitragingWindow
                             {
                                 if (!IsException)
                                 {
-                                    if (arg.OrderItem.Symbol.SymbolType == SymbolType.ST_BD_UNION && arg.OrderItem.BSType == 'B'
+                                    if (arg.OrderItem.Symbol.SymbolType == SymbolType.Future && arg.OrderItem.BSType == 'B'
                                         && GlobalInfo.Config.FBuyPriceStrategy == "MP")
                                     {
                                         // A futures-type item with the "MP" strategy is re-placed
                                         // at counterparty price with no price. Stock items are
                                         // re-placed as limit orders at the strategy price for the
                                         // remaining DiffQty.
-                                        arg.OrderItem.FillOrder(OrderPriceType.CPTY, 0, 'A');
+                                        arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, 0, 'A');
                                     }
-                                    else if (arg.OrderItem.Symbol.SymbolType == SymbolType.ST_BD_UNION && arg.OrderItem.BSType == 'S'
+                                    else if (arg.OrderItem.Symbol.SymbolType == SymbolType.Future && arg.OrderItem.BSType == 'S'
                                         && GlobalInfo.Config.FSellPriceStrategy == "MP")
                                     {
-                                        arg.OrderItem.FillOrder(OrderPriceType.CPTY, 0, 'A');
+                                        arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, 0, 'A');
                                     }
-                                    else if (arg.OrderItem.Symbol.SymbolType == SymbolType.ST_SK_A && arg.OrderItem.BSType == 'B')
+                                    else if (arg.OrderItem.Symbol.SymbolType == SymbolType.Stock && arg.OrderItem.BSType == 'B')
                                     {
-                                        arg.OrderItem.FillOrder(OrderPriceType.LMT,
+                                        arg.OrderItem.FillOrder(OrderPriceType.LimitOrder,
                                             GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty),
                                             ' ');
                                     }
-                                    else if (arg.OrderItem.Symbol.SymbolType == SymbolType.ST_SK_A && arg.OrderItem.BSType == 'S')
+                                    else if (arg.OrderItem.Symbol.SymbolType == SymbolType.Stock && arg.OrderItem.BSType == 'S')
                                     {
-                                        arg.OrderItem.FillOrder(OrderPriceType.LMT,
+                                        arg.OrderItem.FillOrder(OrderPriceType.LimitOrder,
                                             GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty),
                                             ' ');
                                     }
@@ -1588,7 +1588,7 @@ namespace FSArbitragingWindow
         private double GetPrice(SymbolBase sb, char bstype, long qty)
         {
             var price = 0.0;
-            if (sb.SymbolType == SymbolType.ST_BD_UNION)
+            if (sb.SymbolType == SymbolType.Future)
             {
                 if (bstype == 'B')
                 {
@@ -1599,7 +1599,7 @@ namespace FSArbitragingWindow
                     price = (double)OrderPrice.GetStrategyPrice(sb, GlobalInfo.Config.FSellPriceStrategy, bstype, qty, 0).Item1;
                 }
             }
-            else if (sb.SymbolType == SymbolType.ST_SK_A)
+            else if (sb.SymbolType == SymbolType.Stock)
             {
                 if (bstype == 'B')
                 {
@@ -1680,15 +1680,15 @@ namespace FSArbitragingWindow
                         {
                             if (FilterPredicate(item) && item.Item.CanFillOrder() && IsNeedWithdrawAndOrder(item))
                             {
-                                if (item.Item.Symbol.SymbolType == SymbolType.ST_BD_UNION && item.Item.BSType == 'B'
+                                if (item.Item.Symbol.SymbolType == SymbolType.Future && item.Item.BSType == 'B'
                                         && GlobalInfo.Config.FBuyPriceStrategy == "MP"
-                                    || item.Item.Symbol.SymbolType == SymbolType.ST_BD_UNION && item.Item.BSType == 'S'
+                                    || item.Item.Symbol.SymbolType == SymbolType.Future && item.Item.BSType == 'S'
                                         && GlobalInfo.Config.FSellPriceStrategy == "MP")
                                 {
                                     var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                                     if (proxy != null)
                                     {
-                                        proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.CPTY, 0, 'A');
+                                        proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketOrder, 0, 'A');
                                     }
                                 }
                                 else
@@ -1696,7 +1696,7 @@ namespace FSArbitragingWindow
                                     var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                                     if (proxy != null)
                                     {
-                                        proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LMT, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
+                                        proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
                                     }
                                 }
                                 //记录补单时间
@@ -1743,8 +1743,8 @@ namespace FSArbitragingWindow
                        {
                            // Buys at limit-up and sells at limit-down are never withdrawn by the
                            // automatic run.
-                           if (!(item.Item.Symbol.Status == SymbolStatus.LimitUp && item.Item.BSType == 'B'
-                               || item.Item.Symbol.Status == SymbolStatus.LimitDown && item.Item.BSType == 'S'))
+                           if (!(item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B'
+                               || item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S'))
                            {
                                if (item.IsChecked)
                                {
@@ -1805,7 +1805,7 @@ namespace FSArbitragingWindow
             if (item.Item.BSType == 'B')
             {
                 var seconds = (DateTimeHelper.Now - item.LastFillTime).TotalMilliseconds;
-                if (item.Item.Symbol.SymbolType == SymbolType.ST_BD_UNION && seconds > GlobalInfo.Config.FBuyWithdrawInterval * 1000)
+                if (item.Item.Symbol.SymbolType == SymbolType.Future && seconds > GlobalInfo.Config.FBuyWithdrawInterval * 1000)
                 {
                     isNeed = true;
                 }
@@ -1817,7 +1817,7 @@ namespace FSArbitragingWindow
             else if (item.Item.BSType == 'S')
             {
                 var seconds = (DateTimeHelper.Now - item.LastFillTime).TotalMilliseconds;
-                if (item.Item.Symbol.SymbolType == SymbolType.ST_BD_UNION && seconds > GlobalInfo.Config.FSellWithdrawInterval * 1000)
+                if (item.Item.Symbol.SymbolType == SymbolType.Future && seconds > GlobalInfo.Config.FSellWithdrawInterval * 1000)
                 {
                     isNeed = true;
                 }
@@ -1897,15 +1897,15 @@ namespace FSArbitragingWindow
             {
                 if (item.IsChecked && item.Item != null && item.Item.CanFillOrder())
                 {
-                    if (item.Item.Symbol.SymbolType == SymbolType.ST_BD_UNION && item.Item.BSType == 'B'
+                    if (item.Item.Symbol.SymbolType == SymbolType.Future && item.Item.BSType == 'B'
                             && GlobalInfo.Config.FBuyPriceStrategy == "MP"
-                        || item.Item.Symbol.SymbolType == SymbolType.ST_BD_UNION && item.Item.BSType == 'S'
+                        || item.Item.Symbol.SymbolType == SymbolType.Future && item.Item.BSType == 'S'
                             && GlobalInfo.Config.FSellPriceStrategy == "MP")
                     {
                         var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                         if (proxy != null)
                         {
-                            proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.CPTY, 0, 'A');
+                            proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketOrder, 0, 'A');
                         }
                     }
                     else
@@ -1913,7 +1913,7 @@ namespace FSArbitragingWindow
                         var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                         if (proxy != null)
                         {
-                            proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LMT, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
+                            proxy.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
                         }
                     }
                     //记录补单时间
@@ -2005,8 +2005,8 @@ namespace FSArbitragingWindow
             {
                 if (FilterPredicate(item))
                 {
-                    if (!(item.Item.Symbol.Status == SymbolStatus.LimitUp && item.Item.BSType == 'B'
-                        || item.Item.Symbol.Status == SymbolStatus.LimitDown && item.Item.BSType == 'S'))
+                    if (!(item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B'
+                        || item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S'))
                     {
                         if (t.ContainsKey(item.BatchSerialNo))
                         {
