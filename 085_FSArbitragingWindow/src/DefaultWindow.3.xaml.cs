@@ -450,7 +450,7 @@ namespace FSArbitragingWindow
                         }
                     }
                     throw new Exception("请选择满足撤单条件（挂单数量大于零）的证券代码");
-                }, commandName: commandName);
+                }, name: commandName);
             }
         }
         /// <summary>
@@ -595,7 +595,7 @@ namespace FSArbitragingWindow
                         #endregion
                         SelectedOrderProxy.FillOrder();
                     }
-                }, commandName: commandName);
+                }, name: commandName);
             }
         }
         #endregion

@@ -139,7 +139,7 @@ namespace FSArbitragingWindow
 
             REQ.FSArbAccountGroup.Items.Add(setFSArbAccountitem);
 
-            SETFSArbAccountANS resultmsg = Cubic.Cubic.RequestCenter.ReqCenter.Request(REQ, (Cubic.Connection.Timeout)10000) as SETFSArbAccountANS;
+            SETFSArbAccountANS resultmsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(REQ, (Cubic.Connection.Timeout)10000) as SETFSArbAccountANS;
 
             if (resultmsg != null)
             {
@@ -301,7 +301,7 @@ namespace FSArbitragingWindow
             REQ.FSArbAccountGroup.Items.Add(setFSArbAccountitem);                      //NOTE 注意将消息一个item加到 组消息中去 
 
             SETFSArbAccountANS resultmsg
-                = Cubic.Cubic.RequestCenter.ReqCenter.Request(REQ, (Cubic.Connection.Timeout)10000) as SETFSArbAccountANS;
+                = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(REQ, (Cubic.Connection.Timeout)10000) as SETFSArbAccountANS;
 
             if (resultmsg != null)
             {

@@ -37,7 +37,7 @@ namespace FSArbitragingWindow
         }
 
         //如果instance为空，则创建新的实例，并为实例设置content
-        internal static OrderManager GetInstance(WindowBase content)
+        internal static OrderManager GetInstance(WindowBase content = null)
         {
             // There is no lock, so concurrent first calls could each create an instance.
             if (instance == null)

@@ -1488,9 +1488,9 @@ namespace FSArbitragingWindow
             SellKnockAmt = sellKnockValue;
             BuyTotalAmt = buyKnockValue + buyDisAmount;
             SellTotalAmt = sellKnockValue + sellDisAmount;
-            if (BuyTotalAmt != BuyKnockAmt || BuyTotalAmt == 0)
+            if (BuyTotalAmt != BuyKnockAmt || BuyTotalAmt == 0d)
             {
-                BuyLength = new GridLength((BuyTotalAmt - BuyKnockAmt != 0 && BuyKnockAmt > 0) ? (BuyKnockAmt / (BuyTotalAmt - BuyKnockAmt)).RealValue : double.Epsilon, GridUnitType.Star);
+                BuyLength = new GridLength((BuyTotalAmt - BuyKnockAmt != 0d && BuyKnockAmt > 0d) ? (BuyKnockAmt / (BuyTotalAmt - BuyKnockAmt)).RealValue : double.Epsilon, GridUnitType.Star);
             }
             else
             {
@@ -1499,9 +1499,9 @@ namespace FSArbitragingWindow
                 BuyLength = new GridLength(double.MaxValue, GridUnitType.Star);
             }
 
-            if (SellTotalAmt != SellKnockAmt || SellTotalAmt == 0)
+            if (SellTotalAmt != SellKnockAmt || SellTotalAmt == 0d)
             {
-                SellLength = new GridLength((SellTotalAmt - SellKnockAmt != 0 && SellKnockAmt > 0) ? (SellKnockAmt / (SellTotalAmt - SellKnockAmt)).RealValue : double.Epsilon, GridUnitType.Star);
+                SellLength = new GridLength((SellTotalAmt - SellKnockAmt != 0d && SellKnockAmt > 0d) ? (SellKnockAmt / (SellTotalAmt - SellKnockAmt)).RealValue : double.Epsilon, GridUnitType.Star);
             }
             else
             {
