@@ -1,4 +1,6 @@
 using System;
+using Cubic;
+using static NorraBex.Service;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -6,6 +6,7 @@ using Cubic.Account.Position;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
+using Cubic.Business;
 using Cubic.Trade;
 using Cubic.Wizard;
 using FSArbMessages;

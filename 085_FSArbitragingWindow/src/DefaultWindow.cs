@@ -1,4 +1,5 @@
 using System;
+using Cubic;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Wizard;

@@ -1,5 +1,6 @@
 using QuadeRia.Common;
 using Cubic.Quotation;
+using Cubic.Business;
 using Cubic.QuotationComponents;
 using System;
 using System.Collections.Generic;
