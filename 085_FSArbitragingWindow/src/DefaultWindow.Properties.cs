@@ -1,4 +1,6 @@
+using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Cubic.CombinQuotationWindow.Models;
@@ -25,6 +27,53 @@ namespace FSArbitragingWindow
 
         public static readonly DependencyProperty MergeArbitrageCommandProperty = DependencyProperty.Register("MergeArbitrageCommand", typeof(ICommand), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(null, ControlBase.DefaultControlCommandChangedCallback));
+
+        public static readonly DependencyProperty ProductsProperty = DependencyProperty.Register("Products", typeof(ObservableCollection<string>), typeof(DefaultWindow),
+            new FrameworkPropertyMetadata(default(ObservableCollection<string>), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+
+        /// <summary>股指期货品种（可选的 SelectProduct）</summary>
+        public ObservableCollection<string> Products
+        {
+            get { return (ObservableCollection<string>)GetValue(ProductsProperty); }
+            set { SetValue(ProductsProperty, value); }
+        }
+
+        public event PropertyChangedHandler ProductsChanged;
+
+        /// <summary>
+        /// 组合列表：跟踪当前标的指数的组合（IF 时含两个沪深300代码的组合），各带期货合约列表
+        /// </summary>
+        private void GetComboList()
+        {
+            foreach (Combo combo in ComboSymbolList)
+            {
+                combo.Dispose();
+            }
+            ComboSymbolList.Clear();
+            var cacheData = CustomComboSymbol.CustomComboSymbols;
+            if (cacheData != null)
+            {
+                foreach (CustomComboSymbol item in cacheData.Where(p => p.TargetIndexSymbol.ServerCode == this.TargetSymbolID
+                    || this.SelectProduct == "IF" && (p.TargetIndexSymbol.ServerCode == "0000300" || p.TargetIndexSymbol.ServerCode == "1399300")))
+                {
+                    Combo combo = DataService.convertFromCustomComboSymbolToCombo(item);
+                    combo.FutureItems = this.FutureList;
+                    ComboSymbolList.Add(combo);
+                }
+            }
+            CalculateSize();
+        }
+
+        /// <summary>
+        /// 品种列表：中金所未到期合约的品种，默认选 IF
+        /// </summary>
+        private void GetProducts()
+        {
+            this.Products = new ObservableCollection<string>(QuotationCenter.QuotCenter.AllSymbols
+                .Where(x => x.ExchID == 'F' && DateTime.Now.Date <= x.EndDate && !(x is CNFVirtualSymbol) && !string.IsNullOrEmpty(x.ProductID))
+                .Select(x => x.ProductID.ToUpperInvariant()).Distinct().OrderBy(x => x));
+            this.SelectProduct = "IF";
+        }
 
         public static readonly DependencyProperty ArbitragingListProperty = DependencyProperty.Register("ArbitragingList", typeof(ObservableCollection<FSArbitraging>), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(default(ObservableCollection<FSArbitraging>), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
