@@ -1,10 +1,10 @@
+using Cubic.CombinQuotationWindow.Models;
 using System;
 using System.Linq;
 using Cubic.Quotation;
 using System.ComponentModel;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using Cubic.GlobalInfo.Config;
 using Cubic.GlobalInfo;
 using System.Collections.ObjectModel;
 
@@ -304,7 +304,7 @@ namespace FSArbitragingWindow
                 double replaceCash = 0;
                 foreach (var item in this.ComboSymbol.Items)
                 {
-                    if (item.Status == SymbolStatus.Halt && item.Symbol != null)
+                    if (item.Status == SymbolStatus.Suspension && item.Symbol != null)
                     {
                         replaceCash += item.ExecuteQty * item.Symbol.ClosePrice;
                     }

@@ -1,39 +1,30 @@
 using System;
+using Cubic;
+using static NorraBex.Service;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Interactivity;
 using System.Windows.Threading;
-using Connection;
 using NorraBex;
 using QUABETRO;
 using Cubic.Connection;
-using PushSrvSvrProtocol;
 using InternalDevInterface;
 using Cubic.Trade;
 using Cubic.Wizard;
 using FSArbMessages;
 using Protocol;
 using System.Windows.Controls;
-using QuadeRia.Menu;
-using Messages;
 using Cubic.Business;
 using System.Collections.Specialized;
 using Cubic.Quotation;
 using Cubic.CommonComponents;
 using QuadeRia.Common;
 using System.Xml.Linq;
-using Cubic.Window;
-using Cubic.File;
 using QuadeRia.Common.Helpers;
 using Cubic.GlobalInfo;
-using FSArbitragingWindow.Manager;
-using RWDeveloperManager;
-using QuadeRia.Skins;
 using QuadeRia.Common.Collections.ObjectModel;
-using QuadeRia.Common.Helpers.Import;
-using FSArbitragingWindow.Exceptions;
 
 namespace FSArbitragingWindow
 {
@@ -362,7 +353,7 @@ namespace FSArbitragingWindow
                                 {
                                     // Symbols that are suspended with SuspendedFlag 'T' get no
                                     // top-up order line.
-                                    if (item.Symbol.Status == SymbolStatus.Suspend && item.Symbol.SuspendedFlag == 'T')
+                                    if (item.Symbol.Status == SymbolStatus.Suspension && item.Symbol.SuspendedFlag == 'T')
                                     {
                                         continue;
                                     }

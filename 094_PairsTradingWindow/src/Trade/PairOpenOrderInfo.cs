@@ -6,7 +6,6 @@ using Cubic.Business;
 using Cubic.Quotation;
 using Cubic.Trade;
 using QuadeRia.Common;
-using Cubic.ClientPlatform;
 using Cubic.BusinessDialog;
 
 namespace PairsTradingWindow.Trade
@@ -29,7 +28,7 @@ namespace PairsTradingWindow.Trade
             this.Pair = pair;
             this.Direction = direction;
 
-            if (Direction == Entity.OperateDirection.LongA_ShortB)
+            if (Direction == Entity.OperateDirection.Forward)
             {
                 foreach (Entity.SymbolGroupItem item in Pair.Group1)
                 {

@@ -16,7 +16,6 @@ using QuadeRia.Common.Converters;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
 using Cubic.Business;
-using QuadeRia.Common.Windows;
 using Cubic.Quotation;
 using Cubic.Wizard;
 using Cubic.Config;
@@ -185,17 +184,17 @@ namespace Cubic.QuotationComponents
 
         private SubscribeProxy _underlyingSubscribeProxy = new SubscribeProxy(new[]
                                                                 {
-                                                                        SymbolField.ClientQuotation.ClosePrice,
-                                                                        SymbolField.ClientQuotation.SellPrice1,
-                                                                        SymbolField.ClientQuotation.BuyPrice1,
-                                                                        SymbolField.ClientQuotation.NewPrice
+                                                                        SymbolField.ClosePrice,
+                                                                        SymbolField.SellPrice1,
+                                                                        SymbolField.BuyPrice1,
+                                                                        SymbolField.KnockPrice
                                                                 });
         private SubscribeProxy _optionsSubscribeProxy = new SubscribeProxy(new[]
                                                                 {
-                                                                        SymbolField.ClientQuotation.ClosePrice,
-                                                                        SymbolField.ClientQuotation.SellPrice1,
-                                                                        SymbolField.ClientQuotation.BuyPrice1,
-                                                                        SymbolField.ClientQuotation.NewPrice
+                                                                        SymbolField.ClosePrice,
+                                                                        SymbolField.SellPrice1,
+                                                                        SymbolField.BuyPrice1,
+                                                                        SymbolField.KnockPrice
                                                                 });
 
         #endregion
@@ -216,7 +215,7 @@ namespace Cubic.QuotationComponents
 
         public TQuotes()
         {
-            Application.LoadComponent(this, XamlHelper.GetRelativeUri("TQuote\\TQuotes.xaml", UriKind.Relative));
+            Application.LoadComponent(this, XamlHelper.GetRelativeUri("TQuote/TQuotes.xaml", UriKind.Relative));
             // Subscription handlers and default commands are wired only at run time on the UI
             // thread. In the designer, or off that thread, the commands stay null.
             if (ViewHelper.IsInDesignMode || !ApplicaionHelper.IsInMainThread)
@@ -630,7 +629,7 @@ namespace Cubic.QuotationComponents
                                 // The Knock, Buy and Sell commands differ only in the symbol side
                                 // and the BSArea passed. The Knock commands use BSArea.B, Buy uses
                                 // A and Sell uses S. cc is the price bound from the clicked cell.
-                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.B, this);
+                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.BuyArea, this);
                             }
                         });
             }
@@ -658,7 +657,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.PutSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.B, this);
+                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.BuyArea, this);
                             }
                         });
             }
@@ -687,7 +686,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.CallSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.A, this);
+                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }
@@ -715,7 +714,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.CallSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.S, this);
+                                OrderWindow.Show(SelectedTQuotesData.CallSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }
@@ -745,7 +744,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.PutSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.A, this);
+                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }
@@ -773,7 +772,7 @@ namespace Cubic.QuotationComponents
                                 return;
                             if (SelectedTQuotesData.PutSymbol != null)
                             {
-                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.S, this);
+                                OrderWindow.Show(SelectedTQuotesData.PutSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                             }
                         });
             }

@@ -8,12 +8,9 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Cubic.GlobalInfo;
-using Cubic.QuotationComponents.MarketPriceGrid;
-using Cubic.QuotationComponents.OptionChain;
 using Cubic.Quotation;
 using StrategyTrade;
 using QuadeRia.Common.Commands;
-using Cubic.TradeComponents.StockPositonTrades;
 
 #endregion
 
@@ -121,8 +118,8 @@ namespace Cubic.TradeComponents.StrategyTrades
 
                 SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol(TradeInfo.StkId);
 
-                if (symbol != null && (symbol.SymbolType == SymbolType.CALL ||
-                    symbol.SymbolType == SymbolType.PUT))
+                if (symbol != null && (symbol.SymbolType == Cubic.Quotation.SymbolType.Option ||
+                    symbol.SymbolType == Cubic.Quotation.SymbolType.Option))
                 {
                     OCFlagVisibility = Visibility.Visible;
                 }
