@@ -5,6 +5,8 @@ using Protocol;
 using System;
 using System.Collections.Generic;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Cubic.Account")]
+
 namespace Cubic.GlobalInfo
 {
     /// <summary>
