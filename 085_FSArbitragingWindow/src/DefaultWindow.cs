@@ -1,4 +1,5 @@
 using System;
+using Cubic;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Wizard;
@@ -9,7 +10,6 @@ using System.Windows.Input;
 using FSArbMessages;
 using QUABETRO;
 using Cubic.Trade;
-using Cubic.Trade.MarketOrder;
 using QuadeRia.Common;
 using Cubic.Connection;
 using System.Windows;
@@ -242,7 +242,7 @@ namespace FSArbitragingWindow
                                     break;
                                 }
                             }
-                            if (symbol.Status != SymbolStatus.Trading || symbol.SuspendedFlag != 'T')
+                            if (symbol.Status != SymbolStatus.Normal || symbol.SuspendedFlag != 'T')
                             {
                                 var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitrageNo == item.ArbitrageNo && p.StkId == hold.StkId && p.StatusEnum.IsIn(ProxyStatus.UnCommit, ProxyStatus.Waitting, ProxyStatus.Running, ProxyStatus.UnConfirm));
                                 // Quantity already being worked by a live proxy for this arbitrage
