@@ -394,5 +394,14 @@ namespace Cubic.Wizard
             }
             return result;
         }
+
+        /// <summary>
+        /// 显示,owner为WindowBase或其中的控件时以其所在窗体为所有者
+        /// </summary>
+        public static void Show(this WindowBase window, ControlBase owner, bool keepRelation = false, Rect? rect = null)
+        {
+            WindowBase ownerWindow = owner as WindowBase;
+            window.Show(ownerWindow != null ? ownerWindow.Window : System.Windows.Window.GetWindow(owner), keepRelation, rect);
+        }
     }
 }
