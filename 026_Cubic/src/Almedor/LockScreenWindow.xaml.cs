@@ -13,8 +13,6 @@ using Cubic;
 using Protocol;
 using QuadeRia.Common;
 using Cubic.Config.Parameter;
-using QuadeRia.Config;
-using Plugins.Monitor;
 
 namespace Cubic
 {

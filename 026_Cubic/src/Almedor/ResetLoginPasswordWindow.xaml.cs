@@ -6,7 +6,7 @@ using System.Windows.Threading;
 using QuadeRia.Common;
 using Protocol;
 using Cubic.Connection;
-using NorraBex.Service;
+using static NorraBex.Service;
 using System.ComponentModel;
 using Cubic.Wizard;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using BLToolkit.Mapping;
 using BLToolkit.DataAccess;
 using QuadeRia.Common.Database;
 using Cubic.GlobalInfo;

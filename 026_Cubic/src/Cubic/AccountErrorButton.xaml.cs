@@ -7,10 +7,7 @@ using Cubic.GlobalInfo;
 using Cubic.Account;
 using QuadeRia.Common.Helpers;
 using Cubic.GlobalData;
-using Cubic.MainModel;
 using QuadeRia.Common;
-using Quotation.BLL;
-using Cubic.Logon.Model;
 
 namespace Cubic
 {

@@ -7,7 +7,6 @@ using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Cubic.Core.Foundation;
 using Cubic.OnLineMessServer;
 namespace Cubic
 {                                           

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using Cubic.GlobalInfo;
 using QuadeRia.Common.Utils;
 using System.Security.Cryptography.X509Certificates;
-using Cubic.Encryption;
 
 namespace Cubic
 {

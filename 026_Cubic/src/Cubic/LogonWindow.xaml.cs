@@ -214,7 +214,7 @@ namespace Cubic
         private bool _IsLogining;
 
         private bool _IsMainWindowLoading;
-        private LogonSetting LogonSetting;
+        private Cubic.Config.Parameter.LogonSetting LogonSetting;
 
         private TextBox validateCode;
         private PasswordControl pbPwd;

@@ -7,8 +7,6 @@ using System.Windows.Interop;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Cubic.Config.User;
-using Cubic.Core.Contracts;
-using Cubic.Core.Foundation;
 using Cubic.Wizard;
 using Cubic.Config;
 namespace Cubic

@@ -1,6 +1,5 @@
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
-using Messages;
 using System;
 using System.Windows;
 using System.Windows.Controls;

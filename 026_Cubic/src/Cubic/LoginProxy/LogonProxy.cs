@@ -2,7 +2,6 @@ using QuadeRia.Common;
 using QuadeRia.Common.Database;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
-using QuadeRia.Controls.Threading;
 using Cubic.Account;
 using Cubic.Business;
 using Cubic.CommonComponents;
