@@ -321,6 +321,27 @@ namespace Cubic
             };
         }
 
+        /// <summary>
+        /// 校验发送的验证码，通过后转到设置新密码
+        /// </summary>
+        void NextStepCommandExcute()
+        {
+            if (!isAccountValid)
+            {
+                return;
+            }
+
+            if (string.IsNullOrEmpty(verifyCode) || string.Compare(VerificationCode, verifyCode, true) != 0)
+            {
+                MessageBox.Show("验证码输入错误！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            this.CloseTimer();
+            authenticatePart.Visibility = Visibility.Collapsed;
+            newPasswordPart.Visibility = Visibility.Visible;
+        }
+
         void VerifyCommandExcute()
         {
             if (!isAccountValid)
@@ -427,7 +448,7 @@ namespace Cubic
             try
             {
                 ConnectionCenter.ConnCenter.CreateLogonSocket();
-                ResponseItem rsp = ConnectionCenter.ConnCenter.Request(ConstService.Login, req);
+                ResponseItem rsp = ConnectionCenter.ConnCenter.Request(ConstService.Login, req, Timeout.Short);
                 if (rsp != null)
                 {
                     if (rsp == null || rsp.Package == null || rsp.Package.Message == null || rsp.Package.Message.Code != 99996)

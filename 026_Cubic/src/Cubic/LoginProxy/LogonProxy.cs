@@ -1,5 +1,6 @@
 using QuadeRia.Common;
 using QuadeRia.Common.Database;
+using BLToolkit.Data.Linq;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
 using Cubic.Account;
@@ -136,7 +137,7 @@ namespace Cubic.LoginProxy
             SetLogonStateChange(LogonState.Processing, "正在 登录服务器...");
             // The server has 20000 ms to answer. The result arrives in
             // CubicLogin_ResponseCallback.
-            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, logonReq, CubicLogin_ResponseCallback, 20000);
+            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, logonReq, CubicLogin_ResponseCallback, (Timeout)20000);
         }
 
         private void CubicLogin_ResponseCallback(ResponseItem ri)
@@ -250,7 +251,7 @@ namespace Cubic.LoginProxy
             ConnectionCenter.ConnCenter.SetUserInfo(CurrentLoginUser.UserName, GlobalContext.UserContext.AuthCode, CurrentLoginUser.Password, logonInfoAns.SessionIDKey, logonInfoAns.CertificateText);
             // The second stage queries login info with a 10000 ms timeout, half of the 20000 ms
             // allowed for the login request.
-            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, new QRYLoginInfoREQ(), Logon_ResponseCallback, 10000);
+            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, new QRYLoginInfoREQ(), Logon_ResponseCallback, (Timeout)10000);
         }
 
         private void SetLoginControl(bool bSuccuss)
@@ -267,7 +268,7 @@ namespace Cubic.LoginProxy
                         // failure adds one and a success resets it to zero; for example, two wrong
                         // passwords give 2 and the next good login gives 0.
                         LOGINCHECKCODECONTROL.Records.Where(x => x.LoginType == 'U').Update(
-                        x => new Protocol.LOGINCHECKCODECONTROL
+                        x => new LOGINCHECKCODECONTROL
                         {
                             //调整登录错误次数
                             LoginErrorCount = bSuccuss ? 0 : x.LoginErrorCount + 1
@@ -277,7 +278,7 @@ namespace Cubic.LoginProxy
                     {
                         // The first write creates the row, starting at 1 after a failure or 0
                         // after a success.
-                        LOGINCHECKCODECONTROL.Records.Insert(() => new Protocol.LOGINCHECKCODECONTROL
+                        LOGINCHECKCODECONTROL.Records.Insert(() => new LOGINCHECKCODECONTROL
                         {
                             LoginType = 'U',
                             LoginErrorCount = bSuccuss ? 0 : 1
@@ -399,7 +400,7 @@ namespace Cubic.LoginProxy
                     // Service arrives as a raw value and is cast to NorraBex.Service. Markets
                     // are appended to the context list as received.
                     GlobalContext.UserContext.GrantMarkets.Add(new GrantMarketInfo(item.QuotationSource, item.ExchName,
-                        (NorraBex.Service)item.Service.Value));
+                        (NorraBex.Service)(uint)item.Service.Value));
                 }
             }
 
@@ -693,7 +694,7 @@ namespace Cubic.LoginProxy
             }
 
             //获取常用窗体数量
-            AmountSetting amount;
+            Cubic.Config.User.AmountSetting amount;
             // Copies each order-amount preset from the user configuration into the context, one
             // block per instrument kind.
             ConfigTool.GetNodeInUserConfig(out amount);

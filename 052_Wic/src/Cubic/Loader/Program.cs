@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Threading;
+using UpgradeUtilities;
 
 namespace Cubic.Loader
 {

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using Cubic.Config;
+using Cubic.Config.System;
+using Cubic.Connection;
+using Cubic.GlobalInfo;
+using Cubic.GlobalInfo.EntityClass;
+using Cubic.Wizard;
+using Encryption;
+using QuadeRia.Common;
+using QuadeRia.Common.Database;
+
+namespace Cubic
+{
+    /// <summary>
+    /// The program's Application: InitialApp sets the globals the logon and the windows read
+    /// (paths, system DB, settings, login servers, 088 tables, window creator, theme).
+    /// </summary>
+    public class App : WPFApplication
+    {
+        public void InitialApp()
+        {
+            GlobalContext.ExecutionPath = AppDomain.CurrentDomain.BaseDirectory;
+            GlobalContext.AppDataPath = GlobalContext.ExecutionPath;
+            GlobalContext.SystemDB = DBHelper.CreateDBConnectionPool<SystemDBUpdater>(Path.Combine(GlobalContext.AppDataPath, "System.db"));
+
+            ConfigTool.CreateCommonConfig(Path.Combine(GlobalContext.ExecutionPath, "SystemConfig.xml"));
+            ConfigTool.CreateGlobalParaConfig(Path.Combine(GlobalContext.ExecutionPath, "GlobalParaConfig.xml"));
+            LoadServerSetting();
+
+            ConnectionCenter.Version = typeof(App).Assembly.GetName().Version.ToString();
+            GlobalContext.Menus.AddRange(GlobalData.Menu.Items.Select(x => new MenuCfg { Name = x.Name, Binary = x.Binary, Class = x.Class, FilePath = x.FilePath, Parameters = x.Parameters }));
+            GlobalContext.Components.AddRange(GlobalData.Component.Items.Select(x => new Component { Name = x.Name, Binary = x.Binary, Class = x.Class, OperateType = x.OperateType, SymbolType = x.SymbolType }));
+            GlobalContext.TradeDays.AddRange(GlobalData.TradeDay.Items.Select(x => new Cubic.GlobalInfo.TradeDay { ExchID = x.ExchID, FilePath = x.FilePath }));
+
+            WindowManager.WindowCreator = new WindowCreator();
+            var theme = ThemeManager.AllThemeInfo.FirstOrDefault();
+            if (theme != null)
+            {
+                ThemeManager.SetCurrentTheme(theme);
+            }
+        }
+
+        /// <summary>
+        /// Login servers from the System config's server list (YellowPages), proxy from its ProxySetting.
+        /// </summary>
+        internal static void LoadServerSetting()
+        {
+            YellowPages pages;
+            ConfigTool.GetNodeInCommonConfig(out pages);
+            ConnectionCenter.ConnCenter.LoginServerInfos.Clear();
+            foreach (var page in pages.Items ?? Enumerable.Empty<YellowPage>())
+            {
+                ConnectionCenter.ConnCenter.LoginServerInfos.Add(new LoginServerInfo { IP = page.IP, DNS = page.DNS, Port = page.Port, IsIntranet = page.IsIntranet });
+            }
+
+            ProxySetting proxy;
+            ConfigTool.GetNodeInCommonConfig(out proxy);
+            if (proxy.IsUsingProxy)
+            {
+                ConnectionCenter.ProxyServerIP = proxy.ProxyServerIP;
+                ConnectionCenter.ProxyServerPort = (ushort)proxy.Port;
+                ConnectionCenter.ProxyUser = proxy.UserName;
+                ConnectionCenter.ProxyPassword = string.IsNullOrEmpty(proxy.Password) ? string.Empty
+                    : EncryptManager.GetEncryptUtil(EncryptAlgorithms.DES).Decrypt(proxy.Password);
+            }
+        }
+    }
+}

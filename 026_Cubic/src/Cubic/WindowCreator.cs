@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Cubic.GlobalInfo;
+using Cubic.Wizard;
+
+namespace Cubic
+{
+    /// <summary>
+    /// Opens plug-in windows: a menu key is looked up in 088 Menu.cs (DLL and class; no class
+    /// means "&lt;dll name&gt;.DefaultWindow") and opens only when the server menu lists it.
+    /// </summary>
+    public class WindowCreator : IWindowCreator
+    {
+        public WindowBase CreateWindowByKey(string name, string parameters = null, bool repeatCreate = false)
+        {
+            string binary, className;
+            if (!Resolve(name, out binary, out className))
+            {
+                return null;
+            }
+            if (!repeatCreate && WindowManager.ActivedWindows != null)
+            {
+                var opened = WindowManager.ActivedWindows.FirstOrDefault(x => x.WindowKey == name);
+                if (opened != null)
+                {
+                    opened.Activate();
+                    return null;
+                }
+            }
+            var window = CreateWindow(binary, className);
+            window.WindowKey = name;
+            window.Parameters = parameters ?? GlobalContext.Menus.First(x => x.Name == name).Parameters;
+            return window;
+        }
+
+        public WindowBase CreateWindow(string path, string clsWindow)
+        {
+            return (WindowBase)Activator.CreateInstance(LoadType(path, clsWindow));
+        }
+
+        /// <summary>
+        /// The DLL and class of a menu key; false when the key is unknown or the server menu does not list it.
+        /// </summary>
+        internal static bool Resolve(string name, out string binary, out string className)
+        {
+            binary = className = null;
+            var menu = GlobalContext.Menus.FirstOrDefault(x => x.Name == name);
+            if (menu == null || !GlobalContext.UserContext.MenuInfos.Any(x => x.CubicRelation == name))
+            {
+                return false;
+            }
+            binary = menu.Binary;
+            className = string.IsNullOrEmpty(menu.Class) ? Path.GetFileNameWithoutExtension(menu.Binary) + ".DefaultWindow" : menu.Class;
+            return true;
+        }
+
+        /// <summary>
+        /// The class from the plug-in DLL beside the program.
+        /// </summary>
+        internal static Type LoadType(string path, string className)
+        {
+            return Assembly.LoadFrom(Path.Combine(GlobalContext.ExecutionPath, path)).GetType(className, true);
+        }
+    }
+}
