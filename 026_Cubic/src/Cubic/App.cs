@@ -21,7 +21,24 @@ namespace Cubic
     {
         public void InitialApp()
         {
-            GlobalContext.ExecutionPath = AppDomain.CurrentDomain.BaseDirectory;
+            AppSetting.Load(AppDomain.CurrentDomain.BaseDirectory);
+            WindowManager.WindowCreator = new WindowCreator();
+            var theme = ThemeManager.AllThemeInfo.FirstOrDefault();
+            if (theme != null)
+            {
+                ThemeManager.SetCurrentTheme(theme);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The part of InitialApp that needs no UI: paths, system DB, settings, login servers, 088 tables.
+    /// </summary>
+    internal static class AppSetting
+    {
+        internal static void Load(string executionPath)
+        {
+            GlobalContext.ExecutionPath = executionPath;
             GlobalContext.AppDataPath = GlobalContext.ExecutionPath;
             GlobalContext.SystemDB = DBHelper.CreateDBConnectionPool<SystemDBUpdater>(Path.Combine(GlobalContext.AppDataPath, "System.db"));
 
@@ -29,17 +46,18 @@ namespace Cubic
             ConfigTool.CreateGlobalParaConfig(Path.Combine(GlobalContext.ExecutionPath, "GlobalParaConfig.xml"));
             LoadServerSetting();
 
-            ConnectionCenter.Version = typeof(App).Assembly.GetName().Version.ToString();
+            ConnectionCenter.Version = typeof(AppSetting).Assembly.GetName().Version.ToString();
+            LoadGlobalData();
+        }
+
+        /// <summary>
+        /// The window, component and trade-day tables of 088 into GlobalContext.
+        /// </summary>
+        internal static void LoadGlobalData()
+        {
             GlobalContext.Menus.AddRange(GlobalData.Menu.Items.Select(x => new MenuCfg { Name = x.Name, Binary = x.Binary, Class = x.Class, FilePath = x.FilePath, Parameters = x.Parameters }));
             GlobalContext.Components.AddRange(GlobalData.Component.Items.Select(x => new Component { Name = x.Name, Binary = x.Binary, Class = x.Class, OperateType = x.OperateType, SymbolType = x.SymbolType }));
             GlobalContext.TradeDays.AddRange(GlobalData.TradeDay.Items.Select(x => new Cubic.GlobalInfo.TradeDay { ExchID = x.ExchID, FilePath = x.FilePath }));
-
-            WindowManager.WindowCreator = new WindowCreator();
-            var theme = ThemeManager.AllThemeInfo.FirstOrDefault();
-            if (theme != null)
-            {
-                ThemeManager.SetCurrentTheme(theme);
-            }
         }
 
         /// <summary>
