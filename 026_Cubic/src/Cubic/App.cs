@@ -10,12 +10,15 @@ using Cubic.Wizard;
 using Encryption;
 using QuadeRia.Common;
 using QuadeRia.Common.Database;
+using QuadeRia.Common.Helpers;
+using System.Windows;
 
 namespace Cubic
 {
     /// <summary>
     /// The program's Application: InitialApp sets the globals the logon and the windows read
-    /// (paths, system DB, settings, login servers, 088 tables, window creator, theme).
+    /// (paths, system DB, settings, login servers, 088 tables, window creator, the logon
+    /// window's storyboards, theme).
     /// </summary>
     public class App : WPFApplication
     {
@@ -23,6 +26,7 @@ namespace Cubic
         {
             AppSetting.Load(AppDomain.CurrentDomain.BaseDirectory);
             WindowManager.WindowCreator = new WindowCreator();
+            Resources.MergedDictionaries.Add((ResourceDictionary)LoadComponent(XamlHelper.GetRelativeUri("Themes\\LogonWindow.xaml")));
             var theme = ThemeManager.AllThemeInfo.FirstOrDefault();
             if (theme != null)
             {
