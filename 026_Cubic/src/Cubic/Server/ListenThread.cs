@@ -1,5 +1,4 @@
 using Cubic.Server;
-using GlobalData;
 using System;
 using System.Runtime.ExceptionServices;
 

@@ -576,19 +576,19 @@ namespace Cubic.Server
                         //行情类型
                         case '1':
                             {
-                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BaseInfo, 10000);
+                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BaseInfo, (Cubic.Connection.Timeout)10000);
                                 break;
                             }
                         case '3':
                             {
-                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_Tick, 10000);
+                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_Tick, (Cubic.Connection.Timeout)10000);
                                 break;
                             }
                         //默认五档
                         case '2':
                         default:
                             {
-                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BidAsk, 10000);
+                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BidAsk, (Cubic.Connection.Timeout)10000);
                                 break;
                             }
                     }
@@ -744,7 +744,7 @@ namespace Cubic.Server
                 //注册事件
                 orderProxy.StateChanged += (o, args) =>
                 {
-                    if (orderProxy.State != QUABETRO.BusinessProxyState.None)
+                    if (orderProxy.State != '0')
                     {
                         wait.Set();
                     }
@@ -756,10 +756,10 @@ namespace Cubic.Server
                 };
 
                 //触发请求
-                orderProxy.EndInit(90, string.Empty, null, 10000);
+                orderProxy.EndInit(90, string.Empty, null, (Cubic.Connection.Timeout)10000);
 
                 //等待处理完成30s
-                if (orderProxy.State == QUABETRO.BusinessProxyState.None && !wait.WaitOne(30000))
+                if (orderProxy.State == '0' && !wait.WaitOne(30000))
                 {
                     response.ErrorMessage = ErrorMessages.Timeout.Clone();
                     SendbackResponse(session, request.RequestID, response);
@@ -767,7 +767,7 @@ namespace Cubic.Server
                 }
 
                 //失败操作
-                if (orderProxy.State == QUABETRO.BusinessProxyState.Faulted)
+                if (orderProxy.State == 'F')
                 {
                     response.ErrorMessage = new ErrorMessage
                     {
@@ -1025,7 +1025,7 @@ namespace Cubic.Server
             }
 
             //状态检测
-            if (orderProxy.State == QUABETRO.BusinessProxyState.Faulted)
+            if (orderProxy.State == 'F')
             {
                 response.ErrorMessage = new ErrorMessage
                 {
@@ -1133,7 +1133,7 @@ namespace Cubic.Server
             try
             {
                 var multiAccAns = Cubic.Connection.ConnectionHelper.Request<QRYMultiAccountANS>(Cubic.Connection.ConnectionCenter.ConnCenter,
-                        NorraBex.Service.ConstService.Query, multiAccReq, 20000);
+                        NorraBex.Service.ConstService.Query, multiAccReq, (Cubic.Connection.Timeout)20000);
 
                 //返回空值
                 if (multiAccAns.MultiAccountGroup == null
@@ -1210,7 +1210,7 @@ namespace Cubic.Server
             try
             {
                 var positionAns = Cubic.Connection.ConnectionHelper.Request<QRYStockPositionANS>(Cubic.Connection.ConnectionCenter.ConnCenter,
-                        NorraBex.Service.ConstService.Query, positionReq, 20000);
+                        NorraBex.Service.ConstService.Query, positionReq, (Cubic.Connection.Timeout)20000);
 
                 if (positionAns.StockPositionGroupGroup == null
                     || positionAns.StockPositionGroupGroup.Count() == 0)
@@ -1270,6 +1270,62 @@ namespace Cubic.Server
                 }
 
                 //返回成功
+                SendbackResponse(session, request.RequestID, response);
+            }
+            catch (Exception)
+            {
+                response.ErrorMessage = ErrorMessages.ProcessError.Clone();
+                SendbackResponse(session, request.RequestID, response);
+            }
+        }
+
+        private static void OnQryOptionPositionReq(SessionInfo session, QRYOptionPositionReq request)
+        {
+            var response = new QRYOptionPositionAns() { ErrorMessage = ErrorMessages.Success.Clone() };
+            var acctInfo = string.IsNullOrWhiteSpace(request.AcctId) ? null : GetAccount(request.AcctId, request.AcctAttribute);
+            if (acctInfo == null)
+            {
+                response.ErrorMessage = string.IsNullOrWhiteSpace(request.AcctId) ? ErrorMessages.InvalidParameters.Clone() : ErrorMessages.InvalidAcctId.Clone();
+                SendbackResponse(session, request.RequestID, response);
+                return;
+            }
+
+            var positionReq = new Protocol.QRYOptionStockPositionREQ();
+            positionReq.InternalAcctId = acctInfo.InternalAcctId;
+            try
+            {
+                var positionAns = Cubic.Connection.ConnectionHelper.Request<QRYOptionStockPositionANS>(Cubic.Connection.ConnectionCenter.ConnCenter,
+                        NorraBex.Service.ConstService.Trade_CNF, positionReq, (Cubic.Connection.Timeout)20000);
+                if (positionAns.OptionStockPositionGroupGroup == null
+                    || positionAns.OptionStockPositionGroupGroup.Count() == 0)
+                {
+                    response.ErrorMessage = ErrorMessages.ReturnNullValue.Clone();
+                    SendbackResponse(session, request.RequestID, response);
+                    return;
+                }
+
+                response.OptionPositionItems = new List<QRYOptionPositionAns.OptionPositionItem>();
+                foreach (var item in positionAns.OptionStockPositionGroupGroup)
+                {
+                    var symbol = Cubic.Quotation.QuotationCenter.QuotCenter.GetSymbol(string.Concat(item.ExchID, item.StkID));
+                    response.OptionPositionItems.Add(new QRYOptionPositionAns.OptionPositionItem
+                    {
+                        ExchId = item.ExchID,
+                        StkId = item.StkID,
+                        BSType = item.BSType,
+                        CurrentQty = item.CurrentQty,
+                        UsableQty = item.UsableQty,
+                        TdCloseFrozenQty = item.TDCloseFrozenQty,
+                        PreviousQty = item.PreviousQty,
+                        TdTotalOpenQty = item.TDTotalOpenQty,
+                        TdTotalCloseQty = item.TDTotalCloseQty,
+                        TdTotalOpenAmt = item.TDTotalOpenAmt,
+                        TdTotalCloseAmt = item.TDTotalCloseAmt,
+                        MarginUsedAmt = item.MarginUsedAmt,
+                        TotalPnl = item.TotalPnL,
+                        NewPrice = symbol == null ? 0 : symbol.GetLastPrice()
+                    });
+                }
                 SendbackResponse(session, request.RequestID, response);
             }
             catch (Exception)
