@@ -1,14 +1,19 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using Cubic.GlobalInfo;
+using Cubic.Logon.NoticeInfo;
 using Cubic.Wizard;
 
 namespace Cubic
 {
     /// <summary>
-    /// The main window: the server's menu (UserContext.MenuInfos, by product) over the MDI area
-    /// that plug-in windows open in. A menu entry opens its window by key through WindowCreator.
+    /// The main window: the server's menu (UserContext.MenuInfos, by product) and the system menu
+    /// (theme, connections, trade feed, lock screen) over the MDI area that plug-in windows open
+    /// in, the unverified-account button below; the logon notices show once it is loaded. A menu
+    /// entry opens its window by key through WindowCreator.
     /// </summary>
     public class MainWindow : Window
     {
@@ -27,14 +32,37 @@ namespace Cubic
                 }
                 menu.Items.Add(productItem);
             }
+            var system = new MenuItem { Header = "系统" };
+            AddItem(system, "主题", () => new ThemePopupWindow { OwnerWindow = this }.Show(this));
+            AddItem(system, "连接信息", () => ConnectInfoWindow.GetConnectInfoWindow().Show(this));
+            AddItem(system, "成交动态", () => new DynamicTrade().Show(this));
+            AddItem(system, "锁屏", () =>
+            {
+                WindowManager.LockScreen();
+                new LockScreenWindow().ShowDialog();
+                WindowManager.UnLockScreen();
+            });
+            menu.Items.Add(system);
+            var status = new StatusBar();
+            status.Items.Add(new AccountErrorButton());
+            DockPanel.SetDock(status, Dock.Bottom);
 
             WindowManager.MDIClient = new MDIClient();
             var panel = new DockPanel();
             DockPanel.SetDock(menu, Dock.Top);
             panel.Children.Add(menu);
+            panel.Children.Add(status);
             panel.Children.Add(WindowManager.MDIClient);
             Content = panel;
             WindowManager.MainWindow = this;
+            Loaded += (s, e) => NoticeInfoManager.ShowLogonNoticeInfo();
+        }
+
+        private static void AddItem(MenuItem parent, string header, Action open)
+        {
+            var item = new MenuItem { Header = header };
+            item.Click += (s, e) => open();
+            parent.Items.Add(item);
         }
 
         private static void OpenWindow(string key)
