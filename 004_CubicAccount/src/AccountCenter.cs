@@ -51,6 +51,8 @@ namespace Cubic.Account
             {
                 Instance.AddAccounts(login.LoginMultiAccountGroup.Items);
             }
+            Instance.AccountGroups = Cubic.GlobalInfo.AccountGroup.GetAccountGroups();
+            Instance.AccountGroupChanged?.Invoke();
         }
 
         public static void Uninitialize()
@@ -103,7 +105,7 @@ namespace Cubic.Account
 
         public bool IsUpdateLocalInfo { get; set; }
 
-        public event EventHandler AccountGroupChanged;
+        public event Action AccountGroupChanged;
 
         /// <summary>账户加入或重新载入</summary>
         public event EventHandler<AccountStatusChangedArgs> AccountStatusChangedEvent;

@@ -4,10 +4,9 @@ using QuadeRia.Common.Helpers;
 using Cubic.Account;
 using Cubic.Account.Position;
 using Cubic.Connection;
-using Cubic.Data;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
-using Cubic.Security;
+using Cubic.Business;
 using Cubic.Trade;
 using Cubic.Wizard;
 using FSArbMessages;
@@ -452,7 +451,7 @@ namespace FSArbitragingWindow
                         }
                     }
                     throw new Exception("请选择满足撤单条件（挂单数量大于零）的证券代码");
-                }, commandName: commandName);
+                }, name: commandName);
             }
         }
         /// <summary>
@@ -597,7 +596,7 @@ namespace FSArbitragingWindow
                         #endregion
                         SelectedOrderProxy.FillOrder();
                     }
-                }, commandName: commandName);
+                }, name: commandName);
             }
         }
         #endregion
