@@ -58,12 +58,12 @@ namespace Cubic.Tests.Logon
                 AppSetting.LoadGlobalData();
 
                 string binary, className;
-                Assert.True(WindowCreator.Resolve("SETTradeParameter", out binary, out className));
+                Assert.True(WindowResolver.Resolve("SETTradeParameter", out binary, out className));
                 Assert.Equal("Cubic.TradeSettingWindow.dll", binary);
                 Assert.Equal("Cubic.TradeSettingWindow.DefaultWindow", className);
-                Assert.True(WindowCreator.Resolve("DefaultWindow2", out binary, out className));
+                Assert.True(WindowResolver.Resolve("DefaultWindow2", out binary, out className));
                 Assert.Equal("Cubic.DefaultWindow2.DefaultWindow", className);
-                Assert.False(WindowCreator.Resolve("TESTWINDOW", out binary, out className));
+                Assert.False(WindowResolver.Resolve("TESTWINDOW", out binary, out className));
             }
             center.Reset();
         }
@@ -72,7 +72,7 @@ namespace Cubic.Tests.Logon
         public void WindowClassLoadsFromTheDllBesideTheProgram()
         {
             GlobalContext.ExecutionPath = AppDomain.CurrentDomain.BaseDirectory;
-            Assert.Equal(typeof(GlobalData.Menu), WindowCreator.LoadType("Cubic.GlobalData.dll", "Cubic.GlobalData.Menu"));
+            Assert.Equal(typeof(GlobalData.Menu), WindowResolver.LoadType("Cubic.GlobalData.dll", "Cubic.GlobalData.Menu"));
         }
     }
 }

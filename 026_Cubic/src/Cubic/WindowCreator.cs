@@ -16,7 +16,7 @@ namespace Cubic
         public WindowBase CreateWindowByKey(string name, string parameters = null, bool repeatCreate = false)
         {
             string binary, className;
-            if (!Resolve(name, out binary, out className))
+            if (!WindowResolver.Resolve(name, out binary, out className))
             {
                 return null;
             }
@@ -37,9 +37,15 @@ namespace Cubic
 
         public WindowBase CreateWindow(string path, string clsWindow)
         {
-            return (WindowBase)Activator.CreateInstance(LoadType(path, clsWindow));
+            return (WindowBase)Activator.CreateInstance(WindowResolver.LoadType(path, clsWindow));
         }
+    }
 
+    /// <summary>
+    /// WindowCreator's lookups, apart from the window types.
+    /// </summary>
+    internal static class WindowResolver
+    {
         /// <summary>
         /// The DLL and class of a menu key; false when the key is unknown or the server menu does not list it.
         /// </summary>
