@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using BLToolkit.Data.Linq;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
+using Cubic.LoginProxy;
 using Cubic.Tests.Connection;
 using NorraBex;
 using Protocol;
@@ -73,6 +76,40 @@ namespace Cubic.Tests.Logon
         {
             GlobalContext.ExecutionPath = AppDomain.CurrentDomain.BaseDirectory;
             Assert.Equal(typeof(GlobalData.Menu), WindowResolver.LoadType("Cubic.GlobalData.dll", "Cubic.GlobalData.Menu"));
+        }
+
+        [Fact]
+        public void RefusedPasswordAbortsTheLogonAndIsCounted()
+        {
+            GlobalContext.SystemDB = DBHelper.CreateDBConnectionPool<SystemDBUpdater>(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db"));
+            var center = ConnectionCenter.ConnCenter;
+            center.Reset();
+            var machineData = typeof(ConnectionCenter).GetProperty("ClientConnInfo", BindingFlags.NonPublic | BindingFlags.Instance);
+            var proxy = new LogonProxy();
+            using (var server = new MpsServer())
+            {
+                var refusal = new ErrorMessage { ErrCode = ErrorMessages.LoginIDOrPasswordFailure, ErrMsg = "bad" };
+                server.OnRequest = (code, package) => code == CubicLoginREQ.MSGCODE ? new Package(new CubicLoginANS { ErrorMessage = refusal }).GetBytes() : null;
+                center.LoginServerInfos.Clear();
+                center.LoginServerInfos.Add(new LoginServerInfo { IP = "127.0.0.1", Port = server.EndPoint.Port });
+                // The machine data (Ws2_32, GetVolumeInformation) cannot be probed under Mono: given as gathered.
+                machineData.SetValue(center, new ClientConnInfo { ClientIP = "10.0.0.2" });
+                var states = new BlockingCollection<LogonStateEventArgs>();
+                proxy.LogonStateChange += (s, e) => states.Add(e);
+
+                proxy.StartLoginProcess("u1", "p", false, false, false);
+
+                LogonStateEventArgs last;
+                while (states.TryTake(out last, 10000) && last.State != LogonState.Abort) { }
+                Assert.Equal(LogonState.Abort, last.State);
+                Assert.Contains("bad", last.Message);
+            }
+            proxy.Dispose();
+            machineData.SetValue(center, null);
+            using (GlobalContext.SystemDB.GetConnection())
+            {
+                Assert.Equal(1, LOGINCHECKCODECONTROL.Records.Where(x => x.LoginType == 'U').Single().LoginErrorCount);
+            }
         }
     }
 }
