@@ -1,5 +1,6 @@
 using Cubic.Config;
 using Cubic.Config.User;
+using Cubic.Wizard;
 using static Cubic.Wizard.WindowManager;
 
 namespace Cubic.Business

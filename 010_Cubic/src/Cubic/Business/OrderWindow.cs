@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Cubic.Wizard;
 using static Cubic.Wizard.WindowManager;
 using Cubic.Quotation;
 using Cubic.GlobalInfo;
