@@ -16,6 +16,10 @@ namespace Cubic.Trade
         /// <summary>
         /// 一次全额(买入数量按整手向上取整)
         /// </summary>
-        FillOrKill
+        FillOrKill,
+        /// <summary>
+        /// 不处理补单(由调用方自行补单, 094)
+        /// </summary>
+        NotHandlingFill
     }
 }
