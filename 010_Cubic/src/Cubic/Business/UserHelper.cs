@@ -19,7 +19,11 @@ namespace Cubic.Business
         CreditOrder,
         Option,
         RSOrder,
-        TransferOrder
+        TransferOrder,
+        /// <summary>
+        /// 不限交易类型(017 TradeInquire 的默认值)
+        /// </summary>
+        NoRestrict
     }
 
     public enum BSArea
