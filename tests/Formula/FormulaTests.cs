@@ -57,7 +57,7 @@ H:G*2+VOL,VOLSTICK;");
             index.DataContext.AttachToDataSource(Bars("A", new double[] { 10, 11, 9, 10, 1 }, new double[] { 10, 13, 10, 12, 2 },
                 new double[] { 12, 12, 10, 11, 3 }, new double[] { 11, 14, 11, 13, 4 }));
             var nan = double.NaN;
-            Assert.Equal(new[] { nan, nan, 11.5, 12 }, Values(index, "A", 4));
+            Assert.Equal(new[] { nan, 11, 11.5, 12 }, Values(index, "A", 4));
             Assert.Equal(new[] { nan, 10, 12, 11d }, Values(index, "B", 4));
             Assert.Equal(new[] { 11, 13, 13, 14d }, Values(index, "C", 4));
             Assert.Equal(new[] { nan, 22, 23, 24d }, Values(index, "D", 4));

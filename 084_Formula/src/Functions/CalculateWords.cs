@@ -332,9 +332,9 @@ namespace Formula.Functions
         protected override double OnGetData(int barNum, string stkId = "", Variables variables = null)
         {
             int days = (int)Days[barNum, stkId, variables];
-            // The start must be above bar 0, so MA(x,3) first has a value at bar 3, not bar 2.
+            // The first value comes once N bars exist: MA(x,3) first has a value at bar 2.
             int startIndex = barNum - days + 1;
-            if (days <= 0 || startIndex <= 0)
+            if (days <= 0 || startIndex < 0)
             {
                 return double.NaN;
             }
