@@ -29,7 +29,7 @@ namespace Cubic.Tests.Config
 
         // Mono: ConfigHelper.CreateConfigInfoObject tests every type of QuadeRia.Common before its
         // namespace, and DataGridDragDropManager<T> needs PresentationFramework.
-        [Fact(Skip = "needs QuadeRia.Common ConfigHelper to test the namespace first")]
+        [Fact]
         public void SystemConfigReadsItsNodesFromTheFile()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");

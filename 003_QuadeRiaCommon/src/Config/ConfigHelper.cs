@@ -32,8 +32,8 @@ namespace QuadeRia.Common.Config
                 {
                     types = ex.Types.Where(x => x != null).ToArray();
                 }
-                Type type = types.FirstOrDefault(x => typeof(ConfigNode).IsAssignableFrom(x) && !x.IsAbstract
-                    && (string.IsNullOrEmpty(nodeNamespace) || x.Namespace == nodeNamespace)
+                Type type = types.FirstOrDefault(x => (string.IsNullOrEmpty(nodeNamespace) || x.Namespace == nodeNamespace)
+                    && typeof(ConfigNode).IsAssignableFrom(x) && !x.IsAbstract
                     && GetNodeName(x) == nodeName && x.GetConstructor(Type.EmptyTypes) != null);
                 if (type != null)
                 {
