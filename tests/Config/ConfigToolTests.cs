@@ -14,10 +14,9 @@ namespace Cubic.Tests.Config
     public class ConfigToolTests
     {
         [Fact]
-        public void UserConfigSavesAWindowNode()
+        public void UserConfigSavesAWindowNodeForANewUser()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
-            File.WriteAllText(path, "<UserConfig/>");
             ConfigTool.CreateUserConfig(path);
             ConfigTool.SaveUserConfig(new QuoteWindowSetting { Columns = "Code,Name" });
 
@@ -27,8 +26,6 @@ namespace Cubic.Tests.Config
             Assert.Contains("<QuoteWindowSetting Columns=\"Code,Name\"", File.ReadAllText(path));
         }
 
-        // Mono: ConfigHelper.CreateConfigInfoObject tests every type of QuadeRia.Common before its
-        // namespace, and DataGridDragDropManager<T> needs PresentationFramework.
         [Fact]
         public void SystemConfigReadsItsNodesFromTheFile()
         {

@@ -33,6 +33,11 @@ namespace QuadeRia.Common.Config
             {
                 xml.Load(path);
             }
+            else
+            {
+                // A file not written yet starts as an empty root named after it (UserConfig.xml: UserConfig).
+                CreateRootNode(Path.GetFileNameWithoutExtension(path));
+            }
         }
 
         public void LoadXml(string xmlText)
