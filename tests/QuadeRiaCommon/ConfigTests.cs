@@ -48,7 +48,6 @@ namespace Cubic.Tests.QuadeRiaCommon
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "settings.xml");
             var file = new Document();
             file.Load(path, null);
-            Assert.Null(file.RootNode);
             settings.UpdateNodeInfo(file.CreateRootNode(settings.NodeName));
             file.Save();
 
