@@ -63,7 +63,7 @@ namespace Cubic.Account
 
         private bool hasUnValid;
         /// <summary>收到账户异常推送(40007)后为true</summary>
-        public bool HasUnValid { get { return hasUnValid; } internal set { hasUnValid = value; OnPropertyChanged("HasUnValid"); } }
+        public bool HasUnValid { get { return hasUnValid; } set { hasUnValid = value; OnPropertyChanged("HasUnValid"); } }
 
         public long LastModifyTime { get; protected set; }
 

@@ -735,5 +735,13 @@ namespace Cubic.Quotation
         /// 历史波动率
         /// </summary>
         HistoryVolatilityRate,
+        /// <summary>
+        /// 委买笔数
+        /// </summary>
+        VBNData,
+        /// <summary>
+        /// 委卖笔数
+        /// </summary>
+        OBNData,
     }
 }
