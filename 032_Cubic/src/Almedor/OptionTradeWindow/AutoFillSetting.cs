@@ -1,7 +1,6 @@
 using Cubic.Wizard;
 using System;
 using System.Windows;
-using Cubic.QuotationAlgrithm;
 using Cubic.Wizard.Helpers;
 using Cubic.Config;
 using QuadeRia.Common.Helpers;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using Cubic.CommonComponent;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Cubic.Wizard;

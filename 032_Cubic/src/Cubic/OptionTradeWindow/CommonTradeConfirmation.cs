@@ -6,7 +6,7 @@ using Cubic.Trade.ViewInterface;
 using Cubic.Wizard;
 using QUABETRO;
 using Protocol;
-using Protocol.TRDTradeOrderANS.TradeOrderDetails;
+using static Protocol.TRDTradeOrderANS.TradeOrderDetails;
 using System.Linq;
 using System.Windows;
 

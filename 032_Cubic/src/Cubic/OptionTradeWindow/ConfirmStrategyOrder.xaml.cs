@@ -4,7 +4,6 @@ using Cubic.Business;
 using Cubic.GlobalInfo;
 using Cubic.Trade;
 using Cubic.Wizard;
-using RWDeveloperTools.Logger;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

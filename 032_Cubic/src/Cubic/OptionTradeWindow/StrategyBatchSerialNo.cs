@@ -6,7 +6,6 @@ using Cubic.TradeComponents;
 using Cubic.CommonComponents;
 using Cubic.GlobalInfo;
 using Cubic.Account;
-using DS.Messages;
 
 namespace Cubic.OptionTradeWindow
 {

@@ -1,10 +1,8 @@
-using Cubic.Quotation.SeriesProvider;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Wizard;
 using StockCalc;
-using Cubic.QuotationAlgrithm;
 using Cubic.BusinessDialog;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents

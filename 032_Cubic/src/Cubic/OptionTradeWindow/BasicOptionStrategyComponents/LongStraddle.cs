@@ -4,7 +4,6 @@ using System.Linq;
 using Cubic.OptionTradeWindow.BasicOptionStrategyComponents;
 using Cubic.OptionTradeWindow.单页布局;
 using Cubic.Quotation;
-using Cubic.TradeComponents.OptionTradeComponents.LongStraddle;
 using Cubic.Wizard;
 using System.Windows;
 

@@ -5,7 +5,6 @@ using System.Windows;
 using Cubic.OptionTradeWindow.BasicOptionStrategyComponents;
 using Cubic.OptionTradeWindow.单页布局;
 using Cubic.Quotation;
-using Cubic.TradeComponents.OptionTradeComponents.LongStrangle;
 using Cubic.Wizard;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Cubic.Wizard;
-using Cubic.GlobalInfo.TradeSystem;
 using Cubic.Quotation;
-using Connection;
 using Cubic.Connection;
-using Cubic.Common;
 using QuadeRia.Common.Helpers;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents

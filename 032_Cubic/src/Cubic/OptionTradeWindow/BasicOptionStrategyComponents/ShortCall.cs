@@ -4,7 +4,6 @@ using System.Linq;
 using Cubic.Account;
 using Cubic.OptionTradeWindow.单页布局;
 using Cubic.Quotation;
-using Cubic.TradeComponents.OptionTradeComponents.ShortCall;
 using Cubic.Wizard;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents

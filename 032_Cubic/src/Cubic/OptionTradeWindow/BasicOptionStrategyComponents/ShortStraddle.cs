@@ -5,7 +5,6 @@ using Cubic.Account;
 using Cubic.OptionTradeWindow.BasicOptionStrategyComponents;
 using Cubic.OptionTradeWindow.单页布局;
 using Cubic.Quotation;
-using Cubic.TradeComponents.OptionTradeComponents.ShortStraddle;
 using Cubic.Wizard;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
