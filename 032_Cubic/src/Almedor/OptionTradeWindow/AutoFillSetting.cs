@@ -145,7 +145,7 @@ namespace Cubic.OptionTradeWindow
                 {
                     IsSave = true;
                     Window.Close();
-                }, propertyName: propertyName);
+                }, name: propertyName);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Cubic.OptionTradeWindow
                 {
                     IsSave = false;
                     Window.Close();
-                }, propertyName: propertyName);
+                }, name: propertyName);
             }
         }
 

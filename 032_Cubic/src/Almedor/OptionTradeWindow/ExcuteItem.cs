@@ -227,10 +227,10 @@ namespace Cubic.OptionTradeWindow
                         switch (this.BSFlag)
                         {
                             case 'B':
-                                this.OptionInOutMoneyFlag = _BOPRecord.OptionInOutMoneyFlag;
+                                this.OptionInOutMoneyFlag = _BOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                             default:
-                                this.OptionInOutMoneyFlag = _SOPRecord.OptionInOutMoneyFlag;
+                                this.OptionInOutMoneyFlag = _SOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                         }
 
@@ -318,10 +318,10 @@ namespace Cubic.OptionTradeWindow
                         switch (this.BSFlag)
                         {
                             case 'B':
-                                this.OptionInOutMoneyFlag = _BOPRecord.OptionInOutMoneyFlag;
+                                this.OptionInOutMoneyFlag = _BOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                             default:
-                                this.OptionInOutMoneyFlag = _SOPRecord.OptionInOutMoneyFlag;
+                                this.OptionInOutMoneyFlag = _SOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                         }
 

@@ -444,12 +444,12 @@ namespace Cubic.OptionTradeWindow
                                     arg.OrderItem.BSType == 'B' && 
                                     config.OBuyAutoFill &&
                                     config.OBuyPriceStrategy == "MP")
-                                    arg.OrderItem.FillOrder(OrderPriceType.Mkt, 0.0d, 'A');
+                                    arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, 0.0d, 'A');
                                 else if (arg.OrderItem.Symbol.SymbolType == SymbolType.Option &&
                                     arg.OrderItem.BSType == 'S' && 
                                     config.OSellAutoFill &&
                                     config.OSellPriceStrategy == "MP")
-                                    arg.OrderItem.FillOrder(OrderPriceType.Mkt, 0.0d, 'A');
+                                    arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, 0.0d, 'A');
 
                                 // Resetting LastFillTime restarts the withdraw interval for this
                                 // leg, so the next tick does not withdraw it straight away.
@@ -645,14 +645,14 @@ namespace Cubic.OptionTradeWindow
                             var x = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                             if (x == null)
                                 continue;
-                            x.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.Mkt, 0.0d, 'A');
+                            x.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketOrder, 0.0d, 'A');
                         }
                         else
                         {
                             var y = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                             if (y != null)
                             {
-                                y.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.Limit, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty));
+                                y.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty));
                             }
                         }
 
@@ -702,11 +702,11 @@ namespace Cubic.OptionTradeWindow
                 {
                     if (item.IsChecked && IsNeedWithdrawAndOrder(item))
                     {
-                        // Buy legs on a Last-status symbol and sell legs on a Next-status symbol
+                        // Buy legs on a SurgedLimit symbol and sell legs on a DeclineLimit symbol
                         // are never withdrawn automatically; AutoFill applies the same rule to its
                         // first withdrawal.
-                        if ((item.Item.Symbol.Status == SymbolStatus.Last && item.Item.BSType == 'B') ||
-                            (item.Item.Symbol.Status == SymbolStatus.Next && item.Item.BSType == 'S'))
+                        if ((item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B') ||
+                            (item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S'))
                         {
                             continue;
                         }
@@ -879,14 +879,14 @@ namespace Cubic.OptionTradeWindow
                         var x = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                         if (x == null)
                             continue;
-                        x.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.Mkt, 0.0d, 'A');
+                        x.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketOrder, 0.0d, 'A');
                     }
                     else
                     {
                         var y = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item.BatchSerialNo);
                         if (y != null)
                         {
-                            y.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.Limit, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty));
+                            y.Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty));
                         }
                     }
                     
@@ -954,8 +954,8 @@ namespace Cubic.OptionTradeWindow
             {
                 if (item.IsChecked)
                 {
-                    if ((item.Item.Symbol.Status == SymbolStatus.Last && item.Item.BSType == 'B') || 
-                        (item.Item.Symbol.Status == SymbolStatus.Next && item.Item.BSType == 'S'))
+                    if ((item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B') || 
+                        (item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S'))
                     {
                         continue;
                     }

@@ -355,7 +355,7 @@ namespace Cubic.OptionTradeWindow
                     DependencyObject originalSource = (DependencyObject) e.OriginalSource;
                     while ((originalSource != null) && !(originalSource is DataGridRow))
                     {
-                        originalSource = originalSource.GetParentObject();
+                        originalSource = ViewHelper.GetParentObject(originalSource);
                     }
                     if (originalSource != null)
                     {

@@ -196,13 +196,13 @@ namespace Cubic.OptionTradeWindow
                 confirmFrozenOrderWindow.Input = input;
                 confirmFrozenOrderWindow.ShowDialog(Content);
                 if (confirmFrozenOrderWindow.IsSuccess)
-                    return ConfirmResult.Success;
+                    return ConfirmResult.SentOrder;
                 else
-                    return ConfirmResult.Quit;
+                    return ConfirmResult.Cancel;
 
             }
             else
-                return ConfirmResult.Success;
+                return ConfirmResult.SentOrder;
 
         }
     }

@@ -30,7 +30,7 @@ namespace Cubic.OptionTradeWindow
         /// <summary>
         /// Quote updates for the last, buy and sell prices refresh each row's KnockPrice.
         /// </summary>
-        public SubscribeProxy SubProxy = new SubscribeProxy(new SymbolField[] { SymbolField.HQ_LastPrice, SymbolField.HQ_BuyPrice, SymbolField.HQ_SellPrice });
+        public SubscribeProxy SubProxy = new SubscribeProxy(new SymbolField[] { SymbolField.KnockPrice, SymbolField.BuyPrice1, SymbolField.SellPrice1 });
         public ObservableCollection<OptionStrategyProxyItemBase> AllOrderProxyItems = new ObservableCollection<OptionStrategyProxyItemBase>();
         public ObservableCollection<OptionStrategyProxyItemBase> OrderProxyItems
         {
@@ -264,7 +264,7 @@ namespace Cubic.OptionTradeWindow
             // The manager gets OrderImplementation as its order callback. That callback is where
             // ArbitrageNo, CreateTime, ArbitrageStatus, BatchSerialNo and OrderQty are taken from
             // the answer, and the steps below read them.
-            BatchOrderProxyMgr mgr = new BatchOrderProxyMgr(input.OrderList, 16, (Cubic.Connection.Timeout)20000, null, OrderImplementation, FillType.RealFill);
+            BatchOrderProxyMgr mgr = new BatchOrderProxyMgr(input.OrderList, 16, (Cubic.Connection.Timeout)20000, null, OrderImplementation, FillType.Type1);
             if (mgr.IsErrorProxy)
                 throw new Exception(mgr.ErrorMsg);
 
@@ -432,7 +432,7 @@ namespace Cubic.OptionTradeWindow
             req.OptionArbOrderDetailsGroup = new Protocol.TRDOptionArbitrageOrderREQ.OptionArbOrderDetails();
 
             req.ArbitrageNo = ArbitrageNo.HasValue ? (int?)ArbitrageNo.GetValueOrDefault() : null;
-            req.ArbitrageStatus = ArbitrageStatus.HasValue ? (int?)ArbitrageStatus.GetValueOrDefault() : null;
+            req.ArbitrageStatus = ArbitrageStatus.HasValue ? (QUABETRO.Int16Field)(short)ArbitrageStatus.GetValueOrDefault() : null;
 
             int count = 0;
             if (input.OrderList != null)
@@ -452,12 +452,12 @@ namespace Cubic.OptionTradeWindow
                         F_OrderPriceType = item.F_OrderPriceType,
                         MktOrderFlag = item.OCFlag.Equals('O') ? item.MktOrderFlag : ' ',
                         OCFlag = item.OCFlag,
-                        OrderPrice = item.OCFlag.Equals('O') ? item.OrderPrice : OrderPrice.GetStrategyPrice(QuotationCenter.QuotCenter.GetSymbol(item.ExchID + item.StkID), PriceStrategyInfo.GetStrategy(item.MktOrderFlag), item.BSType, 0).Item1,
+                        OrderPrice = item.OCFlag.Equals('O') ? (double)item.OrderPrice : OrderPrice.GetStrategyPrice(QuotationCenter.QuotCenter.GetSymbol(item.ExchID + item.StkID), PriceStrategyInfo.GetStrategy(item.MktOrderFlag), item.BSType, 0).Item1,
                         OrderTypeDetailFlag = item.OrderTypeDetailFlag,
                         OrderTypeFlag = item.OrderTypeFlag,
                         RegID = item.RegID,
                         StopPrice = item.StopPrice,
-                        OptionUsedAssureFlag = (int)item.OptionUsedAssureFlag
+                        OptionUsedAssureFlag = item.OptionUsedAssureFlag
                     };
                     // 交易详细
                     req.OptionArbOrderDetailsGroup.Items.Add(reqdItem);
@@ -668,13 +668,13 @@ namespace Cubic.OptionTradeWindow
                             // order; otherwise it goes as a limit order at GetPrice.
                             if ((arg.OrderItem.BSType == 'B' && config.OBuyPriceStrategy == "MP") || (arg.OrderItem.BSType == 'S' && config.OSellPriceStrategy == "MP"))
                             {
-                                arg.OrderItem.FillOrder(OrderPriceType.MarketPrice, 0, 'A');
+                                arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, 0, 'A');
                             }
                             else
-                                arg.OrderItem.FillOrder(OrderPriceType.LimitPrice, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
+                                arg.OrderItem.FillOrder(OrderPriceType.LimitOrder, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
                         }
                         else
-                            arg.OrderItem.FillOrder(OrderPriceType.LimitPrice, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
+                            arg.OrderItem.FillOrder(OrderPriceType.LimitOrder, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
                         var temp = AllOrderProxyItems.FirstOrDefault(x => x is OptionStrategyProxyItem && (x as OptionStrategyProxyItem).Item == arg.OrderItem) as OptionStrategyProxyItem;
                         if (temp != null)
                         {
@@ -809,13 +809,13 @@ namespace Cubic.OptionTradeWindow
                         {
                             if ((item.Item.BSType == 'B' && config.OBuyPriceStrategy == "MP") || (item.Item.BSType == 'S' && config.OSellPriceStrategy == "MP"))
                             {
-                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketPrice, 0, 'A');
+                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketOrder, 0, 'A');
                             }
                             else
-                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitPrice, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
+                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
                         }
                         else
-                            Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitPrice, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
+                            Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
                         item.LastFillTime = DateTimeHelper.Now;
                     }
                 }
@@ -849,13 +849,13 @@ namespace Cubic.OptionTradeWindow
             {
                 if (item.IsChecked && IsNeedWithdrawAndOrder(item))
                 {
-                    // Buys are skipped while the symbol is PreSell, and sells are skipped while it
-                    // is PreBuy. AutoFill applies the same rule.
-                    if (item.Item.Symbol.Status == SymbolStatus.PreSell && item.Item.BSType == 'B')
+                    // Buys are skipped while the symbol is SurgedLimit, and sells are skipped while it
+                    // is DeclineLimit. AutoFill applies the same rule.
+                    if (item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B')
                     {
                         continue;
                     }
-                    else if (item.Item.Symbol.Status == SymbolStatus.PreBuy && item.Item.BSType == 'S')
+                    else if (item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S')
                     {
                         continue;
                     }
@@ -890,7 +890,7 @@ namespace Cubic.OptionTradeWindow
             var need = false;
             if (item.Item.BSType == 'B')
             {
-                if (item.Item.Symbol.SymbolType == SymbolType.Futures)
+                if (item.Item.Symbol.SymbolType == SymbolType.Future)
                 {
                     var ts = DateTimeHelper.Now - item.LastFillTime;
                     if (ts.TotalMilliseconds > config.OBuyWithdrawInterval * 1000)
@@ -918,7 +918,7 @@ namespace Cubic.OptionTradeWindow
 
             else if (item.Item.BSType == 'S')
             {
-                if (item.Item.Symbol.SymbolType == SymbolType.Futures)
+                if (item.Item.Symbol.SymbolType == SymbolType.Future)
                 {
                     var ts = DateTimeHelper.Now - item.LastFillTime;
                     if (ts.TotalMilliseconds > config.OSellWithdrawInterval * 1000)
@@ -995,17 +995,17 @@ namespace Cubic.OptionTradeWindow
                     {
                         // Futures legs whose side strategy is "MP" go at market; every other leg
                         // goes as a limit order at GetPrice.
-                        if (item.Item.Symbol.SymbolType == SymbolType.Futures)
+                        if (item.Item.Symbol.SymbolType == SymbolType.Future)
                         {
                             if ((item.Item.BSType == 'B' && config.OBuyPriceStrategy == "MP") || (item.Item.BSType == 'S' && config.OSellPriceStrategy == "MP"))
                             {
-                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketPrice, 0, 'A');
+                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.MarketOrder, 0, 'A');
                             }
                             else
-                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitPrice, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
+                                Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
                         }
                         else
-                            Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitPrice, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
+                            Proxy.AppendFillOrderItem(item.Item, OrderPriceType.LimitOrder, GetPrice(item.Item.Symbol, item.Item.BSType, item.Item.DiffQty), ' ');
                         item.LastFillTime = DateTimeHelper.Now;
                     }
                 }
@@ -1069,11 +1069,11 @@ namespace Cubic.OptionTradeWindow
             {
                 if (item.IsChecked)
                 {
-                    if (item.Item.Symbol.Status == SymbolStatus.PreSell && item.Item.BSType == 'B')
+                    if (item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B')
                     {
                         continue;
                     }
-                    else if (item.Item.Symbol.Status == SymbolStatus.PreBuy && item.Item.BSType == 'S')
+                    else if (item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S')
                     {
                         continue;
                     }

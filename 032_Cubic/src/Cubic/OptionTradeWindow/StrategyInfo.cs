@@ -94,6 +94,13 @@ namespace Cubic.OptionTradeWindow
             set { arbitrageStatus = value; OnPropertyChanged("ArbitrageStatus"); }
         }
 
+        private double totalFee;
+        public double TotalFee
+        {
+            get { return totalFee; }
+            set { totalFee = value; OnPropertyChanged("TotalFee"); }
+        }
+
         private bool isSelected;
         public bool IsSelected
         {

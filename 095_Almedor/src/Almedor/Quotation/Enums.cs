@@ -743,5 +743,9 @@ namespace Cubic.Quotation
         /// 委卖笔数
         /// </summary>
         OBNData,
+        /// <summary>
+        /// 期权行情 (032's option list subscribes it)
+        /// </summary>
+        OptionMarket,
     }
 }

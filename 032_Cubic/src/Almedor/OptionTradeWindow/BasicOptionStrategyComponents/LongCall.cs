@@ -4,6 +4,7 @@ using System.Linq;
 using Cubic.Wizard;
 using StockCalc;
 using Cubic.BusinessDialog;
+using Cubic.OptionTradeWindow.单页布局;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 {

@@ -40,10 +40,10 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 
         private static readonly Cubic.Quotation.SymbolField[] SubscribeFields = new Cubic.Quotation.SymbolField[]
         {
-            SymbolField.Last,
-            SymbolField.Ask,SymbolField.Bid,
-            SymbolField.Close,SymbolField.High,SymbolField.Low,
-            SymbolField.Open,SymbolField.Percent,SymbolField.Volume
+            SymbolField.KnockPrice,
+            SymbolField.SellPrice1,SymbolField.BuyPrice1,
+            SymbolField.ClosePrice,SymbolField.HighPrice,SymbolField.LowPrice,
+            SymbolField.OpenPrice,SymbolField.DiffRate,SymbolField.TotalKnockQty
         };
 
         private Cubic.Quotation.SubscribeProxy SP = new SubscribeProxy(SubscribeFields);

@@ -188,7 +188,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 		internal bool IsAnyProfit(double price)
 		{
 			// The comparison is strict, so a result of exactly 0 (break-even) counts as no profit.
-			return GetExercisePnlValue(price) > 0;
+			return GetExercisePnlValue(price) > 0d;
 		}
 
 		/// <summary>

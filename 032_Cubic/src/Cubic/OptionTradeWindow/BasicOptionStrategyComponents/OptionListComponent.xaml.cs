@@ -76,7 +76,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
         /// Only the low limit, high limit and option-market fields are requested for the listed
         /// contracts.
         /// </summary>
-        private SubscribeProxy _subscribe = new SubscribeProxy(new SymbolField[] { SymbolField.LowPriceLimit, SymbolField.HighPriceLimit, SymbolField.OptionMarket });
+        private SubscribeProxy _subscribe = new SubscribeProxy(new SymbolField[] { SymbolField.MinOrderPrice, SymbolField.MaxOrderPrice, SymbolField.OptionMarket });
 
         /// <summary>
         /// XAML设置买区
@@ -162,8 +162,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     if (SelectedOptionData.CallSymbol != null)
                     {
                         OrderWindow.Show(SelectedOptionData.CallSymbol.ServerCode, cc,
-                            true, BSArea.Knock,
-                            this, TradeType.Normal);
+                            true, BSArea.KnockArea,
+                            this, TradeType.StockOrder);
                     }
                 });
             }
@@ -192,8 +192,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     if (SelectedOptionData.PutSymbol != null)
                     {
                         OrderWindow.Show(SelectedOptionData.PutSymbol.ServerCode, cc,
-                            true, BSArea.Knock,
-                            this, TradeType.Normal);
+                            true, BSArea.KnockArea,
+                            this, TradeType.StockOrder);
                     }
                 });
             }
@@ -220,8 +220,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     if (SelectedOptionData.CallSymbol != null)
                     {
                         OrderWindow.Show(SelectedOptionData.CallSymbol.ServerCode, cc,
-                            true, BSArea.Buy,
-                            this, TradeType.Normal);
+                            true, BSArea.BuyArea,
+                            this, TradeType.StockOrder);
                     }
                 });
             }
@@ -248,8 +248,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     if (SelectedOptionData.CallSymbol != null)
                     {
                         OrderWindow.Show(SelectedOptionData.CallSymbol.ServerCode, cc,
-                           true, BSArea.Sell,
-                            this, TradeType.Normal);
+                           true, BSArea.SellArea,
+                            this, TradeType.StockOrder);
                     }
                 });
             }
@@ -276,8 +276,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     if (SelectedOptionData.PutSymbol != null)
                     {
                         OrderWindow.Show(SelectedOptionData.PutSymbol.ServerCode, cc,
-                            true, BSArea.Buy,
-                            this, TradeType.Normal);
+                            true, BSArea.BuyArea,
+                            this, TradeType.StockOrder);
                     }
                 });
             }
@@ -304,8 +304,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     if (SelectedOptionData.PutSymbol != null)
                     {
                         OrderWindow.Show(SelectedOptionData.PutSymbol.ServerCode, cc,
-                            true, BSArea.Sell,
-                            this, TradeType.Normal);
+                            true, BSArea.SellArea,
+                            this, TradeType.StockOrder);
                     }
                 });
             }

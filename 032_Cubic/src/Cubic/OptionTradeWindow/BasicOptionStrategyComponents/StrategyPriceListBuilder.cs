@@ -125,15 +125,15 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
         private ExDouble Round(ExDouble value)
         {
             ExDouble result = 0;
-            if (value >= 10)
+            if (value >= 10d)
             {
                 result = Math.Round(value, 0);
             }
-            else if (value >= 1)
+            else if (value >= 1d)
             {
                 result = Math.Round(value, 1);
             }
-            else if (value >= 0)
+            else if (value >= 0d)
             {
                 result = Math.Round(value, 2);
             }
