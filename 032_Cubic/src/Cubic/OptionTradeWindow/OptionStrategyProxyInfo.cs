@@ -452,7 +452,7 @@ namespace Cubic.OptionTradeWindow
                         F_OrderPriceType = item.F_OrderPriceType,
                         MktOrderFlag = item.OCFlag.Equals('O') ? item.MktOrderFlag : ' ',
                         OCFlag = item.OCFlag,
-                        OrderPrice = item.OCFlag.Equals('O') ? (double)item.OrderPrice : OrderPrice.GetStrategyPrice(QuotationCenter.QuotCenter.GetSymbol(item.ExchID + item.StkID), PriceStrategyInfo.GetStrategy(item.MktOrderFlag), item.BSType, 0).Item1,
+                        OrderPrice = (double)(item.OCFlag.Equals('O') ? item.OrderPrice : OrderPrice.GetStrategyPrice(QuotationCenter.QuotCenter.GetSymbol(item.ExchID + item.StkID), PriceStrategyInfo.GetStrategy(item.MktOrderFlag), item.BSType, 0).Item1),
                         OrderTypeDetailFlag = item.OrderTypeDetailFlag,
                         OrderTypeFlag = item.OrderTypeFlag,
                         RegID = item.RegID,
