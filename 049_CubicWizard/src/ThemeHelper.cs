@@ -4,6 +4,9 @@ using System.Windows.Controls;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 
+// Runtime-loaded templates (032 StrategyDetailComponent) name ThemeHelper by this URI.
+[assembly: System.Windows.Markup.XmlnsDefinition("http://www.torvalix.com/GUI/Wizard", "Cubic.Wizard")]
+
 namespace Cubic.Wizard
 {
     /// <summary>
