@@ -297,6 +297,10 @@ namespace Cubic.Account
             }
         }
         /// <summary>
+        /// Risk degree: margin in use over total equity (0 while there is no equity), as 006's option asset shows it.
+        /// </summary>
+        public double Risk_degree { get { return TotalEquity > 0 ? MarginUsedAmt / TotalEquity : 0; } }
+        /// <summary>
         /// 当日权利金支出总额
         /// </summary>
         public double PremiumAmt

@@ -22,9 +22,9 @@ namespace Cubic.AssetReportWindow.History
             {
                 throw new ArgumentNullException("item");
             }
-            UsableAmt = item.UsableAmt.DoubleValue;
-            CurrentAmt = item.CurrentAmt.DoubleValue;
-            Date = DateTimeHelper.ToDateTime(item.OccurTime.LongValue);
+            UsableAmt = (double)item.UsableAmt;
+            CurrentAmt = (double)item.CurrentAmt;
+            Date = DateTimeHelper.ToDateTime((long)item.OccurTime);
         }
 
         /// <summary>

@@ -9,9 +9,6 @@ using Cubic.AssetReportWindow.Current.Asset;
 using Cubic.AssetReportWindow.Core;
 using QuadeRia.Common.Helpers;
 using Cubic.GlobalInfo;
-using Cubic.AssetReportWindow.Services;
-using Cubic.Engines.Trade.Enums;
-using Cubic.Account.Collector;
 using QuadeRia.Common;
 
 namespace Cubic.AssetReportWindow.Components

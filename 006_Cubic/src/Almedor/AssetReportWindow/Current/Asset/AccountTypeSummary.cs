@@ -47,7 +47,7 @@ namespace Cubic.AssetReportWindow.Current.Asset
 		#endregion
 
 		/// <summary>
-		/// A null other sorts first; ties in SerialNumber compare equal.
+		/// A null other sorts first; ties in SN compare equal.
 		/// </summary>
 		public int CompareTo(AccountTypeSummary other)
 		{
@@ -55,7 +55,7 @@ namespace Cubic.AssetReportWindow.Current.Asset
 			{
 				return 1;
 			}
-			return Comparer<int>.Default.Compare(TypeInfo.SerialNumber, other.TypeInfo.SerialNumber);
+			return Comparer<int>.Default.Compare(TypeInfo.SN, other.TypeInfo.SN);
 		}
 	}
 }

@@ -129,7 +129,7 @@ namespace Cubic.AssetReportWindow.History.Accounts
             // Blocking call that waits up to 20000 ms for the answer and then rebuilds the
             // summaries and holdings on the calling thread.
             var message = GetQueryMessage(begin, end);
-            var ans = BusinessCenter.RequestCenter.Request<QRYHisAssetInfoANS>(message, 20000);
+            var ans = BusinessCenter.RequestCenter.Request<QRYHisAssetInfoANS>(message, Cubic.Connection.Timeout.Long);
             UpdateInfo(ans);
         }
 
@@ -154,7 +154,7 @@ namespace Cubic.AssetReportWindow.History.Accounts
                                                            callback(this);
                                                        }));
 
-                                                                                   }, 20000);
+                                                                                   }, Cubic.Connection.Timeout.Long);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Option
             // Summed into a local first so bindings see TdTotalFee change once per refresh, not
             // once per record; with no records it becomes 0.
             double tdTotalFee = 0;
-            foreach (var item in Records)
+            foreach (ORecord item in Records)
             {
                 tdTotalFee += item.TdTotalOpenFee + item.TdTotalCloseFee;
             }

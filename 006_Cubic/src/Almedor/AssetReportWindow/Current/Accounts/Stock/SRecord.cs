@@ -279,19 +279,19 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Stock
         {
             RealTimePositionQty = record.RealTimePositionQty;
             UsableQty = record.UsableQty;
-            MarketValue = record.MarketValue.SettleValue;
+            MarketValue = record.MarketValue;
             RealtimeCostPrice = record.RealtimeCostPrice;
             NewPrice = record.NewPrice;
-            FloatPnl = record.FloatPnl.SettleValue;
-            RealizedIncome = record.RealizedIncome.SettleValue;
+            FloatPnl = record.FloatPnl;
+            RealizedIncome = record.RealizedIncome;
             NeedSettleQty = record.NeedSettleQty;
             TdTotalOpenAmt = record.TdTotalOpenAmt;
             TdTotalOpenQty = record.TdTotalOpenQty;
-            TdTotalOpenFee = record.TdTotalOpenFee.SettleValue;
+            TdTotalOpenFee = record.TdTotalOpenFee;
             OpenAvgPrice = record.OpenAvgPrice;
             TdTotalCloseAmt = record.TdTotalCloseAmt;
             TdTotalCloseQty = record.TdTotalCloseQty;
-            TdTotalCloseFee = record.TdTotalCloseFee.SettleValue;
+            TdTotalCloseFee = record.TdTotalCloseFee;
             CloseAvgtPrice = record.CloseAvgtPrice;
         }
     }

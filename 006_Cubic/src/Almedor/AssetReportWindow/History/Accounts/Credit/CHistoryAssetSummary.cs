@@ -14,7 +14,7 @@ namespace Cubic.AssetReportWindow.History.Accounts.Credit
         internal CHistoryAssetSummary(QRYHisAssetInfoANS.HisAcctAssetGroup.HisAcctAssetGroupItem item)
             : base(item)
         {
-            StkValue = item.StkValue.DoubleValue;
+            StkValue = (double)item.StkValue;
             // Total for a credit account is the security market value plus the current cash
             // balance, for example 80000 + 20000 = 100000.
             this.TotalAsset = this.StkValue + this.CurrentAmt;

@@ -31,19 +31,19 @@ namespace Cubic.AssetReportWindow.History.Accounts.Credit
             }
             // The open and close fees are stored on the record but do not appear in the export
             // columns.
-            CPositionRecord record = new CPositionRecord(DateTimeHelper.ToDateTime(item.OccurTime.LongValue), item.ExchID.CharValue, item.StkID.StringValue,
-                                                            item.StkName.StringValue)
+            CPositionRecord record = new CPositionRecord(DateTimeHelper.ToDateTime((long)item.OccurTime), (char)item.ExchID, (string)item.StkID,
+                                                            (string)item.StkName)
             {
-                BSType = item.BSType.CharValue,
-                CurrentQty = item.CurrentQty.LongValue,
-                UsableQty = item.UsableQty.LongValue,
-                StkValue = item.StkValue.DoubleValue,
-                TDTotalOpenQty = item.TDTotalOpenQty.LongValue,
-                TDTotalOpenAmt = item.TDTotalOpenAmt.DoubleValue,
-                TDTotalOpenFee = item.TDTotalOpenFee.DoubleValue,
-                TDTotalCloseQty = item.TDTotalCloseQty.LongValue,
-                TDTotalCloseAmt = item.TDTotalCloseAmt.DoubleValue,
-                TDTotalCloseFee = item.TDTotalCloseFee.DoubleValue
+                BSType = (char)item.BSType,
+                CurrentQty = (long)item.CurrentQty,
+                UsableQty = (long)item.UsableQty,
+                StkValue = (double)item.StkValue,
+                TDTotalOpenQty = (long)item.TDTotalOpenQty,
+                TDTotalOpenAmt = (double)item.TDTotalOpenAmt,
+                TDTotalOpenFee = (double)item.TDTotalOpenFee,
+                TDTotalCloseQty = (long)item.TDTotalCloseQty,
+                TDTotalCloseAmt = (double)item.TDTotalCloseAmt,
+                TDTotalCloseFee = (double)item.TDTotalCloseFee
             };
 
             return record;

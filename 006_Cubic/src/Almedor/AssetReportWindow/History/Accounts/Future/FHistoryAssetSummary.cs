@@ -7,7 +7,7 @@ namespace Cubic.AssetReportWindow.History.Accounts.Future
         internal FHistoryAssetSummary(QRYHisAssetInfoANS.HisAcctAssetGroup.HisAcctAssetGroupItem item)
             : base(item)
         {
-            MarginUsedAmt = item.MarginUsedAmt.DoubleValue;
+            MarginUsedAmt = (double)item.MarginUsedAmt;
             // Futures total is the margin in use plus the current cash balance, for example 30000
             // + 70000 = 100000.
             this.TotalAsset = this.MarginUsedAmt + this.CurrentAmt;

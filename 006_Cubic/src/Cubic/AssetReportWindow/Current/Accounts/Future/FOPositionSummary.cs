@@ -23,7 +23,7 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Future
         {
             double      temp    =   0d;
 
-            foreach (var item in Records)
+            foreach (FORecord item in Records)
             {
                 temp   +=  (item.TdTotalOpenFee + item.TdTotalCloseFee);
             }

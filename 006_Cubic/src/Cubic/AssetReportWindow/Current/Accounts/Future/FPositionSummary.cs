@@ -22,7 +22,7 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Future
 
             // Reads the fees straight from the underlying records, not the wrapper's copies, so
             // the total can be newer than the last holding refresh.
-            foreach (var item in Records)
+            foreach (FRecord item in Records)
             {
                 temp   +=  (item.Record.TdTotalOpenFee + item.Record.TdTotalCloseFee);
             }
