@@ -51,7 +51,7 @@ namespace Cubic.AssetReportWindow
             var found = manager.GetAsset(SelectedAccount);
             if (found != null)
             {
-                found.QueryAsync(Begin, End, x => { Asset = null; Asset = x; });
+                found.QueryAsync(Begin, End, x => Asset = x);
             }
         }
 
