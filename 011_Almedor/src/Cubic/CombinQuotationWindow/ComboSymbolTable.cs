@@ -30,27 +30,27 @@ namespace Cubic.CombinQuotationWindow
         /// </summary>
         static readonly SymbolField[] subscribeFields = new SymbolField[]
         {
-            SymbolField.LatestPrice,    // 最新价
-            SymbolField.Bid,        // 买价
-		    SymbolField.BidSize,    // 买量
-		    SymbolField.Offer,      // 卖价
-            SymbolField.OfferSize,  // 卖量
-            SymbolField.OfferOrBid, // 成交
-            SymbolField.OfferOrBidSize, // 成交
-            SymbolField.PriorSettlePrice,	// 昨结
-		    SymbolField.SettlePrice1,		// 今结
+            SymbolField.KnockPrice,    // 最新价
+            SymbolField.BuyPrice1,        // 买价
+		    SymbolField.BuyQty1,    // 买量
+		    SymbolField.SellPrice1,      // 卖价
+            SymbolField.SellQty1,  // 卖量
+            SymbolField.TradeProperties, // 成交
+            SymbolField.KnockQty, // 成交
+            SymbolField.PreSettlementPrice,	// 昨结
+		    SymbolField.SettlementPrice,		// 今结
             SymbolField.CurrentSpean,   // 单笔涨幅
-            SymbolField.LatestSpean,    // 最新涨幅
-            SymbolField.PriorClose, // 昨收，计算涨跌的基准
-            SymbolField.TodayOpening,   // 今开
-            SymbolField.TodayHighest,    // 今高
-            SymbolField.TodayLowest,      // 今低
+            SymbolField.DiffRate,    // 最新涨幅
+            SymbolField.ClosePrice, // 昨收，计算涨跌的基准
+            SymbolField.OpenPrice,   // 今开
+            SymbolField.HighPrice,    // 今高
+            SymbolField.LowPrice,      // 今低
             SymbolField.IEPVol, // 预计开盘数量
             SymbolField.ExePricePrice,  // 买入实时引用
             SymbolField.MaxPostion,     // 买入可成交
             SymbolField.ExePricePriceS, // 卖出实时引用
             SymbolField.MaxPostionS,    // 卖出可成交
-            SymbolField.ShowPrecision,   // 价格和量的小数点
+            SymbolField.Decimal,   // 价格和量的小数点
 				
         };
         IDataService _service = DataServiceFactory.GetInstance();
@@ -257,7 +257,7 @@ namespace Cubic.CombinQuotationWindow
                 }
 
                 this.Combos.Add(e.Combo);
-                _subProxy.SubscribeAsync(new List<SymbolBase> { e.Combo.Symbol, e.Combo.TargetIndexSymbol }, tryAgain: default(Timeout));
+                _subProxy.SubscribeAsync(new List<SymbolBase> { e.Combo.Symbol, e.Combo.TargetIndexSymbol }, timeout: default(Timeout));
                 this.SelectedCombo = e.Combo;
             };
             editor.ShowDialog(this.Window);
@@ -284,7 +284,7 @@ namespace Cubic.CombinQuotationWindow
                 // UnSubscribe reads Symbol and TargetIndexSymbol of the old combo after its
                 // Dispose, so those references must still be readable after Dispose.
                 _subProxy.UnSubscribe(new List<SymbolBase> { combo.Symbol, combo.TargetIndexSymbol });
-                _subProxy.SubscribeAsync(new List<SymbolBase> { e.Combo.Symbol, e.Combo.TargetIndexSymbol }, tryAgain: default(Timeout));
+                _subProxy.SubscribeAsync(new List<SymbolBase> { e.Combo.Symbol, e.Combo.TargetIndexSymbol }, timeout: default(Timeout));
 
                 this.SelectedCombo = e.Combo;
             };
@@ -349,7 +349,7 @@ namespace Cubic.CombinQuotationWindow
             // quotes.
             try
             {
-                _subProxy.SubscribeAsync(symbols.ToList(), tryAgain: default(Timeout));
+                _subProxy.SubscribeAsync(symbols.ToList(), timeout: default(Timeout));
             }
             catch
             {
