@@ -44,13 +44,13 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
             SymbolField.SellPrice1,
 
-            SymbolField.TotalMktKnockQty,
+            SymbolField.TotalKnockQty,
 
-            SymbolField.ServerCode,
+            SymbolField.Code,
 
-            SymbolField.TotalMktKnockAmt,
+            SymbolField.TotalKnockAmt,
 
-            SymbolField.Close
+            SymbolField.ClosePrice
         };
 
         private IRepository _repository;
@@ -581,7 +581,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
         {
             // The knock (last traded) price opens the order window without a preset buy or sell
             // side.
-            OrderWindow.Show(stock.Symbol.ServerCode, stock.Symbol.KnockPrice, true, BSArea.None);
+            OrderWindow.Show(stock.Symbol.ServerCode, stock.Symbol.KnockPrice, true, BSArea.KnockArea);
         }
 
         /// <summary>
@@ -591,7 +591,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
         private void simpleOrderUsingBuyPrice(Stock stock)
         {
             // An order at the best bid price opens preset to the sell side.
-            OrderWindow.Show(stock.Symbol.ServerCode, stock.Symbol.BuyPrice1, true, BSArea.Sell);
+            OrderWindow.Show(stock.Symbol.ServerCode, stock.Symbol.BuyPrice1, true, BSArea.SellArea);
         }
 
         /// <summary>
@@ -601,7 +601,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
         private void simpleOrderUsingSellPrice(Stock stock)
         {
             // An order at the best ask price opens preset to the buy side.
-            OrderWindow.Show(stock.Symbol.ServerCode, stock.Symbol.SellPrice1, true, BSArea.Buy);
+            OrderWindow.Show(stock.Symbol.ServerCode, stock.Symbol.SellPrice1, true, BSArea.BuyArea);
         }
 
         /// <summary>
@@ -635,7 +635,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
                             chartWin.ShowChartWithFocus(stock.Symbol.ServerCode,
                                 ((QueryParametersDaily)_queryParameters).DatumDate,
                                 ((QueryParametersDaily)_queryParameters).Interval,
-                                Period.Daily);
+                                Period.Day);
 
                             break;
 
@@ -643,26 +643,26 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
                             // SearchTarget values other than 1, 5, 15, 30 or 60 fall back to the
                             // 1-minute period set here.
-                            Period split = Period.Time_1_Minutes;
+                            Period split = Period.Minute;
 
                             var term = (QueryParametersMinute)_queryParameters;
 
                             switch (term.SearchTarget)
                             {
                                 case 1:
-                                    split = Period.Time_1_Minutes;
+                                    split = Period.Minute;
                                     break;
                                 case 5:
-                                    split = Period.Time_5_Minutes;
+                                    split = Period.Minute5;
                                     break;
                                 case 15:
-                                    split = Period.Time_15_Minutes;
+                                    split = Period.Minute15;
                                     break;
                                 case 30:
-                                    split = Period.Time_30_Minutes;
+                                    split = Period.Minute30;
                                     break;
                                 case 60:
-                                    split = Period.Time_60_Minutes;
+                                    split = Period.Minute60;
                                     break;
                             }
 
@@ -679,7 +679,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
                             // The Today algorithm has no datum date in its parameters, so the
                             // chart opens without a focus point.
                             chartWin.ShowChart(stock.Symbol.ServerCode,
-                                 Period.Time_60_Minutes);
+                                 Period.Minute60);
 
                             break;
 
@@ -688,7 +688,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
                             chartWin.ShowChartWithFocus(stock.Symbol.ServerCode,
                                 ((QueryParametersKLine)_queryParameters).DatumDate,
                                 ((QueryParametersKLine)_queryParameters).SamplePoints.Count,
-                                Period.Daily);
+                                Period.Day);
 
                             break;
                     }

@@ -1,8 +1,5 @@
 using QuadeRia.Common.Helpers;
-using QuadeRia.Controls.Generic;
-using Cubic.Business.GlobalMonitor;
 using Cubic.Config.User;
-using Cubic.GlobalInfo.Hq;
 using Cubic.IntelligentizedStockSelectionWindow.Repositories;
 using Cubic.Wizard;
 using System;

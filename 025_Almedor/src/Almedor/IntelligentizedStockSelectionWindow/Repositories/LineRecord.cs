@@ -1,6 +1,4 @@
 using BLToolkit.DataAccess;
-using BLToolkit.EditableObjects;
-using BLToolkit.Reflection;
 using BLToolkit.Validation;
 using QuadeRia.Common.Database;
 using System;

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Cubic.IntelligentizedStockSelectionWindow.Models;
 using Cubic.GlobalInfo;
-using Primitives;
 using Protocol;
 using QUABETRO;
 using Cubic.Quotation;
 using Cubic.Connection;
 using QuadeRia.Common.Database;
+using BLToolkit.Data.Linq;
 using NorraBex;
 using Formula;
 using Cubic.Config;
@@ -22,7 +22,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
         {
             // Loads the settings node once into the shared static Config; every later read and
             // save in this class goes through that same object.
-            Cubic.Config.ConfigTool.GetNodeInUserConfig<UserConfig.IntStockSelectionSettings>(out Config);
+            Cubic.Config.ConfigTool.GetNodeInUserConfig<IntStockSelectionSettings>(out Config);
         }
         public static Repository GetInstance()
         {
@@ -63,7 +63,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
 
             QRYIntSelectStockALGOREQ request = new QRYIntSelectStockALGOREQ();
             // Blocks the caller for up to 10 seconds waiting for the answer.
-            QRYIntSelectStockALGOANS response = GlobalInfo.RequestCenter.ReqCenter.Request(request, new Timeout(10000)) as QRYIntSelectStockALGOANS;
+            QRYIntSelectStockALGOANS response = GlobalInfo.RequestCenter.ReqCenter.Request(request, Timeout.Short) as QRYIntSelectStockALGOANS;
             if (response != null && response.IntSelectStockGroupGroup != null)
             {
                 foreach (var item in response.IntSelectStockGroupGroup)
@@ -292,7 +292,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
             {
                 // Waits up to 120 seconds for the server; an exception raised while sending is
                 // passed to the callback the same way as a failed response.
-                conn.RequestAsync(Service.ConstService.Query, request, callBack, 120000);
+                conn.RequestAsync(Service.ConstService.Query, request, callBack, Timeout.TwoMinLong);
             }
             catch (Exception ex)
             {
@@ -319,7 +319,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
             reqMessage.AuthCode = GlobalContext.UserContext.AuthCode;
             convertParameters(queryParameters, reqMessage);
 
-            ALGOIntSelectStockANS ansMessage = GlobalInfo.RequestCenter.ReqCenter.Request(reqMessage, new Timeout(120000)) as ALGOIntSelectStockANS;
+            ALGOIntSelectStockANS ansMessage = GlobalInfo.RequestCenter.ReqCenter.Request(reqMessage, Timeout.TwoMinLong) as ALGOIntSelectStockANS;
             if (ansMessage != null && ansMessage != null && ansMessage.AlgoStockGroup != null)
             {
                 var quotClient = QuotationCenter.QuotCenter;
@@ -434,7 +434,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
             return category;
         }
 
-        public UserConfig.IntStockSelectionQueryParameters GetQueryParameters()
+        public IntStockSelectionQueryParameters GetQueryParameters()
         {
             return Config.IntStockSelectionQueryParameters;
         }
@@ -443,7 +443,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
         /// The parameters argument is not read; this saves the shared Config, so changes must
         /// already be made on the object returned by GetQueryParameters.
         /// </summary>
-        public void SaveQueryPamameters(UserConfig.IntStockSelectionQueryParameters parameters)
+        public void SaveQueryPamameters(IntStockSelectionQueryParameters parameters)
         {
             ConfigTool.SaveUserConfig(Config);
         }
@@ -451,7 +451,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
         private static bool _algorithmsUpdated = false;
         private static List<AlgorithmGroup> _algorithmCategories = null;
         //公共字段
-        public static UserConfig.IntStockSelectionSettings Config;
+        public static IntStockSelectionSettings Config;
         /// <summary>
         /// Static initialisation order matters: this instance is built after Config and the cache
         /// flags above, and its constructor fills Config, so moving this field above them would let
