@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Windows;
+using Cubic.IntelligentizedStockSelectionWindow.Models;
+using Xunit;
+
+namespace Cubic.Tests.StockSelection
+{
+    public class StockSelectionTests
+    {
+        [Fact]
+        public void SavedLineReadsBackItsPointsAndSkipsBadSegments()
+        {
+            var line = new Line(new List<Point> { new Point(1, 2), new Point(3.5, -4) });
+
+            var text = line.Serialize();
+            var back = Line.TryDeserialize(text + ";(x,1)");
+
+            Assert.Equal("(1,2);(3.5,-4)", text);
+            Assert.Equal(line.Points, back.Points);
+            Assert.Null(Line.TryDeserialize("junk"));
+        }
+    }
+}
