@@ -158,6 +158,8 @@ namespace Cubic.CombinQuotationWindow
                 {
                     saved.Name = ComboName;
                     saved.ContractTimes = ContractTimes;
+                    foreach (var item in saved.Items)
+                        item.Dispose();
                     saved.Items.Clear();
                     foreach (var item in Items)
                         saved.Items.Add(item);
@@ -172,6 +174,17 @@ namespace Cubic.CombinQuotationWindow
                 ComboSaved(this, new ComboSavedEventArgs(saved));
             DialogResult = true;
             Close();
+        }
+
+        public override void OnDispose()
+        {
+            base.OnDispose();
+            // 未交给组合的成份副本退订行情（修改成功时它们已归 _combo）
+            if (Mode == OperationMode.Add || DialogResult != true)
+            {
+                foreach (var item in Items)
+                    item.Dispose();
+            }
         }
     }
 
