@@ -747,5 +747,17 @@ namespace Cubic.Quotation
         /// 期权行情 (032's option list subscribes it)
         /// </summary>
         OptionMarket,
+        /// 单笔涨幅
+        CurrentSpean,
+        /// 预计开盘数量
+        IEPVol,
+        /// 买入实时引用
+        ExePricePrice,
+        /// 买入可成交
+        MaxPostion,
+        /// 卖出实时引用
+        ExePricePriceS,
+        /// 卖出可成交
+        MaxPostionS,
     }
 }
