@@ -747,17 +747,29 @@ namespace Cubic.Quotation
         /// 期权行情 (032's option list subscribes it)
         /// </summary>
         OptionMarket,
+        /// <summary>
         /// 单笔涨幅
+        /// </summary>
         CurrentSpean,
+        /// <summary>
         /// 预计开盘数量
+        /// </summary>
         IEPVol,
+        /// <summary>
         /// 买入实时引用
+        /// </summary>
         ExePricePrice,
+        /// <summary>
         /// 买入可成交
+        /// </summary>
         MaxPostion,
+        /// <summary>
         /// 卖出实时引用
+        /// </summary>
         ExePricePriceS,
+        /// <summary>
         /// 卖出可成交
+        /// </summary>
         MaxPostionS,
     }
 }
