@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using Cubic.TradeComponents;
-using Cubic.TradeComponents.DataContext;
 using Cubic.Wizard;
 using Formula;
 
@@ -233,7 +232,7 @@ namespace Cubic.StrategyTradeWindow
                 // Counts workflows that have left the Initial state across all charts. A chart
                 // without a canvas counts as 0, so the prompt only appears when some strategy has
                 // actually run.
-                if (StrategyTradeList.Sum(x => (x.StrategyTradeControl.StrategyTradeCanvas != null) ? x.StrategyTradeControl.StrategyTradeCanvas.WorkflowUIs.Count(y => y.Workflow.State != StrategyTrade.WorkflowState.Initial) : 0) > 0)
+                if (StrategyTradeList.Sum(x => (x.StrategyTradeControl.StrategyTradeCanvas != null) ? x.StrategyTradeControl.StrategyTradeCanvas.WorkflowUIs.Count(y => y.Workflow.State != StrategyTrade.WorkflowState.Initialized) : 0) > 0)
                 {
                     var result = MessageBox.Show("所有策略将会停止执行！\r\n是否保留所有的策略？", "确认信息", MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes);
                     // Cancel keeps the window open. Yes closes and keeps the strategies. No
@@ -304,7 +303,7 @@ namespace Cubic.StrategyTradeWindow
         void RestoreThumbnailProperties(TradeComponents.StrategyTrade st)
         {
             if (st == null) return;
-            st.ShowMode = StrategyTradeShowMode.Normal;
+            st.ShowMode = StrategyTradeShowMode.Trade;
             st.Width = double.NaN;
             st.Height = double.NaN;
             st.IsHitTestVisible = true;
@@ -544,7 +543,7 @@ namespace Cubic.StrategyTradeWindow
             // inside the using block, so no query runs after the connection is returned.
             using (StrategyTrade.StrategyTradeCenter.DBConnectionPool.GetConnection())
             {
-                var strategies = StrategyTrade.ModelBase<StrategyTrade.STRATEGY>.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.FinishiedTime <= DateTime.MinValue).ToList();
+                var strategies = QuadeRia.Common.Database.ModelBase<StrategyTrade.STRATEGY>.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.FinishiedTime <= DateTime.MinValue).ToList();
 
 
                 result = strategies.Select(x => Quotation.QuotationCenter.QuotCenter.GetSymbol(x.StkId))
