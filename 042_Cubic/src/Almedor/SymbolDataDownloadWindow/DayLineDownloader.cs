@@ -218,7 +218,7 @@ namespace Cubic.SymbolDataDownloadWindow
 			req.ActionFlag = '\u0002';
 			req.BeginDate = DataHelper.DateTimeToDate(begin);
 			req.EndDate = DataHelper.DateTimeToDate(end);
-			var ans = ConnectionHelper.Request<MKTGetKDataANS>(ConnectionCenter.ConnCenter, symbol.Market.ConnectionService, req, 10 * 1000);
+			var ans = ConnectionHelper.Request<MKTGetKDataANS>(ConnectionCenter.ConnCenter, symbol.Market.ConnectionService, req, Cubic.Connection.Timeout.Short);
 			// A missing answer or detail group gives an empty list, not null.
 			if (ans != null && ans.KDataDetail2Group != null)
 			{

@@ -69,7 +69,7 @@ namespace Cubic.SymbolDataDownloadWindow
 			// Only STOCK-type symbols pass; a null list means no filter on that field.
 			var sym = BusinessCenter.QuotationCenter.AllSymbols.Where(x =>
 			{
-				return x.SymbolType == Cubic.Quotation.SymbolType.STOCK && (SymbolType == null || SymbolType.Contains(x.Type)) &&
+				return x.SymbolType == Cubic.Quotation.SymbolType.Stock && (SymbolType == null || SymbolType.Contains(x.Type)) &&
 					(tradetype == null || tradetype.Contains(x.TradeType));
 			});
 			foreach (var s in sym)
@@ -124,11 +124,11 @@ namespace Cubic.SymbolDataDownloadWindow
 							Result.Clear();
 							var sym = BusinessCenter.QuotationCenter.AllSymbols.Where(x =>
 							{
-								return x.SymbolType == Cubic.Quotation.SymbolType.INDEX;
+								return x.SymbolType == Cubic.Quotation.SymbolType.Index;
 							});
-							foreach (var s in sym)
+							foreach (var symbol in sym)
 							{
-								this.Result.Add(s);
+								this.Result.Add(symbol);
 							}
 						}
 						// Closes after any non-empty item, including an unmatched one, leaving

@@ -342,21 +342,21 @@ namespace Cubic.SymbolDataDownloadWindow
 
             // A timeout, or an answer without detail rows, yields an empty list, the same as a
             // range with no bars.
-            var ans = ConnectionCenter.ConnCenter.Request<MKTGetKDataANS>(symbol.Market.ConnectionService, req, 10000); //这里设置10秒超时，以免
+            var ans = ConnectionCenter.ConnCenter.Request<MKTGetKDataANS>(symbol.Market.ConnectionService, req, Cubic.Connection.Timeout.Short); //这里设置10秒超时，以免
             //整个下载过程花费太长时间
             if (ans != null && ans.KDataDetail2Group != null)
             {
                 foreach (var item in ans.KDataDetail2Group)
                 {
                     items.Add(new MinuteLineItem(
-                        dateTime: DateTimeHelper.ToDateTime((long)item.KnockTime * 100),
-                        sequenceNo: (int)item.SequenceNo,
-                        open: (double)item.OpenPrice,
-                        high: (double)item.HighPrice,
-                        low: (double)item.Lowprice,
-                        close: (double)item.Closeprice,
-                        totalVolume: (long)item.TotalVolume,
-                        totalMntAmt: (double)item.TotalKnockAmt,
+                        occurTime: DateTimeHelper.ToDateTime((long)item.KnockTime * 100),
+                        dayLineSequence: (int)item.SequenceNo,
+                        openPrice: (double)item.OpenPrice,
+                        highPrice: (double)item.HighPrice,
+                        lowPrice: (double)item.Lowprice,
+                        closePrice: (double)item.Closeprice,
+                        volume: (long)item.TotalVolume,
+                        amount: (double)item.TotalKnockAmt,
                         knockAvgPrice: (double)item.knockAvgPrice));
                 }
 
