@@ -457,52 +457,52 @@ namespace Cubic.TestWindow
                 mycount = (this.ItemsCount == 0) ? (uint)240 : this.ItemsCount;
                 // The second argument is the bar length in units of the category. Here that is one
                 // minute; the branches below use 5, 15, 30 and 60 minutes.
-                ChartParameter = new ChartParameter(ChartCategory.MinuteK, 1, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Minute, 1, mycount);
             }
             else if(mode == ChartMode.Fivemin)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.MinuteK, 5, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Minute, 5, mycount);
             }
             else if(mode == ChartMode.Fifteenmin)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.MinuteK, 15, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Minute, 15, mycount);
             }
             else if (mode == ChartMode.Thirtymin)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.MinuteK, 30, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Minute, 30, mycount);
             }
             else if(mode == ChartMode.Sixtymin)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.MinuteK, 60, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Minute, 60, mycount);
             }
             else if(mode == ChartMode.Day)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.DayK, 1, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Daily, 1, mycount);
             }
             else if(mode== ChartMode.Week)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.WeekK, 1, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Weekly, 1, mycount);
             }
             else if(mode == ChartMode.Month)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.MonthK, 1, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Monthly, 1, mycount);
             }
             else if(mode == ChartMode.Quarterly)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.QuarterK, 1, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Quarterly, 1, mycount);
             }
             else if(mode == ChartMode.Year)
             {
                 mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
-                ChartParameter = new ChartParameter(ChartCategory.YearK, 1, mycount);
+                ChartParameter = new ChartParameter(ChartCategory.Yearly, 1, mycount);
             }
 
             return ChartParameter;

@@ -6,7 +6,7 @@ using System.Windows;
 using Cubic.Wizard;
 using Cubic.Business;
 using Cubic.Connection;
-using Cubic.Connection.ConnectionCenter;
+using static Cubic.Connection.ConnectionCenter;
 using System.IO;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;

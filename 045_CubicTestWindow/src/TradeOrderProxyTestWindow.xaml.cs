@@ -166,7 +166,7 @@ namespace Cubic.TestWindow
 
                     // Replaces any earlier proxy, so later withdraw, fill and split commands act
                     // only on the latest batch. A null result adds nothing to the list.
-                    orderproxy = BatchOrderProxy.BatchOrderProxyCreator(orderitems, submitAgain: 0, tradeconfirmation: null, timeout: 10000);
+                    orderproxy = BatchOrderProxy.BatchOrderProxyCreator(orderitems, oderdemode: 0, itc: null, timeout: Cubic.Connection.Timeout.Short);
                     if (orderproxy != null)
                     {
                         foreach (var item in orderproxy.OrderItemInfos)
@@ -216,23 +216,23 @@ namespace Cubic.TestWindow
                                     // Each batch fill price sits a little above that stock's order
                                     // price; for example 600000 is ordered at 7.44 and filled at
                                     // 8.
-                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.Price, 8, ' ');
+                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.LimitOrder, 8, ' ');
                                 }
                                 else if (item.StkId == "600016")
                                 {
-                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.Price, 6, ' ');
+                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.LimitOrder, 6, ' ');
                                 }
                                 else if (item.StkId == "600050")
                                 {
-                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.Price, 4, ' ');
+                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.LimitOrder, 4, ' ');
                                 }
                                 else if (item.StkId == "600188")
                                 {
-                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.Price, 20, ' ');
+                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.LimitOrder, 20, ' ');
                                 }
                                 else if (item.StkId == "600036")
                                 {
-                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.Price, 11d, ' ');
+                                    orderproxy.AppendFillOrderItem(item, OrderPriceType.LimitOrder, 11d, ' ');
                                 }
                             }
                         }
@@ -272,23 +272,23 @@ namespace Cubic.TestWindow
                         {
                             // These single-item fill prices differ from the batch fill prices for
                             // the same stocks; 600000 fills here at 13.11 instead of 8.
-                            SelectItem.FillOrder(OrderPriceType.Price, 13.11d, ' ');
+                            SelectItem.FillOrder(OrderPriceType.LimitOrder, 13.11d, ' ');
                         }
                         else if (SelectItem.StkId == "600016")
                         {
-                            SelectItem.FillOrder(OrderPriceType.Price, 5.11d, ' ');
+                            SelectItem.FillOrder(OrderPriceType.LimitOrder, 5.11d, ' ');
                         }
                         else if (SelectItem.StkId == "600050")
                         {
-                            SelectItem.FillOrder(OrderPriceType.Price, 5.65d, ' ');
+                            SelectItem.FillOrder(OrderPriceType.LimitOrder, 5.65d, ' ');
                         }
                         else if (SelectItem.StkId == "600188")
                         {
-                            SelectItem.FillOrder(OrderPriceType.Price, 28d, ' ');
+                            SelectItem.FillOrder(OrderPriceType.LimitOrder, 28d, ' ');
                         }
                         else if (SelectItem.StkId == "600036")
                         {
-                            SelectItem.FillOrder(OrderPriceType.Price, 13.28d, ' ');
+                            SelectItem.FillOrder(OrderPriceType.LimitOrder, 13.28d, ' ');
                         }
                     }
                 });
