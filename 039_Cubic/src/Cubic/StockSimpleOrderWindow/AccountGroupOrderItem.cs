@@ -7,12 +7,10 @@ using System.Windows;
 using QuadeRia.Common;
 using QuadeRia.Common.Core;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.MemoryRecordControls;
 using Cubic.Account;
 using Cubic.Account.Position;
 using Cubic.Business;
 using Cubic.BusinessDialog;
-using Cubic.BusinessDialog.Helpers;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
@@ -55,9 +53,9 @@ namespace Cubic.StockSimpleOrderWindow
         /// 订阅代理
         /// </summary>
         SubscribeProxy subscribeProxy = new SubscribeProxy(new SymbolField[]{
-                                                        SymbolField.买一价,
-                                                        SymbolField.卖一价,
-                                                        SymbolField.现价
+                                                        SymbolField.BuyPrice1,
+                                                        SymbolField.SellPrice1,
+                                                        SymbolField.KnockPrice
                                                 });
 
         /// <summary>
@@ -78,7 +76,7 @@ namespace Cubic.StockSimpleOrderWindow
             this.OrderNo = orderNo;
             this.DataSource = new ObservableCollection<AccountGroupOrderItemDetail>();
             this.ItemName = item.BasketName + " (" + orderNo + ")";
-            this.OrderTime = item.OrderTime.ToDateTime();
+            this.OrderTime = ((long)item.OrderTime).ToDateTime();
             this.BatchOrderProxy = new BatchOrderProxyMgr();
 
             // The handlers are attached before ReloadInit, so they are already in place while the
@@ -194,7 +192,7 @@ namespace Cubic.StockSimpleOrderWindow
         {
             // Each send replaces the proxy with a new manager. The 50, 20 * 1000 and confirmation
             // arguments are passed to it exactly as shown.
-            this.BatchOrderProxy = new BatchOrderProxyMgr(this.OrderItems, 50, 20 * 1000, new CommonTradeConfirmation(window), OrderImplementation);
+            this.BatchOrderProxy = new BatchOrderProxyMgr(this.OrderItems, 50, Cubic.Connection.Timeout.Long, new CommonTradeConfirmation(window), OrderImplementation);
 
             // An error proxy that carries a message throws. An error proxy with a blank message
             // returns false instead.
@@ -301,7 +299,7 @@ namespace Cubic.StockSimpleOrderWindow
                 {
                     qty = OrderQtyHelper.RoundBuyQty(item.BatchOrderProxyItemInfo.DiffQty, item.Symbol);
                 }
-                else if (item.Symbol.SymbolType == SymbolType.股票 && item.Symbol.TradeType == "A0")
+                else if (item.Symbol.SymbolType == SymbolType.Stock && item.Symbol.TradeType == "A0")
                 {
                     qty = OrderQtyHelper.AdjustSellOrderQty(item.BatchOrderProxyItemInfo.DiffQty, position == null ? 0 : position.UsableQty, item.Symbol.LowBuyQtyLimit);
                 }
@@ -338,7 +336,7 @@ namespace Cubic.StockSimpleOrderWindow
             var result = orderValidator.TradeConfirmation(input);
             // Only this confirmation result goes on to the fill. The order list built above is
             // used for the confirmation alone, and FillOrderForAuto reprices the lines itself.
-            if (result == ConfirmResult.Confirm进入循环补委托流程)
+            if (result == ConfirmResult.SentOrder)
             {
                 this.FillOrderForAuto();
             }
@@ -361,7 +359,7 @@ namespace Cubic.StockSimpleOrderWindow
                     if (item.IsSelected && item.BatchOrderProxyItemInfo != null && item.BatchOrderProxyItemInfo.CanFillOrder())
                     {
                         double price = GetPrice(item.BatchOrderProxyItemInfo.Symbol, item.BatchOrderProxyItemInfo.BSType, item.BatchOrderProxyItemInfo.DiffQty);
-                        this.BatchOrderProxy.AppendFillOrderItem(item.BatchOrderProxyItemInfo, OrderPriceType.指定委托价, price);
+                        this.BatchOrderProxy.AppendFillOrderItem(item.BatchOrderProxyItemInfo, OrderPriceType.LimitOrder, price);
                         // Stamping the fill time restarts the per-line interval checked by
                         // IsNeedWithdraw. Without it, a line would be withdrawn again on the next
                         // pass.
@@ -434,7 +432,7 @@ namespace Cubic.StockSimpleOrderWindow
             // Fill and withdraw are enabled when at least one line allows them. Stop is enabled
             // exactly when auto cannot start.
             this.FillEnable = this.DataSource.Any(x => x.BatchOrderProxyItemInfo != null && x.BatchOrderProxyItemInfo.CanFillOrder());
-            this.WithdrawEnable = this.DataSource.Any(x => x.BatchOrderProxyItemInfo != null && x.BatchOrderProxyItemInfo.CanWithdrawOrder());
+            this.WithdrawEnable = this.DataSource.Any(x => x.BatchOrderProxyItemInfo != null && x.BatchOrderProxyItemInfo.CanWithdrawOrder(true));
             this.AutoWithdrawFillEnable = this.FillEnable || this.WithdrawEnable;
             this.StopAutoWithdrawFillEnable = !this.AutoWithdrawFillEnable;
         }
@@ -540,12 +538,12 @@ namespace Cubic.StockSimpleOrderWindow
                     if (item.IsSelected && this.IsNeedWithdraw(item))
                     {
                         //开盘集合竞价阶段不撤单
-                        if (item.BatchOrderProxyItemInfo.Symbol.Status == SymbolStatus.开盘前 && item.BatchOrderProxyItemInfo.BSType == TradeCode.BUY)
+                        if (item.BatchOrderProxyItemInfo.Symbol.Status == SymbolStatus.PreOpen && item.BatchOrderProxyItemInfo.BSType == TradeCode.BUY)
                         {
                             
                         }
                         //收盘集合竞价阶段不撤单
-                        else if(item.BatchOrderProxyItemInfo.Symbol.Status == SymbolStatus.收盘 && item.BatchOrderProxyItemInfo.BSType == TradeCode.SELL)
+                        else if(item.BatchOrderProxyItemInfo.Symbol.Status == SymbolStatus.Closing && item.BatchOrderProxyItemInfo.BSType == TradeCode.SELL)
                         {
 
                         }
@@ -911,7 +909,7 @@ namespace Cubic.StockSimpleOrderWindow
                         item.Status = '5';
                         item.ItemStatus = "F";
                     }
-                    else if (item.BatchOrderProxyItemInfo != null && item.BatchOrderProxyItemInfo.CanWithdrawOrder())
+                    else if (item.BatchOrderProxyItemInfo != null && item.BatchOrderProxyItemInfo.CanWithdrawOrder(true))
                     {
                         item.Status = '4';
                         item.ItemStatus = "W";
@@ -963,7 +961,7 @@ namespace Cubic.StockSimpleOrderWindow
                 else
                 {
                     this.FillEnable = this.DataSource.Any(x => x.BatchOrderProxyItemInfo != null && x.BatchOrderProxyItemInfo.CanFillOrder());
-                    this.WithdrawEnable = this.DataSource.Any(x => x.BatchOrderProxyItemInfo != null && x.BatchOrderProxyItemInfo.CanWithdrawOrder());
+                    this.WithdrawEnable = this.DataSource.Any(x => x.BatchOrderProxyItemInfo != null && x.BatchOrderProxyItemInfo.CanWithdrawOrder(true));
                     this.AutoWithdrawFillEnable = this.FillEnable || this.WithdrawEnable;
                     this.StopAutoWithdrawFillEnable = !this.AutoWithdrawFillEnable;
                 }
@@ -974,7 +972,7 @@ namespace Cubic.StockSimpleOrderWindow
         /// Turns an OrderInput into a grouped trade request. It is used both for the first send and
         /// for each fill commit.
         /// </summary>
-        internal OrderANS OrderImplementation(OrderInput input, Timeout timeout)
+        internal OrderANS OrderImplementation(OrderInput input, Cubic.Connection.Timeout timeout)
         {
             GroupTRDTradeOrderREQ request = new GroupTRDTradeOrderREQ();
 
@@ -1063,7 +1061,7 @@ namespace Cubic.StockSimpleOrderWindow
                         // A non-positive order time leaves the detail's order time unset.
                         if (item.OrderTime > 0)
                         {
-                            detail.OrderTime = item.OrderTime.ToDateTime();
+                            detail.OrderTime = ((long)item.OrderTime).ToDateTime();
                         }
                         detail.RegID = item.RegID;
                         detail.SerialNo = item.SerialNo;
@@ -1074,7 +1072,7 @@ namespace Cubic.StockSimpleOrderWindow
                 }
 
                 // The basket's order time follows the time of the latest reply.
-                this.OrderTime = serverMessage.OrderTime.ToDateTime();
+                this.OrderTime = ((long)serverMessage.OrderTime).ToDateTime();
             }
             return orderANS;
         }

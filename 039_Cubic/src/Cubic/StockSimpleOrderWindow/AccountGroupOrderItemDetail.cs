@@ -21,9 +21,9 @@ namespace Cubic.StockSimpleOrderWindow
         /// </summary>
         private SubscribeProxy subscribeProxy = new SubscribeProxy(
             new SymbolField[] {
-                SymbolField.TradPr,
-                SymbolField.CurrBestVol,
-                SymbolField.CurrBestBsPr } );
+                SymbolField.KnockPrice,
+                SymbolField.BuyQty1, SymbolField.SellQty1,
+                SymbolField.BuyPrice1, SymbolField.SellPrice1 } );
         private string itemStatus = "N";
 
         public AccountGroupOrderItemDetail(SymbolBase symbol,BatchOrderProxyItemInfo batchOrderPoxy)

@@ -94,6 +94,10 @@ namespace Cubic.Quotation
         DeclineLimit = 2,
         [Display(Name = "停牌")]
         Suspension = 3,
+        [Display(Name = "开盘前")]
+        PreOpen = 4,
+        [Display(Name = "收盘")]
+        Closing = 5,
     }
 
     /// <summary>
