@@ -37,7 +37,9 @@ namespace Cubic.Account
         public string AcctName { get; internal set; }
         public string ThirdSystemId { get; internal set; }
         public string CurrencyID { get; internal set; }
-        public int SequenceNo { get; internal set; }
+        public int SequenceNo { get; set; }
+        public bool IsNeedSigned { get; internal set; }
+        public string FowardUrl { get; internal set; }
         public List<RegInfo> RegList { get; private set; }
         private AcctPositionBase position;
         /// <summary>持仓; while a window holds AutoUpdatePositionLocalInfo, a position change recounts the account</summary>

@@ -5,7 +5,6 @@ using Protocol;
 using Timing = System.Threading.Timer;
 using Cubic.Connection;
 using System.Windows.Threading;
-using Cubic.AccountManage.Protocol;
 using Cubic.GlobalInfo;
 using QUABETRO;
 using Cubic.CommonComponents;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Controls;
-using Cubic.AccountManage.Protocol;
 using Protocol;
 
 namespace Cubic.AccountManage

@@ -9,7 +9,6 @@ using Cubic.Connection;
 using Cubic.GlobalInfo;
 using QuadeRia.Common.Core;
 using QuadeRia.Common.Helpers;
-using Cubic.WitsGUI.Common;
 using System.Windows.Controls;
 using System.Windows.Input;
 
