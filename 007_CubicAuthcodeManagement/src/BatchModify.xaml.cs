@@ -2,9 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-using RWDeveloperManager;
 using QuadeRia.Common;
-using QuadeRia.Common.Components;
 using QuadeRia.Common.Helpers;
 
 namespace Cubic.AuthcodeManagement

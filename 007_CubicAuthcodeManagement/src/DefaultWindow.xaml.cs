@@ -792,9 +792,9 @@ namespace Cubic.AuthcodeManagement {
                     // new count.
                     foreach (var clientInfo in LoginClientInfos.Where(x => x.IsSelected)) {
                         req.SetLoginClientInfoGroup.Items.Add(new SetLoginClientInfoREQ.SetLoginClientInfo.SetLoginClientInfoItem {
-                            AcctIdNum = wnd.Count, // 账户数
+                            AcctIdNum = (short)wnd.Count, // 账户数
                             AuthCode = clientInfo.Authcode, // 授权码
-                            ClientType = clientInfo.ClientType, // 账户类型
+                            ClientType = (short)clientInfo.ClientType, // 账户类型
                             memo = clientInfo.Memo
                         });
                     }
@@ -912,12 +912,12 @@ namespace Cubic.AuthcodeManagement {
                 req.UpdateFlag = '1'; // 设置账户
                 req.SetLoginClientInfoGroup = new SetLoginClientInfoREQ.SetLoginClientInfo();
                 SetLoginClientInfoREQ.SetLoginClientInfo.SetLoginClientInfoItem item = new SetLoginClientInfoREQ.SetLoginClientInfo.SetLoginClientInfoItem {
-                    AcctIdNum = AcctIDNum, //账户数
+                    AcctIdNum = (short)AcctIDNum, //账户数
                     LoginID = LoginID,    //登录账号
                     AuthCode = SelectedLoginClientInfo.Authcode, // 授权码
-                    ClientType = ClientType, //账户类型
+                    ClientType = (short)ClientType, //账户类型
                     ExpireDate = ExpireDate, //过期时间
-                    PermissionStatus = PermissionStatus,  // 允许状态
+                    PermissionStatus = (short)PermissionStatus,  // 允许状态
                     AuthCodeType = AuthCodeType,  // 授权类型
                     memo = Memo,  // 备注信息
 
@@ -1364,7 +1364,7 @@ namespace Cubic.AuthcodeManagement {
             if (currentCellColumnDisplayIndex == 1 || currentCellColumnDisplayIndex == 2) {
                 //姓名,密码
                 var allTextBox = ControlHelper.GetJustCell(AccountDataGrid, AccountDataGrid.SelectedIndex, currentCellColumnDisplayIndex);
-                var txt = allTextBox.GetVisualChild<TextBox>();
+                var txt = ControlHelper.GetVisualChild<TextBox>(allTextBox);
                 if (txt != null) {
                     txt.Focus();
                 }
@@ -1372,7 +1372,7 @@ namespace Cubic.AuthcodeManagement {
             else if (currentCellColumnDisplayIndex == 3 || currentCellColumnDisplayIndex == 4 || currentCellColumnDisplayIndex == 5) {
                 //账户类型 币种 连接柜台
                 var allTextBox = ControlHelper.GetJustCell(AccountDataGrid, AccountDataGrid.SelectedIndex, currentCellColumnDisplayIndex);
-                var comboBox = allTextBox.GetVisualChild<ComboBox>();
+                var comboBox = ControlHelper.GetVisualChild<ComboBox>(allTextBox);
                 if (comboBox != null) {
                     comboBox.Focus();
                 }
@@ -1449,7 +1449,7 @@ namespace Cubic.AuthcodeManagement {
             if (currentCellColumnDisplayIndex == 6) {
                 //账户数
                 var allTextBox = ControlHelper.GetJustCell(AuthcodeDataGrid, AuthcodeDataGrid.SelectedIndex, currentCellColumnDisplayIndex);
-                var txt = allTextBox.GetVisualChild<TextBox>();
+                var txt = ControlHelper.GetVisualChild<TextBox>(allTextBox);
                 if (txt != null) {
                     txt.Focus();
                 }
@@ -1457,7 +1457,7 @@ namespace Cubic.AuthcodeManagement {
             else if (currentCellColumnDisplayIndex == 5) {
                 //授权类型
                 var allTextBox = ControlHelper.GetJustCell(AuthcodeDataGrid, AuthcodeDataGrid.SelectedIndex, currentCellColumnDisplayIndex);
-                var comboBox = allTextBox.GetVisualChild<ComboBox>();
+                var comboBox = ControlHelper.GetVisualChild<ComboBox>(allTextBox);
                 if (comboBox != null) {
                     comboBox.Focus();
                 }

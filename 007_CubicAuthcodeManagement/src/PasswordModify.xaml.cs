@@ -4,12 +4,7 @@ using System.Windows.Controls;
 
 
 using Cubic.Wizard;
-using RWDeveloperManager;
 using QuadeRia.Common.Helpers;
-using Connection.Common;
-using Connection.Authentication;
-using Messages.Response.ClientServer.SystemMng;
-using Messages.Response.ClientServer.Authentication;
 using Encryption;
 
 namespace Cubic.AuthcodeManagement
