@@ -197,7 +197,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 							this.PositionTransferAmt = null;
 						}
 					}));
-				}, 10000);
+				}, (Cubic.Connection.Timeout)10000);
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace Cubic.BankSecuritiesTransferWindow
                         InternalAcctId = this.AcctID.InternalAcctId,
                         ThirdSystemId = this.AcctID.ThirdSystemId
 					};
-                    var ib = Business.BusinessCenter.RequestCenter.Request(req, 10000);
+                    var ib = Business.BusinessCenter.RequestCenter.Request(req, (Cubic.Connection.Timeout)10000);
                     var ans = ib as QRYBankAccountANS;
                     if (ans != null && ans.GroupBankAccountANSGroup != null)
                     {
@@ -303,7 +303,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 			// The account is captured when the request is sent. A response that arrives after the
 			// user switches accounts is then cached under the account it was requested for.
 			var thiz = AcctID;
-			Business.BusinessCenter.RequestCenter.Request(req, delegate(IBusinessMessage ib)
+			Business.BusinessCenter.RequestCenter.Request(req, (RequestCallback)delegate(IBusinessMessage ib)
 			{
 				var ans = ib as QRYBankTransOrderANS;
 				if (ans != null)
@@ -351,7 +351,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 						}));
 					}
 				}
-			}, 10000);
+			}, (Cubic.Connection.Timeout)10000);
 		}
 
 		private void ProcessTranslateOrder(short saveFetchFlag)
@@ -413,7 +413,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 				};
                 // This is a synchronous call with a timeout of up to 10000 ms. The outcome of the
                 // transfer arrives later through the realtime handler.
-                var ans = ConnectionHelper.Request<TRDBankTransOrderANS>(Business.BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade_CNS, req, 10000);
+                var ans = ConnectionHelper.Request<TRDBankTransOrderANS>(Business.BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade_CNS, req, (Cubic.Connection.Timeout)10000);
 
                 // Only the success code shows "submitted". Any other code shows the server's error
                 // text.
@@ -495,7 +495,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 				CurrencyID = this.CurrencyID,
 				InternalAcctId = this.AcctID.InternalAcctId
 			};
-            var ib = Business.BusinessCenter.RequestCenter.Request(req, 10000);
+            var ib = Business.BusinessCenter.RequestCenter.Request(req, (Cubic.Connection.Timeout)10000);
             var ans = ib as QRYBankAccountANS;
             if (ans != null && ans.GroupBankAccountANSGroup != null)
             {
@@ -571,7 +571,7 @@ namespace Cubic.BankSecuritiesTransferWindow
                                             isRefresh = false;
                                         }
                                     }));
-                                }, 10000);
+                                }, (Cubic.Connection.Timeout)10000);
                             }
                             catch (Exception ex)
                             {

@@ -1,0 +1,26 @@
+using System;
+using System.Globalization;
+using System.Text;
+using System.Windows.Data;
+
+namespace Cubic.BankSecuritiesTransferWindow
+{
+    /// <summary>
+    /// ConfirmTransfer hands its passwords on Base64-encoded (DefaultWindow decodes them before the
+    /// AES step); this binds them to the plain text of the password boxes.
+    /// </summary>
+    public class Base64PasswordConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var text = value as string;
+            return string.IsNullOrEmpty(text) ? string.Empty : Encoding.UTF8.GetString(System.Convert.FromBase64String(text));
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var text = value as string;
+            return string.IsNullOrEmpty(text) ? string.Empty : System.Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+        }
+    }
+}
