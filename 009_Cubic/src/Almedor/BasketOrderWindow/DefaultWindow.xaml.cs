@@ -1043,7 +1043,7 @@ namespace Cubic.BasketOrderWindow
                                 {
                                     // Buy quantity is the outstanding difference rounded by the
                                     // buy rounding rule.
-                                    tempOrderQty = OrderQtyHelper.RoundBuyQty(nextItem.Item.DiffQty, nextItem.Symbol, QtyType.Normal);
+                                    tempOrderQty = OrderQtyHelper.RoundBuyQty(nextItem.Item.DiffQty, nextItem.Symbol, QtyType.Floor);
                                 }
                                 else
                                 {
