@@ -646,7 +646,7 @@ namespace Cubic.CreditOrderWindow
                         MessageBox.Show("没有选择可下单的条目", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    TradeConfirmation.SentOrder(order, TradeType.Credit, this);
+                    TradeConfirmation.SentOrder(order, TradeType.CreditOrder, this);
 
                     // The rows are unchecked and zeroed after the order is handed over, so a
                     // second click cannot resend the same quantities. Rows hidden by the filter
@@ -770,7 +770,7 @@ namespace Cubic.CreditOrderWindow
                         MessageBox.Show("没有选择可下单的条目", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    TradeConfirmation.SentOrder(order, TradeType.Credit, this);
+                    TradeConfirmation.SentOrder(order, TradeType.CreditOrder, this);
 
                     // Clears the visible rows after sending, so the same transfer-out is not sent
                     // twice by accident.

@@ -28,7 +28,7 @@ namespace Cubic.CreditOrderWindow
 
         private int reqcount;
 
-        private SubscribeProxy SP = new SubscribeProxy(new[] { SymbolField.BuyPrice });
+        private SubscribeProxy SP = new SubscribeProxy(new[] { SymbolField.BuyPrice1 });
 
         public CAccountInfo CurrentAccount
         {
