@@ -13,10 +13,10 @@ namespace Cubic.AccountManage
     /// </summary>
     public class ShowAccount : WindowBase
     {
-        public static readonly DependencyProperty AccountInfosProperty = DependencyProperty.Register("AccountInfos", typeof(AccountInfo[]), typeof(ShowAccount));
-        public AccountInfo[] AccountInfos
+        public static readonly DependencyProperty AccountInfosProperty = DependencyProperty.Register("AccountInfos", typeof(Cubic.Account.AccountInfo[]), typeof(ShowAccount));
+        public Cubic.Account.AccountInfo[] AccountInfos
         {
-            get { return (AccountInfo[])GetValue(AccountInfosProperty); }
+            get { return (Cubic.Account.AccountInfo[])GetValue(AccountInfosProperty); }
             set { SetValue(AccountInfosProperty, value); }
         }
 
