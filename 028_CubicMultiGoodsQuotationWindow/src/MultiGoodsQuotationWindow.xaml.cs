@@ -12,16 +12,8 @@ using Cubic.Business;
 using Cubic.Wizard;
 using Cubic.Config;
 using Cubic.MultiGoodsQuotationWindow.Config;
-using Cubic.Statics;
 using System.Windows.Media.Effects;
-using CysaNixTrader;
-using CysaNixTrader.Enum;
-using CysaNixTrader.Event;
-using RWDeveloperManager;
-using Cubic.QuotationComponents.Enum;
-using Cubic.QuotationComponents.Events;
 using Cubic.QuotationComponents;
-using Cubic.QuotationComponents.Statics;
 using System.ComponentModel;
 
 namespace Cubic.MultiGoodsQuotationWindow
