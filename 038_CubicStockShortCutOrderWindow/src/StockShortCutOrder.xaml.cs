@@ -10,18 +10,13 @@ using Cubic.Business;
 using Cubic.Wizard;
 using System.Windows.Controls.Primitives;
 using QuadeRia.Common;
-using Cubic.Quotation.QutationCenter;
 using Cubic.CommonComponents;
 using Cubic.Trade;
 using QuadeRia.Common.Helpers;
 
 using Cubic.GlobalInfo;
-using Cubic.Trade.Parsers;
 using System.Threading;
-using Cubic.Business.EncryptCard;
 using QuadeRia.Common.Controls;
-using QuadeRia.Common.Services;
-using Cubic.Excep;
 using System.Collections.ObjectModel;
 using QuadeRia.Common.Commands;
 namespace Cubic.StockShortCutOrderWindow
@@ -770,7 +765,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _IsAvailableChanged, newHandler, handler)));
             }
         }
-        public static readonly DependencyProperty DisplayModeProperty = DependencyProperty.Register("DisplayMode", typeof(AcctIDDisplayMode), typeof(StockShortCutOrder), new FrameworkPropertyMetadata(AcctIDDisplayMode.Norm, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty DisplayModeProperty = DependencyProperty.Register("DisplayMode", typeof(AcctIDDisplayMode), typeof(StockShortCutOrder), new FrameworkPropertyMetadata(AcctIDDisplayMode.StockMode, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
         public AcctIDDisplayMode DisplayMode
         {
             get { return (AcctIDDisplayMode)GetValue(DisplayModeProperty); }
@@ -924,13 +919,13 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
         {
             if (SFFlag.Equals('S'))
             {
-                DisplayMode = AcctIDDisplayMode.Norm;
+                DisplayMode = AcctIDDisplayMode.StockMode;
                 SSymbolID = null;
                 FSymbolID = null;
             }
             else if (SFFlag.Equals('F'))
             {
-                DisplayMode = AcctIDDisplayMode.Fut;
+                DisplayMode = AcctIDDisplayMode.FutureMode;
                 SSymbolID = null;
                 FSymbolID = null;
             }
@@ -1003,7 +998,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
             {
                 value.OrderQty = OrderQtyHelper.RoundBuyQty(OrderQty,
                      QuotationCenter.QuotCenter.GetSymbol(SymbolID),
-                     QtyType.BalanceOrderQty,
+                     QtyType.Round,
                      MktPrice != NorraBex.Trade.LimitOrderFalg);
             }
             return value;
@@ -1264,7 +1259,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                     orderInput.TrySplitOrder();
                     if (StockRiskMsgAlarmHelper.Show(orderInput.OrderList.Where(x => x.BSType == 'B').Select(x => x.ExchID + x.StkID), this))
                     {
-                        TradeConfirmation.SentOrder(orderInput.ToRealOrderInput(), TradeType.StockShortCut, this);
+                        TradeConfirmation.SentOrder(orderInput.ToRealOrderInput(), TradeType.StockOrder, this);
                     }
                 });
             }

@@ -79,6 +79,10 @@ namespace Cubic.Quotation
         /// 非标准商品(现货)
         /// </summary>
         NonStandardCommodity = 6,
+        /// <summary>
+        /// 可交换债 (exchangeable bond; 038 skips it)
+        /// </summary>
+        EB = 7,
     }
 
     /// <summary>
