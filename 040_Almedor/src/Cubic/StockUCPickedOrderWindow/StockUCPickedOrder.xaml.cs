@@ -37,7 +37,7 @@ namespace Cubic.StockUCPickedOrderWindow
         public event PropertyChangedHandler IsCreditModeChanged;
 
         public static readonly DependencyProperty AcctIDDisplayModeProperty =
-            DependencyProperty.Register("AcctIDDisplayMode", typeof(AcctIDDisplayMode), typeof(StockUCPickedOrder), new FrameworkPropertyMetadata(AcctIDDisplayMode.All, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+            DependencyProperty.Register("AcctIDDisplayMode", typeof(AcctIDDisplayMode), typeof(StockUCPickedOrder), new FrameworkPropertyMetadata(AcctIDDisplayMode.ALL, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
         public AcctIDDisplayMode AcctIDDisplayMode
         {
             get { return (AcctIDDisplayMode)GetValue(AcctIDDisplayModeProperty); }
@@ -341,7 +341,7 @@ namespace Cubic.StockUCPickedOrderWindow
         /// </summary>
         private void StockUCPickedOrder_IsCreditModeChanged()
         {
-            this.AcctIDDisplayMode = this.IsCreditMode ? AcctIDDisplayMode.OnlyCredit : AcctIDDisplayMode.All;
+            this.AcctIDDisplayMode = this.IsCreditMode ? AcctIDDisplayMode.CreditMode : AcctIDDisplayMode.ALL;
         }
 
         /// <summary>
