@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BLToolkit.Data.Linq;
 using QuadeRia.Common.Database;
 using Cubic.Config;
 using Cubic.Config.Parameter;
