@@ -14,11 +14,7 @@ namespace Cubic.StockConditionOrderWindow
     using System.Diagnostics.CodeAnalysis;
 
     using BLToolkit.Data;
-    using BLToolkit.Reflection;
     using BLToolkit.DataAccess;
-    using BLToolkit.EditableObjects;
-    using BLToolkit.Mapping;
-    using BLToolkit.ComponentModel;
   
     #endregion
 
@@ -26,7 +22,6 @@ namespace Cubic.StockConditionOrderWindow
 
     using Cubic.Business;
     using Cubic.Wizard;
-    using Cubic.GlobalInfo.Core;
     using Cubic.GlobalInfo;
 
     #endregion using Cubic

@@ -1,5 +1,3 @@
-using Cubic.GUI;
-using Cubic.StockConditionOrderWindow.PresentationLayer;
 
 namespace Cubic.StockConditionOrderWindow
 {
