@@ -11,7 +11,6 @@ using System.Security.Policy;
 using System.Linq.Expressions;
 using QuadeRia.Common;
 using System.Windows.Threading;
-using Cubic.Quotation.CommonUIComponents;
 
 
 namespace Cubic.OptionQuotationWindow

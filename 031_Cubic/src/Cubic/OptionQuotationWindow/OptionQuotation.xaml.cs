@@ -392,7 +392,7 @@ namespace Cubic.OptionQuotationWindow
                             SelectedOptionQuotationData.CallSymbol.ServerCode,
                             cc,
                             true,
-                            BSArea.MidArea,
+                            BSArea.KnockArea,
                             this);
                     }
                 });
@@ -440,7 +440,7 @@ namespace Cubic.OptionQuotationWindow
                             SelectedOptionQuotationData.PutSymbol.ServerCode,
                             cc,
                             true,
-                            BSArea.MidArea,
+                            BSArea.KnockArea,
                             this);
                     }
                 });
@@ -647,9 +647,9 @@ namespace Cubic.OptionQuotationWindow
         /// Represents the target stocks under monitoring.
         /// </summary>
         private SubscribeProxy _underlyingSubscribeProxy = new SubscribeProxy(new[] {
-            SymbolField.Ask1Price,
-            SymbolField.BidPrice1,
-            SymbolField.LastPrice,
+            SymbolField.SellPrice1,
+            SymbolField.BuyPrice1,
+            SymbolField.KnockPrice,
             SymbolField.KnockQty
             });
 
@@ -658,9 +658,9 @@ namespace Cubic.OptionQuotationWindow
         /// change.
         /// </summary>
         private SubscribeProxy _optionsSubscribeProxy = new SubscribeProxy(new[] {
-            SymbolField.Ask1Price,
-            SymbolField.BidPrice1,
-            SymbolField.LastPrice,
+            SymbolField.SellPrice1,
+            SymbolField.BuyPrice1,
+            SymbolField.KnockPrice,
             SymbolField.KnockQty
             });
 

@@ -5,12 +5,8 @@ using Cubic.Wizard;
 using Cubic.GlobalInfo;
 using Cubic.Business;
 using Cubic.Quotation;
-using Cubic.Business.DBLoader;
-using QuadeRia.Common.MSCFillatorSolution;
-using QuadeRia.Common.DevelopmentAssistant;
 using QuadeRia.Common.Helpers;
 using Cubic.QuotationComponents;
-using Cubic.DataQueryAccess.Interfaces;
 
 namespace Cubic.OptionQuotationWindow
 {

@@ -51,8 +51,8 @@ namespace Cubic.OptionQuotationWindow
         private ObservableCollection<RiskMetricsWindowData> _tQuotesDatas = new ObservableCollection<RiskMetricsWindowData>();
         private char _konckAreaFlag;
         private double _closestExecPrice;
-        private SubscribeProxy _underlyingSubscribeProxy = new SubscribeProxy(new[] { SymbolField.LastPrice, SymbolField.BidPrice, SymbolField.AskPrice, SymbolField.ClosePrice });
-        private SubscribeProxy _optionsSubscribeProxy = new SubscribeProxy(new[] { SymbolField.LastPrice, SymbolField.BidPrice, SymbolField.AskPrice, SymbolField.ClosePrice });
+        private SubscribeProxy _underlyingSubscribeProxy = new SubscribeProxy(new[] { SymbolField.KnockPrice, SymbolField.BuyPrice1, SymbolField.SellPrice1, SymbolField.ClosePrice });
+        private SubscribeProxy _optionsSubscribeProxy = new SubscribeProxy(new[] { SymbolField.KnockPrice, SymbolField.BuyPrice1, SymbolField.SellPrice1, SymbolField.ClosePrice });
         private Cubic.Config.User.SaleCategory MyConfig;
         #endregion
 
@@ -424,7 +424,7 @@ namespace Cubic.OptionQuotationWindow
 
                     if (SelectedRiskMetricsWindowData.CallSymbol != null)
                     {                        
-                        OrderWindow.Show(SelectedRiskMetricsWindowData.CallSymbol.ServerCode, cc, true, BSArea.Sell, this);
+                        OrderWindow.Show(SelectedRiskMetricsWindowData.CallSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                     }
                 });
             }
@@ -447,7 +447,7 @@ namespace Cubic.OptionQuotationWindow
 
                     if (SelectedRiskMetricsWindowData.PutSymbol != null)
                     {                      
-                        OrderWindow.Show(SelectedRiskMetricsWindowData.PutSymbol.ServerCode, cc, true, BSArea.Sell, this);
+                        OrderWindow.Show(SelectedRiskMetricsWindowData.PutSymbol.ServerCode, cc, true, BSArea.SellArea, this);
                     }
                 });
             }
