@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Cubic.OptionQuotationWindow;
+using QuadeRia.Common;
+using Xunit;
+
+namespace Cubic.Tests.OptionQuotation
+{
+    public class VIXComputationTests
+    {
+        private static OptionDetailInfo Row(double strike, double call, double put)
+        {
+            return new OptionDetailInfo
+            {
+                Strike = (ExDouble)strike,
+                CallBidPrice = (ExDouble)call, CallAskPrice = (ExDouble)call,
+                PutBidPrice = (ExDouble)put, PutAskPrice = (ExDouble)put,
+                EPowRT = (ExDouble)1.0
+            };
+        }
+
+        [Fact]
+        public void TheForwardIsTakenAtTheStrikeWhereCallAndPutMidPricesAreClosest()
+        {
+            var fp = VIXComputation.ComputeForward(new List<OptionDetailInfo>
+            {
+                Row(2.5, 0.30, 0.05),
+                Row(2.6, 0.20, 0.15),
+                Row(2.7, 0.10, 0.30),
+            });
+
+            Assert.Equal(2.6, (double)fp.Strike, 6);
+            Assert.Equal(2.65, (double)fp.Forward, 6);
+        }
+    }
+}
