@@ -7,7 +7,6 @@ using Cubic.Account;
 using Cubic.GlobalInfo;
 using QuadeRia.Common.Utils;
 using System;
-using Cubic.CommonComponents.Data.Stock;
 
 namespace Cubic.StockGroupOrderWindow
 {

@@ -10,10 +10,10 @@ using Cubic.Config;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
 using Cubic.Trade;
+using Cubic.Trade.BaseBusiness.BatchOrder.GroupOrder;
 using Cubic.Wizard;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
-using NorraBex = Cubic.GlobalInfo.NorraBex;
 using Protocol;
 
 namespace Cubic.StockGroupOrderWindow
@@ -24,7 +24,7 @@ namespace Cubic.StockGroupOrderWindow
         {
             // Loaded once per process. Every instance reads strategies and intervals from this
             // shared object.
-            ConfigTool.GetNodeInUserConfig<GroupOrderConfig>(out GroupOrderProxyInfo.config);
+            ConfigTool.GetNodeInUserConfig<BatchOrderConfig>(out GroupOrderProxyInfo.config);
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Cubic.StockGroupOrderWindow
         }
 
         #region 成员
-        private static GroupOrderConfig config;
+        private static BatchOrderConfig config;
         private BasketName name;
         private BatchOrderProxyMgr proxy;
         private bool allSelect = true;
@@ -62,7 +62,7 @@ namespace Cubic.StockGroupOrderWindow
         private int WithdrawTimeout;
         private bool isPause;
 
-        private SubscribeProxy SubProxy = new SubscribeProxy(new SymbolField[] { SymbolField.FBuyPrice1, SymbolField.FSellPrice1, SymbolField.KnockPrice });
+        private SubscribeProxy SubProxy = new SubscribeProxy(new SymbolField[] { SymbolField.BuyPrice1, SymbolField.SellPrice1, SymbolField.KnockPrice });
 
         private ObservableCollection<GroupOrderProxyItemBase> AllOrderProxyItems = new ObservableCollection<GroupOrderProxyItemBase>();
         private bool isOnlyShowRunning = true;
@@ -338,7 +338,7 @@ namespace Cubic.StockGroupOrderWindow
                     {
                         this.SubProxy.Init = this.SubProxy_Update;
                         this.SubProxy.Update = this.SubProxy_Update;
-                        this.SubProxy.SubscribeAsync(allsymbol, null);
+                        this.SubProxy.SubscribeAsync(allsymbol, (Action<SubscribeProxy>)null);
                     }
                 }
                 else
@@ -374,7 +374,7 @@ namespace Cubic.StockGroupOrderWindow
             // Throws when the batch reports an error or no first answer arrived, so a constructed
             // instance always has an answered batch. The order time comes from the server answer
             // when it is a group answer, else from local time.
-            var proxy = new BatchOrderProxyMgr(orderitems, 6, 60000, itc, this.OrderImplementation, FillType.Group);
+            var proxy = new BatchOrderProxyMgr(orderitems, 6, (Cubic.Connection.Timeout)60000, itc, this.OrderImplementation, FillType.Type1);
             if (proxy.IsErrorProxy)
             {
                 throw new Exception(proxy.ErrorMsg);
@@ -394,7 +394,7 @@ namespace Cubic.StockGroupOrderWindow
             : this(name)
         {
             var proxy = new BatchOrderProxyMgr();
-            proxy.ReloadInit(batchSerialNo, this.OrderImplementation, FillType.Group);
+            proxy.ReloadInit(batchSerialNo, this.OrderImplementation, FillType.Type1);
             this.Init(proxy, DateTimeHelper.ToDateTime(ordertime));
         }
 
@@ -634,11 +634,11 @@ namespace Cubic.StockGroupOrderWindow
                           ||
                           (arg.OrderItem.BSType == 'S' && GroupOrderProxyInfo.config.FSellPriceStrategy == "MP")))
                         {
-                            arg.OrderItem.FillOrder(OrderPriceType.MARKET, 0, 'A');
+                            arg.OrderItem.FillOrder(OrderPriceType.MarketOrder, 0, 'A');
                         }
                         else
                         {
-                            arg.OrderItem.FillOrder(OrderPriceType.LIMIT, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty));
+                            arg.OrderItem.FillOrder(OrderPriceType.LimitOrder, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty));
                         }
 
                         var t2 = this.AllOrderProxyItems.FirstOrDefault(x => x is GroupOrderProxyItem ? ((x as GroupOrderProxyItem).Item == arg.OrderItem) : false) as GroupOrderProxyItem;
@@ -714,20 +714,20 @@ namespace Cubic.StockGroupOrderWindow
             this.SellTotalAmt = sellknockamt + sellunknockamt;
 
             //资金进度条比例计算
-            if (this.BuyTotalAmt != this.BuyKnockAmt || this.BuyTotalAmt == 0)
+            if (this.BuyTotalAmt != this.BuyKnockAmt || this.BuyTotalAmt == 0d)
             {
                 this.BuyLength =
-                    new System.Windows.GridLength((this.BuyTotalAmt - this.BuyKnockAmt) != 0 && this.BuyKnockAmt > 0 ? (this.BuyKnockAmt / (this.BuyTotalAmt - this.BuyKnockAmt)).RealValue : double.Epsilon,
+                    new System.Windows.GridLength((this.BuyTotalAmt - this.BuyKnockAmt) != 0d && this.BuyKnockAmt > 0d ? (this.BuyKnockAmt / (this.BuyTotalAmt - this.BuyKnockAmt)).RealValue : double.Epsilon,
                     System.Windows.GridUnitType.Star);
             }
             else
             {
                 this.BuyLength = new System.Windows.GridLength(double.MaxValue, System.Windows.GridUnitType.Star);
             }
-            if (this.SellTotalAmt != this.SellKnockAmt || this.SellTotalAmt == 0)
+            if (this.SellTotalAmt != this.SellKnockAmt || this.SellTotalAmt == 0d)
             {
                 this.SellLength = new System.Windows.GridLength(
-                    (this.SellTotalAmt - this.SellKnockAmt) != 0 && this.SellKnockAmt > 0 ? (this.SellKnockAmt / (this.SellTotalAmt - this.SellKnockAmt)).RealValue : double.Epsilon,
+                    (this.SellTotalAmt - this.SellKnockAmt) != 0d && this.SellKnockAmt > 0d ? (this.SellKnockAmt / (this.SellTotalAmt - this.SellKnockAmt)).RealValue : double.Epsilon,
                     System.Windows.GridUnitType.Star);
             }
             else
@@ -748,7 +748,7 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     p.ItemStatus = "F";
                 }
-                else if (p.Item != null && p.Item.CanWithdrawOrder())
+                else if (p.Item != null && p.Item.CanWithdrawOrder(true))
                 {
                     p.ItemStatus = "W";
                 }
@@ -767,7 +767,7 @@ namespace Cubic.StockGroupOrderWindow
                     {
                         fillorder = true;
                     }
-                    else if (p.Item != null && p.Item.CanWithdrawOrder())
+                    else if (p.Item != null && p.Item.CanWithdrawOrder(true))
                     {
                         withdraworder = true;
                     }
@@ -864,11 +864,11 @@ namespace Cubic.StockGroupOrderWindow
                                 ||
                                 (p.Item.BSType == 'S' && GroupOrderProxyInfo.config.FSellPriceStrategy == "MP")))
                             {
-                                this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.MARKET, 0, 'A');
+                                this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.MarketOrder, 0, 'A');
                             }
                             else
                             {
-                                this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.LIMIT, GetPrice(p.Item.Symbol, p.Item.BSType, p.Item.DiffQty));
+                                this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.LimitOrder, GetPrice(p.Item.Symbol, p.Item.BSType, p.Item.DiffQty));
                             }
                             p.LastFillTime = DateTimeHelper.Now;
                         }
@@ -898,8 +898,8 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     if (p.IsChecked && IsNeedWithdrawAndOrder(p))
                     {
-                        if ((p.Item.Symbol.Status != SymbolStatus.Resting || p.Item.BSType != 'B')
-                            && (p.Item.Symbol.Status != SymbolStatus.Exercise || p.Item.BSType != 'S'))
+                        if ((p.Item.Symbol.Status != SymbolStatus.SurgedLimit || p.Item.BSType != 'B')
+                            && (p.Item.Symbol.Status != SymbolStatus.DeclineLimit || p.Item.BSType != 'S'))
                         {
                             temp.Add(p.Item);
                         }
@@ -910,7 +910,7 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     try
                     {
-                        this.Proxy.WithdrawOrder(temp);
+                        this.Proxy.WithdrawOrder(temp, false);
                     }
                     catch (Exception ex)
                     {
@@ -979,7 +979,7 @@ namespace Cubic.StockGroupOrderWindow
                 }
             }
             if (temp.Count > 0)
-                return this.Proxy.WithdrawOrder(temp);
+                return this.Proxy.WithdrawOrder(temp, true);
             return null;
         }
 
@@ -1023,11 +1023,11 @@ namespace Cubic.StockGroupOrderWindow
                                 ||
                                 (p.Item.BSType == 'S' && GroupOrderProxyInfo.config.FSellPriceStrategy == "MP")))
                     {
-                        this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.MARKET, 0, 'A');
+                        this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.MarketOrder, 0, 'A');
                     }
                     else
                     {
-                        this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.LIMIT, GetPrice(p.Item.Symbol, p.Item.BSType, p.Item.DiffQty));
+                        this.Proxy.AppendFillOrderItem(p.Item, OrderPriceType.LimitOrder, GetPrice(p.Item.Symbol, p.Item.BSType, p.Item.DiffQty));
                     }
                     p.LastFillTime = DateTimeHelper.Now;
                 }
@@ -1049,7 +1049,7 @@ namespace Cubic.StockGroupOrderWindow
             {
                 foreach (var item in ret.OrderANSItems)
                 {
-                    if (item.ErrCode != 0)
+                    if (item.ErrCode != Protocol.ErrorMessages.SUCCESS)
                     {
                         var p = this.AllOrderProxyItems.FirstOrDefault(x => {
                             if (!(x is GroupOrderProxyItem) || (x as GroupOrderProxyItem).Item == null)
@@ -1083,8 +1083,8 @@ namespace Cubic.StockGroupOrderWindow
             {
                 if (p.IsChecked)
                 {
-                    if ((p.Item.Symbol.Status != SymbolStatus.Resting || p.Item.BSType != 'B')
-                      && (p.Item.Symbol.Status != SymbolStatus.Exercise || p.Item.BSType != 'S'))
+                    if ((p.Item.Symbol.Status != SymbolStatus.SurgedLimit || p.Item.BSType != 'B')
+                      && (p.Item.Symbol.Status != SymbolStatus.DeclineLimit || p.Item.BSType != 'S'))
                     {
                         temp.Add(p.Item);
                     }
@@ -1092,7 +1092,7 @@ namespace Cubic.StockGroupOrderWindow
             }
             if (temp.Count > 0)
             {
-                this.Proxy.WithdrawOrder(temp);
+                this.Proxy.WithdrawOrder(temp, false);
             }
 
             this.OrderTimer.Change(1000, 1000);

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Cubic.Trade.ViewInterface;
 using Cubic.Business;
 using Cubic.Trade;
+using Cubic.CommonComponents.GroupOrder;
 using System.Windows;
 
 namespace Cubic.StockGroupOrderWindow

@@ -1,13 +1,10 @@
 using System.Windows;
 using Cubic.Config;
-using Cubic.Config.Syst;
 using Cubic.Config.User;
-using Cubic.Config.ViewModel;
 using Cubic.StockGroupOrderWindow;
 using Cubic.Trade;
 using Cubic.Trade.ViewInterface;
 using Cubic.Wizard;
-using Messages;
 
 namespace Cubic.CommonComponents.GroupOrder
 {
@@ -63,14 +60,14 @@ namespace Cubic.CommonComponents.GroupOrder
                 // IsSuccess is compared with true so that any other value, including the dialog
                 // being closed without confirming, is treated as a refusal and returns No.
                 if (dlg.IsSuccess == true)
-                    return ConfirmResult.Yes;
+                    return ConfirmResult.SentOrder;
                 else
-                    return ConfirmResult.No;
+                    return ConfirmResult.Cancel;
             }
             // Reached only when a settings node was read, the order is not from a shortcut, and
             // the user's settings do not require confirmation, so the order is accepted without
             // showing a dialog.
-            return ConfirmResult.Yes;
+            return ConfirmResult.SentOrder;
 
         }
 

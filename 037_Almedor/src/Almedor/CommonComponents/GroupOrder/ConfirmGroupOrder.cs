@@ -1,0 +1,17 @@
+using Cubic.Business;
+
+namespace Cubic.CommonComponents.GroupOrder
+{
+    /// <summary>
+    /// 群组下单确认: confirms a group's orders, or its refill orders when IsFillOrder.
+    /// </summary>
+    public class ConfirmGroupOrder : ConfirmInputOrderWindow
+    {
+        public ConfirmGroupOrder(bool isFillOrder)
+        {
+            IsFillOrder = isFillOrder;
+        }
+
+        public bool IsFillOrder { get; private set; }
+    }
+}
