@@ -1,7 +1,6 @@
 using Cubic.Wizard;
 using System;
 using System.Windows;
-using Cubic.QuotationAlgrithm;
 using Cubic.Wizard.Helpers;
 using Cubic.Config;
 using QuadeRia.Common.Helpers;
@@ -146,7 +145,7 @@ namespace Cubic.OptionTradeWindow
                 {
                     IsSave = true;
                     Window.Close();
-                }, propertyName: propertyName);
+                }, name: propertyName);
             }
         }
 
@@ -168,7 +167,7 @@ namespace Cubic.OptionTradeWindow
                 {
                     IsSave = false;
                     Window.Close();
-                }, propertyName: propertyName);
+                }, name: propertyName);
             }
         }
 

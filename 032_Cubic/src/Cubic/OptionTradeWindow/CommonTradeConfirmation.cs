@@ -6,7 +6,7 @@ using Cubic.Trade.ViewInterface;
 using Cubic.Wizard;
 using QUABETRO;
 using Protocol;
-using Protocol.TRDTradeOrderANS.TradeOrderDetails;
+using static Protocol.TRDTradeOrderANS.TradeOrderDetails;
 using System.Linq;
 using System.Windows;
 
@@ -196,13 +196,13 @@ namespace Cubic.OptionTradeWindow
                 confirmFrozenOrderWindow.Input = input;
                 confirmFrozenOrderWindow.ShowDialog(Content);
                 if (confirmFrozenOrderWindow.IsSuccess)
-                    return ConfirmResult.Success;
+                    return ConfirmResult.SentOrder;
                 else
-                    return ConfirmResult.Quit;
+                    return ConfirmResult.Cancel;
 
             }
             else
-                return ConfirmResult.Success;
+                return ConfirmResult.SentOrder;
 
         }
     }

@@ -98,6 +98,10 @@ namespace Cubic.Quotation
         DeclineLimit = 2,
         [Display(Name = "停牌")]
         Suspension = 3,
+        [Display(Name = "开盘前")]
+        PreOpen = 4,
+        [Display(Name = "收盘")]
+        Closing = 5,
     }
 
     /// <summary>
@@ -747,5 +751,33 @@ namespace Cubic.Quotation
         /// 委卖笔数
         /// </summary>
         OBNData,
+        /// <summary>
+        /// 期权行情 (032's option list subscribes it)
+        /// </summary>
+        OptionMarket,
+        /// <summary>
+        /// 单笔涨幅
+        /// </summary>
+        CurrentSpean,
+        /// <summary>
+        /// 预计开盘数量
+        /// </summary>
+        IEPVol,
+        /// <summary>
+        /// 买入实时引用
+        /// </summary>
+        ExePricePrice,
+        /// <summary>
+        /// 买入可成交
+        /// </summary>
+        MaxPostion,
+        /// <summary>
+        /// 卖出实时引用
+        /// </summary>
+        ExePricePriceS,
+        /// <summary>
+        /// 卖出可成交
+        /// </summary>
+        MaxPostionS,
     }
 }

@@ -1,11 +1,10 @@
-using Cubic.Quotation.SeriesProvider;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cubic.Wizard;
 using StockCalc;
-using Cubic.QuotationAlgrithm;
 using Cubic.BusinessDialog;
+using Cubic.OptionTradeWindow.单页布局;
 
 namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 {
