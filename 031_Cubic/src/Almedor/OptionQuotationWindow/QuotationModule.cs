@@ -272,18 +272,20 @@ namespace Cubic.OptionQuotationWindow
             // The forward strike is the one whose mid call and mid put are closest. On a tie, the
             // first (lower-indexed) strike wins.
             double dMinStrike = Math.Abs(callPrices[0] - putPrices[0]);
+            double dCallPut = callPrices[0] - putPrices[0];
             for (int i = 1; i < callPrices.Length; i++)
             {
                 var dvalue = Math.Abs(callPrices[i] - putPrices[i]);
                 if (dvalue < dMinStrike)
                 {
                     dMinStrike = dvalue;
+                    dCallPut = callPrices[i] - putPrices[i];
                     fp.Strike = (ExDouble)strikePrices[i];
                 }
             }
-            // F = K + e^(rT)*(C - P), using the absolute difference. Every row of an expiry is
-            // given the same EPowRT, so row 0 stands for all of them.
-            fp.Forward = fp.Strike + optionsByMonth[0].EPowRT * (ExDouble)dMinStrike;
+            // F = K + e^(rT)*(C - P). Every row of an expiry is given the same EPowRT, so row 0
+            // stands for all of them.
+            fp.Forward = fp.Strike + optionsByMonth[0].EPowRT * (ExDouble)dCallPut;
             return fp;
         }
 
