@@ -10,7 +10,6 @@ using QuadeRia.Common.Commands;
 using Cubic.Wizard;
 using Protocol;
 using System.Windows.Input;
-using Quotation;
 using Cubic.Connection;
 using System.Collections.ObjectModel;
 using QuadeRia.Common;
@@ -321,7 +320,7 @@ namespace Cubic.DailyInformation
 
         }
 
-        static Cubic.Quotation.SymbolField[] SubscribeFields = { SymbolField.Open, SymbolField.Settlement, SymbolField.PreSettlement, SymbolField.Close, SymbolField.ImbalanceQty, SymbolField.OverBoundRate, SymbolField.FMC, SymbolField.Turnover, SymbolField.Volume };
+        static Cubic.Quotation.SymbolField[] SubscribeFields = { SymbolField.OpenPrice, SymbolField.SettlementPrice, SymbolField.PreSettlementPrice, SymbolField.ClosePrice, SymbolField.ImbalanceQty, SymbolField.OverBoundRate, SymbolField.FMC, SymbolField.TotalKnockAmt, SymbolField.TotalKnockQty };
         public override void OnDispose()
         {
             base.OnDispose();

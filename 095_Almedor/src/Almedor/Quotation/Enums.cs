@@ -79,6 +79,7 @@ namespace Cubic.Quotation
         /// 非标准商品(现货)
         /// </summary>
         NonStandardCommodity = 6,
+        Fund = 7,
     }
 
     /// <summary>
@@ -743,5 +744,8 @@ namespace Cubic.Quotation
         /// 委卖笔数
         /// </summary>
         OBNData,
+        ImbalanceQty,
+        OverBoundRate,
+        FMC,
     }
 }
