@@ -444,7 +444,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                         // The fill quantity is the gap rounded by the buy-lot rule, priced at the
                         // buy strategy price. The sell path below uses SellOrderQty unrounded and
                         // the sell strategy price.
-                        foc.Amount = OrderQtyHelper.RoundBuyQty(ETFOperator.GapQty, ETFOperator.Symbol, QtyType.NormalOrder);
+                        foc.Amount = OrderQtyHelper.RoundBuyQty(ETFOperator.GapQty, ETFOperator.Symbol, QtyType.Floor);
                         foc.Price = ETFOperator.StrategyPriceB;
                         foc.ShowDialog(Window);
                         if (foc.IsResultOK)
