@@ -6,14 +6,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Cubic.Business;
 using Cubic.FoundSetting.DataInfo;
-using Cubic.FoundSetting.Helper;
+using Cubic.AccountManage;
 using Cubic.GlobalInfo;
 using static Cubic.GlobalInfo.RequestCenter;
 using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
-using QuadeRia.Common.LogHelper;
 using Protocol;
-using RWDeveloperManager;
 using System.Collections.Generic;
 
 namespace Cubic.FoundSetting {
@@ -186,7 +184,7 @@ namespace Cubic.FoundSetting {
             InitData();
             try {
                 var req = new QRYFutureStdCommisionREQ();
-                var resMessage = BusinessCenter.RequestCenter.Request(req, 10000);
+                var resMessage = BusinessCenter.RequestCenter.Request(req, (Cubic.Connection.Timeout)10000);
                 var ans = resMessage as QRYFutureStdCommisionANS;
                 // With no answer or an empty group the window opens with an empty list.
                 if (ans == null || ans.StdFutureCommisionInfoGroup == null) {

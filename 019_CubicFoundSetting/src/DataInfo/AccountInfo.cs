@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Cubic.AccountManage;
 
 namespace Cubic.FoundSetting.DataInfo
 {
