@@ -14,7 +14,6 @@ using Cubic.Wizard;
 using Cubic.Business;
 using QuadeRia.Common.Commands;
 using System.Collections.ObjectModel;
-using Cubic.GlobalInfo.Symbols;
 using Cubic.GlobalInfo;
 
 namespace Cubic.IndexBaseQuotationWindow
@@ -69,9 +68,9 @@ namespace Cubic.IndexBaseQuotationWindow
 
 
         //订阅信息
-        private static readonly SymbolField[] SubscribeFields = { SymbolField.HighPrice, SymbolField.LowPrice, SymbolField.LastPrice,  
-                                                          SymbolField.PreClosePrice, SymbolField.OpenPrice,
-                                                           SymbolField.NetChange,  SymbolField.NetChangeRatio, SymbolField.SecurityStatus, SymbolField.TurnoverVolume
+        private static readonly SymbolField[] SubscribeFields = { SymbolField.HighPrice, SymbolField.LowPrice, SymbolField.KnockPrice,  
+                                                          SymbolField.ClosePrice, SymbolField.OpenPrice,
+                                                           SymbolField.Diff,  SymbolField.DiffRate, SymbolField.TradeStatus, SymbolField.TotalKnockQty
                                                             };
         /// <summary>
         /// The fields listed above are the only quote fields the proxy requests for every symbol in
@@ -104,7 +103,7 @@ namespace Cubic.IndexBaseQuotationWindow
 
         void QuotCenter_MarketSymbolsChangedEvent(object sender, MarketSymbolsChangedArgs e)
         {
-            if (e.Symbol.SymbolType == SymbolType.IndexSymbol)
+            if (e.Symbol.SymbolType == SymbolType.Index)
             {
                 if (e.ChangeType == ChangeType.Add)
                 {
@@ -144,7 +143,7 @@ namespace Cubic.IndexBaseQuotationWindow
                 if (TableInfo.Count > 0)
                 {
                     SymbolBase sb = BusinessCenter.QuotationCenter.GetSymbol(Parameters);
-                    if (sb != null && sb.SymbolType == SymbolType.IndexSymbol)
+                    if (sb != null && sb.SymbolType == SymbolType.Index)
                     {
                         // Matches by reference, so this relies on GetSymbol returning the same
                         // instance held in the rows.
@@ -197,7 +196,7 @@ namespace Cubic.IndexBaseQuotationWindow
             base.OnFirstActived();
             // Takes a snapshot of the index symbols at first activation; later additions arrive
             // through MarketSymbolsChangedEvent.
-            mySymbolBase = new List<SymbolBase>(QuotationCenter.QuotCenter.AllSymbols.Where(x => x.SymbolType == SymbolType.IndexSymbol));
+            mySymbolBase = new List<SymbolBase>(QuotationCenter.QuotCenter.AllSymbols.Where(x => x.SymbolType == SymbolType.Index));
 
             if (mySymbolBase != null)
             {

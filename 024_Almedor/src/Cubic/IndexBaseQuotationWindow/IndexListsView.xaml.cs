@@ -1,15 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Automation.Peers;
-using Cubic.Common;
 using Cubic.Connection;
-using Cubic.DataCenter;
-using Cubic.Foundation;
-using Cubic.Entity;
 using Cubic.Quotation;
 using Cubic.Wizard;
 using Cubic.Business;
-using Cubic.TradingCenter;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 
@@ -124,8 +119,8 @@ namespace Cubic.IndexBaseQuotationWindow
         /// 需要订阅的字段集合
         /// </summary>
         private static SymbolField[] SubscribeFields = new SymbolField[]{
-                SymbolField.PrecPrice,
-                SymbolField.LastPrice
+                SymbolField.ClosePrice,
+                SymbolField.KnockPrice
             };
         /// <summary>
         /// Each view instance gets its own proxy, built from the shared static field list. Only the

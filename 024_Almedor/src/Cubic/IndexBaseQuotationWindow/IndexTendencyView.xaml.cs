@@ -22,20 +22,20 @@ namespace Cubic.IndexBaseQuotationWindow
         /// </summary>
         private static SymbolField[] SubscribeFields = new SymbolField[]
         {
-                SymbolField.PreClosePrice,//昨收价
+                SymbolField.ClosePrice,//昨收价
                 SymbolField.OpenPrice,//开盘价
-                SymbolField.High,//最高价
-                SymbolField.Low,//最低价
-                SymbolField.TrueLast,//最新价
-                SymbolField.Qty,//总成交量
-                SymbolField.HoldVol,//持仓量
-                SymbolField.PreHoldVol,//昨持仓量
-                SymbolField.TradeTotalAmount,//总成交额
-                SymbolField.NumOfTrades,//成交笔数
-                SymbolField.Upanddown,//涨跌点
-                SymbolField.ChangePercent,//涨跌幅（%）
-                SymbolField.HighLimited,//涨停价
-                SymbolField.LowLimited//跌停价
+                SymbolField.HighPrice,//最高价
+                SymbolField.LowPrice,//最低价
+                SymbolField.KnockPrice,//最新价
+                SymbolField.TotalKnockQty,//总成交量
+                SymbolField.OpenPosition,//持仓量
+                SymbolField.PreOpenPosition,//昨持仓量
+                SymbolField.TotalKnockAmt,//总成交额
+                SymbolField.TradesCount,//成交笔数
+                SymbolField.Diff,//涨跌点
+                SymbolField.DiffRate,//涨跌幅（%）
+                SymbolField.MaxOrderPrice,//涨停价
+                SymbolField.MinOrderPrice//跌停价
         };
 
         [AutoTrigger("SymbolID", AutoTriggerMode.TwoWay)]
