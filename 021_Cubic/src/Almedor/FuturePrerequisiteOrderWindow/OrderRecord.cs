@@ -101,7 +101,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
         bool QueryFunc(OrderRecordBase orb)
         {
             bool result = false;
-            if (orb != null && orb.OrderMode == OrderWey.PrerequisiteMode)
+            if (orb != null && orb.OrderMode == (int)OrderMode.PreTradeOrder)
             {
                 result = true;
             }

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using Cubic.GlobalInfo;
 using Cubic.Trade;
 using QuadeRia.Common.Database;
+using BLToolkit.Data.Linq;
 using Cubic.Quotation;
 using Cubic.Account;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BLToolkit.DataAccess;
 using BLToolkit.Data.Linq;
-using BLToolkit.Mapping;
 using BLToolkit.Validation;
 using QuadeRia.Common.Database;
 using Cubic.GlobalInfo;
