@@ -12,18 +12,11 @@ using Cubic.Account;
 using QuadeRia.Common.Commands;
 using System.Windows.Input;
 using QuadeRia.Common.Helpers;
-using BLToolkit.Aspects;
 using Cubic.Trade.Tools;
-using QuadeRia.Common.Asynchronous;
 using Cubic.GlobalInfo;
-using QuadeRia.Common.Library;
-using Quotation;
-using RWDeveloperManager;
 using Cubic.CommonComponents;
-using QuadeRia.RWDesigner;
 using System.Windows.Threading;
 using QuadeRia.Common;
-using Cubic.Common;
 namespace Cubic.FutureUCPickedOrderWindow
 {
     /// <summary>

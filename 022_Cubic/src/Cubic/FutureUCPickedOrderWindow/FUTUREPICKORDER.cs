@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using BLToolkit.DataAccess;
 using Cubic.GlobalInfo;
 using QuadeRia.Common.Database;
-using BLToolkit.Reflection;
 using System.Xml.Serialization;
-using QuadeRia.Common.Security;
 using BLToolkit.Validation;
-using QuadeRia.Common.Logger;
 
 namespace Cubic.FutureUCPickedOrderWindow
 {
