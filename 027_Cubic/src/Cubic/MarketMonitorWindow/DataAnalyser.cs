@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Media;
-using Cubic.Business.Common;
 
 // ReSharper disable RedundantExtendsListEntry
 
