@@ -341,7 +341,7 @@ namespace Cubic.MarketMonitorWindow
 
                 // Blocks this timer thread up to 10 s waiting for the reply.
                 ResponseItem resItem = ConnectionCenter.ConnCenter.Request(
-                    NorraBex.Service.ConstService.Quot_CNS, reqMessage, 10 * 1000);
+                    NorraBex.Service.ConstService.Quot_CNS, reqMessage, (Cubic.Connection.Timeout)(10 * 1000));
 
                 // 80106 is the only answer code accepted as monitor data.
                 if (resItem == null || !resItem.IsSuccess ||
@@ -376,7 +376,7 @@ namespace Cubic.MarketMonitorWindow
                 {
                     SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol((string) item.StkID);
 
-                    if (symbol != null && symbol.SymbolType == SymbolType.Common)
+                    if (symbol != null && symbol.SymbolType == SymbolType.Stock)
                     {
                         if (_symbols.ContainsKey(symbol.Code))
                         {
