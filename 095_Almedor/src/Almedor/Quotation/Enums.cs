@@ -83,6 +83,10 @@ namespace Cubic.Quotation
         /// 可交换债 (exchangeable bond; 038 skips it)
         /// </summary>
         EB = 7,
+        /// <summary>
+        /// 基金 (014 uses it)
+        /// </summary>
+        Fund = 8,
     }
 
     /// <summary>
@@ -779,5 +783,17 @@ namespace Cubic.Quotation
         /// 卖出可成交
         /// </summary>
         MaxPostionS,
+        /// <summary>
+        /// 014 (每日信息) 订阅的字段
+        /// </summary>
+        ImbalanceQty,
+        /// <summary>
+        /// 014 (每日信息) 订阅的字段
+        /// </summary>
+        OverBoundRate,
+        /// <summary>
+        /// 014 (每日信息) 订阅的字段
+        /// </summary>
+        FMC,
     }
 }
