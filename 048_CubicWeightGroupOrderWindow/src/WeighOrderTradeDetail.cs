@@ -3,19 +3,16 @@ using Cubic.Trade;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BLToolkit.Data.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Cubic.Config;
 using Cubic.Wizard;
-using Cubic.CommonComponents.ViewModel;
-using QuadeRia.Controls.IndependentTopMostWindows;
 using QuadeRia.Common.Database;
 using Cubic.GlobalInfo;
 using Cubic.Account;
-using Cubic.CommonComponents.UI;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common;
-using QuadeRia.Common.UI.MsgBox;
 
 namespace Cubic.WeightGroupOrderWindow
 {
@@ -26,13 +23,13 @@ namespace Cubic.WeightGroupOrderWindow
         /// Subscribes only to status and the limit prices, the fields this detail needs for trading
         /// checks.
         /// </summary>
-        SubscribeProxy subscribeProxy = new SubscribeProxy(new SymbolField[] { SymbolField.Status, SymbolField.HighLimitPrice, SymbolField.LowLimitPrice });
+        SubscribeProxy subscribeProxy = new SubscribeProxy(new SymbolField[] { SymbolField.SuspendedFlag, SymbolField.MaxOrderPrice, SymbolField.MinOrderPrice });
 
         public WeightOrderTradeDetail(SymbolBase symbol)
             : base(symbol, 0)
         {
             // Starts the subscription at construction. Dispose must run to release it.
-            subscribeProxy.SubscribeAsync(symbol, null);
+            subscribeProxy.SubscribeAsync(symbol);
         }
 
         bool isSelected = true;
@@ -251,7 +248,7 @@ namespace Cubic.WeightGroupOrderWindow
             }
             #endregion
             #region 所有证券都停牌
-            if (item.OrderItemDetails.Count() == item.OrderItemDetails.Count(x => x.Symbol.Status == SymbolStatus.Suspend))
+            if (item.OrderItemDetails.Count() == item.OrderItemDetails.Count(x => x.Symbol.Status == SymbolStatus.Suspension))
             {
                 MessageBox.Show("当前所有证券停牌，不能继续委托！", "提示", MessageBoxButton.OK,
                 MessageBoxImage.Warning, MessageBoxResult.OK);
@@ -262,7 +259,7 @@ namespace Cubic.WeightGroupOrderWindow
             // Counts sell lines whose quantity was cut below the target. The count is only used
             // for the warning and does not stop the order by itself.
             var countSumUnUsableQty = item.OrderItemDetails.Count(x => x.OrderQty < x.TargetOrderQty && x.BSType == 'S');
-            var countSunSuspendQty = item.OrderItemDetails.Count(x => x.Symbol.Status == SymbolStatus.Suspend);
+            var countSunSuspendQty = item.OrderItemDetails.Count(x => x.Symbol.Status == SymbolStatus.Suspension);
             string message = "委托中";
             if (countSunSuspendQty > 0)
             {
@@ -303,7 +300,7 @@ namespace Cubic.WeightGroupOrderWindow
             // every line is filtered out, the trade item is still built with an empty list.
             foreach (var orderitem in item.OrderItemDetails)
             {
-                if (orderitem.Symbol.Status == SymbolStatus.Suspend)
+                if (orderitem.Symbol.Status == SymbolStatus.Suspension)
                 {
                     continue;
                 }
@@ -465,7 +462,7 @@ namespace Cubic.WeightGroupOrderWindow
                 // This asks for batch orders with mode 16 and waits up to 10000 ms. A failure is
                 // only logged, and the baskets are returned without restored trades.
                 orderAns = RequestCenter.ReqCenter.Request(
-                    new Protocol.QRYGroupOrderREQ() { OrderMode = 16 }, 10000) as Protocol.QRYGroupOrderANS;
+                    new Protocol.QRYGroupOrderREQ() { OrderMode = 16 }, Connection.Timeout.Short) as Protocol.QRYGroupOrderANS;
             }
             catch (Exception e2)
             {

@@ -27,7 +27,7 @@ namespace Cubic.WeightGroupOrderWindow
             o.ShowDialog(Content);
             if (o.IsSuccess)
             {
-                return ConfirmResult.Confirm;
+                return ConfirmResult.SentOrder;
             }
             else
             {

@@ -1,6 +1,5 @@
 using System;
 using Cubic.Quotation;
-using Cubic.Exceptions;
 using QuadeRia.Common;
 using Cubic.Business;
 using Cubic.GlobalInfo;
@@ -14,7 +13,7 @@ namespace Cubic.WeightGroupOrderWindow
     public class WeightOrderDetailBase : NotifyObjectBase, IDisposable
     {
         SubscribeProxy subscribeProxy = new SubscribeProxy(new SymbolField[] {
-            SymbolField.LastPrice,//最新价
+            SymbolField.KnockPrice,//最新价
             SymbolField.BuyPrice1,//买一价
             SymbolField.SellPrice1//卖一价
         });
@@ -30,7 +29,7 @@ namespace Cubic.WeightGroupOrderWindow
             this.TargetWeight = targetWeight;
             // The subscription starts without awaiting, so prices may not be available immediately
             // after construction.
-            subscribeProxy.SubscribeAsync(this.Symbol, null);
+            subscribeProxy.SubscribeAsync(this.Symbol);
         }
         /// <summary>
         /// 证券对象

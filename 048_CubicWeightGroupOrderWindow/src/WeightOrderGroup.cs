@@ -15,7 +15,6 @@ using System.ComponentModel.DataAnnotations;
 using Cubic.Quotation;
 using System.Diagnostics.CodeAnalysis;
 using Cubic.Business;
-using Cubic.Exceptions;
 
 namespace Cubic.WeightGroupOrderWindow
 {

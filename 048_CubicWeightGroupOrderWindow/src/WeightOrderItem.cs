@@ -1,4 +1,5 @@
 using System;
+using Cubic.CommonDefinition;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -8,18 +9,13 @@ using Cubic.Quotation;
 using QuadeRia;
 using QuadeRia.Common;
 using QuadeRia.Common.Utils;
-using BLToolkit.Mapping;
 using BLToolkit.DataAccess;
 using Cubic.Trade;
 using BLToolkit.Data;
 using Cubic.Business;
-using Cubic.Trade.ExecutionAssistant;
 using Cubic.GlobalInfo;
-using Cubic.Protocol;
 using Cubic.Account.Position;
 using Cubic.Connection;
-using Cubic.Account.AccountTable;
-using Cubic.Authorization;
 
 namespace Cubic.WeightGroupOrderWindow
 {
@@ -33,7 +29,7 @@ namespace Cubic.WeightGroupOrderWindow
         private double estimateBuyAmout;
         private double estimateSellAmout;
         private WeightOrderItemDetail selectedItem;
-        private SubscribeProxy subscribeProxy = new SubscribeProxy(new SymbolField[] { SymbolField.NAME_CN, SymbolField.CODE, SymbolField.EXCHID});
+        private SubscribeProxy subscribeProxy = new SubscribeProxy(new SymbolField[] { SymbolField.Name, SymbolField.Code, SymbolField.ExchID});
         private static object quotationUpdateLock = new object();
         private readonly ObservableCollection<WeightOrderItemDetail> orderItemDetails = new ObservableCollection<WeightOrderItemDetail>();
         #region 构造函数
@@ -331,7 +327,7 @@ namespace Cubic.WeightGroupOrderWindow
 
                 // A suspended symbol keeps its target quantity but gets an order quantity of zero.
                 // This also marks a sell row as short of its target.
-                if (orderItemDetail.Symbol.Status == SymbolStatus.Suspend) //停牌
+                if (orderItemDetail.Symbol.Status == SymbolStatus.Suspension) //停牌
                 {
                     orderItemDetail.OrderQty = 0;
                 }

@@ -1,6 +1,5 @@
 using System;
 using Cubic.Quotation;
-using Cubic.Exceptions;
 
 namespace Cubic.WeightGroupOrderWindow
 {

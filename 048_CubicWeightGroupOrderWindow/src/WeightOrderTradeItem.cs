@@ -6,6 +6,7 @@ using Cubic.Trade;
 using Cubic.Business;
 using Cubic.Quotation;
 using Cubic.Account;
+using Cubic.Account.Position;
 using QuadeRia.Common;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Common.Utils;
@@ -734,13 +735,13 @@ namespace Cubic.WeightGroupOrderWindow
                         ByPatchSerialNo = item.ByPatchSerialNo,
                         CompactId = item.CompactId,
                         ExchID = item.ExchID,
-                        F_hedgeFlag = item.HedgeFlag,
+                        F_hedgeFlag = (string)item.HedgeFlag,
                         F_MatchCondition = item.F_MatchCondition,
                         F_OrderPriceType = item.F_OrderPriceType,
                         MktOrderFlag = item.MktOrderFlag,
                         InternalAcctId = item.InternalAcctId,
                         OCFlag = item.OCFlag,
-                        OrderPrice = item.OrderPrice,
+                        OrderPrice = (double)item.OrderPrice,
                         OrderQty = item.OrderQty,
                         OrderTypeDetailFlag = item.OrderTypeDetailFlag,
                         OrderTypeFlag = item.OrderTypeFlag,
@@ -784,7 +785,7 @@ namespace Cubic.WeightGroupOrderWindow
                             InternalAcctId = item.InternalAcctId,
                             MktOrderFlag = item.MktOrderFlag,
                             OCFlag = item.OCFlag,
-                            OrderPrice = item.OrderPrice,
+                            OrderPrice = (double)item.OrderPrice,
                             OrderQty = item.OrderQty,
                             RegID = item.RegID,
                             SerialNo = item.SerialNo,
@@ -908,7 +909,7 @@ namespace Cubic.WeightGroupOrderWindow
                             item.BatchOrderProxyItemInfo.DiffQty);
                         // Each leg is appended with the price from GetPrice, and its refill time
                         // is stamped so IsNeedWithdraw measures age from this refill.
-                        this.BatchOrderProxy.AppendFillOrderItem(item.BatchOrderProxyItemInfo, OrderPriceType.MarketPrice, price);
+                        this.BatchOrderProxy.AppendFillOrderItem(item.BatchOrderProxyItemInfo, OrderPriceType.MarketOrder, price);
                         item.LastFillTime = DateTimeHelper.Now;//上次补单时间戳更新
                     }
                 }

@@ -94,6 +94,8 @@ namespace Cubic.Quotation
         DeclineLimit = 2,
         [Display(Name = "停牌")]
         Suspension = 3,
+        NoUpDown_UnlimitedBuy = 4,
+        NoUpDown_UnlimitedSell = 5,
     }
 
     /// <summary>
