@@ -341,11 +341,11 @@ namespace ETFArbitragingWindow.Chart
 
                 //取昨收盘价
                 double closePrice = 0;
-                // CzSecus symbols use PreSettlementPrice as the reference. Multi-day views use
+                // Future symbols use PreSettlementPrice as the reference. Multi-day views use
                 // DayClosePrice from an earlier pass.
                 if (ActualDays == 1)
                 {
-                    closePrice = Symbol.SymbolType == SymbolType.CzSecus ? Symbol.PreSettlementPrice : Symbol.ClosePrice;
+                    closePrice = Symbol.SymbolType == SymbolType.Future ? Symbol.PreSettlementPrice : Symbol.ClosePrice;
                 }
                 else
                 {
@@ -376,7 +376,7 @@ namespace ETFArbitragingWindow.Chart
             if (ActualDays == 1)
             {
                 //取昨收盘价
-                if (Symbol.SymbolType == SymbolType.CzSecus)
+                if (Symbol.SymbolType == SymbolType.Future)
                 {
                     DayClosePrice = Symbol.PreSettlementPrice;
                 }
@@ -402,7 +402,7 @@ namespace ETFArbitragingWindow.Chart
                 if (DayChartBase == null || (DayChartBase != null && !DayChartBase.Symbol.Equals(Symbol)))
                 {
                     //**下载然后等待
-                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Day, 1, (uint)_Days), Timeout.Short);
+                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Daily, 1, (uint)_Days), Timeout.Short);
                 }
                 // Reads the bar just before the shown days: 6 day bars with ActualDays 2 reads
                 // index 3.
@@ -469,7 +469,7 @@ namespace ETFArbitragingWindow.Chart
                 if (DayChartBase == null || (DayChartBase != null && !DayChartBase.Symbol.Equals(Symbol)))
                 {
                     //**下载然后等待
-                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Day, 1, (uint)_Days), Timeout.Short);
+                    DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Daily, 1, (uint)_Days), Timeout.Short);
                     if (DayChartBase == null)
                     {
                         throw new Exception("取日线数据失败");
