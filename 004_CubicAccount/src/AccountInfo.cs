@@ -16,6 +16,10 @@ namespace Cubic.Account
         public char ExchID { get; internal set; }
         public string RegID { get; internal set; }
         public F_HedgeFlag F_hedgeFlag { get; internal set; }
+        /// <summary>主股东代码</summary>
+        public bool IsMainReg { get; internal set; }
+        /// <summary>客户手工指定优先</summary>
+        public bool ClientPrior { get; internal set; }
     }
 
     /// <summary>

@@ -497,6 +497,76 @@ namespace FSArbitragingWindow
             base.OnDispose();
         }
 
+        /// <summary>
+        /// 期货展期: one request for the arbitrage that buys back CloseAmount of the close contract
+        /// and sells OpenAmount of the open contract at the entered prices; the order proxy goes
+        /// to delayAction. False when the arbitrage is gone, the user cancels or the send fails.
+        /// </summary>
+        private bool FutureDelayOrder()
+        {
+            FSArbitraging arbitrage = DataManager.ArbitragingList.FirstOrDefault(x => x.ArbitrageNo == ArbitrageNo);
+            if (arbitrage == null)
+            {
+                return false;
+            }
+            FSArbTRDOrderREQ req = new FSArbTRDOrderREQ();
+            req.FutureInternalAcctId = arbitrage.FutureInternalAcctId;
+            req.StockInternalAcctId = arbitrage.StockInternalAcctId;
+            req.ArbitrageNo = ArbitrageNo;
+            req.BasketId = arbitrage.BasketId;
+            req.BasketName = arbitrage.BasketName;
+            req.FutureStkID = arbitrage.FutureStkId;
+            req.OrderFlag = 'N';
+            req.ArbitrageStatus = (short)arbitrage.ArbitrageStatus;
+            req.Channel = 'E';
+            req.Source = 'C';
+            req.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
+            var regInfo = CommonHelper.GetFutureReg(arbitrage.FutureInternalAcctId);
+            foreach (var leg in new[] { Tuple.Create(CloseSymbolID, CloseAmount, ClosePrice, CloseMktOrderFlg, 'B', 'C'), Tuple.Create(OpenSymbolID, OpenAmount, OpenPrice, OpenMktOrderFlg, 'S', 'O') })
+            {
+                SymbolBase symbol = string.IsNullOrWhiteSpace(leg.Item1) ? null : QuotationCenter.QuotCenter.GetSymbol(leg.Item1);
+                if (symbol == null || leg.Item2 <= 0)
+                {
+                    continue;
+                }
+                var detail = new FSArbTRDOrderREQ.FSArbOrderDetails.FSArbOrderDetailsItem
+                {
+                    StkID = symbol.Code,
+                    ExchID = symbol.ExchID,
+                    OrderPrice = leg.Item3,
+                    OrderQty = leg.Item2,
+                    MktOrderFlag = leg.Item4,
+                    BSType = leg.Item5,
+                    OCFlag = leg.Item6
+                };
+                if (regInfo != null)
+                {
+                    detail.RegID = regInfo.RegID;
+                    detail.F_hedgeFlag = regInfo.F_hedgeFlag.Value.ToString();
+                }
+                req.FSArbOrderDetailsGroup.Items.Add(detail);
+            }
+            try
+            {
+                var info = Managaer.GroupOrder(req, Cubic.Business.OrderTypeInfo.T);
+                if (info == null)
+                {
+                    return false;
+                }
+                if (delayAction != null && info.Item1 != null)
+                {
+                    delayAction(info.Item1);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.LogErrMsg(ex, "期现套利期货展期失败，套利号{0}", ArbitrageNo);
+                System.Windows.MessageBox.Show(ex.Message, "期现套利", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                return false;
+            }
+        }
+
         #region OK/Cancel
 
         /// <summary>

@@ -304,7 +304,7 @@ namespace FSArbitragingWindow
                 double replaceCash = 0;
                 foreach (var item in this.ComboSymbol.Items)
                 {
-                    if (item.Status == SymbolStatus.Suspension && item.Symbol != null)
+                    if (item.Symbol != null && item.Symbol.Status == SymbolStatus.Suspension)
                     {
                         replaceCash += item.ExecuteQty * item.Symbol.ClosePrice;
                     }

@@ -221,7 +221,7 @@ namespace FSArbitragingWindow
             CommonDispatcher.Dispatcher.Invoke((Action)delegate
             {
                 //1-收盘
-                if (e.Market.Status == Cubic.Quotation.MarketStatus.Close)
+                if (e.Market.Status == Cubic.Quotation.MarketStatus.Closed)
                 {
                     // At the close the readout is zeroed and both spread lines are emptied, so the
                     // next session starts from blank.

@@ -37,6 +37,33 @@ namespace FSArbitragingWindow
         private string BasketName { get; set; }
         private long BatchSerialNo { get; set; }
 
+        /// <summary>
+        /// The request's detail lines as order items: futures lines (exchange 'F') on the futures
+        /// account with their hedge flag, the others on the stock account.
+        /// </summary>
+        internal OrderInput GetOrderInput(FSArbTRDOrderREQ req)
+        {
+            var input = new OrderInput();
+            foreach (var item in req.FSArbOrderDetailsGroup)
+            {
+                input.OrderList.Add(new OrderItem
+                {
+                    InternalAcctId = item.ExchID == 'F' ? req.FutureInternalAcctId : req.StockInternalAcctId,
+                    RegID = item.RegID,
+                    ExchID = item.ExchID,
+                    StkID = item.StkID,
+                    BSType = item.BSType,
+                    OCFlag = item.OCFlag,
+                    OrderQty = item.OrderQty,
+                    OrderPrice = (double)item.OrderPrice,
+                    MktOrderFlag = item.MktOrderFlag,
+                    ByPatchSerialNo = item.ByPatchSerialNo,
+                    HedgeFlag = Cubic.Account.F_HedgeFlag.GetFlag(item.F_hedgeFlag)
+                });
+            }
+            return input;
+        }
+
         #region 单组合委托
         /// <summary>
         /// Sends one combo order and files the resulting proxy under its arbitrage number. Returns
@@ -80,7 +107,7 @@ namespace FSArbitragingWindow
                 BatchSerialNo = 0;
                 // Order is passed as the send delegate and, when it succeeds, sets Answer, which
                 // the proxy info built below reads.
-                var proxy = new BatchOrderProxyMgr(GetOrderInput(req).OrderList, 14, 20 * 1000,
+                var proxy = new BatchOrderProxyMgr(GetOrderInput(req).OrderList, 14, (Cubic.Connection.Timeout)(20 * 1000),
                     null, Order);
                 if (!proxy.IsErrorProxy)
                 {
@@ -167,7 +194,7 @@ namespace FSArbitragingWindow
                 {
                     order.F_hedgeFlag = item.HedgeFlag.Value;
                 }
-                details.FSArbOrderDetailsGroup.Items.Add(order);
+                details.Items.Add(order);
             }
             this.Request.FSArbOrderDetailsGroup = details;
             this.Request.ArbitrageNo = ArbitragingNo;
@@ -179,7 +206,7 @@ namespace FSArbitragingWindow
             }
             // This is a synchronous request with a 10000 timeout, so it blocks the calling thread
             // until the server answers.
-            var ans = BusinessCenter.ConnectionCenter.Request<FSArbTRDTradeOrderANS>(ConstService.Trade, this.Request, (Timeout)10000);
+            var ans = BusinessCenter.ConnectionCenter.Request<FSArbTRDTradeOrderANS>(ConstService.Trade, this.Request, (Cubic.Connection.Timeout)10000);
             if (ans.ErrorMessage != null && ans.ErrorMessage.ErrCode != null
                 && (string)ans.ErrorMessage.ErrCode != ErrorMessages.SUCCESS)
             {
@@ -214,7 +241,7 @@ namespace FSArbitragingWindow
                         ErrCode = string.IsNullOrWhiteSpace(r.ErrCode) ? ErrorMessages.SUCCESS : r.ErrCode.Value,
                         InternalAcctId = r.InternalAcctId,
                         OrderPrice = r.OrderPrice,
-                        OrderTime = r.OrderTime.ToDateTime(),
+                        OrderTime = ((long)r.OrderTime).ToDateTime(),
                         ExchID = r.ExchID,
                         RegID = r.RegID,
                         SerialNo = r.SerialNo

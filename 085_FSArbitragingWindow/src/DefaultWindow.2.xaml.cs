@@ -632,7 +632,7 @@ namespace FSArbitragingWindow
                                                     BSType = 'O',
                                                     StkID = item.Symbol.Code,
                                                     ExchID = item.Symbol.ExchID,
-                                                    OrderPrice = Convert.ToDouble(OrderPrice.GetStrategyPrice(item.Symbol, GlobalInfo.Config.FOpenPriceStrategy, 'O').Item1),
+                                                    OrderPrice = Convert.ToDouble(OrderPrice.GetStrategyPrice(item.Symbol, GlobalInfo.Config.FSellPriceStrategy, 'O').Item1),
                                                     OrderQty = OrderQtyHelper
                                                         .RoundSellQty(itemHeld.SharesPerHand == 0
                                                         ? (itemHeld.ShouldQty) * SelectedItem.OrderQty
@@ -647,7 +647,7 @@ namespace FSArbitragingWindow
 
                         // Unlike the stock top-up, this call has no try/catch here, so any failure
                         // of GroupOrder propagates out of the command.
-                        OrderManager manager = new OrderManager(StockAcctID[0], FutureAcctID[0]);
+                        OrderManager manager = OrderManager.GetInstance(this);
 
                         var info = manager.GroupOrder(req, OrderTypeInfo.S);
 

@@ -219,6 +219,16 @@ namespace FSArbitragingWindow
 
         public event PropertyChangedHandler ComboSymbolIDChanged;
 
+        public static readonly DependencyProperty StatusProperty = DependencyProperty.Register("Status", typeof(string), typeof(DefaultWindow),
+            new FrameworkPropertyMetadata(default(string), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+
+        /// <summary>查询的套利状态(F_S_ArbitrageStatus 的内部值)</summary>
+        public string Status
+        {
+            get { return (string)GetValue(StatusProperty); }
+            set { SetValue(StatusProperty, value); }
+        }
+
         public static readonly DependencyProperty ComboSymbolID1Property = DependencyProperty.Register("ComboSymbolID1", typeof(string), typeof(DefaultWindow),
             new FrameworkPropertyMetadata(default(string), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 

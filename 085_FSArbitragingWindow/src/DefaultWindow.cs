@@ -165,8 +165,8 @@ namespace FSArbitragingWindow
             List<FSArbTRDOrderREQ> items = new List<FSArbTRDOrderREQ>();
             foreach (var item in Arbitragings)
             {
-                var SHolding = ArbStockHolding.Where(p => p.FutureInternalAcctId == item.FutureInternalAcctId && p.StockInternalAcctId == item.StockInternalAcctId && p.ArbitrageNo == item.ArbitrageNo);
-                var FHolding = ArbFutureHolding.Where(p => p.FutureInternalAcctId == item.FutureInternalAcctId && p.StockInternalAcctId == item.StockInternalAcctId && p.ArbitrageNo == item.ArbitrageNo);
+                var SHolding = ArbStockHolding.Where(p => p.StockInternalAcctId == item.StockInternalAcctId && p.ArbitrageNo == item.ArbitrageNo);
+                var FHolding = ArbFutureHolding.Where(p => p.FutureInternalAcctId == item.FutureInternalAcctId && p.ArbitrageNo == item.ArbitrageNo);
                 FSArbTRDOrderREQ info = new FSArbTRDOrderREQ();
                 info.FutureInternalAcctId = item.FutureInternalAcctId;
                 info.StockInternalAcctId = item.StockInternalAcctId;
@@ -228,7 +228,7 @@ namespace FSArbitragingWindow
                         SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol(hold.ExchId + hold.StkId);
                         // The query captures symbol and is evaluated later, only inside the null
                         // check below, so a null symbol is never dereferenced through it.
-                        Func<PositionRecordBase, bool> query = p => p.InternalAcctID == item.StockInternalAcctId && p.StkID == symbol.Code && p.ExchID == symbol.ExchID;
+                        Func<PositionRecordBase, bool> query = p => p.AcctID.InternalAcctId == item.StockInternalAcctId && p.StkID == symbol.Code && p.ExchID == symbol.ExchID;
                         if (symbol != null)
                         {
                             // A stock with delivery days cannot be sold on the day it was bought;
@@ -244,7 +244,7 @@ namespace FSArbitragingWindow
                             }
                             if (symbol.Status != SymbolStatus.Normal || symbol.SuspendedFlag != 'T')
                             {
-                                var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitrageNo == item.ArbitrageNo && p.StkId == hold.StkId && p.StatusEnum.IsIn(ProxyStatus.UnCommit, ProxyStatus.Waitting, ProxyStatus.Running, ProxyStatus.UnConfirm));
+                                var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitragingNo == item.ArbitrageNo && p.OrderProxyItems.OfType<ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem>().Any(x => x.Item.StkId == hold.StkId) && !p.IsAllComplete);
                                 // Quantity already being worked by a live proxy for this arbitrage
                                 // and stock is subtracted so a repeated close does not sell it
                                 // twice.
@@ -286,12 +286,12 @@ namespace FSArbitragingWindow
                 bool flag1 = false;
                 if (CloseFFlag)
                 {
-                    var fholds = ArbFutureHolding.Where(x => x.FutureInternalAcctId == item.FutureInternalAcctId && x.StockInternalAcctId == item.StockInternalAcctId && x.ArbitrageNo == item.ArbitrageNo);
+                    var fholds = ArbFutureHolding.Where(x => x.FutureInternalAcctId == item.FutureInternalAcctId && x.ArbitrageNo == item.ArbitrageNo);
                     foreach (var fhold in fholds)
                     {
                         if (fhold != null)
                         {
-                            var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitrageNo == item.ArbitrageNo && p.StkId == fhold.StkId && p.StatusEnum.IsIn(ProxyStatus.UnCommit, ProxyStatus.Waitting, ProxyStatus.Running, ProxyStatus.UnConfirm));
+                            var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitragingNo == item.ArbitrageNo && p.OrderProxyItems.OfType<ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem>().Any(x => x.Item.StkId == fhold.StkId) && !p.IsAllComplete);
                             // The proxy is queried with 'B' and 'O' while the orders built below
                             // are buy-to-close with OCFlag 'C'.
                             long qty = proxy == null ? 0 : proxy.GetNeedQty(item.ArbitrageNo, fhold.StkId, 'B', 'O');

@@ -20,6 +20,7 @@ using Cubic.Wizard;
 using QuadeRia.Common.Commands;
 using Cubic.Config.Parameter;
 using Cubic.Config;
+using Cubic.CombinQuotationWindow.Models;
 
 namespace FSArbitragingWindow
 {

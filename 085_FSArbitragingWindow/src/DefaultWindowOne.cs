@@ -458,7 +458,7 @@ namespace FSArbitragingWindow
                                     FSArbTRDOrder.BasketName = (StringField)group.BasketName;
                                     // The flag values here are the same as in the normal-mode
                                     // request below. Keep the two branches in step.
-                                    FSArbTRDOrder.UpdateFlag = (CharField)(byte)1;
+                                    FSArbTRDOrder.UpdateFlag = (CharField)(char)1;
                                     FSArbTRDOrder.Channel = (CharField)'E';
                                     FSArbTRDOrder.Source = (CharField)'C';
 
@@ -521,7 +521,7 @@ namespace FSArbitragingWindow
                                     FSArbTRDOrder.BasketId = (StringField)group.BasketId;
                                     FSArbTRDOrder.FutureStkID = (StringField)group.FutureStkID;
                                     FSArbTRDOrder.BasketName = (StringField)group.BasketName;
-                                    FSArbTRDOrder.UpdateFlag = (CharField)(byte)1;
+                                    FSArbTRDOrder.UpdateFlag = (CharField)(char)1;
                                     FSArbTRDOrder.Channel = (CharField)'E';
                                     FSArbTRDOrder.Source = (CharField)'C';
                                     FSArbTRDOrder.FSArbOrderDetailsGroup = new FSArbMessages.FSArbTRDOrderREQ.FSArbOrderDetails();

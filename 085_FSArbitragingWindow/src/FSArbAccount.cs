@@ -56,7 +56,7 @@ namespace FSArbitragingWindow
             FSArbMessages.QRYFSArbAccountANS REQ = null;
             try
             {
-                REQ = Cubic.Business.BusinessCenter.RequestCenter.Request(new QRYFSArbAccountREQ(), 10000) as QRYFSArbAccountANS;
+                REQ = Cubic.Business.BusinessCenter.RequestCenter.Request(new QRYFSArbAccountREQ(), (Cubic.Connection.Timeout)10000) as QRYFSArbAccountANS;
             }
             catch (Exception err)
             {

@@ -654,6 +654,21 @@ namespace FSArbitragingWindow
         }
 
         /// <summary>
+        /// 应有数量(每份)
+        /// </summary>
+        public long ShouldQty { get; set; }
+
+        /// <summary>
+        /// 已完成数量
+        /// </summary>
+        public long FinishedQty { get; set; }
+
+        /// <summary>
+        /// 每手数量
+        /// </summary>
+        public long SharesPerHand { get; set; }
+
+        /// <summary>
         /// Unhooks only the symbol held now. The object can still be read after this but stops
         /// following quotes.
         /// </summary>

@@ -976,7 +976,7 @@ namespace FSArbitragingWindow
         /// The proxy requests only latest price, trend data and accumulated volume for the
         /// subscribed symbols.
         /// </summary>
-        private SubscribeProxy Proxy = new SubscribeProxy(SymbolField.LatestPrice, SymbolField.TrendData, SymbolField.AccumulateVolume); // 订阅      
+        private SubscribeProxy Proxy = new SubscribeProxy(new[] { SymbolField.KnockPrice, SymbolField.TrendData, SymbolField.TotalKnockQty }); // 订阅      
 
         private void AddSubscribe(ICollection<SymbolBase> symbols)
         {

@@ -671,6 +671,55 @@ namespace FSArbitragingWindow
         /// 输入的合法性
         /// </summary>
         /// <returns></returns>
+        /// <summary>
+        /// 期货调仓: books Amount of SymbolID at Price into (BSFlag 'B') or out of the arbitrage
+        /// with an adjust request. False when the arbitrage or contract is unknown or the request
+        /// fails.
+        /// </summary>
+        private bool FutureDelayOrder()
+        {
+            FSArbitraging arbitrage = DataManager.ArbitragingList.FirstOrDefault(x => x.ArbitrageNo == this.ArbitrageNo);
+            SymbolBase symbol = BusinessCenter.QuotationCenter.GetSymbol(this.SymbolID);
+            if (arbitrage == null || symbol == null)
+            {
+                return false;
+            }
+            var request = new FSArbTRDAdjustQtyREQ();
+            request.FutureInternalAcctId = arbitrage.FutureInternalAcctId;
+            request.StockInternalAcctId = arbitrage.StockInternalAcctId;
+            request.ArbitrageNo = this.ArbitrageNo;
+            request.BatchSerialNo = (Int64Field)0;
+            request.BasketId = arbitrage.BasketId;
+            request.BasketName = arbitrage.BasketName;
+            request.FutureExchID = symbol.ExchID;
+            request.FutureStkID = symbol.Code;
+            request.ArbitrageStatus = (Int16Field)(short)arbitrage.ArbitrageStatus;
+            request.OrderQty = (Int64Field)OrderQty;
+            request.convertQty = (Int32Field)ConvertQty;
+            request.BSType = BSFlag;
+            request.FSArbAdjustQtyDetailsGroup = new FSArbTRDAdjustQtyREQ.FSArbAdjustQtyDetails();
+            var regInfo = CommonHelper.GetFutureReg(arbitrage.FutureInternalAcctId);
+            request.FSArbAdjustQtyDetailsGroup.Items.Add(new FSArbTRDAdjustQtyREQ.FSArbAdjustQtyDetails.FSArbAdjustQtyDetailsItem
+            {
+                RegID = regInfo == null ? null : regInfo.RegID,
+                ExchID = symbol.ExchID,
+                StkID = symbol.Code,
+                OrderQty = (Int64Field)Amount,
+                OrderPrice = (DoubleField)Price
+            });
+            try
+            {
+                Cubic.Connection.ConnectionHelper.Request<FSArbTRDAdjustQtyANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade, request, (Cubic.Connection.Timeout)10000);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.LogErrMsg(ex, "期现套利期货调仓失败，套利号{0}", this.ArbitrageNo);
+                MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+        }
+
         private bool illegal()
         {
             string strMessage = "";

@@ -167,8 +167,8 @@ namespace FSArbitragingWindow
         /// </summary>
         private static SymbolField[] SubscribeFields = new SymbolField[]
         {
-            SymbolField.LastPrice,
-            SymbolField.SettlePrice,
+            SymbolField.KnockPrice,
+            SymbolField.SettlementPrice,
             SymbolField.ClosePrice
         };
 

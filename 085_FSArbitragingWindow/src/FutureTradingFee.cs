@@ -212,7 +212,7 @@ namespace FSArbitragingWindow
                                     if ((long)item.LastModifyTime > 0)
                                     {
                                         var rec = CustCommision.FirstOrDefault(p => p.StkID == (string)item.StkID
-                                                                                    && (char)p.ExchID == (char)item.ExchID && p.HedgeFlag == (string)item.F_hedgeFlag);
+                                                                                    && (char)p.ExchID == (char)item.ExchID && (string)p.HedgeFlag == (string)item.F_hedgeFlag);
                                         if (rec != null)
                                         {
                                             if ((long)item.LastModifyTime > rec.LastModifyTime)
@@ -227,7 +227,7 @@ namespace FSArbitragingWindow
                                                 rec.DeliveryRate = (double)item.DeliveryRate;
                                                 // This always assigns the same value, because the
                                                 // record was found by matching this hedge flag.
-                                                rec.HedgeFlag = (string)item.F_hedgeFlag;
+                                                rec.HedgeFlag = F_HedgeFlag.GetFlag((string)item.F_hedgeFlag);
                                             }
                                         }
                                         else
@@ -249,7 +249,7 @@ namespace FSArbitragingWindow
                                                 DeliveryRate = (double)item.DeliveryRate,
                                                 DeliveryFee = (double)item.DeliveryFee,
                                                 ValueType = (short)item.ValueType,
-                                                HedgeFlag = (string)item.F_hedgeFlag
+                                                HedgeFlag = F_HedgeFlag.GetFlag((string)item.F_hedgeFlag)
                                             });
                                         }
                                     }
@@ -292,7 +292,7 @@ namespace FSArbitragingWindow
                     // then product with serial number 0.
                     retValue = CustCommision.FirstOrDefault(x => x.StkID == stkId && x.ExchID == exchId
                                                                                 && x.F_productId == productId
-                                                                                && x.HedgeFlag == hedgeFlag);
+                                                                                && (string)x.HedgeFlag == hedgeFlag);
                     if (retValue == null)
                     {
                         retValue = CustCommision.FirstOrDefault(x => x.ExchID == exchId && x.F_productId == productId

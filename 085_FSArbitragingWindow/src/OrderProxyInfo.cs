@@ -202,7 +202,7 @@ namespace FSArbitragingWindow
                     return;
                 }
 
-                var updateProxy = AllOrderProxyItems.OfType<ArbitragingOrderProxyItem>().FirstOrDefault(x => x.Item.StkId == arg.OrderItem.StkId && x.BatchSerialNo == arg.OrderRecord.BatchSerialNo);
+                var updateProxy = AllOrderProxyItems.OfType<ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem>().FirstOrDefault(x => x.Item.StkId == arg.OrderItem.StkId && x.BatchSerialNo == arg.OrderRecord.BatchSerialNo);
                 if (updateProxy != null)
                 {
                     if (arg.OrderRecord.MktOrderFlag != ' ')
@@ -1397,8 +1397,8 @@ namespace FSArbitragingWindow
 
         SubscribeProxy SubProxy = new SubscribeProxy(new[] { 
             SymbolField.StaticVariable,
-            (SymbolField)ApiSymbolField.LOW_PRICE,
-            (SymbolField)ApiSymbolField.NEW_PRICE 
+            SymbolField.LowPrice,
+            SymbolField.KnockPrice 
         });
 
         public ObservableCollection<ArbitragingOrderProxyItemBase> AllOrderProxyItems = new ObservableCollection<ArbitragingOrderProxyItemBase>();
@@ -2078,7 +2078,7 @@ namespace FSArbitragingWindow
         /// <param name="stkId"></param>
         /// <param name="bsType"></param>
         /// <returns></returns>
-        public long GetNeedQty(int arbitrageNo, string stkId, char bsType, char ocFlag)
+        public long GetNeedQty(int arbitrageNo, string stkId, char bsType, char ocFlag = ' ')
         {
             var qty = (long)0;
 

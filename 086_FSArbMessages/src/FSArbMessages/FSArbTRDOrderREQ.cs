@@ -34,6 +34,10 @@ namespace FSArbMessages
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 24)] public DoubleField FactCost { get { return (DoubleField)StaticFields[24]; } set { SetStaticFieldValue(24, value); } }
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 25)] public FSArbTRDOrderREQ.FSArbOrderDetails FSArbOrderDetailsGroup { get { return (FSArbTRDOrderREQ.FSArbOrderDetails)StaticFields[25]; } set { StaticFields[25] = value; } }
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 26)] public FSArbTRDOrderREQ.FSStockShouldQtyGroup FSStockShouldQtyGroupGroup { get { return (FSArbTRDOrderREQ.FSStockShouldQtyGroup)StaticFields[26]; } set { StaticFields[26] = value; } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 27)] public CharField ExchID { get { return (CharField)StaticFields[27]; } set { SetStaticFieldValue(27, value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 28)] public CharField FutureExchID { get { return (CharField)StaticFields[28]; } set { SetStaticFieldValue(28, value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 29)] public Int64Field OrderQty { get { return (Int64Field)StaticFields[29]; } set { SetStaticFieldValue(29, value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 30)] public Int32Field convertQty { get { return (Int32Field)StaticFields[30]; } set { SetStaticFieldValue(30, value); } }
 
         [System.Runtime.Serialization.DataContractAttribute(Namespace = "http://protocol.example/Protocol")]
         public sealed class FSArbOrderDetails : Group<FSArbOrderDetails.FSArbOrderDetailsItem>
@@ -113,7 +117,7 @@ namespace FSArbMessages
                 if (FieldTagNums.Count == 0)
                 {
                     FieldTagNums.AddRange(GetBaseFieldTags());
-                    FieldTagNums.AddRange(new List<UInt16> { FieldNumbers.FutureInternalAcctId, FieldNumbers.StockInternalAcctId, FieldNumbers.ArbitrageNo, FieldNumbers.BatchSerialNo, FieldNumbers.BasketId, FieldNumbers.BasketName, FieldNumbers.FutureStkID, FieldNumbers.OrderFlag, FieldNumbers.ArbitrageStatus, FieldNumbers.UpdateFlag, FieldNumbers.Channel, FieldNumbers.Source, FieldNumbers.CloseBasicPriceDiff, FieldNumbers.CloseBasketPrice, FieldNumbers.CloseIndexPrice, FieldNumbers.ExpectedCloseAmt, FieldNumbers.ExpectedFutureCloseFee, FieldNumbers.ExpectedSellAmt, FieldNumbers.ExpectedStkSellFee, FieldNumbers.FactCost, FieldNumbers.FSArbOrderDetails, FieldNumbers.FSStockShouldQtyGroup });
+                    FieldTagNums.AddRange(new List<UInt16> { FieldNumbers.FutureInternalAcctId, FieldNumbers.StockInternalAcctId, FieldNumbers.ArbitrageNo, FieldNumbers.BatchSerialNo, FieldNumbers.BasketId, FieldNumbers.BasketName, FieldNumbers.FutureStkID, FieldNumbers.OrderFlag, FieldNumbers.ArbitrageStatus, FieldNumbers.UpdateFlag, FieldNumbers.Channel, FieldNumbers.Source, FieldNumbers.CloseBasicPriceDiff, FieldNumbers.CloseBasketPrice, FieldNumbers.CloseIndexPrice, FieldNumbers.ExpectedCloseAmt, FieldNumbers.ExpectedFutureCloseFee, FieldNumbers.ExpectedSellAmt, FieldNumbers.ExpectedStkSellFee, FieldNumbers.FactCost, FieldNumbers.FSArbOrderDetails, FieldNumbers.FSStockShouldQtyGroup, FieldNumbers.ExchID, FieldNumbers.FutureExchID, FieldNumbers.OrderQty, FieldNumbers.convertQty });
                 }
             }
         }

@@ -19,6 +19,7 @@ namespace FSArbMessages
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 9)] public Int16Field StkBuyStatus { get { return (Int16Field)StaticFields[9]; } set { SetStaticFieldValue(9, value); } }
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 10)] public Int16Field StkSellStatus { get { return (Int16Field)StaticFields[10]; } set { SetStaticFieldValue(10, value); } }
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 11)] public FSArbTRDTradeOrderANS.FSArbTradeOrderANSDetails FSArbTradeOrderANSDetailsGroup { get { return (FSArbTRDTradeOrderANS.FSArbTradeOrderANSDetails)StaticFields[11]; } set { StaticFields[11] = value; } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 12)] public Int64Field CloseBeginTime { get { return (Int64Field)StaticFields[12]; } set { SetStaticFieldValue(12, value); } }
 
         [System.Runtime.Serialization.DataContractAttribute(Namespace = "http://protocol.example/Protocol")]
         public sealed class FSArbTradeOrderANSDetails : Group<FSArbTradeOrderANSDetails.FSArbTradeOrderANSDetailsItem>
@@ -66,7 +67,7 @@ namespace FSArbMessages
                 if (FieldTagNums.Count == 0)
                 {
                     FieldTagNums.AddRange(GetBaseFieldTags());
-                    FieldTagNums.AddRange(new List<UInt16> { FieldNumbers.ArbitrageNo, FieldNumbers.BatchSerialNo, FieldNumbers.SuccessCount, FieldNumbers.FailCount, FieldNumbers.StkBuyStatus, FieldNumbers.StkSellStatus, FieldNumbers.FSArbTradeOrderANSDetails });
+                    FieldTagNums.AddRange(new List<UInt16> { FieldNumbers.ArbitrageNo, FieldNumbers.BatchSerialNo, FieldNumbers.SuccessCount, FieldNumbers.FailCount, FieldNumbers.StkBuyStatus, FieldNumbers.StkSellStatus, FieldNumbers.FSArbTradeOrderANSDetails, FieldNumbers.CloseBeginTime });
                 }
             }
         }

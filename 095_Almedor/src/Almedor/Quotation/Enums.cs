@@ -769,5 +769,17 @@ namespace Cubic.Quotation
         /// 卖出可成交
         /// </summary>
         MaxPostionS,
+        /// <summary>
+        /// 卖出自动成本价(均价 卖出)
+        /// </summary>
+        SellAutoCostPrice,
+        /// <summary>
+        /// 分时走势数据
+        /// </summary>
+        TrendData,
+        /// <summary>
+        /// 静态数据
+        /// </summary>
+        StaticVariable,
     }
 }

@@ -195,6 +195,7 @@ namespace Cubic.Quotation
             this.Diff = 0d;
             this.DiffRate = 0d;
             this.IOPV = 0d;
+            this.SellAutoCostPrice = 0d;
             this.TotalBuyQty = 0L;
             this.BuyAvgPrice = 0d;
             this.TotalSellQty = 0L;
@@ -1076,6 +1077,15 @@ namespace Cubic.Quotation
         {
             get { return (double)this[SymbolField.IOPV]; }
             internal set { this.UpdateField(SymbolField.IOPV, value); }
+        }
+
+        /// <summary>
+        /// 卖出自动成本价
+        /// </summary>
+        public double SellAutoCostPrice
+        {
+            get { return (double)this[SymbolField.SellAutoCostPrice]; }
+            internal set { this.UpdateField(SymbolField.SellAutoCostPrice, value); }
         }
 
         /// <summary>

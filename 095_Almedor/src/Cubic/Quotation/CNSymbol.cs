@@ -653,6 +653,7 @@ namespace Cubic.Quotation
             Diff = item.DiffPrice;//近几笔价格差
             DiffRate = item.DiffRate;      //近几笔价格差百分比
             IOPV = item.IOPV;   //IOPV净值估值
+            SellAutoCostPrice = item.SellAutoCostPrice;
             TradesCount = item.TradesCount;//成交笔数
             TotalKnockQty = item.ExchTotalKnockQty;//累计总成交量
             TotalKnockAmt = item.ExchTotalKnockAmt;//累计总成交额
@@ -689,6 +690,7 @@ namespace Cubic.Quotation
             Diff = item.DiffPrice;//近几笔价格差
             DiffRate = item.DiffRate;      //近几笔价格差百分比
             IOPV = item.IOPV;   //IOPV净值估值
+            SellAutoCostPrice = item.SellAutoCostPrice;
             TradesCount = item.TradesCount;//成交笔数
             TotalKnockQty = item.ExchTotalKnockQty;//累计总成交量
             TotalKnockAmt = item.ExchTotalKnockAmt;//累计总成交额
@@ -726,6 +728,7 @@ namespace Cubic.Quotation
             Diff = item.DiffPrice;//近几笔价格差
             DiffRate = item.DiffRate;      //近几笔价格差百分比
             IOPV = item.IOPV;   //IOPV净值估值
+            SellAutoCostPrice = item.SellAutoCostPrice;
             TradesCount = item.TradesCount;//成交笔数
             TotalKnockQty = item.ExchTotalKnockQty;//累计总成交量
             TotalKnockAmt = item.ExchTotalKnockAmt;//累计总成交额

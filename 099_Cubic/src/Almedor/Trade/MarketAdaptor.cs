@@ -80,8 +80,33 @@ namespace Cubic.Trade
 
                 }
             }
+            else if (type == QtyType.Share)
+            {
+                ret = qty;
+            }
 
             return ret;
+        }
+
+        /// <summary>
+        /// Rounds a sell quantity to whole sell lots (LowSellQtyLimit) by the rule of type; Share
+        /// keeps it as it is.
+        /// </summary>
+        public static long RoundSellQty(long qty, SymbolBase symbol, QtyType type = QtyType.Floor, bool? ismkt = null)
+        {
+            if (symbol == null)
+            {
+                throw new ArgumentNullException("symbol");
+            }
+            if (qty == 0 || type == QtyType.Share)
+            {
+                return qty;
+            }
+            if (type == QtyType.Ceiling || (type == QtyType.Round && qty % symbol.LowSellQtyLimit >= symbol.LowSellQtyLimit / 2))
+            {
+                return GetCeilingQty(symbol.LowSellQtyLimit, qty);
+            }
+            return GetFloorQty(symbol.LowSellQtyLimit, qty);
         }
 
         /// <summary>

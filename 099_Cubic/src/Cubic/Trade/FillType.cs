@@ -20,6 +20,14 @@ namespace Cubic.Trade
         /// <summary>
         /// 不处理补单(由调用方自行补单, 094)
         /// </summary>
-        NotHandlingFill
+        NotHandlingFill,
+        /// <summary>
+        /// 未指定补单方式
+        /// </summary>
+        None,
+        /// <summary>
+        /// 撤单后重发
+        /// </summary>
+        Recall
     }
 }

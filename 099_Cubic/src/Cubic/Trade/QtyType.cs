@@ -16,6 +16,10 @@ namespace Cubic.Trade
         /// <summary>
         /// 四舍五入
         /// </summary>
-        Round
+        Round,
+        /// <summary>
+        /// 按股(不取整)
+        /// </summary>
+        Share
     }
 }

@@ -143,6 +143,31 @@ namespace Cubic.CombinQuotationWindow.Models
             get { return items; }
         }
 
+        private bool comboFlag;
+
+        /// <summary>
+        /// 是否为选中套利的组合 (085 marks it)
+        /// </summary>
+        public bool ComboFlag
+        {
+            get { return comboFlag; }
+            set
+            {
+                comboFlag = value;
+                OnPropertyChanged(() => ComboFlag);
+            }
+        }
+
+        /// <summary>
+        /// 可套利的期货合约 (085)
+        /// </summary>
+        public ObservableCollection<SymbolBase> FutureItems { get; set; }
+
+        /// <summary>
+        /// 冲击成本, taken off the open yield (085)
+        /// </summary>
+        public double BImpact { get; set; }
+
         #region Construtors
         /// <summary>
         /// 构造函数
