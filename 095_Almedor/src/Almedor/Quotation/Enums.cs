@@ -94,8 +94,12 @@ namespace Cubic.Quotation
         DeclineLimit = 2,
         [Display(Name = "停牌")]
         Suspension = 3,
-        NoUpDown_UnlimitedBuy = 4,
-        NoUpDown_UnlimitedSell = 5,
+        [Display(Name = "开盘前")]
+        PreOpen = 4,
+        [Display(Name = "收盘")]
+        Closing = 5,
+        NoUpDown_UnlimitedBuy = 6,
+        NoUpDown_UnlimitedSell = 7,
     }
 
     /// <summary>
@@ -745,6 +749,10 @@ namespace Cubic.Quotation
         /// 委卖笔数
         /// </summary>
         OBNData,
+        /// <summary>
+        /// 期权行情 (032's option list subscribes it)
+        /// </summary>
+        OptionMarket,
         /// <summary>
         /// 单笔涨幅
         /// </summary>
