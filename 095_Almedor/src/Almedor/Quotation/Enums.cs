@@ -106,6 +106,8 @@ namespace Cubic.Quotation
         PreOpen = 4,
         [Display(Name = "收盘")]
         Closing = 5,
+        NoUpDown_UnlimitedBuy = 6,
+        NoUpDown_UnlimitedSell = 7,
     }
 
     /// <summary>
@@ -795,5 +797,17 @@ namespace Cubic.Quotation
         /// 014 (每日信息) 订阅的字段
         /// </summary>
         FMC,
+        /// <summary>
+        /// 卖出自动成本价(均价 卖出)
+        /// </summary>
+        SellAutoCostPrice,
+        /// <summary>
+        /// 分时走势数据
+        /// </summary>
+        TrendData,
+        /// <summary>
+        /// 静态数据
+        /// </summary>
+        StaticVariable,
     }
 }
