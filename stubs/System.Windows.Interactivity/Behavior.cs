@@ -3,15 +3,17 @@
 using System;
 using System.Windows;
 using System.Windows.Markup;
+using System.Windows.Media.Animation;
 
 [assembly: XmlnsDefinition("http://schemas.microsoft.com/expression/2010/interactivity", "System.Windows.Interactivity")]
 
 namespace System.Windows.Interactivity
 {
     /// <summary>
-    /// Base of behaviours and triggers: holds the element it is attached to.
+    /// Base of behaviours and triggers: holds the element it is attached to. A Freezable, so that inside
+    /// the element's Interaction collections its bindings find the element's DataContext and names.
     /// </summary>
-    public abstract class AttachableBase : DependencyObject
+    public abstract class AttachableBase : Animatable
     {
         private readonly Type associatedType;
         private DependencyObject associatedObject;
@@ -45,6 +47,11 @@ namespace System.Windows.Interactivity
                 return;
             OnDetaching();
             associatedObject = null;
+        }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return (Freezable)Activator.CreateInstance(GetType());
         }
 
         protected virtual void OnAttached()

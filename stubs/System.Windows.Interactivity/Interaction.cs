@@ -1,6 +1,8 @@
 // Stand-in for System.Windows.Interactivity (Blend SDK): the Interaction.Behaviors and
 // Interaction.Triggers attached properties and their collections.
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
 using System.Windows;
 
 namespace System.Windows.Interactivity
@@ -41,50 +43,47 @@ namespace System.Windows.Interactivity
     /// <summary>
     /// A collection whose items are attached to the collection's owner while they are in it.
     /// </summary>
-    public abstract class AttachableCollection<T> : Collection<T> where T : AttachableBase
+    public abstract class AttachableCollection<T> : FreezableCollection<T> where T : AttachableBase
     {
+        private readonly List<T> attached = new List<T>();
         private DependencyObject owner;
+
+        internal AttachableCollection()
+        {
+            ((INotifyCollectionChanged)this).CollectionChanged += (sender, e) => Sync();
+        }
 
         internal void Attach(DependencyObject obj)
         {
             owner = obj;
-            foreach (T item in this)
-                item.Attach(owner);
+            Sync();
         }
 
         internal void Detach()
         {
-            foreach (T item in this)
-                item.Detach();
             owner = null;
+            Sync();
         }
 
-        protected override void InsertItem(int index, T item)
+        private void Sync()
         {
-            base.InsertItem(index, item);
-            if (owner != null)
-                item.Attach(owner);
-        }
-
-        protected override void SetItem(int index, T item)
-        {
-            this[index].Detach();
-            base.SetItem(index, item);
-            if (owner != null)
-                item.Attach(owner);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Detach();
-            base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (T item in this)
+            foreach (T item in attached.Where(x => owner == null || !Contains(x)).ToList())
+            {
                 item.Detach();
-            base.ClearItems();
+                attached.Remove(item);
+            }
+            if (owner == null)
+                return;
+            foreach (T item in this.Where(x => !attached.Contains(x)).ToList())
+            {
+                item.Attach(owner);
+                attached.Add(item);
+            }
+        }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return (Freezable)Activator.CreateInstance(GetType(), true);
         }
     }
 

@@ -9,12 +9,18 @@ namespace System.Windows.Interactivity
     [ContentProperty("Actions")]
     public abstract class TriggerBase : AttachableBase
     {
+        private static readonly DependencyProperty ActionsProperty = DependencyProperty.Register(
+            "Actions", typeof(TriggerActionCollection), typeof(TriggerBase), new PropertyMetadata(null));
+
         internal TriggerBase(Type associatedType) : base(associatedType)
         {
-            Actions = new TriggerActionCollection();
+            SetValue(ActionsProperty, new TriggerActionCollection());
         }
 
-        public TriggerActionCollection Actions { get; private set; }
+        public TriggerActionCollection Actions
+        {
+            get { return (TriggerActionCollection)GetValue(ActionsProperty); }
+        }
 
         protected override void OnAttached()
         {
