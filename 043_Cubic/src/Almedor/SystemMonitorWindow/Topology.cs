@@ -24,8 +24,6 @@ using Mgmt.Utilities;
 using TWaver;
 using TWaver.Network;
 using TWaver.Network.Interaction;
-using TWaver.Tree;
-using TWaver.Wpf;
 using Cubic.SystemMonitorWindow.Messages;
 using Mgmt.Utilities.Messaging;
 using Cubic.SystemMonitorWindow.Models;

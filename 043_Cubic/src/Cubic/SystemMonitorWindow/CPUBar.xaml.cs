@@ -1,7 +1,6 @@
 using System.Windows;
 using Cubic.Wizard;
 using System;
-using QuadeRia.Common.Charting;
 using Mgmt.Models;
 using System.Windows.Controls.DataVisualization.Charting;
 using QuadeRia.Common.Helpers;

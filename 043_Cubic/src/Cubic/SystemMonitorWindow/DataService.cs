@@ -8,7 +8,7 @@ using Mgmt.Utilities;
 using Protocol;
 using QUABETRO;
 using QuadeRia.Common;
-using NorraBex.Service;
+using static NorraBex.Service;
 
 namespace Cubic.SystemMonitorWindow 
 {

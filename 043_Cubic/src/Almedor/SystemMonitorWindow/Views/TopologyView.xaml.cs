@@ -8,7 +8,6 @@ using Cubic.Wizard;
 using Mgmt.Models;
 using Mgmt.Utilities;
 using TWaver;
-using TWaver.Wpf;
 using Mgmt.Utilities.Messaging;
 using Cubic.SystemMonitorWindow.Messages;
 
