@@ -68,8 +68,8 @@ namespace Cubic.SystemMonitorWindow
         {
             {ServerType.Gateway, "GatewayIcon"},
             {ServerType.MDS, "MDSIcon"},
-            {ServerType.ApplicationServer, "ApplicationServerIcon"},
-            {ServerType.DatabaseServer, "DatabaseServerIcon"},
+            {ServerType.AppServer, "ApplicationServerIcon"},
+            {ServerType.Database, "DatabaseServerIcon"},
             {ServerType.ProphecyServer, "DatabaseServerIcon"},
         };
 
@@ -399,7 +399,7 @@ namespace Cubic.SystemMonitorWindow
                 return;
             }
 
-            var now = DateTimeHelper.Now;
+            var now = QuadeRia.Common.Helpers.DateTimeHelper.Now;
             // Alarms are cleared every tick, so each tick shows only the current state and no
             // stale alarms.
             serverNode.AlarmState.Clear();
@@ -434,7 +434,7 @@ namespace Cubic.SystemMonitorWindow
 
             // One ProcessDown alarm is added for each process that is not Up, so three down
             // services give a count of three.
-            var allDownProcesses = serverStatus.ProcessStatus.Where(ps => ps.Status != ProcessRunningStatus.Up);
+            var allDownProcesses = serverStatus.ProcessStatus.Where(ps => ps.Status != ProcessRunningStatus.Running);
             foreach (var ps in allDownProcesses)
             {
                 serverNode.AlarmState.IncreaseNewAlarm(ProcessDownAlarm);

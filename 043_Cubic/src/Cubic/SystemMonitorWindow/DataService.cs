@@ -118,6 +118,49 @@ namespace Cubic.SystemMonitorWindow
 
         }
 
+        public void TryAddServerInfos(IEnumerable<ServerInfo> serverInfos, Action<IEnumerable<ServerInfo>, FaultException> callback)
+        {
+            SMCommonREQ req = new SMCommonREQ();
+
+            req.SMReqAction = (StringField)"AddServerInfos";
+
+            var list = new List<ServerInfo>(serverInfos);
+            req.SMReqParameterStr = (LongBinaryField)SerializationHelper.DataContractSerializeToBytes(list);
+
+            var responseCallback = new Action<ResponseItem>(response =>
+            {
+                SMCommonANS ans = null;
+
+                if (response != null && response.IsSuccess)
+                {
+                    ans = response.Package.Message as SMCommonANS;
+
+                    if (ans != null && ans.ErrorMessage == null)
+                    {
+                        // As for a single server, the server returns the new IDs, in the order sent.
+                        var resp = SerializationHelper.DataContractDeserialize(ans.SMResponseStr,
+                            typeof(Tuple<List<int>, FaultException>)) as Tuple<List<int>, FaultException>;
+
+                        if (resp.Item1 != null)
+                            for (int i = 0; i < resp.Item1.Count && i < list.Count; i++)
+                                list[i].ServerID = resp.Item1[i];
+
+                        invoke(() =>
+                        {
+                            callback.Invoke(list, resp.Item2);
+                        });
+                    }
+                }
+                else
+                {
+                    invoke(() => callback.Invoke(null, new FaultException(response.ErrorMessage)));
+                }
+
+            });
+
+            sendRequest(req, responseCallback);
+        }
+
         public void TryRemoveServerInfo(int serverId, Action<FaultException> callback)
         {
             SMCommonREQ req = new SMCommonREQ();
@@ -275,7 +318,7 @@ namespace Cubic.SystemMonitorWindow
             // registered, and UnsubscribeServerStatus can then remove only the second.
             subCallback = new Action<BroadcastItem>(Item =>
             {
-                Package pk = Item.Package;
+                Protocol.Package pk = Item.Package;
 
                 SMServerStatusSubcriptionANS ans = pk.Message as SMServerStatusSubcriptionANS;
 

@@ -39,6 +39,9 @@ namespace Mgmt.Models
         /// All is every single flag combined: 0x1 | 0x2 | 0x4 | 0x18 = 0x1F.
         /// </summary>
         [EnumMember]
+        ProphecyServer = 0x20,
+
+        [EnumMember]
         All = Gateway | MDS | AppServer | Database
     }
 }

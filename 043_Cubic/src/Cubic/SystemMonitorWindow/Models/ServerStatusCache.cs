@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cubic.SystemMonitorWindow.Messages;
 using Mgmt.Models;
-using Mgmt.Utilities;
+using QuadeRia.Common.Helpers;
 using Mgmt.Utilities.Messaging;
 
 namespace Cubic.SystemMonitorWindow.Models
@@ -44,8 +44,6 @@ namespace Cubic.SystemMonitorWindow.Models
 
         private static void OnStatusReceived(ServerStatusSubscriptionResponse status, System.ServiceModel.FaultException ex)
         {
-            if (status == null)
-                return;
             var cache = GetServerStatusCache(status.ServerID);
             if (cache == null)
             {
