@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -79,7 +78,7 @@ namespace Cubic.Connection
             else
             {
                 this.client.Connect(this.ProxyServerIP, this.ProxyServerPort);
-                Socks5Connect(this.client.GetStream(), ip, port);
+                SocketProxy.ProxyConnect(this.client.Client, ip, port, this.ProxyUser, this.ProxyPassword);
             }
             if (this._socketModel == SocketModel.SSL)
             {
@@ -87,59 +86,6 @@ namespace Cubic.Connection
                 this.sslStream = new SslStream(this.client.GetStream(), false, (s, cert, chain, errors) => true);
                 this.sslStream.AuthenticateAsClient(ip);
             }
-        }
-
-        /// <summary>
-        /// SOCKS5（RFC 1928/1929）：协商认证方式，需要时用户名密码认证，然后请求连到目标地址
-        /// </summary>
-        private void Socks5Connect(NetworkStream stream, string ip, int port)
-        {
-            bool hasUser = !string.IsNullOrEmpty(this.ProxyUser);
-            stream.Write(hasUser ? new byte[] { 5, 2, 0, 2 } : new byte[] { 5, 1, 0 }, 0, hasUser ? 4 : 3);
-            byte[] reply = ReadExactly(stream, 2);
-            if (reply[0] != 5 || (reply[1] != 0 && !(hasUser && reply[1] == 2)))
-                throw new IOException("代理服务器拒绝了认证方式");
-            if (reply[1] == 2)
-            {
-                byte[] user = Encoding.UTF8.GetBytes(this.ProxyUser);
-                byte[] pwd = Encoding.UTF8.GetBytes(this.ProxyPassword ?? "");
-                var auth = new MemoryStream();
-                auth.WriteByte(1);
-                auth.WriteByte((byte)user.Length);
-                auth.Write(user, 0, user.Length);
-                auth.WriteByte((byte)pwd.Length);
-                auth.Write(pwd, 0, pwd.Length);
-                stream.Write(auth.ToArray(), 0, (int)auth.Length);
-                if (ReadExactly(stream, 2)[1] != 0)
-                    throw new IOException("代理服务器用户名或密码错误");
-            }
-
-            byte[] address = IPAddress.Parse(ip).GetAddressBytes();
-            var request = new MemoryStream();
-            request.Write(new byte[] { 5, 1, 0, (byte)(address.Length == 4 ? 1 : 4) }, 0, 4);
-            request.Write(address, 0, address.Length);
-            request.WriteByte((byte)(port >> 8));
-            request.WriteByte((byte)port);
-            stream.Write(request.ToArray(), 0, (int)request.Length);
-
-            byte[] head = ReadExactly(stream, 4);
-            if (head[1] != 0)
-                throw new IOException("代理服务器连线失败：" + head[1]);
-            int rest = head[3] == 1 ? 4 : head[3] == 4 ? 16 : ReadExactly(stream, 1)[0];
-            ReadExactly(stream, rest + 2);
-        }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            for (int read = 0; read < count; )
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                    throw new IOException("代理服务器断开了连线");
-                read += n;
-            }
-            return buffer;
         }
 
         internal IAsyncResult BeginReceive(byte[] buffer, int offset, int size, SocketFlags flags, AsyncCallback callback, object state)

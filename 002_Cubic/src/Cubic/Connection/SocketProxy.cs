@@ -3,12 +3,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 
-namespace Cubic
+namespace Cubic.Connection
 {
     /// <summary>
     /// SOCKS5 (RFC 1928/1929) handshake on a socket already connected to the proxy: offers
     /// user/password authentication when a user is given, then asks the proxy to connect to host:port.
-    /// Throws IOException when the proxy refuses.
+    /// Throws IOException when the proxy refuses. SSLClient goes through it, and so does the proxy
+    /// test of the communication settings (026).
     /// </summary>
     public static class SocketProxy
     {
