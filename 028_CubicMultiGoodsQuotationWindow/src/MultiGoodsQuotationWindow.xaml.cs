@@ -18,7 +18,7 @@ using System.ComponentModel;
 
 namespace Cubic.MultiGoodsQuotationWindow
 {
-    public class MultiGoodsQuotationWindow : WindowBase
+    public partial class MultiGoodsQuotationWindow : WindowBase
     {
         public Config.MultiGoodsQuotationWindow MyConfig = null;
 
@@ -239,6 +239,11 @@ new FrameworkPropertyMetadata(
         /// Each read builds a new command instance. The sender is the MultiGoodsQuotation tile that
         /// was clicked.
         /// </summary>
+        private void Tile_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            MyCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DefaultMyCommand
         {
             get

@@ -170,6 +170,8 @@ namespace Cubic.StrategyTradeWindow
         public DefaultWindow()
         {
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("DefaultWindow.xaml", UriKind.Relative));
+            // A double-click on a formula in the shelf adds its indicator to the chart.
+            GetElementByName<TechIndicatorGroupShelf>("TechShelf").MouseDoubleClick += (s, e) => SelectTechIndicatorCommand.Execute(new object[] { s, e });
             // Paired with the Release in OnDispose. Each open window holds one reference to the
             // shared strategy center.
             StrategyTrade.StrategyTradeCenter.AddRef();

@@ -175,6 +175,8 @@ namespace Cubic.TechnicalAnalysisWindow
         public DefaultWindow()
         {
             System.Windows.Application.LoadComponent(this, XamlHelper.GetRelativeUri("DefaultWindow.xaml", UriKind.Relative));
+            // A double-click on a formula in the shelf adds its indicator to the chart.
+            GetElementByName<TechIndicatorGroupShelf>("TechShelf").MouseDoubleClick += (s, e) => SelectTechIndicatorCommand.Execute(new object[] { s, e });
 
             this.AllGroups = new System.Collections.ObjectModel.ObservableCollection<TechIndicator>();
             this.UserGroups = new System.Collections.ObjectModel.ObservableCollection<TechIndicator>();

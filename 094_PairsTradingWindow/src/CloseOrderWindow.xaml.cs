@@ -17,7 +17,7 @@ namespace PairsTradingWindow
     /// <summary>
     /// CloseOrderWindow.xaml 的交互逻辑
     /// </summary>
-    public class CloseOrderWindow : WindowBase
+    public partial class CloseOrderWindow : WindowBase
     {
         #region 属性
 
@@ -104,6 +104,16 @@ namespace PairsTradingWindow
         #endregion
 
         #region 激活配对价格策略设置命令
+        private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            AllPriceStrategyCommand.Execute(new object[] { sender, e });
+        }
+
+        private void PriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
         public ICommand AllPriceStrategyCommand
         {
             get

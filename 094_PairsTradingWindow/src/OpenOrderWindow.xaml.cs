@@ -20,7 +20,7 @@ namespace PairsTradingWindow
     /// This window sets up opening a paired position. The user picks the account pair, the per-leg
     /// account type and the price strategies, then confirms through OpenOrderConfirmWindow.
     /// </summary>
-    public class OpenOrderWindow : WindowBase
+    public partial class OpenOrderWindow : WindowBase
     {
         public static readonly DependencyProperty SelectedAccountPairProperty =
             DependencyProperty.Register(
@@ -130,6 +130,16 @@ namespace PairsTradingWindow
         /// Each read builds a new command. This one edits the buy and sell strategies for the whole
         /// pair.
         /// </summary>
+        private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            AllPriceStrategyCommand.Execute(new object[] { sender, e });
+        }
+
+        private void PriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
         public ICommand AllPriceStrategyCommand
         {
             get

@@ -16,7 +16,7 @@ namespace PairsTradingWindow
     /// Lets the trader route each leg to the S or C account and set price strategies before
     /// confirmation.
     /// </summary>
-    public class TransferOrderWindow : WindowBase
+    public partial class TransferOrderWindow : WindowBase
     {
         public static readonly DependencyProperty CheckedCommandProperty = DependencyProperty.Register("CheckedCommand", typeof(ICommand), typeof(TransferOrderWindow), new FrameworkPropertyMetadata(ControlBase.DefaultControlCommandChangedCallback));
         public ICommand CheckedCommand
@@ -159,6 +159,16 @@ namespace PairsTradingWindow
         /// Each get returns a new command instance; the popup edits the buy and sell strategies of
         /// the whole selected pair.
         /// </summary>
+        private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            AllPriceStrategyCommand.Execute(new object[] { sender, e });
+        }
+
+        private void PriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
         public ICommand AllPriceStrategyCommand
         {
             get

@@ -14,7 +14,7 @@ using System.Windows.Media;
 
 namespace Cubic.Business
 {
-    public class FuturesListWindow : WindowBase
+    public partial class FuturesListWindow : WindowBase
     {
         public static readonly DependencyProperty FuturesListProperty = DependencyProperty.Register("FuturesList", typeof(ObservableCollection<SymbolBase>), typeof(FuturesListWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new System.Windows.PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
 
@@ -298,6 +298,16 @@ namespace Cubic.Business
 
         System.Windows.Controls.DataGrid dg;
 
+        private void datagrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            ListDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
+        private void InputBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            KeyDownCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DefaultKeyDownCommand
         {
             get
@@ -380,7 +390,7 @@ namespace Cubic.Business
 
 namespace Cubic.Business
 {
-    public class IndexListWindow : WindowBase
+    public partial class IndexListWindow : WindowBase
     {
         public static readonly DependencyProperty IndexListProperty = DependencyProperty.Register("IndexList", typeof(ObservableCollection<SymbolBase>), typeof(IndexListWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new System.Windows.PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
 
@@ -403,6 +413,11 @@ namespace Cubic.Business
             System.Windows.Application.LoadComponent(this, XamlHelper.GetRelativeUri("IndexListWindow.xaml", UriKind.Relative));
             ListDoubleClickCommand = DefaultListDoubleClickCommand;
             IndexList = new ObservableCollection<SymbolBase>();
+        }
+
+        private void datagrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            ListDoubleClickCommand.Execute(new object[] { sender, e });
         }
 
         protected override void OnFirstActived()

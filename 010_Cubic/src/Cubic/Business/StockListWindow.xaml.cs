@@ -18,7 +18,7 @@ namespace Cubic.Business
     /// <summary>
     /// 证券选择器证券选择窗口
     /// </summary>
-    public class StockListWindow : WindowBase
+    public partial class StockListWindow : WindowBase
     {
         #region dependency properties initialization
         /// <summary>
@@ -126,6 +126,16 @@ namespace Cubic.Business
         }
 
         DataGrid dg;
+
+        private void datagrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            ListDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
+        private void InputBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            KeyDownCommand.Execute(new object[] { sender, e });
+        }
         /// <summary>
         /// The header text must match the tree items exactly, and any other header empties the
         /// list. Each category picks symbol types, and some also restrict trade types.

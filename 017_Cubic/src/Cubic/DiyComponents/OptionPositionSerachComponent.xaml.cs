@@ -366,6 +366,11 @@ namespace Cubic.DiyComponents
 
         #region 双击下单
 
+        private void PositionGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
 
         public ICommand DataGridDoubleClickCommand
         {

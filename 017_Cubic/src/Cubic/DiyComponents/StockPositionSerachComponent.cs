@@ -29,7 +29,7 @@ namespace Cubic.DiyComponents
     /// or symbol changes, the checkbox is toggled, or the tool reports a position change.
     /// GetExcelSheet exports the current rows.
     /// </summary>
-    public class StockPositionSerachComponent : WindowBase,IExportExcelSheet
+    public partial class StockPositionSerachComponent : WindowBase,IExportExcelSheet
     {
         /// <summary>
         /// Account whose positions are listed. The metadata makes the binding two-way and
@@ -434,6 +434,11 @@ namespace Cubic.DiyComponents
         #endregion
 
         #region 双击行情列表执行该命令
+
+        private void PositionGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
 
         /// <summary>
         /// Walks up from the clicked element to its DataGridRow. Double-clicks with no row

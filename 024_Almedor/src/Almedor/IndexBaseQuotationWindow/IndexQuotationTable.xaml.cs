@@ -21,7 +21,7 @@ namespace Cubic.IndexBaseQuotationWindow
     /// <summary>
     /// IndexQuotationTable.xaml 的交互逻辑
     /// </summary>
-    public class IndexQuotationTable : WindowBase
+    public partial class IndexQuotationTable : WindowBase
     {
         public static readonly DependencyProperty SelectSymbolsProperty = DependencyProperty.Register(
          "SelectSymbols", typeof(ObservableCollection<IndexInfo>), typeof(IndexQuotationTable), new FrameworkPropertyMetadata((ObservableCollection<IndexInfo>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
@@ -295,6 +295,16 @@ namespace Cubic.IndexBaseQuotationWindow
         {
             get { return (ICommand)GetValue(DataGridDoubleClickCommandProperty); }
             set { SetValue(DataGridDoubleClickCommandProperty, value); }
+        }
+
+        private void datagrid1_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
+        private void datagrid1_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            DataGridRightClickCommand.Execute(new object[] { sender, e });
         }
 
         public ICommand DefaultDataGridDoubleClickCommand

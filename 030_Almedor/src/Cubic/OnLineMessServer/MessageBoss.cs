@@ -499,7 +499,7 @@ namespace Cubic.OnLineMessServer
         #endregion
     }
 
-    public class MessageAllView : Cubic.Wizard.WindowBase
+    public partial class MessageAllView : Cubic.Wizard.WindowBase
     {
         #region 构造与析构
         public MessageAllView()
@@ -567,6 +567,11 @@ namespace Cubic.OnLineMessServer
                 SetValue(DataGridDoubleClickCommandProperty, value);
             }
         }
+        private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DefaultDataGridDoubleClickCommand
         {
             get

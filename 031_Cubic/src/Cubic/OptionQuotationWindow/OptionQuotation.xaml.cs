@@ -693,6 +693,24 @@ namespace Cubic.OptionQuotationWindow
 
             var dataGrid = GetElementByName<DataGrid>("Dg");
             dataGrid.PreviewKeyDown += dataGrid_PreviewKeyDown;
+            dataGrid.MouseDoubleClick += dataGrid_MouseDoubleClick;
+        }
+
+        /// <summary>
+        /// A double-click on the call columns (left of the strike) runs CallSymbolDoubleClickCommand,
+        /// on the put columns (right of it) PutSymbolDoubleClickCommand.
+        /// </summary>
+        void dataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DependencyObject source = e.OriginalSource as DependencyObject;
+            while (source != null && !(source is DataGridCell))
+                source = ViewHelper.GetParentObject(source);
+            if (source == null)
+                return;
+            int column = ((DataGridCell)source).Column.DisplayIndex;
+            ICommand command = column < 5 ? CallSymbolDoubleClickCommand : column > 5 ? PutSymbolDoubleClickCommand : null;
+            if (command != null)
+                command.Execute(new object[] { sender, e });
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ using Cubic.Config;
 
 namespace Cubic.OptionQuotationWindow
 {
-    public class RiskMetricsWindow : WindowBase
+    public partial class RiskMetricsWindow : WindowBase
     {
         #region 依赖属性
 
@@ -356,6 +356,23 @@ namespace Cubic.OptionQuotationWindow
         {
             get { return (ICommand)GetValue(CallSymbolDoubleClickCommandProperty); }
             set { SetValue(CallSymbolDoubleClickCommandProperty, value); }
+        }
+
+        /// <summary>
+        /// A double-click on the call columns (left of the strike) runs CallSymbolDoubleClickCommand,
+        /// on the put columns (right of it) PutSymbolDoubleClickCommand.
+        /// </summary>
+        private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DependencyObject source = e.OriginalSource as DependencyObject;
+            while (source != null && !(source is System.Windows.Controls.DataGridCell))
+                source = ViewHelper.GetParentObject(source);
+            if (source == null)
+                return;
+            int column = ((System.Windows.Controls.DataGridCell)source).Column.DisplayIndex;
+            ICommand command = column < 9 ? CallSymbolDoubleClickCommand : column > 9 ? PutSymbolDoubleClickCommand : null;
+            if (command != null)
+                command.Execute(new object[] { sender, e });
         }
 
         public ICommand DefaultCallSymbolDoubleClickCommand

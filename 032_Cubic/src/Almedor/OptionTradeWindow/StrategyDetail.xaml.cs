@@ -347,6 +347,11 @@ namespace Cubic.OptionTradeWindow
             return flag;
         }
 
+        private void datagrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DataGridDoubleClickCommand
         {
             get

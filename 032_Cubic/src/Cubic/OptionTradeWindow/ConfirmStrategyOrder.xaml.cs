@@ -18,7 +18,7 @@ namespace Cubic.OptionTradeWindow
     /// each leg's pricing method, fill condition and margin flag back onto the pending orders in
     /// Input.
     /// </summary>
-    public class ConfirmStrategyOrder : WindowBase
+    public partial class ConfirmStrategyOrder : WindowBase
     {
         #region
         public static readonly DependencyProperty F_MatchConditionListProperty =
@@ -257,6 +257,16 @@ namespace Cubic.OptionTradeWindow
         /// Opens the pricing-method picker for a whole group; the group's DetailInfo travels
         /// through the picker's Stock property and is read back when the picker unloads.
         /// </summary>
+        private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void PriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
         public ICommand AllPriceStrategyCommand
         {
             get

@@ -29,7 +29,7 @@ namespace Cubic.TradeComponents
     /// <summary>
     /// UCFastOrder.xaml 的交互逻辑
     /// </summary>
-    public class UCFastOrder : WindowBase
+    public partial class UCFastOrder : WindowBase
     {
         #region 属性
 
@@ -2875,6 +2875,38 @@ namespace Cubic.TradeComponents
                     }
                 }, null, false, cmdName);
             }
+        }
+        #endregion
+
+        #region 盘口的鼠标事件
+        private void Buy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            BuyOrder.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void Sell_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            SellOrder.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void BuyTouch_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            BuyTouchOrder.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void SellTouch_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            SellTouchOrder.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void Price_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            OpenNormalQuotationCommand.Execute(new object[] { sender, e });
+        }
+
+        private void Ladder_MouseWheel(object sender, MouseWheelEventArgs e)
+        {
+            MouseWheelPrice.Execute(new object[] { sender, e });
         }
         #endregion
 

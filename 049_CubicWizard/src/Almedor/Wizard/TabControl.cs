@@ -709,6 +709,20 @@ namespace Cubic.Wizard
 
 
         /// <summary>
+        /// The tab header Label (Tag: its TabItem) that holds element, or null.
+        /// </summary>
+        private static Label HeaderLabel(object element)
+        {
+            for (DependencyObject d = element as DependencyObject; d != null; d = ViewHelper.GetParentObject(d))
+            {
+                Label label = d as Label;
+                if (label != null && label.Tag is TabItem)
+                    return label;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// 部件的生成
         /// </summary>
         public override void OnApplyTemplate()
@@ -721,6 +735,19 @@ namespace Cubic.Wizard
             TabControl_TabItemHeaderContextMenuChanged();
 
             this.WinTabControl.SelectionChanged+=new SelectionChangedEventHandler(DXTabControl_SelectionChanged);
+            // A header pressed is dragged (DragCommand), a header dropped on reorders (DropCommand).
+            this.WinTabControl.AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler((s, e) =>
+            {
+                Label header = HeaderLabel(e.OriginalSource);
+                if (header != null)
+                    DragCommand.Execute(new object[] { header, e });
+            }));
+            this.WinTabControl.AddHandler(DropEvent, new DragEventHandler((s, e) =>
+            {
+                Label header = HeaderLabel(e.OriginalSource);
+                if (header != null)
+                    DropCommand.Execute(new object[] { header, e });
+            }));
 
             // A control with no tabs always starts with one default container tab, so the designer
             // has somewhere to drop components.
