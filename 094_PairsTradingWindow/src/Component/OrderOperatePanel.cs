@@ -15,7 +15,7 @@ using System.Windows.Controls;
 
 namespace PairsTradingWindow.Component
 {
-    public class OrderOperatePanel : WindowBase
+    public partial class OrderOperatePanel : WindowBase
     {
         public List<OperateDirection> AllDirection
         {
@@ -472,6 +472,11 @@ namespace PairsTradingWindow.Component
                     ProcessDetailItems.Remove(cc);
                 });
             }
+        }
+
+        private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
         }
 
         public ICommand DataGridDoubleClickCommand
