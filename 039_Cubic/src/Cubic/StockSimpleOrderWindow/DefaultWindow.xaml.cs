@@ -35,6 +35,8 @@ namespace Cubic.StockSimpleOrderWindow
         protected override void OnInitializeData()
         {
             ParametersChanged += new PropertyChangedHandler(DefaultWindow_ParametersChanged);
+            // WindowCreator sets Parameters before this runs: apply what is already there.
+            DefaultWindow_ParametersChanged();
             base.OnInitializeData();
         }
 
