@@ -820,13 +820,12 @@ namespace Cubic.StockUCPickedOrderWindow
                 return new ControlCommand<object>((cc, args) =>
                 {
                     var info = args as UCPickedOrderInfo;
-                    if (info != null)
+                    if (info == null)
+                        return;
+                    if (info.Status)
                     {
-                        if (info.Status)
-                        {
-                            MessageBox.Show("正在执行，不能删除!", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                            return;
-                        }
+                        MessageBox.Show("正在执行，不能删除!", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        return;
                     }
                     this.OrderManager.Manager.RemoveGroupByCode(info.OrderKey);
                     this.UCPickedOrderInfos.Remove(info);
