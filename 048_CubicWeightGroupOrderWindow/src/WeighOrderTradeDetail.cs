@@ -363,7 +363,9 @@ namespace Cubic.WeightGroupOrderWindow
             // Deleting everything first and then inserting again makes the saved set match
             // grouplist exactly. An empty grouplist wipes all of this user's baskets. Any
             // exception partway through, such as a group with no selected strategy, can leave the
-            // rows only partly rewritten.
+            // rows only partly rewritten. A group with no account yet (新建组合) has no row to
+            // write and is left out before anything is deleted.
+            grouplist = grouplist.Where(g => g.MyAccount != null).ToList();
             using (GlobalContext.UserContext.UserDB.GetConnection())
             {
                 //把原来的东西全部删除了
