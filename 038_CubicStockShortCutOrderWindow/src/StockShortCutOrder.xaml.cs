@@ -24,7 +24,7 @@ namespace Cubic.StockShortCutOrderWindow
     /// <summary>
     ///StockShortCutOrder.xaml 的交互逻辑
     /// </summary>
-    public class StockShortCutOrder : Cubic.Wizard.WindowBase
+    public partial class StockShortCutOrder : Cubic.Wizard.WindowBase
     {
         /// <summary>
         /// Together with ShortCutKey2 this forms the stored key pair. ShortCutKey2 sets the sort
@@ -1122,6 +1122,11 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
         /// Walks up from the clicked element to a DataGridRow, so a double click on a header or
         /// empty space does nothing.
         /// </summary>
+        private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DataGridDoubleClickCommand
         {
             get

@@ -23,7 +23,7 @@ namespace Cubic.StockUCPickedOrderWindow
     /// <summary>
     /// StockUCPickedOrder.xaml 的交互逻辑
     /// </summary>
-    public class StockUCPickedOrder : WindowBase
+    public partial class StockUCPickedOrder : WindowBase
     {
         #region DP & Propertys
         public static readonly DependencyProperty IsCreditModeProperty =
@@ -673,6 +673,11 @@ namespace Cubic.StockUCPickedOrderWindow
         /// Double-clicks outside a row, such as on the header or empty space, are ignored by
         /// walking up the visual tree looking for a DataGridRow.
         /// </summary>
+        private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DataGridDoubleClickCommand
         {
             get
