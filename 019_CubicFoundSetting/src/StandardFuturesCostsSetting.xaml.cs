@@ -172,9 +172,8 @@ namespace Cubic.FoundSetting {
         ///     初始化 <see cref="StandardFuturesCostsSetting" /> 类的新实例。
         /// </summary>
         public StandardFuturesCostsSetting() {
-            // The XAML is loaded by relative URI before InitializeComponent so the named controls
-            // exist for the later steps.
-            Application.LoadComponent(this, XamlHelper.GetRelativeUri("StandardFuturesCostsSetting.xaml", UriKind.Relative));
+            // The view is loaded once, by InitializeComponent, so the named controls exist for the
+            // later steps.
             InitializeComponent();
             // Handlers are attached before InitData so the mode set there already updates the
             // buttons.
