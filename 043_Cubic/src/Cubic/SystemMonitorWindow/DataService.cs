@@ -120,45 +120,26 @@ namespace Cubic.SystemMonitorWindow
 
         public void TryAddServerInfos(IEnumerable<ServerInfo> serverInfos, Action<IEnumerable<ServerInfo>, FaultException> callback)
         {
-            SMCommonREQ req = new SMCommonREQ();
-
-            req.SMReqAction = (StringField)"AddServerInfos";
-
+            // The server defines no batch action (092 RequestAction), so each server is sent as its
+            // own AddServerInfo; the callback runs once, after the last answer, with the first fault.
             var list = new List<ServerInfo>(serverInfos);
-            req.SMReqParameterStr = (LongBinaryField)SerializationHelper.DataContractSerializeToBytes(list);
-
-            var responseCallback = new Action<ResponseItem>(response =>
+            int pending = list.Count;
+            FaultException fault = null;
+            if (pending == 0)
             {
-                SMCommonANS ans = null;
-
-                if (response != null && response.IsSuccess)
+                invoke(() => callback.Invoke(list, null));
+                return;
+            }
+            foreach (var serverInfo in list)
+            {
+                TryAddServerInfo(serverInfo, (saved, ex) =>
                 {
-                    ans = response.Package.Message as SMCommonANS;
-
-                    if (ans != null && ans.ErrorMessage == null)
-                    {
-                        // As for a single server, the server returns the new IDs, in the order sent.
-                        var resp = SerializationHelper.DataContractDeserialize(ans.SMResponseStr,
-                            typeof(Tuple<List<int>, FaultException>)) as Tuple<List<int>, FaultException>;
-
-                        if (resp.Item1 != null)
-                            for (int i = 0; i < resp.Item1.Count && i < list.Count; i++)
-                                list[i].ServerID = resp.Item1[i];
-
-                        invoke(() =>
-                        {
-                            callback.Invoke(list, resp.Item2);
-                        });
-                    }
-                }
-                else
-                {
-                    invoke(() => callback.Invoke(null, new FaultException(response.ErrorMessage)));
-                }
-
-            });
-
-            sendRequest(req, responseCallback);
+                    if (fault == null)
+                        fault = ex;
+                    if (System.Threading.Interlocked.Decrement(ref pending) == 0)
+                        callback.Invoke(list, fault);
+                });
+            }
         }
 
         public void TryRemoveServerInfo(int serverId, Action<FaultException> callback)
