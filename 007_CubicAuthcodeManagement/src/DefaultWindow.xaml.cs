@@ -781,8 +781,7 @@ namespace Cubic.AuthcodeManagement {
             var wnd = new BatchModify();
             bool? result = wnd.ShowDialog(this); // 弹出批量设定允许账户数窗口
 
-            // Any result other than false, including null, is treated as confirmation.
-            if (result != false) { // 判断是否点击确定
+            if (result == true) { // 判断是否点击确定
                 try {
                     //批量修改允许账户数
                     var req = new SetLoginClientInfoREQ();
@@ -823,7 +822,7 @@ namespace Cubic.AuthcodeManagement {
             var wnd = new PasswordModify();
             bool? result = wnd.ShowDialog(this); // 弹出登陆窗口
 
-            if (result != false) { // 判断是否点击确定
+            if (result == true) { // 判断是否点击确定
                 try {
                     //批量修改登陆密码
                     var req = new SetLoginClientInfoREQ();
