@@ -9,7 +9,7 @@ namespace Cubic.CommonComponents
     /// <summary>
     /// Captcha: shows a random code (IndentifyingCode) that the user types back. DisplayMode "1"
     /// draws digits only, any other mode digits and letters. A click or a rising Refresh draws a
-    /// new code.
+    /// new code; the first one is drawn when the control is loaded.
     /// </summary>
     public class CheckCode : TextBlock
     {
@@ -33,6 +33,14 @@ namespace Cubic.CommonComponents
             Background = Brushes.WhiteSmoke;
             Cursor = Cursors.Hand;
             MouseLeftButtonUp += (s, e) => RefreshCode();
+            // The first code is drawn once the view's bindings are in place, so the bound source
+            // gets it rather than replacing it.
+            Loaded += CheckCode_Loaded;
+        }
+
+        private void CheckCode_Loaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= CheckCode_Loaded;
             RefreshCode();
         }
 
