@@ -281,6 +281,8 @@ namespace Cubic.AccountManage
             // The current name is kept so that OnCancel can restore it.
             oldAcctName = this.EditItem.AcctName;
             AcctName = this.EditItem.AcctName;
+            // The attribute editor starts on the row's own attribute, which EditAccount sends back.
+            AcctAttribute = this.EditItem.AcctAttribute;
             // For 'C' accounts the combo box is preset to the account's current linked fund
             // account. Other kinds keep whatever selection was already there.
             if (this.EditItem.AcctAttribute == 'C')
