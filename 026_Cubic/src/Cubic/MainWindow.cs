@@ -12,7 +12,8 @@ namespace Cubic
     /// <summary>
     /// The main window: the server's menu (UserContext.MenuInfos, by product) and the system menu
     /// (theme, connections, trade feed, lock screen) over the MDI area that plug-in windows open
-    /// in, the unverified-account button below; the logon notices show once it is loaded. A menu
+    /// in, the unverified-account button below; the logon notices, risk reminders and statement
+    /// confirmations show once it is loaded. A menu
     /// entry opens its window by key through WindowCreator.
     /// </summary>
     public class MainWindow : Window
@@ -56,6 +57,18 @@ namespace Cubic
             Content = panel;
             WindowManager.MainWindow = this;
             Loaded += (s, e) => NoticeInfoManager.ShowLogonNoticeInfo();
+            Loaded += (s, e) => StartRiskPrompts();
+        }
+
+        /// <summary>
+        /// Risk reminders now and on every account status change, and the prior-day statement
+        /// confirmation of the option accounts; both show over this window.
+        /// </summary>
+        private static void StartRiskPrompts()
+        {
+            new Cubic.CommonComponents.RiskPrompt.RiskPromptBoss();
+            Cubic.CommonComponents.RiskPrompt.RiskPromptBoss.ShowRiskPrompt();
+            Cubic.CommonComponents.CheckSettleInfoBoss.CheckSettleInfo();
         }
 
         private static void AddItem(MenuItem parent, string header, Action open)

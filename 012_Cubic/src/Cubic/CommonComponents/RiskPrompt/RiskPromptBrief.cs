@@ -17,6 +17,12 @@ namespace Cubic.CommonComponents.RiskPrompt
     {
         public RiskPromptBrief()
         {
+            // Opened from the menu before any reminder ran: gather the messages now.
+            if (RiskPromptBoss.Messages == null)
+            {
+                RiskPromptBoss.GetRiskPromptInfos();
+                RiskPromptBoss.Messages = RiskPromptBoss.GetTotalRiskMessage();
+            }
             Application.LoadComponent(this, XamlHelper.GetRelativeUri(@"RiskPrompt\RiskPromptBrief.xaml", UriKind.Relative));
         }
 
