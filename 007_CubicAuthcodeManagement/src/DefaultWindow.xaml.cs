@@ -798,7 +798,7 @@ namespace Cubic.AuthcodeManagement {
                         });
                     }
                     var ans = RequestCenter.ReqCenter.Request(req) as SetLoginClientInfoANS;
-                    if (ans == null || ans.HasFailed()) {
+                    if (ans == null || ans.ResponseFailed()) {
                         // When there is no answer or no error message, an empty text is shown.
                         var errMsg = (ans == null || ans.ErrorMessage == null) ? "" : ans.ErrorMessage.ErrMsg.ToString();
                         MessageBox.Show(string.Format("批量设置允许账户个数失败，{0}。", errMsg), "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -837,7 +837,7 @@ namespace Cubic.AuthcodeManagement {
                         });
                     }
                     var ans = RequestCenter.ReqCenter.Request(req) as SetLoginClientInfoANS;
-                    if (ans == null || ans.HasFailed()) {
+                    if (ans == null || ans.ResponseFailed()) {
                         var errMsg = (ans == null || ans.ErrorMessage == null) ? "" : ans.ErrorMessage.ErrMsg.ToString();
                         MessageBox.Show(string.Format("批量修改用户密码失败，{0}。", errMsg), "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
                         LogHelper.LogErrMsg("批量修改用户密码失败，请稍候再试。错误信息：{0}", errMsg);
@@ -927,7 +927,7 @@ namespace Cubic.AuthcodeManagement {
 
                 var ans = RequestCenter.ReqCenter.Request(req) as SetLoginClientInfoANS;
 
-                if (ans == null || ans.HasFailed()) {
+                if (ans == null || ans.ResponseFailed()) {
                     var errMsg = (ans == null || ans.ErrorMessage == null) ? "" : ans.ErrorMessage.ErrMsg.ToString();
                     MessageBox.Show(string.Format("设置授权码信息失败，{0}。", errMsg), "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
                     LogHelper.LogErrMsg("设置授权码信息失败，请稍候再试。错误信息：{0}", errMsg);
@@ -1047,7 +1047,7 @@ namespace Cubic.AuthcodeManagement {
                 req.SetLoginClientAccountInfoGroup = reqPara;
                 var ans = RequestCenter.ReqCenter.Request(req) as SETLoginClientAccountANS;
 
-                if (ans == null || ans.HasFailed()) {
+                if (ans == null || ans.ResponseFailed()) {
                     var errMsg = (ans == null || ans.ErrorMessage == null) ? "" : ans.ErrorMessage.ErrMsg.ToString();
                     MessageBox.Show(string.Format("修改账户信息失败，{0}。", errMsg), "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
                     LogHelper.LogErrMsg("修改账户信息失败，请稍候再试。错误信息：{0}", errMsg);
@@ -1271,7 +1271,7 @@ namespace Cubic.AuthcodeManagement {
                 });
                 var ans = RequestCenter.ReqCenter.Request(req) as SETLoginClientAccountANS;
 
-                if (ans == null || ans.HasFailed()) {
+                if (ans == null || ans.ResponseFailed()) {
                     var errMsg = (ans == null || ans.ErrorMessage == null) ? "" : ans.ErrorMessage.ErrMsg.ToString();
                     MessageBox.Show(string.Format("删除资金账户信息失败，{0}。", errMsg), "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
                     LogHelper.LogErrMsg("删除资金账户信息失败，请稍候再试。错误信息：{0}", errMsg);
