@@ -15,10 +15,12 @@ using QuadeRia.Common;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using QuadeRia.Controls;
+using TabControl = System.Windows.Controls.TabControl;
+using TabItem = System.Windows.Controls.TabItem;
 
 namespace Cubic.DefaultWindow2
 {
-    public class DefaultWindow : WindowBase
+    public partial class DefaultWindow : WindowBase
     {
         /// <summary>
         /// 指数列表
@@ -1111,7 +1113,7 @@ namespace Cubic.DefaultWindow2
                                        .Select(x => x.Symbol).FirstOrDefault(x => x.ServerCode == CSymbolID);
                     if (qstock != null)
                     {
-                        CreditOrderWindow.Show(qstock.ServerCode, cc, true, BSArea.Buy, this);
+                        CreditOrderWindow.Show(qstock.ServerCode, cc, true, BSArea.BuyArea, this);
                     }
                 });
             }
@@ -1130,7 +1132,7 @@ namespace Cubic.DefaultWindow2
 
                     if (qstock != null)
                     {
-                        CreditOrderWindow.Show(qstock.ServerCode, cc, true, BSArea.Sell, this);
+                        CreditOrderWindow.Show(qstock.ServerCode, cc, true, BSArea.SellArea, this);
                     }
                 });
             }
@@ -1147,7 +1149,7 @@ namespace Cubic.DefaultWindow2
                                        .Select(x => x.Symbol).FirstOrDefault(x => x.ServerCode == CSymbolID);
                     if (qstock != null)
                     {
-                        CreditOrderWindow.Show(qstock.ServerCode, cc, true, BSArea.Knock, this);
+                        CreditOrderWindow.Show(qstock.ServerCode, cc, true, BSArea.KnockArea, this);
                     }
                 });
             }
