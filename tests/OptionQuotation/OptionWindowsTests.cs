@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Cubic.OptionQuotationWindow;
+using Cubic.Quotation;
+using StockCalc;
+using Xunit;
+
+namespace Cubic.Tests.OptionQuotation
+{
+    public class OptionWindowsTests
+    {
+        private static CNOSymbol Option(char cp, double strike, DateTime end)
+        {
+            var symbol = (CNOSymbol)FormatterServices.GetUninitializedObject(typeof(CNOSymbol));
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            typeof(CNOSymbol).GetProperty("OptionCPFlag", all).GetSetMethod(true).Invoke(symbol, new object[] { cp });
+            typeof(CNOSymbol).GetProperty("ExecPrice", all).GetSetMethod(true).Invoke(symbol, new object[] { strike });
+            typeof(SymbolBase).GetProperty("EndDate", all).GetSetMethod(true).Invoke(symbol, new object[] { (DateTime?)end });
+            return symbol;
+        }
+
+        [Fact]
+        public void TheVIXWindowKeepsThePairedRowsOfTheTwoExpiriesAroundThirtyDays()
+        {
+            var today = new DateTime(2024, 3, 1, 10, 0, 0);
+            var options = new[]
+            {
+                Option('C', 2.5, today.AddDays(-1)), Option('P', 2.5, today.AddDays(-1)),
+                Option('C', 2.5, today.AddDays(10)), Option('P', 2.5, today.AddDays(10)),
+                Option('C', 2.5, today.AddDays(20)), Option('P', 2.5, today.AddDays(20)),
+                Option('C', 2.6, today.AddDays(20)),
+                Option('P', 2.6, today.AddDays(45)), Option('C', 2.6, today.AddDays(45)),
+                Option('C', 2.5, today.AddDays(45)), Option('P', 2.5, today.AddDays(45)),
+                Option('C', 2.5, today.AddDays(80)), Option('P', 2.5, today.AddDays(80)),
+            };
+
+            var rows = VIXMonthLists.Build(options, today);
+
+            // Near month: day 20 (the last within 30 days), only its complete strike; next month: day 45.
+            Assert.Equal(new[] { 20d, 45, 45 }, rows.Select(x => (x.EndDate.Value - today.Date).TotalDays));
+            Assert.Equal(new[] { 2.5, 2.5, 2.6 }, rows.Select(x => x.ExecPrice));
+            Assert.All(rows, x => Assert.True(x.CallSymbol.OptionCPFlag == 'C' && x.PutSymbol.OptionCPFlag == 'P'));
+            // Without an expiry past 30 days there is nothing to interpolate.
+            Assert.Empty(VIXMonthLists.Build(options.Where(x => x.EndDate < today.AddDays(30)), today));
+        }
+
+        [Fact]
+        public void ThePricingWindowHandsItsInputsToCalculateInOrder()
+        {
+            var input = new OptionPricingInput
+            {
+                Underlying = 100, Strike = 100, Volatility = 0.2, RiskFreeRate = 0.05,
+                StartDate = new DateTime(2024, 1, 2), Maturity = new DateTime(2025, 1, 1), MarketPrice = 10.45
+            };
+            var call = input.Calculate();
+            input.OptionType = OptionType.Put;
+            var put = input.Calculate();
+
+            // Black-Scholes, one year at the money: call 10.45, put 5.57; the market price 10.45 gives back 20%.
+            Assert.Equal(10.45, call.Price, 2);
+            Assert.Equal(5.57, put.Price, 2);
+            Assert.Equal(0.2, call.ImpliedVolatility.Value, 3);
+            Assert.True(call.Delta > 0 && put.Delta < 0);
+            Assert.Same(put, input.Result);
+        }
+    }
+}
