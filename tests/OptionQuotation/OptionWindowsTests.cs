@@ -13,7 +13,9 @@ namespace Cubic.Tests.OptionQuotation
     {
         private static CNOSymbol Option(char cp, double strike, DateTime end)
         {
-            var symbol = (CNOSymbol)FormatterServices.GetUninitializedObject(typeof(CNOSymbol));
+            var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
+            var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), BindingFlags.Instance | BindingFlags.NonPublic, null,
+                new object[] { market, "X1000" + cp + strike, "" }, null);
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             typeof(CNOSymbol).GetProperty("OptionCPFlag", all).GetSetMethod(true).Invoke(symbol, new object[] { cp });
             typeof(CNOSymbol).GetProperty("ExecPrice", all).GetSetMethod(true).Invoke(symbol, new object[] { strike });
@@ -39,9 +41,9 @@ namespace Cubic.Tests.OptionQuotation
             var rows = VIXMonthLists.Build(options, today);
 
             // Near month: day 20 (the last within 30 days), only its complete strike; next month: day 45.
-            Assert.Equal(new[] { 20d, 45, 45 }, rows.Select(x => (x.EndDate.Value - today.Date).TotalDays));
-            Assert.Equal(new[] { 2.5, 2.5, 2.6 }, rows.Select(x => x.ExecPrice));
-            Assert.All(rows, x => Assert.True(x.CallSymbol.OptionCPFlag == 'C' && x.PutSymbol.OptionCPFlag == 'P'));
+            Assert.Equal(new[] { 20d, 45, 45 }, rows.Select(x => (x.Item1.EndDate.Value.Date - today.Date).TotalDays));
+            Assert.Equal(new[] { 2.5, 2.5, 2.6 }, rows.Select(x => x.Item1.ExecPrice));
+            Assert.All(rows, x => Assert.True(x.Item1.OptionCPFlag == 'C' && x.Item2.OptionCPFlag == 'P' && x.Item1.ExecPrice == x.Item2.ExecPrice));
             // Without an expiry past 30 days there is nothing to interpolate.
             Assert.Empty(VIXMonthLists.Build(options.Where(x => x.EndDate < today.AddDays(30)), today));
         }

@@ -92,7 +92,13 @@ namespace Cubic.OptionQuotationWindow
                 return;
             }
             var now = DateTime.Now;
-            var rows = VIXMonthLists.Build(_options, now);
+            var rows = VIXMonthLists.Build(_options, now).Select(x =>
+            {
+                var row = new OptionQuotationData(x.Item1.ExecPrice, x.Item1.EndDate);
+                row.SetCNOSymbol(x.Item1);
+                row.SetCNOSymbol(x.Item2);
+                return row;
+            }).ToList();
             if (rows.Count > 0)
             {
                 var vix = VIXComputation.ComputeVIX(rows, now);

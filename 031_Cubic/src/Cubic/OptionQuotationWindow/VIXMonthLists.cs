@@ -6,38 +6,40 @@ using Cubic.Quotation;
 namespace Cubic.OptionQuotationWindow
 {
     /// <summary>
-    /// 实时 VIX 窗口的月份列表：把一个标的的期权按（到期日，行权价）配成认购/认沽一行（与
-    /// OptionQuotation 的 T 型报价相同），只留两边都在的行，并取跨 VIXParameter.CalculateDays 的两个
-    /// 到期月：不超过该天数的最后一个与超过该天数的第一个。缺一则返回空表（算不出指数）。
+    /// 实时 VIX 窗口的月份列表：把一个标的的期权按（到期日，行权价）配成认购/认沽一对（与
+    /// OptionQuotation 的 T 型报价相同，窗口据此做成 OptionQuotationData），只留两边都在的，并取跨
+    /// VIXParameter.CalculateDays 的两个到期月：不超过该天数的最后一个与超过该天数的第一个。缺一则返回
+    /// 空表（算不出指数）。
     /// </summary>
     public static class VIXMonthLists
     {
-        public static List<OptionQuotationData> Build(IEnumerable<CNOSymbol> options, DateTime occurTime)
+        /// <summary>
+        /// 返回选中的（认购，认沽）对，按到期日、行权价排列。
+        /// </summary>
+        public static List<Tuple<CNOSymbol, CNOSymbol>> Build(IEnumerable<CNOSymbol> options, DateTime occurTime)
         {
-            var rows = new List<OptionQuotationData>();
+            var rows = new List<Tuple<CNOSymbol, CNOSymbol>>();
             foreach (var grp in options.Where(x => x.EndDate != null && x.EndDate.Value.Date >= occurTime.Date)
                                        .GroupBy(x => new { x.EndDate, x.ExecPrice }))
             {
-                var row = new OptionQuotationData(grp.Key.ExecPrice, grp.Key.EndDate);
-                foreach (var symbol in grp)
+                // 同 OptionQuotationData.SetCNOSymbol：'C' 为认购，其余为认沽，各取第一个。
+                var call = grp.FirstOrDefault(x => x.OptionCPFlag == 'C');
+                var put = grp.FirstOrDefault(x => x.OptionCPFlag != 'C');
+                if (call != null && put != null)
                 {
-                    row.SetCNOSymbol(symbol);
-                }
-                if (row.CallSymbol != null && row.PutSymbol != null)
-                {
-                    rows.Add(row);
+                    rows.Add(Tuple.Create(call, put));
                 }
             }
 
-            var expiries = rows.Select(x => x.EndDate.Value.Date).Distinct().OrderBy(x => x).ToList();
+            var expiries = rows.Select(x => x.Item1.EndDate.Value.Date).Distinct().OrderBy(x => x).ToList();
             var near = expiries.Where(x => (x - occurTime.Date).TotalDays <= VIXParameter.CalculateDays).Select(x => (DateTime?)x).LastOrDefault();
             var next = expiries.Where(x => (x - occurTime.Date).TotalDays > VIXParameter.CalculateDays).Select(x => (DateTime?)x).FirstOrDefault();
             if (near == null || next == null)
             {
-                return new List<OptionQuotationData>();
+                return new List<Tuple<CNOSymbol, CNOSymbol>>();
             }
-            return rows.Where(x => x.EndDate.Value.Date == near || x.EndDate.Value.Date == next)
-                       .OrderBy(x => x.EndDate).ThenBy(x => x.ExecPrice).ToList();
+            return rows.Where(x => x.Item1.EndDate.Value.Date == near || x.Item1.EndDate.Value.Date == next)
+                       .OrderBy(x => x.Item1.EndDate).ThenBy(x => x.Item1.ExecPrice).ToList();
         }
 
         /// <summary>
