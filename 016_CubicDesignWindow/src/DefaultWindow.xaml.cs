@@ -147,6 +147,10 @@ namespace Cubic.DesignWindow
                 this.SFFlag = 'F';
             }
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("DefaultWindow.xaml", UriKind.Relative));
+            // ViewDesign is both a field and a name in the view, so the view has no x:Class: a
+            // double-click on a window's name edits it, on a palette component picks it to add.
+            GetElementByName<ListBox>("ComponentsList").MouseDoubleClick += (s, e) => EditCompotentNameCommand.Execute(new object[] { s, e });
+            GetElementByName<ListBox>("PaletteList").MouseDoubleClick += (s, e) => SelectComponentCommand.Execute(new object[] { s, e });
             this.SelectComponentChanged += DIYWindow_SelectComponentChanged;
             Components = new ObservableCollection<ComponentInfo>();
             OldNameList = new List<string>();

@@ -36,6 +36,8 @@ namespace Cubic.SystemMonitorWindow {
         public DefaultWindow()
         {
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("DefaultWindow.xaml", UriKind.Relative));
+            // A click on a server in the list shows its status.
+            this.GetElementByName<ServerList>("ServerList").MouseLeftButtonUp += (s, e) => SelectServerCommand.Execute(new object[] { s, e });
         }
 
         #endregion Constructors
