@@ -883,21 +883,15 @@ namespace Cubic.Wizard
             {
                 lock (PropertyChangedEvents)
                 {
-                    PropertyChangedEvents[type] = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList();
-                    // GetFields does not return private fields declared on base classes. The
-                    // fields of ControlBase are therefore added explicitly, and those of
-                    // WindowBase and FloatingWindow when the control is one. For a plain
-                    // ControlBase the same fields appear twice. This does no harm because only the
-                    // first match is used.
-                    PropertyChangedEvents[type].AddRange(typeof(ControlBase).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList());
-                    if (d is WindowBase)
+                    // GetFields does not return private fields declared on base classes, so each
+                    // type up the chain is asked for its own; the most derived come first and only
+                    // the first match is used.
+                    List<FieldInfo> fields = new List<FieldInfo>();
+                    for (Type t = type; t != null; t = t.BaseType)
                     {
-                        PropertyChangedEvents[type].AddRange(typeof(WindowBase).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList());
-                        if (d is FloatingWindow)
-                        {
-                            PropertyChangedEvents[type].AddRange(typeof(FloatingWindow).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList());
-                        }
+                        fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(x => x.FieldType == typeof(PropertyChangedHandler)));
                     }
+                    PropertyChangedEvents[type] = fields;
                 }
             }
             // Change events are raised only after the first EndInit has run, so values set while
