@@ -14,7 +14,8 @@ namespace Cubic.Business
     public static class DataManage
     {
         /// <summary>
-        /// The saved shortcut orders; rows whose account is not known to the trade center are left out.
+        /// The saved shortcut orders; rows whose account is not known to the trade center are left out
+        /// (GetAcctID throws for them).
         /// </summary>
         public static ObservableCollection<ShortCutInfo> GetData()
         {
@@ -23,7 +24,9 @@ namespace Cubic.Business
             {
                 foreach (var row in SHORTCUTORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode).ToList())
                 {
-                    var acct = TradeCenter.TraCenter.GetAcctID(row.InternalAcctID);
+                    AcctIDBase acct;
+                    try { acct = TradeCenter.TraCenter.GetAcctID(row.InternalAcctID); }
+                    catch (AcctIDException) { continue; }
                     if (acct == null)
                         continue;
                     result.Add(new ShortCutInfo

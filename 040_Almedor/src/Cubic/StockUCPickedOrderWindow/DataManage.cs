@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BLToolkit.Data.Linq;
+using Cubic.Account;
 using Cubic.Business;
 using Cubic.GlobalInfo;
 using Cubic.Trade;
@@ -24,7 +25,9 @@ namespace Cubic.StockUCPickedOrderWindow
             {
                 foreach (var row in STOCKPICKORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.AcctMode == mode).ToList())
                 {
-                    var acct = BusinessCenter.TradeCenter.GetAcctID(row.InternalAcctID) as CNAcctID;
+                    CNAcctID acct;
+                    try { acct = BusinessCenter.TradeCenter.GetAcctID(row.InternalAcctID) as CNAcctID; }
+                    catch (AcctIDException) { continue; }
                     var symbol = BusinessCenter.QuotationCenter.GetSymbol(row.SymbolID);
                     if (acct == null || symbol == null)
                         continue;
@@ -54,7 +57,8 @@ namespace Cubic.StockUCPickedOrderWindow
         }
 
         /// <summary>
-        /// Replaces the user's saved rows of the mode with these.
+        /// Replaces the user's saved rows of the mode with these: rows of logged-in accounts and of
+        /// accounts no longer known are removed (as 022 and 037 do), rows of other accounts stay.
         /// </summary>
         public static void SaveData(IEnumerable<UCPickedOrderInfo> infos, bool isCredit)
         {
@@ -64,7 +68,15 @@ namespace Cubic.StockUCPickedOrderWindow
             using (var conn = GlobalContext.UserContext.UserDB.GetConnection())
             {
                 conn.BeginTransaction();
-                STOCKPICKORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.AcctMode == mode).Delete();
+                var known = new List<long>();
+                foreach (AccountInfo acct in AccountCenter.Instance.AccountInfos ?? new List<AccountInfo>())
+                {
+                    if (acct.IsLoginCheck)
+                        STOCKPICKORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.AcctMode == mode && x.InternalAcctID == acct.InternalAcctId).Delete();
+                    known.Add(acct.InternalAcctId);
+                }
+                if (known.Count > 0)
+                    STOCKPICKORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.AcctMode == mode && !known.Contains(x.InternalAcctID)).Delete();
                 foreach (var item in infos.Where(x => x.AcctID != null && x.Symbol != null).ToList())
                 {
                     new STOCKPICKORDER
