@@ -19,10 +19,34 @@ namespace Cubic.BusinessDialog
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("BasketAutoSetting.xaml", UriKind.Relative));
         }
 
-        public string BuyPriceStrategyInfo { get; set; }
-        public int BuyWithdrawInterval { get; set; }
-        public string SellPriceStrategyInfo { get; set; }
-        public int SellWithdrawInterval { get; set; }
+        // The view binds these before the caller sets them: each change is announced.
+        public string BuyPriceStrategyInfo
+        {
+            get { return buyPriceStrategyInfo; }
+            set { buyPriceStrategyInfo = value; OnPropertyChanged("BuyPriceStrategyInfo"); }
+        }
+        private string buyPriceStrategyInfo;
+
+        public int BuyWithdrawInterval
+        {
+            get { return buyWithdrawInterval; }
+            set { buyWithdrawInterval = value; OnPropertyChanged("BuyWithdrawInterval"); }
+        }
+        private int buyWithdrawInterval;
+
+        public string SellPriceStrategyInfo
+        {
+            get { return sellPriceStrategyInfo; }
+            set { sellPriceStrategyInfo = value; OnPropertyChanged("SellPriceStrategyInfo"); }
+        }
+        private string sellPriceStrategyInfo;
+
+        public int SellWithdrawInterval
+        {
+            get { return sellWithdrawInterval; }
+            set { sellWithdrawInterval = value; OnPropertyChanged("SellWithdrawInterval"); }
+        }
+        private int sellWithdrawInterval;
 
         /// <summary>Takes the four values of a basket group's setting.</summary>
         public BasketAutoSet BasketSetting
