@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using LoginItem = Protocol.QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem;
+using Cubic.Account;
 using Cubic.Business;
 using Cubic.GlobalInfo;
+using Cubic.Trade;
+using Protocol;
 using QuadeRia.Common.Database;
 using Xunit;
 
@@ -36,6 +40,21 @@ namespace Cubic.Tests.Business
 
             Assert.Equal('N', DataManage.GetCONFIRMORDERData("FuturePrerequisiteOrder").DirectOrder);
             Assert.Null(DataManage.GetCONFIRMORDERData("StockPrerequisiteOrder"));
+        }
+
+        [Fact]
+        public void AShortcutOfAnAccountWithoutOrderBookIsLeftOut()
+        {
+            // Account 8 is known but not logged in, so the trade centre holds no order book for it.
+            GlobalContext.UserContext = new UserContext { AuthCode = "A1", UserDB = DBHelper.CreateDBConnectionPool<UserDBUpdater>(file) };
+            var accounts = new AccountCenter();
+            typeof(AccountCenter).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { accounts });
+            accounts.AddAccounts(new List<LoginItem> { new LoginItem { InternalAcctId = 8, AcctID = "1002", AcctAttribute = 'S', LastLoginValidFlag = 'N' } }, new QRYMultiAccountANS());
+            TradeCenter.Initialize();
+            using (GlobalContext.UserContext.UserDB.GetConnection())
+                new SHORTCUTORDER { AuthCode = "A1", InternalAcctID = 8, ShortCutKey1 = "Ctrl", ShortCutKey2 = "1", SymbolID = "1600000", BSFlag = 'B', OrderQty = 100 }.Insert();
+
+            Assert.Empty(DataManage.GetData());
         }
     }
 }
