@@ -1269,6 +1269,16 @@ namespace Cubic.BasketOrderWindow
         public static readonly DependencyProperty BatchQueryCommandProperty =
             DependencyProperty.Register("BatchQueryCommand", typeof(Wizard.IControlCommand), typeof(DefaultWindow),
                     new FrameworkPropertyMetadata(null, DefaultControlCommandChangedCallback));
+        private void PriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
         public ICommand PriceStrategyCommand
         {
             get

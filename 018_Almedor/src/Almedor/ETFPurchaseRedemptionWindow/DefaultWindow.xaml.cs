@@ -24,7 +24,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
     /// <summary>
     /// ETF基金申赎窗口
     /// </summary>
-    public class DefaultWindow : WindowBase
+    public partial class DefaultWindow : WindowBase
     {
         /// <summary>
         /// Loaded in OnFirstActived and saved back in OnDispose.
@@ -757,6 +757,16 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         /// <summary>
         /// 设置委托价格策略
         /// </summary>
+        private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
+        private void PriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+        }
+
         public ICommand AllPriceStrategyCommand
         {
             get

@@ -23,7 +23,7 @@ namespace Cubic.FutureUCPickedOrderWindow
     /// Panel for two-sided conditional futures orders. Each saved entry holds two trigger prices,
     /// and arming an entry hands both legs to the shared PickedManager.
     /// </summary>
-    public class FutureUCPickedOrder : WindowBase
+    public partial class FutureUCPickedOrder : WindowBase
     {
         /// <summary>
         /// 选中的项
@@ -398,6 +398,11 @@ namespace Cubic.FutureUCPickedOrderWindow
         /// <summary>
         ///  双击项
         /// </summary>
+        private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
         public ICommand DataGridDoubleClickCommand
         {
             // Opens a row for editing. If another row was being edited and its fields differ from
