@@ -23,7 +23,12 @@ namespace Cubic.OptionTradeWindow
             Items = new ObservableCollection<AgreementItem>();
         }
 
-        public AccountInfo AcctID { get; set; }
+        private AccountInfo acctID;
+        public AccountInfo AcctID
+        {
+            get { return acctID; }
+            set { acctID = value; OnPropertyChanged("AcctID"); }
+        }
         public ObservableCollection<AgreementItem> Items { get; private set; }
 
         private AgreementItem selectedItem;
