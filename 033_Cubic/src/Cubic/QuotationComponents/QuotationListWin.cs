@@ -26,6 +26,12 @@ namespace Cubic.QuotationComponents
 
         public ObservableCollection<SymbolModel> Rows { get; private set; }
 
+        /// <summary>
+        /// The quote fields of the columns, subscribed for the rows shown.
+        /// </summary>
+        private SubscribeProxy SP = new SubscribeProxy(new[] { SymbolField.KnockPrice, SymbolField.Diff, SymbolField.DiffRate,
+            SymbolField.BuyPrice1, SymbolField.SellPrice1, SymbolField.TotalKnockQty, SymbolField.TotalKnockAmt });
+
         public QuotationListWin()
         {
             Rows = new ObservableCollection<SymbolModel>();
@@ -111,13 +117,27 @@ namespace Cubic.QuotationComponents
             };
             Service.QuerySymbols(parameter, token, (symbols, t) => Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (t != Token)
+                if (t != Token || SP == null)
                     return;
                 Rows.Clear();
+                // The rows of the previous query are released before the new ones are subscribed.
+                SP.UnSubscribeAll();
                 int no = 1;
                 foreach (var symbol in symbols ?? new List<SymbolBase>())
                     Rows.Add(new SymbolModel { NO = no++, Symbol = symbol });
+                if (Rows.Count > 0)
+                    SP.SubscribeAsync(Rows.Select(x => x.Symbol).ToList());
             })));
+        }
+
+        public override void OnDispose()
+        {
+            base.OnDispose();
+            if (SP != null && !SP.IsDisposed)
+            {
+                SP.Dispose();
+                SP = null;
+            }
         }
     }
 }
