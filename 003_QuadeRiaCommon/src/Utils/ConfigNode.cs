@@ -34,8 +34,8 @@ namespace QuadeRia.Common.Utils
         {
             //得到自己需要使用的节点名字
             this.NodeName = ConfigHelper.GetNodeName(this.GetType());
-            //根据PropertyInfo的属性，筛选出没有特殊的NotAttribute即是可配置的属性，然后再过滤出PropertyType类型为int、char、long、bool、double、string类型的属性，因为以上类型可在xml中直接使用
-            var props = this.GetType().GetProperties().Where(x => x.CanWrite && x.GetCustomAttributes(false).Where(y => y.GetType() == typeof(NotAttributeAttribute)).Count() == 0 && (x.PropertyType == typeof(int) || x.PropertyType == typeof(char) || x.PropertyType == typeof(long) || x.PropertyType == typeof(bool) || x.PropertyType == typeof(double) || x.PropertyType == typeof(string))).ToList();
+            //根据PropertyInfo的属性，筛选出没有特殊的NotAttribute即是可配置的属性，然后再过滤出PropertyType类型为int、uint、char、long、bool、double、string类型的属性，因为以上类型可在xml中直接使用
+            var props = this.GetType().GetProperties().Where(x => x.CanWrite && x.GetCustomAttributes(false).Where(y => y.GetType() == typeof(NotAttributeAttribute)).Count() == 0 && (x.PropertyType == typeof(int) || x.PropertyType == typeof(uint) || x.PropertyType == typeof(char) || x.PropertyType == typeof(long) || x.PropertyType == typeof(bool) || x.PropertyType == typeof(double) || x.PropertyType == typeof(string))).ToList();
             object v;
             //得到此属性上的DefaultValueAttribute属性值列表，列表中数目默认为1
             List<object> vs;

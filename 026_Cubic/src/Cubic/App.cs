@@ -36,7 +36,8 @@ namespace Cubic
     }
 
     /// <summary>
-    /// The part of InitialApp that needs no UI: paths, system DB, settings, login servers, 088 tables.
+    /// The part of InitialApp that needs no UI: paths, system DB, settings, login servers, 088 tables,
+    /// the quote centre's database and trade days.
     /// </summary>
     internal static class AppSetting
     {
@@ -52,6 +53,7 @@ namespace Cubic
 
             ConnectionCenter.Version = typeof(AppSetting).Assembly.GetName().Version.ToString();
             LoadGlobalData();
+            Quotation.QuotationCenter.Initialize();
         }
 
         /// <summary>
@@ -62,6 +64,19 @@ namespace Cubic
             GlobalContext.Menus.AddRange(GlobalData.Menu.Items.Select(x => new MenuCfg { Name = x.Name, Binary = x.Binary, Class = x.Class, FilePath = x.FilePath, Parameters = x.Parameters }));
             GlobalContext.Components.AddRange(GlobalData.Component.Items.Select(x => new Component { Name = x.Name, Binary = x.Binary, Class = x.Class, OperateType = x.OperateType, SymbolType = x.SymbolType }));
             GlobalContext.TradeDays.AddRange(GlobalData.TradeDay.Items.Select(x => new Cubic.GlobalInfo.TradeDay { ExchID = x.ExchID, FilePath = x.FilePath }));
+        }
+
+        /// <summary>
+        /// After logon: the user's hotkeys (UserConfig's Hotkeys) into HotkeyCenter.
+        /// </summary>
+        internal static void LoadHotkeys()
+        {
+            Config.User.Hotkeys hotkeys;
+            ConfigTool.GetNodeInUserConfig(out hotkeys);
+            foreach (var hotkey in hotkeys.items ?? Enumerable.Empty<Config.User.Hotkey>())
+            {
+                HotkeyCenter.AddHotkeyItem(hotkey.Keys, hotkey.Menu, hotkey.LoadFirst, hotkey.Action, hotkey.NotShowWindow);
+            }
         }
 
         /// <summary>

@@ -13,7 +13,8 @@ namespace Cubic
     /// The main window: the server's menu (UserContext.MenuInfos, by product) and the system menu
     /// (theme, connections, trade feed, lock screen) over the MDI area that plug-in windows open
     /// in, the unverified-account button below; the logon notices show once it is loaded. A menu
-    /// entry opens its window by key through WindowCreator.
+    /// entry opens its window by key through WindowCreator. The user's hotkeys and the local API
+    /// server start with it.
     /// </summary>
     public class MainWindow : Window
     {
@@ -33,7 +34,7 @@ namespace Cubic
                 menu.Items.Add(productItem);
             }
             var system = new MenuItem { Header = "系统" };
-            AddItem(system, "主题", () => new ThemePopupWindow { OwnerWindow = this }.Show(this));
+            AddItem(system, "主题", () => new ThemePopupWindow { OwnerWindow = this, OpenButton = system }.Show(this));
             AddItem(system, "连接信息", () => ConnectInfoWindow.GetConnectInfoWindow().Show(this));
             AddItem(system, "成交动态", () => new DynamicTrade().Show(this));
             AddItem(system, "锁屏", () =>
@@ -55,6 +56,8 @@ namespace Cubic
             panel.Children.Add(WindowManager.MDIClient);
             Content = panel;
             WindowManager.MainWindow = this;
+            AppSetting.LoadHotkeys();
+            Server.ServerContext.Start();
             Loaded += (s, e) => NoticeInfoManager.ShowLogonNoticeInfo();
         }
 
@@ -70,7 +73,7 @@ namespace Cubic
             WindowBase window = WindowManager.WindowCreator.CreateWindowByKey(key);
             if (window != null)
             {
-                window.Show();
+                window.ShowMDI(WindowManager.MDIClient);
             }
         }
     }

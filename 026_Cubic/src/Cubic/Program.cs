@@ -50,6 +50,7 @@ namespace Cubic
         [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode]
         static void Uninitialize()
         {
+            Cubic.Server.ServerContext.Stop();
             // Mirrors Initialize: connections and logging are released only when they were set up.
             if (!Program.IsSpeedUp())
             {

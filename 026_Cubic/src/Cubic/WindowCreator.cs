@@ -9,7 +9,8 @@ namespace Cubic
 {
     /// <summary>
     /// Opens plug-in windows: a menu key is looked up in 088 Menu.cs (DLL and class; no class
-    /// means "&lt;dll name&gt;.DefaultWindow") and opens only when the server menu lists it.
+    /// means "&lt;dll name&gt;.DefaultWindow"), else in the server menu item's own FilePath and
+    /// Class (an extension app), and opens only when the server menu lists it.
     /// </summary>
     public class WindowCreator : IWindowCreator
     {
@@ -31,7 +32,7 @@ namespace Cubic
             }
             var window = CreateWindow(binary, className);
             window.WindowKey = name;
-            window.Parameters = parameters ?? GlobalContext.Menus.First(x => x.Name == name).Parameters;
+            window.Parameters = parameters ?? GlobalContext.Menus.Where(x => x.Name == name).Select(x => x.Parameters).FirstOrDefault();
             return window;
         }
 
@@ -48,14 +49,22 @@ namespace Cubic
     {
         /// <summary>
         /// The DLL and class of a menu key; false when the key is unknown or the server menu does not list it.
+        /// A key that 088 does not hold takes the FilePath and Class that 010 ExtAppHelper set on the server menu item.
         /// </summary>
         internal static bool Resolve(string name, out string binary, out string className)
         {
             binary = className = null;
             var menu = GlobalContext.Menus.FirstOrDefault(x => x.Name == name);
-            if (menu == null || !GlobalContext.UserContext.MenuInfos.Any(x => x.CubicRelation == name))
+            var info = GlobalContext.UserContext.MenuInfos.FirstOrDefault(x => x.CubicRelation == name);
+            if (info == null)
             {
                 return false;
+            }
+            if (menu == null)
+            {
+                binary = info.FilePath;
+                className = info.Class;
+                return !string.IsNullOrEmpty(binary) && !string.IsNullOrEmpty(className);
             }
             binary = menu.Binary;
             className = string.IsNullOrEmpty(menu.Class) ? Path.GetFileNameWithoutExtension(menu.Binary) + ".DefaultWindow" : menu.Class;

@@ -187,7 +187,7 @@ namespace Cubic.Server
             }
 
             if (!Cubic.Connection.ConnectionCenter.ConnCenter.VerifyLoginUser(request.LoginID,
-                Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.MD5).Encrypt(request.LoginPwd)))
+                Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.AES).Encrypt(request.LoginPwd)))
             {
                 response.ErrorMessage = ErrorMessages.InvalidUser.Clone();
                 SendbackResponse(session, request.RequestID, response);
@@ -820,7 +820,8 @@ namespace Cubic.Server
             try
             {
                 //检测参数
-                if (response.BatchSerialNo <= 0)
+                long batchSerialNo;
+                if (!long.TryParse(request.BatchSerialNo, out batchSerialNo) || batchSerialNo <= 0)
                 {
                     response.ErrorMessage = ErrorMessages.InvalidParameters.Clone();
                     SendbackResponse(session, request.RequestID, response);
@@ -828,7 +829,7 @@ namespace Cubic.Server
                 }
 
                 //存储订单
-                var orderProxy = session.OrderBooks[response.BatchSerialNo];
+                var orderProxy = session.OrderBooks[batchSerialNo];
                 if (orderProxy == null)
                 {
                     response.ErrorMessage = ErrorMessages.InvalidParameters.Clone();

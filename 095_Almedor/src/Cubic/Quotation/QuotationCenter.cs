@@ -60,6 +60,7 @@ namespace Cubic.Quotation
                 CommDBFolder = Path.GetFullPath(folderPath);
             }
 
+            Directory.CreateDirectory(CommDBFolder);
             string conn = Path.Combine(CommDBFolder, "quotation.db");
             ConnectionPool = DBHelper.CreateDBConnectionPool<QuotationDBUpdater>(conn, 1, null);
 
@@ -320,7 +321,7 @@ namespace Cubic.Quotation
                             } catch (Exception ex) {
                                 LogHelper.LogErrMsg("初始化{0}市场异常, {1}", marketInfo.MarketName, ex.ToString());
                             }
-                        }, string.Format("初始化{0}市场", marketInfo.MarketName), 1, true);
+                        }, string.Format("初始化{0}市场", marketInfo.MarketName), 60, true);
                     }
                 } catch (Exception ex) {
                     LogHelper.LogErrMsg("获取所有市场证券的基本资料异常 {0}", ex.ToString());
