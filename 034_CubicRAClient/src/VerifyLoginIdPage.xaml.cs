@@ -85,7 +85,7 @@ namespace Cubic.RAClient
                                     {
                                         if (!ConnectionCenter.ConnCenter.IsExist(Service.ConstService.Login))
                                         {
-                                            foreach (var info in GlobalContext.ServerInfos)
+                                            foreach (var info in ConnectionCenter.ConnCenter.LoginServerInfos)
                                             {
                                                 if (System.Net.IPAddress.TryParse(info.IP, out var ipAddress))
                                                 {

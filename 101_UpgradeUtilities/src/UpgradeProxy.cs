@@ -377,11 +377,12 @@ namespace UpgradeUtilities
                     int port = 0;
                     if (host.StartsWith("//"))
                     {
-                        host = host.Substring(2);
+                        host = host.Substring(2).Split('/')[0];
                     }
                     if (urlArray.Length == 3)
                     {
-                        port = int.Parse(urlArray[2]);
+                        // The port ends where the URL's path begins ("host:8080/x/").
+                        port = int.Parse(urlArray[2].Split('/')[0]);
                     }
                     else if (urlArray.Length == 2)
                     {

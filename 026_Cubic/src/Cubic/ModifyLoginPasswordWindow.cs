@@ -275,7 +275,7 @@ namespace Cubic
                 ValidateCode = string.Empty;
                 return;
             }
-            if (EncryptManager.GetEncryptUtil(EncryptAlgorithms.DES).Decrypt(LoginPwd).Length < 6)
+            if (EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES).Decrypt(LoginPwd).Length < 6)
             {
                 System.Windows.MessageBox.Show("原密码不能小于6位！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 RefreshCheckCode = true;
@@ -291,7 +291,7 @@ namespace Cubic
                 ValidateCode = string.Empty;
                 return;
             }
-            if (EncryptManager.GetEncryptUtil(EncryptAlgorithms.DES).Decrypt(LoginNewPwd).Length < 6)
+            if (EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES).Decrypt(LoginNewPwd).Length < 6)
             {
                 System.Windows.MessageBox.Show("新密码不能小于6位！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 RefreshCheckCode = true;
@@ -307,7 +307,7 @@ namespace Cubic
                 ValidateCode = string.Empty;
                 return;
             }
-            if (EncryptManager.GetEncryptUtil(EncryptAlgorithms.DES).Decrypt(SureLoginPwd).Length < 6)
+            if (EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES).Decrypt(SureLoginPwd).Length < 6)
             {
                 System.Windows.MessageBox.Show("确认密码不能小于6位！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 RefreshCheckCode = true;
