@@ -37,5 +37,11 @@ namespace Cubic.Tests.Config
             Assert.True(proxy.IsUsingProxy);
             Assert.Equal(1080, proxy.Port);
         }
+
+        [Fact]
+        public void UnsignedSettingTakesItsDefaultValue()
+        {
+            Assert.Equal(1688u, new Cubic.Config.Parameter.ServerSetting().Port);
+        }
     }
 }

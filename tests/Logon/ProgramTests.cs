@@ -2,17 +2,28 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using BLToolkit.Data.Linq;
+using Cubic.Config;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.LoginProxy;
+using Cubic.Quotation;
 using Cubic.Tests.Connection;
+using Encryption;
+using Newtonsoft.Json.Linq;
 using NorraBex;
 using Protocol;
 using QuadeRia.Common.Database;
 using Xunit;
 using Package = Protocol.Package;
+using ServerContext = Cubic.Server.ServerContext;
+using PackageHeader = Cubic.Server.PackageHeader;
+using LoginRequest = Cubic.Server.LoginRequest;
+using LoginResponse = Cubic.Server.LoginResponse;
 using Timeout = Cubic.Connection.Timeout;
 
 namespace Cubic.Tests.Logon
@@ -54,6 +65,8 @@ namespace Cubic.Tests.Logon
                 var ans = new QRYSysMenuANS { SysMenuGroup = new QRYSysMenuANS.SysMenu() };
                 ans.SysMenuGroup.Add(MenuItem("SETTradeParameter"));
                 ans.SysMenuGroup.Add(MenuItem("DefaultWindow2"));
+                ans.SysMenuGroup.Add(MenuItem("APP1"));
+                ans.SysMenuGroup.Add(MenuItem("APP2"));
                 server.OnRequest = (code, package) => code == QRYSysMenuREQ.MSGCODE ? new Package(ans).GetBytes() : null;
                 Assert.True(center.BuildConnection(server.EndPoint, Service.ConstService.Query, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
                 GlobalContext.UserContext = new UserContext();
@@ -67,6 +80,12 @@ namespace Cubic.Tests.Logon
                 Assert.True(WindowResolver.Resolve("DefaultWindow2", out binary, out className));
                 Assert.Equal("Cubic.DefaultWindow2.DefaultWindow", className);
                 Assert.False(WindowResolver.Resolve("TESTWINDOW", out binary, out className));
+                // An installed extension app: 088 does not hold it, its server menu item says where it is.
+                GlobalContext.UserContext.MenuInfos.First(x => x.CubicRelation == "APP1").SetMenuInfo("App", "/apps/app1/App1.dll", "App1.MainWindow");
+                Assert.True(WindowResolver.Resolve("APP1", out binary, out className));
+                Assert.Equal("/apps/app1/App1.dll", binary);
+                Assert.Equal("App1.MainWindow", className);
+                Assert.False(WindowResolver.Resolve("APP2", out binary, out className));
             }
             center.Reset();
         }
@@ -109,6 +128,145 @@ namespace Cubic.Tests.Logon
             using (GlobalContext.SystemDB.GetConnection())
             {
                 Assert.Equal(1, LOGINCHECKCODECONTROL.Records.Where(x => x.LoginType == 'U').Single().LoginErrorCount);
+            }
+        }
+
+        /// <summary>
+        /// AppSetting.Load over a folder of its own; the System and GlobalPara configs it creates
+        /// are let go afterwards (ConfigTool keeps the first one per process), as are the paths.
+        /// </summary>
+        private static void LoadIn(string dir, Action then)
+        {
+            var created = new[] { "IsCommonCreate", "IsGlobalCreate" }.Select(x => typeof(ConfigTool).GetField(x, BindingFlags.NonPublic | BindingFlags.Static)).ToArray();
+            var before = created.Select(x => x.GetValue(null)).ToArray();
+            string executionPath = GlobalContext.ExecutionPath, appDataPath = GlobalContext.AppDataPath;
+            foreach (var field in created) field.SetValue(null, false);
+            try
+            {
+                AppSetting.Load(dir);
+                then();
+            }
+            finally
+            {
+                for (int i = 0; i < created.Length; i++) created[i].SetValue(null, before[i]);
+                GlobalContext.ExecutionPath = executionPath;
+                GlobalContext.AppDataPath = appDataPath;
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void ProgramStartOpensTheQuoteDatabaseAndReadsTheTradeDays()
+        {
+            string dir = NewFolder();
+            // 2024-01-01 to 2024-01-10, where Saturday the 6th is a trade day (the weekday rule says not).
+            var begin = BitConverter.GetBytes(new DateTime(2024, 1, 1).ToBinary());
+            var end = BitConverter.GetBytes(new DateTime(2024, 1, 10).ToBinary());
+            File.WriteAllBytes(Path.Combine(dir, "sh_tradeday.td"), begin.Concat(end).Concat(new byte[] { 0xFF, 0xC0 }).ToArray());
+
+            LoadIn(dir, () =>
+            {
+                using (var conn = QuotationCenter.ConnectionPool.GetConnection())
+                {
+                    Assert.Equal(0L, Convert.ToInt64(conn.SetCommand("select count(*) from sqlite_master where name = 'nothing'").ExecuteScalar()));
+                }
+                if (QuotationCenter.QuotCenter == null)
+                    QuotationCenter.CreateQuotationCenter("test");
+                Assert.True(QuotationCenter.QuotCenter.IsTradeDay('0', new DateTime(2024, 1, 6)));
+                Assert.False(QuotationCenter.QuotCenter.IsTradeDay('1', new DateTime(2024, 1, 6)));
+            });
+        }
+
+        private static void Send(NetworkStream stream, uint code, object message)
+        {
+            var body = Encoding.UTF8.GetBytes(JObject.FromObject(message).ToString());
+            var frame = new PackageHeader { MessageCode = code, Len = (uint)body.Length }.ToBytes().Concat(body).ToArray();
+            stream.Write(frame, 0, frame.Length);
+        }
+
+        private static JObject Receive(NetworkStream stream)
+        {
+            var head = new PackageHeader();
+            head.FromBytes(ReadExactly(stream, (int)PackageHeader.Length));
+            var answer = JObject.Parse(Encoding.UTF8.GetString(ReadExactly(stream, (int)head.Len)));
+            Assert.Equal(head.MessageCode, (uint)answer["MsgCode"]);
+            return answer;
+        }
+
+        private static byte[] ReadExactly(NetworkStream stream, int length)
+        {
+            var buffer = new byte[length];
+            for (int read = 0, n; read < length; read += n)
+            {
+                n = stream.Read(buffer, read, length - read);
+                if (n == 0) throw new EndOfStreamException();
+            }
+            return buffer;
+        }
+
+        private static TcpClient Connect(int port)
+        {
+            for (var until = DateTime.Now.AddSeconds(10); ; System.Threading.Thread.Sleep(100))
+            {
+                try
+                {
+                    return new TcpClient("127.0.0.1", port) { ReceiveTimeout = 10000 };
+                }
+                catch (SocketException)
+                {
+                    if (DateTime.Now > until) throw;
+                }
+            }
+        }
+
+        [Fact]
+        public void ApiServerStartedAfterLogonLetsInTheLoggedOnUserOnly()
+        {
+            string dir = NewFolder();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            File.WriteAllText(Path.Combine(dir, "GlobalParaConfig.xml"), string.Format("<GlobalParaConfig><ServerSetting Port='{0}'/></GlobalParaConfig>", port));
+            // The program's default AES key is a setting, absent here: the test gives its own.
+            var key = typeof(AES).GetField("EncryptKey", BindingFlags.NonPublic | BindingFlags.Static);
+            key.SetValue(null, Encoding.ASCII.GetBytes("0123456789abcdef0123456789abcdef"));
+            var center = ConnectionCenter.ConnCenter;
+            try
+            {
+                LoadIn(dir, () =>
+                {
+                    // As the logon leaves it: the password in PasswordControl's AES form.
+                    center.SetUserInfo("u1", "a1", EncryptManager.GetEncryptUtil(EncryptAlgorithms.AES).Encrypt("secret1"), "session", null);
+                    ServerContext.Start();
+                    Assert.NotNull(ServerContext.ListenThread);
+                });
+
+                using (var refused = Connect(port))
+                {
+                    Send(refused.GetStream(), LoginRequest.MSGCODE, new { LoginID = "u1", LoginPwd = "secret2", RequestID = 6 });
+                    Assert.Equal("0002", (string)Receive(refused.GetStream())["ErrorMessage"]["ErrCode"]);
+                }
+                using (var client = Connect(port))
+                {
+                    Send(client.GetStream(), LoginRequest.MSGCODE, new { LoginID = "U1", LoginPwd = "secret1", RequestID = 7 });
+                    var answer = Receive(client.GetStream());
+                    Assert.Equal(LoginResponse.MSGCODE, (uint)answer["MsgCode"]);
+                    Assert.Equal(7L, (long)answer["RequestID"]);
+                    Assert.Equal("0000", (string)answer["ErrorMessage"]["ErrCode"]);
+                }
+            }
+            finally
+            {
+                ServerContext.Stop();
+                key.SetValue(null, null);
+                center.Reset();
             }
         }
     }

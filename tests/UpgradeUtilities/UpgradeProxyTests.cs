@@ -22,7 +22,7 @@ namespace Cubic.Tests.UpgradeUtilities
             foreach (var dir in new[] { "products", "Upgrade", "Backup" })
                 if (Directory.Exists(Path.Combine(baseDir, dir))) Directory.Delete(Path.Combine(baseDir, dir), true);
             File.WriteAllText(Path.Combine(baseDir, "UpgradeConfig.xml"), string.Format(
-                "<Config><Enabled>true</Enabled><UpgradeServerUrls><UpgradeServerUrl>http://127.0.0.1:{0}</UpgradeServerUrl></UpgradeServerUrls><TimeOut>5000</TimeOut></Config>", port));
+                "<Config><Enabled>true</Enabled><UpgradeServerUrls><UpgradeServerUrl>http://127.0.0.1:{0}/upgrade/</UpgradeServerUrl></UpgradeServerUrls><TimeOut>5000</TimeOut></Config>", port));
 
             var content = Encoding.UTF8.GetBytes("new version of the app");
             byte[] zipped;
@@ -43,8 +43,8 @@ namespace Cubic.Tests.UpgradeUtilities
                     {
                         var context = listener.GetContext();
                         var path = context.Request.Url.AbsolutePath;
-                        var body = path == "/AppList.xml" ? Encoding.UTF8.GetBytes(appList)
-                            : path == "/Extension/demo/demo.txt.zip" ? zipped : null;
+                        var body = path == "/upgrade/AppList.xml" ? Encoding.UTF8.GetBytes(appList)
+                            : path == "/upgrade/Extension/demo/demo.txt.zip" ? zipped : null;
                         context.Response.StatusCode = body == null ? 404 : 200;
                         if (body != null) context.Response.OutputStream.Write(body, 0, body.Length);
                         context.Response.Close();
