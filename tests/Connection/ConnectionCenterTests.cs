@@ -5,6 +5,7 @@ using System.Threading;
 using Cubic.Connection;
 using NorraBex;
 using Protocol;
+using TradingServer;
 using Xunit;
 using Package = Protocol.Package;
 using Timeout = Cubic.Connection.Timeout;

@@ -7,7 +7,7 @@ using BLToolkit.Data.Linq;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.LoginProxy;
-using Cubic.Tests.Connection;
+using TradingServer;
 using NorraBex;
 using Protocol;
 using QuadeRia.Common.Database;

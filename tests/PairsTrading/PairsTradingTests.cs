@@ -1,7 +1,7 @@
 using System.Reflection;
 using Cubic.Connection;
 using Cubic.Quotation;
-using Cubic.Tests.Connection;
+using TradingServer;
 using Cubic.Tests.Quotation;
 using NorraBex;
 using PairsTradingWindow.Entity;

@@ -6,7 +6,7 @@ using System.Threading;
 using Cubic.Account;
 using Cubic.Connection;
 using Cubic.Quotation;
-using Cubic.Tests.Connection;
+using TradingServer;
 using Cubic.Trade;
 using NorraBex;
 using Protocol;

@@ -9,29 +9,49 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Cubic.Tests.Connection
+namespace TradingServer
 {
+    // Stands in for the broker's servers (login, query, trade, quotation): their MPS transport.
     /// <summary>
-    /// A loopback MPS server for the tests: TLS, frames as cross-part.md §10.2–10.3 give them.
+    /// An MPS server: TLS, frames as cross-part.md §10.2–10.3 give them.
     /// Answers heartbeats; hands REQUEST and SUBSCRIBE packages to OnRequest and sends back a
-    /// RESPONSE with what it returns (nothing when it returns null).
+    /// RESPONSE with what it returns (nothing when it returns null), then runs the actions the
+    /// handler queued on the requesting client (pushes that must follow the answer).
     /// </summary>
-    internal sealed class MpsServer : IDisposable
+    public sealed class MpsServer : IDisposable
     {
-        // Self-signed certificate for CN=localhost (test only).
+        /// <summary>One connected client; State is the handler's (its session).</summary>
+        public sealed class Client
+        {
+            internal Stream Stream;
+            public IPEndPoint LocalEndPoint { get; internal set; }
+            public object State { get; set; }
+            public readonly List<Action> AfterAnswer = new List<Action>();
+        }
+
+        /// <summary>The client whose request OnRequest is handling (set on that client's thread).</summary>
+        [ThreadStatic]
+        public static Client Current;
+
+        // Self-signed certificate for CN=localhost (the client does not check it).
         private static readonly X509Certificate2 Certificate = new X509Certificate2(Convert.FromBase64String(
             "MIIF/QIBAzCCBccGCSqGSIb3DQEHAaCCBbgEggW0MIIFsDCCAq8GCSqGSIb3DQEHBqCCAqAwggKcAgEAMIIClQYJKoZIhvcNAQcBMBwGCiqGSIb3DQEMAQMwDgQI2AoTtV1svlACAggAgIICaL9OmnWNrbPh2aZg0NAvzcgG8CrosekV+AktnXhX2yl9PoAHNc5GU4cbhld2xqPpL1Y0GmxhU2fSmzS4TDUaqXF/cYun69KKvzWOjymthO/LU0JnR6JZ/UY79H5qjO6npQSiRf1z/oEBkIRGpaTC7oxGdofsISIPDNK5YZTlfUK6QSgyyyxDWmWFSbKaLQ535QhWqETBplOdzgovYzkY5q+PBJXC/n3iY/QVRzSjKGd/ee+nKu5D5rcPyuLTba+WMYSWEXS3K7ZcVlX3Sd2eLz0GrsMPAq84AAlFKMHEE69yysnozXAicOFjblPbqbMrItpBulcmehJweVyUdQoS8wBj73ODxGHmC88QPjBKIKxlII0EcPu50dAfv/dr9XWK7kzLnKvapt9hxwOG2SypwZ2HPh9xHRWbSftKPiQwzqlk6STBMSt8vNIdHc7zApK0r7gT4TWsiZSn/lUUaagISk5TJggjEkn5QbHPBsKs5/ctFlk8vGt06ajv0omNfZiDqUSWZr4KZRqPClJugCbsd1q3clhs7iRILT7aiM9fOD/PQJ9byIEMYu1rwdQFuIWOdgzz8aZd0z2AAfPaB+dXCSP+/PPZ4XBrgntOhgN0Br8tZHwh3nyr7Q5QajuPzO/jcV7olmT++1WUJ9OvqL8dGR9qiAnMvOfydDY6CLFkJPxi3ECKoarhWQz5Keskz2GhVIN0evrjNcBPRafMo8RM0w64Z5wIeOmKYyx1dakgRWPHoAhRD+i4EIXJHaLtBO6ctoIgSlNEATEyLN72yTxwq7zJFXIpUSvMMGN0ik0c+tHg3ybEAQa7bS0wggL5BgkqhkiG9w0BBwGgggLqBIIC5jCCAuIwggLeBgsqhkiG9w0BDAoBAqCCAqYwggKiMBwGCiqGSIb3DQEMAQMwDgQIyycV791RVuECAggABIICgANitvilggzCzE5+OZ0ytXVl1X4duLHPsD+3iJYyMjs4B84EFCWIHZBwnLxesceewqV4tbEgFCH0yzwddwCLtn+aZh9DTXuYjvq99d5cPLJ7fTHN4Gmr234fvDcUdfIe6079/5n1CxXeu5Ufb3/JJlQJ1Ebc+fHbb97DElbAHOZ5JpdMVLYg7LyI79XEbxM1T8yptYk/mxl/U2czJ4LqAXrusH/dJUtyxSCfPT52Pjr3WBge9FVG2kGcLQNoi+rkibD2RhEsQeca4APVTjUOO4g53qMT/8d8aWkhQP8wQSoEYlQsELb+NGMywaapcCZtJsRjp1ZvnlHroaL70rZ7EHvWUxUfPXCPQgz6tojFfPHj6zOR/3anHjghAlvXdXAdBXuQ2huL5C++zJG2oR3p9myuTyRfq2a7gnxcMqLP+LfHn/7RJkfBe1iCe+Q/c4snZv7AQ83mMo7s5YaP+P9I0ABr1ibiFwtyqhHmGxV+jIdQle6s9OOh7MADeT8q9QdwXVRs34fHYVl0NxIYDGQdgkrrOjWtsZIwMoO7hD2A4yJ/9BUKo5st8jHL4nVna9RL/dLjRdpRYi22vZcRCIQGdrjYbU149gcpZzW3gU7hyoa53un3wxXu5h/+3HDy9rLyTu07qeVIeoED9LyAjOKXOJ8ORhsH//3/gMx8ooFQJQw0pkI6dEOZBkoGdaudyI8IVbp6IdYtoZ6Q6Rgl2X0FRJdLAogWApHBys+2Jg3mJHy2hND8l9DwntSJwDXU6OIHUS1FUjomOEHLx8zyIxdtUe6eWrWHYIeUSBZuFt6/2gWK15gXd3PaAUNAlUKitPJ77aLzrCFx57Y2a9gPPTY/5dAxJTAjBgkqhkiG9w0BCRUxFgQUbuNo9SF1W1914DrRlItRoSqEGh4wLTAhMAkGBSsOAwIaBQAEFLMgKoyKf68BAxEAzwXsBYq0VpLtBAgc9pzrnfdOMw=="), "");
 
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        private readonly List<Stream> clients = new List<Stream>();
+        private readonly TcpListener listener;
+        private readonly List<Client> clients = new List<Client>();
 
         /// <summary>Set once a client has finished the TLS handshake and can be sent to.</summary>
         public readonly ManualResetEvent ClientReady = new ManualResetEvent(false);
 
         public Func<uint, byte[], byte[]> OnRequest = (code, package) => null;
 
-        public MpsServer()
+        public MpsServer() : this(IPAddress.Loopback, 0)
         {
+        }
+
+        public MpsServer(IPAddress address, int port)
+        {
+            listener = new TcpListener(address, port);
             listener.Start();
             Task.Run(async () =>
             {
@@ -46,6 +66,8 @@ namespace Cubic.Tests.Connection
         }
 
         public IPEndPoint EndPoint { get { return (IPEndPoint)listener.LocalEndpoint; } }
+
+        public List<Client> Clients { get { lock (clients) return new List<Client>(clients); } }
 
         public static byte[] Frame(byte type, byte[] body)
         {
@@ -76,9 +98,16 @@ namespace Cubic.Tests.Connection
         {
             lock (clients)
             {
-                foreach (var stream in clients)
-                    Write(stream, bytes);
+                foreach (var client in clients)
+                    Send(client, bytes);
             }
+        }
+
+        /// <summary>Sends to one client; a client that has gone is skipped.</summary>
+        public static void Send(Client client, byte[] bytes)
+        {
+            try { Write(client.Stream, bytes); }
+            catch (Exception) { }
         }
 
         private static void Write(Stream stream, byte[] bytes)
@@ -104,11 +133,14 @@ namespace Cubic.Tests.Connection
 
         private void Serve(TcpClient client)
         {
+            Client current = null;
             try
             {
                 var stream = new SslStream(client.GetStream());
                 stream.AuthenticateAsServer(Certificate);
-                lock (clients) clients.Add(stream);
+                current = new Client { Stream = stream, LocalEndPoint = (IPEndPoint)client.Client.LocalEndPoint };
+                Current = current;
+                lock (clients) clients.Add(current);
                 ClientReady.Set();
                 while (true)
                 {
@@ -138,11 +170,16 @@ namespace Cubic.Tests.Connection
                         bw.Write(answer.Length);
                         bw.Write(answer);
                         Write(stream, Frame(9, ms.ToArray()));
+                        foreach (var action in current.AfterAnswer)
+                            action();
+                        current.AfterAnswer.Clear();
                     }
                 }
             }
             catch (Exception)
             {
+                if (current != null)
+                    lock (clients) clients.Remove(current);
                 client.Close();
             }
         }
@@ -152,8 +189,8 @@ namespace Cubic.Tests.Connection
             listener.Stop();
             lock (clients)
             {
-                foreach (var stream in clients)
-                    stream.Dispose();
+                foreach (var client in clients)
+                    client.Stream.Dispose();
             }
         }
     }

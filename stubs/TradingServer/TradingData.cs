@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace TradingServer
+{
+    // Stands in for the broker's servers: the users, accounts and symbols they keep, read from the data file.
+    public sealed class TradingData
+    {
+        public string ServiceCenterName;
+        public readonly List<User> Users = new List<User>();
+        public readonly List<Market> Markets = new List<Market>();
+        public readonly List<Etf> Etfs = new List<Etf>();
+
+        public sealed class User
+        {
+            public string LoginID, Password, AuthCode;
+            public readonly List<Account> Accounts = new List<Account>();
+            public readonly List<string> MenuKeys = new List<string>();
+        }
+
+        public sealed class Account
+        {
+            public long InternalAcctId;
+            public string AcctID, AcctName, CurrencyID, ThirdSystemId;
+            public char Attribute;
+            public double CurrentAmt, UsableAmt, FrozenAmt;
+            public readonly Dictionary<char, string> RegIDs = new Dictionary<char, string>();
+            public readonly List<Position> Positions = new List<Position>();
+        }
+
+        public sealed class Position
+        {
+            public char ExchID, BSType;
+            public string StkID, RegID;
+            public long Qty;
+            public double Cost;
+        }
+
+        public sealed class Market
+        {
+            public string Code, ExchName, MarketTime;
+            public int Service;
+            public char TradeStatus;
+            public readonly List<Symbol> Symbols = new List<Symbol>();
+        }
+
+        public sealed class Symbol
+        {
+            public Market Market;
+            public char ExchID;
+            public string StkID, StkName, StkType, TradeType, ProductId;
+            public double Price, PrevClose, PriceUnit, High, Low;
+            public int Decimal, TradeUnit, SequenceNo;
+            public long TotalQty;
+            public double TotalAmt;
+            public readonly List<Tick> Ticks = new List<Tick>();
+
+            public string Topic { get { return Market.Code + ":03:" + StkID.PadLeft(10, '#'); } }
+        }
+
+        public sealed class Tick
+        {
+            public int SequenceNo;
+            public long Time, Qty, TotalQty;
+            public double Price, TotalAmt;
+        }
+
+        public sealed class Etf
+        {
+            public string FundID, StkID, FundName;
+            public char Market;
+            public int Unit;
+        }
+
+        private static double D(XElement e, string name)
+        {
+            var a = e.Attribute(name);
+            return a == null ? 0 : double.Parse(a.Value, CultureInfo.InvariantCulture);
+        }
+
+        private static string S(XElement e, string name)
+        {
+            var a = e.Attribute(name);
+            return a == null ? null : a.Value;
+        }
+
+        public static TradingData Load(string path)
+        {
+            var root = XDocument.Load(path).Root;
+            var data = new TradingData { ServiceCenterName = S(root, "ServiceCenterName") };
+            foreach (var u in root.Elements("User"))
+            {
+                var user = new User { LoginID = S(u, "LoginID"), Password = S(u, "Password"), AuthCode = S(u, "AuthCode") };
+                user.MenuKeys.AddRange(u.Elements("Menu").Select(x => S(x, "Key")));
+                foreach (var a in u.Elements("Account"))
+                {
+                    var acct = new Account
+                    {
+                        InternalAcctId = (long)D(a, "InternalAcctId"), AcctID = S(a, "AcctID"), AcctName = S(a, "AcctName"),
+                        CurrencyID = S(a, "CurrencyID"), ThirdSystemId = S(a, "ThirdSystemId"), Attribute = S(a, "Attribute")[0],
+                        CurrentAmt = D(a, "CurrentAmt"), UsableAmt = D(a, "UsableAmt")
+                    };
+                    foreach (var r in a.Elements("Registration"))
+                        acct.RegIDs[S(r, "ExchID")[0]] = S(r, "RegID");
+                    foreach (var p in a.Elements("Position"))
+                        acct.Positions.Add(new Position { ExchID = S(p, "ExchID")[0], StkID = S(p, "StkID"), RegID = S(p, "RegID"), BSType = (S(p, "BSType") ?? "B")[0], Qty = (long)D(p, "Qty"), Cost = D(p, "Cost") });
+                    user.Accounts.Add(acct);
+                }
+                data.Users.Add(user);
+            }
+            foreach (var m in root.Elements("Market"))
+            {
+                var market = new Market { Code = S(m, "Code"), ExchName = S(m, "ExchName"), MarketTime = S(m, "MarketTime"), Service = (int)D(m, "Service"), TradeStatus = (char)(int)D(m, "TradeStatus") };
+                foreach (var s in m.Elements("Symbol"))
+                {
+                    double price = D(s, "Price");
+                    market.Symbols.Add(new Symbol
+                    {
+                        Market = market, ExchID = S(s, "ExchID")[0], StkID = S(s, "StkID"), StkName = S(s, "StkName"), StkType = S(s, "StkType"),
+                        TradeType = S(s, "TradeType"), ProductId = S(s, "ProductId"), Price = price, PrevClose = price, High = price, Low = price,
+                        PriceUnit = D(s, "PriceUnit"), Decimal = (int)D(s, "Decimal"), TradeUnit = (int)D(s, "TradeUnit")
+                    });
+                }
+                data.Markets.Add(market);
+            }
+            foreach (var e in root.Elements("ETF"))
+                data.Etfs.Add(new Etf { FundID = S(e, "FundID"), StkID = S(e, "StkID"), FundName = S(e, "FundName"), Market = S(e, "Market")[0], Unit = (int)D(e, "Unit") });
+            return data;
+        }
+
+        public Symbol FindSymbol(char exchID, string stkID)
+        {
+            return Markets.SelectMany(x => x.Symbols).FirstOrDefault(x => x.ExchID == exchID && x.StkID == stkID);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using Cubic.Account;
+using Cubic.Connection;
+using Cubic.GlobalInfo;
+using Cubic.LoginProxy;
+using Cubic.Quotation;
+using Encryption;
+using NorraBex;
+using Protocol;
+using QuadeRia.Common.Database;
+using TradingServer;
+using Xunit;
+using Timeout = Cubic.Connection.Timeout;
+
+namespace Cubic.Tests.Logon
+{
+    public class StandInLogonTests
+    {
+        /// <summary>
+        /// The logon of LogonProxy against the trading stand-in, up to where it first touches WPF
+        /// (the theme); then the service lines and the accounts, as LogonProxy goes on to load them.
+        /// </summary>
+        [Fact]
+        public void LogonThroughTheStandInConnectsTheServicesAndLoadsTheAccounts()
+        {
+            var cipher = new AES("test aes key");
+            var data = TradingData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TradingData.xml"));
+            GlobalContext.ExecutionPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(GlobalContext.ExecutionPath);
+            GlobalContext.SystemDB = DBHelper.CreateDBConnectionPool<SystemDBUpdater>(Path.Combine(GlobalContext.ExecutionPath, "System.db"));
+            var center = ConnectionCenter.ConnCenter;
+            center.Reset();
+            var machineData = typeof(ConnectionCenter).GetProperty("ClientConnInfo", BindingFlags.NonPublic | BindingFlags.Instance);
+            var proxy = new LogonProxy();
+            using (var broker = new Broker(data, cipher, IPAddress.Loopback, 0, 1000))
+            {
+                try
+                {
+                    center.LoginServerInfos.Clear();
+                    center.LoginServerInfos.Add(new LoginServerInfo { IP = "127.0.0.1", Port = broker.EndPoint.Port });
+                    // The machine data (Ws2_32, GetVolumeInformation) cannot be probed under Mono: given as gathered.
+                    machineData.SetValue(center, new ClientConnInfo { ClientIP = "10.0.0.2" });
+                    var states = new BlockingCollection<LogonStateEventArgs>();
+                    proxy.LogonStateChange += (s, e) => states.Add(e);
+
+                    proxy.StartLoginProcess("demo", cipher.Encrypt("demo123"), false, false, false);
+
+                    // Under Mono the logon stops at the theme (WPF), once the login-info answer has made the user's database.
+                    string userDB = Path.Combine(GlobalContext.ExecutionPath, "User", "DEMO0001", "UserData.db");
+                    for (int i = 0; i < 100 && !File.Exists(userDB); i++)
+                        Thread.Sleep(100);
+                    Assert.DoesNotContain(states, x => x.State == LogonState.Abort);
+                    Assert.Equal("demo", GlobalContext.UserContext.LoginID);
+
+                    // What the logon does next: the service lines, the quotation center, the accounts.
+                    center.AllServiceConnection(Service.ConstService.All, Service.ConstService.Query, (Timeout)20000);
+                    QuotationCenter.Initialize(GlobalContext.ExecutionPath);
+                    QuotationCenter.CreateQuotationCenter(GlobalContext.UserContext.AuthCode);
+                    AccountCenter.Initialize();
+
+                    Assert.True(center.GetConnectionInfo(Service.ConstService.Trade_CNS).IsReady);
+                    Assert.Equal(new long[] { 1001, 2001 }, AccountCenter.Instance.AccountInfos.Select(x => x.InternalAcctId).OrderBy(x => x));
+                    Assert.Equal(1000000, AccountCenter.Instance.GetAccount(1001).UsableAmt);
+                }
+                finally
+                {
+                    proxy.Dispose();
+                    AccountCenter.Uninitialize();
+                    machineData.SetValue(center, null);
+                    center.Reset();
+                }
+            }
+        }
+    }
+}
