@@ -279,7 +279,7 @@ namespace TradingServer
                     ans.StockPositionGroupGroup.Add(new QRYStockPositionANS.StockPositionGroup.StockPositionGroupItem
                     {
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, StkName = symbol == null ? p.StkID : symbol.StkName,
-                        PreviousQty = p.Qty, CurrentQty = p.Qty, UsableQty = p.Qty, CurrentPositionQty = p.Qty, PreviousCostAmt = p.Qty * p.Cost, LastModifyTime = Stamp()
+                        PreviousQty = p.Qty, CurrentQty = p.Qty, UsableQty = p.Qty - p.TdClose, TDOpenQty = p.TdOpen, TDTotalOpenQty = p.TdOpen, TDTotalCloseQty = p.TdClose, CurrentPositionQty = p.RealTimeQty, PreviousCostAmt = p.Qty * p.Cost, LastModifyTime = Stamp()
                     });
                 }
             return Answer(ans);
@@ -295,7 +295,7 @@ namespace TradingServer
                     ans.FuturePositionGroupGroup.Add(new QRYFuturePositionANS.FuturePositionGroup.FuturePositionGroupItem
                     {
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, BSType = p.BSType, F_hedgeFlag = "SPEC",
-                        StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.Qty,
+                        StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.Qty - p.TdClose, TDTotalOpenQty = p.TdOpen, TDTotalCloseQty = p.TdClose,
                         PreviousCostAmt = p.Qty * p.Cost * (symbol == null ? 1 : symbol.TradeUnit), LastModifyTime = Stamp()
                     });
                 }
@@ -584,7 +584,7 @@ namespace TradingServer
                 }
                 char side = acct.Attribute == 'F' ? (order.BSType == 'B' ? 'S' : 'B') : 'B';
                 var position = acct.Positions.FirstOrDefault(x => x.ExchID == order.ExchID && x.StkID == order.StkID && x.BSType == side);
-                return position == null || position.Qty < order.Qty ? ErrorMessages.InvalidParameter : null;
+                return position == null || position.RealTimeQty < order.Qty ? ErrorMessages.InvalidParameter : null;
             }
         }
 
@@ -637,12 +637,12 @@ namespace TradingServer
                     acct.Positions.Add(position = new TradingData.Position { ExchID = o.ExchID, StkID = o.StkID, RegID = o.RegID, BSType = side });
                 if (opens)
                 {
-                    position.Cost = (position.Cost * position.Qty + o.Price * o.Qty) / (position.Qty + o.Qty);
-                    position.Qty += o.Qty;
+                    position.Cost = (position.Cost * position.RealTimeQty + o.Price * o.Qty) / (position.RealTimeQty + o.Qty);
+                    position.TdOpen += o.Qty;
                 }
                 else
                 {
-                    position.Qty -= o.Qty;
+                    position.TdClose += o.Qty;
                 }
                 o.KnockQty = o.Qty;
                 o.StatusCode = "EA";
@@ -650,9 +650,9 @@ namespace TradingServer
                 holding.GroupShareHoldingDetailsGroup.Add(new ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem
                 {
                     LastModifyTime = modified, ExchID = o.ExchID, InternalAcctId = acct.InternalAcctId, RegID = o.RegID, StkID = o.StkID, StkName = symbol.StkName,
-                    BSType = side, CurrentQty = position.Qty, UsableQty = position.Qty, TDOpenQty = opens ? o.Qty : 0,
-                    TDTotalOpenQty = opens ? o.Qty : 0, TDTotalOpenAmt = opens ? o.Price * o.Qty : 0,
-                    TDTotalCloseQty = opens ? 0 : o.Qty, TDTotalCloseAmt = opens ? 0 : o.Price * o.Qty, F_hedgeFlag = o.HedgeFlag
+                    BSType = side, PreviousQty = position.Qty, CurrentQty = position.Qty, UsableQty = position.Qty - position.TdClose, TDOpenQty = position.TdOpen,
+                    TDTotalOpenQty = position.TdOpen, TDTotalOpenAmt = position.TdOpen * o.Price, TDTotalCloseQty = position.TdClose,
+                    TDTotalCloseAmt = position.TdClose * o.Price, F_hedgeFlag = o.HedgeFlag
                 });
                 realtime.LastModifyTime = modified;
                 realtime.InternalAcctId = acct.InternalAcctId;

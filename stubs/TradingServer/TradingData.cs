@@ -34,8 +34,11 @@ namespace TradingServer
         {
             public char ExchID, BSType;
             public string StkID, RegID;
-            public long Qty;
+            /// <summary>Held at the start of the day; today's opens and closes are counted apart.</summary>
+            public long Qty, TdOpen, TdClose;
             public double Cost;
+
+            public long RealTimeQty { get { return Qty + TdOpen - TdClose; } }
         }
 
         public sealed class Market
