@@ -15,6 +15,7 @@ using Cubic.Quotation;
 using Cubic.Tests.Connection;
 using Encryption;
 using Newtonsoft.Json.Linq;
+using TradingServer;
 using NorraBex;
 using Protocol;
 using QuadeRia.Common.Database;
