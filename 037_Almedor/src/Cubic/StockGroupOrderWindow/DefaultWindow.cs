@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
+using Cubic.Account;
 using Cubic.Wizard;
 using QuadeRia.Common.Helpers;
 
@@ -8,7 +9,9 @@ namespace Cubic.StockGroupOrderWindow
 {
     /// <summary>
     /// 股票组合下单 (menu GroupOrder): the saved group templates, sent by button or by their
-    /// Ctrl+digit hotkey through GroupManager, and the running groups.
+    /// Ctrl+digit hotkey through GroupManager, and the running groups. 新建 and 添加 make a template
+    /// (GroupManager.GetNewGroupName / GroupNameCheck, OrderGroupItem.CreateOrderGroupItem); it is
+    /// saved with the others when the window closes.
     /// </summary>
     public class DefaultWindow : WindowBase
     {
@@ -17,13 +20,49 @@ namespace Cubic.StockGroupOrderWindow
         public DefaultWindow()
         {
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("DefaultWindow.xaml", UriKind.Relative));
+            BSType = 'B';
+            OCFlag = 'O';
+            PriceStrategy = "AT";
         }
 
         public ObservableCollection<OrderGroupTemplate> Templates { get { return manager == null ? null : manager.GroupTemplateItems; } }
 
         public ObservableCollection<GroupOrderProxyInfo> Proxies { get { return manager == null ? null : manager.GroupOrderProxyInfoItems; } }
 
-        public OrderGroupTemplate SelectedTemplate { get; set; }
+        private OrderGroupTemplate selectedTemplate;
+
+        public OrderGroupTemplate SelectedTemplate
+        {
+            get { return selectedTemplate; }
+            set { selectedTemplate = value; OnPropertyChanged("SelectedTemplate"); }
+        }
+
+        private string newGroupName;
+
+        /// <summary>
+        /// The name of the next template; GroupManager offers a free one.
+        /// </summary>
+        public string NewGroupName
+        {
+            get { return newGroupName; }
+            set { newGroupName = value; OnPropertyChanged("NewGroupName"); }
+        }
+
+        /// <summary>
+        /// The order added to the selected template: account, symbol (server code), side,
+        /// open/close flag, price strategy and quantity, as OrderGroupItem holds them.
+        /// </summary>
+        public AccountInfo AcctID { get; set; }
+
+        public string SymbolID { get; set; }
+
+        public char BSType { get; set; }
+
+        public char OCFlag { get; set; }
+
+        public string PriceStrategy { get; set; }
+
+        public long OrderQty { get; set; }
 
         public GroupOrderProxyInfo SelectedProxy { get; set; }
 
@@ -35,6 +74,7 @@ namespace Cubic.StockGroupOrderWindow
             manager.GroupOrderProxyInfoItems = DataManage.GetGroupProxyData();
             OnPropertyChanged("Templates");
             OnPropertyChanged("Proxies");
+            NewGroupName = manager.GetNewGroupName();
         }
 
         public override void OnDispose()
@@ -49,6 +89,60 @@ namespace Cubic.StockGroupOrderWindow
         public IControlCommand OrderCommand
         {
             get { return new ControlCommand(x => { if (SelectedTemplate != null) manager.GroupOrder(SelectedTemplate, this); }); }
+        }
+
+        /// <summary>
+        /// A new template under NewGroupName; a blank name or one another template has is refused.
+        /// </summary>
+        public IControlCommand NewTemplateCommand
+        {
+            get
+            {
+                return new ControlCommand(x =>
+                {
+                    var template = new OrderGroupTemplate(NewGroupName);
+                    manager.GroupTemplateItems.Add(template);
+                    if (!manager.GroupNameCheck(template.GroupName))
+                    {
+                        manager.GroupTemplateItems.Remove(template);
+                        MessageBox.Show("群组名称为空或已存在", "提示", MessageBoxButton.OK);
+                        return;
+                    }
+                    SelectedTemplate = template;
+                    NewGroupName = manager.GetNewGroupName();
+                });
+            }
+        }
+
+        /// <summary>
+        /// Adds one order to the selected template; an unknown symbol is refused.
+        /// </summary>
+        public IControlCommand AddItemCommand
+        {
+            get
+            {
+                return new ControlCommand(x =>
+                {
+                    if (SelectedTemplate == null || AcctID == null)
+                        return;
+                    try
+                    {
+                        var item = OrderGroupItem.CreateOrderGroupItem(AcctID.InternalAcctId, SymbolID, BSType, OCFlag);
+                        if (item == null)
+                        {
+                            MessageBox.Show("代码不存在", "提示", MessageBoxButton.OK);
+                            return;
+                        }
+                        item.PriceStrategy = PriceStrategy;
+                        item.OrderQty = OrderQty;
+                        SelectedTemplate.GroupItems.Add(item);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                });
+            }
         }
 
         public IControlCommand HotKeyCommand
