@@ -9,6 +9,7 @@ using Cubic.Trade;
 using NorraBex;
 using Protocol;
 using QUABETRO;
+using TradingServer;
 using Xunit;
 using LoginItem = Protocol.QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem;
 using Package = Protocol.Package;
