@@ -102,6 +102,10 @@ namespace Cubic.Tests.Logon
         public void RefusedPasswordAbortsTheLogonAndIsCounted()
         {
             GlobalContext.SystemDB = DBHelper.CreateDBConnectionPool<SystemDBUpdater>(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db"));
+            // The counter's table is made in the system DB when its model is first used, once per
+            // process: an earlier test's logon may have made it in another file.
+            typeof(DBHelper).GetMethod("UpdateTableSchema").MakeGenericMethod(typeof(LOGINCHECKCODECONTROL).GetNestedType("LOGINCHECKCODECONTROLUpdater", BindingFlags.NonPublic))
+                .Invoke(null, new object[] { GlobalContext.SystemDB });
             var center = ConnectionCenter.ConnCenter;
             center.Reset();
             var machineData = typeof(ConnectionCenter).GetProperty("ClientConnInfo", BindingFlags.NonPublic | BindingFlags.Instance);
