@@ -212,15 +212,15 @@ namespace StockCalc
         ///  计算还回系数,适于衡量大盘变化率和投资标的变化率关系
         /// 大于1时浮动大于大盘, 小于1时浮动小于大盘
         /// </summary>
-        /// <param name="x">大盘变化率数列</param>
-        /// <param name="y">标的变化率数列</param>
+        /// <param name="x">标的变化率数列</param>
+        /// <param name="y">大盘变化率数列</param>
         public static double BetaCoefficient(IList<double> x, IList<double> y)
         {
-            // Divides by the variance of the market x; an x with zero variance gives 0.
-            double variancex = Variance(x);
+            // Divides by the variance of the market y; a y with zero variance gives 0.
+            double variancey = Variance(y);
 
-            if (variancex != 0)
-                return Covariance(x, y) / variancex;
+            if (variancey != 0)
+                return Covariance(x, y) / variancey;
 
             return 0;
         }

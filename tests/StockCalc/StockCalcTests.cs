@@ -29,8 +29,9 @@ namespace Cubic.Tests.StockCalc
         {
             var market = new[] { 1d, 2, 3, 4 };
             Assert.Equal(1.25, SMath.Variance(market), 10);
-            // A target that moves twice as much as the market has a Beta of 2.
-            Assert.Equal(2, SMath.BetaCoefficient(market, new[] { 2d, 4, 6, 8 }), 10);
+            // A target that moves twice as much as the market has a Beta of 2; the target comes
+            // first, as 011 TrackingAnalysisChartData passes (basket, index).
+            Assert.Equal(2, SMath.BetaCoefficient(new[] { 2d, 4, 6, 8 }, market), 10);
         }
 
         [Fact]
