@@ -727,8 +727,8 @@ namespace FSArbitragingWindow
                 if (x == null) return -1;
                 if (y == null) return 1;
 
-                // The "合计" total row returns minus the direction sign, so it comes first in
-                // ascending order and last in descending order.
+                // The "合计" total row returns minus the direction sign; the collection reverses a
+                // descending sort, so the total comes first either way.
                 int i = SortDirection == System.ComponentModel.ListSortDirection.Ascending ? 1 : -1;
                 if (x.No == "合计" && y.No != "合计")
                     return -1 * i;
@@ -736,8 +736,7 @@ namespace FSArbitragingWindow
                     return 1 * i;
                 if (y.No == "合计" && x.No == "合计")
                     return 0;
-                // The direction is not applied to ordinary rows, so the caller must handle
-                // reversal.
+                // Ordinary rows compare ascending; the collection applies the direction.
                 return Comparer.Compare(GetValue(x), GetValue(y));
             }
         }

@@ -131,9 +131,8 @@ namespace PairsTradingWindow
                 }
 
                 // For the totals row, the direction factor turns the fixed -1 into +1 on a
-                // descending sort. It therefore sorts first when ascending and last when
-                // descending, yet the comparison of ordinary rows below is never reversed by
-                // SortDirection.
+                // descending sort, which the collection reverses, so the totals row stays first
+                // either way.
                 int sortDirect = SortDirection == ListSortDirection.Ascending ? 1 : -1;
 
                 // 合计一直放首个或者最后那一行
@@ -150,8 +149,8 @@ namespace PairsTradingWindow
                     return 0;
                 }
 
-                // Only rows that are not totals reach this line, and they are compared in
-                // ascending order whatever the direction.
+                // Only rows that are not totals reach this line; the collection applies the
+                // direction.
                 return Comparer.Compare(GetValue(x), GetValue(y));
             }
         }

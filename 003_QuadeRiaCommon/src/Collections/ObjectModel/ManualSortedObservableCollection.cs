@@ -20,12 +20,12 @@ namespace QuadeRia.Common.Collections.ObjectModel
         }
 
         /// <summary>
-        /// Orders the items by comparer (stable: equal items keep their order), which compares in
-        /// the given direction itself, as the column comparers do.
+        /// Orders the items by comparer in the given direction (stable: equal items keep their
+        /// order).
         /// </summary>
         public void Sort(IComparer<T> comparer, ListSortDirection direction)
         {
-            List<T> sorted = this.OrderBy(x => x, comparer).ToList();
+            List<T> sorted = (direction == ListSortDirection.Descending ? this.OrderByDescending(x => x, comparer) : this.OrderBy(x => x, comparer)).ToList();
             for (int i = 0; i < sorted.Count; i++)
             {
                 int oldIndex = IndexOf(sorted[i], i);
