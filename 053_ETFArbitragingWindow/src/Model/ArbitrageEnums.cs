@@ -24,16 +24,6 @@ namespace ETFArbitragingWindow.Model
     }
 
     /// <summary>
-    /// 报告进度的执行者：股票篮子、申赎、基金买卖
-    /// </summary>
-    public enum Sender
-    {
-        Basket,
-        AROperater,
-        FundOperater
-    }
-
-    /// <summary>
     /// 操作记录的操作
     /// </summary>
     public enum Operating
@@ -44,17 +34,5 @@ namespace ETFArbitragingWindow.Model
         SellFund,
         Subscribe,
         Redemption
-    }
-}
-
-namespace ETFArbitragingWindow.Model
-{
-    /// <summary>
-    /// 发起操作的界面：主界面或详情界面（决定对话框的所有者）
-    /// </summary>
-    public enum ParentWindow
-    {
-        MainWindow,
-        DetailWindow
     }
 }
