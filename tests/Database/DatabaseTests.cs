@@ -109,5 +109,17 @@ namespace Cubic.Tests.Database
             }
             Assert.Empty(Read());
         }
+
+        [Fact]
+        public void CharFlagIsStoredAndReadAsOneCharacterText()
+        {
+            pool = DBHelper.CreateDBConnectionPool<global::StrategyTrade.EADBUpdater>(file);
+            using (var conn = pool.GetConnection())
+            {
+                new global::StrategyTrade.STRATEGYTRADEINFO { AuthCode = "A", ComboNo = 1, DetailNo = 1, BSFlag = 'S', OCFlag = 'O' }.Insert();
+                Assert.Equal("S", conn.SetCommand("SELECT BSFlag FROM StrategyTradeInfo").ExecuteScalar());
+                Assert.Equal('O', global::StrategyTrade.STRATEGYTRADEINFO.Records.Where(x => x.BSFlag == 'S').ToList().Single().OCFlag);
+            }
+        }
     }
 }

@@ -111,7 +111,7 @@ namespace BLToolkit.Data
                 {
                     var item = (T)Activator.CreateInstance(typeof(T), true);
                     for (int i = 0; i < members.Length; i++)
-                        if (members[i] != null) members[i].SetValue(item, FromDb(reader.GetValue(i), members[i].PropertyType), null);
+                        if (members[i] != null) members[i].SetValue(item, FromDb(Value(reader, i, members[i].PropertyType), members[i].PropertyType), null);
                     list.Add(item);
                 }
             }
@@ -166,12 +166,21 @@ namespace BLToolkit.Data
             return args.Select((a, i) => Parameter("@p" + i, a)).ToArray();
         }
 
-        /// <summary>An enum is stored as its number, as predicates compare it.</summary>
+        /// <summary>An enum is stored as its number, as predicates compare it; a char as a one-character string.</summary>
         internal static object ToDb(object value)
         {
             if (value == null) return DBNull.Value;
             if (value is Enum) return Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType()));
+            if (value is char) return value.ToString();
             return value;
+        }
+
+        /// <summary>A char is read as the text stored, whatever number type its column declares; a number stored there is its code.</summary>
+        private static object Value(IDataReader reader, int i, Type type)
+        {
+            if ((Nullable.GetUnderlyingType(type) ?? type) != typeof(char) || reader.IsDBNull(i)) return reader.GetValue(i);
+            try { return reader.GetString(i); }
+            catch (InvalidCastException) { return reader.GetValue(i); }
         }
 
         internal static object FromDb(object value, Type type)

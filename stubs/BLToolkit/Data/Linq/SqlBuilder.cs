@@ -141,7 +141,7 @@ namespace BLToolkit.Data.Linq
                     return Sql(IsNull(b.Left) ? b.Right : b.Left) + (b.NodeType == ExpressionType.Equal ? " IS NULL" : " IS NOT NULL");
                 case BinaryExpression b when operators.ContainsKey(b.NodeType):
                     var op = b.NodeType == ExpressionType.Add && b.Type == typeof(string) ? "||" : operators[b.NodeType];
-                    return "(" + Sql(b.Left) + " " + op + " " + Sql(b.Right) + ")";
+                    return "(" + Side(b.Left, b.Right) + " " + op + " " + Side(b.Right, b.Left) + ")";
                 case ConditionalExpression c when !UsesRow(c.Test):
                     return Sql((bool)Evaluate(c.Test) ? c.IfTrue : c.IfFalse);
                 case ConditionalExpression c:
@@ -153,6 +153,14 @@ namespace BLToolkit.Data.Linq
                     return values.Count == 0 ? "0 = 1" : Sql(call.Arguments.Last()) + " IN (" + string.Join(", ", values) + ")";
             }
             throw new NotSupportedException(e.ToString());
+        }
+
+        /// <summary>A value compared with a char column (C# widens both to int) is bound as that char.</summary>
+        private string Side(Expression e, Expression other)
+        {
+            if (!UsesRow(e) && other is UnaryExpression u && u.NodeType == ExpressionType.Convert && u.Operand.Type == typeof(char))
+                return Param(Convert.ToChar(Evaluate(e)));
+            return Sql(e);
         }
 
         private bool IsNull(Expression e)
