@@ -729,7 +729,6 @@ namespace Cubic.StrategyTradeWindow
                         if (StrategyTradeList.Count == 1)
                         {
                             StrategyTradeList.Remove(x);
-                            x.StrategyTradeControl.OnDispose();
 
                             OpenStrategyTrade(SymbolID, false);
                         }
