@@ -35,6 +35,21 @@ namespace StrategyTrade
 
     #endregion
     
+    #region STRATEGYTRADESEQUANCE struct
+
+    /// <summary>
+    /// Maps StrategyTradeSequance: per AuthCode the last ComboNo and DetailNo given out.
+    /// </summary>
+    [TableName(Name = "StrategyTradeSequance")]
+    public class STRATEGYTRADESEQUANCE:ModelBase<STRATEGYTRADESEQUANCE>
+    {
+        [PrimaryKey(0)][Required][MaxLength(50)]public string		AuthCode		        { get; set; }
+                                                 public long		ComboStrategySequance 	{ get; set; }
+                                                 public long		DetailStrategySequance	{ get; set; }
+    }
+
+    #endregion
+
     #region STRATEGY struct
 
     /// <summary>

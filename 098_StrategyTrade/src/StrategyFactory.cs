@@ -59,6 +59,14 @@ namespace StrategyTrade
         {
         }
 
+        /// <summary>
+        /// The names of the preset strategies, as CreateStrategy takes them.
+        /// </summary>
+        public static IEnumerable<string> InnerStrategyNames
+        {
+            get { return InnerStrategies.Keys; }
+        }
+
         public TradeStrategy CreateStrategy(StrategyTypeInfo sti)
         {
             if (sti == null || String.IsNullOrWhiteSpace(sti.Name))
@@ -176,6 +184,58 @@ namespace StrategyTrade
                 }
             }
 
+            return workflow;
+        }
+
+        /// <summary>
+        /// Places a workflow (template XML) on a symbol for an account: it is read as a new
+        /// workflow, numbered from StrategyTradeSequance, saved as a Strategy row with one
+        /// StrategyDetail row per strategy, and started without waiting.
+        /// </summary>
+        public static Workflow PlaceWorkflow(string xml, string authCode, AccountBase account, string stkId, FormulaDataContext dataContext, object invokeControl = null)
+        {
+            Workflow workflow = DeserializeWorkflow(xml, true, authCode, account, stkId, dataContext, invokeControl);
+            if (workflow == null || workflow.Root == null)
+            {
+                return null;
+            }
+            workflow.StkId = stkId;
+            using (DBConnection conn = StrategyTradeCenter.DBConnectionPool.GetConnection())
+            {
+                STRATEGYTRADESEQUANCE seq = STRATEGYTRADESEQUANCE.Records.FirstOrDefault(x => x.AuthCode == authCode);
+                if (seq == null)
+                {
+                    seq = new STRATEGYTRADESEQUANCE { AuthCode = authCode };
+                    seq.Insert();
+                }
+                workflow.SequenceNo = ++seq.ComboStrategySequance;
+                foreach (StrategyActivity activity in workflow.Root.EnumChildActivity<StrategyActivity>())
+                {
+                    TradeStrategy strategy = activity.Strategy;
+                    strategy.ComboNo = workflow.SequenceNo;
+                    strategy.DetailNo = ++seq.DetailStrategySequance;
+                    new STRATEGYDETAIL
+                    {
+                        AuthCode = authCode,
+                        DetailNo = strategy.DetailNo,
+                        ComboNo = strategy.ComboNo,
+                        Name = strategy.Name,
+                        CreatedTime = StrategyTradeCenter.DateTimeHelper.Now,
+                        Parameters = string.Concat(strategy.Parameters.Select(x => x.Name + "=" + x.Value + "^"))
+                    }.Insert();
+                }
+                seq.Update();
+                new STRATEGY
+                {
+                    AuthCode = authCode,
+                    ComboNo = workflow.SequenceNo,
+                    StkId = stkId,
+                    AcctId = workflow.AcctId,
+                    CreatedTime = StrategyTradeCenter.DateTimeHelper.Now,
+                    XML = SerializeWorkflow(workflow)
+                }.Insert();
+            }
+            workflow.Start(false);
             return workflow;
         }
 

@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Formula;
+using QuadeRia.Common.Database;
 using StrategyTrade;
 using StrategyTrade.Interfaces;
 using Xunit;
@@ -133,6 +138,56 @@ namespace Cubic.Tests.StrategyTrade
             for (var bar = 0; bar < 4; bar++)
                 strategy.OnTick(bar);
             Assert.Equal(new[] { "2 600000 S 100 LimitOrder 9.5" }, orders.Sent);
+        }
+
+        // As 046 StrategyTradeCanvas.Place does it: a preset in a sequence, placed on a symbol
+        // through 098, then the chart's ticks set on the workflow.
+        private static Workflow Place(string preset, StrategyDataContext context)
+        {
+            var strategy = StrategyTradeCenter.StrategyFactory.CreateStrategy(new StrategyTypeInfo { Name = preset });
+            var xml = StrategyFactory.SerializeWorkflow(new StrategyWorkflow(new Sequence { Activities = { new StrategyActivity(strategy) } }));
+            return StrategyFactory.PlaceWorkflow(xml, "A", null, "600000", context);
+        }
+
+        [Fact]
+        public void APlacedStopLossRunsThroughItsWorkflowAndIsSaved()
+        {
+            var orders = Host();
+            // EATrade.db without its password: SQLite on Linux has no encryption.
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            StrategyTradeCenter.DBConnectionPool = DBHelper.CreateDBConnectionPool<EADBUpdater>(file);
+            try
+            {
+                var context = Closes(10, 9.8, 9.5, 9.4);
+                var first = Place("止损", context);
+                var second = Place("止盈", Closes(10));
+                Assert.Null(StrategyFactory.PlaceWorkflow("", "A", null, "600000", context));
+
+                var stopLoss = first.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
+                for (var i = 0; i < 200 && !first.IsActived; i++)
+                    Thread.Sleep(10);
+                Assert.True(first.IsActived);
+                stopLoss.SetParameterValue("TriggerPrice", 9.5);
+                stopLoss.SetParameterValue("OrderQty", 100.0);
+                stopLoss.OnSetParameters();
+                for (var bar = 0; bar < 4; bar++)
+                    first.SetEvent(StrategyActivity.TickEventName, bar, false);
+
+                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 9.5" }, orders.Sent);
+                using (StrategyTradeCenter.DBConnectionPool.GetConnection())
+                {
+                    Assert.Equal(new[] { "1 600000", "2 600000" }, STRATEGY.Records.OrderBy(x => x.ComboNo).ToList().Select(x => x.ComboNo + " " + x.StkId));
+                    Assert.Equal(new[] { "1 1 止损", "2 2 止盈" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
+                }
+                first.Abort();
+                second.Abort();
+            }
+            finally
+            {
+                StrategyTradeCenter.DBConnectionPool.ClearAllConnection();
+                StrategyTradeCenter.DBConnectionPool = null;
+                File.Delete(file);
+            }
         }
     }
 }

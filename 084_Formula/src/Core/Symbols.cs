@@ -162,17 +162,19 @@ namespace Formula
     }
 
     /// <summary>
-    /// A parameter that a trade script declares and the user sets.
+    /// A parameter that a trade script declares and the user sets; saved with the strategy's
+    /// workflow.
     /// </summary>
+    [System.Runtime.Serialization.DataContract]
     public class ScriptParameter : ICloneable
     {
-        public string Name { get; set; }
-        public string Title { get; set; }
-        public ScriptParameterType Type { get; set; }
-        public object Value { get; set; }
-        public object DefaultValue { get; set; }
-        public List<object> EnumValues { get; set; }
-        public string Description { get; set; }
+        [System.Runtime.Serialization.DataMember] public string Name { get; set; }
+        [System.Runtime.Serialization.DataMember] public string Title { get; set; }
+        [System.Runtime.Serialization.DataMember] public ScriptParameterType Type { get; set; }
+        [System.Runtime.Serialization.DataMember] public object Value { get; set; }
+        [System.Runtime.Serialization.DataMember] public object DefaultValue { get; set; }
+        [System.Runtime.Serialization.DataMember] public List<object> EnumValues { get; set; }
+        [System.Runtime.Serialization.DataMember] public string Description { get; set; }
 
         public ScriptParameter(string name, string title, ScriptParameterType type, object defValue, List<object> enumValues = null, string description = null)
         {

@@ -1,12 +1,16 @@
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using global::StrategyTrade;
 using QuadeRia.Common.Database;
+using QuadeRia.Common.Helpers;
 
 namespace Cubic.TradeComponents.StrategyTrades
 {
     /// <summary>
-    /// The list of saved strategy templates beside the chart.
+    /// The preset strategies and the saved strategy templates beside the chart; one is placed on
+    /// the chart by dragging it there or by a double click.
     /// </summary>
     public class StrategiesPanel : ListBox
     {
@@ -17,14 +21,30 @@ namespace Cubic.TradeComponents.StrategyTrades
         }
 
         /// <summary>
-        /// Reads the templates again from the strategy database.
+        /// Reads the templates again from the strategy database, after the presets.
         /// </summary>
         public void Refresh()
         {
             using (DBConnection conn = StrategyTradeCenter.DBConnectionPool.GetConnection())
             {
-                ItemsSource = STRATEGYTEMPLATE.Records.OrderBy(x => x.Name).ToList();
+                ItemsSource = StrategyFactory.InnerStrategyNames.Select(x => (object)new StrategyTypeInfo { Name = x })
+                    .Concat(STRATEGYTEMPLATE.Records.OrderBy(x => x.Name).ToList()).ToList();
             }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (e.LeftButton == MouseButtonState.Pressed && SelectedItem != null)
+                DragDrop.DoDragDrop(this, new DataObject(StrategyTradeCanvas.StrategyFormat, SelectedItem), DragDropEffects.Copy);
+        }
+
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            StrategyTrade st = ViewHelper.TryFindParentWPF<StrategyTrade>(this);
+            if (SelectedItem != null && st != null && st.StrategyTradeCanvas != null)
+                st.StrategyTradeCanvas.Place(SelectedItem);
         }
     }
 }
