@@ -24,6 +24,11 @@ namespace FSArbitragingWindow
 {
     public partial class DefaultWindow : WindowBase
     {
+        private void ArbitragingGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
+        }
+
         /// <summary>
         /// 双击DG行时产生委托事件
         /// </summary>
