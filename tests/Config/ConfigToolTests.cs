@@ -16,7 +16,8 @@ namespace Cubic.Tests.Config
         [Fact]
         public void UserConfigSavesAWindowNodeForANewUser()
         {
-            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            // A new file's root is named after it, as the program's UserConfig.xml is.
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "UserConfig.xml");
             ConfigTool.CreateUserConfig(path);
             ConfigTool.SaveUserConfig(new QuoteWindowSetting { Columns = "Code,Name" });
 

@@ -11,7 +11,8 @@ namespace Cubic.Tests.MultiGoodsQuotation
         [Fact]
         public void TheTileListIsSavedInTheUserConfigAndReadBackInOrder()
         {
-            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            // A new file's root is named after it, as the program's UserConfig.xml is.
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "UserConfig.xml");
             ConfigTool.CreateUserConfig(path);
             var config = new MultiGoodsQuotationWindow.Config.MultiGoodsQuotationWindow();
             config.Goods.Node = new List<SymbolInfo> { new SymbolInfo { SymbolID = "0600000" }, new SymbolInfo { SymbolID = "IF2403", GoodsType = 1 } };
