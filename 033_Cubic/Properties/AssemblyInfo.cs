@@ -1,4 +1,4 @@
-using System.Windows;
+using System.Runtime.CompilerServices;
 
-// TimeSlider and PriceLabel take their default styles from Themes/Generic.xaml.
-[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
+// The tests reach OnlineDataSource (internal), the chart-to-formula adapter.
+[assembly: InternalsVisibleTo("Cubic.Tests")]

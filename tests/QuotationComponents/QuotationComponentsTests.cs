@@ -31,13 +31,12 @@ namespace Cubic.Tests.QuotationComponents
         public void ChartBarsReachAnIndicatorForwardAdjusted()
         {
             // One bonus share per share on the 6th: forward adjustment halves the bars before it.
-            // OnlineDataSource is internal, and 033 takes no friend assembly: Mono cannot read the
-            // friends of an assembly that also carries WPF's ThemeInfo.
-            var type = typeof(AutoSorter).Assembly.GetType("Cubic.TechnicalAnalysis.OnlineDataSource");
-            var source = (ILineDataSource)Activator.CreateInstance(type, new Chart(Bar(0, 2, 10), Bar(1, 3, 12), Bar(2, 6, 6)));
-            type.GetProperty("StkID").SetValue(source, "A");
-            type.GetProperty("ExType").SetValue(source, ExdividendType.Forward);
-            type.GetProperty("ExdividendInfos").SetValue(source, new List<ExdividendInfo> { new ExdividendInfo('S', "A", new DateTime(2020, 1, 6), 1, 0, 0, 0, 0, 0, 0, "") });
+            var source = new OnlineDataSource(new Chart(Bar(0, 2, 10), Bar(1, 3, 12), Bar(2, 6, 6)))
+            {
+                StkID = "A",
+                ExType = ExdividendType.Forward,
+                ExdividendInfos = new List<ExdividendInfo> { new ExdividendInfo('S', "A", new DateTime(2020, 1, 6), 1, 0, 0, 0, 0, 0, 0, "") }
+            };
             var index = new ExtendIndex("R", "R:CLOSE/REF(CLOSE,1);");
             Assert.True(index.IsValid(), index.ErrorInfo);
             index.DataContext.AttachToDataSource(source);
@@ -45,7 +44,7 @@ namespace Cubic.Tests.QuotationComponents
             // Unadjusted closes 10, 12, 6 would give 1.2 and 0.5.
             Assert.Equal(new[] { double.NaN, 1.2, 1 }, Enumerable.Range(0, 3).Select(i => line[i]).ToArray());
             Assert.Equal(5.5, source[1].Low);
-            type.GetProperty("ExType").SetValue(source, ExdividendType.Dividend);
+            source.ExType = ExdividendType.Dividend;
             Assert.Equal(12, source[1].Close);
         }
 
