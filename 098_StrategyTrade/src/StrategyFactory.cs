@@ -239,6 +239,64 @@ namespace StrategyTrade
             return workflow;
         }
 
+        /// <summary>
+        /// The user's unfinished workflows on a symbol (Strategy rows without a finish time), read
+        /// back from their XML with their own numbers for the account each was placed for, and
+        /// started without waiting; the combinations in except (already running here) are left.
+        /// </summary>
+        public static List<Workflow> LoadWorkflows(string authCode, string stkId, Func<long, AccountBase> account, FormulaDataContext dataContext, object invokeControl = null, ICollection<long> except = null)
+        {
+            List<STRATEGY> rows;
+            using (DBConnection conn = StrategyTradeCenter.DBConnectionPool.GetConnection())
+            {
+                rows = STRATEGY.Records.Where(x => x.AuthCode == authCode && x.StkId == stkId && x.FinishiedTime <= DateTime.MinValue).OrderBy(x => x.ComboNo).ToList();
+            }
+            List<Workflow> workflows = new List<Workflow>();
+            foreach (STRATEGY row in rows.Where(x => except == null || !except.Contains(x.ComboNo)))
+            {
+                Workflow workflow = DeserializeWorkflow(row.XML, false, authCode, account(row.AcctId), stkId, dataContext, invokeControl);
+                if (workflow == null || workflow.Root == null)
+                    continue;
+                workflow.SequenceNo = row.ComboNo;
+                workflow.StkId = stkId;
+                workflow.Start(false);
+                workflows.Add(workflow);
+            }
+            return workflows;
+        }
+
+        /// <summary>
+        /// Saves a placed workflow as the user's template under a name, for the type of its
+        /// symbol; a template of the same name and type is replaced. Placing the template numbers
+        /// it anew (DeserializeWorkflow as a template).
+        /// </summary>
+        public static STRATEGYTEMPLATE SaveTemplate(Workflow workflow, string name, string description = null)
+        {
+            string xml = SerializeWorkflow(workflow);
+            if (string.IsNullOrWhiteSpace(xml) || string.IsNullOrWhiteSpace(name))
+            {
+                return null;
+            }
+            SymbolInfoBase symbol = StrategyTradeCenter.Quotation.GetSymbol(workflow.StkId);
+            STRATEGYTEMPLATE template = new STRATEGYTEMPLATE
+            {
+                AuthCode = workflow.AuthCode,
+                SymbolType = symbol == null ? 0 : (int)symbol.SymbolType,
+                Name = name.Trim(),
+                CreatedTime = StrategyTradeCenter.DateTimeHelper.Now,
+                Xml = xml,
+                Description = description
+            };
+            using (DBConnection conn = StrategyTradeCenter.DBConnectionPool.GetConnection())
+            {
+                if (STRATEGYTEMPLATE.Records.Any(x => x.AuthCode == template.AuthCode && x.SymbolType == template.SymbolType && x.Name == template.Name))
+                    template.Update();
+                else
+                    template.Insert();
+            }
+            return template;
+        }
+
         public static void SaveDetailStrategy(TradeStrategy strategy, Workflow workflow)
         {
             // Negative numbers mean the strategy was never saved, so nothing is written.

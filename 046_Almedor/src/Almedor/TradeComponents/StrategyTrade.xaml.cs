@@ -133,6 +133,9 @@ namespace Cubic.TradeComponents
         void TechnicalAnalysic_SymbolIDChanged()
         {
             this.OnPropertyChanged("Symbol");
+            // The chart's unfinished strategies come back on it once its symbol is set.
+            if (StrategyTradeCanvas != null)
+                StrategyTradeCanvas.LoadWorkflows();
         }
 
         protected override void OnLoaded()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -41,7 +42,18 @@ namespace Cubic.TradeComponents.StrategyTrades
         {
             AllowDrop = true;
             AddHandler(StrategyBar.StrategyClosed, new EventHandler<StrategyEventArgs>(StrategyBar_StrategyClosed));
+            AddHandler(StrategyBar.StrategyStateChanged, new EventHandler<StrategyEventArgs>(StrategyBar_StrategyStateChanged));
+            AddHandler(FinishiedStrategyBar.StrategyClosed, new EventHandler<StrategyEventArgs>(FinishiedStrategyBar_StrategyClosed));
+            AddHandler(WorkflowUI.SaveAsTemplateEvent, new WorkflowUIEventHandler(WorkflowUI_SaveAsTemplate));
         }
+
+        /// <summary>
+        /// The combinations (workflow numbers) running on the charts of this program, so a chart
+        /// opened again puts back only those not running.
+        /// </summary>
+        private static readonly HashSet<long> HeldComboNos = new HashSet<long>();
+
+        private bool _WorkflowsLoaded;
 
         public ObservableCollection<WorkflowUI> WorkflowUIs { get; } = new ObservableCollection<WorkflowUI>();
 
@@ -72,8 +84,7 @@ namespace Cubic.TradeComponents.StrategyTrades
             if (symbol == null || xml == null)
                 return null;
 
-            char market = symbol.SymbolType == Cubic.Quotation.SymbolType.Future ? 'F' : symbol.SymbolType == Cubic.Quotation.SymbolType.Option ? 'O' : 'S';
-            AcctIDBase acctId = TradeCenter.TraCenter.GetAcctIDBaseByMarket(market).FirstOrDefault();
+            AcctIDBase acctId = TradeCenter.TraCenter.GetAcctIDBaseByMarket(Market(symbol)).FirstOrDefault();
             if (acctId == null)
             {
                 StrategyTradeCenter.MessageBox.ShowInformation("没有可用于该证券的交易账户", "提示信息");
@@ -85,6 +96,41 @@ namespace Cubic.TradeComponents.StrategyTrades
             Workflow workflow = StrategyFactory.PlaceWorkflow(xml, GlobalContext.UserContext.AuthCode, new AccountImpl(acctId), symbol.ServerCode, dataContext, this);
             if (workflow == null)
                 return null;
+            return Show(workflow, symbol, dataContext);
+        }
+
+        private static char Market(SymbolBase symbol)
+        {
+            return symbol.SymbolType == Cubic.Quotation.SymbolType.Future ? 'F' : symbol.SymbolType == Cubic.Quotation.SymbolType.Option ? 'O' : 'S';
+        }
+
+        /// <summary>
+        /// Puts back, once, the user's unfinished workflows on the chart's symbol (041 reopens
+        /// the chart of each symbol that has them), each for the account it was placed for.
+        /// </summary>
+        internal void LoadWorkflows()
+        {
+            StrategyTrade st = ViewHelper.TryFindParentWPF<StrategyTrade>(this);
+            SymbolBase symbol = st == null ? null : st.Symbol;
+            if (symbol == null || _WorkflowsLoaded)
+                return;
+            _WorkflowsLoaded = true;
+
+            List<AcctIDBase> acctIds = TradeCenter.TraCenter.GetAcctIDBaseByMarket(Market(symbol)).ToList();
+            StrategyDataContext dataContext = new StrategyDataContext();
+            dataContext.SetParent(st.TechnicalAnalysic.FormulaDataContext);
+            Func<long, global::StrategyTrade.Interfaces.AccountBase> account = id =>
+            {
+                AcctIDBase acctId = acctIds.FirstOrDefault(x => x.Account.InternalAcctId == id);
+                return acctId == null ? null : new AccountImpl(acctId);
+            };
+            foreach (Workflow workflow in StrategyFactory.LoadWorkflows(GlobalContext.UserContext.AuthCode, symbol.ServerCode, account, dataContext, this, HeldComboNos))
+                Show(workflow, symbol, dataContext);
+        }
+
+        private WorkflowUI Show(Workflow workflow, SymbolBase symbol, StrategyDataContext dataContext)
+        {
+            HeldComboNos.Add(workflow.SequenceNo);
             // Every tick of the chart reaches the workflow's strategies as the last bar.
             dataContext.Tick += (dataSource, isShift) => workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift);
             workflow.StateChanged += (s, e) =>
@@ -139,24 +185,98 @@ namespace Cubic.TradeComponents.StrategyTrades
             if (ui == null)
                 return;
             e.Handled = true;
+            Close(ui);
+        }
+
+        /// <summary>
+        /// A strategy that has finished is shown by its trade (FinishiedStrategyBar) in place of
+        /// its running bar.
+        /// </summary>
+        private void StrategyBar_StrategyStateChanged(object sender, StrategyEventArgs e)
+        {
+            StrategyBar bar = e.OriginalSource as StrategyBar;
+            Panel bars = bar == null ? null : bar.Parent as Panel;
+            if (bars == null || e.Strategy == null || e.Strategy.StrategyState != StrategyState.Finished
+                || e.Strategy.TradeInfo == null || string.IsNullOrEmpty(e.Strategy.TradeInfo.BSFlag))
+                return;
+            e.Handled = true;
+            int index = bars.Children.IndexOf(bar);
+            bars.Children.RemoveAt(index);
+            bars.Children.Insert(index, new FinishiedStrategyBar { TradeInfo = e.Strategy.TradeInfo, Width = 20, Height = 20 });
+            bar.Dispose();
+        }
+
+        /// <summary>
+        /// Closing a finished bar takes it off; its workflow goes with the last bar.
+        /// </summary>
+        private void FinishiedStrategyBar_StrategyClosed(object sender, StrategyEventArgs e)
+        {
+            FinishiedStrategyBar bar = e.OriginalSource as FinishiedStrategyBar;
+            WorkflowUI ui = bar == null ? null : ViewHelper.TryFindParentWPF<WorkflowUI>(bar);
+            if (ui == null)
+                return;
+            e.Handled = true;
+            Panel bars = (Panel)ui.Content;
+            bars.Children.Remove(bar);
+            if (bars.Children.Count == 0)
+                Close(ui);
+        }
+
+        /// <summary>
+        /// Saves the workflow of the bars as a template under the name the user gives; the
+        /// strategies panel then lists it.
+        /// </summary>
+        private void WorkflowUI_SaveAsTemplate(object sender, WorkflowUIEventArgs e)
+        {
+            e.Handled = true;
+            string name = AskTemplateName(string.Join("+", e.WorkflowUI.Workflow.Root.EnumChildActivity<StrategyActivity>().Select(x => x.Strategy.Name)));
+            if (string.IsNullOrWhiteSpace(name) || StrategyFactory.SaveTemplate(e.WorkflowUI.Workflow, name) == null)
+                return;
+            if (OnSaveAsTemplate != null)
+                OnSaveAsTemplate(this);
+        }
+
+        private string AskTemplateName(string name)
+        {
+            TextBox box = new TextBox { Text = name, Margin = new Thickness(8) };
+            Button ok = new Button { Content = "确定", IsDefault = true, Width = 60, Margin = new Thickness(8), HorizontalAlignment = HorizontalAlignment.Right };
+            Window dialog = new Window
+            {
+                Title = "存为模板",
+                Owner = Window.GetWindow(this),
+                WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                MinWidth = 240,
+                Content = new StackPanel { Children = { box, ok } }
+            };
+            ok.Click += (s, e) => dialog.DialogResult = true;
+            return dialog.ShowDialog() == true ? box.Text : null;
+        }
+
+        private void Close(WorkflowUI ui)
+        {
             ui.Workflow.Abort();
             StrategyFactory.StopComboStrategy(ui.Workflow);
             foreach (StrategyBar b in ((Panel)ui.Content).Children.OfType<StrategyBar>())
                 b.Dispose();
             ui.Workflow.Dispose();
             ui.BackTestingResults.Release();
+            HeldComboNos.Remove(ui.Workflow.SequenceNo);
             Children.Remove(ui);
             WorkflowUIs.Remove(ui);
         }
 
         /// <summary>
-        /// Stops and drops every workflow deployed here.
+        /// Stops and drops every workflow deployed here, marked finished so that a chart opened
+        /// again does not put it back (the user chose not to keep the strategies).
         /// </summary>
         public void Discard()
         {
             foreach (WorkflowUI ui in WorkflowUIs)
             {
                 ui.Workflow.Abort();
+                StrategyFactory.StopComboStrategy(ui.Workflow);
+                HeldComboNos.Remove(ui.Workflow.SequenceNo);
                 ui.Workflow.Dispose();
                 ui.BackTestingResults.Release();
             }
