@@ -189,5 +189,44 @@ namespace Cubic.Tests.StrategyTrade
                 File.Delete(file);
             }
         }
+        // As 046 StrategyTradeCanvas does it: 存为模板 on a placed workflow, the template placed
+        // again, and the unfinished workflows put back when 041 reopens the symbol's chart.
+        [Fact]
+        public void APlacedWorkflowIsSavedAsATemplateByNameAndPutBackUntilFinished()
+        {
+            Host();
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            StrategyTradeCenter.DBConnectionPool = DBHelper.CreateDBConnectionPool<EADBUpdater>(file);
+            try
+            {
+                var first = Place("止损", Closes(10));
+                var stopLoss = first.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
+                StrategyFactory.SaveTemplate(first, "T");
+                stopLoss.SetParameterValue("TriggerPrice", 9.5);
+                Assert.Null(StrategyFactory.SaveTemplate(first, " "));
+                StrategyFactory.SaveTemplate(first, "T ");
+                STRATEGYTEMPLATE template;
+                using (StrategyTradeCenter.DBConnectionPool.GetConnection())
+                    template = STRATEGYTEMPLATE.Records.Single();
+                Assert.Equal("A 0 T", template.AuthCode + " " + template.SymbolType + " " + template.Name);
+
+                var second = StrategyFactory.PlaceWorkflow(template.Xml, "A", null, "600000", Closes(10));
+                var placed = second.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
+                Assert.Equal("2 2 9.5", second.SequenceNo + " " + placed.DetailNo + " " + placed.GetParameterValue<double>("TriggerPrice", 0));
+
+                StrategyFactory.StopComboStrategy(first);
+                var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
+                Assert.Equal(new long[] { 2 }, loaded.Select(x => x.SequenceNo));
+                Assert.Empty(StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10), null, new long[] { 2 }));
+                foreach (var workflow in loaded.Concat(new[] { first, second }))
+                    workflow.Abort();
+            }
+            finally
+            {
+                StrategyTradeCenter.DBConnectionPool.ClearAllConnection();
+                StrategyTradeCenter.DBConnectionPool = null;
+                File.Delete(file);
+            }
+        }
     }
 }
