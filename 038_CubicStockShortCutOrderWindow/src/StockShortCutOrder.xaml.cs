@@ -1118,15 +1118,15 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
         }
 
 
-        /// <summary>
-        /// Walks up from the clicked element to a DataGridRow, so a double click on a header or
-        /// empty space does nothing.
-        /// </summary>
         private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             DataGridDoubleClickCommand.Execute(new object[] { sender, e });
         }
 
+        /// <summary>
+        /// Walks up from the clicked element to a DataGridRow, so a double click on a header or
+        /// empty space does nothing.
+        /// </summary>
         public ICommand DataGridDoubleClickCommand
         {
             get

@@ -754,9 +754,6 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                 }, null, false, "AutoFillSetting");
             }
         }
-        /// <summary>
-        /// 设置委托价格策略
-        /// </summary>
         private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
@@ -767,6 +764,9 @@ namespace Cubic.ETFPurchaseRedemptionWindow
             PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
         }
 
+        /// <summary>
+        /// 设置委托价格策略
+        /// </summary>
         public ICommand AllPriceStrategyCommand
         {
             get

@@ -395,14 +395,14 @@ namespace Cubic.FutureUCPickedOrderWindow
             get { return new ControlCommand(cc => StopAllCommandExecute(cc)); }
         }
 
-        /// <summary>
-        ///  双击项
-        /// </summary>
         private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             DataGridDoubleClickCommand.Execute(new object[] { sender, e });
         }
 
+        /// <summary>
+        ///  双击项
+        /// </summary>
         public ICommand DataGridDoubleClickCommand
         {
             // Opens a row for editing. If another row was being edited and its fields differ from

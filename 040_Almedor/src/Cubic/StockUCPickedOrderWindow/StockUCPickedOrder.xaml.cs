@@ -669,15 +669,15 @@ namespace Cubic.StockUCPickedOrderWindow
             }
         }
 
-        /// <summary>
-        /// Double-clicks outside a row, such as on the header or empty space, are ignored by
-        /// walking up the visual tree looking for a DataGridRow.
-        /// </summary>
         private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             DataGridDoubleClickCommand.Execute(new object[] { sender, e });
         }
 
+        /// <summary>
+        /// Double-clicks outside a row, such as on the header or empty space, are ignored by
+        /// walking up the visual tree looking for a DataGridRow.
+        /// </summary>
         public ICommand DataGridDoubleClickCommand
         {
             get
