@@ -48,7 +48,7 @@ namespace Cubic.DefaultWindow2
                     return;
                 }
             }
-            wb = WindowManager.WindowCreator.CreateWindowByKey(MenuDllRelation.Relation.CreditSimpleOrder, parameters + "|" + true, false);
+            wb = WindowManager.WindowCreator.CreateWindowByKey(MenuDllRelation.Relation.CreditSimpleOrder, parameters, false);
             if (wb != null)
             {
                 wb.Show(win);
