@@ -126,10 +126,6 @@ namespace PairsTradingWindow
             }
         }
 
-        /// <summary>
-        /// Each read builds a new command. This one edits the buy and sell strategies for the whole
-        /// pair.
-        /// </summary>
         private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             AllPriceStrategyCommand.Execute(new object[] { sender, e });
@@ -140,6 +136,10 @@ namespace PairsTradingWindow
             PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
         }
 
+        /// <summary>
+        /// Each read builds a new command. This one edits the buy and sell strategies for the whole
+        /// pair.
+        /// </summary>
         public ICommand AllPriceStrategyCommand
         {
             get

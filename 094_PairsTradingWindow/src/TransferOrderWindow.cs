@@ -155,10 +155,6 @@ namespace PairsTradingWindow
             }
         }
 
-        /// <summary>
-        /// Each get returns a new command instance; the popup edits the buy and sell strategies of
-        /// the whole selected pair.
-        /// </summary>
         private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             AllPriceStrategyCommand.Execute(new object[] { sender, e });
@@ -169,6 +165,10 @@ namespace PairsTradingWindow
             PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
         }
 
+        /// <summary>
+        /// Each get returns a new command instance; the popup edits the buy and sell strategies of
+        /// the whole selected pair.
+        /// </summary>
         public ICommand AllPriceStrategyCommand
         {
             get
