@@ -364,12 +364,10 @@ namespace Cubic.OptionQuotationWindow
         /// </summary>
         private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            DependencyObject source = e.OriginalSource as DependencyObject;
-            while (source != null && !(source is System.Windows.Controls.DataGridCell))
-                source = ViewHelper.GetParentObject(source);
-            if (source == null)
+            var cell = e.OriginalSource is DependencyObject ? ((DependencyObject)e.OriginalSource).TryFindParentWPF<System.Windows.Controls.DataGridCell>() : null;
+            if (cell == null)
                 return;
-            int column = ((System.Windows.Controls.DataGridCell)source).Column.DisplayIndex;
+            int column = cell.Column.DisplayIndex;
             ICommand command = column < 9 ? CallSymbolDoubleClickCommand : column > 9 ? PutSymbolDoubleClickCommand : null;
             if (command != null)
                 command.Execute(new object[] { sender, e });

@@ -244,12 +244,10 @@ namespace Cubic.QuotationComponents
         /// </summary>
         void dataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            DependencyObject source = e.OriginalSource as DependencyObject;
-            while (source != null && !(source is DataGridCell))
-                source = ViewHelper.GetParentObject(source);
-            if (source == null)
+            var cell = e.OriginalSource is DependencyObject ? ((DependencyObject)e.OriginalSource).TryFindParentWPF<DataGridCell>() : null;
+            if (cell == null)
                 return;
-            int column = ((DataGridCell)source).Column.DisplayIndex;
+            int column = cell.Column.DisplayIndex;
             ICommand command = column < 4 ? CallSymbolDoubleClickCommand : column > 4 ? PutSymbolDoubleClickCommand : null;
             if (command != null)
                 command.Execute(new object[] { sender, e });
