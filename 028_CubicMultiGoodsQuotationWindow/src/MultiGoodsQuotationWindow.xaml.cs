@@ -235,15 +235,15 @@ new FrameworkPropertyMetadata(
         }
 
 
-        /// <summary>
-        /// Each read builds a new command instance. The sender is the MultiGoodsQuotation tile that
-        /// was clicked.
-        /// </summary>
         private void Tile_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             MyCommand.Execute(new object[] { sender, e });
         }
 
+        /// <summary>
+        /// Each read builds a new command instance. The sender is the MultiGoodsQuotation tile that
+        /// was clicked.
+        /// </summary>
         public ICommand DefaultMyCommand
         {
             get

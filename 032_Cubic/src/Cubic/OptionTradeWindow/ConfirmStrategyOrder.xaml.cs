@@ -253,10 +253,6 @@ namespace Cubic.OptionTradeWindow
         #endregion
 
         #region
-        /// <summary>
-        /// Opens the pricing-method picker for a whole group; the group's DetailInfo travels
-        /// through the picker's Stock property and is read back when the picker unloads.
-        /// </summary>
         private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
@@ -267,6 +263,10 @@ namespace Cubic.OptionTradeWindow
             PriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
         }
 
+        /// <summary>
+        /// Opens the pricing-method picker for a whole group; the group's DetailInfo travels
+        /// through the picker's Stock property and is read back when the picker unloads.
+        /// </summary>
         public ICommand AllPriceStrategyCommand
         {
             get
