@@ -52,6 +52,8 @@ namespace TradingServer
         {
             this.data = data;
             this.passwordCipher = passwordCipher;
+            foreach (var a in data.Users.SelectMany(x => x.Accounts).Where(x => x.Attribute == 'F'))
+                a.MarginUsedAmt = a.YdMarginUsedAmt = a.Positions.Sum(p => Value(a, data.FindSymbol(p.ExchID, p.StkID), p.Cost, p.Qty));
             server = new MpsServer(address, port);
             server.OnRequest = OnRequest;
             timer = new Timer(x => MovePrices(), null, pushInterval, pushInterval);
@@ -105,6 +107,7 @@ namespace TradingServer
                 switch (code)
                 {
                     case QRYLoginInfoREQ.MSGCODE: return LoginInfo(session.User);
+                    case CubicAccountLoginREQ.MSGCODE: return AccountLogin(session.User, (CubicAccountLoginREQ)request);
                     case QRYGLBREQ.MSGCODE: return Glb(client);
                     case QRYExchsTimeREQ.MSGCODE: return ExchsTime((QRYExchsTimeREQ)request);
                     case QRYExchangeStatusREQ.MSGCODE: return ExchangeStatus();
@@ -180,6 +183,22 @@ namespace TradingServer
             return Answer(ans);
         }
 
+        /// <summary>The fund-account logon (012 AccountLoginWindow): each requested account of the user is valid, any other not.</summary>
+        private byte[] AccountLogin(TradingData.User user, CubicAccountLoginREQ req)
+        {
+            var ans = new CubicAccountLoginANS { AccountLoginANSGroupGroup = new CubicAccountLoginANS.AccountLoginANSGroup() };
+            foreach (var item in req.AccountLoginGroupGroup.Items)
+            {
+                bool valid = user.Accounts.Any(x => x.InternalAcctId == (long)item.InternalAcctId);
+                ans.AccountLoginANSGroupGroup.Add(new CubicAccountLoginANS.AccountLoginANSGroup.AccountLoginANSGroupItem
+                {
+                    InternalAcctId = item.InternalAcctId, ValidFlag = valid ? 'Y' : 'N', SignFlag = 'N',
+                    ErrMsg = valid ? "" : ErrorMessages.GetErrorMessage(ErrorMessages.InternalAcctIDVerifyFailure).ErrMsg
+                });
+            }
+            return Answer(ans);
+        }
+
         /// <summary>One service line for every service: this server, at the address the client reached it on.</summary>
         private byte[] Glb(MpsServer.Client client)
         {
@@ -244,7 +263,7 @@ namespace TradingServer
                     var item = new QRYMultiAccountANS.MultiAccount.MultiAccountItem
                     {
                         InternalAcctId = a.InternalAcctId, LastModifyTime = Stamp(), CurrentAmt = a.CurrentAmt, UsableAmt = a.UsableAmt,
-                        TradeFrozenAmt = a.FrozenAmt, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
+                        TradeFrozenAmt = a.FrozenAmt, MarginUsedAmt = a.MarginUsedAmt, YdMarginUsedAmt = a.YdMarginUsedAmt, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
                     };
                     foreach (var r in a.RegIDs)
                         item.MultiRegistrationGroup.Add(new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration.MultiRegistrationItem { ExchID = r.Key, RegID = r.Value });
@@ -295,8 +314,9 @@ namespace TradingServer
                     ans.FuturePositionGroupGroup.Add(new QRYFuturePositionANS.FuturePositionGroup.FuturePositionGroupItem
                     {
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, BSType = p.BSType, F_hedgeFlag = "SPEC",
-                        StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.Qty - p.TdClose, TDTotalOpenQty = p.TdOpen, TDTotalCloseQty = p.TdClose,
-                        PreviousCostAmt = p.Qty * p.Cost * (symbol == null ? 1 : symbol.TradeUnit), LastModifyTime = Stamp()
+                        StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.YdUsableQty, TDUsableQty = p.TdUsableQty,
+                        TDTotalOpenQty = p.TdOpen, TDTotalOpenAmt = p.TdOpenAmt, TDTotalCloseQty = p.TdClose, TDTotalCloseAmt = p.TdCloseAmt, FIFOCost = p.Cost,
+                        PreviousCostAmt = p.Qty * p.Cost * (symbol == null ? 1 : symbol.ContractTimes), LastModifyTime = Stamp()
                     });
                 }
             return Answer(ans);
@@ -329,7 +349,7 @@ namespace TradingServer
 
         private TradingData.Symbol Symbol(string market, string stkID)
         {
-            var symbol = Market(market).Symbols.FirstOrDefault(x => x.StkID == stkID);
+            var symbol = Market(market).Symbols.FirstOrDefault(x => x.ServerCode == stkID);
             if (symbol == null)
                 throw new KeyNotFoundException();
             return symbol;
@@ -347,8 +367,8 @@ namespace TradingServer
                 lock (s)
                     ans.SymbolBasicInfoGroup.Add(new MKTGetBasicInfoANS.SymbolBasicInfo.SymbolBasicInfoItem
                     {
-                        ActionFlag = 'A', ExchID = s.ExchID, StkID = s.StkID, StkName = s.StkName, StkType = s.StkType, TradeType = s.TradeType,
-                        OrderPriceUnit = s.PriceUnit, Decimal = s.Decimal, TradeUnit = s.TradeUnit, TradeStatus = market.TradeStatus, SuspendedFlag = 'N',
+                        ActionFlag = '\x03', ExchID = s.ExchID, StkID = s.ServerCode, StkName = s.StkName, StkType = s.StkType, TradeType = s.TradeType,
+                        OrderPriceUnit = s.PriceUnit, Decimal = s.Decimal, TradeUnit = s.TradeUnit, ContractTimes = s.ContractTimes, TradeStatus = market.TradeStatus, SuspendedFlag = 'N',
                         LowBuyQtyLimit = s.TradeUnit, LowSellQtyLimit = 1, HighBuyQtyLimit = 1000000, HighSellQtyLimit = 1000000,
                         MaxOrderPrice = Math.Round(s.PrevClose * 1.1, s.Decimal), MinOrderPrice = Math.Round(s.PrevClose * 0.9, s.Decimal),
                         Closeprice = s.PrevClose, OpenPrice = s.PrevClose, PreSettlementPrice = s.PrevClose, F_productId = s.ProductId,
@@ -402,7 +422,7 @@ namespace TradingServer
             lock (s)
                 return new MKTSubscribeQuotationANS
                 {
-                    SequenceNo = s.SequenceNo, TickSequenceNo = s.SequenceNo, ExchID = s.ExchID, StkID = s.StkID, OccurTime = Now, KnockTime = Now,
+                    SequenceNo = s.SequenceNo, TickSequenceNo = s.SequenceNo, ExchID = s.ExchID, StkID = s.ServerCode, OccurTime = Now, KnockTime = Now,
                     KnockPrice = s.Price, KnockQty = s.Ticks.Count == 0 ? 0 : s.Ticks.Last().Qty, ExchTotalKnockQty = s.TotalQty, ExchTotalKnockAmt = s.TotalAmt,
                     BuyPrice1 = Math.Round(s.Price - s.PriceUnit, s.Decimal), BuyQty1 = 10 * s.TradeUnit,
                     SellPrice1 = Math.Round(s.Price + s.PriceUnit, s.Decimal), SellQty1 = 10 * s.TradeUnit,
@@ -451,19 +471,21 @@ namespace TradingServer
         private byte[] KnockPrice(MKTGetKnockPriceREQ req)
         {
             var ans = new MKTGetKnockPriceANS { GetKnockPriceANSGroupGroup = new MKTGetKnockPriceANS.GetKnockPriceANSGroup() };
+            // Each item names the codes of one market joined by '^' ("1600000^1510300^").
             foreach (var item in req.GetKnockPriceReqGroupGroup.Items)
-            {
-                var s = Symbol(item.QuotationSource, item.StkID);
-                lock (s)
-                    ans.GetKnockPriceANSGroupGroup.Add(new MKTGetKnockPriceANS.GetKnockPriceANSGroup.GetKnockPriceANSGroupItem { ExchID = s.ExchID, StkID = s.StkID, KnockPrice = s.Price });
-            }
+                foreach (var code in ((string)item.StkID).Split(new[] { '^' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var s = Symbol(item.QuotationSource, code);
+                    lock (s)
+                        ans.GetKnockPriceANSGroupGroup.Add(new MKTGetKnockPriceANS.GetKnockPriceANSGroup.GetKnockPriceANSGroupItem { ExchID = s.ExchID, StkID = s.ServerCode, KnockPrice = s.Price });
+                }
             return Answer(ans);
         }
 
         private byte[] Ticks(MKTGetTickREQ req)
         {
             var s = Symbol(req.QuotationSource, req.StkID);
-            var ans = new MKTGetTickANS { QuotationSource = req.QuotationSource, StkID = s.StkID, TradeDate = Today, SymbolTickGroup = new MKTGetTickANS.SymbolTick() };
+            var ans = new MKTGetTickANS { QuotationSource = req.QuotationSource, StkID = s.ServerCode, TradeDate = Today, SymbolTickGroup = new MKTGetTickANS.SymbolTick() };
             int start = req.StartSeqNo == null ? 0 : (int)req.StartSeqNo;
             lock (s)
                 foreach (var t in s.Ticks.Where(x => x.SequenceNo >= start))
@@ -481,7 +503,7 @@ namespace TradingServer
             var s = Symbol(req.QuotationSource, req.StkID);
             var ans = new MKTGetKDataANS
             {
-                QuotationSource = req.QuotationSource, StkID = s.StkID, ActionFlag = req.ActionFlag, IntParam = req.IntParam,
+                QuotationSource = req.QuotationSource, StkID = s.ServerCode, ActionFlag = req.ActionFlag, IntParam = req.IntParam,
                 BeginDate = req.BeginDate, EndDate = req.EndDate, KDataDetail2Group = new MKTGetKDataANS.KDataDetail2()
             };
             lock (s)
@@ -542,6 +564,8 @@ namespace TradingServer
                     var message = ErrorMessages.GetErrorMessage(err);
                     detail.ErrCode = message.ErrCode;
                     detail.ErrMsg = message.ErrMsg;
+                    if (ans.ErrorMessage == null)
+                        ans.ErrorMessage = message;
                     ans.TradeOrderDetailsGroup.Add(detail);
                     continue;
                 }
@@ -551,7 +575,7 @@ namespace TradingServer
                     orders.Add(order);
                 client.AfterAnswer.Add(() =>
                 {
-                    Push(order.InternalAcctId.ToString(), Confirm(order, session.User));
+                    Push(order.InternalAcctId.ToString(), Confirm(acct, order, session.User));
                     if (fill)
                         Push(order.InternalAcctId.ToString(), Knock(acct, symbol, order, session.User));
                 });
@@ -563,7 +587,7 @@ namespace TradingServer
 
         private static double Value(TradingData.Account acct, TradingData.Symbol symbol, double price, long qty)
         {
-            return acct.Attribute == 'F' ? price * qty * symbol.TradeUnit * FutureMarginRate : price * qty;
+            return acct.Attribute == 'F' ? price * qty * symbol.ContractTimes * FutureMarginRate : price * qty;
         }
 
         /// <summary>Freezes the cash a buy or an opening needs; a sell or close needs the position.</summary>
@@ -598,67 +622,83 @@ namespace TradingServer
             }
         }
 
-        private TRDOrderConfirmANS Confirm(Order o, TradingData.User user)
+        /// <summary>The account's funds as a push carries them (AccountRealTimeInfo); the caller holds the account's lock.</summary>
+        private AccountRealTimeInfo RealTime(TradingData.Account acct)
         {
-            return new TRDOrderConfirmANS
+            return new AccountRealTimeInfo
+            {
+                LastModifyTime = Stamp(), InternalAcctId = acct.InternalAcctId, CurrentAmt = acct.CurrentAmt, UsableAmt = acct.UsableAmt,
+                TradeFrozenAmt = acct.FrozenAmt, MarginUsedAmt = acct.MarginUsedAmt, YdMarginUsedAmt = acct.YdMarginUsedAmt
+            };
+        }
+
+        /// <summary>The order's state, with the account's funds as they stand (cash frozen or freed).</summary>
+        private TRDOrderConfirmANS Confirm(TradingData.Account acct, Order o, TradingData.User user)
+        {
+            AccountRealTimeInfo realtime;
+            lock (acct)
+                realtime = RealTime(acct);
+            var confirm = new TRDOrderConfirmANS
             {
                 SequenceNo = NextRtsSequence(o.InternalAcctId), OrigSerialNo = o.SerialNo, SerialNo = o.SerialNo, ContractNo = o.ContractNo, Source = 'C', Channel = 'E',
                 ExchID = o.ExchID, InternalAcctId = o.InternalAcctId, RegID = o.RegID, LoginID = user.LoginID, OrderTime = o.Time, OrderPrice = o.Price, StkID = o.StkID,
                 OrderQty = o.Qty, TotalWithdrawQty = o.WithdrawQty, TotalKnockQty = o.KnockQty, BSType = o.BSType, MktOrderFlag = o.MktOrderFlag, OCFlag = o.OCFlag,
                 AuthCode = user.AuthCode, StatusCode = o.StatusCode, OccurTime = Now, F_hedgeFlag = o.HedgeFlag
             };
+            confirm.SetField(realtime);
+            return confirm;
         }
 
-        /// <summary>The whole order fills at its price: cash and position change, and the knock carries both.</summary>
+        /// <summary>
+        /// The whole order fills at its price: cash (futures: margin) and position change, and the
+        /// knock carries both.
+        /// </summary>
         private TRDKnockExecutionANS Knock(TradingData.Account acct, TradingData.Symbol symbol, Order o, TradingData.User user)
         {
             var holding = new ShareHoldingDetail { GroupShareHoldingDetailsGroup = new ShareHoldingDetail.GroupShareHoldingDetails() };
-            var realtime = new AccountRealTimeInfo();
+            AccountRealTimeInfo realtime;
             lock (acct)
             {
                 double value = Value(acct, symbol, o.Price, o.Qty);
                 acct.FrozenAmt -= o.Frozen;
                 bool opens = acct.Attribute == 'F' ? o.OCFlag == 'O' : o.BSType == 'B';
-                if (opens)
-                {
-                    acct.UsableAmt += o.Frozen - value;
-                    if (acct.Attribute != 'F')
-                        acct.CurrentAmt -= value;
-                }
-                else
-                {
-                    acct.UsableAmt += value;
-                    if (acct.Attribute != 'F')
-                        acct.CurrentAmt += value;
-                }
                 char side = acct.Attribute == 'F' ? (opens ? o.BSType : (o.BSType == 'B' ? 'S' : 'B')) : 'B';
                 var position = acct.Positions.FirstOrDefault(x => x.ExchID == o.ExchID && x.StkID == o.StkID && x.BSType == side);
                 if (position == null)
                     acct.Positions.Add(position = new TradingData.Position { ExchID = o.ExchID, StkID = o.StkID, RegID = o.RegID, BSType = side });
                 if (opens)
                 {
+                    acct.UsableAmt += o.Frozen - value;
+                    if (acct.Attribute == 'F')
+                        acct.MarginUsedAmt += value;
+                    else
+                        acct.CurrentAmt -= value;
                     position.Cost = (position.Cost * position.RealTimeQty + o.Price * o.Qty) / (position.RealTimeQty + o.Qty);
                     position.TdOpen += o.Qty;
+                    position.TdOpenAmt += o.Price * o.Qty * symbol.ContractTimes;
                 }
                 else
                 {
+                    // A futures close frees the margin its lots held.
+                    if (acct.Attribute == 'F')
+                        acct.MarginUsedAmt -= value = Math.Min(acct.MarginUsedAmt, Value(acct, symbol, position.Cost, o.Qty));
+                    else
+                        acct.CurrentAmt += value;
+                    acct.UsableAmt += value;
                     position.TdClose += o.Qty;
+                    position.TdCloseAmt += o.Price * o.Qty * symbol.ContractTimes;
                 }
                 o.KnockQty = o.Qty;
                 o.StatusCode = "EA";
-                long modified = Stamp();
+                realtime = RealTime(acct);
                 holding.GroupShareHoldingDetailsGroup.Add(new ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem
                 {
-                    LastModifyTime = modified, ExchID = o.ExchID, InternalAcctId = acct.InternalAcctId, RegID = o.RegID, StkID = o.StkID, StkName = symbol.StkName,
+                    LastModifyTime = realtime.LastModifyTime, ExchID = o.ExchID, InternalAcctId = acct.InternalAcctId, RegID = o.RegID, StkID = o.StkID, StkName = symbol.StkName,
                     BSType = side, PreviousQty = position.Qty, CurrentQty = position.Qty, UsableQty = position.Qty - position.TdClose, TDOpenQty = position.TdOpen,
-                    TDTotalOpenQty = position.TdOpen, TDTotalOpenAmt = position.TdOpen * o.Price, TDTotalCloseQty = position.TdClose,
-                    TDTotalCloseAmt = position.TdClose * o.Price, F_hedgeFlag = o.HedgeFlag
+                    YDUsableQty = position.YdUsableQty, TDUsableQty = position.TdUsableQty, FIFOCost = position.Cost,
+                    TDTotalOpenQty = position.TdOpen, TDTotalOpenAmt = position.TdOpenAmt, TDTotalCloseQty = position.TdClose,
+                    TDTotalCloseAmt = position.TdCloseAmt, F_hedgeFlag = o.HedgeFlag
                 });
-                realtime.LastModifyTime = modified;
-                realtime.InternalAcctId = acct.InternalAcctId;
-                realtime.CurrentAmt = acct.CurrentAmt;
-                realtime.UsableAmt = acct.UsableAmt;
-                realtime.TradeFrozenAmt = acct.FrozenAmt;
             }
             var knock = new TRDKnockExecutionANS
             {
@@ -698,7 +738,7 @@ namespace TradingServer
                 }
                 order.WithdrawQty = order.Qty;
                 order.StatusCode = "DS";
-                client.AfterAnswer.Add(() => Push(order.InternalAcctId.ToString(), Confirm(order, session.User)));
+                client.AfterAnswer.Add(() => Push(order.InternalAcctId.ToString(), Confirm(acct, order, session.User)));
             }
             return Answer(new BizAckMsg());
         }

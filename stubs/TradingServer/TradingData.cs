@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -26,6 +27,8 @@ namespace TradingServer
             public string AcctID, AcctName, CurrencyID, ThirdSystemId;
             public char Attribute;
             public double CurrentAmt, UsableAmt, FrozenAmt;
+            /// <summary>Futures margin: held now, and held at the start of the day.</summary>
+            public double MarginUsedAmt, YdMarginUsedAmt;
             public readonly Dictionary<char, string> RegIDs = new Dictionary<char, string>();
             public readonly List<Position> Positions = new List<Position>();
         }
@@ -36,9 +39,14 @@ namespace TradingServer
             public string StkID, RegID;
             /// <summary>Held at the start of the day; today's opens and closes are counted apart.</summary>
             public long Qty, TdOpen, TdClose;
-            public double Cost;
+            public double Cost, TdOpenAmt, TdCloseAmt;
 
             public long RealTimeQty { get { return Qty + TdOpen - TdClose; } }
+
+            /// <summary>Closes take yesterday's lots first; the rest come off today's.</summary>
+            public long YdUsableQty { get { return Qty - Math.Min(Qty, TdClose); } }
+
+            public long TdUsableQty { get { return RealTimeQty - YdUsableQty; } }
         }
 
         public sealed class Market
@@ -55,12 +63,15 @@ namespace TradingServer
             public char ExchID;
             public string StkID, StkName, StkType, TradeType, ProductId;
             public double Price, PrevClose, PriceUnit, High, Low;
-            public int Decimal, TradeUnit, SequenceNo;
+            public int Decimal, TradeUnit, ContractTimes, SequenceNo;
             public long TotalQty;
             public double TotalAmt;
             public readonly List<Tick> Ticks = new List<Tick>();
 
-            public string Topic { get { return Market.Code + ":03:" + StkID.PadLeft(10, '#'); } }
+            /// <summary>The program's code of the symbol: the exchange followed by the code (orders and positions carry them apart).</summary>
+            public string ServerCode { get { return ExchID + StkID; } }
+
+            public string Topic { get { return Market.Code + ":03:" + ServerCode.PadLeft(10, '#'); } }
         }
 
         public sealed class Tick
@@ -123,7 +134,8 @@ namespace TradingServer
                     {
                         Market = market, ExchID = S(s, "ExchID")[0], StkID = S(s, "StkID"), StkName = S(s, "StkName"), StkType = S(s, "StkType"),
                         TradeType = S(s, "TradeType"), ProductId = S(s, "ProductId"), Price = price, PrevClose = price, High = price, Low = price,
-                        PriceUnit = D(s, "PriceUnit"), Decimal = (int)D(s, "Decimal"), TradeUnit = (int)D(s, "TradeUnit")
+                        PriceUnit = D(s, "PriceUnit"), Decimal = (int)D(s, "Decimal"), TradeUnit = (int)D(s, "TradeUnit"),
+                        ContractTimes = Math.Max(1, (int)D(s, "ContractTimes"))
                     });
                 }
                 data.Markets.Add(market);

@@ -10,6 +10,7 @@ using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.LoginProxy;
 using Cubic.Quotation;
+using Cubic.Tests.Quotation;
 using Encryption;
 using NorraBex;
 using Protocol;
@@ -24,7 +25,8 @@ namespace Cubic.Tests.Logon
     {
         /// <summary>
         /// The logon of LogonProxy against the trading stand-in, up to where it first touches WPF
-        /// (the theme); then the service lines and the accounts, as LogonProxy goes on to load them.
+        /// (the theme); then the service lines and the accounts, as LogonProxy goes on to load them;
+        /// then the stand-in's futures basic info as the program's futures market reads it.
         /// </summary>
         [Fact]
         public void LogonThroughTheStandInConnectsTheServicesAndLoadsTheAccounts()
@@ -67,6 +69,13 @@ namespace Cubic.Tests.Logon
                     Assert.True(center.GetConnectionInfo(Service.ConstService.Trade_CNS).IsReady);
                     Assert.Equal(new long[] { 1001, 2001 }, AccountCenter.Instance.AccountInfos.Select(x => x.InternalAcctId).OrderBy(x => x));
                     Assert.Equal(1000000, AccountCenter.Instance.GetAccount(1001).UsableAmt);
+
+                    // The market applies the answer as CNMarket.Initialize does (its constructor needs kernel32).
+                    var market = QuotationTests.Market();
+                    var basic = ConnectionHelper.Request<MKTGetBasicInfoANS>(center, Service.ConstService.Quotation, new MKTGetBasicInfoREQ { QuotationSource = "QFF" }, (Timeout)10000);
+                    typeof(CNMarketBase).GetMethod("UpdateSymbolBasicInfo", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MKTGetBasicInfoANS) }, null).Invoke(market, new object[] { basic });
+                    var future = market.GetSymbol("FIF2406");
+                    Assert.Equal(new object[] { 'F', "IF2406", SymbolType.Future, 1, 300, 0.2 }, new object[] { future.ExchID, future.Code, future.SymbolType, future.TradeUnit, future.ContractTimes, future.OrderPriceUnit });
                 }
                 finally
                 {
