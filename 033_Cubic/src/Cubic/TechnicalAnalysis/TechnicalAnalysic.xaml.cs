@@ -707,6 +707,12 @@ MA4:MA(CLOSE,M4);
         {
             this.UpperLayers = new ObservableCollection<FrameworkElement>();
             this.InitializeComponent();
+            this.UpperLayers.CollectionChanged += (s, e) =>
+            {
+                this.UpperLayersGrid.Children.Clear();
+                foreach (FrameworkElement element in this.UpperLayers)
+                    this.UpperLayersGrid.Children.Add(element);
+            };
             this.DataContext = this;
 
             if (ViewHelper.IsInDesignMode || !ApplicaionHelper.IsInMainThread)
