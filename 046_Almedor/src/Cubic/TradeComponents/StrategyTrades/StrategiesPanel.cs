@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 using global::StrategyTrade;
 using QuadeRia.Common.Database;
 using QuadeRia.Common.Helpers;
@@ -35,8 +36,17 @@ namespace Cubic.TradeComponents.StrategyTrades
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (e.LeftButton == MouseButtonState.Pressed && SelectedItem != null)
-                DragDrop.DoDragDrop(this, new DataObject(StrategyTradeCanvas.StrategyFormat, SelectedItem), DragDropEffects.Copy);
+            if (e.LeftButton != MouseButtonState.Pressed || SelectedItem == null)
+                return;
+            // While dragging, the strategy layer over the chart takes the drop (else MainCanvas
+            // under it would).
+            StrategyTrade st = ViewHelper.TryFindParentWPF<StrategyTrade>(this);
+            StrategyTradeCanvas canvas = st == null ? null : st.StrategyTradeCanvas;
+            if (canvas != null)
+                canvas.Background = Brushes.Transparent;
+            DragDrop.DoDragDrop(this, new DataObject(StrategyTradeCanvas.StrategyFormat, SelectedItem), DragDropEffects.Copy);
+            if (canvas != null)
+                canvas.Background = null;
         }
 
         protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
