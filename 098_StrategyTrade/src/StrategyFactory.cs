@@ -212,6 +212,8 @@ namespace StrategyTrade
                 foreach (StrategyActivity activity in workflow.Root.EnumChildActivity<StrategyActivity>())
                 {
                     TradeStrategy strategy = activity.Strategy;
+                    // Its parameters take effect (the trigger's side: 止盈 and 追买 above it).
+                    strategy.OnSetParameters();
                     strategy.ComboNo = workflow.SequenceNo;
                     strategy.DetailNo = ++seq.DetailStrategySequance;
                     new STRATEGYDETAIL

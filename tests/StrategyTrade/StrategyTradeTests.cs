@@ -22,7 +22,7 @@ namespace Cubic.Tests.StrategyTrade
             public override double OrderPriceUnit => 0.01;
             public override double MaxOrderPrice => 1000;
             public override double MinOrderPrice => 0.01;
-            public override long LowBuyQtyLimit => 0;
+            public override long LowBuyQtyLimit => 100;
             public override long LowSellQtyLimit => 0;
             public override long HighBuyQtyLimit => 0;
             public override long HighSellQtyLimit => 0;
@@ -169,7 +169,7 @@ namespace Cubic.Tests.StrategyTrade
                 Assert.True(first.IsActived);
                 stopLoss.SetParameterValue("TriggerPrice", 9.5);
                 stopLoss.SetParameterValue("OrderQty", 100.0);
-                stopLoss.OnSetParameters();
+                stopLoss.Refresh();
                 for (var bar = 0; bar < 4; bar++)
                     first.SetEvent(StrategyActivity.TickEventName, bar, false);
 
@@ -189,6 +189,44 @@ namespace Cubic.Tests.StrategyTrade
                 File.Delete(file);
             }
         }
+
+        // As the canvas places them and a StrategyBar sets their trigger (Refresh) and saves it
+        // (StrategyRefreshChanged): 止盈 and 追买 fire at or above it, and the edit is put back.
+        [Fact]
+        public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
+        {
+            var orders = Host();
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            StrategyTradeCenter.DBConnectionPool = DBHelper.CreateDBConnectionPool<EADBUpdater>(file);
+            try
+            {
+                var placed = new[] { "止盈", "追买" }.Select(x => Place(x, Closes(10, 10.3, 10.8))).ToList();
+                foreach (var workflow in placed)
+                {
+                    var strategy = workflow.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
+                    for (var i = 0; i < 200 && !workflow.IsActived; i++)
+                        Thread.Sleep(10);
+                    strategy.SetParameterValue("TriggerPrice", 10.8);
+                    strategy.SetParameterValue("OrderQty", 100.0);
+                    strategy.Refresh();
+                    StrategyFactory.SaveDetailStrategy(strategy, workflow);
+                    for (var bar = 0; bar < 3; bar++)
+                        workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
+                }
+                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8" }, orders.Sent);
+                var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
+                Assert.Equal(new[] { 10.8, 10.8 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
+                foreach (var workflow in loaded.Concat(placed))
+                    workflow.Abort();
+            }
+            finally
+            {
+                StrategyTradeCenter.DBConnectionPool.ClearAllConnection();
+                StrategyTradeCenter.DBConnectionPool = null;
+                File.Delete(file);
+            }
+        }
+
         // As 046 StrategyTradeCanvas does it: 存为模板 on a placed workflow, the template placed
         // again, and the unfinished workflows put back when 041 reopens the symbol's chart.
         [Fact]
