@@ -182,7 +182,7 @@ namespace Formula
             Title = title;
             Type = type;
             Value = DefaultValue = defValue;
-            EnumValues = enumValues;
+            EnumValues = enumValues ?? new List<object>();
             Description = description;
         }
 
