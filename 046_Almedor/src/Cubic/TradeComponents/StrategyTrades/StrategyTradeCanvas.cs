@@ -4,8 +4,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using Cubic.GlobalInfo;
 using Cubic.Quotation;
+using Cubic.TechnicalAnalysis;
 using Cubic.Trade;
 using Cubic.TradeComponents.StrategyTrades.Interfaces;
 using QuadeRia.Common.Helpers;
@@ -43,6 +45,7 @@ namespace Cubic.TradeComponents.StrategyTrades
             AllowDrop = true;
             AddHandler(StrategyBar.StrategyClosed, new EventHandler<StrategyEventArgs>(StrategyBar_StrategyClosed));
             AddHandler(StrategyBar.StrategyStateChanged, new EventHandler<StrategyEventArgs>(StrategyBar_StrategyStateChanged));
+            AddHandler(StrategyBar.StrategyRefreshChanged, new EventHandler<StrategyEventArgs>(StrategyBar_StrategyRefreshChanged));
             AddHandler(FinishiedStrategyBar.StrategyClosed, new EventHandler<StrategyEventArgs>(FinishiedStrategyBar_StrategyClosed));
             AddHandler(WorkflowUI.SaveAsTemplateEvent, new WorkflowUIEventHandler(WorkflowUI_SaveAsTemplate));
         }
@@ -186,6 +189,36 @@ namespace Cubic.TradeComponents.StrategyTrades
                 return;
             e.Handled = true;
             Close(ui);
+        }
+
+        /// <summary>
+        /// A bar's change (its parameters dialog, allow trade, manual withdraw) is saved with the
+        /// strategy and its workflow, so a chart opened again puts it back as changed.
+        /// </summary>
+        private void StrategyBar_StrategyRefreshChanged(object sender, StrategyEventArgs e)
+        {
+            StrategyBar bar = e.OriginalSource as StrategyBar;
+            WorkflowUI ui = bar == null ? null : bar.WorkflowUI;
+            if (ui == null)
+                return;
+            e.Handled = true;
+            StrategyFactory.SaveDetailStrategy(e.Strategy, ui.Workflow);
+        }
+
+        /// <summary>
+        /// Each workflow's 行情回测 orders are drawn over the chart's bars (redrawn with the chart).
+        /// </summary>
+        protected override void OnRender(DrawingContext dc)
+        {
+            base.OnRender(dc);
+            StrategyTrade st = ViewHelper.TryFindParentWPF<StrategyTrade>(this);
+            MainCanvas chart = st == null ? null : ViewHelper.EnumWPFChildObject<MainCanvas>(st.TechnicalAnalysic).FirstOrDefault();
+            if (chart == null || chart.CanvasInfo == null)
+                return;
+            CanvasInfo info = (CanvasInfo)chart.CanvasInfo.Clone();
+            info.DrawingContext = new DrawingContextProxy(dc, RenderSize);
+            foreach (WorkflowUI ui in WorkflowUIs.Where(x => x.BackTestingRender != null))
+                ui.BackTestingRender.Draw(info);
         }
 
         /// <summary>
