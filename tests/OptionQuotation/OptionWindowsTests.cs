@@ -23,6 +23,51 @@ namespace Cubic.Tests.OptionQuotation
             return symbol;
         }
 
+        private static CNOSymbol Quoted(char cp, double strike, DateTime end, double bid, double ask)
+        {
+            var symbol = Option(cp, strike, end);
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            typeof(SymbolBase).GetProperty("BuyPrice1", all).GetSetMethod(true).Invoke(symbol, new object[] { bid });
+            typeof(SymbolBase).GetProperty("SellPrice1", all).GetSetMethod(true).Invoke(symbol, new object[] { ask });
+            return symbol;
+        }
+
+        // Three strikes of one expiry, call and put, at (bid, ask) or all bids 0 when not quoted.
+        private static CNOSymbol[] Month(DateTime end, bool quoted)
+        {
+            double q = quoted ? 1 : 0;
+            return new[]
+            {
+                Quoted('C', 2.4, end, q * 0.14, 0.16), Quoted('P', 2.4, end, q * 0.02, 0.04),
+                Quoted('C', 2.5, end, q * 0.07, 0.09), Quoted('P', 2.5, end, q * 0.07, 0.09),
+                Quoted('C', 2.6, end, q * 0.02, 0.04), Quoted('P', 2.6, end, q * 0.14, 0.16),
+            };
+        }
+
+        [Fact]
+        public void TheVIXWindowGivesNoValueWhileAMonthHasTooFewQuotedStrikes()
+        {
+            var today = new DateTime(2024, 3, 1, 10, 0, 0);
+            VIXParameter.MarketTimes = VIXMonthLists.MarketTimes(today);
+            var next = Month(today.Date.AddDays(45), true);
+
+            // Right after subscribing the near month has no bids: no value instead of an exception.
+            Assert.Equal(0, VIXMonthLists.ComputeVIX(Month(today.Date.AddDays(20), false).Concat(next), today));
+            Assert.Equal(23.42, VIXMonthLists.ComputeVIX(Month(today.Date.AddDays(20), true).Concat(next), today), 2);
+        }
+
+        [Fact]
+        public void AnExpiryExactlyThirtyDaysAheadIsTheNextMonth()
+        {
+            var today = new DateTime(2024, 3, 1, 10, 0, 0);
+            VIXParameter.MarketTimes = VIXMonthLists.MarketTimes(today);
+            var options = Month(today.Date.AddDays(2), true).Concat(Month(today.Date.AddDays(30), true)).Concat(Month(today.Date.AddDays(58), true)).ToList();
+
+            // Its time to expiry is past 30 days, so it brackets the 30 days from above, with day 2 below.
+            Assert.Equal(new[] { 2d, 30 }, VIXMonthLists.Build(options, today).Select(x => (x.Item1.EndDate.Value.Date - today.Date).TotalDays).Distinct());
+            Assert.True(VIXMonthLists.ComputeVIX(options, today) > 0);
+        }
+
         [Fact]
         public void TheVIXWindowKeepsThePairedRowsOfTheTwoExpiriesAroundThirtyDays()
         {
@@ -40,7 +85,7 @@ namespace Cubic.Tests.OptionQuotation
 
             var rows = VIXMonthLists.Build(options, today);
 
-            // Near month: day 20 (the last within 30 days), only its complete strike; next month: day 45.
+            // Near month: day 20 (the last under 30 days), only its complete strike; next month: day 45.
             Assert.Equal(new[] { 20d, 45, 45 }, rows.Select(x => (x.Item1.EndDate.Value.Date - today.Date).TotalDays));
             Assert.Equal(new[] { 2.5, 2.5, 2.6 }, rows.Select(x => x.Item1.ExecPrice));
             Assert.All(rows, x => Assert.True(x.Item1.OptionCPFlag == 'C' && x.Item2.OptionCPFlag == 'P' && x.Item1.ExecPrice == x.Item2.ExecPrice));

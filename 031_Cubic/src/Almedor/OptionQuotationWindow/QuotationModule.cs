@@ -228,31 +228,38 @@ namespace Cubic.OptionQuotationWindow
             List<OptionDetailInfo> rst = new List<OptionDetailInfo>();
             foreach (var p in optionsByMonth)
             {
-
-                var optionDetail = new OptionDetailInfo();
-                optionDetail.Time = (DateTime)p.EndDate;
-                optionDetail.Strike = p.ExecPrice;
-                optionDetail.CallBidPrice = p.CallSymbol.BuyPrice1;
-                optionDetail.CallAskPrice = p.CallSymbol.SellPrice1;
-                optionDetail.CallOptionCode = p.CallSymbol.ServerCode;
-                optionDetail.PutBidPrice = p.PutSymbol.BuyPrice1;
-                optionDetail.PutAskPrice = p.PutSymbol.SellPrice1;
-                optionDetail.PutOptionCode = p.PutSymbol.ServerCode;
-
-                // The difference is an absolute whole-day count, so an expiry date before
-                // occurTime still yields a positive time.
-                var diffDays = TimeUtils.GetDaysDiff(occurTime, (DateTime)p.EndDate);
-                // Time to expiry is the rest of today, plus the whole days in between, plus the
-                // seconds up to market close on the expiry day.
-                optionDetail.SecondsToExpire = CalculateSecondsToExpire(occurTime, diffDays, VIXParameter.MarketTimes[(int)status.close]);
-
-                var x = optionDetail.SecondsToExpire / (365.0 * 24 * 3600);
-                // This is the discount factor e^(rT) with T in years. For example, 30 days at 0.05
-                // gives about e^0.00411, or 1.0041.
-                optionDetail.EPowRT = (ExDouble)Math.Exp(VIXParameter.NonRiskRate * x);
-                rst.Add(optionDetail);
+                rst.Add(GetOptionDetailInfo((DateTime)p.EndDate, p.ExecPrice, p.CallSymbol, p.PutSymbol, occurTime));
             }
             return rst;
+        }
+
+        /// <summary>
+        /// One strike row of an expiry: the call and put quotes, the time to expiry and e^(rT).
+        /// </summary>
+        public static OptionDetailInfo GetOptionDetailInfo(DateTime endDate, double execPrice, CNOSymbol callSymbol, CNOSymbol putSymbol, DateTime occurTime)
+        {
+            var optionDetail = new OptionDetailInfo();
+            optionDetail.Time = endDate;
+            optionDetail.Strike = execPrice;
+            optionDetail.CallBidPrice = callSymbol.BuyPrice1;
+            optionDetail.CallAskPrice = callSymbol.SellPrice1;
+            optionDetail.CallOptionCode = callSymbol.ServerCode;
+            optionDetail.PutBidPrice = putSymbol.BuyPrice1;
+            optionDetail.PutAskPrice = putSymbol.SellPrice1;
+            optionDetail.PutOptionCode = putSymbol.ServerCode;
+
+            // The difference is an absolute whole-day count, so an expiry date before
+            // occurTime still yields a positive time.
+            var diffDays = TimeUtils.GetDaysDiff(occurTime, endDate);
+            // Time to expiry is the rest of today, plus the whole days in between, plus the
+            // seconds up to market close on the expiry day.
+            optionDetail.SecondsToExpire = CalculateSecondsToExpire(occurTime, diffDays, VIXParameter.MarketTimes[(int)status.close]);
+
+            var x = optionDetail.SecondsToExpire / (365.0 * 24 * 3600);
+            // This is the discount factor e^(rT) with T in years. For example, 30 days at 0.05
+            // gives about e^0.00411, or 1.0041.
+            optionDetail.EPowRT = (ExDouble)Math.Exp(VIXParameter.NonRiskRate * x);
+            return optionDetail;
         }
 
         //2. Find Forward Price

@@ -12,8 +12,8 @@ using QuadeRia.Common.Helpers;
 namespace Cubic.OptionQuotationWindow
 {
     /// <summary>
-    /// 实时VIX指数（菜单 MKTOptionVIX）：选标的，按 VIXMonthLists 取其期权的两个到期月，每
-    /// VIXParameter.VIXSnapInterval 毫秒用 VIXComputation 算一次，存入 VIXDataManager 并由 VIXChart 画出。
+    /// 实时VIX指数（菜单 MKTOptionVIX）：选标的，每 VIXParameter.VIXSnapInterval 毫秒由
+    /// VIXMonthLists.ComputeVIX 按其期权的两个到期月算一次，存入 VIXDataManager 并由 VIXChart 画出。
     /// </summary>
     public class OptionRealtimeVIXIndex : WindowBase
     {
@@ -92,21 +92,11 @@ namespace Cubic.OptionQuotationWindow
                 return;
             }
             var now = DateTime.Now;
-            var rows = VIXMonthLists.Build(_options, now).Select(x =>
+            var vix = VIXMonthLists.ComputeVIX(_options, now);
+            if (vix > 0 && !double.IsNaN(vix))
             {
-                var row = new OptionQuotationData(x.Item1.ExecPrice, x.Item1.EndDate);
-                row.SetCNOSymbol(x.Item1);
-                row.SetCNOSymbol(x.Item2);
-                return row;
-            }).ToList();
-            if (rows.Count > 0)
-            {
-                var vix = VIXComputation.ComputeVIX(rows, now);
-                if (vix > 0 && !double.IsNaN(vix))
-                {
-                    VIXValue = vix;
-                    VIXDataManager.Append(UnderlyingSymbol.ServerCode, new List<VIXData> { new VIXData { OccurTime = now, VIXValue = vix } });
-                }
+                VIXValue = vix;
+                VIXDataManager.Append(UnderlyingSymbol.ServerCode, new List<VIXData> { new VIXData { OccurTime = now, VIXValue = vix } });
             }
             _vixChart.DrawVIX(VIXDataManager.Get(UnderlyingSymbol.ServerCode));
         }

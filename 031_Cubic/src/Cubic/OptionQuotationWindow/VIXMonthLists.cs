@@ -7,8 +7,8 @@ namespace Cubic.OptionQuotationWindow
 {
     /// <summary>
     /// 实时 VIX 窗口的月份列表：把一个标的的期权按（到期日，行权价）配成认购/认沽一对（与
-    /// OptionQuotation 的 T 型报价相同，窗口据此做成 OptionQuotationData），只留两边都在的，并取跨
-    /// VIXParameter.CalculateDays 的两个到期月：不超过该天数的最后一个与超过该天数的第一个。缺一则返回
+    /// OptionQuotation 的 T 型报价相同），只留两边都在的，并取跨
+    /// VIXParameter.CalculateDays 的两个到期月：不到该天数的最后一个与自该天数起的第一个。缺一则返回
     /// 空表（算不出指数）。
     /// </summary>
     public static class VIXMonthLists
@@ -32,14 +32,25 @@ namespace Cubic.OptionQuotationWindow
             }
 
             var expiries = rows.Select(x => x.Item1.EndDate.Value.Date).Distinct().OrderBy(x => x).ToList();
-            var near = expiries.Where(x => (x - occurTime.Date).TotalDays <= VIXParameter.CalculateDays).Select(x => (DateTime?)x).LastOrDefault();
-            var next = expiries.Where(x => (x - occurTime.Date).TotalDays > VIXParameter.CalculateDays).Select(x => (DateTime?)x).FirstOrDefault();
+            var near = expiries.Where(x => (x - occurTime.Date).TotalDays < VIXParameter.CalculateDays).Select(x => (DateTime?)x).LastOrDefault();
+            var next = expiries.Where(x => (x - occurTime.Date).TotalDays >= VIXParameter.CalculateDays).Select(x => (DateTime?)x).FirstOrDefault();
             if (near == null || next == null)
             {
                 return new List<Tuple<CNOSymbol, CNOSymbol>>();
             }
             return rows.Where(x => x.Item1.EndDate.Value.Date == near || x.Item1.EndDate.Value.Date == next)
                        .OrderBy(x => x.Item1.EndDate).ThenBy(x => x.Item1.ExecPrice).ToList();
+        }
+
+        /// <summary>
+        /// 实时 VIX：Build 选出的两个到期月各做成 OptionDetailInfo 表，交 VIXComputation.ComputeVIX（近月，
+        /// 次月）；缺一个月，或某月有报价的行权价不足三个，得 0（无值）。
+        /// </summary>
+        public static double ComputeVIX(IEnumerable<CNOSymbol> options, DateTime occurTime)
+        {
+            var months = Build(options, occurTime).GroupBy(x => x.Item1.EndDate.Value.Date)
+                .Select(g => g.Select(x => VIXComputation.GetOptionDetailInfo(x.Item1.EndDate.Value, x.Item1.ExecPrice, x.Item1, x.Item2, occurTime)).ToList()).ToList();
+            return months.Count == 2 ? VIXComputation.ComputeVIX(months[0], months[1], occurTime) : 0;
         }
 
         /// <summary>
