@@ -359,15 +359,16 @@ namespace Cubic.OptionQuotationWindow
         }
 
         /// <summary>
-        /// A double-click on the call columns (left of the strike) runs CallSymbolDoubleClickCommand,
-        /// on the put columns (right of it) PutSymbolDoubleClickCommand.
+        /// A double-click on the call columns (before the strike in the grid's Columns, wherever the
+        /// user has moved them) runs CallSymbolDoubleClickCommand, on the put columns (after it)
+        /// PutSymbolDoubleClickCommand.
         /// </summary>
         private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var cell = e.OriginalSource is DependencyObject ? ((DependencyObject)e.OriginalSource).TryFindParentWPF<System.Windows.Controls.DataGridCell>() : null;
             if (cell == null)
                 return;
-            int column = cell.Column.DisplayIndex;
+            int column = ((System.Windows.Controls.DataGrid)sender).Columns.IndexOf(cell.Column);
             ICommand command = column < 9 ? CallSymbolDoubleClickCommand : column > 9 ? PutSymbolDoubleClickCommand : null;
             if (command != null)
                 command.Execute(new object[] { sender, e });

@@ -239,15 +239,16 @@ namespace Cubic.QuotationComponents
         }
 
         /// <summary>
-        /// A double-click on the call columns (left of the strike) runs CallSymbolDoubleClickCommand,
-        /// on the put columns (right of it) PutSymbolDoubleClickCommand.
+        /// A double-click on the call columns (before the strike in the grid's Columns, wherever the
+        /// user has moved them) runs CallSymbolDoubleClickCommand, on the put columns (after it)
+        /// PutSymbolDoubleClickCommand.
         /// </summary>
         void dataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var cell = e.OriginalSource is DependencyObject ? ((DependencyObject)e.OriginalSource).TryFindParentWPF<DataGridCell>() : null;
             if (cell == null)
                 return;
-            int column = cell.Column.DisplayIndex;
+            int column = ((DataGrid)sender).Columns.IndexOf(cell.Column);
             ICommand command = column < 4 ? CallSymbolDoubleClickCommand : column > 4 ? PutSymbolDoubleClickCommand : null;
             if (command != null)
                 command.Execute(new object[] { sender, e });
