@@ -17,6 +17,8 @@ namespace Protocol
                 RegisterDictionary(tagNum, field.Name, ((Tag)tagNum).CreateField());
             }
             RegisterDeclaredFields();
+            // No message here declares FutureStkID; 012 Risk220505 sends the account ID in it as a string.
+            RegisterDictionary(FieldNumbers.FutureStkID, "FutureStkID", new StringField());
         }
     }
 }

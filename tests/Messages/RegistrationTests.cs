@@ -72,6 +72,18 @@ namespace Cubic.Tests.Messages
             Assert.Equal(new long[] { 11, 12 }, item.PairsTradeBatchSerialNosGroup.Select(x => (long)x.BatchSerialNo));
         }
 
+        // The risk reminder 222505 (012 Risk220505) sends the account ID as a string under FutureStkID.
+        [Fact]
+        public void TheRiskQuerySendsTheAccountUnderFutureStkID()
+        {
+            var req = new QRYCommonQueryREQ { QueryCode = "222505", ResultID = "00", DynamicComponent = new DynamicComponent() };
+            req.DynamicComponent.SetValue((Tag)"FutureStkID", "880001");
+
+            var back = (QRYCommonQueryREQ)new Package(new Package(req).GetBytes()).Message;
+
+            Assert.Equal("880001", back.DynamicComponent.GetValue(FieldNumbers.FutureStkID, null));
+        }
+
         [Fact]
         public void DynamicComponentCarriesFieldsAndGroupsNoMessageDeclares()
         {
