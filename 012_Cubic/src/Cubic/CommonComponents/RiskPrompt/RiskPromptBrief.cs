@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
@@ -24,6 +25,13 @@ namespace Cubic.CommonComponents.RiskPrompt
                 RiskPromptBoss.Messages = RiskPromptBoss.GetTotalRiskMessage();
             }
             Application.LoadComponent(this, XamlHelper.GetRelativeUri(@"RiskPrompt\RiskPromptBrief.xaml", UriKind.Relative));
+            // A message's double-click opens its detail (the ListBoxItem takes the press itself).
+            GetElementByName<ListBox>("messages").MouseDoubleClick += (s, e) =>
+            {
+                var item = e.OriginalSource is DependencyObject ? ((DependencyObject)e.OriginalSource).TryFindParentWPF<ListBoxItem>() : null;
+                if (item != null)
+                    ShowDetailCommand.Execute(item.DataContext);
+            };
         }
 
         public ObservableCollection<RiskMessage> Messages
