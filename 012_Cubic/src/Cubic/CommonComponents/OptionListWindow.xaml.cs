@@ -124,9 +124,6 @@ namespace Cubic.CommonComponents
             base.OnFirstActived();
 
             _dataGrid = GetElementByName<DataGrid>("DgOptionList");
-            // valueGrid is both a field and a name in the view, so the view has no x:Class: the
-            // double-click is hooked here.
-            _dataGrid.MouseDoubleClick += (s, e) => DataGridDoubleClickCommand.Execute(new object[] { s, e });
             _grid = GetElementByName<Grid>("GdContainer");
             _buyLabel = GetElementByName<Label>("buyLb");
             _sellLabel = GetElementByName<Label>("sellLb");

@@ -347,11 +347,6 @@ namespace Cubic.OptionTradeWindow
             return flag;
         }
 
-        private void datagrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
-        {
-            DataGridDoubleClickCommand.Execute(new object[] { sender, e });
-        }
-
         public ICommand DataGridDoubleClickCommand
         {
             get

@@ -125,11 +125,6 @@ namespace Cubic.SystemMonitorWindow
             var list = new List<ServerInfo>(serverInfos);
             int pending = list.Count;
             FaultException fault = null;
-            if (pending == 0)
-            {
-                invoke(() => callback.Invoke(list, null));
-                return;
-            }
             foreach (var serverInfo in list)
             {
                 TryAddServerInfo(serverInfo, (saved, ex) =>
