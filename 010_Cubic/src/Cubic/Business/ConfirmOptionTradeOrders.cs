@@ -1,5 +1,4 @@
 using Cubic.Business;
-using Cubic.Trade;
 
 namespace Cubic.OptionTradeWindow
 {
@@ -12,12 +11,4 @@ namespace Cubic.OptionTradeWindow
     /// 期权行权确认
     /// </summary>
     public class ConfirmExecuteOrder : ConfirmInputOrderWindow { }
-
-    /// <summary>
-    /// A covered-stock lock/unlock order on the stock account, for the option account it serves.
-    /// </summary>
-    public class OptionTransferOrderItem : OrderItem
-    {
-        public long AttachInternalAcctId { get; set; }
-    }
 }
