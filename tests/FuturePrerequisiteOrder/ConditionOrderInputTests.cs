@@ -18,10 +18,12 @@ namespace Cubic.Tests.FuturePrerequisiteOrder
             var symbol = new CNFSymbol(QuotationTests.Market(), "IF01", "IF01");
             var item = new Cubic.FuturePrerequisiteOrderWindow.ConditionOrderItem
             {
-                AcctID = new CNAcctID(acct), OrderSymbol = symbol, SourceSymbol = symbol, BSType = 'B', OCFlag = 'O', MktPrice = '0', OrderPrice = 3500, OrderQty = 2,
+                AcctID = new CNAcctID(acct), OrderSymbol = symbol, SourceSymbol = symbol, BSType = 'B', OCFlag = 'O', MktPrice = NorraBex.Trade.LimitOrderFalg, OrderPrice = 0, OrderQty = 2,
                 KnockPrice = new CKnockPrice { IsChecked = true, Content = "35OO" }, Diff = new CDiff(), DiffRate = new CDiffRate(), SellPrice = new CSellPrice(),
                 BuyPrice = new CBuyPrice(), TotalKnockQty = new CTotalKnockQty(), Spread = new CSpread(), Time = new CTime { IsChecked = true, Content = "14:30:00" }
             };
+            Assert.Equal("请输入委托价格", ConditionOrderInput.Check(item));
+            item.OrderPrice = 3500;
             Assert.Equal("最新价条件不正确", ConditionOrderInput.Check(item));
             item.KnockPrice.Content = "3500";
             Assert.Null(ConditionOrderInput.Check(item));

@@ -25,7 +25,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
                 return "请输入合约代码";
             if (item.OrderQty <= 0)
                 return "请输入委托数量";
-            if (item.MktPrice == '0' && item.OrderPrice <= 0)
+            if (item.MktPrice == NorraBex.Trade.LimitOrderFalg && item.OrderPrice <= 0)
                 return "请输入委托价格";
             var conditions = Conditions(item).Where(x => x.IsChecked).ToList();
             if (conditions.Count == 0)

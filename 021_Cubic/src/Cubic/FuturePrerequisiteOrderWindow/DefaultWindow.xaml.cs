@@ -120,7 +120,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
             {
                 BSType = 'B',
                 OCFlag = 'O',
-                MktPrice = '0',
+                MktPrice = NorraBex.Trade.LimitOrderFalg,
                 KnockPrice = new CKnockPrice(),
                 Diff = new CDiff(),
                 DiffRate = new CDiffRate(),
