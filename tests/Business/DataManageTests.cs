@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using LoginItem = Protocol.QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem;
 using Cubic.Account;
 using Cubic.Business;
@@ -43,7 +44,7 @@ namespace Cubic.Tests.Business
         }
 
         [Fact]
-        public void AShortcutOfAnAccountWithoutOrderBookIsLeftOut()
+        public void AShortcutOfAnAccountWithoutOrderBookIsLeftOutAndKeptOnSave()
         {
             // Account 8 is known but not logged in, so the trade centre holds no order book for it.
             GlobalContext.UserContext = new UserContext { AuthCode = "A1", UserDB = DBHelper.CreateDBConnectionPool<UserDBUpdater>(file) };
@@ -55,6 +56,9 @@ namespace Cubic.Tests.Business
                 new SHORTCUTORDER { AuthCode = "A1", InternalAcctID = 8, ShortCutKey1 = "Ctrl", ShortCutKey2 = "1", SymbolID = "1600000", BSFlag = 'B', OrderQty = 100 }.Insert();
 
             Assert.Empty(DataManage.GetData());
+            DataManage.SaveData(DataManage.GetData());
+            using (GlobalContext.UserContext.UserDB.GetConnection())
+                Assert.Equal(8L, SHORTCUTORDER.Records.ToList().Single().InternalAcctID);
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BLToolkit.Data.Linq;
+using Cubic.Account;
 using Cubic.GlobalInfo;
 using Cubic.Trade;
 
@@ -48,7 +49,8 @@ namespace Cubic.Business
         }
 
         /// <summary>
-        /// Replaces the user's saved shortcut orders with these.
+        /// Replaces the user's saved shortcut orders with these: rows of logged-in accounts and of
+        /// accounts no longer known are removed (as 040 does), rows of other accounts stay.
         /// </summary>
         public static void SaveData(IEnumerable<ShortCutInfo> infos)
         {
@@ -57,7 +59,15 @@ namespace Cubic.Business
             using (var conn = GlobalContext.UserContext.UserDB.GetConnection())
             {
                 conn.BeginTransaction();
-                SHORTCUTORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode).Delete();
+                var known = new List<long>();
+                foreach (AccountInfo acct in AccountCenter.Instance.AccountInfos ?? new List<AccountInfo>())
+                {
+                    if (acct.IsLoginCheck)
+                        SHORTCUTORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && x.InternalAcctID == acct.InternalAcctId).Delete();
+                    known.Add(acct.InternalAcctId);
+                }
+                if (known.Count > 0)
+                    SHORTCUTORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode && !known.Contains(x.InternalAcctID)).Delete();
                 foreach (var item in infos.ToList())
                 {
                     new SHORTCUTORDER
