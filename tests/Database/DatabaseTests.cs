@@ -114,11 +114,15 @@ namespace Cubic.Tests.Database
         public void CharFlagIsStoredAndReadAsOneCharacterText()
         {
             pool = DBHelper.CreateDBConnectionPool<global::StrategyTrade.EADBUpdater>(file);
+            DBHelper.UpdateTableSchema<LinesUpdater>(pool);
             using (var conn = pool.GetConnection())
             {
-                new global::StrategyTrade.STRATEGYTRADEINFO { AuthCode = "A", ComboNo = 1, DetailNo = 1, BSFlag = 'S', OCFlag = 'O' }.Insert();
+                new global::StrategyTrade.STRATEGYTRADEINFO { AuthCode = "A", ComboNo = 1, DetailNo = 1, BSFlag = 'S', OCFlag = '1' }.Insert();
                 Assert.Equal("S", conn.SetCommand("SELECT BSFlag FROM StrategyTradeInfo").ExecuteScalar());
-                Assert.Equal('O', global::StrategyTrade.STRATEGYTRADEINFO.Records.Where(x => x.BSFlag == 'S').ToList().Single().OCFlag);
+                Assert.Equal('1', global::StrategyTrade.STRATEGYTRADEINFO.Records.Where(x => x.BSFlag == 'S').ToList().Single().OCFlag);
+                // In a tinyint column (Lines.Kind, as the order windows' flag columns) SQLite keeps a digit as its number.
+                new LINE { AuthCode = "A", Sequence = 1, Kind = '5' }.Insert();
+                Assert.Equal('5', LINE.Records.Where(x => x.Kind == '5').ToList().Single().Kind);
             }
         }
     }

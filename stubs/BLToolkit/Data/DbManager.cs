@@ -175,7 +175,7 @@ namespace BLToolkit.Data
             return value;
         }
 
-        /// <summary>A char is read as the text stored, whatever number type its column declares; a number stored there is its code.</summary>
+        /// <summary>A char is read as the text stored, whatever number type its column declares; a number stored there is a digit (0-9) or its code.</summary>
         private static object Value(IDataReader reader, int i, Type type)
         {
             if ((Nullable.GetUnderlyingType(type) ?? type) != typeof(char) || reader.IsDBNull(i)) return reader.GetValue(i);
@@ -189,7 +189,9 @@ namespace BLToolkit.Data
             if (value == null || value is DBNull) return t.IsValueType && t == type ? Activator.CreateInstance(type) : null;
             if (t.IsInstanceOfType(value)) return value;
             if (t.IsEnum) return Enum.ToObject(t, Convert.ChangeType(value, Enum.GetUnderlyingType(t), CultureInfo.InvariantCulture));
-            if (t == typeof(char)) return value is string s ? (s.Length == 0 ? '\0' : s[0]) : (char)Convert.ToInt32(value);
+            if (t == typeof(char) && value is string s) return s.Length == 0 ? '\0' : s[0];
+            // A digit written as text to a number column (tinyint) is kept by SQLite as its number.
+            if (t == typeof(char)) { var n = Convert.ToInt32(value); return n >= 0 && n <= 9 ? (char)('0' + n) : (char)n; }
             return Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
         }
 
