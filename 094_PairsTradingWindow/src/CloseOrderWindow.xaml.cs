@@ -49,6 +49,8 @@ namespace PairsTradingWindow
             OrderInfos = orderinfos;
             Caption = "平仓设置";
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("OrderWindows\\CloseOrderWindow.xaml", UriKind.Relative));
+            // 价格策略 and 确定 read the selected pair: the first one is selected to start with.
+            SelectedOrderInfo = orderinfos[0];
             // Set after the markup loads; the command is a dependency property so bindings pick up
             // the new value.
             PriceStrategyCommand = new DelegateCommand<Label, MouseButtonEventArgs, PairCloseOrderInfoItem>(ChangedPriceStrategyHandler);

@@ -61,6 +61,8 @@ namespace PairsTradingWindow
             OrderInfos = orderinfos;
 
             Application.LoadComponent(this, XamlHelper.GetRelativeUri(@"OrderWindows\TransferOrderWindow.xaml", UriKind.Relative));
+            // 价格策略 and 确定 read the selected pair: the first one is selected to start with.
+            SelectedOrderInfo = orderinfos[0];
 
             this.CheckedCommand = new DelegateCommand<PairTransferOrderInfoItem>(this.OnOrderTypeChanged);
             this.PriceStrategyCommand = new DelegateCommand<Label, MouseButtonEventArgs, PairTransferOrderInfoItem>(ChangedPriceStrategyHandler);
