@@ -92,6 +92,7 @@ namespace Cubic.Tests.FundSplitMergeOrder
                     var detail = sent.OrderDetailsGroup.Items.Single();
                     Assert.Equal(new object[] { 7L, "502000", '1', "A123456", 2000L, "JD", "06" },
                         new object[] { (long)detail.InternalAcctId, (string)detail.StkID, (char)detail.ExchID, (string)detail.RegID, (long)detail.OrderQty, (string)detail.OrderTypeFlag, (string)detail.OrderTypeDetailFlag });
+                    Assert.Null(detail.MktOrderFlag);
                     var subs = ((FundSpliteMerge)detail.GetField((Tag)FieldNumbers.FundSpliteMerge)).FundSpliteMergesGroup.Items;
                     Assert.Equal(new object[] { "502001", 1000L, "502002", 1000L },
                         subs.SelectMany(x => new object[] { (string)x.FundCode, (long)x.OrderQty }));

@@ -123,7 +123,8 @@ namespace Cubic.FundSplitMergeOrderWindow
 
         /// <summary>
         /// One FundSplitMergeOrderItem (基金拆分合并 "JD"; detail "06" split, "07" merge, the flags
-        /// 010's confirmation keys on) on the parent fund, its sub-funds at qty times their rate.
+        /// 010's confirmation keys on) on the parent fund with the limit flag, as 018's ARItem orders,
+        /// its sub-funds at qty times their rate.
         /// </summary>
         internal static OrderInput GetOrderInput(AccountInfo acct, List<FundParameter> parameters, bool isSplit, long qty)
         {
@@ -136,6 +137,7 @@ namespace Cubic.FundSplitMergeOrderWindow
                 ExchID = parent.ExchId,
                 StkID = parent.FundCode,
                 BSType = isSplit ? 'S' : 'B',
+                MktOrderFlag = ' ',
                 OrderQty = qty,
                 OrderTypeFlag = "JD",
                 OrderTypeDetailFlag = isSplit ? "06" : "07",
