@@ -52,11 +52,6 @@ namespace Cubic.DefaultWindow2
             }
         }
 
-        private void CreditPrice_MouseWheel(object sender, MouseWheelEventArgs e)
-        {
-            MouseWheelPrice.Execute(new object[] { sender, e });
-        }
-
         private void CreditKnock_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             var symbol = creditSymbolBox.SelectedItem as SymbolBase;

@@ -1276,7 +1276,9 @@ namespace Cubic.BasketOrderWindow
 
         private void AllPriceStrategy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
+            // Only a basket tab has a price strategy; the placeholder tab is a plain object.
+            if (((Label)sender).DataContext is BasketTab)
+                AllPriceStrategyCommand.Execute(new object[] { sender, e, ((Label)sender).DataContext });
         }
 
         public ICommand PriceStrategyCommand

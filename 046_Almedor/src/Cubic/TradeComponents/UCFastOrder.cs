@@ -2899,11 +2899,6 @@ namespace Cubic.TradeComponents
             SellTouchOrder.Execute(new object[] { sender, e, ((Label)sender).DataContext });
         }
 
-        private void Price_MouseDoubleClick(object sender, MouseButtonEventArgs e)
-        {
-            OpenNormalQuotationCommand.Execute(new object[] { sender, e });
-        }
-
         private void Ladder_MouseWheel(object sender, MouseWheelEventArgs e)
         {
             MouseWheelPrice.Execute(new object[] { sender, e });
