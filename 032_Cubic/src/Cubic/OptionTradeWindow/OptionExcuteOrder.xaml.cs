@@ -132,6 +132,7 @@ namespace Cubic.OptionTradeWindow
             // are only tracked once the window is shown; the direct call loads the account already
             // set.
             this.AcctIDChanged += new PropertyChangedHandler(OptionExcuteOrder_AcctIDChaned);
+            this.AllSelectChanged += new PropertyChangedHandler(OptionExcuteOrder_AllSelectChanged);
             this.OptionExcuteOrder_AcctIDChaned();
         }
 
