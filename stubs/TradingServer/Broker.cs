@@ -1,3 +1,4 @@
+// Stands in for the broker's servers (login, query, trade, quotation): what they answer and push.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +11,6 @@ using Package = Protocol.Package;
 
 namespace TradingServer
 {
-    // Stands in for the broker's servers (login, query, trade, quotation): what they answer and push.
     /// <summary>
     /// Serves every service of the program on one MPS port: the logon sequence, the service lines,
     /// the server menu, account and position queries, quotes with their pushes, orders with their

@@ -1,3 +1,4 @@
+// Stands in for the broker's servers (login, query, trade, quotation): their MPS transport.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,6 @@ using System.Threading.Tasks;
 
 namespace TradingServer
 {
-    // Stands in for the broker's servers (login, query, trade, quotation): their MPS transport.
     /// <summary>
     /// An MPS server: TLS, frames as cross-part.md §10.2–10.3 give them.
     /// Answers heartbeats; hands REQUEST and SUBSCRIBE packages to OnRequest and sends back a

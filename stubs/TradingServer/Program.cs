@@ -1,3 +1,4 @@
+// Stands in for the broker's servers: starts them on this machine's loopback, at the port of its settings.
 using System;
 using System.Configuration;
 using System.IO;
@@ -7,7 +8,6 @@ using Encryption;
 
 namespace TradingServer
 {
-    // Stands in for the broker's servers: starts them on this machine's loopback, at the port of its settings.
     public static class Program
     {
         public static void Main(string[] args)

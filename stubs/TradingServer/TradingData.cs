@@ -1,3 +1,4 @@
+// Stands in for the broker's servers: the users, accounts and symbols they keep, read from the data file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,7 +7,6 @@ using System.Xml.Linq;
 
 namespace TradingServer
 {
-    // Stands in for the broker's servers: the users, accounts and symbols they keep, read from the data file.
     public sealed class TradingData
     {
         public string ServiceCenterName;
