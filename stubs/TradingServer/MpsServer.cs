@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 namespace TradingServer
 {
     /// <summary>
-    /// An MPS server: TLS, frames as cross-part.md §10.2–10.3 give them.
+    /// An MPS server: TLS, frames as 002 MPSPacket/MPSConnection read and write them.
     /// Answers heartbeats; hands REQUEST and SUBSCRIBE packages to OnRequest and sends back a
     /// RESPONSE with what it returns (nothing when it returns null), then runs the actions the
     /// handler queued on the requesting client (pushes that must follow the answer).
