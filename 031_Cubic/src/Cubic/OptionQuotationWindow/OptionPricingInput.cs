@@ -17,11 +17,6 @@ namespace Cubic.OptionQuotationWindow
             OptionType = OptionType.Call;
         }
 
-        public OptionType[] OptionTypes
-        {
-            get { return new[] { OptionType.Call, OptionType.Put }; }
-        }
-
         /// <summary>标的价格</summary>
         public double Underlying { get; set; }
 
