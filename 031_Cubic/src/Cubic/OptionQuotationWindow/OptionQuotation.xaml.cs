@@ -79,6 +79,15 @@ namespace Cubic.OptionQuotationWindow
             }
         } 
 
+        /// <summary>
+        /// 标的代码 entered on the view: the board lists that underlying's options.
+        /// </summary>
+        public string UnderlyingID
+        {
+            get { return UnderlyingSymbol == null ? null : UnderlyingSymbol.ServerCode; }
+            set { SelectedOptions = QuotationCenter.QuotCenter.AllSymbols.OfType<CNOSymbol>().Where(x => x.BasicStkId == value).ToList(); }
+        }
+
         #endregion
 
         #region 选中的选择权

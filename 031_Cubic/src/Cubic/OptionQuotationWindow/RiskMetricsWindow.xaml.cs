@@ -272,6 +272,14 @@ namespace Cubic.OptionQuotationWindow
                 OnPropertyChanged("UnderlyingSymbol");
             }
         }
+        /// <summary>
+        /// 标的代码 entered on the view: the rows are that underlying's options.
+        /// </summary>
+        public string UnderlyingID
+        {
+            get { return UnderlyingSymbol == null ? null : UnderlyingSymbol.ServerCode; }
+            set { SelectedOptions = QuotationCenter.QuotCenter.AllSymbols.OfType<CNOSymbol>().Where(x => x.BasicStkId == value).ToList(); }
+        }
         public CNOSymbol FirstCNOSymbol
         {
             get { return firstCNOSymbol; }
