@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using System.Windows.Controls;
 using Cubic.Account;
 using Cubic.Connection;
 using Cubic.Wizard;
@@ -43,12 +42,6 @@ namespace Cubic.OptionTradeWindow
         {
             get { return actionFlag; }
             set { actionFlag = value; OnPropertyChanged("ActionFlag"); }
-        }
-
-        protected override void OnFirstActived()
-        {
-            base.OnFirstActived();
-            OptionExeAgreementHelper.InitOptionExeAgreementDataGrid(this.GetElementByName<DataGrid>("DgAgreement"));
         }
 
         public IControlCommand AddCommand
