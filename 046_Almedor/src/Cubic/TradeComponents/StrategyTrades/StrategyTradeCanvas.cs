@@ -119,15 +119,10 @@ namespace Cubic.TradeComponents.StrategyTrades
                 return;
             _WorkflowsLoaded = true;
 
-            List<AcctIDBase> acctIds = TradeCenter.TraCenter.GetAcctIDBaseByMarket(Market(symbol)).ToList();
             StrategyDataContext dataContext = new StrategyDataContext();
             dataContext.SetParent(st.TechnicalAnalysic.FormulaDataContext);
-            Func<long, global::StrategyTrade.Interfaces.AccountBase> account = id =>
-            {
-                AcctIDBase acctId = acctIds.FirstOrDefault(x => x.Account.InternalAcctId == id);
-                return acctId == null ? null : new AccountImpl(acctId);
-            };
-            foreach (Workflow workflow in StrategyFactory.LoadWorkflows(GlobalContext.UserContext.AuthCode, symbol.ServerCode, account, dataContext, this, HeldComboNos))
+            foreach (Workflow workflow in StrategyFactory.LoadWorkflows(GlobalContext.UserContext.AuthCode, symbol.ServerCode,
+                id => StrategyTradeCenter.AccountFactory.AccountFromInternalId(null, id), dataContext, this, HeldComboNos))
                 Show(workflow, symbol, dataContext);
         }
 
