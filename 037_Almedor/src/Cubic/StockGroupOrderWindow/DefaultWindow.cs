@@ -88,7 +88,17 @@ namespace Cubic.StockGroupOrderWindow
 
         public IControlCommand OrderCommand
         {
-            get { return new ControlCommand(x => { if (SelectedTemplate != null) manager.GroupOrder(SelectedTemplate, this); }); }
+            get
+            {
+                return new ControlCommand(x =>
+                {
+                    if (SelectedTemplate == null)
+                        return;
+                    // A refused batch throws from the proxy; shown as the hotkey (GroupManager.ShortKeyCommand) shows it.
+                    try { manager.GroupOrder(SelectedTemplate, this); }
+                    catch (Exception ex) { MessageBox.Show(ex.Message, "创建下单代理失败", MessageBoxButton.OK, MessageBoxImage.Error); }
+                });
+            }
         }
 
         /// <summary>
