@@ -92,7 +92,7 @@ namespace Cubic.WeightGroupOrderWindow
 
         public ICommand SendOrderCommand
         {
-            get { return new DelegateCommand(delegate { if (SelectedGroup != null) WeightOrderManager.CreateWeightOrderTradeItem(SelectedGroup, this); }); }
+            get { return new DelegateCommand(delegate { if (SelectedGroup != null && SelectedGroup.SelectedItem is WeightOrderItem) WeightOrderManager.CreateWeightOrderTradeItem(SelectedGroup, this); }); }
         }
 
         public ICommand FillOrderCommand
