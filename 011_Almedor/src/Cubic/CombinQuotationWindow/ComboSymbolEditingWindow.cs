@@ -2,10 +2,12 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
 using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using Cubic.CombinQuotationWindow.Models;
+using Cubic.CommonComponents;
 using Cubic.Quotation;
 using Cubic.Wizard;
 
@@ -19,6 +21,7 @@ namespace Cubic.CombinQuotationWindow
         IDataService _service = DataServiceFactory.GetInstance();
         Combo _combo;
         ObservableCollection<Combo> _combos;
+        SymbolSelectToolBar _indexSelect;
 
         public event EventHandler<ComboSavedEventArgs> ComboSaved;
 
@@ -109,6 +112,10 @@ namespace Cubic.CombinQuotationWindow
             CancelCommand = new DelegateCommand(Close);
 
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("ComboSymbolEditingWindow.xaml", UriKind.Relative));
+            // 合约工具栏的 SelectSymbol 不是依赖属性，视图里不能绑定它：本窗口的 SelectSymbol 绑到它上面，基准指数在保存时读取
+            SetBinding(SelectSymbolProperty, new Binding("SelectSymbol") { Source = FindName("symbolSelect") });
+            _indexSelect = (SymbolSelectToolBar)FindName("indexSelect");
+            _indexSelect.SelectSymbol = TargetIndexSymbol;
         }
 
         void addItem()
@@ -141,7 +148,7 @@ namespace Cubic.CombinQuotationWindow
                 Name = ComboName,
                 ContractTimes = ContractTimes,
                 Items = Items.ToList(),
-                TargetIndexSymbol = TargetIndexSymbol
+                TargetIndexSymbol = _indexSelect.SelectSymbol
             };
             Combo saved;
             string reason;
