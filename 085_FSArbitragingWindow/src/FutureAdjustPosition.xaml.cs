@@ -668,10 +668,6 @@ namespace FSArbitragingWindow
             }
         }
         /// <summary>
-        /// 输入的合法性
-        /// </summary>
-        /// <returns></returns>
-        /// <summary>
         /// 期货调仓: books Amount of SymbolID at Price into (BSFlag 'B') or out of the arbitrage
         /// with an adjust request. False when the arbitrage or contract is unknown or the request
         /// fails.
@@ -720,6 +716,10 @@ namespace FSArbitragingWindow
             }
         }
 
+        /// <summary>
+        /// 输入的合法性
+        /// </summary>
+        /// <returns></returns>
         private bool illegal()
         {
             string strMessage = "";
