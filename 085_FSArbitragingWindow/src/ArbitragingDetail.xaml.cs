@@ -129,6 +129,16 @@ namespace FSArbitragingWindow
             // current items and inserts a total row.
             FutureHoldingListChanged += ArbitragingDetail_FutureHoldingListChanged;
             StockHoldingListChanged += ArbitragingDetail_StockHoldingListChanged;
+            // A header click ranks the stocks through RankCommand, which keeps the total row first.
+            this.GetElementByName<DataGrid>("StockGrid").Sorting += (s, e) =>
+            {
+                e.Handled = true;
+                var direction = e.Column.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+                foreach (var column in ((DataGrid)s).Columns)
+                    column.SortDirection = null;
+                e.Column.SortDirection = direction;
+                RankCommand.Execute(new RankArgs { RankType = (RankType)Enum.Parse(typeof(RankType), e.Column.SortMemberPath), SortDirection = direction });
+            };
         }
 
         /// <summary>
