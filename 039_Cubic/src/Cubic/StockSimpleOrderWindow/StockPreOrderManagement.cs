@@ -20,6 +20,9 @@ namespace Cubic.StockSimpleOrderWindow
         public StockPreOrderManagement()
         {
             Application.LoadComponent(this, QuadeRia.Common.Helpers.XamlHelper.GetRelativeUri("StockPreOrderManagement.xaml", UriKind.Relative));
+            // The status picked in the view is the filter SearchPreOrders sends.
+            var statusBox = GetElementByName<ComboBox>("PreOrderStatusBox");
+            statusBox.SelectionChanged += (s, e) => SelectedPreOrderStatus = statusBox.SelectedItem == null ? null : new List<GlobalConst> { (GlobalConst)statusBox.SelectedItem };
             AcctIDChanged += new PropertyChangedHandler(StockPreOrderManagement_AcctIDChanged);
             IsSelectAllChanged += new PropertyChangedHandler(StockPreOrderManagement_IsSelectAllChanged);
 
