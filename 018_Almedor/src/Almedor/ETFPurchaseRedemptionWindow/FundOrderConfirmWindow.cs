@@ -1,7 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Input;
-using QuadeRia.Common.Commands;
 using QuadeRia.Common.Helpers;
 using Cubic.Wizard;
 
@@ -9,7 +7,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
 {
     /// <summary>
     /// 基金委托确认: shows the fund given by the SymbolID trigger with an editable price and amount;
-    /// IsResultOK is true once the user confirms.
+    /// IsResultOK is true once the user confirms (WindowBase.SureCommand).
     /// </summary>
     public class FundOrderConfirmWindow : WindowBase
     {
@@ -35,16 +33,11 @@ namespace Cubic.ETFPurchaseRedemptionWindow
             get { return (long)GetValue(AmountProperty); }
             set { SetValue(AmountProperty, value); }
         }
-        public bool IsResultOK { get; private set; }
+        public bool IsResultOK { get { return DialogResult == true; } }
 
         public FundOrderConfirmWindow()
         {
             Application.LoadComponent(this, XamlHelper.GetRelativeUri("FundOrderConfirmWindow.xaml", UriKind.Relative));
-        }
-
-        public ICommand OKCommand
-        {
-            get { return new DelegateCommand(() => { IsResultOK = true; DialogResult = true; }); }
         }
     }
 }
