@@ -7,7 +7,7 @@ using QuadeRia.Common.Helpers;
 
 namespace Cubic.CreditOrderWindow
 {
-    /// <summary>确认直接还券: lists the return orders of Input; IsSuccess once the user confirms.</summary>
+    /// <summary>确认直接还券: lists the return orders of Input; IsSuccess once the user confirms (WindowBase.SureCommand).</summary>
     public class ConfirmDetailCreditReturnShare : WindowBase
     {
         public ConfirmDetailCreditReturnShare()
@@ -16,20 +16,10 @@ namespace Cubic.CreditOrderWindow
         }
 
         public OrderInput Input { get; set; }
-        public bool IsSuccess { get; private set; }
-
-        public IControlCommand OKCommand
-        {
-            get { return new ControlCommand(cc => { IsSuccess = true; Close(); }); }
-        }
-
-        public IControlCommand CancelCommand
-        {
-            get { return new ControlCommand(cc => Close()); }
-        }
+        public bool IsSuccess { get { return DialogResult == true; } }
     }
 
-    /// <summary>确认直接还款: lists the repayments; IsSuccess once the user confirms.</summary>
+    /// <summary>确认直接还款: lists the repayments; IsSuccess once the user confirms (WindowBase.SureCommand).</summary>
     public class ConfirmDetailCreditReturnCash : WindowBase
     {
         public ConfirmDetailCreditReturnCash()
@@ -38,16 +28,6 @@ namespace Cubic.CreditOrderWindow
         }
 
         public ObservableCollection<DetailCreditReturnCashItem> OrderList { get; } = new ObservableCollection<DetailCreditReturnCashItem>();
-        public bool IsSuccess { get; private set; }
-
-        public IControlCommand OKCommand
-        {
-            get { return new ControlCommand(cc => { IsSuccess = true; Close(); }); }
-        }
-
-        public IControlCommand CancelCommand
-        {
-            get { return new ControlCommand(cc => Close()); }
-        }
+        public bool IsSuccess { get { return DialogResult == true; } }
     }
 }
