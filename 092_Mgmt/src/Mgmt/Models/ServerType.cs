@@ -35,12 +35,12 @@ namespace Mgmt.Models
         [Display(Name = "数据库")]
         Database = Oracle | SqlServer,
 
-        /// <summary>
-        /// All is every single flag combined: 0x1 | 0x2 | 0x4 | 0x18 = 0x1F.
-        /// </summary>
         [EnumMember]
         ProphecyServer = 0x20,
 
+        /// <summary>
+        /// All is every single flag combined: 0x1 | 0x2 | 0x4 | 0x18 = 0x1F.
+        /// </summary>
         [EnumMember]
         All = Gateway | MDS | AppServer | Database
     }
