@@ -34,13 +34,11 @@ namespace Cubic.AccountManage
                 {
                     TradingFees.Add(new TradingFee
                     {
-                        AddOrUpdate = 'D',
                         ExchID = x.ExchID,
                         StkType = x.StkType,
                         TradeType = x.TradeType,
                         BsType = x.BSType,
-                        CommisionRate = (double)x.CommisionRate * 10000,
-                        ValueType = x.ValueType.ToString()[0]
+                        CommisionRate = (double)x.CommisionRate * 10000
                     });
                 }
             }

@@ -5,7 +5,6 @@ using System.Windows;
 using Cubic.Wizard;
 using Protocol;
 using Cubic.Connection;
-using QuadeRia.Common.Core;
 using QuadeRia.Common.Helpers;
 
 namespace Cubic.AccountManage
@@ -35,19 +34,12 @@ namespace Cubic.AccountManage
                 {
                     FutureMargins.Add(new FutureMargin
                     {
-                        AddOrUpdate = 'D',
                         ExchID = x.ExchID,
                         F_ProductId = x.F_productId,
                         StkID = x.StkID,
-                        SortSerial = x.sortSerial,
-                        FeeType = x.FeeType,
                         BsType = x.BSType,
                         MarginRate = (double)x.MarginRate,
-                        MarginAmt = (double)x.MarginAmt,
-                        HedgingMarginRate = (double)x.HedgingMarginRate,
-                        ArbMarginRate = (double)x.ArbMarginRate,
-                        F_hedgeFlag = String.IsNullOrWhiteSpace(x.F_hedgeFlag) ? null : FlagBase<string, Cubic.Account.F_HedgeFlag>.GetFlag(x.F_hedgeFlag),
-                        ValueType = x.ValueType.ToString()[0]
+                        MarginAmt = (double)x.MarginAmt
                     });
                 }
             }
