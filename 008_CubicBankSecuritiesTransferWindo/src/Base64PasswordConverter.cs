@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
-using System.Text;
 using System.Windows.Data;
+using Encryption;
 
 namespace Cubic.BankSecuritiesTransferWindow
 {
@@ -14,13 +14,13 @@ namespace Cubic.BankSecuritiesTransferWindow
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var text = value as string;
-            return string.IsNullOrEmpty(text) ? string.Empty : Encoding.UTF8.GetString(System.Convert.FromBase64String(text));
+            return string.IsNullOrEmpty(text) ? string.Empty : EncryptManager.GetEncryptUtil(EncryptAlgorithms.Base64).Decrypt(text);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var text = value as string;
-            return string.IsNullOrEmpty(text) ? string.Empty : System.Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+            return string.IsNullOrEmpty(text) ? string.Empty : EncryptManager.GetEncryptUtil(EncryptAlgorithms.Base64).Encrypt(text);
         }
     }
 }
