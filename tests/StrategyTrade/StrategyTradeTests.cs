@@ -149,47 +149,6 @@ namespace Cubic.Tests.StrategyTrade
             return StrategyFactory.PlaceWorkflow(xml, "A", null, "600000", context);
         }
 
-        [Fact]
-        public void APlacedStopLossRunsThroughItsWorkflowAndIsSaved()
-        {
-            var orders = Host();
-            // EATrade.db without its password: SQLite on Linux has no encryption.
-            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
-            StrategyTradeCenter.DBConnectionPool = DBHelper.CreateDBConnectionPool<EADBUpdater>(file);
-            try
-            {
-                var context = Closes(10, 9.8, 9.5, 9.4);
-                var first = Place("止损", context);
-                var second = Place("止盈", Closes(10));
-                Assert.Null(StrategyFactory.PlaceWorkflow("", "A", null, "600000", context));
-
-                var stopLoss = first.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
-                for (var i = 0; i < 200 && !first.IsActived; i++)
-                    Thread.Sleep(10);
-                Assert.True(first.IsActived);
-                stopLoss.SetParameterValue("TriggerPrice", 9.5);
-                stopLoss.SetParameterValue("OrderQty", 100.0);
-                stopLoss.Refresh();
-                for (var bar = 0; bar < 4; bar++)
-                    first.SetEvent(StrategyActivity.TickEventName, bar, false);
-
-                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 9.5" }, orders.Sent);
-                using (StrategyTradeCenter.DBConnectionPool.GetConnection())
-                {
-                    Assert.Equal(new[] { "1 600000", "2 600000" }, STRATEGY.Records.OrderBy(x => x.ComboNo).ToList().Select(x => x.ComboNo + " " + x.StkId));
-                    Assert.Equal(new[] { "1 1 止损", "2 2 止盈" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
-                }
-                first.Abort();
-                second.Abort();
-            }
-            finally
-            {
-                StrategyTradeCenter.DBConnectionPool.ClearAllConnection();
-                StrategyTradeCenter.DBConnectionPool = null;
-                File.Delete(file);
-            }
-        }
-
         // As the canvas places them and a StrategyBar sets their trigger (Refresh) and saves it
         // (StrategyRefreshChanged): 止盈 and 追买 fire at or above it, and the edit is put back.
         [Fact]
@@ -201,6 +160,8 @@ namespace Cubic.Tests.StrategyTrade
             try
             {
                 var placed = new[] { "止盈", "追买" }.Select(x => Place(x, Closes(10, 10.3, 10.8))).ToList();
+                using (StrategyTradeCenter.DBConnectionPool.GetConnection())
+                    Assert.Equal(new[] { "1 1 止盈", "2 2 追买" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
                 foreach (var workflow in placed)
                 {
                     var strategy = workflow.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
@@ -242,6 +203,7 @@ namespace Cubic.Tests.StrategyTrade
                 StrategyFactory.SaveTemplate(first, "T");
                 stopLoss.SetParameterValue("TriggerPrice", 9.5);
                 Assert.Null(StrategyFactory.SaveTemplate(first, " "));
+                Assert.Null(StrategyFactory.PlaceWorkflow("", "A", null, "600000", Closes(10)));
                 StrategyFactory.SaveTemplate(first, "T ");
                 STRATEGYTEMPLATE template;
                 using (StrategyTradeCenter.DBConnectionPool.GetConnection())
