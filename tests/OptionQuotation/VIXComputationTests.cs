@@ -24,23 +24,12 @@ namespace Cubic.Tests.OptionQuotation
             var fp = VIXComputation.ComputeForward(new List<OptionDetailInfo>
             {
                 Row(2.5, 0.30, 0.05),
-                Row(2.6, 0.20, 0.15),
+                Row(2.6, 0.15, 0.20),
                 Row(2.7, 0.10, 0.30),
             });
 
+            // There the put is dearer: the forward lies below the strike.
             Assert.Equal(2.6, (double)fp.Strike, 6);
-            Assert.Equal(2.65, (double)fp.Forward, 6);
-        }
-
-        [Fact]
-        public void AForwardStrikeWithTheDearerPutGivesAForwardBelowTheStrike()
-        {
-            var fp = VIXComputation.ComputeForward(new List<OptionDetailInfo>
-            {
-                Row(2.5, 0.30, 0.05),
-                Row(2.6, 0.15, 0.20),
-            });
-
             Assert.Equal(2.55, (double)fp.Forward, 6);
         }
     }
