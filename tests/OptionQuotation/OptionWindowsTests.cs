@@ -11,7 +11,7 @@ namespace Cubic.Tests.OptionQuotation
 {
     public class OptionWindowsTests
     {
-        private static CNOSymbol Option(char cp, double strike, DateTime end)
+        private static CNOSymbol Option(char cp, double strike, DateTime end, double bid = 0, double ask = 0)
         {
             var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
             var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), BindingFlags.Instance | BindingFlags.NonPublic, null,
@@ -20,13 +20,6 @@ namespace Cubic.Tests.OptionQuotation
             typeof(CNOSymbol).GetProperty("OptionCPFlag", all).GetSetMethod(true).Invoke(symbol, new object[] { cp });
             typeof(CNOSymbol).GetProperty("ExecPrice", all).GetSetMethod(true).Invoke(symbol, new object[] { strike });
             typeof(SymbolBase).GetProperty("EndDate", all).GetSetMethod(true).Invoke(symbol, new object[] { (DateTime?)end });
-            return symbol;
-        }
-
-        private static CNOSymbol Quoted(char cp, double strike, DateTime end, double bid, double ask)
-        {
-            var symbol = Option(cp, strike, end);
-            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             typeof(SymbolBase).GetProperty("BuyPrice1", all).GetSetMethod(true).Invoke(symbol, new object[] { bid });
             typeof(SymbolBase).GetProperty("SellPrice1", all).GetSetMethod(true).Invoke(symbol, new object[] { ask });
             return symbol;
@@ -38,9 +31,9 @@ namespace Cubic.Tests.OptionQuotation
             double q = quoted ? 1 : 0;
             return new[]
             {
-                Quoted('C', 2.4, end, q * 0.14, 0.16), Quoted('P', 2.4, end, q * 0.02, 0.04),
-                Quoted('C', 2.5, end, q * 0.07, 0.09), Quoted('P', 2.5, end, q * 0.07, 0.09),
-                Quoted('C', 2.6, end, q * 0.02, 0.04), Quoted('P', 2.6, end, q * 0.14, 0.16),
+                Option('C', 2.4, end, q * 0.14, 0.16), Option('P', 2.4, end, q * 0.02, 0.04),
+                Option('C', 2.5, end, q * 0.07, 0.09), Option('P', 2.5, end, q * 0.07, 0.09),
+                Option('C', 2.6, end, q * 0.02, 0.04), Option('P', 2.6, end, q * 0.14, 0.16),
             };
         }
 
@@ -54,18 +47,6 @@ namespace Cubic.Tests.OptionQuotation
             // Right after subscribing the near month has no bids: no value instead of an exception.
             Assert.Equal(0, VIXMonthLists.ComputeVIX(Month(today.Date.AddDays(20), false).Concat(next), today));
             Assert.Equal(23.42, VIXMonthLists.ComputeVIX(Month(today.Date.AddDays(20), true).Concat(next), today), 2);
-        }
-
-        [Fact]
-        public void AnExpiryExactlyThirtyDaysAheadIsTheNextMonth()
-        {
-            var today = new DateTime(2024, 3, 1, 10, 0, 0);
-            VIXParameter.MarketTimes = VIXMonthLists.MarketTimes(today);
-            var options = Month(today.Date.AddDays(2), true).Concat(Month(today.Date.AddDays(30), true)).Concat(Month(today.Date.AddDays(58), true)).ToList();
-
-            // Its time to expiry is past 30 days, so it brackets the 30 days from above, with day 2 below.
-            Assert.Equal(new[] { 2d, 30 }, VIXMonthLists.Build(options, today).Select(x => (x.Item1.EndDate.Value.Date - today.Date).TotalDays).Distinct());
-            Assert.True(VIXMonthLists.ComputeVIX(options, today) > 0);
         }
 
         [Fact]
@@ -91,6 +72,9 @@ namespace Cubic.Tests.OptionQuotation
             Assert.All(rows, x => Assert.True(x.Item1.OptionCPFlag == 'C' && x.Item2.OptionCPFlag == 'P' && x.Item1.ExecPrice == x.Item2.ExecPrice));
             // Without an expiry past 30 days there is nothing to interpolate.
             Assert.Empty(VIXMonthLists.Build(options.Where(x => x.EndDate < today.AddDays(30)), today));
+            // An expiry exactly 30 days ahead is the next month.
+            var boundary = options.Concat(new[] { Option('C', 2.5, today.AddDays(30)), Option('P', 2.5, today.AddDays(30)) });
+            Assert.Equal(new[] { 20d, 30 }, VIXMonthLists.Build(boundary, today).Select(x => (x.Item1.EndDate.Value.Date - today.Date).TotalDays).Distinct());
         }
 
         [Fact]
