@@ -4,15 +4,13 @@ using Cubic.Account;
 using Cubic.Connection;
 using Cubic.FundSplitMergeOrderWindow;
 using Cubic.Quotation;
-using Cubic.Tests.Connection;
+using Cubic.Tests.Trade;
 using Cubic.Trade;
 using NorraBex;
 using Protocol;
 using QUABETRO;
-using TradingServer;
 using Xunit;
 using LoginItem = Protocol.QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem;
-using Package = Protocol.Package;
 using Timeout = Cubic.Connection.Timeout;
 
 namespace Cubic.Tests.FundSplitMergeOrder
@@ -26,42 +24,24 @@ namespace Cubic.Tests.FundSplitMergeOrder
                 QuotationCenter.CreateQuotationCenter("test");
             ConnectionCenter.ConnCenter.Reset();
             var requests = new List<IBusinessMessage>();
-            using (var server = new MpsServer())
+            using (TradeCenterTests.TradeServer(requests, code =>
             {
-                server.OnRequest = (code, bytes) =>
+                if (code == QRYSplitMainFundREQ.MSGCODE)
                 {
-                    var message = new Package(bytes, 0).Message;
-                    lock (requests) requests.Add(message);
-                    if (code == QRYSplitMainFundREQ.MSGCODE)
-                    {
-                        var funds = new QRYSplitMainFundANS { SplitMainFundGroup = new QRYSplitMainFundANS.SplitMainFund() };
-                        funds.SplitMainFundGroup.Add(new QRYSplitMainFundANS.SplitMainFund.SplitMainFundItem { FundMarketID = '1', FundCode = "502000", FundName = "母基" });
-                        return new Package(funds).GetBytes();
-                    }
-                    if (code == QRYLOFSplitMergeParamsInfoREQ.MSGCODE)
-                    {
-                        var info = new QRYLOFSplitMergeParamsInfoANS { FundMarketID = '1', FundCode = "502000", FundName = "母基", SplitMergeRate = 1, MinSplitMergeQty = 1000, NewPrice = 1.02, SplitStatus = '0', SubFundGroup = new QRYLOFSplitMergeParamsInfoANS.SubFund() };
-                        info.SubFundGroup.Add(new QRYLOFSplitMergeParamsInfoANS.SubFund.SubFundItem { FundMarketID = '1', FundCode = "502001", FundName = "A", SplitMergeRate = 0.5 });
-                        info.SubFundGroup.Add(new QRYLOFSplitMergeParamsInfoANS.SubFund.SubFundItem { FundMarketID = '1', FundCode = "502002", FundName = "B", SplitMergeRate = 0.5 });
-                        return new Package(info).GetBytes();
-                    }
-                    if (code == QRYMultiAccountREQ.MSGCODE)
-                    {
-                        var figures = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
-                        var item = new QRYMultiAccountANS.MultiAccount.MultiAccountItem { InternalAcctId = 7, LastModifyTime = 1, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration() };
-                        item.MultiRegistrationGroup.Add(new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration.MultiRegistrationItem { ExchID = '1', RegID = "A123456" });
-                        figures.MultiAccountGroup.Add(item);
-                        return new Package(figures).GetBytes();
-                    }
-                    if (code == QRYStockPositionREQ.MSGCODE) return new Package(new QRYStockPositionANS()).GetBytes();
-                    if (code == QRYAcctOrderREQ.MSGCODE) return new Package(new QRYAcctOrderANS()).GetBytes();
-                    if (code == QRYNoOrderKnockExecutionREQ.MSGCODE) return new Package(new QRYNoOrderKnockExecutionANS()).GetBytes();
-                    if (code == QRYLOFSplitQtyREQ.MSGCODE) return new Package(new QRYLOFSplitQtyANS { UsableQty = 5000 }).GetBytes();
-                    if (code == TRDTradeOrderREQ.MSGCODE) return new Package(new TRDTradeOrderANS()).GetBytes();
-                    return new Package(new SubscribeANS()).GetBytes();
-                };
-                foreach (Service service in new Service[] { Service.ConstService.Query, Service.ConstService.Trade_CNS })
-                    Assert.True(ConnectionCenter.ConnCenter.BuildConnection(server.EndPoint, service, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
+                    var funds = new QRYSplitMainFundANS { SplitMainFundGroup = new QRYSplitMainFundANS.SplitMainFund() };
+                    funds.SplitMainFundGroup.Add(new QRYSplitMainFundANS.SplitMainFund.SplitMainFundItem { FundMarketID = '1', FundCode = "502000", FundName = "母基" });
+                    return funds;
+                }
+                if (code == QRYLOFSplitMergeParamsInfoREQ.MSGCODE)
+                {
+                    var info = new QRYLOFSplitMergeParamsInfoANS { FundMarketID = '1', FundCode = "502000", FundName = "母基", SplitMergeRate = 1, MinSplitMergeQty = 1000, NewPrice = 1.02, SplitStatus = '0', SubFundGroup = new QRYLOFSplitMergeParamsInfoANS.SubFund() };
+                    info.SubFundGroup.Add(new QRYLOFSplitMergeParamsInfoANS.SubFund.SubFundItem { FundMarketID = '1', FundCode = "502001", FundName = "A", SplitMergeRate = 0.5 });
+                    info.SubFundGroup.Add(new QRYLOFSplitMergeParamsInfoANS.SubFund.SubFundItem { FundMarketID = '1', FundCode = "502002", FundName = "B", SplitMergeRate = 0.5 });
+                    return info;
+                }
+                return code == QRYLOFSplitQtyREQ.MSGCODE ? new QRYLOFSplitQtyANS { UsableQty = 5000 } : null;
+            }))
+            {
                 try
                 {
                     var accounts = new AccountCenter();

@@ -18,14 +18,16 @@ namespace Cubic.Tests.Trade
 {
     public class TradeCenterTests
     {
-        /// <summary>The trade server of cash account 7; it keeps every request it gets.</summary>
-        private static MpsServer TradeServer(List<IBusinessMessage> requests)
+        /// <summary>The query and trade server of cash account 7; it keeps every request it gets and gives first what answer has.</summary>
+        internal static MpsServer TradeServer(List<IBusinessMessage> requests, Func<uint, IBusinessMessage> answer = null)
         {
             var server = new MpsServer();
             server.OnRequest = (code, bytes) =>
             {
                 var message = new Package(bytes, 0).Message;
                 lock (requests) requests.Add(message);
+                var given = answer == null ? null : answer(code);
+                if (given != null) return new Package(given).GetBytes();
                 if (code == QRYMultiAccountREQ.MSGCODE)
                 {
                     var figures = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
@@ -41,7 +43,7 @@ namespace Cubic.Tests.Trade
                 return new Package(new SubscribeANS()).GetBytes();
             };
             var center = ConnectionCenter.ConnCenter;
-            foreach (Service service in new Service[] { Service.ConstService.Trade_CNS, Service.ConstService.Trade_CNF })
+            foreach (Service service in new Service[] { Service.ConstService.Query, Service.ConstService.Trade_CNS, Service.ConstService.Trade_CNF })
                 Assert.True(center.BuildConnection(server.EndPoint, service, ConnectionType.Longconnection, false, "test", "test", (Timeout)5000));
             return server;
         }
