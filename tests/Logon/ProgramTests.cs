@@ -12,7 +12,6 @@ using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.LoginProxy;
 using Cubic.Quotation;
-using Cubic.Tests.Connection;
 using Encryption;
 using Newtonsoft.Json.Linq;
 using TradingServer;
@@ -197,22 +196,12 @@ namespace Cubic.Tests.Logon
 
         private static JObject Receive(NetworkStream stream)
         {
+            var reader = new BinaryReader(stream);
             var head = new PackageHeader();
-            head.FromBytes(ReadExactly(stream, (int)PackageHeader.Length));
-            var answer = JObject.Parse(Encoding.UTF8.GetString(ReadExactly(stream, (int)head.Len)));
+            head.FromBytes(reader.ReadBytes((int)PackageHeader.Length));
+            var answer = JObject.Parse(Encoding.UTF8.GetString(reader.ReadBytes((int)head.Len)));
             Assert.Equal(head.MessageCode, (uint)answer["MsgCode"]);
             return answer;
-        }
-
-        private static byte[] ReadExactly(NetworkStream stream, int length)
-        {
-            var buffer = new byte[length];
-            for (int read = 0, n; read < length; read += n)
-            {
-                n = stream.Read(buffer, read, length - read);
-                if (n == 0) throw new EndOfStreamException();
-            }
-            return buffer;
         }
 
         private static TcpClient Connect(int port)
