@@ -150,7 +150,8 @@ namespace Cubic.Tests.StrategyTrade
         }
 
         // As the canvas places them and a StrategyBar sets their trigger (Refresh) and saves it
-        // (StrategyRefreshChanged): 止盈 and 追买 fire at or above it, and the edit is put back.
+        // (StrategyRefreshChanged): 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is
+        // put back.
         [Fact]
         public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
         {
@@ -159,9 +160,9 @@ namespace Cubic.Tests.StrategyTrade
             StrategyTradeCenter.DBConnectionPool = DBHelper.CreateDBConnectionPool<EADBUpdater>(file);
             try
             {
-                var placed = new[] { "止盈", "追买" }.Select(x => Place(x, Closes(10, 10.3, 10.8))).ToList();
+                var placed = new[] { "止盈", "追买", "止损" }.Select(x => Place(x, x == "止损" ? Closes(11, 10.8, 10.3) : Closes(10, 10.3, 10.8))).ToList();
                 using (StrategyTradeCenter.DBConnectionPool.GetConnection())
-                    Assert.Equal(new[] { "1 1 止盈", "2 2 追买" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
+                    Assert.Equal(new[] { "1 1 止盈", "2 2 追买", "3 3 止损" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
                 foreach (var workflow in placed)
                 {
                     var strategy = workflow.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
@@ -174,9 +175,9 @@ namespace Cubic.Tests.StrategyTrade
                     for (var bar = 0; bar < 3; bar++)
                         workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
                 }
-                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8" }, orders.Sent);
+                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8", "1 600000 S 100 LimitOrder 10.8" }, orders.Sent);
                 var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
-                Assert.Equal(new[] { 10.8, 10.8 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
+                Assert.Equal(new[] { 10.8, 10.8, 10.8 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
                 foreach (var workflow in loaded.Concat(placed))
                     workflow.Abort();
             }
