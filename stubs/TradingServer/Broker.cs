@@ -298,7 +298,8 @@ namespace TradingServer
                     ans.StockPositionGroupGroup.Add(new QRYStockPositionANS.StockPositionGroup.StockPositionGroupItem
                     {
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, StkName = symbol == null ? p.StkID : symbol.StkName,
-                        PreviousQty = p.Qty, CurrentQty = p.Qty, UsableQty = p.Qty - p.TdClose, TDOpenQty = p.TdOpen, TDTotalOpenQty = p.TdOpen, TDTotalCloseQty = p.TdClose, CurrentPositionQty = p.RealTimeQty, PreviousCostAmt = p.Qty * p.Cost, LastModifyTime = Stamp()
+                        PreviousQty = p.Qty, CurrentQty = p.Qty, UsableQty = p.Qty - p.TdClose, TDOpenQty = p.TdOpen, TDTotalOpenQty = p.TdOpen, TDTotalCloseQty = p.TdClose, CurrentPositionQty = p.RealTimeQty, PreviousCostAmt = p.Qty * p.YdCost,
+                        TDTotalOpenAmt = p.TdOpenAmt, TDTotalCloseAmt = p.TdCloseAmt, LastModifyTime = Stamp()
                     });
                 }
             return Answer(ans);
@@ -316,7 +317,7 @@ namespace TradingServer
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, BSType = p.BSType, F_hedgeFlag = "SPEC",
                         StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.YdUsableQty, TDUsableQty = p.TdUsableQty,
                         TDTotalOpenQty = p.TdOpen, TDTotalOpenAmt = p.TdOpenAmt, TDTotalCloseQty = p.TdClose, TDTotalCloseAmt = p.TdCloseAmt, FIFOCost = p.Cost,
-                        PreviousCostAmt = p.Qty * p.Cost * (symbol == null ? 1 : symbol.ContractTimes), LastModifyTime = Stamp()
+                        PreviousCostAmt = p.Qty * p.YdCost * (symbol == null ? 1 : symbol.ContractTimes), LastModifyTime = Stamp()
                     });
                 }
             return Answer(ans);
@@ -642,7 +643,7 @@ namespace TradingServer
             {
                 SequenceNo = NextRtsSequence(o.InternalAcctId), OrigSerialNo = o.SerialNo, SerialNo = o.SerialNo, ContractNo = o.ContractNo, Source = 'C', Channel = 'E',
                 ExchID = o.ExchID, InternalAcctId = o.InternalAcctId, RegID = o.RegID, LoginID = user.LoginID, OrderTime = o.Time, OrderPrice = o.Price, StkID = o.StkID,
-                OrderQty = o.Qty, TotalWithdrawQty = o.WithdrawQty, TotalKnockQty = o.KnockQty, BSType = o.BSType, MktOrderFlag = o.MktOrderFlag, OCFlag = o.OCFlag,
+                StkName = data.FindSymbol(o.ExchID, o.StkID).StkName, OrderQty = o.Qty, TotalWithdrawQty = o.WithdrawQty, TotalKnockQty = o.KnockQty, BSType = o.BSType, MktOrderFlag = o.MktOrderFlag, OCFlag = o.OCFlag,
                 AuthCode = user.AuthCode, StatusCode = o.StatusCode, OccurTime = Now, F_hedgeFlag = o.HedgeFlag
             };
             confirm.SetField(realtime);
@@ -679,9 +680,12 @@ namespace TradingServer
                 }
                 else
                 {
-                    // A futures close frees the margin its lots held.
+                    // A futures close frees the margin its lots held and books their profit or loss.
                     if (acct.Attribute == 'F')
+                    {
                         acct.MarginUsedAmt -= value = Math.Min(acct.MarginUsedAmt, Value(acct, symbol, position.Cost, o.Qty));
+                        value += (o.Price - position.Cost) * o.Qty * symbol.ContractTimes * (side == 'B' ? 1 : -1);
+                    }
                     else
                         acct.CurrentAmt += value;
                     acct.UsableAmt += value;
@@ -696,6 +700,7 @@ namespace TradingServer
                     LastModifyTime = realtime.LastModifyTime, ExchID = o.ExchID, InternalAcctId = acct.InternalAcctId, RegID = o.RegID, StkID = o.StkID, StkName = symbol.StkName,
                     BSType = side, PreviousQty = position.Qty, CurrentQty = position.Qty, UsableQty = position.Qty - position.TdClose, TDOpenQty = position.TdOpen,
                     YDUsableQty = position.YdUsableQty, TDUsableQty = position.TdUsableQty, FIFOCost = position.Cost,
+                    PreviousCostAmt = position.Qty * position.YdCost * symbol.ContractTimes,
                     TDTotalOpenQty = position.TdOpen, TDTotalOpenAmt = position.TdOpenAmt, TDTotalCloseQty = position.TdClose,
                     TDTotalCloseAmt = position.TdCloseAmt, F_hedgeFlag = o.HedgeFlag
                 });

@@ -39,7 +39,8 @@ namespace TradingServer
             public string StkID, RegID;
             /// <summary>Held at the start of the day; today's opens and closes are counted apart.</summary>
             public long Qty, TdOpen, TdClose;
-            public double Cost, TdOpenAmt, TdCloseAmt;
+            /// <summary>Cost: the average of the lots held now; YdCost: that of the start of the day.</summary>
+            public double Cost, YdCost, TdOpenAmt, TdCloseAmt;
 
             public long RealTimeQty { get { return Qty + TdOpen - TdClose; } }
 
@@ -119,7 +120,7 @@ namespace TradingServer
                     foreach (var r in a.Elements("Registration"))
                         acct.RegIDs[S(r, "ExchID")[0]] = S(r, "RegID");
                     foreach (var p in a.Elements("Position"))
-                        acct.Positions.Add(new Position { ExchID = S(p, "ExchID")[0], StkID = S(p, "StkID"), RegID = S(p, "RegID"), BSType = (S(p, "BSType") ?? "B")[0], Qty = (long)D(p, "Qty"), Cost = D(p, "Cost") });
+                        acct.Positions.Add(new Position { ExchID = S(p, "ExchID")[0], StkID = S(p, "StkID"), RegID = S(p, "RegID"), BSType = (S(p, "BSType") ?? "B")[0], Qty = (long)D(p, "Qty"), Cost = D(p, "Cost"), YdCost = D(p, "Cost") });
                     user.Accounts.Add(acct);
                 }
                 data.Users.Add(user);
