@@ -375,6 +375,7 @@ namespace StrategyTrade
                                 new STRATEGYLOG
                                 {
                                     AuthCode = strategy.AuthCode,
+                                    ComboNo = strategy.ComboNo,
                                     DetailNo = detail.DetailNo,
                                     OccurTime = StrategyTradeCenter.DateTimeHelper.Now,
                                     Category = 0,

@@ -117,7 +117,9 @@ namespace StrategyTrade
         /// <summary>
         /// 允许交易
         /// </summary>
-        [DataMember(Order = 80, EmitDefaultValue = false)]
+        // Written when false too: the preset classes' constructors allow trading, so an absent
+        // value would put a paused strategy back allowed.
+        [DataMember(Order = 80)]
         [XmlAttribute]
         public virtual bool AllowTrade
         {

@@ -140,18 +140,19 @@ namespace Cubic.Tests.StrategyTrade
             Assert.Equal(new[] { "2 600000 S 100 LimitOrder 9.5" }, orders.Sent);
         }
 
-        // As 046 StrategyTradeCanvas.Place does it: a preset in a sequence, placed on a symbol
-        // through 098, then the chart's ticks set on the workflow.
+        // As 046 StrategyTradeCanvas.Place does it: a preset, paused, in a sequence, placed on a
+        // symbol through 098, then the chart's ticks set on the workflow.
         private static Workflow Place(string preset, StrategyDataContext context)
         {
             var strategy = StrategyTradeCenter.StrategyFactory.CreateStrategy(new StrategyTypeInfo { Name = preset });
+            strategy.AllowTrade = false;
             var xml = StrategyFactory.SerializeWorkflow(new StrategyWorkflow(new Sequence { Activities = { new StrategyActivity(strategy) } }));
             return StrategyFactory.PlaceWorkflow(xml, "A", null, "600000", context);
         }
 
-        // As the canvas places them and a StrategyBar sets their trigger (Refresh) and saves it
-        // (StrategyRefreshChanged): 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is
-        // put back.
+        // As the canvas places them, paused at their default trigger, ticks send nothing; a StrategyBar
+        // sets their trigger (Refresh) and allows trading (允许交易), each saved (StrategyRefreshChanged):
+        // 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is put back.
         [Fact]
         public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
         {
@@ -165,12 +166,20 @@ namespace Cubic.Tests.StrategyTrade
                     Assert.Equal(new[] { "1 1 止盈", "2 2 追买", "3 3 止损" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
                 foreach (var workflow in placed)
                 {
-                    var strategy = workflow.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
                     for (var i = 0; i < 200 && !workflow.IsActived; i++)
                         Thread.Sleep(10);
+                    for (var bar = 0; bar < 3; bar++)
+                        workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
+                }
+                Assert.Empty(orders.Sent);
+                foreach (var workflow in placed)
+                {
+                    var strategy = workflow.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
                     strategy.SetParameterValue("TriggerPrice", 10.8);
                     strategy.SetParameterValue("OrderQty", 100.0);
                     strategy.Refresh();
+                    StrategyFactory.SaveDetailStrategy(strategy, workflow);
+                    strategy.AllowTrade = true;
                     StrategyFactory.SaveDetailStrategy(strategy, workflow);
                     for (var bar = 0; bar < 3; bar++)
                         workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
@@ -216,6 +225,9 @@ namespace Cubic.Tests.StrategyTrade
                 Assert.Equal("2 2 9.5", second.SequenceNo + " " + placed.DetailNo + " " + placed.GetParameterValue<double>("TriggerPrice", 0));
 
                 StrategyFactory.StopComboStrategy(first);
+                var comboNo = first.SequenceNo;
+                using (StrategyTradeCenter.DBConnectionPool.GetConnection())
+                    Assert.Contains("终止", STRATEGYLOG.Records.Where(x => x.AuthCode == "A" && x.ComboNo == comboNo).OrderBy(x => x.OccurTime).ToList().Select(x => x.Content));
                 var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
                 Assert.Equal(new long[] { 2 }, loaded.Select(x => x.SequenceNo));
                 Assert.Empty(StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10), null, new long[] { 2 }));

@@ -150,6 +150,9 @@ namespace Cubic.TradeComponents.StrategyTrades
             TradeStrategy strategy = StrategyTradeCenter.StrategyFactory.CreateStrategy(item as StrategyTypeInfo);
             if (strategy == null)
                 return null;
+            // A preset comes onto the chart paused (its trigger is still the default): the user sets
+            // the trigger on its bar and starts it with the bar's 允许交易.
+            strategy.AllowTrade = false;
             return StrategyFactory.SerializeWorkflow(new StrategyWorkflow(new Sequence { Activities = { new StrategyActivity(strategy) } }));
         }
 
@@ -210,6 +213,13 @@ namespace Cubic.TradeComponents.StrategyTrades
             MainCanvas chart = st == null ? null : ViewHelper.EnumWPFChildObject<MainCanvas>(st.TechnicalAnalysic).FirstOrDefault();
             if (chart == null || chart.CanvasInfo == null)
                 return;
+            // The rows sit under the chart's header, those put back before the chart was drawn too.
+            CanvasInfo = chart.CanvasInfo;
+            for (int i = 0; i < WorkflowUIs.Count; i++)
+            {
+                Canvas.SetLeft(WorkflowUIs[i], CanvasInfo.XAxisInfo.Left);
+                Canvas.SetTop(WorkflowUIs[i], CanvasInfo.YAxisInfo.HeaderHeight + 20 * i);
+            }
             CanvasInfo info = (CanvasInfo)chart.CanvasInfo.Clone();
             info.DrawingContext = new DrawingContextProxy(dc, RenderSize);
             foreach (WorkflowUI ui in WorkflowUIs.Where(x => x.BackTestingRender != null))
@@ -288,6 +298,8 @@ namespace Cubic.TradeComponents.StrategyTrades
             foreach (StrategyBar b in ((Panel)ui.Content).Children.OfType<StrategyBar>())
                 b.Dispose();
             ui.Workflow.Dispose();
+            if (ui.BackTestingRender != null)
+                ui.BackTestingRender.Release();
             ui.BackTestingResults.Release();
             HeldComboNos.Remove(ui.Workflow.SequenceNo);
             Children.Remove(ui);
@@ -306,6 +318,8 @@ namespace Cubic.TradeComponents.StrategyTrades
                 StrategyFactory.StopComboStrategy(ui.Workflow);
                 HeldComboNos.Remove(ui.Workflow.SequenceNo);
                 ui.Workflow.Dispose();
+                if (ui.BackTestingRender != null)
+                    ui.BackTestingRender.Release();
                 ui.BackTestingResults.Release();
             }
             WorkflowUIs.Clear();
