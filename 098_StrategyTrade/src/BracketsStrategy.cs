@@ -87,7 +87,7 @@ namespace StrategyTrade
                 ///上限价格 = @TriggerPrice +@N * @OrderPriceUnit；
                 ///下限价格 = @TriggerPrice - @N * @OrderPriceUnit；
                 this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.PRICE, this.TriggerPrice + 10 * symbol.OrderPriceUnit, null, string.Empty));
-                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, this.TriggerPrice - 10 * symbol.OrderPriceUnit, null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, Math.Max(0, this.TriggerPrice - 10 * symbol.OrderPriceUnit), null, string.Empty));
             }
             else
             {

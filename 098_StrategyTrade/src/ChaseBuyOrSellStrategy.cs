@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -81,7 +82,7 @@ namespace StrategyTrade
                 {
                     // Skipped when the symbol is unknown, leaving both bounds at 0.
                     this.SetParameterValue("UpPrice", TriggerPrice + 10 * symbol.OrderPriceUnit);
-                    this.SetParameterValue("DownPrice", TriggerPrice - 10 * symbol.OrderPriceUnit);
+                    this.SetParameterValue("DownPrice", Math.Max(0, TriggerPrice - 10 * symbol.OrderPriceUnit));
                 }
             }
             else

@@ -115,7 +115,7 @@ namespace StrategyTrade
                 {
                     ///默认价格为当前价格，上限为10个最小变动跳数，下限为-10个最小变动跳数
                     SetParameterValue("UpPrice", this.TriggerPrice + 10 * symbol.OrderPriceUnit);
-                    SetParameterValue("DownPrice", this.TriggerPrice - 10 * symbol.OrderPriceUnit);
+                    SetParameterValue("DownPrice", Math.Max(0, this.TriggerPrice - 10 * symbol.OrderPriceUnit));
                 }
             }
             else

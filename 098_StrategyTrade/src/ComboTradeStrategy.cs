@@ -27,6 +27,16 @@ namespace StrategyTrade
         }
 
         /// <summary>
+        /// Deserialization skips the field initializer; AllowTrade, a base member read first,
+        /// copies its value to Children.
+        /// </summary>
+        protected internal override void OnConstruct()
+        {
+            base.OnConstruct();
+            this._Children = new List<TradeStrategy>();
+        }
+
+        /// <summary>
         /// The base is initialized before the children, so the children never run ahead of the
         /// parent's own state.
         /// </summary>
@@ -49,13 +59,15 @@ namespace StrategyTrade
         }
 
         /// <summary>
-        /// With children present this returns false without calling the base, so the combo never
-        /// acts on a tick itself. With a null or empty list it behaves like a plain strategy.
+        /// With children present the tick goes to each child and this returns false without
+        /// calling the base, so the combo never acts on a tick itself. With a null or empty list
+        /// it behaves like a plain strategy.
         /// </summary>
         public override bool OnTick(int barNum, bool isShift, string stkId = "")
         {
             if ((this.Children != null) && (this.Children.Count > 0))
             {
+                this.Children.ForEach(x => x.OnTick(barNum, isShift, stkId));
                 return false;
             }
             return base.OnTick(barNum, isShift, stkId);
@@ -91,14 +103,14 @@ namespace StrategyTrade
         }
 
         /// <summary>
-        /// Only a combo without children starts through the base. With children, Start does nothing
-        /// here.
+        /// The combo listens (its activity passes ticks on only then), and so do its children.
         /// </summary>
         public override void Start()
         {
-            if ((this.Children == null) || (this.Children.Count <= 0))
+            base.Start();
+            if ((this.Children != null) && (this.Children.Count > 0))
             {
-                base.Start();
+                this.Children.ForEach(x => x.Start());
             }
         }
 
@@ -137,9 +149,7 @@ namespace StrategyTrade
         }
 
         /// <summary>
-        /// This and the following overridden setters all copy the value to every child. They
-        /// iterate Children without a null check, so a null list throws here, unlike the guarded
-        /// lifecycle methods.
+        /// This and the following overridden setters all copy the value to every child.
         /// </summary>
         [IgnoreDataMember, XmlAttribute]
         public override bool AllowTrade

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -87,10 +88,11 @@ namespace StrategyTrade
                 var symbol = StrategyTradeCenter.Quotation.GetSymbol(StkID);
                 if (symbol != null)
                 {
-                    // Defaults put the bounds 10 price units on each side of TriggerPrice; they
-                    // stay at 0 when the symbol has no quote.
+                    // Defaults put the bounds 10 price units on each side of TriggerPrice, the lower
+                    // one not under 0 (its leg's trigger refuses it); they stay at 0 when the symbol
+                    // has no quote.
                     this.SetParameterValue("UpPrice", TriggerPrice + 10 * symbol.OrderPriceUnit);
-                    this.SetParameterValue("DownPrice", TriggerPrice - 10 * symbol.OrderPriceUnit);
+                    this.SetParameterValue("DownPrice", Math.Max(0, TriggerPrice - 10 * symbol.OrderPriceUnit));
                 }
             }
             else

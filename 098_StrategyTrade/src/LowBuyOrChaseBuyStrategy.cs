@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -118,7 +119,7 @@ namespace StrategyTrade
                 if (symbol != null)
                 {
                     this.SetParameterValue("UpPrice", TriggerPrice + 10 * symbol.OrderPriceUnit);
-                    this.SetParameterValue("DownPrice", TriggerPrice - 10 * symbol.OrderPriceUnit);
+                    this.SetParameterValue("DownPrice", Math.Max(0, TriggerPrice - 10 * symbol.OrderPriceUnit));
                 }
             }
             else

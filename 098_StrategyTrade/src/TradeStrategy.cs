@@ -277,7 +277,8 @@ namespace StrategyTrade
             {
                 _BSFlag = value;
                 TradeInfo.BSFlag = _BSFlag;
-                SetParameterValue<string>("BSFlag", _BSFlag);
+                if (!InDeserialzing)
+                    SetParameterValue<string>("BSFlag", _BSFlag);
                 OnPropertyChanged("BSFlag");
             }
         }
@@ -393,9 +394,9 @@ namespace StrategyTrade
                     _Trigger.ExpectPriceChanged += Trigger_ExpectPriceChanged;
                     _Trigger.Initialize();
                 }
-                // Parameters are pushed only once a symbol exists. OnSetParameters throws if the
-                // state is Triggered or Finished.
-                if (!string.IsNullOrWhiteSpace(StkID))
+                // Parameters are pushed only once a symbol exists, and not while it is read back (a
+                // combo's legs come later). OnSetParameters throws if the state is Triggered or Finished.
+                if (!string.IsNullOrWhiteSpace(StkID) && !InDeserialzing)
                     OnSetParameters();
                 OnPropertyChanged("Trigger");
                 OnPropertyChanged("TriggerPrice");

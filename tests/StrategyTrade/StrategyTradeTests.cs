@@ -150,9 +150,10 @@ namespace Cubic.Tests.StrategyTrade
             return StrategyFactory.PlaceWorkflow(xml, "A", null, "600000", context);
         }
 
-        // As the canvas places them, paused at their default trigger, ticks send nothing; a StrategyBar
+        // As the canvas places them, paused at their default trigger (a combo too), ticks send nothing; a StrategyBar
         // sets their trigger (Refresh) and allows trading (允许交易), each saved (StrategyRefreshChanged):
-        // 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is put back.
+        // 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is put back (低买高卖 too, its own
+        // trigger 0). 低买高卖's bounds go to its legs: 低买 buys at or below the lower, 高卖 sells at or above the upper.
         [Fact]
         public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
         {
@@ -164,7 +165,8 @@ namespace Cubic.Tests.StrategyTrade
                 var placed = new[] { "止盈", "追买", "止损" }.Select(x => Place(x, x == "止损" ? Closes(11, 10.8, 10.3) : Closes(10, 10.3, 10.8))).ToList();
                 using (StrategyTradeCenter.DBConnectionPool.GetConnection())
                     Assert.Equal(new[] { "1 1 止盈", "2 2 追买", "3 3 止损" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
-                foreach (var workflow in placed)
+                var combo = Place("低买高卖", Closes(10, 9.5, 10.8));
+                foreach (var workflow in placed.Concat(new[] { combo }))
                 {
                     for (var i = 0; i < 200 && !workflow.IsActived; i++)
                         Thread.Sleep(10);
@@ -184,10 +186,19 @@ namespace Cubic.Tests.StrategyTrade
                     for (var bar = 0; bar < 3; bar++)
                         workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
                 }
-                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8", "1 600000 S 100 LimitOrder 10.8" }, orders.Sent);
+                var lowBuyHighSell = combo.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
+                lowBuyHighSell.SetParameterValue("UpPrice", 10.7);
+                lowBuyHighSell.SetParameterValue("DownPrice", 9.6);
+                lowBuyHighSell.SetParameterValue("OrderQty", 100.0);
+                lowBuyHighSell.OnSetParameters();
+                lowBuyHighSell.AllowTrade = true;
+                for (var bar = 0; bar < 3; bar++)
+                    combo.SetEvent(StrategyActivity.TickEventName, bar, false);
+                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8", "1 600000 S 100 LimitOrder 10.8",
+                    "1 600000 B 100 LimitOrder 9.6", "2 600000 S 100 LimitOrder 10.7" }, orders.Sent);
                 var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
-                Assert.Equal(new[] { 10.8, 10.8, 10.8 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
-                foreach (var workflow in loaded.Concat(placed))
+                Assert.Equal(new[] { 10.8, 10.8, 10.8, 0 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
+                foreach (var workflow in loaded.Concat(placed).Concat(new[] { combo }))
                     workflow.Abort();
             }
             finally
