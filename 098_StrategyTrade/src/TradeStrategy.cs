@@ -117,7 +117,9 @@ namespace StrategyTrade
         /// <summary>
         /// 允许交易
         /// </summary>
-        [DataMember(Order = 80, EmitDefaultValue = false)]
+        // Written when false too: the preset classes' constructors allow trading, so an absent
+        // value would put a paused strategy back allowed.
+        [DataMember(Order = 80)]
         [XmlAttribute]
         public virtual bool AllowTrade
         {
@@ -275,7 +277,8 @@ namespace StrategyTrade
             {
                 _BSFlag = value;
                 TradeInfo.BSFlag = _BSFlag;
-                SetParameterValue<string>("BSFlag", _BSFlag);
+                if (!InDeserialzing)
+                    SetParameterValue<string>("BSFlag", _BSFlag);
                 OnPropertyChanged("BSFlag");
             }
         }
@@ -391,9 +394,9 @@ namespace StrategyTrade
                     _Trigger.ExpectPriceChanged += Trigger_ExpectPriceChanged;
                     _Trigger.Initialize();
                 }
-                // Parameters are pushed only once a symbol exists. OnSetParameters throws if the
-                // state is Triggered or Finished.
-                if (!string.IsNullOrWhiteSpace(StkID))
+                // Parameters are pushed only once a symbol exists, and not while it is read back (a
+                // combo's legs come later). OnSetParameters throws if the state is Triggered or Finished.
+                if (!string.IsNullOrWhiteSpace(StkID) && !InDeserialzing)
                     OnSetParameters();
                 OnPropertyChanged("Trigger");
                 OnPropertyChanged("TriggerPrice");
