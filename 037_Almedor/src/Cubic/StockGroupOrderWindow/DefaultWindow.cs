@@ -94,9 +94,7 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     if (SelectedTemplate == null)
                         return;
-                    // A refused batch throws from the proxy; shown as the hotkey (GroupManager.ShortKeyCommand) shows it.
-                    try { manager.GroupOrder(SelectedTemplate, this); }
-                    catch (Exception ex) { MessageBox.Show(ex.Message, "创建下单代理失败", MessageBoxButton.OK, MessageBoxImage.Error); }
+                    manager.GroupOrderAndReport(SelectedTemplate, this);
                 });
             }
         }

@@ -182,6 +182,34 @@ namespace Cubic.StockGroupOrderWindow
 			}
             return proxyinfo;
 		}
+
+        /// <summary>
+        /// Sends a template's basket, by its hotkey or by 下单, and tells how its first answer went.
+        /// </summary>
+        internal void GroupOrderAndReport(OrderGroupTemplate ogt, WindowBase wb)
+        {
+            try
+            {
+                GroupOrderProxyInfo pinfo = this.GroupOrder(ogt, wb);
+                // A message is shown only when the first order answer exists and reports a
+                // partial failure. A null proxy, meaning no template or a risk check the
+                // user declined, stays silent.
+                if (pinfo != null && pinfo.Proxy.FirstOrderANS != null && !pinfo.Proxy.FirstOrderANS.IsOrderAllSuccess)
+                {
+                    string msg = "总共委托{0}笔，成功{1}笔，失败{2}笔。";
+                    // The total is failures plus successes. For example, 3 failures and 7
+                    // successes show 10 orders, 7 succeeded, 3 failed.
+                    msg = string.Format(msg, pinfo.Proxy.FirstOrderANS.FailCount + pinfo.Proxy.FirstOrderANS.SuccessCount, pinfo.Proxy.FirstOrderANS.SuccessCount, pinfo.Proxy.FirstOrderANS.FailCount);
+                    MessageBox.Show(msg, "提示", MessageBoxButton.OK);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Any exception from building or sending the basket is caught and shown,
+                // so it never escapes the hotkey or 下单 handler.
+                MessageBox.Show(ex.Message, "创建下单代理失败", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
         #endregion
 
         internal string GetNewGroupName()
@@ -267,27 +295,7 @@ namespace Cubic.StockGroupOrderWindow
                         return;
                     }
 
-                    try
-                    {
-                        GroupOrderProxyInfo pinfo = this.GroupOrder(ogt, content);
-                        // A message is shown only when the first order answer exists and reports a
-                        // partial failure. A null proxy, meaning no template or a risk check the
-                        // user declined, stays silent.
-                        if (pinfo != null && pinfo.Proxy.FirstOrderANS != null && !pinfo.Proxy.FirstOrderANS.IsOrderAllSuccess)
-                        {
-                            string msg = "总共委托{0}笔，成功{1}笔，失败{2}笔。";
-                            // The total is failures plus successes. For example, 3 failures and 7
-                            // successes show 10 orders, 7 succeeded, 3 failed.
-                            msg = string.Format(msg, pinfo.Proxy.FirstOrderANS.FailCount + pinfo.Proxy.FirstOrderANS.SuccessCount, pinfo.Proxy.FirstOrderANS.SuccessCount, pinfo.Proxy.FirstOrderANS.FailCount);
-                            MessageBox.Show(msg, "提示", MessageBoxButton.OK);
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        // Any exception from building or sending the basket is caught and shown,
-                        // so it never escapes the hotkey handler.
-                        MessageBox.Show(ex.Message, "创建下单代理失败", MessageBoxButton.OK, MessageBoxImage.Error);
-                    }
+                    this.GroupOrderAndReport(ogt, content);
                 });
             }
         }
