@@ -63,8 +63,9 @@ namespace Cubic.StockSimpleOrderWindow
             {
                 PreOrderStatus = GetPreOrderStatus();
                 // Defaults the filter to status id "0", the same id the cancel paths treat as
-                // cancellable.
+                // cancellable, and shows it in the status box.
                 SelectedPreOrderStatus = PreOrderStatus.Where(p => p.InteriorId == "0").ToList();
+                GetElementByName<ComboBox>("PreOrderStatusBox").SelectedItem = SelectedPreOrderStatus.FirstOrDefault();
                 PreStockOrders = new ObservableCollection<PreStockOrder>();
                 if (AcctID != null)
                 {
