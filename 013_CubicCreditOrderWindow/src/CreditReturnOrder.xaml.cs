@@ -6,7 +6,7 @@ using Cubic.Wizard;
 namespace Cubic.CreditOrderWindow
 {
     /// <summary>
-    /// 信用还款还券 (menu key CreditReturnOrder): opens the part's contract screens, which query the
+    /// 信用直接还款 (menu key CreditReturnOrder): opens the part's contract screens, which query the
     /// open contracts (QRYCreditOrderDetailREQ) of the chosen account themselves: 直接还券 on the
     /// share contracts (credit flag 1), 直接还款 on the cash contracts (flag 0).
     /// </summary>
