@@ -340,6 +340,11 @@ namespace Cubic.StockSimpleOrderWindow
         }
 
 
+        private void DataGrid_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            RowDoubleClickCommand.Execute(null);
+        }
+
         /// <summary>
         /// 撤销预埋单（双击）
         /// </summary>
