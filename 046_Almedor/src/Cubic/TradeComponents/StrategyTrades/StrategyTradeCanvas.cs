@@ -312,17 +312,8 @@ namespace Cubic.TradeComponents.StrategyTrades
         /// </summary>
         public void Discard()
         {
-            foreach (WorkflowUI ui in WorkflowUIs)
-            {
-                ui.Workflow.Abort();
-                StrategyFactory.StopComboStrategy(ui.Workflow);
-                HeldComboNos.Remove(ui.Workflow.SequenceNo);
-                ui.Workflow.Dispose();
-                if (ui.BackTestingRender != null)
-                    ui.BackTestingRender.Release();
-                ui.BackTestingResults.Release();
-            }
-            WorkflowUIs.Clear();
+            foreach (WorkflowUI ui in WorkflowUIs.ToList())
+                Close(ui);
         }
     }
 }
