@@ -21,8 +21,8 @@ using System.Windows.Controls;
 namespace Cubic.DiyComponents
 {
     /// <summary>
-    /// Tick chart panel. OnTrigger lets a SymbolID trigger through only for equity symbols and
-    /// ignores blank ones.
+    /// Tick chart panel. OnTrigger lets a SymbolID trigger through only for equity symbols (for
+    /// IndexTickChart and DiyFutureTickChart, their ChartSymbolType) and ignores blank ones.
     /// </summary>
     public class StockTickChart : WindowBase
     {
@@ -131,8 +131,15 @@ namespace Cubic.DiyComponents
             }
         }
         /// <summary>
+        /// The kind of symbol whose SymbolID triggers pass.
+        /// </summary>
+        protected virtual SymbolType ChartSymbolType
+        {
+            get { return SymbolType.Stock; }
+        }
+        /// <summary>
         /// Filters SymbolID triggers before the base handling. A blank value is dropped, and so is
-        /// a symbol that resolves to a non-EQ type. A code that resolves to no symbol still passes.
+        /// a symbol that resolves to another type than ChartSymbolType. A code that resolves to no symbol still passes.
         /// Other trigger names pass unchanged.
         /// </summary>
         public override void OnTrigger(TriggerInfo source, string name, object value)
@@ -152,7 +159,7 @@ namespace Cubic.DiyComponents
             if (name == "SymbolID" && value != null)
             {
                 var symbol = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
-                if (symbol != null && symbol.SymbolType != SymbolType.Stock)
+                if (symbol != null && symbol.SymbolType != ChartSymbolType)
                 {
                     //过滤只有股票行情显示,股票以外的触发停止
                     return;
