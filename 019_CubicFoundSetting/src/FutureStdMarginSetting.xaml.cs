@@ -13,7 +13,7 @@ using Protocol;
 
 namespace Cubic.FoundSetting {
     /// <summary>
-    ///     期货标准保证金设置 (key FutureStdMargin), after StandardFuturesCostsSetting: the editors
+    ///     期货标准保证金率 (key FutureStdMargin), after StandardFuturesCostsSetting: the editors
     ///     bind to the window's values, which are written to the row once the server took them.
     /// </summary>
     public partial class FutureStdMarginSetting : WindowBase {

@@ -13,7 +13,7 @@ using Protocol;
 
 namespace Cubic.FoundSetting {
     /// <summary>
-    ///     股票标准交易费用设置 (key StockStdTradingFee), after StandardFuturesCostsSetting: the editors
+    ///     股票标准交易费率 (key StockStdTradingFee), after StandardFuturesCostsSetting: the editors
     ///     bind to the window's values, which are written to the row once the server took them.
     /// </summary>
     public partial class StockStdTradingFeeSetting : WindowBase {
