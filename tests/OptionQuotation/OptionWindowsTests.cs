@@ -82,16 +82,17 @@ namespace Cubic.Tests.OptionQuotation
         {
             var input = new OptionPricingInput
             {
-                Underlying = 100, Strike = 100, Volatility = 0.2, RiskFreeRate = 0.05,
-                StartDate = new DateTime(2024, 1, 2), Maturity = new DateTime(2025, 1, 1), MarketPrice = 10.45
+                Underlying = 100, Strike = 95, Volatility = 0.2, RiskFreeRate = 0.05,
+                StartDate = new DateTime(2024, 1, 2), Maturity = new DateTime(2025, 1, 1), MarketPrice = 13.35
             };
             var call = input.Calculate();
             input.OptionType = OptionType.Put;
             var put = input.Calculate();
 
-            // Black-Scholes, one year at the money: call 10.45, put 5.57; the market price 10.45 gives back 20%.
-            Assert.Equal(10.45, call.Price, 2);
-            Assert.Equal(5.57, put.Price, 2);
+            // Black-Scholes, one year, strike 95 under 100: call 13.35, put 3.71 (swapped they would be
+            // 7.51 and 7.63); the market price 13.35 gives back 20%.
+            Assert.Equal(13.35, call.Price, 2);
+            Assert.Equal(3.71, put.Price, 2);
             Assert.Equal(0.2, call.ImpliedVolatility.Value, 3);
             Assert.True(call.Delta > 0 && put.Delta < 0);
             Assert.Same(put, input.Result);
