@@ -123,7 +123,6 @@ namespace PairsTradingWindow
                 return new DelegateCommand<Label, MouseButtonEventArgs>((s, e) =>
                 {
                     var pairsTradingPriceStrategy = new PairTradingPriceStrategy();
-                    // Needs SelectedOrderInfo set; a null selection throws here.
                     pairsTradingPriceStrategy.OpenButton = s;
                     pairsTradingPriceStrategy.OwnerWindow = Window;
                     pairsTradingPriceStrategy.BuyPriceStrategy = SelectedOrderInfo.BPriceStrategy;
