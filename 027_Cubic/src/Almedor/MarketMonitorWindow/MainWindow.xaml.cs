@@ -269,6 +269,7 @@ namespace Cubic.MarketMonitorWindow
                 CommonDispatcher.Dispatcher.BeginInvoke(new Action(() =>
                                                                        {
                                                                            MarketOutline.RefreshOutlineData();
+                                                                           MarketMonitor.Redraw();
 
                                                                            DataAnalyser.AutoResetEvent.Set();
 

@@ -5,26 +5,20 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using System.Windows.Threading;
 
 namespace Cubic.MarketMonitorWindow
 {
     /// <summary>
     /// 市场监控图：所选类别的各板块按成交额分宽，板块内的股票按成交额分高、按涨跌着色，由
     /// DrawingCanvas 画出；同时把各板块的成交额交给 MainWindow 给它的 MarketPieChart。
-    /// DataAnalyser 每 10 秒（MainWindow 的刷新周期）更新一次，本图随之重画。
+    /// MainWindow 每次分析之后（界面线程）调用 Redraw，本图随之重画。
     /// </summary>
     public partial class MarketMonitor : UserControl
     {
-        private readonly DispatcherTimer _timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(10) };
-
         public MarketMonitor()
         {
             InitializeComponent();
             Canvas.ShowToolTip += text => ToolTipText.Text = text;
-            _timer.Tick += (s, e) => Redraw();
-            Loaded += (s, e) => _timer.Start();
-            Unloaded += (s, e) => _timer.Stop();
             SizeChanged += (s, e) => Redraw();
         }
 
@@ -35,7 +29,7 @@ namespace Cubic.MarketMonitorWindow
             Redraw();
         }
 
-        private void Redraw()
+        public void Redraw()
         {
             if (!StaticVariant.GetInstance().IsInitizlized())
             {
