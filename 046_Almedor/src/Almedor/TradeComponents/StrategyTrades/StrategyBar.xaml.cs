@@ -729,7 +729,9 @@ namespace Cubic.TradeComponents.StrategyTrades
 				DetailStrategyBase ds = null;
 				if (l == TriggerIcon)
 				{
-					ds = this.Strategy.Trigger;
+					// A combo's legs trade on the bounds in its own parameters (UpPrice/DownPrice),
+					// which its OnSetParameters pushes to them; its Trigger is used by no leg.
+					ds = this.Strategy is ComboTradeStrategy ? this.Strategy : (DetailStrategyBase)this.Strategy.Trigger;
 				}
 				else if (l == PriceIcon)
 				{
