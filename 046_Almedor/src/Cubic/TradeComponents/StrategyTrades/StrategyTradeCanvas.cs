@@ -129,8 +129,13 @@ namespace Cubic.TradeComponents.StrategyTrades
         private WorkflowUI Show(Workflow workflow, SymbolBase symbol, StrategyDataContext dataContext)
         {
             HeldComboNos.Add(workflow.SequenceNo);
-            // Every tick of the chart reaches the workflow's strategies as the last bar.
-            dataContext.Tick += (dataSource, isShift) => workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift);
+            // Every tick of the chart reaches the workflow's strategies as the last bar. A strategy's
+            // error (098 has paused it) is shown, and the chart's other workflows go on being ticked.
+            dataContext.Tick += (dataSource, isShift) =>
+            {
+                try { workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift); }
+                catch (TradeStrategyException ex) { MessageBox.Show(ex.Message, "错误提示", MessageBoxButton.OK, MessageBoxImage.Exclamation); }
+            };
             workflow.StateChanged += (s, e) =>
             {
                 if (workflow.State == WorkflowState.Completed)
