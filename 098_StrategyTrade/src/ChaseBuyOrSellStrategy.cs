@@ -75,10 +75,12 @@ namespace StrategyTrade
             ChaseBuy.OCFlag = ChaseSell.OCFlag = OCFlag;
             if (PrevStrategy == null)
             {
+                // Bounds put back with the combo keep their values (AddScriptParameter too).
+                bool putBack = _Parameters.Exists(x => x.Name == "UpPrice");
                 AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.NUMBER, 0, null, OCFlag == "O" ? "当最新价高于此价格，会开多头仓" : "当最新价高于此价格，会平多头仓"));
                 AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.NUMBER, 0, null, OCFlag == "O" ? "当最新价低于此价格，会开空头仓" : "当最新价低于此价格，会平空头仓"));
                 var symbol = StrategyTradeCenter.Quotation.GetSymbol(StkID);
-                if (symbol != null)
+                if (symbol != null && !putBack)
                 {
                     // Skipped when the symbol is unknown, leaving both bounds at 0.
                     this.SetParameterValue("UpPrice", TriggerPrice + 10 * symbol.OrderPriceUnit);

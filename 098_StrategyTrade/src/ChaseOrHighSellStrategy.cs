@@ -108,10 +108,12 @@ namespace StrategyTrade
                     upComment = string.Format("当最新价高于此价格，会高卖");
                     downComment = string.Format("当最新价低于此价格，会追卖");
                 }
+                // Bounds put back with the combo keep their values (AddScriptParameter too).
+                bool putBack = _Parameters.Exists(x => x.Name == "UpPrice");
                 this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.PRICE, 0, null, upComment));
                 this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, 0, null, downComment));
 
-                if (symbol != null )
+                if (symbol != null && !putBack)
                 {
                     ///默认价格为当前价格，上限为10个最小变动跳数，下限为-10个最小变动跳数
                     SetParameterValue("UpPrice", this.TriggerPrice + 10 * symbol.OrderPriceUnit);

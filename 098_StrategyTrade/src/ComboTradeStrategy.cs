@@ -103,7 +103,8 @@ namespace StrategyTrade
         }
 
         /// <summary>
-        /// The combo listens (its activity passes ticks on only then), and so do its children.
+        /// The combo listens (its activity passes ticks on only then), and so do its children;
+        /// the first child to trigger makes the combo's one trade (Child_Triggered).
         /// </summary>
         public override void Start()
         {
@@ -111,12 +112,40 @@ namespace StrategyTrade
             if ((this.Children != null) && (this.Children.Count > 0))
             {
                 this.Children.ForEach(x => x.Start());
+                this.Children.ForEach(x => { x.Triggered -= Child_Triggered; x.Triggered += Child_Triggered; });
             }
         }
 
         /// <summary>
-        /// Child is serialized at Order 300, but none of the lifecycle overrides in this class use
-        /// it.
+        /// The child that triggers carries the combo's trade: the other children stop, the combo
+        /// is triggered with the child's TradeInfo, and finishes as a plain strategy does when
+        /// the child's execution completes.
+        /// </summary>
+        private void Child_Triggered(object sender, TriggerEventArgs e)
+        {
+            this.Child = sender as TradeStrategy;
+            this.Children.ForEach(x => { if (x != this.Child) x.Stop(); });
+            this.TradeInfo = this.Child.TradeInfo;
+            this.Child.OneLoopFinishied -= Execution_Finishied;
+            this.Child.OneLoopFinishied += Execution_Finishied;
+            this.StrategyState = StrategyState.Triggered;
+        }
+
+        /// <summary>
+        /// A bound put back with the combo (read back from its workflow) keeps its value: its
+        /// children trade on it.
+        /// </summary>
+        protected override void AddScriptParameter(ScriptParameter sp)
+        {
+            if (!this._Parameters.Exists(x => x.Name == sp.Name))
+            {
+                base.AddScriptParameter(sp);
+            }
+        }
+
+        /// <summary>
+        /// The child whose trigger made the combo's trade (Child_Triggered); serialized at Order
+        /// 300.
         /// </summary>
         [XmlElement]
         [DataMember(Order = 300, EmitDefaultValue = false)]

@@ -73,6 +73,8 @@ namespace StrategyTrade
             LowBuy.OCFlag = HighSell.OCFlag = OCFlag;
             if (PrevStrategy == null)
             {
+                // Bounds put back with the combo keep their values (AddScriptParameter too).
+                bool putBack = _Parameters.Exists(x => x.Name == "UpPrice");
                 AddScriptParameter(new ScriptParameter("UpPrice",
                                                        "上限价格",
                                                        ScriptParameterType.NUMBER,
@@ -86,7 +88,7 @@ namespace StrategyTrade
                                                        null,
                                                        OCFlag == "O" ? "当最新价低于此价格，会开多头仓" : "当最新价低于此价格，会平多头仓"));
                 var symbol = StrategyTradeCenter.Quotation.GetSymbol(StkID);
-                if (symbol != null)
+                if (symbol != null && !putBack)
                 {
                     // Defaults put the bounds 10 price units on each side of TriggerPrice, the lower
                     // one not under 0 (its leg's trigger refuses it); they stay at 0 when the symbol

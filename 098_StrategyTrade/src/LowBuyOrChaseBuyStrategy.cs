@@ -101,6 +101,8 @@ namespace StrategyTrade
                     hintDownstr = string.Format("当最新价低于此价格，会追买");
                 }
         
+                // Bounds put back with the combo keep their values (AddScriptParameter too).
+                bool putBack = _Parameters.Exists(x => x.Name == "UpPrice");
                 AddScriptParameter(new ScriptParameter("UpPrice",
                                                        "上限价格",
                                                        ScriptParameterType.NUMBER,
@@ -116,7 +118,7 @@ namespace StrategyTrade
                 // With no quote for the symbol, both prices stay at their 0 defaults. Otherwise
                 // they default to 10 units either side of TriggerPrice, e.g. 50.00 ± 10 × 0.01
                 // gives 50.10 and 49.90.
-                if (symbol != null)
+                if (symbol != null && !putBack)
                 {
                     this.SetParameterValue("UpPrice", TriggerPrice + 10 * symbol.OrderPriceUnit);
                     this.SetParameterValue("DownPrice", Math.Max(0, TriggerPrice - 10 * symbol.OrderPriceUnit));

@@ -526,7 +526,7 @@ namespace StrategyTrade
         public TradeInfo TradeInfo
         {
             get { return _TradeInfo; }
-            private set
+            protected set
             {
                 _TradeInfo = value;
                 OnPropertyChanged("TradeInfo");
@@ -1049,9 +1049,10 @@ namespace StrategyTrade
         /// in HisTradeInfos and raises OneLoopFinishied. If a loop strategy is present and Next()
         /// returns true, the strategy is cleared, given the loop's trigger price and restarted, and
         /// it returns before Finishied is raised. Finishied is raised and the state becomes
-        /// Finished only when no loop strategy is present or the loop has ended.
+        /// Finished only when no loop strategy is present or the loop has ended. A combo runs it
+        /// when the pass of the child that carries its trade completes.
         /// </summary>
-        private void Execution_Finishied(object sender, TradeInfoEventArgs e)
+        protected void Execution_Finishied(object sender, TradeInfoEventArgs e)
         {
             Execution.Stop(false);
             OnFinishied(e.Info);

@@ -58,29 +58,59 @@ namespace Cubic.Tests.StrategyTrade
             public override SymbolInfoBase GetSymbol(string serverCode) => new Symbol();
         }
 
-        // The host's order interface: records each order sent.
+        // The host's order interface: records each order sent; Fill() fills all sent so far (the
+        // order group reports AllKnocked, as the host's order manager does).
         private class Orders : OrderFactoryBase
         {
             public readonly List<string> Sent = new List<string>();
+            private readonly List<Action> fills = new List<Action>();
             public override OrderBase CreateOrder(TradeStrategy strategy) => new SentOrder(this);
+            public void Fill() { fills.ToList().ForEach(x => x()); fills.Clear(); }
 
             private class SentOrder : OrderBase
             {
                 private readonly Orders owner;
                 private bool sent;
+                private Filled filled;
                 public SentOrder(Orders owner) : base(null) { this.owner = owner; }
                 public override IEnumerable<TradeError> GetErrors() { yield break; }
-                public override IEnumerable<OrderItemBase> GetOrderItems() { yield break; }
+                public override IEnumerable<OrderItemBase> GetOrderItems() { if (filled != null) yield return filled; }
                 public override bool IsOrderSuccess => sent;
                 public override bool IsOrderCanceled => false;
-                public override OrderState State => sent ? OrderState.Ordered : OrderState.Error;
+                public override OrderState State => filled != null ? OrderState.AllKnocked : sent ? OrderState.Ordered : OrderState.Error;
                 public override void Withdraw() { }
                 public override void Order(int barNum, AccountBase account, string serverCode, char bsFlag, long orderQty,
                     OrderPriceType opt, double price, char marketOrderFlag, char ocFlag, bool confirm, int timeout)
                 {
                     sent = true;
                     owner.Sent.Add(string.Format("{0} {1} {2} {3} {4} {5}", barNum, serverCode, bsFlag, orderQty, opt, price));
+                    owner.fills.Add(() => { filled = new Filled { Qty = orderQty, Price = price, BS = bsFlag }; RaiseStateChangedEvent(this); });
                 }
+            }
+
+            private class Filled : OrderItemBase
+            {
+                public long Qty; public double Price; public char BS;
+                public override AccountBase Account => null;
+                public override char ExchId => 'S';
+                public override string StkId => "600000";
+                public override char BSType => BS;
+                public override char OCFlag => '\0';
+                public override long TotalOrderQty => Qty;
+                public override long OrigOrderQty => Qty;
+                public override double OrderPrice => Price;
+                public override long TotalKnockQty => Qty;
+                public override long UnKnockQty => 0;
+                public override long WithdrawQty => 0;
+                public override double TotalKnockAmt => Qty * Price;
+                public override double KnockAvgPrice => Price;
+                public override bool IsWithdrawing => false;
+                public override bool IsComplete => true;
+                public override string ErrorMsg => null;
+                public override void Withdraw() { }
+                public override bool CanWithdrawOrder() => false;
+                public override bool CanFillOrder() => false;
+                public override void FillOrder(OrderPriceType opt, double price, char mktOrderFlg = ' ') { }
             }
         }
 
@@ -141,19 +171,41 @@ namespace Cubic.Tests.StrategyTrade
         }
 
         // As 046 StrategyTradeCanvas.Place does it: a preset, paused, in a sequence, placed on a
-        // symbol through 098, then the chart's ticks set on the workflow.
+        // symbol through 098, then the chart's ticks set on the workflow; a completed workflow is
+        // stopped (its 终止 rows written).
         private static Workflow Place(string preset, StrategyDataContext context)
         {
             var strategy = StrategyTradeCenter.StrategyFactory.CreateStrategy(new StrategyTypeInfo { Name = preset });
             strategy.AllowTrade = false;
             var xml = StrategyFactory.SerializeWorkflow(new StrategyWorkflow(new Sequence { Activities = { new StrategyActivity(strategy) } }));
-            return StrategyFactory.PlaceWorkflow(xml, "A", null, "600000", context);
+            var workflow = StrategyFactory.PlaceWorkflow(xml, "A", null, "600000", context);
+            workflow.StateChanged += (s, e) =>
+            {
+                if (workflow.State == WorkflowState.Completed)
+                    StrategyFactory.StopComboStrategy(workflow);
+            };
+            return workflow;
         }
+
+        // As StrategyParams' dialog on a combo (its bar's trigger icon): the values go into the
+        // combo's parameters, then OnSetParameters; the bar then refreshes it.
+        private static void SetBounds(TradeStrategy combo, double up, double down)
+        {
+            var parameters = combo.Parameters;
+            parameters[parameters.FindIndex(x => x.Name == "UpPrice")].Value = up;
+            parameters[parameters.FindIndex(x => x.Name == "DownPrice")].Value = down;
+            combo.OnSetParameters();
+            combo.Refresh();
+        }
+
+        private static TradeStrategy StrategyOf(Workflow workflow) => workflow.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
 
         // As the canvas places them, paused at their default trigger (a combo too), ticks send nothing; a StrategyBar
         // sets their trigger (Refresh) and allows trading (允许交易), each saved (StrategyRefreshChanged):
         // 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is put back (低买高卖 too, its own
-        // trigger 0). 低买高卖's bounds go to its legs: 低买 buys at or below the lower, 高卖 sells at or above the upper.
+        // trigger 0). A combo's bounds (its dialog) go to its legs and are put back with them: 低买 buys at or
+        // below the lower, 高卖 sells at or above the upper; the first leg to fire is the combo's one trade, which
+        // it finishes with when filled, and its workflow completes (终止).
         [Fact]
         public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
         {
@@ -165,8 +217,8 @@ namespace Cubic.Tests.StrategyTrade
                 var placed = new[] { "止盈", "追买", "止损" }.Select(x => Place(x, x == "止损" ? Closes(11, 10.8, 10.3) : Closes(10, 10.3, 10.8))).ToList();
                 using (StrategyTradeCenter.DBConnectionPool.GetConnection())
                     Assert.Equal(new[] { "1 1 止盈", "2 2 追买", "3 3 止损" }, STRATEGYDETAIL.Records.OrderBy(x => x.DetailNo).ToList().Select(x => x.DetailNo + " " + x.ComboNo + " " + x.Name));
-                var combo = Place("低买高卖", Closes(10, 9.5, 10.8));
-                foreach (var workflow in placed.Concat(new[] { combo }))
+                var combos = new[] { "低买高卖", "括号单", "低买追买" }.Select(x => Place(x, x == "低买高卖" ? Closes(10, 9.5, 10.8) : Closes(10.5, 10.3, 10.8))).ToList();
+                foreach (var workflow in placed.Concat(combos))
                 {
                     for (var i = 0; i < 200 && !workflow.IsActived; i++)
                         Thread.Sleep(10);
@@ -186,19 +238,30 @@ namespace Cubic.Tests.StrategyTrade
                     for (var bar = 0; bar < 3; bar++)
                         workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
                 }
-                var lowBuyHighSell = combo.Root.EnumChildActivity<StrategyActivity>().Single().Strategy;
-                lowBuyHighSell.SetParameterValue("UpPrice", 10.7);
-                lowBuyHighSell.SetParameterValue("DownPrice", 9.6);
-                lowBuyHighSell.SetParameterValue("OrderQty", 100.0);
-                lowBuyHighSell.OnSetParameters();
-                lowBuyHighSell.AllowTrade = true;
-                for (var bar = 0; bar < 3; bar++)
-                    combo.SetEvent(StrategyActivity.TickEventName, bar, false);
-                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8", "1 600000 S 100 LimitOrder 10.8",
-                    "1 600000 B 100 LimitOrder 9.6", "2 600000 S 100 LimitOrder 10.7" }, orders.Sent);
+                foreach (var workflow in combos)
+                {
+                    SetBounds(StrategyOf(workflow), 10.7, workflow == combos[0] ? 9.6 : 10.4);
+                    StrategyFactory.SaveDetailStrategy(StrategyOf(workflow), workflow);
+                }
                 var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
-                Assert.Equal(new[] { 10.8, 10.8, 10.8, 0 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
-                foreach (var workflow in loaded.Concat(placed).Concat(new[] { combo }))
+                Assert.Equal(new[] { 10.8, 10.8, 10.8, 0, 0, 0 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
+                Assert.Equal(new[] { "10.7 9.6 10.7 9.6", "10.7 10.4 10.7 10.4", "10.7 10.4 10.7 10.4" }, loaded.Skip(3).Select(x => (ComboTradeStrategy)StrategyOf(x))
+                    .Select(x => x.GetParameterValue<double>("UpPrice") + " " + x.GetParameterValue<double>("DownPrice") + " " + string.Join(" ", x.Children.Select(leg => leg.TriggerPrice))));
+                foreach (var workflow in combos)
+                {
+                    StrategyOf(workflow).AllowTrade = true;
+                    StrategyFactory.SaveDetailStrategy(StrategyOf(workflow), workflow);
+                    for (var bar = 0; bar < 3; bar++)
+                        workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
+                }
+                Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8", "1 600000 S 100 LimitOrder 10.8",
+                    "1 600000 B 100 LimitOrder 9.6", "1 600000 S 100 LimitOrder 10.4", "1 600000 B 100 LimitOrder 10.4" }, orders.Sent);
+                orders.Fill();
+                Assert.Equal(new[] { "Finished B 100@9.6 Completed", "Finished S 100@10.4 Completed", "Finished B 100@10.4 Completed" },
+                    combos.Select(x => StrategyOf(x).StrategyState + " " + StrategyOf(x).TradeInfo.BSFlag + " " + StrategyOf(x).TradeInfo.KnockQty + "@" + StrategyOf(x).TradeInfo.KnockPrice + " " + x.State));
+                using (StrategyTradeCenter.DBConnectionPool.GetConnection())
+                    Assert.Equal(new long[] { 1, 2, 3, 4, 5, 6 }, STRATEGYLOG.Records.Where(x => x.Content == "终止").ToList().Select(x => x.ComboNo).OrderBy(x => x));
+                foreach (var workflow in loaded.Concat(placed).Concat(combos))
                     workflow.Abort();
             }
             finally
