@@ -53,7 +53,7 @@ namespace TradingServer
             this.data = data;
             this.passwordCipher = passwordCipher;
             foreach (var a in data.Users.SelectMany(x => x.Accounts).Where(x => x.Attribute == 'F'))
-                a.MarginUsedAmt = a.YdMarginUsedAmt = a.Positions.Sum(p => Value(a, data.FindSymbol(p.ExchID, p.StkID), p.Cost, p.Qty));
+                a.MarginUsedAmt = a.YdMarginUsedAmt = a.Positions.Sum(p => DayCost(data.FindSymbol(p.ExchID, p.StkID), p, p.Qty, 0) * FutureMarginRate);
             server = new MpsServer(address, port);
             server.OnRequest = OnRequest;
             timer = new Timer(x => MovePrices(), null, pushInterval, pushInterval);
@@ -262,7 +262,7 @@ namespace TradingServer
                 {
                     var item = new QRYMultiAccountANS.MultiAccount.MultiAccountItem
                     {
-                        InternalAcctId = a.InternalAcctId, LastModifyTime = Stamp(), CurrentAmt = a.CurrentAmt, UsableAmt = a.UsableAmt,
+                        InternalAcctId = a.InternalAcctId, LastModifyTime = Stamp(), CurrentAmt = a.CurrentAmt, UsableAmt = Usable(a),
                         TradeFrozenAmt = a.FrozenAmt, MarginUsedAmt = a.MarginUsedAmt, YdMarginUsedAmt = a.YdMarginUsedAmt, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
                     };
                     foreach (var r in a.RegIDs)
@@ -317,6 +317,7 @@ namespace TradingServer
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, BSType = p.BSType, F_hedgeFlag = "SPEC",
                         StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.YdUsableQty, TDUsableQty = p.TdUsableQty,
                         TDTotalOpenQty = p.TdOpen, TDTotalOpenAmt = p.TdOpenAmt, TDTotalCloseQty = p.TdClose, TDTotalCloseAmt = p.TdCloseAmt, FIFOCost = p.Cost,
+                        TDOpenAvgPrice = AvgPrice(p.TdOpenAmt, p.TdOpen, symbol), TDCloseAvgPrice = AvgPrice(p.TdCloseAmt, p.TdClose, symbol),
                         PreviousCostAmt = p.Qty * p.YdCost * (symbol == null ? 1 : symbol.ContractTimes), LastModifyTime = Stamp()
                     });
                 }
@@ -591,6 +592,35 @@ namespace TradingServer
             return acct.Attribute == 'F' ? price * qty * symbol.ContractTimes * FutureMarginRate : price * qty;
         }
 
+        /// <summary>An average price of lots from their amount (price × lots × multiplier); 0 with no lots.</summary>
+        private static double AvgPrice(double amt, long qty, TradingData.Symbol symbol)
+        {
+            return qty == 0 ? 0 : amt / qty / symbol.ContractTimes;
+        }
+
+        /// <summary>
+        /// What yd of yesterday's lots and td of today's stand at in the day's terms (the program's, 004
+        /// FPositionRecord): yesterday's at the previous settlement price (PrevClose, sent as
+        /// PreSettlementPrice), today's at today's open average.
+        /// </summary>
+        private static double DayCost(TradingData.Symbol symbol, TradingData.Position p, long yd, long td)
+        {
+            return (yd * symbol.PrevClose + td * AvgPrice(p.TdOpenAmt, p.TdOpen, symbol)) * symbol.ContractTimes;
+        }
+
+        /// <summary>
+        /// Usable funds as the program counts them (004 FAccountInfo): a futures account's also count
+        /// the lots held, at the last price against their DayCost.
+        /// </summary>
+        private double Usable(TradingData.Account acct)
+        {
+            return acct.UsableAmt + (acct.Attribute != 'F' ? 0 : acct.Positions.Sum(p =>
+            {
+                var symbol = data.FindSymbol(p.ExchID, p.StkID);
+                return (symbol.Price * p.RealTimeQty * symbol.ContractTimes - DayCost(symbol, p, p.YdUsableQty, p.TdUsableQty)) * (p.BSType == 'S' ? -1 : 1);
+            }));
+        }
+
         /// <summary>Freezes the cash a buy or an opening needs; a sell or close needs the position.</summary>
         private static string Reserve(TradingData.Account acct, TradingData.Symbol symbol, Order order)
         {
@@ -628,7 +658,7 @@ namespace TradingServer
         {
             return new AccountRealTimeInfo
             {
-                LastModifyTime = Stamp(), InternalAcctId = acct.InternalAcctId, CurrentAmt = acct.CurrentAmt, UsableAmt = acct.UsableAmt,
+                LastModifyTime = Stamp(), InternalAcctId = acct.InternalAcctId, CurrentAmt = acct.CurrentAmt, UsableAmt = Usable(acct),
                 TradeFrozenAmt = acct.FrozenAmt, MarginUsedAmt = acct.MarginUsedAmt, YdMarginUsedAmt = acct.YdMarginUsedAmt
             };
         }
@@ -680,17 +710,21 @@ namespace TradingServer
                 }
                 else
                 {
-                    // A futures close frees the margin its lots held and books their profit or loss.
+                    // A futures close takes yesterday's lots first: it frees the margin they held and books
+                    // their profit or loss, both from what they stand at in the day's terms (DayCost).
                     if (acct.Attribute == 'F')
                     {
-                        acct.MarginUsedAmt -= value = Math.Min(acct.MarginUsedAmt, Value(acct, symbol, position.Cost, o.Qty));
-                        value += (o.Price - position.Cost) * o.Qty * symbol.ContractTimes * (side == 'B' ? 1 : -1);
+                        long yd = Math.Min(o.Qty, position.YdUsableQty);
+                        double cost = DayCost(symbol, position, yd, o.Qty - yd);
+                        acct.MarginUsedAmt -= value = Math.Min(acct.MarginUsedAmt, cost * FutureMarginRate);
+                        value += (o.Price * o.Qty * symbol.ContractTimes - cost) * (side == 'B' ? 1 : -1);
                     }
                     else
                         acct.CurrentAmt += value;
                     acct.UsableAmt += value;
                     position.TdClose += o.Qty;
                     position.TdCloseAmt += o.Price * o.Qty * symbol.ContractTimes;
+                    position.Cost = position.RealTimeQty == 0 ? 0 : (position.YdUsableQty * position.YdCost + position.TdUsableQty * AvgPrice(position.TdOpenAmt, position.TdOpen, symbol)) / position.RealTimeQty;
                 }
                 o.KnockQty = o.Qty;
                 o.StatusCode = "EA";
@@ -700,6 +734,7 @@ namespace TradingServer
                     LastModifyTime = realtime.LastModifyTime, ExchID = o.ExchID, InternalAcctId = acct.InternalAcctId, RegID = o.RegID, StkID = o.StkID, StkName = symbol.StkName,
                     BSType = side, PreviousQty = position.Qty, CurrentQty = position.Qty, UsableQty = position.Qty - position.TdClose, TDOpenQty = position.TdOpen,
                     YDUsableQty = position.YdUsableQty, TDUsableQty = position.TdUsableQty, FIFOCost = position.Cost,
+                    TDOpenAvgPrice = AvgPrice(position.TdOpenAmt, position.TdOpen, symbol), TDCloseAvgPrice = AvgPrice(position.TdCloseAmt, position.TdClose, symbol),
                     PreviousCostAmt = position.Qty * position.YdCost * symbol.ContractTimes,
                     TDTotalOpenQty = position.TdOpen, TDTotalOpenAmt = position.TdOpenAmt, TDTotalCloseQty = position.TdClose,
                     TDTotalCloseAmt = position.TdCloseAmt, F_hedgeFlag = o.HedgeFlag

@@ -6,6 +6,7 @@ using System.Net;
 using System.Reflection;
 using System.Threading;
 using Cubic.Account;
+using Cubic.Account.Position;
 using Cubic.Connection;
 using Cubic.GlobalInfo;
 using Cubic.LoginProxy;
@@ -26,7 +27,11 @@ namespace Cubic.Tests.Logon
         /// <summary>
         /// The logon of LogonProxy against the trading stand-in, up to where it first touches WPF
         /// (the theme); then the service lines and the accounts, as LogonProxy goes on to load them;
-        /// then the stand-in's futures basic info as the program's futures market reads it.
+        /// then the stand-in's futures basic info as the program's futures market reads it; then, on the
+        /// futures account holding 1 lot from yesterday (previous settlement 3520, multiplier 300), open
+        /// 2 @3520.4 and close 1 @3519.8: the close takes yesterday's lot at 3520 (-60, its margin
+        /// 105,600 freed), so the stand-in's usable funds are 004's (500,000 - 211,224 + 105,600 - 60
+        /// and the 2 lots left at -240), and the lots left cost 3520.4.
         /// </summary>
         [Fact]
         public void LogonThroughTheStandInConnectsTheServicesAndLoadsTheAccounts()
@@ -40,7 +45,7 @@ namespace Cubic.Tests.Logon
             center.Reset();
             var machineData = typeof(ConnectionCenter).GetProperty("ClientConnInfo", BindingFlags.NonPublic | BindingFlags.Instance);
             var proxy = new LogonProxy();
-            using (var broker = new Broker(data, cipher, IPAddress.Loopback, 0, 1000))
+            using (var broker = new Broker(data, cipher, IPAddress.Loopback, 0, System.Threading.Timeout.Infinite))
             {
                 try
                 {
@@ -76,6 +81,22 @@ namespace Cubic.Tests.Logon
                     typeof(CNMarketBase).GetMethod("UpdateSymbolBasicInfo", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MKTGetBasicInfoANS) }, null).Invoke(market, new object[] { basic });
                     var future = market.GetSymbol("FIF2406");
                     Assert.Equal(new object[] { 'F', "IF2406", SymbolType.Future, 1, 300, 0.2 }, new object[] { future.ExchID, future.Code, future.SymbolType, future.TradeUnit, future.ContractTimes, future.OrderPriceUnit });
+
+                    typeof(QuotationCenter).GetMethod("AddMarket", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(QuotationCenter.QuotCenter, new object[] { market });
+                    foreach (var order in new[] { Tuple.Create('B', 'O', 3520.4, 2L), Tuple.Create('S', 'C', 3519.8, 1L) })
+                    {
+                        var req = new TRDTradeOrderREQ { BatchSerialNo = 1, OrderDetailsGroup = new TRDTradeOrderREQ.OrderDetails() };
+                        req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = "IF2406", RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4, F_hedgeFlag = "SPEC" });
+                        ConnectionHelper.Request<TRDTradeOrderANS>(center, Service.ConstService.Trade_CNF, req, (Timeout)10000);
+                    }
+                    var futures = AccountCenter.Instance.GetAccount<FAccountInfo>(2001);
+                    var held = futures.Position.Positions.OfType<FPositionRecord>().Single();
+                    var funds = new QRYMultiAccountREQ { AccountInfoGroupGroup = new QRYMultiAccountREQ.AccountInfoGroup() };
+                    funds.AccountInfoGroupGroup.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = 2001 });
+                    Func<double> usable = () => ConnectionHelper.Request<QRYMultiAccountANS>(center, Service.ConstService.Query, funds, (Timeout)10000).MultiAccountGroup.Items.Single().UsableAmt;
+                    for (int i = 0; i < 50 && (held.YdUsableQty != 0 || Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2)); i++)
+                        Thread.Sleep(100);
+                    Assert.Equal(new[] { 394076, 394076, -60, 3520.4, 3520.4 }, new[] { usable(), futures.UsableAmt, held.ClosePnl, held.FIFOCost, held.TdPositionCostPrice }.Select(x => Math.Round(x, 2)));
                 }
                 finally
                 {
