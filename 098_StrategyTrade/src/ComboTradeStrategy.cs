@@ -119,7 +119,7 @@ namespace StrategyTrade
         /// <summary>
         /// The child that triggers carries the combo's trade: the other children stop, the combo
         /// is triggered with the child's TradeInfo, and finishes as a plain strategy does when
-        /// the child's execution completes.
+        /// the child's execution completes (or is canceled).
         /// </summary>
         private void Child_Triggered(object sender, TriggerEventArgs e)
         {
@@ -128,6 +128,8 @@ namespace StrategyTrade
             this.TradeInfo = this.Child.TradeInfo;
             this.Child.OneLoopFinishied -= Execution_Finishied;
             this.Child.OneLoopFinishied += Execution_Finishied;
+            this.Child.Canceled -= Execution_Canceled;
+            this.Child.Canceled += Execution_Canceled;
             this.StrategyState = StrategyState.Triggered;
         }
 

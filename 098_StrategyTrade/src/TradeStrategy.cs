@@ -1036,7 +1036,7 @@ namespace StrategyTrade
                 Knocked(this, new TradeInfoEventArgs(e.Info));
         }
 
-        private void Execution_Canceled(object sender, TradeInfoEventArgs e)
+        protected void Execution_Canceled(object sender, TradeInfoEventArgs e)
         {
             Execution.Stop(false);
             if (Canceled != null)
