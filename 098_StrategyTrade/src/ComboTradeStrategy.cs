@@ -59,15 +59,15 @@ namespace StrategyTrade
         }
 
         /// <summary>
-        /// With children present the tick goes to each child and this returns false without
-        /// calling the base, so the combo never acts on a tick itself. With a null or empty list
-        /// it behaves like a plain strategy.
+        /// With children present the tick goes to each child (once one has triggered, to it
+        /// alone) and this returns false without calling the base, so the combo never acts on a
+        /// tick itself. With a null or empty list it behaves like a plain strategy.
         /// </summary>
         public override bool OnTick(int barNum, bool isShift, string stkId = "")
         {
             if ((this.Children != null) && (this.Children.Count > 0))
             {
-                this.Children.ForEach(x => x.OnTick(barNum, isShift, stkId));
+                this.Children.ForEach(x => { if (this.StrategyState != StrategyState.Triggered || x == this.Child) x.OnTick(barNum, isShift, stkId); });
                 return false;
             }
             return base.OnTick(barNum, isShift, stkId);
@@ -117,20 +117,42 @@ namespace StrategyTrade
         }
 
         /// <summary>
-        /// The child that triggers carries the combo's trade: the other children stop, the combo
-        /// is triggered with the child's TradeInfo, and finishes as a plain strategy does when
-        /// the child's execution completes (or is canceled).
+        /// The child that triggers carries the combo's trade: the other children are no longer
+        /// ticked (OnTick), the combo is triggered with the child's TradeInfo, and finishes as a
+        /// plain strategy does when the child's execution completes, or pauses when the child
+        /// does (Child_StateChanged).
         /// </summary>
         private void Child_Triggered(object sender, TriggerEventArgs e)
         {
             this.Child = sender as TradeStrategy;
-            this.Children.ForEach(x => { if (x != this.Child) x.Stop(); });
             this.TradeInfo = this.Child.TradeInfo;
             this.Child.OneLoopFinishied -= Execution_Finishied;
             this.Child.OneLoopFinishied += Execution_Finishied;
-            this.Child.Canceled -= Execution_Canceled;
-            this.Child.Canceled += Execution_Canceled;
+            this.Child.StateChanged -= Child_StateChanged;
+            this.Child.StateChanged += Child_StateChanged;
             this.StrategyState = StrategyState.Triggered;
+        }
+
+        /// <summary>
+        /// The child back to Listening while the combo is triggered has paused itself (its order
+        /// canceled, or its execution failed): the combo pauses as a plain strategy does, so its
+        /// children listen again when trading is allowed again.
+        /// </summary>
+        private void Child_StateChanged(object sender, EventArgs e)
+        {
+            if ((this.Child.StrategyState == StrategyState.Listening) && (this.StrategyState == StrategyState.Triggered))
+            {
+                this.Pause();
+            }
+        }
+
+        /// <summary>
+        /// The combo's trade is its child's: pausing the combo pauses (and withdraws) the child.
+        /// </summary>
+        protected internal override void Pause(bool withdraw = false)
+        {
+            this.Child.Pause(withdraw);
+            base.Pause(withdraw);
         }
 
         /// <summary>

@@ -1036,7 +1036,7 @@ namespace StrategyTrade
                 Knocked(this, new TradeInfoEventArgs(e.Info));
         }
 
-        protected void Execution_Canceled(object sender, TradeInfoEventArgs e)
+        private void Execution_Canceled(object sender, TradeInfoEventArgs e)
         {
             Execution.Stop(false);
             if (Canceled != null)

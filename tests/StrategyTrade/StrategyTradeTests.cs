@@ -205,7 +205,8 @@ namespace Cubic.Tests.StrategyTrade
         // 止盈 and 追买 fire at or above it, 止损 at or below it, and the edit is put back (低买高卖 too, its own
         // trigger 0). A combo's bounds (its dialog) go to its legs and are put back with them: 低买 buys at or
         // below the lower, 高卖 sells at or above the upper; the first leg to fire is the combo's one trade, which
-        // it finishes with when filled, and its workflow completes (终止).
+        // it finishes with when filled, and its workflow completes (终止). A leg whose execution fails (低买追买's
+        // 追买 at 0) pauses its combo, as a plain strategy is paused, and its other leg (低买) trades when resumed.
         [Fact]
         public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
         {
@@ -238,6 +239,10 @@ namespace Cubic.Tests.StrategyTrade
                     for (var bar = 0; bar < 3; bar++)
                         workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
                 }
+                SetBounds(StrategyOf(combos[2]), 0, 0);
+                StrategyOf(combos[2]).AllowTrade = true;
+                Assert.Throws<TradeStrategyException>(() => combos[2].SetEvent(StrategyActivity.TickEventName, 0, false));
+                Assert.Equal("暂停", StrategyOf(combos[2]).StateText);
                 foreach (var workflow in combos)
                 {
                     SetBounds(StrategyOf(workflow), 10.7, workflow == combos[0] ? 9.6 : 10.4);
