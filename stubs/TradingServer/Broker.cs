@@ -705,8 +705,12 @@ namespace TradingServer
                     else
                         acct.CurrentAmt -= value;
                     position.Cost = (position.Cost * position.RealTimeQty + o.Price * o.Qty) / (position.RealTimeQty + o.Qty);
+                    double tdAvg = AvgPrice(position.TdOpenAmt, position.TdOpen, symbol);
                     position.TdOpen += o.Qty;
                     position.TdOpenAmt += o.Price * o.Qty * symbol.ContractTimes;
+                    // Today's lots closed before were booked at today's open average (DayCost), which this open moves.
+                    if (acct.Attribute == 'F')
+                        acct.UsableAmt -= (AvgPrice(position.TdOpenAmt, position.TdOpen, symbol) - tdAvg) * (position.TdClose - position.Qty + position.YdUsableQty) * symbol.ContractTimes * (side == 'B' ? 1 : -1);
                 }
                 else
                 {

@@ -29,9 +29,10 @@ namespace Cubic.Tests.Logon
         /// (the theme); then the service lines and the accounts, as LogonProxy goes on to load them;
         /// then the stand-in's futures basic info as the program's futures market reads it; then, on the
         /// futures account holding 1 lot from yesterday (previous settlement 3520, multiplier 300), open
-        /// 2 @3520.4 and close 1 @3519.8: the close takes yesterday's lot at 3520 (-60, its margin
-        /// 105,600 freed), so the stand-in's usable funds are 004's (500,000 - 211,224 + 105,600 - 60
-        /// and the 2 lots left at -240), and the lots left cost 3520.4.
+        /// 2 @3520.4, close 1 @3519.8 (yesterday's lot at 3520: -60, its margin 105,600 freed) and 1 @3520
+        /// (today's at 3520.4: 105,612 freed), open 2 @3520: today's closed lot now stands at the open
+        /// average 3520.2 (-60) as 004 counts it, so the stand-in's usable funds are 004's (500,000 + 105,600
+        /// - 316,812 margin - 120 closed and the 3 lots left at -180), and the lots left cost 3520.13.
         /// </summary>
         [Fact]
         public void LogonThroughTheStandInConnectsTheServicesAndLoadsTheAccounts()
@@ -83,7 +84,7 @@ namespace Cubic.Tests.Logon
                     Assert.Equal(new object[] { 'F', "IF2406", SymbolType.Future, 1, 300, 0.2 }, new object[] { future.ExchID, future.Code, future.SymbolType, future.TradeUnit, future.ContractTimes, future.OrderPriceUnit });
 
                     typeof(QuotationCenter).GetMethod("AddMarket", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(QuotationCenter.QuotCenter, new object[] { market });
-                    foreach (var order in new[] { Tuple.Create('B', 'O', 3520.4, 2L), Tuple.Create('S', 'C', 3519.8, 1L) })
+                    foreach (var order in new[] { Tuple.Create('B', 'O', 3520.4, 2L), Tuple.Create('S', 'C', 3519.8, 1L), Tuple.Create('S', 'C', 3520.0, 1L), Tuple.Create('B', 'O', 3520.0, 2L) })
                     {
                         var req = new TRDTradeOrderREQ { BatchSerialNo = 1, OrderDetailsGroup = new TRDTradeOrderREQ.OrderDetails() };
                         req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = "IF2406", RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4, F_hedgeFlag = "SPEC" });
@@ -94,9 +95,9 @@ namespace Cubic.Tests.Logon
                     var funds = new QRYMultiAccountREQ { AccountInfoGroupGroup = new QRYMultiAccountREQ.AccountInfoGroup() };
                     funds.AccountInfoGroupGroup.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = 2001 });
                     Func<double> usable = () => ConnectionHelper.Request<QRYMultiAccountANS>(center, Service.ConstService.Query, funds, (Timeout)10000).MultiAccountGroup.Items.Single().UsableAmt;
-                    for (int i = 0; i < 50 && (held.YdUsableQty != 0 || Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2)); i++)
+                    for (int i = 0; i < 50 && (held.TdTotalOpenQty != 4 || Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2)); i++)
                         Thread.Sleep(100);
-                    Assert.Equal(new[] { 394076, 394076, -60, 3520.4, 3520.4 }, new[] { usable(), futures.UsableAmt, held.ClosePnl, held.FIFOCost, held.TdPositionCostPrice }.Select(x => Math.Round(x, 2)));
+                    Assert.Equal(new[] { 288488, 288488, -120, 3520.13, 3520.2 }, new[] { usable(), futures.UsableAmt, held.ClosePnl, held.FIFOCost, held.TdPositionCostPrice }.Select(x => Math.Round(x, 2)));
                 }
                 finally
                 {
