@@ -161,6 +161,9 @@ namespace Cubic.TradeComponents
 
         public override void OnDispose()
         {
+            // Strategies kept on the chart (not discarded) are let go, to be put back when reopened.
+            if (StrategyTradeCanvas != null)
+                StrategyTradeCanvas.Release();
             base.OnDispose();
             StrategyTradeCenter.Release();
         }

@@ -320,5 +320,18 @@ namespace Cubic.TradeComponents.StrategyTrades
             foreach (WorkflowUI ui in WorkflowUIs.ToList())
                 Close(ui);
         }
+
+        /// <summary>
+        /// The chart goes with its workflows kept (unfinished in the database): they stop here and
+        /// are no longer held, so a chart opened again puts them back.
+        /// </summary>
+        internal void Release()
+        {
+            foreach (WorkflowUI ui in WorkflowUIs)
+            {
+                ui.Workflow.Abort();
+                HeldComboNos.Remove(ui.Workflow.SequenceNo);
+            }
+        }
     }
 }
