@@ -88,15 +88,7 @@ namespace Cubic.StockGroupOrderWindow
 
         public IControlCommand OrderCommand
         {
-            get
-            {
-                return new ControlCommand(x =>
-                {
-                    if (SelectedTemplate == null)
-                        return;
-                    manager.GroupOrderAndReport(SelectedTemplate, this);
-                });
-            }
+            get { return new ControlCommand(x => { if (SelectedTemplate != null) manager.GroupOrderAndReport(SelectedTemplate, this); }); }
         }
 
         /// <summary>
