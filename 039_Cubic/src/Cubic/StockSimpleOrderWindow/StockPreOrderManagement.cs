@@ -21,8 +21,7 @@ namespace Cubic.StockSimpleOrderWindow
         {
             Application.LoadComponent(this, QuadeRia.Common.Helpers.XamlHelper.GetRelativeUri("StockPreOrderManagement.xaml", UriKind.Relative));
             // The status picked in the view is the filter SearchPreOrders sends.
-            var statusBox = GetElementByName<ComboBox>("PreOrderStatusBox");
-            statusBox.SelectionChanged += (s, e) => SelectedPreOrderStatus = statusBox.SelectedItem == null ? null : new List<GlobalConst> { (GlobalConst)statusBox.SelectedItem };
+            PreOrderStatusBox.SelectionChanged += (s, e) => SelectedPreOrderStatus = PreOrderStatusBox.SelectedItem == null ? null : new List<GlobalConst> { (GlobalConst)PreOrderStatusBox.SelectedItem };
             AcctIDChanged += new PropertyChangedHandler(StockPreOrderManagement_AcctIDChanged);
             IsSelectAllChanged += new PropertyChangedHandler(StockPreOrderManagement_IsSelectAllChanged);
 
@@ -65,7 +64,7 @@ namespace Cubic.StockSimpleOrderWindow
                 // Defaults the filter to status id "0", the same id the cancel paths treat as
                 // cancellable, and shows it in the status box.
                 SelectedPreOrderStatus = PreOrderStatus.Where(p => p.InteriorId == "0").ToList();
-                GetElementByName<ComboBox>("PreOrderStatusBox").SelectedItem = SelectedPreOrderStatus.FirstOrDefault();
+                PreOrderStatusBox.SelectedItem = SelectedPreOrderStatus.FirstOrDefault();
                 PreStockOrders = new ObservableCollection<PreStockOrder>();
                 if (AcctID != null)
                 {
