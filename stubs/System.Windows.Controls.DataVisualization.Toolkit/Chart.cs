@@ -1,6 +1,6 @@
 // Stand-in for Chart of the WPF Toolkit (System.Windows.Controls.DataVisualization.Toolkit, not
 // served): holds its Series and draws them, the pie series as a pie with a legend and the column
-// series as bars grouped by independent value (006 AssetReportWindow PieChart and ColumnChart).
+// series as bars grouped by independent value (006 AssetReportWindow PieChart and ColumnChart, 027 MarketPieChart).
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;

@@ -1,6 +1,6 @@
 // Stand-in for the series of the WPF Toolkit's charts (System.Windows.Controls.DataVisualization.Toolkit,
 // not served): items with an independent value (category or slice name) and a dependent value
-// (number), read through bindings, drawn by the Chart that holds them (006 AssetReportWindow).
+// (number), read through bindings, drawn by the Chart that holds them (006 AssetReportWindow, 027 MarketPieChart).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -392,8 +392,8 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// Keeps the client's topics; a symbol topic ("MKT:03:####CODE") gets its snapshot and a
-        /// market topic ("MKT:01") its trade status, pushed right after the answer.
+        /// Keeps the client's topics; a symbol topic ("Q01:03:###1600000") gets its snapshot and a
+        /// market topic ("Q01:01") its trade status, pushed right after the answer.
         /// </summary>
         private byte[] Subscribe(MpsServer.Client client, Session session, SubscribeREQ req)
         {
