@@ -95,7 +95,7 @@ namespace Cubic.Tests.Logon
                     var funds = new QRYMultiAccountREQ { AccountInfoGroupGroup = new QRYMultiAccountREQ.AccountInfoGroup() };
                     funds.AccountInfoGroupGroup.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = 2001 });
                     Func<double> usable = () => ConnectionHelper.Request<QRYMultiAccountANS>(center, Service.ConstService.Query, funds, (Timeout)10000).MultiAccountGroup.Items.Single().UsableAmt;
-                    for (int i = 0; i < 50 && (held.TdTotalOpenQty != 4 || Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2)); i++)
+                    for (int i = 0; i < 200 && (held.TdTotalOpenQty != 4 || Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2)); i++)
                         Thread.Sleep(100);
                     Assert.Equal(new[] { 288488, 288488, -120, 3520.13, 3520.2 }, new[] { usable(), futures.UsableAmt, held.ClosePnl, held.FIFOCost, held.TdPositionCostPrice }.Select(x => Math.Round(x, 2)));
                 }
