@@ -1154,12 +1154,15 @@ namespace PairsTradingWindow
             }
 
             // An open edit is closed first, which may prompt to save it. The add that follows then
-            // works on the current SymbolIdG1 and AmountG1 values as they stood before
-            // CancellEditingG1 cleared them. AmountG1 was already read above, but the calls below
-            // read AmountG1.Value and SymbolIdG1 again after the cancel has reset them to null.
+            // works on the SymbolIdG1 and AmountG1 values as they stood before CancellEditingG1
+            // cleared them.
             if (EditingSymbolGroupItemG1 != null)
             {
+                string symbolId = SymbolIdG1;
+                long? amount = AmountG1;
                 CancellEditingG1();
+                SymbolIdG1 = symbolId;
+                AmountG1 = amount;
             }
 
             // When G1 is not in stock mode the code names a custom combo, and the combo is
@@ -1218,12 +1221,15 @@ namespace PairsTradingWindow
             }
 
             // An open edit is closed first, which may prompt to save it. The add that follows then
-            // works on the current SymbolIdG2 and AmountG2 values as they stood before
-            // CancellEditingG2 cleared them. AmountG2 was already read above, but the calls below
-            // read AmountG2.Value and SymbolIdG2 again after the cancel has reset them to null.
+            // works on the SymbolIdG2 and AmountG2 values as they stood before CancellEditingG2
+            // cleared them.
             if (EditingSymbolGroupItemG2 != null)
             {
+                string symbolId = SymbolIdG2;
+                long? amount = AmountG2;
                 CancellEditingG2();
+                SymbolIdG2 = symbolId;
+                AmountG2 = amount;
             }
             // When G2 is not in stock mode the code names a custom combo, and the combo is
             // expanded into its member symbols. Each member's quantity is the entered amount times
