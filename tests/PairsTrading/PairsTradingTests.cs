@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Cubic.Connection;
 using Cubic.Quotation;
@@ -26,6 +27,11 @@ namespace Cubic.Tests.PairsTrading
             var market = QuotationTests.Market();
             typeof(MarketBase).GetProperty("ConnectionService").GetSetMethod(true).Invoke(market, new object[] { (Service)Service.ConstService.Quot_CNF });
             ConnectionCenter.ConnCenter.Reset();
+            // 修改 finds the typed code through the quotation centre.
+            if (QuotationCenter.QuotCenter == null)
+                QuotationCenter.CreateQuotationCenter("test");
+            var markets = (Dictionary<string, MarketBase>)typeof(QuotationCenter).GetField("KeyMarkets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(QuotationCenter.QuotCenter);
+            markets["QFF"] = market;
             // The editor subscribes each symbol it adds on the market's quote line.
             using (var server = new MpsServer { OnRequest = (code, bytes) => new Package(new SubscribeANS()).GetBytes() })
             {
@@ -36,6 +42,7 @@ namespace Cubic.Tests.PairsTrading
                 }
                 finally
                 {
+                    markets.Remove("QFF");
                     ConnectionCenter.ConnCenter.Reset();
                 }
             }
@@ -58,6 +65,14 @@ namespace Cubic.Tests.PairsTrading
             editor.ForwardOpportunitySetting.Multiplier3 = 2;
             Assert.Equal(0.05, editor.ForwardSpread, 9);
             Assert.Equal(-0.1, editor.BackwardSpread, 9);
+
+            // 编辑 the second row, then 修改 (PairEditingWindow.ModifyG1) with IF2404 x40 typed: group 1 is worth 1600.
+            var typed = Priced(market, "IF2404", 25);
+            typeof(MarketBase).GetMethod("Add", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(market, new object[] { typed });
+            editor.ModifyG1(editor.Group1[1], "IF2404", 40);
+            Assert.Same(typed, editor.Group1[1].Symbol);
+            Assert.Equal(0.625, editor.Group1[1].Weight, 9);
+            Assert.Equal(-0.15625, editor.ForwardSpread, 9);
         }
     }
 }
