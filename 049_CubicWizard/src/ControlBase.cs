@@ -899,8 +899,9 @@ namespace Cubic.Wizard
             if (bInitialized)
             {
                 // Events with their own add/remove accessors keep their handlers in a field named with a
-                // leading underscore (SplitPanel, TabControl).
-                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed" || x.Name == "_" + e.Property.Name + "Changed");
+                // leading underscore (SplitPanel, TabControl) or m_propertyChangedHandler and the property's
+                // name (017 StockPositionSerachComponent, StockTickChart).
+                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed" || x.Name == "_" + e.Property.Name + "Changed" || x.Name == "m_propertyChangedHandler" + e.Property.Name);
                 if (field != null)
                 {
                     MulticastDelegate multicastDelegate = (MulticastDelegate)field.GetValue(this);
