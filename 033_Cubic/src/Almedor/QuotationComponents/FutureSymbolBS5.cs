@@ -18,6 +18,7 @@ namespace Cubic.QuotationComponents
 
 		// 注册一个Dependency Property给外部调用
 		public static readonly DependencyProperty SymbolIDProperty = DependencyProperty.Register("SymbolID", typeof(string), typeof(FutureSymbolBS5), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+		[AutoTrigger("SymbolID")]
 		public string SymbolID
 		{
 			get { return (string) GetValue(SymbolIDProperty); }
