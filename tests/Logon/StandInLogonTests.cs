@@ -33,6 +33,9 @@ namespace Cubic.Tests.Logon
         /// (today's at 3520.4: 105,612 freed), open 2 @3520: today's closed lot now stands at the open
         /// average 3520.2 (-60) as 004 counts it, so the stand-in's usable funds are 004's (500,000 + 105,600
         /// - 316,812 margin - 120 closed and the 3 lots left at -180), and the lots left cost 3520.13.
+        /// Then a short (open sell 1 @3519.8) and a contract not held (IC2406, multiplier 200, open 1
+        /// @5400.2) each get their own record from the fill push: 105,594 and 108,004 margin, -60 and
+        /// -40 at the last prices, so both sides count 74,790.
         /// </summary>
         [Fact]
         public void LogonThroughTheStandInConnectsTheServicesAndLoadsTheAccounts()
@@ -84,20 +87,23 @@ namespace Cubic.Tests.Logon
                     Assert.Equal(new object[] { 'F', "IF2406", SymbolType.Future, 1, 300, 0.2 }, new object[] { future.ExchID, future.Code, future.SymbolType, future.TradeUnit, future.ContractTimes, future.OrderPriceUnit });
 
                     typeof(QuotationCenter).GetMethod("AddMarket", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(QuotationCenter.QuotCenter, new object[] { market });
-                    foreach (var order in new[] { Tuple.Create('B', 'O', 3520.4, 2L), Tuple.Create('S', 'C', 3519.8, 1L), Tuple.Create('S', 'C', 3520.0, 1L), Tuple.Create('B', 'O', 3520.0, 2L) })
+                    foreach (var order in new[] { Tuple.Create('B', 'O', 3520.4, 2L, "IF2406"), Tuple.Create('S', 'C', 3519.8, 1L, "IF2406"), Tuple.Create('S', 'C', 3520.0, 1L, "IF2406"),
+                        Tuple.Create('B', 'O', 3520.0, 2L, "IF2406"), Tuple.Create('S', 'O', 3519.8, 1L, "IF2406"), Tuple.Create('B', 'O', 5400.2, 1L, "IC2406") })
                     {
                         var req = new TRDTradeOrderREQ { BatchSerialNo = 1, OrderDetailsGroup = new TRDTradeOrderREQ.OrderDetails() };
-                        req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = "IF2406", RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4, F_hedgeFlag = "SPEC" });
+                        req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = order.Item5, RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4, F_hedgeFlag = "SPEC" });
                         ConnectionHelper.Request<TRDTradeOrderANS>(center, Service.ConstService.Trade_CNF, req, (Timeout)10000);
                     }
                     var futures = AccountCenter.Instance.GetAccount<FAccountInfo>(2001);
-                    var held = futures.Position.Positions.OfType<FPositionRecord>().Single();
+                    Func<string, char, FPositionRecord> held = (code, side) => futures.Position.Positions.OfType<FPositionRecord>().Single(x => x.StkID == code && x.BSType == side);
                     var funds = new QRYMultiAccountREQ { AccountInfoGroupGroup = new QRYMultiAccountREQ.AccountInfoGroup() };
                     funds.AccountInfoGroupGroup.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = 2001 });
                     Func<double> usable = () => ConnectionHelper.Request<QRYMultiAccountANS>(center, Service.ConstService.Query, funds, (Timeout)10000).MultiAccountGroup.Items.Single().UsableAmt;
-                    for (int i = 0; i < 200 && (held.TdTotalOpenQty != 4 || Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2)); i++)
+                    for (int i = 0; i < 200 && Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2); i++)
                         Thread.Sleep(100);
-                    Assert.Equal(new[] { 288488, 288488, -120, 3520.13, 3520.2 }, new[] { usable(), futures.UsableAmt, held.ClosePnl, held.FIFOCost, held.TdPositionCostPrice }.Select(x => Math.Round(x, 2)));
+                    var longs = held("IF2406", 'B');
+                    Assert.Equal(new[] { 74790, 74790, -120, 3520.13, 3520.2, 1, 3519.8, 1, 5400.2 }, new[] { usable(), futures.UsableAmt, longs.ClosePnl, longs.FIFOCost, longs.TdPositionCostPrice,
+                        held("IF2406", 'S').RealTimePositionQty, held("IF2406", 'S').OpenAvgPrice, held("IC2406", 'B').RealTimePositionQty, held("IC2406", 'B').OpenAvgPrice }.Select(x => Math.Round(x, 2)));
                 }
                 finally
                 {

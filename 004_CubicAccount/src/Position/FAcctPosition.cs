@@ -113,6 +113,39 @@ namespace Cubic.Account.Position
 		{
 		}
 
+		/// <summary>
+		/// 推送消息，判断消息并更新对象
+		/// </summary>
+		internal override bool PositionUpdate(Protocol.ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem positionItem)
+		{
+			bool result = true;
+			try
+			{
+				// The whole key, side and hedge flag included, so long and short holdings of one
+				// contract stay apart; a contract not held yet gets its record.
+				FPositionKey key = GetFutureKey(positionItem.StkID, positionItem.ExchID, positionItem.RegID, positionItem.BSType, QuadeRia.Common.Core.FlagBase<string, Account.F_HedgeFlag>.GetFlag(positionItem.F_hedgeFlag));
+				FPositionRecord recond = GetPositionRecord(key) as FPositionRecord;
+				if (recond != null)
+				{
+					recond.Update(positionItem);
+				}
+				else
+				{
+					recond = FPositionRecord.CreateFPositionRecord(positionItem, AcctID);
+					if (recond != null)
+					{
+						AddPositionMap(recond.GetKey(), recond);
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				result = false;
+				QuadeRia.Common.Helpers.LogHelper.LogErrMsg("更新期货持仓失败 {0}", e.ToString());
+			}
+			return result;
+		}
+
 
 
 		/// <summary>
