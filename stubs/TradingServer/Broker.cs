@@ -53,7 +53,7 @@ namespace TradingServer
             this.data = data;
             this.passwordCipher = passwordCipher;
             foreach (var a in data.Users.SelectMany(x => x.Accounts).Where(x => x.Attribute == 'F'))
-                a.MarginUsedAmt = a.YdMarginUsedAmt = a.Positions.Sum(p => DayCost(data.FindSymbol(p.ExchID, p.StkID), p, p.Qty, 0) * FutureMarginRate);
+                a.MarginUsedAmt = a.YdMarginUsedAmt = a.Positions.Sum(p => p.Margin = DayCost(data.FindSymbol(p.ExchID, p.StkID), p, p.Qty, 0) * FutureMarginRate);
             server = new MpsServer(address, port);
             server.OnRequest = OnRequest;
             timer = new Timer(x => MovePrices(), null, pushInterval, pushInterval);
@@ -260,10 +260,13 @@ namespace TradingServer
             {
                 lock (a)
                 {
+                    // The risk degree as the program counts its own (004 FAccountInfo): margin used over equity.
+                    double usable = Usable(a), equity = usable + a.MarginUsedAmt + a.FrozenAmt;
                     var item = new QRYMultiAccountANS.MultiAccount.MultiAccountItem
                     {
-                        InternalAcctId = a.InternalAcctId, LastModifyTime = Stamp(), CurrentAmt = a.CurrentAmt, UsableAmt = Usable(a),
-                        TradeFrozenAmt = a.FrozenAmt, MarginUsedAmt = a.MarginUsedAmt, YdMarginUsedAmt = a.YdMarginUsedAmt, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
+                        InternalAcctId = a.InternalAcctId, LastModifyTime = Stamp(), CurrentAmt = a.CurrentAmt, UsableAmt = usable,
+                        TradeFrozenAmt = a.FrozenAmt, MarginUsedAmt = a.MarginUsedAmt, YdMarginUsedAmt = a.YdMarginUsedAmt,
+                        RealRiskDegree = equity == 0 ? 0 : a.MarginUsedAmt / equity, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
                     };
                     foreach (var r in a.RegIDs)
                         item.MultiRegistrationGroup.Add(new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration.MultiRegistrationItem { ExchID = r.Key, RegID = r.Value });
@@ -317,7 +320,7 @@ namespace TradingServer
                         AcctID = a.AcctID, ExchID = p.ExchID, StkID = p.StkID, RegID = p.RegID, BSType = p.BSType, F_hedgeFlag = "SPEC",
                         StkName = symbol == null ? p.StkID : symbol.StkName, PreviousQty = p.Qty, CurrentQty = p.Qty, YDUsableQty = p.YdUsableQty, TDUsableQty = p.TdUsableQty,
                         TDTotalOpenQty = p.TdOpen, TDTotalOpenAmt = p.TdOpenAmt, TDTotalCloseQty = p.TdClose, TDTotalCloseAmt = p.TdCloseAmt, FIFOCost = p.Cost,
-                        TDOpenAvgPrice = AvgPrice(p.TdOpenAmt, p.TdOpen, symbol), TDCloseAvgPrice = AvgPrice(p.TdCloseAmt, p.TdClose, symbol),
+                        TDOpenAvgPrice = AvgPrice(p.TdOpenAmt, p.TdOpen, symbol), TDCloseAvgPrice = AvgPrice(p.TdCloseAmt, p.TdClose, symbol), MarginUsedAmt = p.Margin,
                         PreviousCostAmt = p.Qty * p.YdCost * (symbol == null ? 1 : symbol.ContractTimes), LastModifyTime = Stamp()
                     });
                 }
@@ -701,7 +704,10 @@ namespace TradingServer
                 {
                     acct.UsableAmt += o.Frozen - value;
                     if (acct.Attribute == 'F')
+                    {
                         acct.MarginUsedAmt += value;
+                        position.Margin += value;
+                    }
                     else
                         acct.CurrentAmt -= value;
                     position.Cost = (position.Cost * position.RealTimeQty + o.Price * o.Qty) / (position.RealTimeQty + o.Qty);
@@ -721,6 +727,7 @@ namespace TradingServer
                         long yd = Math.Min(o.Qty, position.YdUsableQty);
                         double cost = DayCost(symbol, position, yd, o.Qty - yd);
                         acct.MarginUsedAmt -= value = Math.Min(acct.MarginUsedAmt, cost * FutureMarginRate);
+                        position.Margin -= value;
                         value += (o.Price * o.Qty * symbol.ContractTimes - cost) * (side == 'B' ? 1 : -1);
                     }
                     else
@@ -739,7 +746,7 @@ namespace TradingServer
                     BSType = side, PreviousQty = position.Qty, CurrentQty = position.Qty, UsableQty = position.Qty - position.TdClose, TDOpenQty = position.TdOpen,
                     YDUsableQty = position.YdUsableQty, TDUsableQty = position.TdUsableQty, FIFOCost = position.Cost,
                     TDOpenAvgPrice = AvgPrice(position.TdOpenAmt, position.TdOpen, symbol), TDCloseAvgPrice = AvgPrice(position.TdCloseAmt, position.TdClose, symbol),
-                    PreviousCostAmt = position.Qty * position.YdCost * symbol.ContractTimes,
+                    PreviousCostAmt = position.Qty * position.YdCost * symbol.ContractTimes, MarginUsedAmt = position.Margin,
                     TDTotalOpenQty = position.TdOpen, TDTotalOpenAmt = position.TdOpenAmt, TDTotalCloseQty = position.TdClose,
                     TDTotalCloseAmt = position.TdCloseAmt, F_hedgeFlag = o.HedgeFlag
                 });

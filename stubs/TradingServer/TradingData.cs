@@ -41,6 +41,8 @@ namespace TradingServer
             public long Qty, TdOpen, TdClose;
             /// <summary>Cost: the average of the lots held now; YdCost: that of the start of the day.</summary>
             public double Cost, YdCost, TdOpenAmt, TdCloseAmt;
+            /// <summary>The futures margin its lots hold, as booked when they open and close.</summary>
+            public double Margin;
 
             public long RealTimeQty { get { return Qty + TdOpen - TdClose; } }
 
