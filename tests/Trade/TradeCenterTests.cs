@@ -54,6 +54,41 @@ namespace Cubic.Tests.Trade
         }
 
         [Fact]
+        public void AFutureStopOrderCarriesItsPriceTypeAndStopPrice()
+        {
+            if (QuotationCenter.QuotCenter == null)
+                QuotationCenter.CreateQuotationCenter("test");
+            ConnectionCenter.ConnCenter.Reset();
+            var requests = new List<IBusinessMessage>();
+            using (var server = TradeServer(requests))
+            {
+                try
+                {
+                    var accounts = new AccountCenter();
+                    typeof(AccountCenter).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { accounts });
+                    TradeCenter.Initialize();
+                    // 046 FutureSimpleOrder.SendOrder for a Dalian order with a price type other than LIMIT chosen (its stop price shown).
+                    var item = new OrderItem { InternalAcctId = 7, RegID = "D1", BSType = 'B', ExchID = 'D', StkID = "m2409", OCFlag = 'O', MktOrderFlag = ' ', OrderPrice = 3520, OrderQty = 2, HedgeFlag = F_HedgeFlag.SPEC };
+                    OrderInput.SetFuturePriceCondition(item, true, "IOC", "STOP", 3500);
+                    var input = new OrderInput();
+                    input.OrderList.Add(item.ToRealPriceItem());
+                    TradeCenter.TraCenter.Order(input);
+
+                    TRDTradeOrderREQ sent;
+                    lock (requests) sent = requests.OfType<TRDTradeOrderREQ>().Single();
+                    var detail = sent.OrderDetailsGroup.Items.Single();
+                    Assert.Equal(new object[] { "STOP", 3500.0, "GFD" }, new object[] { (string)detail.F_OrderPriceType, (double)detail.StopPrice, (string)detail.F_MatchCondition });
+                }
+                finally
+                {
+                    TradeCenter.Uninitialize();
+                    AccountCenter.Uninitialize();
+                    ConnectionCenter.ConnCenter.Reset();
+                }
+            }
+        }
+
+        [Fact]
         public void OrderConfirmFillAndCancelGoThroughTheTradeLine()
         {
             if (QuotationCenter.QuotCenter == null)
