@@ -623,11 +623,13 @@ namespace Cubic.TradeComponents.StrategyTrades
                             {
                                 (this.TestWorkflow as StrategyWorkflow).LoopStrategy = null;
                             }
-                            foreach (var s in TestWorkflow.Root.EnumChildActivity<StrategyActivity>().Select(x => x.Strategy))
+                            foreach (var s in TestWorkflow.Root.EnumChildActivity<StrategyActivity>().Select(x => x.Strategy)
+                                .SelectMany(x => x is ComboTradeStrategy ? new[] { x }.Concat((x as ComboTradeStrategy).Children) : new[] { x }))
                             {
-                                // Every strategy is forced to trade, and a missing withdrawal
-                                // strategy becomes repeat-order, so replayed bars can show pending
-                                // and filled markers. Orders are routed through SimulateOrder.
+                                // Every strategy, and every leg of a combo (the legs make its
+                                // trade), is forced to trade, and a missing withdrawal strategy
+                                // becomes repeat-order, so replayed bars can show pending and
+                                // filled markers. Orders are routed through SimulateOrder.
                                 s.AllowTrade = true;
                                 if (s.Execution.WithdrawStrategy.Type == WithdrawStrategyType.Manual)
                                 {
