@@ -727,11 +727,16 @@ namespace Cubic.TradeComponents.StrategyTrades
 			try
 			{
 				DetailStrategyBase ds = null;
-				if (l == TriggerIcon)
+				if (this.Strategy is ComboTradeStrategy)
 				{
-					// A combo's legs trade on the bounds in its own parameters (UpPrice/DownPrice),
-					// which its OnSetParameters pushes to them; its Trigger is used by no leg.
-					ds = this.Strategy is ComboTradeStrategy ? this.Strategy : (DetailStrategyBase)this.Strategy.Trigger;
+					// A combo's legs trade on its own parameters (bounds, Ticks, OrderQty), which
+					// its OnSetParameters pushes to them; its Trigger and Execution are used by no
+					// leg, so every icon opens the combo itself.
+					ds = this.Strategy;
+				}
+				else if (l == TriggerIcon)
+				{
+					ds = this.Strategy.Trigger;
 				}
 				else if (l == PriceIcon)
 				{
