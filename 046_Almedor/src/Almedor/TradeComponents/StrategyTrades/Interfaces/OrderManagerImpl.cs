@@ -89,6 +89,9 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
     public override void Order(int barNum, AccountBase account, string serverCode, char bsFlag, 
       long orderQty, OrderPriceType opt, double price, char marketOrderFlag, char ocFlag, bool confirm, int timeout)
     {
+      // A refusal counts for the order it refused only: a strategy resumed and ordering again is
+      // not reported canceled by it.
+      IsManuallyCanceled = false;
       if (bsFlag == BsFlag.BS_BUY)
       {
         var list = new List<string>()
