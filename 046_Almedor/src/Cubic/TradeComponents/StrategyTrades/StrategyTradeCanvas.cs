@@ -130,11 +130,19 @@ namespace Cubic.TradeComponents.StrategyTrades
         {
             HeldComboNos.Add(workflow.SequenceNo);
             // Every tick of the chart reaches the workflow's strategies as the last bar. A strategy's
-            // error (098 has paused it) is shown, and the chart's other workflows go on being ticked.
+            // error (098 has paused it) is saved with its workflow, so a chart opened again puts it
+            // back paused, and shown; the chart's other workflows go on being ticked.
             dataContext.Tick += (dataSource, isShift) =>
             {
-                try { workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift); }
-                catch (TradeStrategyException ex) { MessageBox.Show(ex.Message, "错误提示", MessageBoxButton.OK, MessageBoxImage.Exclamation); }
+                try
+                {
+                    workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift);
+                }
+                catch (TradeStrategyException ex)
+                {
+                    StrategyFactory.SaveComboStrategy(workflow);
+                    MessageBox.Show(ex.Message, "错误提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                }
             };
             workflow.StateChanged += (s, e) =>
             {
