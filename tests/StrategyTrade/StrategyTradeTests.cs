@@ -206,7 +206,8 @@ namespace Cubic.Tests.StrategyTrade
         // trigger 0). A combo's bounds (its dialog) go to its legs and are put back with them: 低买 buys at or
         // below the lower, 高卖 sells at or above the upper; the first leg to fire is the combo's one trade, which
         // it finishes with when filled, and its workflow completes (终止). A leg whose execution fails (低买追买's
-        // 追买 at 0) pauses its combo, as a plain strategy is paused, and its other leg (低买) trades when resumed.
+        // 追买 at 0) pauses its combo, as a plain strategy is paused, and its other leg (低买) trades when resumed; a paused
+        // combo is put back paused. A combo's quantity (its 数量 icon opens the combo itself) is what its leg sends.
         [Fact]
         public void PlacedPresetsFireOnTheirSideAndAnEditedTriggerIsPutBack()
         {
@@ -250,8 +251,11 @@ namespace Cubic.Tests.StrategyTrade
                 }
                 var loaded = StrategyFactory.LoadWorkflows("A", "600000", id => null, Closes(10));
                 Assert.Equal(new[] { 10.8, 10.8, 10.8, 0, 0, 0 }, loaded.Select(x => x.Root.EnumChildActivity<StrategyActivity>().Single().Strategy.Trigger.TriggerPrice));
-                Assert.Equal(new[] { "10.7 9.6 10.7 9.6", "10.7 10.4 10.7 10.4", "10.7 10.4 10.7 10.4" }, loaded.Skip(3).Select(x => (ComboTradeStrategy)StrategyOf(x))
-                    .Select(x => x.GetParameterValue<double>("UpPrice") + " " + x.GetParameterValue<double>("DownPrice") + " " + string.Join(" ", x.Children.Select(leg => leg.TriggerPrice))));
+                Assert.Equal(new[] { "10.7 9.6 10.7 9.6 暂停", "10.7 10.4 10.7 10.4 暂停", "10.7 10.4 10.7 10.4 暂停" }, loaded.Skip(3).Select(x => (ComboTradeStrategy)StrategyOf(x))
+                    .Select(x => x.GetParameterValue<double>("UpPrice") + " " + x.GetParameterValue<double>("DownPrice") + " " + string.Join(" ", x.Children.Select(leg => leg.TriggerPrice)) + " " + x.StateText));
+                var quantity = StrategyOf(combos[0]).Parameters;
+                quantity[quantity.FindIndex(x => x.Name == "OrderQty")].Value = 300.0;
+                StrategyOf(combos[0]).OnSetParameters();
                 foreach (var workflow in combos)
                 {
                     StrategyOf(workflow).AllowTrade = true;
@@ -260,9 +264,9 @@ namespace Cubic.Tests.StrategyTrade
                         workflow.SetEvent(StrategyActivity.TickEventName, bar, false);
                 }
                 Assert.Equal(new[] { "2 600000 S 100 LimitOrder 10.8", "2 600000 B 100 LimitOrder 10.8", "1 600000 S 100 LimitOrder 10.8",
-                    "1 600000 B 100 LimitOrder 9.6", "1 600000 S 100 LimitOrder 10.4", "1 600000 B 100 LimitOrder 10.4" }, orders.Sent);
+                    "1 600000 B 300 LimitOrder 9.6", "1 600000 S 100 LimitOrder 10.4", "1 600000 B 100 LimitOrder 10.4" }, orders.Sent);
                 orders.Fill();
-                Assert.Equal(new[] { "Finished B 100@9.6 Completed", "Finished S 100@10.4 Completed", "Finished B 100@10.4 Completed" },
+                Assert.Equal(new[] { "Finished B 300@9.6 Completed", "Finished S 100@10.4 Completed", "Finished B 100@10.4 Completed" },
                     combos.Select(x => StrategyOf(x).StrategyState + " " + StrategyOf(x).TradeInfo.BSFlag + " " + StrategyOf(x).TradeInfo.KnockQty + "@" + StrategyOf(x).TradeInfo.KnockPrice + " " + x.State));
                 using (StrategyTradeCenter.DBConnectionPool.GetConnection())
                     Assert.Equal(new long[] { 1, 2, 3, 4, 5, 6 }, STRATEGYLOG.Records.Where(x => x.Content == "终止").ToList().Select(x => x.ComboNo).OrderBy(x => x));
