@@ -197,7 +197,7 @@ namespace Cubic.DiyComponents
            
         /// <summary>
         /// 是否是从单子查询窗口弹出
-        /// TradeInquire.xaml hands it to the futures fills' IsSearchOnWindowOpen: true runs their search on load.
+        /// 是则弹出控件不可查询，否则相反
         /// </summary>
         public bool IsSearchOpenWindow
         {
