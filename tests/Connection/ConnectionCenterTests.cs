@@ -13,6 +13,9 @@ using Timeout = Cubic.Connection.Timeout;
 namespace Cubic.Tests.Connection
 {
     // One class: the tests share the ConnectionCenter singleton and must not run side by side.
+    // Each lets its lines go (Reset) before its server closes: a line that breaks while the centre
+    // still holds it is reconnected off the test's thread, and seconds later that reselection
+    // (ReconnectedAllService) would drop the lines of whatever test runs then.
     public class ConnectionCenterTests
     {
         private static readonly ConnectionCenter Center = ConnectionCenter.ConnCenter;
@@ -50,6 +53,7 @@ namespace Cubic.Tests.Connection
                 Assert.False(unanswered.IsSuccess);
                 Assert.Equal("-1", unanswered.ErrorCode);
                 Assert.Null(unanswered.Package);
+                Center.Reset();
             }
         }
 
@@ -72,10 +76,16 @@ namespace Cubic.Tests.Connection
                     server.SendToAll(frame);
 
                     Assert.True(closed.WaitOne(5000));
+                    // The dropped line is reconnected to the same address off the notifying thread;
+                    // once it is back, the lines are let go before the server is.
+                    for (int i = 0; i < 50 && !Center.GetConnectionInfo(Service.ConstService.Trade_CNF).IsReady; i++)
+                        Thread.Sleep(100);
+                    Assert.True(Center.GetConnectionInfo(Service.ConstService.Trade_CNF).IsReady);
                 }
                 finally
                 {
                     Center.StatusChanged -= onChange;
+                    Center.Reset();
                 }
             }
         }
@@ -104,6 +114,7 @@ namespace Cubic.Tests.Connection
 
                 Assert.True(all.WaitOne(5000));
                 Assert.Equal(Enumerable.Range(0, 20).Select(i => i.ToString()), received);
+                Center.Reset();
             }
         }
 
@@ -130,6 +141,7 @@ namespace Cubic.Tests.Connection
 
                 Assert.True(Center.GetConnectionInfo(Service.ConstService.Query).IsReady);
                 Assert.Equal(new[] { 'S' }, modes);
+                Center.Reset();
             }
         }
     }

@@ -86,8 +86,9 @@ namespace Cubic.Tests.Logon
                 Assert.Equal("/apps/app1/App1.dll", binary);
                 Assert.Equal("App1.MainWindow", className);
                 Assert.False(WindowResolver.Resolve("APP2", out binary, out className));
+                // Before the server closes: a line it still held would be reconnected off this thread.
+                center.Reset();
             }
-            center.Reset();
         }
 
         [Fact]
