@@ -60,7 +60,7 @@ namespace Cubic.Wizard
         /// <summary>
         /// 各类型中属性变化事件字段的缓存;
         /// </summary>
-        protected static Dictionary<Type, List<FieldInfo>> PropertyChangedEvents = new Dictionary<Type, List<FieldInfo>>();
+        protected static Dictionary<Type, Dictionary<string, FieldInfo>> PropertyChangedEvents = new Dictionary<Type, Dictionary<string, FieldInfo>>();
 
         /// <summary>
         /// 依赖属性变化时的默认回调,转交元件的OnPropertyChanged处理;
@@ -872,9 +872,9 @@ namespace Cubic.Wizard
         }
 
         /// <summary>
-        /// Finds the backing field of the event named after the property plus "Changed" (IsBusy
-        /// raises IsBusyChanged) and calls each subscriber with no arguments. The field lists are
-        /// cached per runtime type.
+        /// Finds the field that keeps the handlers of the event named after the property plus
+        /// "Changed" (IsBusy raises IsBusyChanged) and calls each subscriber with no arguments. The
+        /// fields are cached per runtime type, by event name.
         /// </summary>
         protected virtual void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -883,13 +883,19 @@ namespace Cubic.Wizard
             {
                 lock (PropertyChangedEvents)
                 {
-                    // GetFields does not return private fields declared on base classes, so each
-                    // type up the chain is asked for its own; the most derived come first and only
-                    // the first match is used.
-                    List<FieldInfo> fields = new List<FieldInfo>();
-                    for (Type t = type; t != null; t = t.BaseType)
+                    // Each PropertyChangedHandler event, the base classes' included, keeps its handlers in
+                    // the field its add accessor works on: the field of the event's own name for a field-like
+                    // event, any name for one with its own add/remove (_ItemsSourceChanged in TabControl,
+                    // pv in 012 DetailSymbolBS, isOnlyAdjustChangedHandler in 085 ConfirmMultiOrder).
+                    // Only nop (0x00) and ldarg.0 (0x02) come before it in these accessors, so the first
+                    // ldfld, ldflda or stfld byte (0x7B-0x7D) is that instruction and the field's token
+                    // follows it.
+                    Dictionary<string, FieldInfo> fields = new Dictionary<string, FieldInfo>();
+                    foreach (EventInfo ev in type.GetEvents(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.EventHandlerType == typeof(PropertyChangedHandler)))
                     {
-                        fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(x => x.FieldType == typeof(PropertyChangedHandler)));
+                        MethodInfo add = ev.GetAddMethod(true);
+                        byte[] il = add.GetMethodBody().GetILAsByteArray();
+                        fields[ev.Name] = add.Module.ResolveField(BitConverter.ToInt32(il, Array.FindIndex(il, x => x >= 0x7B && x <= 0x7D) + 1));
                     }
                     PropertyChangedEvents[type] = fields;
                 }
@@ -898,11 +904,8 @@ namespace Cubic.Wizard
             // XAML is still loading raise nothing. The auto-trigger step below runs either way.
             if (bInitialized)
             {
-                // Events with their own add/remove accessors keep their handlers in a field named with a
-                // leading underscore (SplitPanel, TabControl) or m_propertyChangedHandler and the property's
-                // name (017 StockPositionSerachComponent, StockTickChart).
-                FieldInfo field = PropertyChangedEvents[type].FirstOrDefault(x => x.Name == e.Property.Name + "Changed" || x.Name == "_" + e.Property.Name + "Changed" || x.Name == "m_propertyChangedHandler" + e.Property.Name);
-                if (field != null)
+                FieldInfo field;
+                if (PropertyChangedEvents[type].TryGetValue(e.Property.Name + "Changed", out field))
                 {
                     MulticastDelegate multicastDelegate = (MulticastDelegate)field.GetValue(this);
                     if (multicastDelegate != null)
