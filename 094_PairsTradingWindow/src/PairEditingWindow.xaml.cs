@@ -1153,14 +1153,20 @@ namespace PairsTradingWindow
                 return;
             }
 
-            // An open edit is closed first, which may prompt to save it. The add that follows then
-            // works on the SymbolIdG1 and AmountG1 values as they stood before CancellEditingG1
-            // cleared them.
+            // An open edit is closed first, which may prompt to save it. Saved (是), the edited row
+            // now holds the typed code and quantity and nothing is added; dropped, the add that
+            // follows works on the SymbolIdG1 and AmountG1 values as they stood before
+            // CancellEditingG1 cleared them.
             if (EditingSymbolGroupItemG1 != null)
             {
+                SymbolGroupItem editing = EditingSymbolGroupItemG1;
                 string symbolId = SymbolIdG1;
                 long? amount = AmountG1;
                 CancellEditingG1();
+                if (editing.ExecuteQty == amount && editing.Symbol == QuotationCenter.QuotCenter.GetSymbol(symbolId))
+                {
+                    return;
+                }
                 SymbolIdG1 = symbolId;
                 AmountG1 = amount;
             }
@@ -1220,14 +1226,20 @@ namespace PairsTradingWindow
                 return;
             }
 
-            // An open edit is closed first, which may prompt to save it. The add that follows then
-            // works on the SymbolIdG2 and AmountG2 values as they stood before CancellEditingG2
-            // cleared them.
+            // An open edit is closed first, which may prompt to save it. Saved (是), the edited row
+            // now holds the typed code and quantity and nothing is added; dropped, the add that
+            // follows works on the SymbolIdG2 and AmountG2 values as they stood before
+            // CancellEditingG2 cleared them.
             if (EditingSymbolGroupItemG2 != null)
             {
+                SymbolGroupItem editing = EditingSymbolGroupItemG2;
                 string symbolId = SymbolIdG2;
                 long? amount = AmountG2;
                 CancellEditingG2();
+                if (editing.ExecuteQty == amount && editing.Symbol == QuotationCenter.QuotCenter.GetSymbol(symbolId))
+                {
+                    return;
+                }
                 SymbolIdG2 = symbolId;
                 AmountG2 = amount;
             }
