@@ -130,8 +130,7 @@ namespace Cubic.TradeComponents.StrategyTrades
         {
             HeldComboNos.Add(workflow.SequenceNo);
             // Every tick of the chart reaches the workflow's strategies as the last bar. A strategy's
-            // error (098 has paused it) is saved with its workflow, so a chart opened again puts it
-            // back paused, and shown; the chart's other workflows go on being ticked.
+            // error (098 has paused it) is shown, and the chart's other workflows go on being ticked.
             dataContext.Tick += (dataSource, isShift) =>
             {
                 try
@@ -140,7 +139,6 @@ namespace Cubic.TradeComponents.StrategyTrades
                 }
                 catch (TradeStrategyException ex)
                 {
-                    StrategyFactory.SaveComboStrategy(workflow);
                     MessageBox.Show(ex.Message, "错误提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 }
             };
@@ -241,11 +239,14 @@ namespace Cubic.TradeComponents.StrategyTrades
 
         /// <summary>
         /// A strategy that has finished is shown by its trade (FinishiedStrategyBar) in place of
-        /// its running bar.
+        /// its running bar. One that 098 has paused (its order canceled or failed, or its error on
+        /// a tick) is saved with its workflow, so a chart opened again puts it back paused.
         /// </summary>
         private void StrategyBar_StrategyStateChanged(object sender, StrategyEventArgs e)
         {
             StrategyBar bar = e.OriginalSource as StrategyBar;
+            if (bar != null && bar.WorkflowUI != null && !e.Strategy.AllowTrade)
+                StrategyFactory.SaveComboStrategy(bar.WorkflowUI.Workflow);
             Panel bars = bar == null ? null : bar.Parent as Panel;
             if (bars == null || e.Strategy == null || e.Strategy.StrategyState != StrategyState.Finished
                 || e.Strategy.TradeInfo == null || string.IsNullOrEmpty(e.Strategy.TradeInfo.BSFlag))
