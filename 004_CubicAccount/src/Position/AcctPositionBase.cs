@@ -70,18 +70,8 @@ namespace Cubic.Account.Position
 
         internal abstract void ReConnectComplete();
 
-        /// <summary>持仓推送: 更新已有记录; 没有时由子类新建</summary>
-        internal virtual bool PositionUpdate(ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem positionItem)
-        {
-            foreach (var record in Positions.Where(x => x.StkID == positionItem.StkID && x.ExchID == positionItem.ExchID && x.RegID == positionItem.RegID))
-            {
-                if (record.Update(positionItem))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
+        /// <summary>持仓推送: 更新已有记录, 没有时新建</summary>
+        internal abstract bool PositionUpdate(ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem positionItem);
 
         internal PositionRecordBase GetPositionRecord(PositionKeyBase key)
         {
