@@ -245,7 +245,7 @@ namespace Cubic.TradeComponents.StrategyTrades
         private void StrategyBar_StrategyStateChanged(object sender, StrategyEventArgs e)
         {
             StrategyBar bar = e.OriginalSource as StrategyBar;
-            if (bar != null && bar.WorkflowUI != null && !e.Strategy.AllowTrade)
+            if (bar != null && bar.WorkflowUI != null && e.Strategy != null && !e.Strategy.AllowTrade)
                 StrategyFactory.SaveComboStrategy(bar.WorkflowUI.Workflow);
             Panel bars = bar == null ? null : bar.Parent as Panel;
             if (bars == null || e.Strategy == null || e.Strategy.StrategyState != StrategyState.Finished
