@@ -229,14 +229,14 @@ namespace TradingServer
             return Answer(ans);
         }
 
-        /// <summary>The menu keys the user may open, as the server's menu list (CubicRelation is the 088 Menu.cs key).</summary>
+        /// <summary>The menu keys the user may open, as the server's menu list (CubicRelation is the 088 Menu.cs key, funcName its caption).</summary>
         private byte[] SysMenu(TradingData.User user)
         {
             var ans = new QRYSysMenuANS { SysMenuGroup = new QRYSysMenuANS.SysMenu() };
             foreach (var key in user.MenuKeys)
                 ans.SysMenuGroup.Add(new QRYSysMenuANS.SysMenu.SysMenuItem
                 {
-                    ProductId = "P1", ProductName = data.ServiceCenterName, ProductType = 'S', funcCode = key, funcName = key,
+                    ProductId = "P1", ProductName = data.ServiceCenterName, ProductType = 'S', funcCode = key, funcName = user.MenuNames[key],
                     funcType = 1, funclevel = 1, isDisplay = 'Y', CubicRelation = key, DisplayCategory = 1, IsReadOnly = 'N'
                 });
             return Answer(ans);

@@ -19,6 +19,8 @@ namespace TradingServer
             public string LoginID, Password, AuthCode;
             public readonly List<Account> Accounts = new List<Account>();
             public readonly List<string> MenuKeys = new List<string>();
+            /// <summary>The menu caption of each key (the key itself where the data file names none).</summary>
+            public readonly Dictionary<string, string> MenuNames = new Dictionary<string, string>();
         }
 
         public sealed class Account
@@ -111,6 +113,8 @@ namespace TradingServer
             {
                 var user = new User { LoginID = S(u, "LoginID"), Password = S(u, "Password"), AuthCode = S(u, "AuthCode") };
                 user.MenuKeys.AddRange(u.Elements("Menu").Select(x => S(x, "Key")));
+                foreach (var m in u.Elements("Menu"))
+                    user.MenuNames[S(m, "Key")] = S(m, "Name") ?? S(m, "Key");
                 foreach (var a in u.Elements("Account"))
                 {
                     var acct = new Account
