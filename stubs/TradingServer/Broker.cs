@@ -294,6 +294,8 @@ namespace TradingServer
         private byte[] StockPosition(TradingData.Account a)
         {
             var ans = new QRYStockPositionANS { StockPositionGroupGroup = new QRYStockPositionANS.StockPositionGroup() };
+            if (a.Attribute == 'F')
+                return Answer(ans); // a futures account holds no stock: its lots are answered by the futures position query
             lock (a)
                 foreach (var p in a.Positions)
                 {
@@ -542,7 +544,7 @@ namespace TradingServer
                 {
                     SerialNo = Interlocked.Increment(ref serialNo), InternalAcctId = d.InternalAcctId, StkID = d.StkID, RegID = d.RegID, ExchID = d.ExchID,
                     BSType = d.BSType, OCFlag = d.OCFlag == null ? 'O' : (char)d.OCFlag, MktOrderFlag = d.MktOrderFlag == null ? '0' : (char)d.MktOrderFlag,
-                    Qty = d.OrderQty, Price = d.OrderPrice == null ? 0 : (double)d.OrderPrice, HedgeFlag = d.F_hedgeFlag, Time = Now, StatusCode = "NS"
+                    Qty = d.OrderQty, Price = d.OrderPrice == null ? 0 : (double)d.OrderPrice, HedgeFlag = string.IsNullOrEmpty(d.F_hedgeFlag) ? "SPEC" : (string)d.F_hedgeFlag, Time = Now, StatusCode = "NS"
                 };
                 order.ContractNo = "C" + order.SerialNo;
                 string err = acct == null ? ErrorMessages.InvalidParameter : symbol == null ? ErrorMessages.InvalidParameter : order.Qty <= 0 ? ErrorMessages.InvalidParameter : null;

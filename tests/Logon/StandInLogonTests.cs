@@ -35,7 +35,7 @@ namespace Cubic.Tests.Logon
         /// - 316,812 margin - 120 closed and the 3 lots left at -180), and the lots left cost 3520.13.
         /// Then a short (open sell 1 @3519.8) and a contract not held (IC2406, multiplier 200, open 1
         /// @5400.2) each get their own record from the fill push: 105,594 and 108,004 margin, -60 and
-        /// -40 at the last prices, so both sides count 74,790.
+        /// -40 at the last prices, so both sides count 74,790. The orders carry no hedge flag, as the 026 API's.
         /// </summary>
         [Fact]
         public void LogonThroughTheStandInConnectsTheServicesAndLoadsTheAccounts()
@@ -91,7 +91,7 @@ namespace Cubic.Tests.Logon
                         Tuple.Create('B', 'O', 3520.0, 2L, "IF2406"), Tuple.Create('S', 'O', 3519.8, 1L, "IF2406"), Tuple.Create('B', 'O', 5400.2, 1L, "IC2406") })
                     {
                         var req = new TRDTradeOrderREQ { BatchSerialNo = 1, OrderDetailsGroup = new TRDTradeOrderREQ.OrderDetails() };
-                        req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = order.Item5, RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4, F_hedgeFlag = "SPEC" });
+                        req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = order.Item5, RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4 });
                         ConnectionHelper.Request<TRDTradeOrderANS>(center, Service.ConstService.Trade_CNF, req, (Timeout)10000);
                     }
                     var futures = AccountCenter.Instance.GetAccount<FAccountInfo>(2001);
@@ -104,6 +104,8 @@ namespace Cubic.Tests.Logon
                     var longs = held("IF2406", 'B');
                     Assert.Equal(new[] { 74790, 74790, -120, 3520.13, 3520.2, 1, 3519.8, 1, 5400.2 }, new[] { usable(), futures.UsableAmt, longs.ClosePnl, longs.FIFOCost, longs.TdPositionCostPrice,
                         held("IF2406", 'S').RealTimePositionQty, held("IF2406", 'S').OpenAvgPrice, held("IC2406", 'B').RealTimePositionQty, held("IC2406", 'B').OpenAvgPrice }.Select(x => Math.Round(x, 2)));
+                    // The API's stock position query (2013) of the futures account: no rows.
+                    Assert.Empty(ConnectionHelper.Request<QRYStockPositionANS>(center, Service.ConstService.Query, new QRYStockPositionREQ { InternalAcctId = 2001 }, (Timeout)10000).StockPositionGroupGroup.Items);
                 }
                 finally
                 {
