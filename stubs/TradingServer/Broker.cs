@@ -229,14 +229,14 @@ namespace TradingServer
             return Answer(ans);
         }
 
-        /// <summary>The menu keys the user may open, as the server's menu list (CubicRelation is the 088 Menu.cs key).</summary>
+        /// <summary>The menu keys the user may open, as the server's menu list (CubicRelation is the 088 Menu.cs key, funcName its caption).</summary>
         private byte[] SysMenu(TradingData.User user)
         {
             var ans = new QRYSysMenuANS { SysMenuGroup = new QRYSysMenuANS.SysMenu() };
             foreach (var key in user.MenuKeys)
                 ans.SysMenuGroup.Add(new QRYSysMenuANS.SysMenu.SysMenuItem
                 {
-                    ProductId = "P1", ProductName = data.ServiceCenterName, ProductType = 'S', funcCode = key, funcName = key,
+                    ProductId = "P1", ProductName = data.ServiceCenterName, ProductType = 'S', funcCode = key, funcName = user.MenuNames[key],
                     funcType = 1, funclevel = 1, isDisplay = 'Y', CubicRelation = key, DisplayCategory = 1, IsReadOnly = 'N'
                 });
             return Answer(ans);
@@ -294,6 +294,8 @@ namespace TradingServer
         private byte[] StockPosition(TradingData.Account a)
         {
             var ans = new QRYStockPositionANS { StockPositionGroupGroup = new QRYStockPositionANS.StockPositionGroup() };
+            if (a.Attribute == 'F')
+                return Answer(ans); // a futures account holds no stock: its lots are answered by the futures position query
             lock (a)
                 foreach (var p in a.Positions)
                 {
@@ -542,7 +544,7 @@ namespace TradingServer
                 {
                     SerialNo = Interlocked.Increment(ref serialNo), InternalAcctId = d.InternalAcctId, StkID = d.StkID, RegID = d.RegID, ExchID = d.ExchID,
                     BSType = d.BSType, OCFlag = d.OCFlag == null ? 'O' : (char)d.OCFlag, MktOrderFlag = d.MktOrderFlag == null ? '0' : (char)d.MktOrderFlag,
-                    Qty = d.OrderQty, Price = d.OrderPrice == null ? 0 : (double)d.OrderPrice, HedgeFlag = d.F_hedgeFlag, Time = Now, StatusCode = "NS"
+                    Qty = d.OrderQty, Price = d.OrderPrice == null ? 0 : (double)d.OrderPrice, HedgeFlag = string.IsNullOrEmpty(d.F_hedgeFlag) ? "SPEC" : (string)d.F_hedgeFlag, Time = Now, StatusCode = "NS"
                 };
                 order.ContractNo = "C" + order.SerialNo;
                 string err = acct == null ? ErrorMessages.InvalidParameter : symbol == null ? ErrorMessages.InvalidParameter : order.Qty <= 0 ? ErrorMessages.InvalidParameter : null;
