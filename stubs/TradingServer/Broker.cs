@@ -544,7 +544,7 @@ namespace TradingServer
                 {
                     SerialNo = Interlocked.Increment(ref serialNo), InternalAcctId = d.InternalAcctId, StkID = d.StkID, RegID = d.RegID, ExchID = d.ExchID,
                     BSType = d.BSType, OCFlag = d.OCFlag == null ? 'O' : (char)d.OCFlag, MktOrderFlag = d.MktOrderFlag == null ? '0' : (char)d.MktOrderFlag,
-                    Qty = d.OrderQty, Price = d.OrderPrice == null ? 0 : (double)d.OrderPrice, HedgeFlag = string.IsNullOrEmpty(d.F_hedgeFlag) ? "SPEC" : (string)d.F_hedgeFlag, Time = Now, StatusCode = "NS"
+                    Qty = d.OrderQty, Price = d.OrderPrice == null ? 0 : (double)d.OrderPrice, HedgeFlag = acct != null && acct.Attribute == 'F' && string.IsNullOrEmpty(d.F_hedgeFlag) ? "SPEC" : (string)d.F_hedgeFlag, Time = Now, StatusCode = "NS"
                 };
                 order.ContractNo = "C" + order.SerialNo;
                 string err = acct == null ? ErrorMessages.InvalidParameter : symbol == null ? ErrorMessages.InvalidParameter : order.Qty <= 0 ? ErrorMessages.InvalidParameter : null;
