@@ -129,6 +129,10 @@ namespace TradingServer
                     case MKTGetKDataREQ.MSGCODE: return KData((MKTGetKDataREQ)request);
                     case TRDTradeOrderREQ.MSGCODE: return TradeOrder(client, session, (TRDTradeOrderREQ)request);
                     case TRDCancelOrderREQ.MSGCODE: return CancelOrder(client, session, (TRDCancelOrderREQ)request);
+                    case QRYGlobalConstREQ.MSGCODE: return GlobalConsts();
+                    case QRYThirdSystemInfoREQ.MSGCODE: return ThirdSystems(session.User);
+                    case QRYCubicProductInfoREQ.MSGCODE: return Answer(new QRYCubicProductInfoANS { CubicProductInfoGroup = new QRYCubicProductInfoANS.CubicProductInfo() });
+                    case QRYProductAuthCodeREQ.MSGCODE: return Answer(new QRYProductAuthCodeANS { ProductAuthCodeGroup = new QRYProductAuthCodeANS.ProductAuthCode() });
                 }
             }
             catch (KeyNotFoundException)
@@ -238,6 +242,36 @@ namespace TradingServer
                 {
                     ProductId = "P1", ProductName = data.ServiceCenterName, ProductType = 'S', funcCode = key, funcName = key,
                     funcType = 1, funclevel = 1, isDisplay = 'Y', CubicRelation = key, DisplayCategory = 1, IsReadOnly = 'N'
+                });
+            return Answer(ans);
+        }
+        #endregion
+
+        #region global data
+        /// <summary>The server's lookup constants, every one of the data file's.</summary>
+        private byte[] GlobalConsts()
+        {
+            var ans = new QRYGlobalConstANS { GROUPGlobalConstGroup = new QRYGlobalConstANS.GROUPGlobalConst() };
+            foreach (var c in data.GlobalConsts)
+                ans.GROUPGlobalConstGroup.Add(new QRYGlobalConstANS.GROUPGlobalConst.GROUPGlobalConstItem { globalConst = c.Group, interiorId = c.Id, constDisplayName = c.Name, memo = "", sortSerial = c.Sort });
+            return Answer(ans);
+        }
+
+        /// <summary>
+        /// One item per third system (trading system) of the user's accounts, trading today: the
+        /// attributes of its accounts as its supported list, no control times (no pre-order or
+        /// overnight cutoff), no public parameters.
+        /// </summary>
+        private byte[] ThirdSystems(TradingData.User user)
+        {
+            var ans = new QRYThirdSystemInfoANS { ThirdSystemInfoGroup = new QRYThirdSystemInfoANS.ThirdSystemInfo() };
+            foreach (var system in user.Accounts.GroupBy(x => x.ThirdSystemId))
+                ans.ThirdSystemInfoGroup.Add(new QRYThirdSystemInfoANS.ThirdSystemInfo.ThirdSystemInfoItem
+                {
+                    ThirdSystemId = system.Key, ThirdSystemName = data.ServiceCenterName + " " + system.Key, memo = "", ChangeTradeUnitFlag = 'N', ProcessTime = "",
+                    FutMultiAttributRegFlag = 'N', PrevTradeDate = int.Parse(DateTime.Today.AddDays(-1).ToString("yyyyMMdd")), TradeDate = Today,
+                    CreditDetailReturnFlag = 0, CreditStkAcctFlag = 0, SupportAttributeList = string.Join(",", system.Select(x => x.Attribute).Distinct()),
+                    PublicParaValue = "", TradeControlTime = "", NextDayOrderControlTime = ""
                 });
             return Answer(ans);
         }

@@ -13,6 +13,7 @@ namespace TradingServer
         public readonly List<User> Users = new List<User>();
         public readonly List<Market> Markets = new List<Market>();
         public readonly List<Etf> Etfs = new List<Etf>();
+        public readonly List<GlobalConst> GlobalConsts = new List<GlobalConst>();
 
         public sealed class User
         {
@@ -91,6 +92,13 @@ namespace TradingServer
             public int Unit;
         }
 
+        /// <summary>A lookup constant of the server: its group (the name the program asks for), code, shown name and order.</summary>
+        public sealed class GlobalConst
+        {
+            public string Group, Id, Name;
+            public int Sort;
+        }
+
         private static double D(XElement e, string name)
         {
             var a = e.Attribute(name);
@@ -145,6 +153,8 @@ namespace TradingServer
             }
             foreach (var e in root.Elements("ETF"))
                 data.Etfs.Add(new Etf { FundID = S(e, "FundID"), StkID = S(e, "StkID"), FundName = S(e, "FundName"), Market = S(e, "Market")[0], Unit = (int)D(e, "Unit") });
+            foreach (var g in root.Elements("GlobalConst"))
+                data.GlobalConsts.Add(new GlobalConst { Group = S(g, "Group"), Id = S(g, "Id"), Name = S(g, "Name"), Sort = (int)D(g, "Sort") });
             return data;
         }
 
