@@ -12,9 +12,11 @@ using Cubic.GlobalInfo;
 using Cubic.LoginProxy;
 using Cubic.Quotation;
 using Cubic.Tests.Quotation;
+using Cubic.WeightGroupOrderWindow;
 using Encryption;
 using NorraBex;
 using Protocol;
+using QuadeRia.Common;
 using QuadeRia.Common.Database;
 using TradingServer;
 using Xunit;
@@ -26,8 +28,8 @@ namespace Cubic.Tests.Logon
     {
         /// <summary>
         /// The logon of LogonProxy against the trading stand-in, up to where it first touches WPF
-        /// (the theme); then the service lines and the accounts, as LogonProxy goes on to load them;
-        /// then the stand-in's futures basic info as the program's futures market reads it; then, on the
+        /// (the theme); then the service lines and LoadGlobalData's works (global constants, third systems,
+        /// products: none held, the accounts); then the stand-in's futures basic info as the program's futures market reads it; then, on the
         /// futures account holding 1 lot from yesterday (previous settlement 3520, multiplier 300), open
         /// 2 @3520.4, close 1 @3519.8 (yesterday's lot at 3520: -60, its margin 105,600 freed) and 1 @3520
         /// (today's at 3520.4: 105,612 freed), open 2 @3520: today's closed lot now stands at the open
@@ -69,12 +71,35 @@ namespace Cubic.Tests.Logon
                     Assert.DoesNotContain(states, x => x.State == LogonState.Abort);
                     Assert.Equal("demo", GlobalContext.UserContext.LoginID);
 
-                    // What the logon does next: the service lines, the quotation center, the accounts.
+                    // What the logon does next: the service lines, the quotation center, then LoadGlobalData.
                     center.AllServiceConnection(Service.ConstService.All, Service.ConstService.Query, (Timeout)20000);
                     QuotationCenter.Initialize(GlobalContext.ExecutionPath);
                     QuotationCenter.CreateQuotationCenter(GlobalContext.UserContext.AuthCode);
-                    AccountCenter.Initialize();
+                    // LoadGlobalData pumps WPF (WPFApplication.DoEvents) and the logon's AsyncWorker tells the UI (CommonDispatcher),
+                    // which Mono cannot load: its seven works (its own lambdas, in source order) run as it runs them, on a fresh
+                    // AsyncWorker with its limits and waits, then what it does before LogonState.Finally.
+                    var works = typeof(LogonProxy).GetNestedTypes(BindingFlags.NonPublic).Concat(new[] { typeof(LogonProxy) })
+                        .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Where(m => m.Name.StartsWith("<LoadGlobalData>b__")))
+                        .OrderBy(m => int.Parse(m.Name.Substring(m.Name.LastIndexOf('_') + 1)))
+                        .Select(m => (Action<AsyncWorker>)(x => m.Invoke(m.DeclaringType == typeof(LogonProxy) ? proxy : m.DeclaringType.GetField("<>9").GetValue(null), new object[] { x }))).ToArray();
+                    AsyncWorker.Initialize();
+                    VersionControlHelper.Initialize();
+                    AsyncWorker.CreateChildWork(works[0], "获取用户信息");
+                    var thirdSystemInfo = AsyncWorker.CreateChildWork(works[1], "取第三方系统信息");
+                    AsyncWorker.CreateChildWork(works[2], "取产品信息");
+                    AsyncWorker.CreateChildWork(works[3], "获取菜单");
+                    var globalConst = AsyncWorker.CreateChildWork(works[4], "获取全局常量", 3);
+                    var initAccount = AsyncWorker.CreateChildWork(works[5], "初始化资金账户信息", 30, globalConst, thirdSystemInfo);
+                    AsyncWorker.CreateChildWork(works[6], "初始化交易账户信息", 30, initAccount);
+                    AsyncWorker.Current.Start(true);
+                    Assert.True(AsyncWorker.Current.Join(300000) && !AsyncWorker.Current.IsCanceled);
+                    AsyncWorker.Initialize();
+                    AccountCenter.Instance.RefreshPositionExchRate();
+                    center.RemoveLoginConnection();
 
+                    Assert.Empty(GlobalContext.UserContext.Products); // what UserHelper.IsHasProduct reads (its type needs WPF): none held
+                    Assert.Equal("NP", new WeightOrderGroup("A").SelectedBuyStrategy.InteriorId);
+                    Assert.Equal(int.Parse(DateTime.Today.ToString("yyyyMMdd")), ThirdSystemInfo.ThirdSystemInfos.Single(x => x.ThirdSystemId == "T1").TradeDate);
                     Assert.True(center.GetConnectionInfo(Service.ConstService.Trade_CNS).IsReady);
                     Assert.Equal(new long[] { 1001, 2001 }, AccountCenter.Instance.AccountInfos.Select(x => x.InternalAcctId).OrderBy(x => x));
                     Assert.Equal(1000000, AccountCenter.Instance.GetAccount(1001).UsableAmt);
@@ -109,6 +134,7 @@ namespace Cubic.Tests.Logon
                 {
                     proxy.Dispose();
                     AccountCenter.Uninitialize();
+                    typeof(GlobalConst).GetField("GlobalConstDatas", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
                     machineData.SetValue(center, null);
                     center.Reset();
                 }
