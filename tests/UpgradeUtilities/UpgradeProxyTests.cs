@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -23,6 +24,9 @@ namespace Cubic.Tests.UpgradeUtilities
                 if (Directory.Exists(Path.Combine(baseDir, dir))) Directory.Delete(Path.Combine(baseDir, dir), true);
             File.WriteAllText(Path.Combine(baseDir, "UpgradeConfig.xml"), string.Format(
                 "<Config><Enabled>true</Enabled><UpgradeServerUrls><UpgradeServerUrl>http://127.0.0.1:{0}/upgrade/</UpgradeServerUrl></UpgradeServerUrls><TimeOut>5000</TimeOut></Config>", port));
+            // The settings and the proxy are read once per process: the logon's menu work (ExtAppHelper) of another test may have read them first.
+            typeof(UpgradeProxy).Assembly.GetType("UpgradeUtilities.Config").TypeInitializer.Invoke(null, null);
+            typeof(UpgradeProxy).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(UpgradeProxy), true));
 
             var content = Encoding.UTF8.GetBytes("new version of the app");
             byte[] zipped;
