@@ -29,7 +29,8 @@ namespace Cubic.Tests.Logon
         /// <summary>
         /// The logon of LogonProxy against the trading stand-in, up to where it first touches WPF
         /// (the theme); then the service lines and LoadGlobalData's works (global constants, third systems,
-        /// products: none held, the accounts); then the stand-in's futures basic info as the program's futures market reads it; then, on the
+        /// products: none held, the accounts); then the stand-in's futures basic info as the program's
+        /// futures market reads it; then, on the
         /// futures account holding 1 lot from yesterday (previous settlement 3520, multiplier 300), open
         /// 2 @3520.4, close 1 @3519.8 (yesterday's lot at 3520: -60, its margin 105,600 freed) and 1 @3520
         /// (today's at 3520.4: 105,612 freed), open 2 @3520: today's closed lot now stands at the open
