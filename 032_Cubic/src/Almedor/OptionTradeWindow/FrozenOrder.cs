@@ -437,14 +437,13 @@ namespace Cubic.OptionTradeWindow
 				text = text + current.InteriorId + "^";
 			}
 			ProductIdFilter = text.Substring(0, text.Length - 1);
-			// The account handler runs before the position subscriptions below, because it is what
-			// fills SAcctID from the option account.
+			// The account handler runs before the counts below, because it is what fills SAcctID
+			// from the option account and puts the position handler on both accounts.
 			AcctIDChanged += new PropertyChangedHandler(FrozenOrder_AcctIDChanged);
 			FrozenOrder_AcctIDChanged();
 			if (AcctID != null)
 			{
 				OAcctPosition oAcctPosition = AcctID.Position as OAcctPosition;
-				AcctID.Position.PositionChanged += Position_PositionChanged;
 				if (oAcctPosition != null)
 				{
 					AssureUsableQty = 0L;
@@ -466,12 +465,11 @@ namespace Cubic.OptionTradeWindow
 					}
 				}
 			}
-			// The stock account position is subscribed here as well, so a change in held or locked
-			// shares refreshes the view.
+			// The stock account position is subscribed by the account handler as well, so a change
+			// in held or locked shares refreshes the view.
 			if (SAcctID != null)
 			{
 				SAcctPosition sAcctPosition = SAcctID.Position as SAcctPosition;
-				SAcctID.Position.PositionChanged += Position_PositionChanged;
 				if (sAcctPosition != null && CurrentSymbol != null)
 				{
 					SPositionRecord record = sAcctPosition.GetRecord(CurrentSymbol.Code, CurrentSymbol.ExchID, null);
@@ -600,8 +598,10 @@ namespace Cubic.OptionTradeWindow
 					Account.Position.PositionChanged -= Position_PositionChanged;
 				}
 				Account = AcctID;
+				Account.Position.PositionChanged += Position_PositionChanged;
 				// The handler is detached from the current stock account because it may be
-				// replaced by the account attached to the new option account.
+				// replaced by the account attached to the new option account; it is put back on the
+				// stock account in force below.
 				if (SAcctID != null)
 				{
 					SAcctID.Position.PositionChanged -= Position_PositionChanged;
@@ -612,6 +612,10 @@ namespace Cubic.OptionTradeWindow
 				if (oAccountInfo != null && oAccountInfo.AttachInternalAcctId.HasValue)
 				{
 					SAcctID = AccountCenter.Instance.GetAccount<SAccountInfo>(oAccountInfo.AttachInternalAcctId.Value);
+				}
+				if (SAcctID != null)
+				{
+					SAcctID.Position.PositionChanged += Position_PositionChanged;
 				}
 				OAcctPosition oAcctPosition = AcctID.Position as OAcctPosition;
 				if (oAcctPosition != null)
@@ -701,6 +705,9 @@ namespace Cubic.OptionTradeWindow
 						AcctID = AccountCenter.Instance.GetAccount<OAccountInfo>(acctid);
 					}
 					UnderlyingSelectToolBarParameters = array[1];
+					// The toolbar parameters are "product^underlying": the underlying becomes the
+					// window's code.
+					SymbolID = array[1].Substring(array[1].IndexOf('^') + 1);
 				}
 				base.Parameters = null;
 			}
