@@ -620,6 +620,17 @@ namespace Cubic.Account
                     return 0;
             }
         }
+        /// <summary>
+        /// 在请求的返回中更新账户信息: the option block names the stock account the option account is
+        /// attached to (备兑), as the credit block does for a credit account.
+        /// </summary>
+        internal override void UpdataInfo(QRYMultiAccountANS.MultiAccount.MultiAccountItem item)
+        {
+            base.UpdataInfo(item);
+            var aoi = item.GetField(AccountOptionInfo.TAGNUM) as AccountOptionInfo;
+            if (aoi != null)
+                AttachInternalAcctId = aoi.AttachInternalAcctId;
+        }
         #region BugFix for 224763
         internal override bool UpdataAccountRealTimeInfo(AccountRealTimeInfo realtimeinfo)
         {

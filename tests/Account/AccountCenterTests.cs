@@ -52,6 +52,22 @@ namespace Cubic.Tests.Account
         }
 
         [Fact]
+        public void AnOptionAccountTakesItsAttachedStockAccountFromItsFigures()
+        {
+            // 期权冻结 finds the stock account of its 备兑 counts by this link.
+            var center = new AccountCenter();
+            var ans = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
+            var figures = new QRYMultiAccountANS.MultiAccount.MultiAccountItem { InternalAcctId = 9, LastModifyTime = 1, UsableAmt = 5000 };
+            figures.SetField(new AccountOptionInfo { AttachInternalAcctId = 7 });
+            ans.MultiAccountGroup.Add(figures);
+            center.AddAccounts(new List<LoginItem> { new LoginItem { InternalAcctId = 9, AcctID = "3001", AcctAttribute = 'O', LastLoginValidFlag = 'N' } }, ans);
+
+            var acct = center.GetAccount<OAccountInfo>(9);
+            Assert.True(acct.HasAttachInternalAcctId);
+            Assert.Equal(7L, acct.AttachInternalAcctId);
+        }
+
+        [Fact]
         public void ConfirmAndFillPushesUpdateTheOrderRecordTheMoneyAndThePosition()
         {
             var center = CenterWithCashAccount();
