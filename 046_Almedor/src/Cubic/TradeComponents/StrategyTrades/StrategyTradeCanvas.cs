@@ -133,14 +133,8 @@ namespace Cubic.TradeComponents.StrategyTrades
             // error (098 has paused it) is shown, and the chart's other workflows go on being ticked.
             dataContext.Tick += (dataSource, isShift) =>
             {
-                try
-                {
-                    workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift);
-                }
-                catch (TradeStrategyException ex)
-                {
-                    MessageBox.Show(ex.Message, "错误提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
-                }
+                try { workflow.SetEvent(StrategyActivity.TickEventName, dataSource.Count - 1, isShift); }
+                catch (TradeStrategyException ex) { MessageBox.Show(ex.Message, "错误提示", MessageBoxButton.OK, MessageBoxImage.Exclamation); }
             };
             workflow.StateChanged += (s, e) =>
             {
