@@ -34,10 +34,9 @@ namespace Cubic.Connection
                 connection.RequestAsync(service, msg, callback == null ? (Action<ResponseItem>)null : x =>
                     {
                         IBusinessMessage ans = null;
-                        // A reply counts only if it succeeded and has a package; ResponseFailed is
-                        // not checked, so a message carrying an error code still reaches the
-                        // callback with err null.
-                        if (x != null && x.IsSuccess && x.Package != null)
+                        // A reply counts only if it succeeded, has a package and its message does
+                        // not carry a non-success error code.
+                        if (x != null && x.IsSuccess && x.Package != null && !ResponseFailed(x.Package.Message))
                             ans = x.Package.Message;
                         if (callback != null)
                             callback(ans, ans == null ? new RequestException(x, service) : null);
@@ -69,7 +68,7 @@ namespace Cubic.Connection
                 connection.RequestAsync(service, msg, callback == null ? (Action<ResponseItem>)null : x =>
                 {
                     IBusinessMessage ans = null;
-                    if (x != null && x.IsSuccess && x.Package != null)
+                    if (x != null && x.IsSuccess && x.Package != null && !ResponseFailed(x.Package.Message))
                         ans = x.Package.Message;
                     if (callback != null)
                         callback(ans as T, ans == null ? new RequestException(x, service) : null);
