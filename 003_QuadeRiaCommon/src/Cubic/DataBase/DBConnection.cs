@@ -94,6 +94,8 @@ namespace Cubic.DataBase
             }
             //接続を確立するカウントを作成
             int connectCnt = 0;
+            try
+            {
             //ユーザー接続情報スイッチ(一回しか実行されない)
             switch (UserConn.State)
             {
@@ -198,6 +200,15 @@ namespace Cubic.DataBase
                     //デフォルトnullのリターン値
                     retConn = null;
                     break;
+            }
+            }
+            finally
+            {
+                //接続オブジェクトを返さない場合はロックフラグをクリア
+                if (retConn == null)
+                {
+                    IsUserLock = false;
+                }
             }
             //データベース接続オブジェクトを返す
             return retConn;
