@@ -298,9 +298,9 @@ namespace QuadeRia.Common
 		/// <returns></returns>
 		public static ExDouble operator %(ExDouble left, ExDouble right)
 		{
-			// This reads the rounded Value and does not round its result. IEEERemainder gives x -
-			// y*round(x/y), so 5 % 3 yields -1, not 2 as with the C# % operator.
-			return (ExDouble)Math.IEEERemainder(left.Value, right.Value);
+			// This reads RealValue and rounds its result like the other operators. It follows
+			// the C# % operator, so 5 % 3 yields 2.
+			return (ExDouble)Math.Round(left.RealValue % right.RealValue, decimalcount);
 		}
 		#endregion
 		#endregion
@@ -313,7 +313,7 @@ namespace QuadeRia.Common
 		{
 			RealValue = v;
 			// Value is the copy rounded to decimalcount places. RealValue keeps the input
-			// untouched, and the binary operators other than % read RealValue.
+			// untouched, and the binary operators read RealValue.
 			Value = Math.Round(RealValue, decimalcount);
 		}
         public ExDouble(float v)
