@@ -245,6 +245,8 @@ namespace QuadeRia.Common.Helpers
         public static System.Drawing.Bitmap BitmapSourceToBitmap(BitmapSource srs)
         {
             System.Drawing.Bitmap map = null;
+            if (srs.Format != PixelFormats.Pbgra32)
+                srs = new FormatConvertedBitmap(srs, PixelFormats.Pbgra32, null, 0);
             int width = srs.PixelWidth;
             int height = srs.PixelHeight;
             // Bytes per pixel are rounded up from bits. A 100 px wide image at 32 bpp has a stride
@@ -259,9 +261,19 @@ namespace QuadeRia.Common.Helpers
 
             IntPtr ptr = Marshal.AllocHGlobal(pixels.Length);
             Marshal.Copy(pixels, 0, ptr, pixels.Length);
-            // The Bitmap reads its pixels from the unmanaged block at ptr as premultiplied 32-bit
-            // ARGB, so that block must outlive the returned Bitmap.
-            map = new System.Drawing.Bitmap(width, height, stride, System.Drawing.Imaging.PixelFormat.Format32bppPArgb, ptr);
+            // A temporary Bitmap reads its pixels from the unmanaged block at ptr as premultiplied
+            // 32-bit ARGB; the returned Bitmap is a copy, so the block is released afterwards.
+            try
+            {
+                using (var wrapped = new System.Drawing.Bitmap(width, height, stride, System.Drawing.Imaging.PixelFormat.Format32bppPArgb, ptr))
+                {
+                    map = new System.Drawing.Bitmap(wrapped);
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
 
 
             return map;
