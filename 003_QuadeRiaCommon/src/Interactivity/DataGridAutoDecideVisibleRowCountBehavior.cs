@@ -217,11 +217,15 @@ namespace QuadeRia.Common.Interactivity
                 for (int i = 0; i < e.NewItems.Count; i++)
                 {
                     _itemsSource.Insert(e.NewStartingIndex+i, e.NewItems[i]);
-                    // Added items are shown only while fewer than AvailableRowCount rows are
-                    // visible.
-                    if (_internalItemsSource.Count < AvailableRowCount)
+                    // Added items are shown only when their position falls within the
+                    // AvailableRowCount rows; the last shown row is dropped if the rows overflow.
+                    if (e.NewStartingIndex + i < AvailableRowCount)
                     {
                         _internalItemsSource.Insert(e.NewStartingIndex + i, e.NewItems[i]);
+                        if (_internalItemsSource.Count > AvailableRowCount)
+                        {
+                            _internalItemsSource.RemoveAt(_internalItemsSource.Count - 1);
+                        }
                     }
                     
                 }
@@ -236,6 +240,7 @@ namespace QuadeRia.Common.Interactivity
                         _internalItemsSource.Remove(o);
                     }
                 }
+                adjustData(AvailableRowCount - _internalItemsSource.Count);
             }
             else
             {
@@ -245,6 +250,7 @@ namespace QuadeRia.Common.Interactivity
                 {
                     _itemsSource.Add(o);
                 }
+                populateData();
             }
             // VisibleRowCount mirrors the shown count after every change.
             VisibleRowCount = _internalItemsSource.Count;
