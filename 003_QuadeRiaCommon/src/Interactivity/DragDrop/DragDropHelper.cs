@@ -96,6 +96,23 @@ namespace QuadeRia.Common.Interactivity.DragDrop
             if (itemToRemove != null)
             {
                 // Only the first occurrence is removed. Items that are not present are ignored.
+                if (itemsControl.ItemsSource != null)
+                {
+                    System.Collections.IList sourceList = itemsControl.ItemsSource as System.Collections.IList;
+                    if (sourceList != null)
+                    {
+                        sourceList.Remove(itemToRemove);
+                    }
+                    else
+                    {
+                        Type sourceType = itemsControl.ItemsSource.GetType();
+                        if (sourceType.GetInterface("IList`1") != null)
+                        {
+                            sourceType.GetMethod("Remove").Invoke(itemsControl.ItemsSource, new Object[] { itemToRemove });
+                        }
+                    }
+                    return;
+                }
                 int index = itemsControl.Items.IndexOf(itemToRemove);
                 if (index != -1)
                 {
@@ -206,7 +223,7 @@ namespace QuadeRia.Common.Interactivity.DragDrop
             FrameworkElement itemContainer = GetItemContainerFromPoint(itemsControl, e.GetPosition(itemsControl)) as FrameworkElement;
             Point relativeDropPosition = e.GetPosition(itemContainer);
 
-            if (HasVerticalOrientation(itemsControl))
+            if (HasVerticalOrientation(itemContainer))
             {
                 // The point is compared against half the container's size along the stacking axis,
                 // so a 30 px row splits at 15.
