@@ -263,7 +263,7 @@ namespace QuadeRia.Common.Utils
             foreach (PropertyInfo p in this.GetType().GetProperties())
             {
                 //判断属性的类型，如果类型是继承于ConfigNode，通过此判断，很多节点属性可以快速找到
-                if (p.PropertyType.BaseType.Equals(typeof(ConfigNode)))
+                if (typeof(ConfigNode).IsAssignableFrom(p.PropertyType))
                 {
                     //如果属性的类型为存储节点的类型，直接获取其返回值
                     if (p.PropertyType.Equals(typeof(T)))
@@ -532,7 +532,7 @@ namespace QuadeRia.Common.Utils
                 && x.GetCustomAttributes(typeof(NotAttributeAttribute), false).Count() == 0 
                 && x.GetCustomAttributes(typeof(ChildNodeAttribute), false).Count() == 0 
                 && x.GetCustomAttributes(typeof(ContentNodeAttribute), false).Count() == 0 
-                && (x.PropertyType == typeof(int) || x.PropertyType == typeof(long) || x.PropertyType == typeof(bool) || x.PropertyType == typeof(double) || x.PropertyType == typeof(string) || x.PropertyType == typeof(char) || IsNullAbleType(x))
+                && (x.PropertyType == typeof(int) || x.PropertyType == typeof(uint) || x.PropertyType == typeof(long) || x.PropertyType == typeof(bool) || x.PropertyType == typeof(double) || x.PropertyType == typeof(string) || x.PropertyType == typeof(char) || IsNullAbleType(x))
                 ).ToList();
             foreach (PropertyInfo pi in pilist)
             {
@@ -582,7 +582,7 @@ namespace QuadeRia.Common.Utils
                     item = new Node(node.doc, childnodename);
                     node.Add(item);
                 }
-                item.Value = pi.GetValue(this, null).ToString();
+                item.Value = (pi.GetValue(this, null) ?? "").ToString();
             }
             pilist = this.GetType().GetProperties().Where(x => x.CanWrite && x.GetCustomAttributes(false).Where(y => y.GetType() == typeof(NotAttributeAttribute)).Count() == 0 && typeof(ConfigNode).IsAssignableFrom(x.PropertyType)).ToList();
             foreach (PropertyInfo pi in pilist)
@@ -599,12 +599,14 @@ namespace QuadeRia.Common.Utils
                 (pi.GetValue(this, null) as ConfigNode).UpdateNodeInfo(item);
             }
             pilist = this.GetType().GetProperties().Where(x => x.CanWrite && x.GetCustomAttributes(false).Where(y => y.GetType() == typeof(NotAttributeAttribute)).Count() == 0 && x.PropertyType.IsGenericType && x.PropertyType.GetGenericTypeDefinition() == typeof(List<>) && typeof(ConfigNode).IsAssignableFrom(x.PropertyType.GetGenericArguments()[0]) && typeof(WindowNode) != x.PropertyType.GetGenericArguments()[0]).ToList();
+            HashSet<string> listNodeNames = new HashSet<string>();
             foreach (PropertyInfo pi in pilist)
             {
                 System.Collections.IEnumerable ie = pi.GetValue(this, null) as System.Collections.IEnumerable;
                 List<ConfigNode> se = new List<ConfigNode>(from d in ie.Cast<ConfigNode>() select d);
 
                 string childnodename = ConfigHelper.GetNodeName(pi.PropertyType.GetGenericArguments()[0]);
+                listNodeNames.Add(childnodename);
                 List<Node> children = new List<Node>(from d in node.Children where d.Name == childnodename select d);
                 //删除多余的节点
                 for (int i = children.Count; i > se.Count; i--)
@@ -632,10 +634,9 @@ namespace QuadeRia.Common.Utils
                 List<WindowNode> Nodes = (pi.GetValue(this, null) as List<WindowNode>);
                 if (Nodes != null)
                 {
-                    //加载窗口配置信息
                     foreach (WindowNode Node in Nodes)
                     {
-                        if (Node != null)
+                        if (Node != null && !listNodeNames.Contains(Node.NodeName))
                         {
                             //取同一节点名的相同节点
                             List<Node> deleteNodeList = new List<Node>();
@@ -651,7 +652,13 @@ namespace QuadeRia.Common.Utils
                             {
                                 delnode.Delete();
                             }
-
+                        }
+                    }
+                    //加载窗口配置信息
+                    foreach (WindowNode Node in Nodes)
+                    {
+                        if (Node != null && !listNodeNames.Contains(Node.NodeName))
+                        {
                             //添加容器节点的后续内容
                             node.CreateNavigator().InnerXml += Node.Content;
                         }
