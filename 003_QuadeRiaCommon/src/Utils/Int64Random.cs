@@ -82,6 +82,10 @@ namespace QuadeRia.Common.Utils
             // 先计算 0.0 到 1.0 、pRange 大于或等于0.0且小于1.0的随机数，然后乘以<paramref name="pRange"> 
             // 再+ minValue 最终得到 minValue 到 maxValue 的随机数
             // 因为 (int)返回时是截除小数取整数，故在大于或等于minValue且小于maxValue
+            if (pRange > (1L << 53))
+            {
+                return NextInt64Below(pRange) + minValue;
+            }
             return (long)(MyRandom.NextDouble() * pRange) + minValue;
         }
 
@@ -112,6 +116,24 @@ namespace QuadeRia.Common.Utils
 
             // Math.Min(maxValue - minValue, Random.Next() * (maxValue - minValue + 1)) + minValue
             return (Int64)Math.Min(pRange, this.MyRandom.NextDouble() * (pRange + 1d)) + minValue;
+        }
+
+        /// <summary>
+        /// 返回一个大于或等于0且小于<paramref name="range"/>的随机Int64数字，使用完整的64位随机数。
+        /// </summary>
+        private long NextInt64Below(long range)
+        {
+            ulong pLimit = (ulong)range;
+            ulong pRemainder = (ulong.MaxValue % pLimit + 1) % pLimit;
+            byte[] pBuffer = new byte[8];
+            ulong pSample;
+            do
+            {
+                MyRandom.NextBytes(pBuffer);
+                pSample = BitConverter.ToUInt64(pBuffer, 0);
+            }
+            while (pSample > ulong.MaxValue - pRemainder);
+            return (long)(pSample % pLimit);
         }
     }
 }
