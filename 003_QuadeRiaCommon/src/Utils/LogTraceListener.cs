@@ -34,7 +34,7 @@ namespace QuadeRia.Common.Utils
         /// <param name="o">要写入的 Object。</param>
         public override void WriteLine(object o)
         {
-            this.WriteLine(o.ToString());
+            this.WriteLine(o == null ? string.Empty : o.ToString());
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace QuadeRia.Common.Utils
         /// <param name="category">用于组织输出的类别名。</param>
         public override void WriteLine(object o, string category)
         {
-            this.WriteLine(o.ToString(), category);
+            this.WriteLine(o == null ? string.Empty : o.ToString(), category);
         }
 
         /// <summary>
