@@ -189,6 +189,8 @@ namespace Cubic.Account
             // contract-level rate always beats a product-level one. hedgeFlag is not used in any
             // of these matches.
             FCustMargin margin = null;
+            lock (((ICollection)allMarginInfos).SyncRoot)
+            {
             //查找指定合约的保证金
             margin = allMarginInfos.FirstOrDefault(x => x.InternalAcctId == InternalAcctId && x.ExchID == exchId && x.StkID == stkId && x.BsType == bsType);
             if (margin == null)
@@ -227,6 +229,7 @@ namespace Cubic.Account
                 {
                     margin = FCustMargin.GetDefaultCustMargin(exchId, productId, contractSerialNo);
                 }
+            }
             }
             return margin;
         }
@@ -774,9 +777,9 @@ namespace Cubic.Account
                     else if (ocflag == 'C')
                     {
                         // The option close path passes a null hedge flag and has no try/catch, so
-                        // a missing record throws to the caller.
+                        // a missing record gives 0.
                         FPositionRecord pRecord = (this.Position as FAcctPosition).GetFutureRecord(symbol.Code, symbol.ExchID, GetMainRegIDByExchID(symbol.ExchID, null), bstype == 'B' ? 'S' : 'B', null);
-                        estimateQty = pRecord.UsableQty;
+                        estimateQty = pRecord == null ? 0 : pRecord.UsableQty;
                     }
                     else if (ocflag == 'A')
                     {
@@ -819,8 +822,7 @@ namespace Cubic.Account
                     foreach (var item in ans.FutureSyncCommisionDiffInfoGroup)
                     {
                         // Before the first load, every pushed item is appended without a match
-                        // check. Since the flag is set afterwards, the server request is never
-                        // made.
+                        // check. The later full load merges against them.
                         if (IsCustCommisionInitialized)
                         {
                             //缓存手续费信息
@@ -865,9 +867,7 @@ namespace Cubic.Account
                         });
                     }
                 }
-                // Any push with a group marks the cache as loaded, even when it only holds a few
-                // contracts.
-                IsCustCommisionInitialized = true;
+                // The cache counts as loaded only after the full fee table has been requested.
             }
         }
 
@@ -1097,7 +1097,7 @@ namespace Cubic.Account
                         {
                             allMarginInfos.Remove(item);
                         }
-                        allMarginInfos.AddRange(list);
+                        allMarginInfos.InsertRange(0, list);
                     }
                 }
 
@@ -1139,14 +1139,15 @@ namespace Cubic.Account
                 {
                     throw new Exception("保证金信息为NULL");
                 }
+                double marginRate = f_HedgeFlag == F_HedgeFlag.HEDGE ? margin.HedgingMarginRate : (f_HedgeFlag == F_HedgeFlag.ARB ? margin.ArbMarginRate : margin.MarginRate);
                 //按照费用的计算方式来
                 if (cc.FeeType == '0')
                 {
                     if (margin.FeeType == '0')
                     {
                         //保证金按比例、费用按比例
-                        amountPerUnit = (orderPrice * symbol.ContractTimes * cc.OpenCloseRate) + (orderPrice * symbol.ContractTimes * margin.MarginRate);
-                        LogHelper.LogDebugMsg("单位数量的委托金额 [委托价格 * 合约乘数 * 费率 + 委托价格 * 合约乘数 * 保证金率] {0} * {1} * {2} + {0} * {1} * {3}", orderPrice, symbol.ContractTimes, cc.OpenCloseRate, margin.MarginRate);
+                        amountPerUnit = (orderPrice * symbol.ContractTimes * cc.OpenCloseRate) + (orderPrice * symbol.ContractTimes * marginRate);
+                        LogHelper.LogDebugMsg("单位数量的委托金额 [委托价格 * 合约乘数 * 费率 + 委托价格 * 合约乘数 * 保证金率] {0} * {1} * {2} + {0} * {1} * {3}", orderPrice, symbol.ContractTimes, cc.OpenCloseRate, marginRate);
                     }
                     else
                     {
@@ -1160,8 +1161,8 @@ namespace Cubic.Account
                     if (margin.FeeType == '0')
                     {
                         //手续费按照绝对值 保证金按比例
-                        amountPerUnit = cc.OpenCloseFee + (orderPrice * symbol.ContractTimes * margin.MarginRate);
-                        LogHelper.LogDebugMsg("单位数量的委托金额 [费用 + 委托价格 * 合约乘数 * 保证金率] {0} + {1} * {2} * {3} ", cc.OpenCloseFee, orderPrice, symbol.ContractTimes, margin.MarginRate);
+                        amountPerUnit = cc.OpenCloseFee + (orderPrice * symbol.ContractTimes * marginRate);
+                        LogHelper.LogDebugMsg("单位数量的委托金额 [费用 + 委托价格 * 合约乘数 * 保证金率] {0} + {1} * {2} * {3} ", cc.OpenCloseFee, orderPrice, symbol.ContractTimes, marginRate);
                     }
                     else
                     {
