@@ -410,9 +410,9 @@ namespace Cubic.Account
                             else if (ordertypedetailflag == "13")// 一般卖出 13
                             {
                                 var position = this.Position as Cubic.Account.Position.CAcctPosition;
-                                // This branch reads the 'S' position record, while flag 10 with
-                                // side 'S' reads the 'B' record.
-                                qty = position.GetRecord(symbol.Code, symbol.ExchID, null, 'S').UsableQty;//可卖数量
+                                // This branch reads the long ('B') position record, as flag 10
+                                // with side 'S' does.
+                                qty = position.GetRecord(symbol.Code, symbol.ExchID, null, 'B').UsableQty;//可卖数量
                             }
                             else if (ordertypedetailflag == "14")// 直接还款 14
                             {
@@ -446,17 +446,16 @@ namespace Cubic.Account
             lock (this)
             {
                 // Pushes no newer than the stored modify time are ignored, so an out-of-order
-                // gateway message cannot roll figures back. The lock covers only the time check.
-                // The field writes below run outside it.
+                // gateway message cannot roll figures back. The lock covers the time check and
+                // the field writes below.
                 if (realtimeinfo.LastModifyTime > this.LastModifyTime)
                 {
                     this.LastModifyTime = realtimeinfo.LastModifyTime;
                     isUpdate = true;
                 }
-            }
 
-            if (isUpdate)
-            {
+                if (isUpdate)
+                {
                 this.CurrentAmt = realtimeinfo.CurrentAmt;
                 this.UsableAmt = realtimeinfo.UsableAmt;
                 this.TradeFrozenAmt = realtimeinfo.TradeFrozenAmt;
@@ -464,6 +463,7 @@ namespace Cubic.Account
                 // The credit block may be absent from the push. Update then leaves all credit
                 // figures unchanged.
                 this.Update(realtimeinfo.GetField(Protocol.AccountCreditInfo.TAGNUM) as Protocol.AccountCreditInfo);
+                }
             }
             return isUpdate;
         }
