@@ -680,6 +680,7 @@ namespace Cubic.Account
             {
                 FloatPnl = floatPnl;
             }
+            this.TdTotalFee = tdTotalFee;
             this.ExercisePnl = exercisePnl;
             this.RealizedIncome = closePnl;
             this.OptionLongMarketValue = longMarketValue;
