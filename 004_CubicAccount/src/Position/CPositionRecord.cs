@@ -578,8 +578,8 @@ namespace Cubic.Account.Position
 		}
 
 		/// <summary>
-		/// Applies the snapshot only if it is newer than the current LastModifyTime. Only that
-		/// check runs under syncRoot; the field copies after it do not.
+		/// Applies the snapshot only if it is newer than the current LastModifyTime. That
+		/// check, the field copies and the recompute all run under syncRoot.
 		/// </summary>
 		internal override bool Update(Protocol.ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem RTS)
 		{
@@ -595,17 +595,17 @@ namespace Cubic.Account.Position
 					{
 						return false;
 					}
-				}
 				#region  T
 
-				// Unlike the factory methods, this copies TdOpenQty and TdCloseFrozenQty for every
-				// direction.
+				// As in the factory methods, TdOpenQty and TdCloseFrozenQty are copied only for
+				// 'B' records.
 				CurrentQty = RTS.CurrentQty;
 				PreviousCostAmt = RTS.PreviousCostAmt;
 				PreviousQty = RTS.PreviousQty;
 				UsableQty = RTS.UsableQty;
 				TdOpeningQty = RTS.TdOpeningQty;
-				TdOpenQty = RTS.TDOpenQty;
+				if (BSType == 'B')
+					TdOpenQty = RTS.TDOpenQty;
 				TotalPnl = RTS.TotalPnL;
 				TdTotalCloseAmt = RTS.TDTotalCloseAmt;
 				TdTotalCloseQty = RTS.TDTotalCloseQty;
@@ -613,7 +613,8 @@ namespace Cubic.Account.Position
 				TdTotalOpenAmt = RTS.TDTotalOpenAmt;
 				TdTotalOpenFee = RTS.TDTotalOpenFee;
 				TdTotalOpenQty = RTS.TDTotalOpenQty;
-				TdCloseFrozenQty = RTS.TDCloseFrozenQty;
+				if (BSType == 'B')
+					TdCloseFrozenQty = RTS.TDCloseFrozenQty;
 				ExceptFrozenQty = RTS.ExceptFrozenQty;
 				UnCirculatingShareQty = RTS.UnCirculatingShareQty;
 				NeedSettleQty = RTS.NeedSettleQty;
@@ -622,6 +623,7 @@ namespace Cubic.Account.Position
 				CurrentCreditUsedQty = RTS.CurrentCreditUsedQty;
 				#endregion
 				UpdateLocalInfo();
+				}
 				// Raised after UpdateLocalInfo so that listeners see the derived values already
 				// recomputed.
 				OnPositionChanged(false);
