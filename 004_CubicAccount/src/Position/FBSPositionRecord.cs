@@ -62,6 +62,7 @@ namespace Cubic.Account.Position
                     BRecordEventWrapper = new EventWrapper(_FBPositionRecord, this);
                 }
                 OnPropertyChanged("FBPositionRecord");
+                RecalcFloatPL();
             }
         }
         /// <summary>
@@ -84,7 +85,24 @@ namespace Cubic.Account.Position
                     SRecordEventWrapper = new EventWrapper(_FSPositionRecord, this);
                 }
                 OnPropertyChanged("FSPositionRecord");
+                RecalcFloatPL();
             }
+        }
+
+        private void RecalcFloatPL()
+        {
+            double _floatpl = 0;
+            if (_FBPositionRecord != null)
+            {
+                _floatpl = _floatpl + _FBPositionRecord.RealTimePnl;
+            }
+
+            if (_FSPositionRecord != null)
+            {
+                _floatpl = _floatpl + _FSPositionRecord.RealTimePnl;
+            }
+
+            FloatPL = _floatpl;
         }
         #endregion
 
