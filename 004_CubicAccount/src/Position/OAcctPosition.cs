@@ -48,10 +48,10 @@ namespace Cubic.Account.Position
 
                 if (result != null && result.Package!=null &&result.Package.Message!=null)
                 {
-                    // InitData clears the map first, so a reply that is not a
-                    // QRYOptionStockPositionANS leaves the map empty while still marking the
-                    // holdings ready.
-                    IsPositionReady = InitData(result.Package.Message as QRYOptionStockPositionANS);
+                    // A reply that is not a QRYOptionStockPositionANS leaves the map untouched and
+                    // the holdings not ready.
+                    var answer = result.Package.Message as QRYOptionStockPositionANS;
+                    IsPositionReady = answer != null && InitData(answer);
                 }
                 else
                 {
@@ -156,11 +156,11 @@ namespace Cubic.Account.Position
             short assureFlag,string f_HedgeFlag="SPEC")
         {
             // Always builds a new pair of the buy and sell records, and either side is null when
-            // absent. Both lookups use "SPEC" whatever f_HedgeFlag is passed.
+            // absent. Both lookups use the f_HedgeFlag passed.
             return new OBSPositionRecord(stkId, exchId, regid, AcctID)
             {
-                OBPositionRecord = GetOPositionRecord(exchId, stkId, 'B', assureFlag, regid,"SPEC"),
-                OSPositionRecord = GetOPositionRecord(exchId, stkId, 'S', assureFlag, regid,"SPEC"),
+                OBPositionRecord = GetOPositionRecord(exchId, stkId, 'B', assureFlag, regid,f_HedgeFlag),
+                OSPositionRecord = GetOPositionRecord(exchId, stkId, 'S', assureFlag, regid,f_HedgeFlag),
             };
         }
 
