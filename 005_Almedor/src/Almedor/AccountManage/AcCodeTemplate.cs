@@ -438,7 +438,8 @@ namespace Cubic.AccountManage
                         return;
                     }
                     var _request = new SETAccountPwdREQ();
-                    _request.ActionFlag = SelectedPasswordType.Code;
+                    // With no type picked, the first type (trade password) is changed.
+                    _request.ActionFlag = (SelectedPasswordType ?? MyPasswordTypes[0]).Code;
                     _request.ExchID = MyAccountInfo.ExchID;
                     _request.InternalAcctId = MyAccountInfo.InternalAcctID;
                     var encryption = Encryption.EncryptManager.GetEncryptUtil(Encryption.EncryptAlgorithms.MD5);
