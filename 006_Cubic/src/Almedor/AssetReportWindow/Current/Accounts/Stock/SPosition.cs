@@ -104,8 +104,11 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Stock
             {
                 return;
             }
-            // If no row matches, null is passed to Remove, which removes nothing.
-            records.Remove(records.FirstOrDefault(x => x.Record == recordItem));
+            lock (records)
+            {
+                // If no row matches, null is passed to Remove, which removes nothing.
+                records.Remove(records.FirstOrDefault(x => x.Record == recordItem));
+            }
         }
 
         /// <summary>
