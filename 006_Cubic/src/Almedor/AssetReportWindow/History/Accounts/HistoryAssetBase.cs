@@ -105,14 +105,14 @@ namespace Cubic.AssetReportWindow.History.Accounts
         }
 
         /// <summary>
-        /// Explicit interface setter: it writes the field directly, so no change notice is raised
-        /// and the holdings are not refiltered. A summary of another derived type becomes null
+        /// Explicit interface setter: it goes through SelectedSummary, so the change notice is raised
+        /// and the holdings are refiltered. A summary of another derived type becomes null
         /// through the "as" cast.
         /// </summary>
         HistoryAssetSummary IHistoryAsset.SelectedSummary
         {
             get { return selectedSummary; }
-            set { selectedSummary = value as TSummary; }
+            set { SelectedSummary = value as TSummary; }
         }
 
         #endregion
