@@ -155,7 +155,7 @@ namespace Cubic.AssetReportWindow.History
             // match exactly, including the time part, and symbol codes are compared ignoring case.
             records = AllRecord
                 .Where(x => (date == null || date.GetValueOrDefault() == x.Date) &&
-                    (FilterSymbolID == null || string.Equals(FilterSymbolID, x.Symbol.ServerCode, StringComparison.OrdinalIgnoreCase))).ToList();
+                    (FilterSymbolID == null || (x.Symbol != null && string.Equals(FilterSymbolID, x.Symbol.ServerCode, StringComparison.OrdinalIgnoreCase)))).ToList();
             OnPropertyChanged("Records");
         }
 
