@@ -115,7 +115,8 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Credit
         internal void RemoveRecord(CPositionRecord recordItem)
         {
             if (this.records != null)
-                this.records.Remove(this.records.FirstOrDefault(x => x.Record == recordItem));
+                lock (this.records)
+                    this.records.Remove(this.records.FirstOrDefault(x => x.Record == recordItem));
         }
     }
 }
