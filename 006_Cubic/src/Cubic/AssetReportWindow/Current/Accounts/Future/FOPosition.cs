@@ -77,7 +77,10 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Future
         {
             if (this.records != null)
             {
-                this.records.Remove(this.records.FirstOrDefault(x => x.Record == record));
+                lock (this.records)
+                {
+                    this.records.Remove(this.records.FirstOrDefault(x => x.Record == record));
+                }
             }
         }
 
