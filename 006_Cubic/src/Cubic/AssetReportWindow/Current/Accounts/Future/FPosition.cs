@@ -138,13 +138,16 @@ namespace Cubic.AssetReportWindow.Current.Accounts.Future
         #region 内部操作方法
 
         /// <summary>
-        /// Drops the matching wrapper. Unlike AddRecord, it takes no lock on the list.
+        /// Drops the matching wrapper. Like AddRecord, it takes the lock on the list.
         /// </summary>
         internal void RemoveRecord(	FPositionRecord record	)
         {
             if (this.records != null)
             {
-                this.records.Remove(this.records.FirstOrDefault(x => x.Record == record));
+                lock (this.records)
+                {
+                    this.records.Remove(this.records.FirstOrDefault(x => x.Record == record));
+                }
             }
         }
 
