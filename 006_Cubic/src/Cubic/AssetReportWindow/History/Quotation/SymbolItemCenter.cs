@@ -55,10 +55,10 @@ namespace Cubic.AssetReportWindow.History.Quotation
 			}
 			lock (symbols)
 			{
-				// Unlike the cache branch, this branch does not guard against a null Name before
+				// Like the cache branch, this branch guards against a null Name before
 				// the substring test.
 				result = symbols
-					.Where((SymbolItem x) => (x.Code.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) >= 0 || x.Name.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) >= 0 || SymbolItemCenter.ContainsAbbrNames(x.AbbrNames, codeOrName)) && (customFilter == null || customFilter(x)))
+					.Where((SymbolItem x) => (x.Code.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) >= 0 || (!string.IsNullOrEmpty(x.Name) && x.Name.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) >= 0) || SymbolItemCenter.ContainsAbbrNames(x.AbbrNames, codeOrName)) && (customFilter == null || customFilter(x)))
 					.OrderBy(delegate(SymbolItem x)
 					{
 						int result3;
@@ -123,6 +123,8 @@ namespace Cubic.AssetReportWindow.History.Quotation
 			else
 			{
 				SymbolItem symbolItem;
+				lock (((System.Collections.ICollection)SymbolItemCenter.AllSymbols.Values).SyncRoot)
+				{
 				if (SymbolItemCenter.AllSymbols.TryGetValue(text, out symbolItem))
 				{
 					if (!string.Equals(symbolItem.Name, name, StringComparison.OrdinalIgnoreCase))
@@ -147,8 +149,9 @@ namespace Cubic.AssetReportWindow.History.Quotation
 						','
 					})
 					select item).ToList<string>());
-					// Dictionary.Add here is not under the SyncRoot lock that FilterSymbols takes.
+					// Dictionary.Add here is under the same SyncRoot lock that FilterSymbols takes.
 					SymbolItemCenter.AllSymbols.Add(symbolItem.ServerCode, symbolItem);
+				}
 				}
 				result = symbolItem;
 			}
