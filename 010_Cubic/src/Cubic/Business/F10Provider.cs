@@ -77,9 +77,8 @@ namespace Cubic.Business
                         // no message box but is still logged.
                         CommonDispatcher.Dispatcher.BeginInvoke(new Action(delegate
                         {
-                            // The cast throws InvalidCastException if any other exception type
-                            // reaches here.
-                            if (((RequestException)ex).ErrorCode != "999999")
+                            // Any other exception type always shows the message box.
+                            if (!(ex is RequestException) || ((RequestException)ex).ErrorCode != "999999")
                             {
                                 MessageBox.Show(string.Format("请求信息失败，{0}", ex.Message), "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
                             }
