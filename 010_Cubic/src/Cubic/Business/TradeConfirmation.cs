@@ -308,7 +308,7 @@ namespace Cubic.Business
         {
             if (MyConfig == null)
                 ConfigTool.GetNodeInUserConfig(out MyConfig);
-            return MyConfig.IsGeneralTradingDelegationConfirm;
+            return MyConfig != null && MyConfig.IsGeneralTradingDelegationConfirm;
         }
     }
 
