@@ -70,11 +70,11 @@ namespace Cubic.CombinQuotationWindow
             {
                 InitialDirectory = @"C:\",
                 Title = "请选择您要导出文件的位置",
-                DefaultExt = "xls",
+                DefaultExt = "xlsx",
                 FileName = string.Format("参考数据_{0}_{1}",
                     DateTime.Now.ToString("yyyyMMdd"),
                     DateTime.Now.ToString("HHmmss")),
-                Filter = "Excel(*.xls;*.xlsx)文件|*.xls;*.xlsx",
+                Filter = "Excel(*.xlsx;*.xls)文件|*.xlsx;*.xls",
                 AddExtension = true
             };
 
