@@ -96,7 +96,7 @@ namespace Cubic.CombinQuotationWindow
                 _keyDownFlag = false;
 
                 //若是回车键
-                if (e.Key == Key.Return && e.IsToggled)
+                if (e.Key == Key.Return)
                 {
                     //若添加项按钮可用
                     if (SymbolSelectControl.SelectSymbol != null
