@@ -222,7 +222,10 @@ namespace Cubic.CombinQuotationWindow
                     // Unsubscribe and Dispose run only after the service confirms the delete and
                     // the row is gone; on failure the combo keeps its live quotes and stays in the
                     // list.
-                    _subProxy.UnSubscribe(new List<SymbolBase> { combo.Symbol, combo.TargetIndexSymbol });
+                    var released = new List<SymbolBase> { combo.Symbol };
+                    if (!this.Combos.Any(c => object.Equals(c.TargetIndexSymbol, combo.TargetIndexSymbol)))
+                        released.Add(combo.TargetIndexSymbol);
+                    _subProxy.UnSubscribe(released);
                     combo.Dispose();
                     #endregion 释放combo
                 }
