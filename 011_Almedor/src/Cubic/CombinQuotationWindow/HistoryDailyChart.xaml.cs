@@ -151,14 +151,18 @@ namespace Cubic.CombinQuotationWindow
             // A null combo clears the chart without starting background work.
             if (this.Combo == null)
             {
+                this.calculationVersion++;
                 this.TrackingAnalysisChartData = null;
                 return;
             }
             calculateTrackingAnalysisChartData();
         }
 
+        private int calculationVersion;
+
         void calculateTrackingAnalysisChartData()
         {
+            this.calculationVersion++;
             // A null or empty item list leaves no chart data, so nothing is computed.
             if (this.Combo == null || this.Combo.Items == null || this.Combo.Items.Count == 0)
             {
@@ -173,13 +177,14 @@ namespace Cubic.CombinQuotationWindow
             var items = this.Combo.Items.ToList();
             var ct = this.Combo.ContractTimes;
             var days = this.DaysCount;
+            var version = this.calculationVersion;
 
             // Old data is cleared at once, so the old chart does not stay on screen while the new
             // one is computed.
             this.TrackingAnalysisChartData = null;
 
             // Every change to the combo or to DaysCount starts a new task. When two tasks overlap,
-            // the one that finishes last sets the data.
+            // only the one started last sets the data.
             Task.Factory.StartNew(() =>
             {
                 try
@@ -190,7 +195,8 @@ namespace Cubic.CombinQuotationWindow
                     // dependency property.
                     CommonDispatcher.Dispatcher.Invoke((Action)(() =>
                     {
-                        this.TrackingAnalysisChartData = data;
+                        if (version == this.calculationVersion)
+                            this.TrackingAnalysisChartData = data;
                     }));
                 }
                 catch (Exception err)
