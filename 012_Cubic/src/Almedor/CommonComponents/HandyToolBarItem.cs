@@ -389,6 +389,7 @@ namespace Cubic.CommonComponents
                     // marker and rearranges either way.
                     var lastitem = MyContent.GetPositionInfo(this);
                     this.Top = lastitem.Top;
+                    InTheContentAear = true;
                 }
                 else
                 {
