@@ -300,9 +300,9 @@ namespace Cubic.CommonComponents
                         this.SymbolBSWindow = new DetailSymbolBS();
                         this.SymbolBSWindow.ClickPrice = price =>
                         {
-                            // A clicked price sets Price directly, and OrderPrice_PriceChanged
-                            // then updates the text.
-                            this.Price = price;
+                            // A clicked price goes through SetPrice, which clears the market type
+                            // and updates the text, and the text then sets Price.
+                            SetPrice(price);
                         };
                         this.SymbolBSWindow.IsReuse = true;
                         this.SymbolBSWindow.OpenButton = x;
