@@ -146,6 +146,8 @@ namespace Cubic.CommonComponents
             //设置子项的位置坐标
             destItem.Left = temp.Left;
             destItem.Top = temp.Top;
+            sourceItem.Left = left;
+            sourceItem.Top = top;
             destItem.Sequence = temp.Sequence;
             sourceItem.Sequence = index;
 
