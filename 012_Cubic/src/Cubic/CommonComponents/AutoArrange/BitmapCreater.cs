@@ -22,10 +22,13 @@ namespace Cubic.CommonComponents.AutoArrange
                     Frames = { System.Windows.Media.Imaging.BitmapFrame.Create(source) }
                 }; //用来转换后缀的图片格式
                 encoder.Save(outStream);
+                outStream.Position = 0;
                 // The Bitmap is built while the memory stream is still open, inside the using
                 // block.
-                System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(outStream);
-                return bmp;
+                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(outStream))
+                {
+                    return new System.Drawing.Bitmap(bmp);
+                }
             }
         }
 
@@ -36,9 +39,9 @@ namespace Cubic.CommonComponents.AutoArrange
         {
             double a = uielement.Width;
             double a1 = uielement.Height;
-            // The bitmap is created with Height as pixel width and Width as pixel height, and the
+            // The bitmap is created with Width as pixel width and Height as pixel height, and the
             // drawn rectangle uses the same order.
-            var rtb = new System.Windows.Media.Imaging.RenderTargetBitmap((int)a1, (int)a, 96d, 96d,
+            var rtb = new System.Windows.Media.Imaging.RenderTargetBitmap((int)a, (int)a1, 96d, 96d,
                                                                           System.Windows.Media.PixelFormats.Pbgra32);
             // The element is drawn through a VisualBrush so it renders at the origin regardless of
             // where it sits in its parent.
@@ -47,7 +50,7 @@ namespace Cubic.CommonComponents.AutoArrange
             using (System.Windows.Media.DrawingContext dc = dv.RenderOpen())
             {
                 dc.DrawRectangle( //background 
-                    vb, null, new System.Windows.Rect(new System.Windows.Point(0, 0), new System.Windows.Point(a1, a)));
+                    vb, null, new System.Windows.Rect(new System.Windows.Point(0, 0), new System.Windows.Point(a, a1)));
             }
             rtb.Render(dv);
             System.Windows.Media.Imaging.PngBitmapEncoder savefile =
