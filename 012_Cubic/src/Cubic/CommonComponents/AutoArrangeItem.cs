@@ -486,6 +486,7 @@ namespace Cubic.CommonComponents
             if (_dragdropWindow != null)
             {
                 _dragdropWindow.Visibility = Visibility.Collapsed;
+                _dragdropWindow.Close();
             }
             _dragdropWindow = null;
         }
@@ -516,6 +517,7 @@ namespace Cubic.CommonComponents
             DisposeWindow();
 
             this.Opacity = 1;
+            IsDeleteStatus = false;
             MyArrangeContent.MyAutoArrangePanel.ShowDelSytle(false);
             IsOnthisAreaDown = false;
             if (MyArrangeContent != null)
