@@ -140,14 +140,14 @@ namespace Cubic.CommonComponents
 
 		#region protected override Size MeasureOverride(Size constraint)
 		/// <summary>
-		/// Forces the scroll viewer and the content panel to the width offered by the parent before
-		/// the base measure runs, so the content wraps tiles against that width instead of growing
-		/// sideways. This needs OnApplyTemplate to have run first, since both fields are set there.
+		/// Forces the scroll viewer and the content panel to the width offered by the parent, when
+		/// finite, before the base measure runs, so the content wraps tiles against that width instead
+		/// of growing sideways. This needs OnApplyTemplate to have run first, since both fields are set there.
 		/// </summary>
 		protected override Size MeasureOverride(Size constraint)
         {
-            MyScrollViewer.Width = constraint.Width;
-             MyContent.Width = constraint.Width;
+            MyScrollViewer.Width = double.IsInfinity(constraint.Width) ? double.NaN : constraint.Width;
+             MyContent.Width = double.IsInfinity(constraint.Width) ? double.NaN : constraint.Width;
             Size size = base.MeasureOverride(constraint);
             return size;
 
