@@ -170,12 +170,12 @@ namespace Cubic.CommonComponents
             List<CommonQueryItem> list = new List<CommonQueryItem>();
             // The format is "code-name,code-name". For "Q1-Holdings,Q2-Trades" this gives two
             // items, Q1 shown as Holdings and Q2 as Trades.
-            foreach (string queryCode in this.QueryCodes.Split(','))
+            foreach (string queryCode in this.QueryCodes.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] arr = queryCode.Split(new char[] { '-' });
-                // Each entry needs a hyphen; without one arr[1] is missing and this throws. Any
+                // An entry without a hyphen uses its code as the display name. Any
                 // text after a second hyphen is dropped.
-                CommonQueryItem item = new CommonQueryItem() { QueryCode = arr[0], DisplayName = arr[1] };
+                CommonQueryItem item = new CommonQueryItem() { QueryCode = arr[0], DisplayName = arr.Length > 1 ? arr[1] : arr[0] };
                 list.Add(item);
             }
 
