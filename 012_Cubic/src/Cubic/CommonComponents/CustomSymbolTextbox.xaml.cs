@@ -204,12 +204,12 @@ namespace Cubic.CommonComponents
             {
                 // A real selection always removes the red invalid border.
                 IsInputInvalid = false;
-                isselfchanged = true;
+                isselfchanged = SymbolID != SelectSymbol.ServerCode;
                 SymbolID = SelectSymbol.ServerCode;
             }
             else
             {
-                isselfchanged = true;
+                isselfchanged = SymbolID != null;
                 SymbolID = null;
             }
         }
