@@ -72,6 +72,7 @@ namespace Cubic.CommonComponents
         public void Dispose()
         {
             AccountCenter.Instance.AccountStatusChangedEvent -= Instance_AccountStatusChangedEvent;
+            AccountCenter.Instance.AccountRTSEvent -= Instance_AccountRTSEvent;
             if (this.myAutoUpdatePositionLocalInfo != null && !this.myAutoUpdatePositionLocalInfo.IsDisposed)
             {
                 this.myAutoUpdatePositionLocalInfo.Dispose();
@@ -82,6 +83,7 @@ namespace Cubic.CommonComponents
         void FloatAccountPanel_Unloaded(object sender, RoutedEventArgs e)
         {
             AccountCenter.Instance.AccountStatusChangedEvent -= Instance_AccountStatusChangedEvent;
+            AccountCenter.Instance.AccountRTSEvent -= Instance_AccountRTSEvent;
             if (this.myAutoUpdatePositionLocalInfo != null && !this.myAutoUpdatePositionLocalInfo.IsDisposed)
             {
                 this.myAutoUpdatePositionLocalInfo.Dispose();
@@ -173,6 +175,7 @@ namespace Cubic.CommonComponents
                     return;
                 }
             }
+            this.Visibility = Visibility.Visible;
             if (DataSource != null && AccountCenter.Instance.AccountInfos != null)
             {
                 foreach (AccountInfo account in AccountCenter.Instance.AccountInfos)
