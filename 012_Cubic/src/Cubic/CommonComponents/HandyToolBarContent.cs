@@ -81,9 +81,10 @@ namespace Cubic.CommonComponents
                 }
 
             }
-            // Claims the whole constraint, so an infinite constraint would be returned as the
-            // desired size.
-            return constraint;
+            // Claims the whole constraint; an unbounded dimension is reported as zero, since a
+            // desired size must be finite.
+            return new Size(double.IsInfinity(constraint.Width) ? 0 : constraint.Width,
+                            double.IsInfinity(constraint.Height) ? 0 : constraint.Height);
         }
 		#endregion
 
@@ -269,14 +270,14 @@ namespace Cubic.CommonComponents
                 //调整排序
                 ObservableCollection<HandyToolBarItem> list = MyPanel.GetDataSource();
                 int oldindex = list.IndexOf(item);
-                // An oldindex of 0 is excluded along with -1, so the first entry is never moved by
-                // drag.
-                if (oldindex > 0)
+                // An oldindex of -1 means the entry is not in the list and nothing is moved.
+                if (oldindex >= 0)
                 {
                     HandyToolBarItem moveitem = list[oldindex];
                     // Removal happens before insertion, so index was computed against the list
-                    // that still held the moved entry. Dropping to the right therefore lands one
-                    // slot further along.
+                    // that still held the moved entry and is shifted back when dropping right.
+                    if (oldindex < index)
+                        index--;
                     MyPanel.RemoveItem(moveitem);
                     MyPanel.InsertItem(moveitem, index);
                 }
@@ -305,7 +306,7 @@ namespace Cubic.CommonComponents
 
             ObservableCollection<HandyToolBarItem> list = MyPanel.GetDataSource();
             int oldindex = list.IndexOf(moveItem);
-            if (oldindex > 0)
+            if (oldindex >= 0)
             {
                 HandyToolBarItem item1 = list[oldindex];
                 MyPanel.RemoveItem(item1);
