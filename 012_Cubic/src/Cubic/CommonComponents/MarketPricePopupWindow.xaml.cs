@@ -134,7 +134,7 @@ namespace Cubic.CommonComponents
         /// </summary>
         private void OwnerWindow_StateChanged(object sender, EventArgs e)
         {
-            if (OwnerWindow.WindowState == WindowState.Minimized)
+            if (OwnerWindow.WindowState == WindowState.Minimized && Window != null)
             {
                 Window.Visibility = System.Windows.Visibility.Hidden;
             }
@@ -222,7 +222,7 @@ namespace Cubic.CommonComponents
             {
 
                 // This branch is used when there is no button, or the button is not in a window.
-                var p = this.PointFromScreen(new Point((SystemParameters.WorkArea.Height - this.Window.ActualHeight) / 2, (SystemParameters.WorkArea.Width - this.ActualWidth) / 2));
+                var p = new Point((SystemParameters.WorkArea.Width - this.ActualWidth) / 2, (SystemParameters.WorkArea.Height - this.Window.ActualHeight) / 2);
 
                 QuadeRia.Common.Helpers.ViewHelper.MoveWindow(new System.Windows.Interop.WindowInteropHelper(this.Window).Handle,
                 new Rect
