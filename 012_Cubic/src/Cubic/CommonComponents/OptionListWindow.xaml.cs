@@ -171,7 +171,7 @@ namespace Cubic.CommonComponents
                 // This takes the call whose strike is closest to the underlying's close price. It
                 // looks only at calls, because each strike row is keyed by strike, not by call or
                 // put.
-                ClosestExecPrice = SelectedOptions.Where(x => x.OptionCPFlag == 'C').OrderBy(x => Math.Abs(x.ExecPrice - underlyingSymbol.ClosePrice)).FirstOrDefault().ExecPrice;
+                ClosestExecPrice = SelectedOptions.Where(x => x.OptionCPFlag == 'C').OrderBy(x => Math.Abs(x.ExecPrice - underlyingSymbol.ClosePrice)).Select(x => x.ExecPrice).FirstOrDefault();
             }
             else
             {
@@ -179,6 +179,8 @@ namespace Cubic.CommonComponents
             }
             //日期
             var allMonths = SelectedOptions.Where(x => x.EndDate.HasValue).Select(x => x.EndDate).Distinct().OrderByDescending(x => x.Value).ToList();
+            cPanel.Children.Clear();
+            pPanel.Children.Clear();
             foreach (var item in allMonths)
             {
                 Label header = new Label();
@@ -204,10 +206,11 @@ namespace Cubic.CommonComponents
             // strike plus 120, so 10 strikes give 350.
             Window.Width = perWidth * allMonths.Count * 2 + 100 + 10;
             Window.Height = perHeight * priceList.Count + 120;
-            // Row and column definitions are cleared before the grid is rebuilt for the current
-            // expiries and strikes.
+            // Row and column definitions and children are cleared before the grid is rebuilt for
+            // the current expiries and strikes.
             valueGrid.ColumnDefinitions.Clear();
             valueGrid.RowDefinitions.Clear();
+            valueGrid.Children.Clear();
 
             for (int i = 0; i < priceList.Count; i++)
             {
@@ -242,7 +245,7 @@ namespace Cubic.CommonComponents
                 valueGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(perWidth) });
             }
             SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol(SymbolID);
-            double price = symbol.GetLastPrice();
+            double price = symbol != null ? symbol.GetLastPrice() : double.NaN;
             double setPice = 0;
             double difference = double.MaxValue;
             // This picks the strike nearest the last price over all options, and that strike's row
