@@ -167,6 +167,7 @@ namespace Cubic.CommonComponents.RiskPrompt
             try
             {
                 // Order matters: columns must exist before rows are filled, and Save writes both.
+                DataSource.Rows.Clear();
                 GetColumns();
                 GetRiskData();
 
