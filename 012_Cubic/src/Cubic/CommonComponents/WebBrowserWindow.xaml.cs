@@ -39,6 +39,13 @@ namespace Cubic.CommonComponents
 					timer = new DispatcherTimer();
 					timer.Tick += _timer_Tick;
 					timer.Interval = TimeSpan.FromMilliseconds(100);
+					this.Closed += (o, args) =>
+					{
+						if (timer != null)
+						{
+							timer.Stop();
+						}
+					};
 
 					// Polling only begins once a page has finished loading.
 					Wb.LoadCompleted += (o, args) =>
