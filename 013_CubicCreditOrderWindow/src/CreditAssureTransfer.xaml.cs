@@ -382,6 +382,10 @@ namespace Cubic.CreditOrderWindow
             {
                 CurrentAccount.Position.PositionChanged -= Position_PositionChanged;
             }
+            if (SAccount != null)
+            {
+                SAccount.Position.PositionChanged -= Position_PositionChanged;
+            }
         }
 
         /// <summary>
@@ -459,7 +463,7 @@ namespace Cubic.CreditOrderWindow
             }
             //非担保品是否可用于卖出的标识
             //买入、直接还款和卖出、直接还券不能添加非担保品
-            if (positionrecord is SPositionRecord && (!BAccountCreditPosition.Any(x => x.Symbol == symbol)))
+            if (positionrecord is SPositionRecord && (!BAllAccountPosition.ContainsKey(symbol)))
             {
                 // The ordinary holding is listed only when the credit account has a credit stock
                 // entry for this symbol. Holdings without one never get a transfer-in row.
@@ -479,7 +483,7 @@ namespace Cubic.CreditOrderWindow
                     isAdded = true;
                 }
             }
-            if (positionrecord is CPositionRecord && !SAccountCreditPosition.Any(x => x.Symbol == symbol))
+            if (positionrecord is CPositionRecord && !SAllAccountPosition.ContainsKey(symbol))
             {
                 // A transfer-out row combines the credit account's 'B' and 'S' records for the
                 // same stock, taken from CPosition. CPosition is set before the credit positions
