@@ -193,8 +193,8 @@ namespace Cubic.CreditOrderWindow
             base.OnDispose();
             BusinessCenter.AccountCenter.CreditStockChanged -= AccountCenter_CreditStockChanged;
 
-            // SP is nulled after disposal, so any later RefreshUI with flag 1 would hit a null
-            // subscriber.
+            // SP is nulled after disposal; a later RefreshUI skips the subscriptions when SP is
+            // null.
             if (SP != null && !SP.IsDisposed)
             {
                 SP.Dispose();
@@ -316,7 +316,7 @@ namespace Cubic.CreditOrderWindow
                 }
                 // Only the share window (flag 1) keeps live prices; subscriptions are rebuilt from
                 // the visible rows, so filtering changes what is subscribed on the next refresh.
-                if (CreditFlag == 1)
+                if (CreditFlag == 1 && SP != null)
                 {
                     SP.UnSubscribeAll();
 
@@ -328,7 +328,7 @@ namespace Cubic.CreditOrderWindow
             {
                 AllDetailItem.Clear();
                 DetailItems.Clear();
-                if (CreditFlag == 1)
+                if (CreditFlag == 1 && SP != null)
                 {
                     SP.UnSubscribeAll();
                 }
@@ -409,7 +409,7 @@ namespace Cubic.CreditOrderWindow
                     {
                         // Only checked rows with shares still owed are ordered; e.g. 1000 borrowed
                         // and 300 returned gives a buy of 700.
-                        if (detailItem.IsChecked && detailItem.CreditShareQty - detailItem.ReturnCreditShareQty > 0)
+                        if (detailItem.IsChecked && detailItem.Symbol != null && detailItem.CreditShareQty - detailItem.ReturnCreditShareQty > 0)
                         {
                             OrderItem item = new OrderItem
                                                  {
