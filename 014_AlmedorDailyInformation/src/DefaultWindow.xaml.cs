@@ -133,7 +133,7 @@ namespace Cubic.DailyInformation
                     // leaves the category empty.
                     if (ans != null && ans.StkInfomationGroup != null && ans.StkInfomationGroup.Items.Count == 1)
                     {
-                        SelectedCatalog.CategoryInfomation = Encoding.UTF8.GetString(ans.StkInfomationGroup.Items[0].CategoryInfomation);
+                        SelectedCatalog.CategoryInfomation = ans.StkInfomationGroup.Items[0].CategoryInfomation == null ? "" : Encoding.UTF8.GetString(ans.StkInfomationGroup.Items[0].CategoryInfomation);
                     }
                 }
             }
@@ -278,7 +278,7 @@ namespace Cubic.DailyInformation
                     }
                     if (ans != null && ans.StkInfomationGroup != null && ans.StkInfomationGroup.Items.Count == 1)
                     {
-                        info.CategoryInfomation = Encoding.UTF8.GetString(ans.StkInfomationGroup.Items[0].CategoryInfomation);
+                        info.CategoryInfomation = ans.StkInfomationGroup.Items[0].CategoryInfomation == null ? "" : Encoding.UTF8.GetString(ans.StkInfomationGroup.Items[0].CategoryInfomation);
                     }
                     if (info.CategoryInfomation != null && info.CategoryInfomation.Length > 0)
                     {
