@@ -696,7 +696,7 @@ namespace Cubic.DefaultWindow2
 
                         var model = new SymbolModel
                         {
-                            NO = TranceferList.Max(x => x.NO) + 1,
+                            NO = TranceferList.Count == 0 ? 0 : TranceferList.Max(x => x.NO) + 1,
                             Symbol = e.Symbol
                         };
 
