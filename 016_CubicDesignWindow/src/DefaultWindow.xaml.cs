@@ -837,7 +837,7 @@ namespace Cubic.DesignWindow
                     // window. It is not stored into SelectComponent, so a test run saves nothing.
                     // A failure while reading the XAML ends the test silently.
                     var testWindow = XamlHelper.CreateElementFromString(xmal) as WindowBase;
-                    testWindow.Caption = SelectComponent.Name;
+                    testWindow.Caption = SelectComponent != null ? SelectComponent.Name : "";
                     testWindow.WindowStartState = System.Windows.WindowState.Maximized;
                     testWindow.ShowDialog(this.Window, null);
                 }, null, false, "");
