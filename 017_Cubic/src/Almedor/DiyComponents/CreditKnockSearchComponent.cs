@@ -327,15 +327,14 @@ namespace Cubic.DiyComponents
                         ew.Cells[j, 4].Value = GlobalInfo.GlobalConst.GetGlobalConst("OrderTypeDetailFlag", orderRecord.OrderTypeDetailFlag.ToString()).DisplayName;
                         ew.Cells[j, 5].Value = orderRecord.OrderQty;
                         ew.Cells[j, 6].Value = Convert.ToDouble(orderRecord.KnockAvgPrice);
-                        ew.Cells[j, 7].Value = Convert.ToDouble(orderRecord.OrderPrice);
-                        ew.Cells[j, 8].Value = orderRecord.TotalKnockQty;
+                        ew.Cells[j, 7].Value = orderRecord.TotalKnockQty;
+                        ew.Cells[j, 8].Value = Convert.ToDouble(orderRecord.TotalKnockAmt);
                         // Time is written as a fixed-format string rather than a date value,
                         // matching the text format of column 9.
                         ew.Cells[j, 9].Value = orderRecord.OrderTime.ToString("yyyy-MM-dd HH:mm:ss");
-                        ew.Cells[j, 10].Value = orderRecord.UnKnockQty;
-                        ew.Cells[j, 11].Value = orderRecord.ContractNo;
-                        ew.Cells[j, 12].Value = orderRecord.AcctName;
-                        ew.Cells[j, 13].Value = orderRecord.LoginID;
+                        ew.Cells[j, 10].Value = orderRecord.ContractNo;
+                        ew.Cells[j, 11].Value = orderRecord.AcctName;
+                        ew.Cells[j, 12].Value = orderRecord.LoginID;
                         j++;
                     }
                 }
