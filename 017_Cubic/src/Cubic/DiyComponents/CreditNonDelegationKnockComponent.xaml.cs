@@ -444,8 +444,8 @@ namespace Cubic.DiyComponents
                         excelsheet.Cells[rowIndex, 3].Value = GlobalConst.GetGlobalConst("BSType", item.BSType.ToString()).DisplayName;
                         excelsheet.Cells[rowIndex, 4].Value = GlobalConst.GetGlobalConst("OrderTypeDetailFlag", item.OrderTypeDetailFlag.ToString()).DisplayName;
                         excelsheet.Cells[rowIndex, 5].Value = Convert.ToDouble(item.KnockAvgPrice);
-                        excelsheet.Cells[rowIndex, 6].Value = Convert.ToDouble(item.OrderPrice);
-                        excelsheet.Cells[rowIndex, 7].Value = item.TotalKnockQty;
+                        excelsheet.Cells[rowIndex, 6].Value = item.TotalKnockQty;
+                        excelsheet.Cells[rowIndex, 7].Value = Convert.ToDouble(item.TotalKnockAmt);
                         excelsheet.Cells[rowIndex, 8].Value = item.OrderTime.ToString("yyyy-MM-dd HH:mm:ss");
                         excelsheet.Cells[rowIndex, 9].Value = item.ContractNo;
                         excelsheet.Cells[rowIndex, 10].Value = item.AcctName;
