@@ -353,15 +353,14 @@ namespace Cubic.DiyComponents
                         worksheet.Cells[i, 3].Value = GlobalConst.GetGlobalConst("OCFlag", ordb.OCFlag.ToString()).DisplayName;
                         worksheet.Cells[i, 4].Value = ordb.OrderQty;
                         worksheet.Cells[i, 5].Value = Convert.ToDouble(ordb.KnockAvgPrice);
-                        worksheet.Cells[i, 6].Value = Convert.ToDouble(ordb.OrderPrice);
-                        worksheet.Cells[i, 7].Value = ordb.TotalKnockQty;
+                        worksheet.Cells[i, 6].Value = ordb.TotalKnockQty;
+                        worksheet.Cells[i, 7].Value = Convert.ToDouble(ordb.TotalKnockAmt);
                         // The time is written as a fixed-format string rather than a date value,
                         // in line with the text format set on column 8.
                         worksheet.Cells[i, 8].Value = ordb.OrderTime.ToString("yyyy-MM-dd HH:mm:ss");
-                        worksheet.Cells[i, 9].Value = ordb.UnKnockQty;
-                        worksheet.Cells[i, 10].Value = ordb.ContractNo;
-                        worksheet.Cells[i, 11].Value = ordb.AcctName;
-                        worksheet.Cells[i, 12].Value = ordb.LoginID;
+                        worksheet.Cells[i, 9].Value = ordb.ContractNo;
+                        worksheet.Cells[i, 10].Value = ordb.AcctName;
+                        worksheet.Cells[i, 11].Value = ordb.LoginID;
                         i++;
                     }
                 }
