@@ -219,8 +219,8 @@ namespace Cubic.DiyComponents
                           //创建保存文件对话框
                           SaveFileDialog dig = new SaveFileDialog();
                           dig.Title = "请选择您要导出文件的位置";//设置文件保存对话框标题
-                          dig.DefaultExt = "xls"; //设置为Excel的文件扩展名“.xls”
-                          dig.AddExtension = true;//略过“.xls”认为是格式，而非文件的一部分
+                          dig.DefaultExt = "xlsx"; //设置为Excel的文件扩展名“.xlsx”
+                          dig.AddExtension = true;//略过“.xlsx”认为是格式，而非文件的一部分
 
                           //设置Excel文件保存类型
 
