@@ -227,14 +227,15 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                 if (SelectETFSymbol != null)
                 {
                     // When the account has no main registration ID on the symbol's exchange, the
-                    // handler returns before InfoChanged, so ETFOperator keeps the previous pair's
-                    // item. SelectETFSymbol has already been replaced, though, so AAE now names
+                    // handler clears ETFOperator and returns before InfoChanged. SelectETFSymbol
+                    // has already been replaced, though, so AAE now names
                     // the new pair.
                     if (AcctID !=null)//如果当前选中账号ID不为空白，需要对AE比对
                     {
                         string mainAccID = AcctID.GetMainRegIDByExchID(SelectETFSymbol.ExchID, null);
                         if (string.IsNullOrWhiteSpace(mainAccID))
                         {//账号ID与合约对应不上
+                            ETFOperator = null;
                             return;
                         }
                     }
@@ -668,7 +669,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                         if (cc != null && cc.IsFillEnable)
                         {
                             // Only checked rows whose item allows a fill are counted. Any
-                            // exception raised while checking or filling ends the command without
+                            // exception raised while checking or filling ends the command with
                             // a message.
                             var fillCount = cc.BasketItems.Count(o => o != null && o.IsChecked && o.Item != null && o.Item.CanFillOrder());
                             if (fillCount == 0)
@@ -679,8 +680,9 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                             cc.FillOrder();
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 });
             }
