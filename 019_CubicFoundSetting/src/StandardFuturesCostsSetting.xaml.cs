@@ -793,7 +793,10 @@ namespace Cubic.FoundSetting {
                 // After a delete the list is reloaded from the server rather than having the row
                 // removed locally.
                 GetCommision();
-            } catch (Exception) {
+                _isEditing = false;
+                AddOrUpdate = OperationMode.Delete;
+            } catch (Exception ex) {
+                MessageBox.Show(ex.Message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
