@@ -454,7 +454,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
             {
                 if (conditionItem is CTime)
                 {
-                    DateTime now = (DateTime)conditionItem.Content;
+                    DateTime now = conditionItem.Content is DateTime ? (DateTime)conditionItem.Content : DateTime.Parse(conditionItem.Content.ToString());
                     // Rebuilds the stored moment as source text. For example, 9:30:05 ends the
                     // text with ",9,30,5)".
                     string tempStr = string.Format("new DateTime({0},{1},{2},{3},{4},{5})",
@@ -463,7 +463,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
                     // "DateTimeHelper.Now>=new DateTime(...)&& ".
                     ExecStr += string.Format("{0}{1}{2}{3} ",
                         "DateTimeHelper.Now", conditionItem.Option.Code, tempStr, conditionItem.Relation.Code);
-                    conditionItem.Content = ((DateTime)conditionItem.Content).ToLongTimeString();
+                    conditionItem.Content = now.ToLongTimeString();
                 }
                 else
                 {
