@@ -18,6 +18,8 @@ namespace Cubic.FuturePrerequisiteOrderWindow
     /// </summary>
     static class DataAccess
     {
+        private static List<FUTURECONDITIONORDER> UnresolvedRecords = new List<FUTURECONDITIONORDER>();
+
         /// <summary>
         /// Loads only orders whose account exists and has passed login check. Rows for other
         /// accounts stay in the table and are not shown.
@@ -29,6 +31,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
             using (QuadeRia.Common.Database.DBConnection db = GlobalContext.UserContext.UserDB.GetConnection())
             {
                 List<FUTURECONDITIONORDER> Records = FUTURECONDITIONORDER.Records.Where(x => x.AuthCode == GlobalContext.UserContext.AuthCode).ToList();
+                UnresolvedRecords.Clear();
                 
                 if(Records != null)
                 {
@@ -59,9 +62,12 @@ namespace Cubic.FuturePrerequisiteOrderWindow
                         conditonOrderItem.SourceSymbol = QuotationCenter.QuotCenter.GetSymbol(item.SourceSymbolID);
 
                         // A row whose source symbol can no longer be resolved is dropped from the
-                        // list.
+                        // list and kept aside so that SaveData writes it back.
                         if (conditonOrderItem.SourceSymbol == null)
+                        {
+                            UnresolvedRecords.Add(item);
                             continue;
+                        }
 
                         conditonOrderItem.KnockPrice = new CKnockPrice();
                         // Each condition object is created before parsing. An empty or malformed
@@ -210,6 +216,12 @@ namespace Cubic.FuturePrerequisiteOrderWindow
                     // Any exception thrown during these inserts leaves the transaction
                     // uncommitted.
                     conditionitem.Insert();
+                }
+
+                foreach (FUTURECONDITIONORDER item in UnresolvedRecords)
+                {
+                    if (item.AuthCode == GlobalContext.UserContext.AuthCode && acctList != null && acctList.Any(a => a.IsLoginCheck && a.InternalAcctId == item.InternalAcctId))
+                        item.Insert();
                 }
 
                 db.CommitTransaction();
