@@ -101,6 +101,7 @@ namespace Cubic.FutureUCPickedOrderWindow
 					{
 							_ConditionName = value;
 							OnPropertyChanged("ConditionName");
+							OnPropertyChanged("DisplayCondition");
 					}
 				}
 
@@ -115,6 +116,7 @@ namespace Cubic.FutureUCPickedOrderWindow
 					{
 						_Mark = value;
 						OnPropertyChanged("Mark");
+						OnPropertyChanged("DisplayCondition");
 					}
         }
 
@@ -129,6 +131,7 @@ namespace Cubic.FutureUCPickedOrderWindow
 					{    
 						_Value = value;
 						OnPropertyChanged("Value");
+						OnPropertyChanged("DisplayCondition");
 					}
         }
 
