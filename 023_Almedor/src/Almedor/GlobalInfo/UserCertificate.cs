@@ -65,7 +65,8 @@ namespace Cubic.GlobalInfo
                     var userCerts = new System.Collections.Generic.List<X509Certificate2>();
                     foreach (var cert in store.Certificates.Find(X509FindType.FindBySubjectName, user, false))
                     {
-                        if (System.Text.RegularExpressions.Regex.IsMatch(cert.Subject, "T=" + Title))
+                        if (System.Text.RegularExpressions.Regex.IsMatch(cert.Subject, "T=" + Title)
+                            && string.Equals(System.Text.RegularExpressions.Regex.Match(cert.Subject, "CN=([^,]*)").Groups[1].Value, user, System.StringComparison.OrdinalIgnoreCase))
                             userCerts.Add(cert);
                     }
 
