@@ -169,9 +169,12 @@ namespace Cubic.IndexBaseQuotationWindow
                     }
                 }
                 // Parameters is cleared even when no row matched, so the same jump request is not
-                // applied twice. While the table is still empty it is also cleared, but
+                // applied twice. While the table is still empty it is kept, because
                 // OnFirstActived reads Parameters for the same purpose.
-                Parameters = null;
+                if (TableInfo.Count > 0)
+                {
+                    Parameters = null;
+                }
             }
         }
         public override void OnDispose()
