@@ -451,7 +451,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
             {
                 // A K-line query needs at least two selected candles. Zero or one disables the
                 // command.
-                if (_paraPanelKLine.SelectedPoints == null || _paraPanelKLine.SelectedPoints.Count <= 1)
+                if (_paraPanelKLine == null || _paraPanelKLine.SelectedPoints == null || _paraPanelKLine.SelectedPoints.Count <= 1)
                 {
                     return false;
                 }
