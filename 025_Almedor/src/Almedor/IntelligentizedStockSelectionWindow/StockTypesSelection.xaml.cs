@@ -99,7 +99,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
             _selfUpdating = true;
             if (SelectedStockTypes != null)
             {
-                foreach (StockTypeViewModel vm in AllStockTypes)
+                foreach (StockTypeViewModel vm in AllStockTypes.OrderByDescending(v => SelectedStockTypes.Any(s => s.ID == v.StockType.ID)))
                 {
                     bool flag = SelectedStockTypes.Any(st => st.ID == vm.StockType.ID);
                     // The uncheck guard still applies here, so if SelectedStockTypes names none of
