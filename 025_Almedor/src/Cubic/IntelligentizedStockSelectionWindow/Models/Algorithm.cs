@@ -40,12 +40,12 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Models
         }
 
         /// <summary>
-        /// Hash code stays reference-based while Equals compares ID and TypeID, so equal instances
-        /// can hash differently in hashed collections.
+        /// Hash code is derived from ID and TypeID, matching Equals, so equal instances
+        /// hash alike in hashed collections.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked((ID * 397) ^ TypeID);
         }
 
         public override bool Equals(object obj)
