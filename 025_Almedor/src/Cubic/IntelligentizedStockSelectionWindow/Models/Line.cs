@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Windows;
 using System.Text.RegularExpressions;
 
@@ -29,10 +30,10 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Models
             {
                 foreach(var p in Points)
                 {
-                    // Formatting uses the current culture, so a culture with a comma decimal
-                    // separator writes "(1,5,2)", which TryDeserialize does not read back as that
-                    // point.
-                    var pText = string.Format("({0},{1})", p.X, p.Y);
+                    // Formatting uses the invariant culture, so the decimal separator is always
+                    // a dot and TryDeserialize reads the point back regardless of the current
+                    // culture.
+                    var pText = string.Format(CultureInfo.InvariantCulture, "({0},{1})", p.X, p.Y);
                     text.Add(pText);
                 }
             }
@@ -59,8 +60,8 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Models
                 var match = Regex.Match(s, @"\(([-+]?\b[0-9]*\.?[0-9]+)\,\s*([-+]?\b[0-9]*\.?[0-9]+)\)");
                 if(match.Success)
                 {
-                    // Parsed with the current culture, matching the formatting in Serialize.
-                    var pt = new Point(double.Parse(match.Groups[1].Value), double.Parse(match.Groups[2].Value));
+                    // Parsed with the invariant culture, matching the formatting in Serialize.
+                    var pt = new Point(double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture));
                     pts.Add(pt);
                 }
             }
