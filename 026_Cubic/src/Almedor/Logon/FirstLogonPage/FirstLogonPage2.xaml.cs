@@ -216,8 +216,7 @@ namespace Cubic.Logon.FirstLogonPage
             }
             if (Process == null)
                 return;
-            if (page3 == null)
-                page3 = new FirstLogonPage3(Process, CloseAction);
+            page3 = new FirstLogonPage3(Process, CloseAction);
             this.NavigationService.Navigate(page3);
         }
     }
