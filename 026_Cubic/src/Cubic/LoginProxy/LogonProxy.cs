@@ -63,8 +63,12 @@ namespace Cubic.LoginProxy
         {
             CommonDispatcher.Dispatcher.Invoke(() =>
             {
-                LogonStateChange(this, new LogonStateEventArgs(LogonState.Abort, (e.ExceptionObject as Exception).Message));
-                LogHelper.LogErrMsg(e.ExceptionObject as Exception);
+                var ex = e.ExceptionObject as Exception;
+                SetLogonStateChange(LogonState.Abort, ex != null ? ex.Message : Convert.ToString(e.ExceptionObject));
+                if (ex != null)
+                {
+                    LogHelper.LogErrMsg(ex);
+                }
             });
         }
 
@@ -375,6 +379,10 @@ namespace Cubic.LoginProxy
             if (setting == null || string.IsNullOrWhiteSpace(setting.CurrentTheme))
             {
                 themename = "黑色梦幻";
+                if (setting == null)
+                {
+                    setting = new ThemeSetting();
+                }
                 setting.CurrentTheme = themename;
                 ConfigTool.SaveUserConfig(setting);
             }
