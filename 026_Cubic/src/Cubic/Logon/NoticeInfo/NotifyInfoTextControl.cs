@@ -54,10 +54,37 @@ namespace Cubic.Logon.NoticeInfo
 			if(SystemManagementInfo == null)
 				return;
 			
+			if(!IsPlainFlowDocument(SystemManagementInfo.NoticeSectionText))
+				return;
+
 			StringReader sr = new StringReader(SystemManagementInfo.NoticeSectionText);
 			XmlReader xr = XmlReader.Create(sr);
 			FlowDocument document = (FlowDocument)System.Windows.Markup.XamlReader.Load(xr);
 			richTextBox.Document = document; 
+		}
+
+		private static bool IsPlainFlowDocument(string text)
+		{
+			using(XmlReader reader = XmlReader.Create(new StringReader(text)))
+			{
+				while(reader.Read())
+				{
+					if(reader.NodeType != XmlNodeType.Element)
+						continue;
+					Type type = typeof(FlowDocument).Assembly.GetType("System.Windows.Documents." + reader.LocalName.Split('.')[0]);
+					if(reader.NamespaceURI != "http://schemas.microsoft.com/winfx/2006/xaml/presentation" || type == null
+						|| !(typeof(TextElement).IsAssignableFrom(type) || type == typeof(FlowDocument) || type == typeof(TableColumn)))
+						return false;
+					while(reader.MoveToNextAttribute())
+					{
+						if(reader.NamespaceURI.Length != 0 && reader.NamespaceURI != "http://www.w3.org/2000/xmlns/" && reader.NamespaceURI != "http://www.w3.org/XML/1998/namespace")
+							return false;
+						if(reader.Value.StartsWith("{", StringComparison.Ordinal) && !reader.Value.StartsWith("{}", StringComparison.Ordinal))
+							return false;
+					}
+				}
+			}
+			return true;
 		}
 	}
 }
