@@ -18,7 +18,7 @@ namespace Cubic.Server
         public ListenThread(uint listenPort)
         {
             ListenPort = listenPort;
-            // The Thread object is created once here and Start reuses it.
+            // The Thread object is created here and Start replaces it once it has run.
             Thread = new System.Threading.Thread(ListenProcess);
         }
         [HandleProcessCorruptedStateExceptions]
@@ -140,6 +140,10 @@ namespace Cubic.Server
                 return;
             }
             StopEvent.Reset();
+            if ((Thread.ThreadState & System.Threading.ThreadState.Unstarted) == 0)
+            {
+                Thread = new System.Threading.Thread(ListenProcess);
+            }
             Thread.Start();
         }
         public void Stop()
