@@ -115,7 +115,7 @@ namespace Cubic
         private void OwnerWindow_StateChanged(object sender, EventArgs e)
         {
             // Minimizing the owner hides the popup; restoring it does not re-show it.
-            if (OwnerWindow.WindowState == WindowState.Minimized)
+            if (Window != null && OwnerWindow.WindowState == WindowState.Minimized)
             {
                 Window.Visibility = Visibility.Hidden;
             }
@@ -232,7 +232,7 @@ namespace Cubic
             else
             {
                 //窗体优先居中            
-                var p = PointFromScreen(new Point((System.Windows.SystemParameters.WorkArea.Width - this.ActualWidth) / 2, (System.Windows.SystemParameters.WorkArea.Height - Window.ActualHeight) / 2));
+                var p = new Point((System.Windows.SystemParameters.WorkArea.Width - this.ActualWidth) / 2, (System.Windows.SystemParameters.WorkArea.Height - Window.ActualHeight) / 2);
                 Rect r = new Rect { X = p.X, Y = p.Y, Width = rect.Width, Height = rect.Height };
                 ViewHelper.MoveWindow(new WindowInteropHelper(Window).Handle, r);
             }
