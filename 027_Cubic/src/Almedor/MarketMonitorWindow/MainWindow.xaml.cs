@@ -207,8 +207,17 @@ namespace Cubic.MarketMonitorWindow
                 //如果市场中没有类型是DCE和SHFE的市场，那么直接返回
                 if (BusinessCenter.QuotationCenter.Markets.Count(x => x.Code == "Q01" || x.Code == "Q02") == 0)
                 {
-                    // Returns without releasing the gate or re-arming the timer, so refreshing
-                    // stops here until a market status change re-arms it.
+                    // Releases the gate and retries in 5 s.
+                    DataAnalyser.AutoResetEvent.Set();
+
+                    lock (_timerLock)
+                    {
+                        if (_timer != null)
+                        {
+                            _timer.Change(5000, Timeout.Infinite);
+                        }
+                    }
+
                     return;
                 }
 
@@ -216,6 +225,16 @@ namespace Cubic.MarketMonitorWindow
 
                 if (symbol == null)
                 {
+                    DataAnalyser.AutoResetEvent.Set();
+
+                    lock (_timerLock)
+                    {
+                        if (_timer != null)
+                        {
+                            _timer.Change(5000, Timeout.Infinite);
+                        }
+                    }
+
                     return;
                 }
 
@@ -310,7 +329,7 @@ namespace Cubic.MarketMonitorWindow
             {
                 DataAnalyser.AutoResetEvent.Set();
 
-                // Any other error also stops polling and is rethrown on the timer thread.
+                // Any other error also stops polling and is logged.
                 lock (_timerLock)
                 {
                     if (_timer != null)
@@ -321,8 +340,6 @@ namespace Cubic.MarketMonitorWindow
 
                     LogHelper.LogMsg(ex);
                 }
-
-                throw;
             }
         }
 
