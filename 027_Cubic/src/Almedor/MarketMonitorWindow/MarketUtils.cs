@@ -70,7 +70,7 @@ namespace Cubic.MarketMonitorWindow
                 else if (!isPoint)
                 {
                     // Counts only integer-part digits.
-                    if (j++%3 == 0)
+                    if (j++%3 == 0 && i < CharArray.Length && CharArray[CharArray.Length - i - 1] != '-')
                     {
                         sb.Insert(0, ',');
                     }
