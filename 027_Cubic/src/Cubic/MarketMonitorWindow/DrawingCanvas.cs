@@ -35,7 +35,7 @@ namespace Cubic.MarketMonitorWindow
         {
             // Nothing is shown until a handler is attached and DrawBlocks has run at least once.
             if (ShowToolTip == null || _drawings == null) return;
-            var information = _drawings.FindAll(x => x.Item1.ToolTipString != null);
+            var information = _drawings.FindAll(x => x.Item1 != null && x.Item2 != null && x.Item1.ToolTipString != null);
             foreach (var tuple in information)
             {
                 // The first matching block in list order wins, so when blocks overlap the earlier
