@@ -107,9 +107,13 @@ namespace Cubic.MultiGoodsQuotationWindow
             base.OnDispose();
             // MyConfig stays null when the window was never activated or the user config could not
             // be read.
-            if (MyConfig == null)
+            if (MyConfig == null || MyConfig.Goods == null)
             {
                 MyConfig = new Config.MultiGoodsQuotationWindow();
+            }
+            if (MyConfig.Goods.Node == null)
+            {
+                MyConfig.Goods.Node = new List<Cubic.MultiGoodsQuotationWindow.Config.SymbolInfo>();
             }
             // Clearing before adding keeps the saved list from growing on every close. Only
             // SymbolID and GoodsType are written.
