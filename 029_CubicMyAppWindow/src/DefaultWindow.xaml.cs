@@ -58,6 +58,7 @@ namespace Cubic.MyAppWindow
             //进度条移动的距离值
             double newVValue = scrollViewer.VerticalOffset;
             scrollViewer.ScrollToVerticalOffset(newVValue - justValue);
+            e.Handled = true;
             base.OnPreviewMouseWheel(e);
         }
 
