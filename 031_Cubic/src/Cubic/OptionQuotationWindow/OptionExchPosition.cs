@@ -132,11 +132,15 @@ namespace Cubic.OptionQuotationWindow
                 return;
             }
             SymbolBase symb=QuotationCenter.QuotCenter.GetSymbol(SymbolID);
+            if(symb==null)
+            {
+                return;
+            }
             List<KData> list = new List<KData>();
             MKTGetKDataREQ req = new MKTGetKDataREQ();
             req.StkID = SymbolID;
             /*宽松日期，取到前两天的数据，用以计算*/
-            DateTime begin=BeginDate==null?DateTime.MinValue:BeginDate.Value.AddDays(-2);
+            DateTime begin=BeginDate==null?DateTime.MinValue:BeginDate.Value.Date.AddDays(-2);
             req.BeginDate = DateTimeHelper.DateToInt(begin);
             DateTime end = EndDate == null ? DateTime.Now : EndDate.Value;
             req.EndDate = DateTimeHelper.DateToInt(end);
@@ -158,7 +162,7 @@ namespace Cubic.OptionQuotationWindow
                 DateTime firTime = DateTimeHelper.ToDate((int)ans.KDataDetail2Group.Items[0].KnockTime.Value);
                 // The first bar is compared with the widened start, not with BeginDate, to decide
                 // how many leading bars only seed the comparisons.
-                if (firTime == begin)/*有*/
+                if (firTime == begin && ans.KDataDetail2Group.Count() > 1)/*有*/
                 {
                     // Bars 0 and 1 only seed the values and are not shown. For example, positions
                     // 100 and 120 give a base of 120 and a previous change of 20; a third bar at
@@ -168,7 +172,7 @@ namespace Cubic.OptionQuotationWindow
                     lastPosit = (long)ans.KDataDetail2Group.Items[1].OpenPosition - (long)ans.KDataDetail2Group.Items[0].OpenPosition;/* 取（请求日期下一个交易日的）持仓与请求的开始日期的持仓的差值 作为当前日期的 持仓变化 */
                     lastPrice = (double)ans.KDataDetail2Group.Items[1].Closeprice;/* 取（请求日期下一个交易日的）收盘价 作为上一个日期的收盘价 */
                 }
-                else if (begin.AddDays(1) == firTime)/*N天外部连续，如周六日，取最近的*/
+                else if (begin.AddDays(1) == firTime || firTime == begin)/*N天外部连续，如周六日，取最近的*/
                 {
                     // Bar 0 only seeds the values, and the table starts with bar 1.
                     i = 1;
