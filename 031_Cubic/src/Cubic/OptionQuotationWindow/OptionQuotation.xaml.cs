@@ -973,11 +973,11 @@ namespace Cubic.OptionQuotationWindow
 
             lock (((ICollection)OptionQuotationDatas).SyncRoot)
             {
-                // The row is found by strike alone: the first row whose call or put has the same
-                // strike receives the update.
+                // The row is found by strike and expiry: the first row whose call or put has the
+                // same strike and end date receives the update.
                 var opd = OptionQuotationDatas.FirstOrDefault(x =>
-                                (x.CallSymbol != null && symbol.ExecPrice == x.CallSymbol.ExecPrice)
-                              || (x.PutSymbol != null && symbol.ExecPrice == x.PutSymbol.ExecPrice));
+                                (x.CallSymbol != null && symbol.ExecPrice == x.CallSymbol.ExecPrice && symbol.EndDate == x.CallSymbol.EndDate)
+                              || (x.PutSymbol != null && symbol.ExecPrice == x.PutSymbol.ExecPrice && symbol.EndDate == x.PutSymbol.EndDate));
                 if (opd != null)
                 {
                     opd.SetCNOSymbol(symbol);
