@@ -860,6 +860,8 @@ namespace Cubic.OptionTradeWindow
                     System.Threading.Monitor.Exit(canfillorderlock);
             }
             
+            try
+            {
             //批量更新委托价格
             foreach (var temp in OrderInfo)
             {
@@ -934,7 +936,11 @@ namespace Cubic.OptionTradeWindow
                     
                 }
             }
-            IsFilling = false;
+            }
+            finally
+            {
+                IsFilling = false;
+            }
             return orderans;
         }
         //自动补单
