@@ -204,6 +204,9 @@ namespace Cubic.OptionTradeWindow
                 {
                     info2.Dispose();
                 }
+                this.StrategyOrderProxys.CollectionChanged -= new NotifyCollectionChangedEventHandler(this.StrategyDetail_CollectionChanged);
+                // The disposed proxies are let go, so the next window and the next order reload them.
+                this.Manager.ProxyInfoItems = null;
             }
             // Both static events must be detached here. Otherwise the static lists keep this
             // window alive and keep calling into it after it is closed.
@@ -360,12 +363,15 @@ namespace Cubic.OptionTradeWindow
                     if (originalSource != null)
                     {
                         this.SelectedStrategyItem = s.SelectedItem as StrategyInfo;
-                        // The row's expander is found by the item's position in the list. This
-                        // assumes the expanders are enumerated in row order with one per row.
-                        int stratgyIndex = this.StrategyItems.IndexOf(this.SelectedStrategyItem);
+                        // The row's expander is the visible expander whose parent row is the
+                        // clicked row.
+                        DataGridRow row = (DataGridRow) originalSource;
                         IEnumerable<Expander> source = this.datagrid.EnumWPFChildObject<Expander>(false, true);
-                        Expander expander = source.ElementAt<Expander>(stratgyIndex);
-                        DataGridRow row = this.FindVisualParent<DataGridRow>(expander);
+                        Expander expander = (source == null) ? null : source.FirstOrDefault<Expander>(x => this.FindVisualParent<DataGridRow>(x) == row);
+                        if (expander == null)
+                        {
+                            return;
+                        }
                         // The details are toggled and the expander is set to match, so the arrow
                         // and the details stay in step without going through the expander events.
                         row.DetailsVisibility = (row.DetailsVisibility == Visibility.Collapsed) ? Visibility.Visible : Visibility.Collapsed;
