@@ -107,12 +107,12 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                 IEnumerable<CNOSymbol> puts = Symbols.Where(x => x.OptionCPFlag == BasicConstants.OptionType_PUT);
                 foreach (CNOSymbol put in puts)
                 {
-                    // Every put is paired with every call of any expiry, so n puts and m calls
-                    // cost n*m strategy builds.
+                    // Every put is paired with every call of the same expiry, so n puts and m calls
+                    // cost up to n*m strategy builds.
                     foreach (CNOSymbol call in calls)
                     {
                         //
-                        if (put.ExecPrice >= call.ExecPrice)
+                        if (put.EndDate != call.EndDate || put.ExecPrice >= call.ExecPrice)
                         {
                             // A strangle needs the put strike strictly below the call strike;
                             // equal strikes are left to the straddle branch.
@@ -191,7 +191,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     foreach (CNOSymbol call in calls)
                     {
                         //
-                        if (put.ExecPrice >= call.ExecPrice)
+                        if (put.EndDate != call.EndDate || put.ExecPrice >= call.ExecPrice)
                         {
                             continue;
                         }
