@@ -495,6 +495,8 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
         {
             base.OnDispose();
 
+            _subscribe.UnSubscribeAll();
+
             // Detaching stops the config node from calling LoadConfig on a disposed panel.
             if (this.MyConfig != null)
                 this.MyConfig.PropertyChanged -= MyConfig_PropertyChanged;
