@@ -85,7 +85,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                     {
                         // A strangle needs the put strike strictly below the call strike; equal
                         // strikes are left to the straddle branch.
-                        if (put.ExecPrice >= call.ExecPrice) continue;
+                        if (put.EndDate != call.EndDate || put.ExecPrice >= call.ExecPrice) continue;
                         var strangle = new ShortStrangle(put, call);
                         if (IsAnyProfit(strangle))
                             list.Add(strangle);
@@ -132,7 +132,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
                 {
                     foreach (var call in calls)
                     {
-                        if (put.ExecPrice >= call.ExecPrice) continue;
+                        if (put.EndDate != call.EndDate || put.ExecPrice >= call.ExecPrice) continue;
                         var strangle = new ShortStrangle(put, call);
                         if (IsAnyProfit(strangle))
                             strangleCount++;
