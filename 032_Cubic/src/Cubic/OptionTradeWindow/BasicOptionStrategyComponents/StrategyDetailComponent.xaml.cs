@@ -215,7 +215,14 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 			var dest = o as SymbolBase;
 			// Quotes for any underlying other than the one chosen in SetEqualprice() are ignored.
 			if (dest == null || dest != LastSymbol) return;
-			SetEqualprice(dest.KnockPrice);
+			CommonDispatcher.Dispatcher.Invoke(new Action(
+				delegate
+				{
+					lock (((ICollection) StrategyItems).SyncRoot)
+					{
+						SetEqualprice(dest.KnockPrice);
+					}
+				}));
 		}
 
 		private void SetEqualprice()
