@@ -172,7 +172,7 @@ namespace Cubic.OptionTradeWindow
             {
                 ConfigTool.GetNodeInUserConfig<TradeWindow>(out MyConfig);
             }
-            return MyConfig.IsGeneralTradingDelegationConfirm;
+            return MyConfig != null && MyConfig.IsGeneralTradingDelegationConfirm;
 
         }
     }
