@@ -152,6 +152,11 @@ namespace Cubic.OptionTradeWindow
         #region 事件
         void OptionExcuteOrder_AcctIDChaned()
         {
+            if (this.AcctID == null && CurrentAccount != null)
+            {
+                CurrentAccount.Position.PositionChanged -= new EventHandler<PositionChangeArgs>(Position_PositionChanged);
+                CurrentAccount = null;
+            }
             if (this.AcctID!= null)
             {
                 UsableAmt = AcctID.UsableAmt;
