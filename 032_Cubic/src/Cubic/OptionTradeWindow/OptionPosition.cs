@@ -340,9 +340,9 @@ namespace Cubic.OptionTradeWindow
         public long CurrentQty
         {
             get { return currentQty; }
-            // A change of quantity refreshes the margin and the exercise P&L before listeners are
-            // told.
-            set { currentQty = value; SetMarginAmt(); SetExercisePnl(); OnPropertyChanged("CurrentQty"); }
+            // A change of quantity refreshes the margin, the exercise P&L and the float P&L before
+            // listeners are told.
+            set { currentQty = value; SetMarginAmt(); SetExercisePnl(); SetFloatPnl(); OnPropertyChanged("CurrentQty"); }
         }
 
         public double YdOpenFee
