@@ -111,9 +111,10 @@ namespace Cubic.QuotationComponents
                     value = System.Convert.ToDouble(values[0]);
                 }
 
-                // When convertQty is 0, or the value is not above it, value becomes 1. Otherwise
-                // it is divided, e.g. 2,500,000 with convertQty 100 gives 25,000.
-                value = convertQty != 0 && value > convertQty ? value / convertQty : 1;
+                // When convertQty is 0, value is kept as is. Otherwise it is divided, e.g.
+                // 2,500,000 with convertQty 100 gives 25,000; a nonzero quantity below one lot
+                // counts as one lot (1 or -1).
+                value = convertQty == 0 ? value : Math.Abs(value) >= convertQty ? value / convertQty : Math.Abs(value) >= 1 ? Math.Sign(value) : value;
 
                 // Scaling starts only at 1,000,000 or more in absolute value. Smaller numbers keep
                 // their full digits, e.g. 999,999 prints as "999,999".
