@@ -376,6 +376,7 @@ namespace Cubic.QuotationComponents
                                // The mode flag tells OKButtonCommand whether the popup confirms an
                                // add or a delete.
                                IsAddToSelfStock = true;
+                               IsDeleteFromSelfStock = false;
                                PopupWindow.Popup(x);
                            }
                        }
@@ -426,6 +427,7 @@ namespace Cubic.QuotationComponents
                         {
                             AllSelect = true;
                             IsDeleteFromSelfStock = true;
+                            IsAddToSelfStock = false;
                             PopupWindow.Popup(x);
                         }
                     }
