@@ -463,11 +463,11 @@ namespace Cubic.QuotationComponents
             // locks a different object.
             lock (((ICollection)TQuotesDatas).SyncRoot)
             {
-                // An incoming quote is matched to a row by strike price alone, not by expiry. With
-                // several months shown, the first row holding that strike receives the update. The
+                // An incoming quote is matched to a row by strike price and expiry together, so
+                // with several months shown each expiry's row receives its own update. The
                 // && binds tighter than ||, so each side is null-checked before its ExecPrice is
                 // read.
-                TQuotesData quotesData = TQuotesDatas.FirstOrDefault(x => x.CallSymbol != null && symbol.ExecPrice == x.CallSymbol.ExecPrice || x.PutSymbol != null && symbol.ExecPrice == x.PutSymbol.ExecPrice);
+                TQuotesData quotesData = TQuotesDatas.FirstOrDefault(x => x.CallSymbol != null && symbol.ExecPrice == x.CallSymbol.ExecPrice && symbol.EndDate == x.CallSymbol.EndDate || x.PutSymbol != null && symbol.ExecPrice == x.PutSymbol.ExecPrice && symbol.EndDate == x.PutSymbol.EndDate);
                 if (quotesData != null)
                     quotesData.SetCNOSymbol(symbol);
                 UpdateQtyRate();
@@ -478,15 +478,15 @@ namespace Cubic.QuotationComponents
         {
             if (TQuotesDatas.Count <= 0)
                 return;
-            // Call bars are rescaled only when every row has a call symbol, because the maximum
-            // and the loop both dereference CallSymbol. The month separator rows built with the
-            // empty TQuotesData constructor may leave the bars untouched for that side.
-            if (TQuotesDatas.All(x => x.CallSymbol != null))
+            // Call bars are rescaled only when every non-separator row has a call symbol, because
+            // the maximum and the loop both dereference CallSymbol. The month separator rows built
+            // with the empty TQuotesData constructor are skipped.
+            if (TQuotesDatas.All(x => x.CallSymbol != null || x.PutSymbol == null))
             {
-                var maxKnockQty = TQuotesDatas.Select(x => x.CallSymbol.KnockQty).Max();
-                var maxDelta = TQuotesDatas.Select(x => Math.Abs(x.CallSymbol.Delta)).Max();
+                var maxKnockQty = TQuotesDatas.Where(x => x.CallSymbol != null).Select(x => x.CallSymbol.KnockQty).Max();
+                var maxDelta = TQuotesDatas.Where(x => x.CallSymbol != null).Select(x => Math.Abs(x.CallSymbol.Delta)).Max();
 
-                foreach (TQuotesData item in TQuotesDatas)
+                foreach (TQuotesData item in TQuotesDatas.Where(x => x.CallSymbol != null))
                 {
                     // Bar width is a star ratio r/(1-r), where r is this row's value over the
                     // column maximum, so the bar and its filler column split the cell as r to 1-r.
@@ -510,12 +510,12 @@ namespace Cubic.QuotationComponents
             }
             // This follows the same rule as the call side and is checked on its own. One side can
             // be rescaled while the other keeps its previous widths.
-            if (TQuotesDatas.All(x => x.PutSymbol != null))
+            if (TQuotesDatas.All(x => x.PutSymbol != null || x.CallSymbol == null))
             {
-                var maxKnockQty = TQuotesDatas.Select(x => x.PutSymbol.KnockQty).Max();
-                var maxDelta = TQuotesDatas.Select(x => Math.Abs(x.PutSymbol.Delta)).Max();
+                var maxKnockQty = TQuotesDatas.Where(x => x.PutSymbol != null).Select(x => x.PutSymbol.KnockQty).Max();
+                var maxDelta = TQuotesDatas.Where(x => x.PutSymbol != null).Select(x => Math.Abs(x.PutSymbol.Delta)).Max();
 
-                foreach (TQuotesData item in TQuotesDatas)
+                foreach (TQuotesData item in TQuotesDatas.Where(x => x.PutSymbol != null))
                 {
                     if (maxKnockQty == 0 || 1 - (double)item.PutSymbol.KnockQty / (double)maxKnockQty <= 0)
                         item.PutKnockQtyWidthRate = new GridLength(1000, GridUnitType.Star);
