@@ -73,7 +73,7 @@ namespace Cubic.TechnicalAnalysis
             // draws onto the same canvas and context.
             CanvasInfo otherInfo = this.MemberwiseClone() as CanvasInfo;
             // The axis and colour objects are cloned separately so the copy can change its own
-            // layout and brushes. Their members are still copied shallowly.
+            // layout and brushes. Apart from the y-axis labels, their members are still copied shallowly.
             otherInfo.XAxisInfo = this.XAxisInfo.Clone() as XAxisInfo;
             otherInfo.YAxisInfo = this.YAxisInfo.Clone() as YAxisInfo;
             otherInfo.Colors = this.Colors.Clone() as TechnicalAnalysicCanvasColor;
@@ -228,7 +228,7 @@ namespace Cubic.TechnicalAnalysis
         public YAxisInfo()
         {
             // Labels is created once here and has a private setter. A MemberwiseClone of this
-            // object shares the same dictionary with the original.
+            // object shares the same dictionary with the original, so Clone gives the copy its own.
             this.Labels = new System.Collections.Generic.Dictionary<int, string>();
             // DrawScale starts at 1 and 2 units of space are reserved at both the top and the
             // bottom until layout code changes them.
@@ -239,7 +239,9 @@ namespace Cubic.TechnicalAnalysis
 
         public object Clone()
         {
-            return this.MemberwiseClone();
+            YAxisInfo other = this.MemberwiseClone() as YAxisInfo;
+            other.Labels = new System.Collections.Generic.Dictionary<int, string>(this.Labels);
+            return other;
         }
     }
 }
