@@ -186,6 +186,10 @@ namespace Cubic.TechnicalAnalysis
             if (AttachedKLineSymbols != null)
             {
                 AttachedKLineSymbols.CollectionChanged += AttachedKLineSymbols_CollectionChanged;
+                if (AttachedKLineSymbols.Count > 0)
+                {
+                    AttachedKLineSymbols_CollectionChanged(AttachedKLineSymbols, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, AttachedKLineSymbols.ToList()));
+                }
             }
 
             CreateTitleInfos();
