@@ -411,7 +411,12 @@ namespace Cubic.TechnicalAnalysis
                 if (mainCanvas != null && mainCanvas.IsShowFocusLines)
                 {
                     mainCanvas.RefreshTitleInfos();
-                    mainCanvas.CursorLineData = mainCanvas.FocusedKLineRender.Index.DataContext.DataView[mainCanvas.CursorXValue];
+                    mainCanvas.CursorLineData = null;
+                    if (mainCanvas.FocusedKLineRender != null && mainCanvas.FocusedKLineRender.Index.DataContext != null
+                        && mainCanvas.FocusedKLineRender.Index.DataContext.DataView != null)
+                    {
+                        mainCanvas.CursorLineData = mainCanvas.FocusedKLineRender.Index.DataContext.DataView[mainCanvas.CursorXValue];
+                    }
                 }
             }));
 
