@@ -164,9 +164,17 @@ namespace Cubic.TechnicalAnalysis
 
         public bool TryGetValue(int key, out LineData value)
         {
+            lock (this)
+            {
+                return TryGetValueCore(key, out value);
+            }
+        }
+
+        private bool TryGetValueCore(int key, out LineData value)
+        {
             value = null;
 
-            if (isDisposed)
+            if (isDisposed || Chart == null)
             {
                 return false;
             }
@@ -349,8 +357,8 @@ namespace Cubic.TechnicalAnalysis
 
         public void Dispose()
         {
-            // The flag is set before taking the lock, so TryGetValue, which does not lock, stops
-            // building bars at once.
+            // The flag is set before taking the lock, so TryGetValue stops building bars as soon
+            // as it next takes the lock.
             isDisposed = true;
             Tick = null;
             Updated = null;
