@@ -342,14 +342,16 @@ namespace Cubic.TrendAnalysis
                     // Days is taken back from ActualDays, because the proxy may load fewer days
                     // than were asked for.
                     if (DrawingDataProxy.ChartProxy != null)
+                    {
                         Days = DrawingDataProxy.ChartProxy.ActualDays;
-                    // Earlier days are added in front of the current ones, so the index shifts by
-                    // whole days to stay on the same minute. Going from 1 to 2 actual days with
-                    // 240 minutes per day adds 240 to TimeValue.
-                    var tmpd = DrawingDataProxy.ChartProxy.ActualDays - OldDay;
-                    var tmpk = tmpd * DrawingDataProxy.ChartProxy.MinutesPerDay;
-                    TimeValue += tmpk;
-                    SetFocusLinePositionByTimevalue();
+                        // Earlier days are added in front of the current ones, so the index shifts by
+                        // whole days to stay on the same minute. Going from 1 to 2 actual days with
+                        // 240 minutes per day adds 240 to TimeValue.
+                        var tmpd = DrawingDataProxy.ChartProxy.ActualDays - OldDay;
+                        var tmpk = tmpd * DrawingDataProxy.ChartProxy.MinutesPerDay;
+                        TimeValue += tmpk;
+                        SetFocusLinePositionByTimevalue();
+                    }
                 }
                 e.Handled = true;
             }
