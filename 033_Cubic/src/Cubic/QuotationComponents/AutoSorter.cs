@@ -80,10 +80,12 @@ namespace Cubic.QuotationComponents
                 return;
             }
 
-            // Restarting the timer debounces bursts: a resort runs only once updates to the ranked
-            // field pause for 100 ms.
-            _resortTimer.Stop();
-            _resortTimer.Start();
+            // Starting the timer only when idle batches bursts: a resort runs 100 ms after the first
+            // pending update to the ranked field.
+            if (!_resortTimer.IsEnabled)
+            {
+                _resortTimer.Start();
+            }
         }
 
         private void resortTimer_Tick(Object sender, EventArgs e)
