@@ -87,7 +87,7 @@ namespace Cubic.QuotationComponents
 
             // With a descending default, a column's current direction is flipped, so each click
             // toggles and the first click gives descending. With an ascending default, a set
-            // direction is kept as it is, so repeated clicks never toggle.
+            // direction is flipped too, and the first click gives ascending.
             if (this.DefaultSortDirection == ListSortDirection.Descending)
             {
                 if (e.Column.SortDirection != null)
@@ -103,7 +103,7 @@ namespace Cubic.QuotationComponents
             {
                 if (e.Column.SortDirection != null)
                 {
-                    args.SortDirection = e.Column.SortDirection.Value;
+                    args.SortDirection = this.getOppositeSortDirection(e.Column.SortDirection.Value);
                 }
                 else
                 {
