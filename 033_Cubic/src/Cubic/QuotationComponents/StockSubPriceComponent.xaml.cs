@@ -127,6 +127,7 @@ namespace Cubic.QuotationComponents
                 if (symbol == null)
                 {
                     Symbol = null;
+                    SubPriceList.Clear();
                     MyPVAnalysis = null;
                 }
             }
