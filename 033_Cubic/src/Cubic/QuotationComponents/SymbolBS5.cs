@@ -347,14 +347,20 @@ namespace Cubic.QuotationComponents
             CommonDispatcher.Dispatcher.Invoke(new Action(
                delegate
                {
+                   var current = symb ?? Symbol;
+                   if (current == null || current != Symbol)
+                   {
+                       return;
+                   }
+
                    // A zero outer volume would divide by zero, so the bar falls back to an even 1*
                    // weight.
-                   if (Symbol.OuterVolume != 0)
+                   if (current.OuterVolume != 0)
                    {
                        // Bar width is the inner/outer volume ratio as a star weight, e.g. inner
                        // 300 and outer 200 give 1.5*. The "+ 0d" forces floating-point division so
                        // 300/200 does not truncate to 1.
-                       this.WidthRate = new GridLength((Symbol.InnerVolume + 0d) / Symbol.OuterVolume, GridUnitType.Star);
+                       this.WidthRate = new GridLength((current.InnerVolume + 0d) / current.OuterVolume, GridUnitType.Star);
                    }
                    else
                    {
