@@ -66,7 +66,7 @@ namespace Cubic.TechnicalAnalysis
                         // start point at X 200 moves to X 100.
                         startPoint.X = startPoint.X * xScale;
                         startPoint.Y = startPoint.Y * yScale;
-                        PathFigure newFigure = new PathFigure { StartPoint = startPoint };
+                        PathFigure newFigure = new PathFigure { StartPoint = startPoint, IsClosed = figure.IsClosed };
                         //遍历线的段
                         foreach (PathSegment segment in figure.Segments)
                         {
