@@ -209,6 +209,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupOne2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupOne3.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupOne4.Text) &&
+                            IsNumber(txtGroupOne2.Text) && IsNumber(txtGroupOne3.Text) && IsNumber(txtGroupOne4.Text) &&
                             Convert.ToDouble(txtGroupOne2.Text) <= Convert.ToDouble(txtGroupOne3.Text) &&
                             Convert.ToDouble(txtGroupOne4.Text) >= Convert.ToDouble(txtGroupOne2.Text) &&
                             Convert.ToDouble(txtGroupOne4.Text) <= Convert.ToDouble(txtGroupOne3.Text)
@@ -224,6 +225,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupTwo2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupTwo3.Text) &&
                              !String.IsNullOrWhiteSpace(txtGroupTwo4.Text) &&
+                            IsNumber(txtGroupTwo2.Text) && IsNumber(txtGroupTwo3.Text) && IsNumber(txtGroupTwo4.Text) &&
                             Convert.ToDouble(txtGroupTwo2.Text) <= Convert.ToDouble(txtGroupTwo3.Text) &&
                             Convert.ToDouble(txtGroupTwo4.Text) >= Convert.ToDouble(txtGroupTwo2.Text) &&
                             Convert.ToDouble(txtGroupTwo4.Text) <= Convert.ToDouble(txtGroupTwo3.Text)
@@ -237,6 +239,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupThree2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupThree3.Text) &&
                              !String.IsNullOrWhiteSpace(txtGroupThree4.Text) &&
+                            IsNumber(txtGroupThree2.Text) && IsNumber(txtGroupThree3.Text) && IsNumber(txtGroupThree4.Text) &&
                             Convert.ToDouble(txtGroupThree2.Text) <= Convert.ToDouble(txtGroupThree3.Text) &&
                             Convert.ToDouble(txtGroupThree4.Text) >= Convert.ToDouble(txtGroupThree2.Text) &&
                             Convert.ToDouble(txtGroupThree4.Text) <= Convert.ToDouble(txtGroupThree3.Text)
@@ -250,6 +253,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupFour2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupFour3.Text) &&
                              !String.IsNullOrWhiteSpace(txtGroupFour4.Text) &&
+                            IsNumber(txtGroupFour2.Text) && IsNumber(txtGroupFour3.Text) && IsNumber(txtGroupFour4.Text) &&
                             Convert.ToDouble(txtGroupFour2.Text) <= Convert.ToDouble(txtGroupFour3.Text) &&
                             Convert.ToDouble(txtGroupFour4.Text) >= Convert.ToDouble(txtGroupFour2.Text) &&
                             Convert.ToDouble(txtGroupFour4.Text) <= Convert.ToDouble(txtGroupFour3.Text)
@@ -277,12 +281,11 @@ namespace Cubic.TechnicalAnalysis
                         }
                         if (ans != null)
                         {
-                            // The dialog result is set as soon as any answer arrives, so the
-                            // window closes even when the answer reports a failure. The failure
-                            // message still appears below.
-                            this.DialogResult = true;
+                            // The dialog result is set only when the answer reports success. On
+                            // a failure the message appears below and the window stays open.
                             if (!ans.ResponseFailed())
                             {
+                                this.DialogResult = true;
                                 // The new formula is attached to the category that is selected
                                 // now. If no category matches, the server holds the formula but
                                 // the local list does not.
@@ -341,6 +344,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupOne2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupOne3.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupOne4.Text) &&
+                            IsNumber(txtGroupOne2.Text) && IsNumber(txtGroupOne3.Text) && IsNumber(txtGroupOne4.Text) &&
                             Convert.ToDouble(txtGroupOne2.Text) <= Convert.ToDouble(txtGroupOne3.Text) &&
                             Convert.ToDouble(txtGroupOne4.Text) >= Convert.ToDouble(txtGroupOne2.Text) &&
                             Convert.ToDouble(txtGroupOne4.Text) <= Convert.ToDouble(txtGroupOne3.Text)
@@ -354,6 +358,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupTwo2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupTwo3.Text) &&
                              !String.IsNullOrWhiteSpace(txtGroupTwo4.Text) &&
+                            IsNumber(txtGroupTwo2.Text) && IsNumber(txtGroupTwo3.Text) && IsNumber(txtGroupTwo4.Text) &&
                             Convert.ToDouble(txtGroupTwo2.Text) <= Convert.ToDouble(txtGroupTwo3.Text) &&
                             Convert.ToDouble(txtGroupTwo4.Text) >= Convert.ToDouble(txtGroupTwo2.Text) &&
                             Convert.ToDouble(txtGroupTwo4.Text) <= Convert.ToDouble(txtGroupTwo3.Text)
@@ -367,6 +372,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupThree2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupThree3.Text) &&
                              !String.IsNullOrWhiteSpace(txtGroupThree4.Text) &&
+                            IsNumber(txtGroupThree2.Text) && IsNumber(txtGroupThree3.Text) && IsNumber(txtGroupThree4.Text) &&
                             Convert.ToDouble(txtGroupThree2.Text) <= Convert.ToDouble(txtGroupThree3.Text) &&
                             Convert.ToDouble(txtGroupThree4.Text) >= Convert.ToDouble(txtGroupThree2.Text) &&
                             Convert.ToDouble(txtGroupThree4.Text) <= Convert.ToDouble(txtGroupThree3.Text)
@@ -380,6 +386,7 @@ namespace Cubic.TechnicalAnalysis
                             !String.IsNullOrWhiteSpace(txtGroupFour2.Text) &&
                             !String.IsNullOrWhiteSpace(txtGroupFour3.Text) &&
                              !String.IsNullOrWhiteSpace(txtGroupFour4.Text) &&
+                            IsNumber(txtGroupFour2.Text) && IsNumber(txtGroupFour3.Text) && IsNumber(txtGroupFour4.Text) &&
                             Convert.ToDouble(txtGroupFour2.Text) <= Convert.ToDouble(txtGroupFour3.Text) &&
                             Convert.ToDouble(txtGroupFour4.Text) >= Convert.ToDouble(txtGroupFour2.Text) &&
                             Convert.ToDouble(txtGroupFour4.Text) <= Convert.ToDouble(txtGroupFour3.Text)
@@ -407,11 +414,11 @@ namespace Cubic.TechnicalAnalysis
                         }
                         if (ans != null)
                         {
-                            // The window closes on any answer, whether it reports success or
-                            // failure.
-                            this.DialogResult = true;
+                            // The window closes only when the answer reports success. On a
+                            // failure the message appears below and the window stays open.
                             if (!ans.ResponseFailed())
                             {
+                                this.DialogResult = true;
                                 // The local copy is looked up under the category selected now. If
                                 // the category was changed in this dialog, the formula is not
                                 // found there and no local update takes place.
@@ -458,6 +465,12 @@ namespace Cubic.TechnicalAnalysis
         private void button2_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
+        }
+
+        private static bool IsNumber(string text)
+        {
+            double value;
+            return Double.TryParse(text, out value);
         }
 
 
