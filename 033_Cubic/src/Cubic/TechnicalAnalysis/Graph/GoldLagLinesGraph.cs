@@ -182,7 +182,7 @@ namespace Cubic.TechnicalAnalysis.Graph
 
 
                 // A segment with no crossing and both ends outside is not drawn, and its path
-                // keeps the geometry from the previous draw.
+                // geometry is cleared.
                 if (pos5.Count > 0 || rect.Contains(tmpx1) || rect.Contains(tmpx2))
                 {
                     if (i == 0)
@@ -193,6 +193,13 @@ namespace Cubic.TechnicalAnalysis.Graph
                     {
                         path2.Data = DrawHelper.DrawLine(tmpx1, tmpx2, LineColor, LineWidth, "").Data;
                     }
+                }
+                else
+                {
+                    if (i == 0)
+                        path.Data = null;
+                    else
+                        path2.Data = null;
                 }
 
             }
@@ -211,6 +218,7 @@ namespace Cubic.TechnicalAnalysis.Graph
           
             var list4 = list3;
             var segmentCollection = new PathSegmentCollection();
+            path3.Data = null;
             for (var i = 0; i < list4.Count; i++)
             {
                 // Level price is Pos2.Y minus ratio times (Pos0.Y minus Pos1.Y), e.g. Pos0 110,
