@@ -114,6 +114,7 @@ namespace Cubic.TechnicalAnalysis.Graph
             };
         
             PathSegmentCollection pathSegmentCollection = new PathSegmentCollection();
+            pathMain.Data = null;
             for (int i = 0; i < rates.Count; i++)
             {
                 double value = rates[i];
