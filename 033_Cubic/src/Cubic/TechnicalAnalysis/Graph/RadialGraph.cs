@@ -57,10 +57,10 @@ namespace Cubic.TechnicalAnalysis.Graph
             double scale = info.YAxisInfo.TransPositionScale;
             double maxValue = info.YAxisInfo.MaxYValue;
 
-            // Rounded to whole pixels, unlike the other tools. Equal anchors are then more likely,
+            // Kept at full precision, like the other tools. Equal anchors are still possible,
             // and the nudge below handles that.
-            Point pStart = new Point(Math.Round((this.Pos0.X - this.DataContext.DataViewInfo.Start + 0.5) * perWidth), Math.Round((maxValue - this.Pos0.Y) * scale + top));
-            Point pEnd = new Point(Math.Round((this.Pos1.X - this.DataContext.DataViewInfo.Start + 0.5) * perWidth), Math.Round((maxValue - this.Pos1.Y) * scale + top));
+            Point pStart = new Point((this.Pos0.X - this.DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxValue - this.Pos0.Y) * scale + top);
+            Point pEnd = new Point((this.Pos1.X - this.DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxValue - this.Pos1.Y) * scale + top);
             // Two equal points define no direction. A tiny Y offset keeps the intersection math
             // from a zero-length line.
             if (pStart == pEnd)
