@@ -94,7 +94,7 @@ namespace Cubic.TechnicalAnalysis
 
                             object source = iconInfo.Source;
 
-                            ImageSource s;
+                            ImageSource s = null;
                             // A picture given in the data wins; otherwise the file name is looked
                             // up case-insensitively by lowering it, so a file is read from disk
                             // only once per renderer.
@@ -131,6 +131,10 @@ namespace Cubic.TechnicalAnalysis
                                 }
 
                                 Icons[iconInfo.FileName.ToLower()] = s;
+                                source = s;
+                            }
+                            else if (source == null)
+                            {
                                 source = s;
                             }
 
