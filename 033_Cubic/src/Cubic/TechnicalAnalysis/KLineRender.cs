@@ -248,6 +248,10 @@ namespace Cubic.TechnicalAnalysis
                     for (int i = 0; i < info.XAxisInfo.DataCount; i++)
                     {
                         var data = KLine[this.DataView.Start + i];
+                        if (data == null)
+                        {
+                            continue;
+                        }
                         double OpenPos = (info.YAxisInfo.MaxYValue - data.Open) * info.YAxisInfo.TransPositionScale + top;
                         double ClosePos = (info.YAxisInfo.MaxYValue - data.Close) * info.YAxisInfo.TransPositionScale + top;
                         double HighPos = (info.YAxisInfo.MaxYValue - data.High) * info.YAxisInfo.TransPositionScale + top;
