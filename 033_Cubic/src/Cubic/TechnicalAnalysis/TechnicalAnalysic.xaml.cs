@@ -895,12 +895,15 @@ MA4:MA(CLOSE,M4);
                     parameter = new ChartParameter(ChartCategory.Minute, 5, 200);
                     break;
                 case Formula.Period.Minute10:
-                    parameter = new ChartParameter(ChartCategory.Minute, 15, 200);
+                    parameter = new ChartParameter(ChartCategory.Minute, 10, 200);
                     break;
                 case Formula.Period.Minute15:
-                    parameter = new ChartParameter(ChartCategory.Minute, 30, 200);
+                    parameter = new ChartParameter(ChartCategory.Minute, 15, 200);
                     break;
                 case Formula.Period.Minute30:
+                    parameter = new ChartParameter(ChartCategory.Minute, 30, 200);
+                    break;
+                case Formula.Period.Minute60:
                     parameter = new ChartParameter(ChartCategory.Minute, 60, 200);
                     break;
                 case Formula.Period.Day3:
