@@ -235,6 +235,8 @@ namespace Cubic.TrendAnalysis
                 {
                     List<double> datas = ComSymbolProxy.GetClosePriceDataSource();
                     CombinUniversalInfo.SetUniversalInfo("", ComSymbolProxy.Symbol.ClosePrice, ComSymbolProxy.DayOpenPrice, ComSymbolProxy.MinutesPerDay, ComSymbolProxy.Symbol.Decimal, ComSymbolProxy.MaxPrice, ComSymbolProxy.MinPrice, null, CanvasInfo.CombinLinePen, datas);
+                    List<double> indexDatas = IndexSymbolProxy.GetClosePriceDataSource();
+                    IndexUniversalInfo.SetUniversalInfo("", IndexSymbolProxy.Symbol.ClosePrice, IndexSymbolProxy.DayOpenPrice, IndexSymbolProxy.MinutesPerDay, IndexSymbolProxy.Symbol.Decimal, IndexSymbolProxy.MaxPrice, IndexSymbolProxy.MinPrice, null, CanvasInfo.IndexLinePen, indexDatas);
                     ClosePriceChart.OnRender();
 
                     ////画差值图
