@@ -240,9 +240,8 @@ namespace Cubic.TrendAnalysis
             // X axis width.
             CanvasInfo.YAxisInfo.Width = 50;
             CanvasInfo.YAxisInfo.Top = 0;
-            // This uses ActualHeight, which is the previous layout pass's height, and not
-            // arrangeBounds.Height.
-            CanvasInfo.YAxisInfo.Height = ActualHeight;
+            // This uses arrangeBounds.Height, the height of the current layout pass.
+            CanvasInfo.YAxisInfo.Height = arrangeBounds.Height;
             CanvasInfo.XAxisInfo.Left = CanvasInfo.YAxisInfo.Width;
             CanvasInfo.XAxisInfo.Width = arrangeBounds.Width - CanvasInfo.YAxisInfo.Width * 2;
             CanvasInfo.XAxisInfo.Height = 0;
