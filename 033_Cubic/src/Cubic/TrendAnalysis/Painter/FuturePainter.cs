@@ -39,7 +39,7 @@ namespace Cubic.TrendAnalysis.Painter
 
             foreach (KeyValuePair<SymbolBase, ChartProxy> item in data.ChartProxys)
             {
-                double valueOfPoint = canvasInfo.YAxisInfo.Height / (item.Value.MaxPrice - item.Value.MinPrice);
+                double valueOfPoint = (item.Value.MaxPrice - item.Value.MinPrice) == 0 ? 0 : canvasInfo.YAxisInfo.Height / (item.Value.MaxPrice - item.Value.MinPrice);
                 Pen pen = new Pen(item.Value.ColorBrush, 1);
 
                 List<double> s = item.Value.GetClosePriceDataSource();
