@@ -272,8 +272,9 @@ namespace Cubic.TrendAnalysis.Painter
                     openPrice = item.Value.DayOpenPrice;
                 }
 
-                // A flat comparison series, with max equal to min, makes this infinite.
-                double valueOfPoint = canvasInfo.YAxisInfo.Height / (item.Value.MaxPrice - item.Value.MinPrice);   //每一高度值对价格的
+                // A flat comparison series, with max equal to min, gives 0, so the points after
+                // the start point fall on the centre line.
+                double valueOfPoint = item.Value.MaxPrice == item.Value.MinPrice ? 0 : canvasInfo.YAxisInfo.Height / (item.Value.MaxPrice - item.Value.MinPrice);   //每一高度值对价格的
 
                 List<Point> pointList = new List<Point>();
 
