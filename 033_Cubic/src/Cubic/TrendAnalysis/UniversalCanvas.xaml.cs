@@ -362,7 +362,7 @@ namespace Cubic.TrendAnalysis
                     }
                     // In relative mode each curve is scaled by its own range and close. The axis
                     // labels still follow DataSource[0] and the combined range.
-                    double pointOfValue = ValidHeight / diffValue;
+                    double pointOfValue = diffValue == 0 ? 0 : ValidHeight / diffValue;
                     List<Point> points = new List<Point>();
                     if (AxisYType == AxisYType.Price)
                     {
@@ -387,20 +387,22 @@ namespace Cubic.TrendAnalysis
                     if (AxisYType == AxisYType.Normal)
                     {
                         // Normal mode discards the price-mode points and measures up from the
-                        // bottom of the plot area, starting at _Minimum. Its start point repeats
+                        // bottom of the plot area, starting at the curve's own minimum in relative
+                        // mode and at _Minimum otherwise. Its start point repeats
                         // the first value on the left edge.
                         points.Clear();
+                        double minimum = AxisPositionMode == AxisPositionMode.relative ? universalInfo.Minimum : _Minimum;
                         var start = new Point();
                         start.X = CanvasInfo.XAxisInfo.Left;
                         start.Y = (CanvasInfo.YAxisInfo.Height -
-                                   (universalInfo.Datas[0] - _Minimum) * pointOfValue);
+                                   (universalInfo.Datas[0] - minimum) * pointOfValue);
                         points.Add(start);
                         for (int i = 0; i < universalInfo.Datas.Count; i++)
                         {
                             var point = new Point();
                             point.X = CanvasInfo.YAxisInfo.Width + (i + 1) * xinterval;
                             point.Y = (CanvasInfo.YAxisInfo.Height -
-                                       (universalInfo.Datas[i] - _Minimum) * pointOfValue);
+                                       (universalInfo.Datas[i] - minimum) * pointOfValue);
                             points.Add(point);
                         }
                     }
