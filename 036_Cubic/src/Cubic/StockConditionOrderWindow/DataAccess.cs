@@ -26,8 +26,8 @@ namespace Cubic.StockConditionOrderWindow
 
 				if (results != null)
 				{
-					// A failure while reading stops the load, and the items added before it are
-					// still returned.
+					// A failure while reading stops the load, is logged and is passed on to the
+					// caller.
 					try
 					{
 						foreach (STOCKCONDITIONORDER result in results)
@@ -86,6 +86,7 @@ namespace Cubic.StockConditionOrderWindow
 					catch (Exception ex)
 					{
 						LogHelper.LogErrMsg(ex, "本地数据库加载条件单设置出错");
+						throw;
 					}
 				}
 			}
@@ -115,10 +116,10 @@ namespace Cubic.StockConditionOrderWindow
 				condition.Option = ModeFactory._GradeOrEqual;
 			else if (conditionSerStr[0].ToString().Equals(ModeFactory._LessOrEqual.Name))
 				condition.Option = ModeFactory._LessOrEqual;
-			// Only a time of day is stored, so it is re-anchored to today's date on load. For
+			// Only the time of day is used, so it is re-anchored to today's date on load. For
 			// example, "09:30:00" becomes today at 09:30.
 			if (condition is CTime)
-				condition.Content = DateTime.Parse(String.Format("{0} {1}", DateTime.Now.ToShortDateString(), conditionSerStr[1]));
+				condition.Content = DateTime.Today.Add(DateTime.Parse(conditionSerStr[1]).TimeOfDay);
 			else
 				condition.Content = Convert.ToDouble(conditionSerStr[1]);
 
