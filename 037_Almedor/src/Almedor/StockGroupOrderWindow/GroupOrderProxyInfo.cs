@@ -938,7 +938,8 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     ret = true;
                 }
-                else if (d.TotalMilliseconds > GroupOrderProxyInfo.config.SBuyWithdrawInterval * 1000)
+                else if (item.Item.Symbol.SymbolType != SymbolType.Future
+                    && d.TotalMilliseconds > GroupOrderProxyInfo.config.SBuyWithdrawInterval * 1000)
                 {
                     ret = true;
                 }
@@ -951,7 +952,8 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     ret = true;
                 }
-                else if (d.TotalMilliseconds > GroupOrderProxyInfo.config.SSellWithdrawInterval * 1000)
+                else if (item.Item.Symbol.SymbolType != SymbolType.Future
+                    && d.TotalMilliseconds > GroupOrderProxyInfo.config.SSellWithdrawInterval * 1000)
                 {
                     ret = true;
                 }
