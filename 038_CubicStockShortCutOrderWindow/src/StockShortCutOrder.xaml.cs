@@ -878,13 +878,19 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 CommonDispatcher.Dispatcher.Invoke(new Action(delegate
                 {
                     // Where never returns null, so the null check below always passes. An empty
-                    // match adds nothing. Items already in the list are not checked, so a second
-                    // status change for the same account adds its shortcuts again.
+                    // match adds nothing. Items whose account and key pair were already in the list
+                    // are skipped, so a second status change does not add them again; several
+                    // saved rows on one key (one keystroke, several orders) are all added.
                     var data = DataManage.GetData().Where(p => p.AcctID.Account.AcctID == e.NewAccount.AcctID);
+                    var present = ShortCutInfos.ToList();
                     if (data != null)
                     {
                         foreach (ShortCutInfo item in data)
                         {
+                            if (present.Any(x => x.AcctID != null && x.AcctID.Account != null
+                                && x.AcctID.Account.AcctID == item.AcctID.Account.AcctID
+                                && x.ShortCutKey1 == item.ShortCutKey1
+                                && x.ShortCutKey2 == item.ShortCutKey2)) continue;
                             ShortCutInfos.Add(item);
                         }
                     }
@@ -1149,8 +1155,10 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                      {
                          // IsModify returns true when the record and the form match. A prompt
                          // appears only when they differ, meaning the user changed the form
-                         // without pressing update.
-                         if (!IsModify(UpDateShortCutInfo, SetShortCutValue()))
+                         // without pressing update. A form that fails the checks counts as
+                         // changed; it can be dropped but not saved.
+                         bool valid = illegal();
+                         if (!valid || !IsModify(UpDateShortCutInfo, SetShortCutValue()))
                          {
                              MessageBoxResult r = MessageBox.Show("是否要保存上一条修改但没有保存的记录？",
                                  "提示",
@@ -1158,6 +1166,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                                  MessageBoxImage.Question);
                              if (r == MessageBoxResult.OK)
                              {
+                                 if (!valid) return;
                                  UpdateShortCutInfo(UpDateShortCutInfo);
                                  OrderByShortCutInfo();
                              }
