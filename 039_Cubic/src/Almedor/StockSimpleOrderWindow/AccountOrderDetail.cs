@@ -135,6 +135,7 @@ namespace Cubic.StockSimpleOrderWindow
                 // Reset first so an early exit or unmatched strategy never leaves a previous
                 // quantity showing.
                 OrderQty = 0;
+                UsableQty = 0;
                 BsType = bsType;
                 if (mktPrice != ' ')
                 {
