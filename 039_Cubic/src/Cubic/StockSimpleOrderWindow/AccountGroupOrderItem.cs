@@ -509,6 +509,7 @@ namespace Cubic.StockSimpleOrderWindow
                         {
                             // An exception ends the loop and clears the running flag, which resets
                             // the buttons.
+                            this.autoWithdrawFillLock.Set();//标记为开放
                             this.IsAutoWithdrawFill = false; //设置为非自动撤补中
                             LogHelper.LogErrMsg("自动撤补异常:{0}", ex.ToString());
                         }
@@ -1066,7 +1067,6 @@ namespace Cubic.StockSimpleOrderWindow
                         detail.RegID = item.RegID;
                         detail.SerialNo = item.SerialNo;
                         detail.StkID = item.StkID;
-                        detail.ErrCode = ErrorMessages.SUCCESS;
                         orderANS.OrderANSItems.Add(detail);
                     }
                 }
