@@ -232,6 +232,7 @@ namespace Cubic.StockSimpleOrderWindow
         void GroupAccountOrderPlus_BsTypeChanged()
         {
             InitStrategy();
+            SetInfo();
         }
 
         int WithdrawTimeout { get; set; }
@@ -323,8 +324,8 @@ namespace Cubic.StockSimpleOrderWindow
             QRYGroupOrderANS answer = RequestCenter.ReqCenter.Request(request, (Cubic.Connection.Timeout)10000) as QRYGroupOrderANS; //根据FB接口的数据结构撰写
 
             // The request result is cast with as, so a timeout or another answer type leaves
-            // answer null and this line throws.
-            if (answer.GroupOrderInfoGroup != null)
+            // answer null and no past orders are loaded.
+            if (answer != null && answer.GroupOrderInfoGroup != null)
             {
                 foreach (QRYGroupOrderANS.GroupOrderInfo.GroupOrderInfoItem item in answer.GroupOrderInfoGroup)
                 {
