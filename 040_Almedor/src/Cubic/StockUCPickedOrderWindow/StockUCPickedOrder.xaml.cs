@@ -463,10 +463,13 @@ namespace Cubic.StockUCPickedOrderWindow
             BusinessCenter.TradeCenter.GetAcctIDBaseByMarket(this.IsCreditMode ? 'C' : 'S').ForEach(x => { _MulitAcctID.Add(x); });
             this.RecordList = _MulitAcctID.RecordList;
 
-            // With no saved setting, manual confirmation is on by default. Setting IsConfirm here
-            // raises IsConfirmChanged, which saves the value and pushes it to the manager.
+            // With no saved setting, manual confirmation is on by default. Setting IsConfirm to true
+            // raises IsConfirmChanged, which saves the value and pushes it to the manager. False is
+            // the default and raises nothing, so it is pushed to the manager directly.
             var confirmOrder = Cubic.Business.DataManage.GetCONFIRMORDERData("FuturePrerequisiteOrder");
             this.IsConfirm = confirmOrder == null || confirmOrder.DirectOrder == 'Y';
+            if (!this.IsConfirm)
+                this.OrderManager.Manager.SetConfirm(false);
 
             // Base activation runs last, so the manager, the lists and the confirm flag are ready
             // before it starts.
@@ -484,7 +487,8 @@ namespace Cubic.StockUCPickedOrderWindow
                 {
                     // This reads storage again and keeps only rows of the account that just logged
                     // in. Rows of other accounts already in the list are left as they are.
-                    var infos = DataManage.GetData(this.IsCreditMode).Where(p => p.AcctID.Account.AcctID == e.NewAccount.AcctID);
+                    var data = DataManage.GetData(this.IsCreditMode);
+                    var infos = data == null ? null : data.Where(p => p.AcctID.Account.AcctID == e.NewAccount.AcctID);
                     if (infos != null)
                     {
                         foreach (var item in infos)
@@ -914,6 +918,10 @@ namespace Cubic.StockUCPickedOrderWindow
                             {
                                 if (MessageBox.Show("是否要保存修改但没有保存的记录？", "提示", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
                                 {
+                                    if (!this.illegal())
+                                    {
+                                        return;
+                                    }
                                     this.ModifyUCPickedOrderInfo(this.DoubleClickSelectedItem);
                                 }
                                 this.DoubleClickSelectedItem.IsEditing = false;
@@ -1083,7 +1091,7 @@ namespace Cubic.StockUCPickedOrderWindow
                 return false;
             if (!selected.Price2.Equals(setting.Price2))
                 return false;
-            if (!selected.Symbol.ServerCode.Equals(setting.Symbol.ServerCode))
+            if (setting.Symbol == null || !selected.Symbol.ServerCode.Equals(setting.Symbol.ServerCode))
                 return false;
             return true;
         }
