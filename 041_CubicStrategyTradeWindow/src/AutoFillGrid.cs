@@ -7,6 +7,8 @@ namespace Cubic.StrategyTradeWindow
   {
     protected override Size MeasureOverride(Size constraint)
     {
+      base.MeasureOverride(constraint);
+
       // When either dimension is unbounded (e.g. inside a ScrollViewer or StackPanel), returning
       // the constraint would report infinity, which WPF rejects as a desired size; a fixed
       // 1000x1000 is asked for instead, even if only one side is unbounded.
