@@ -191,7 +191,7 @@ namespace Cubic.StrategyTradeWindow
         {
             // Polled every 10 seconds. The check covers every open chart, including thumbnails, so
             // a strategy running in the background still keeps the computer awake.
-            var havePlacedTask = this.StrategyTradeList.Any(x => x.StrategyTradeControl.StrategyTradeCanvas.WorkflowUIs.Any(y => y.Workflow.IsActived));
+            var havePlacedTask = this.StrategyTradeList.Any(x => x.StrategyTradeControl.StrategyTradeCanvas != null && x.StrategyTradeControl.StrategyTradeCanvas.WorkflowUIs.Any(y => y.Workflow.IsActived));
             if (havePlacedTask)
             {
                 // Sleep is prevented again on every tick while any workflow is active. The Tag
@@ -635,7 +635,7 @@ namespace Cubic.StrategyTradeWindow
                             return;
                         }
                         var fomula = (d as ListBoxItem).Content as TechIndicatorFormula;
-                        if (fomula != null && this.MainStrategyTrade.TechnicalAnalysic !=null)
+                        if (fomula != null && this.MainStrategyTrade != null && this.MainStrategyTrade.TechnicalAnalysic !=null)
                         {
                             StringBuilder sb = new StringBuilder();
                             if (fomula.Parameters!=null && fomula.Parameters.Count>0)
@@ -649,8 +649,8 @@ namespace Cubic.StrategyTradeWindow
                                 // example, parameters N=12 and M=26 give "Input:N=12,M=26;"
                                 // followed by the script.
                                 sb.Replace(',',';',sb.Length-1,1);
-                                sb.Append(fomula.FormulaScript);
                             }
+                            sb.Append(fomula.FormulaScript);
 
                             MainStrategyTrade.TechnicalAnalysic.AddIndexCanvas(new Formula.Extends.ExtendIndex(fomula.FormulaName, sb.ToString(), new double[0]));
                             Console.WriteLine(fomula.FormulaName);
