@@ -9,6 +9,7 @@ namespace Cubic.SystemMonitorWindow
         {
             // Under an unbounded constraint, such as inside a ScrollViewer, it reports a fixed
             // 1000 by 1000 size. Otherwise it claims all available space.
+            base.MeasureOverride(constraint);
             if (double.IsPositiveInfinity(constraint.Height) || double.IsPositiveInfinity(constraint.Width))
                 return new Size(1000, 1000);
             else
