@@ -46,7 +46,7 @@ namespace Cubic.SystemMonitorWindow
                     ans = response.Package.Message as SMCommonANS;
 
                     // If the reply succeeded but carries an ErrorMessage or is not an SMCommonANS,
-                    // the callback is never invoked. Callers waiting on it get nothing.
+                    // the callback receives a fault.
                     if (ans != null && ans.ErrorMessage == null)
                     {
                         var resp = SerializationHelper.DataContractDeserialize(ans.SMResponseStr,
@@ -59,12 +59,15 @@ namespace Cubic.SystemMonitorWindow
                                 callback.Invoke(resp.Item1, resp.Item2);
                             });                     
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(null, failure(response, ans)));
+                    }
                 }
                 else
                 {
-                    // This branch also runs when response is null, and reading
-                    // response.ErrorMessage then throws inside the connection callback.
-                    invoke(() => callback.Invoke(null, new FaultException(response.ErrorMessage)));
+                    // This branch also runs when response is null.
+                    invoke(() => callback.Invoke(null, failure(response, ans)));
                 }
 
             });
@@ -106,10 +109,14 @@ namespace Cubic.SystemMonitorWindow
                             callback.Invoke(serverInfo, resp.Item2);
                         });
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(null, failure(response, ans)));
+                    }
                 }
                 else
                 {
-                    invoke(() => callback.Invoke(null, new FaultException(response.ErrorMessage)));
+                    invoke(() => callback.Invoke(null, failure(response, ans)));
                 }
 
             });
@@ -165,10 +172,14 @@ namespace Cubic.SystemMonitorWindow
                             callback.Invoke(callEx);
                         });
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(failure(response, ans)));
+                    }
                 }
                 else
                 {
-                    invoke(() => callback.Invoke(new FaultException(response.ErrorMessage)));
+                    invoke(() => callback.Invoke(failure(response, ans)));
                 }
 
             });
@@ -206,10 +217,14 @@ namespace Cubic.SystemMonitorWindow
                             callback.Invoke(callEx);
                         });
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(failure(response, ans)));
+                    }
                 }
                 else
                 {
-                    invoke(() => callback.Invoke(new FaultException(response.ErrorMessage)));
+                    invoke(() => callback.Invoke(failure(response, ans)));
                 }
 
             });
@@ -227,8 +242,7 @@ namespace Cubic.SystemMonitorWindow
 
             req.SMReqParameterStr = (LongBinaryField)SerializationHelper.DataContractSerializeToBytes(serverId);
 
-            // There is no else branch here, so a failed or null response never reaches the
-            // callback.
+            // A failed or null response reaches the callback as a fault.
             var responseCallback = new Action<ResponseItem>(response =>
             {
                 SMCommonANS ans = null;
@@ -246,6 +260,14 @@ namespace Cubic.SystemMonitorWindow
                             callback.Invoke(resp.Item1, resp.Item2);
                         });
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(null, failure(response, ans)));
+                    }
+                }
+                else
+                {
+                    invoke(() => callback.Invoke(null, failure(response, ans)));
                 }
 
 
@@ -262,7 +284,7 @@ namespace Cubic.SystemMonitorWindow
 
             req.SMReqParameterStr = (LongBinaryField)SerializationHelper.DataContractSerializeToBytes(serverId);
 
-            // As with counter definitions, a failed or null response gets no callback here.
+            // As with counter definitions, a failed or null response is reported as a fault.
             var responseCallback = new Action<ResponseItem>(response =>
             {
                 SMCommonANS ans = null;
@@ -280,6 +302,14 @@ namespace Cubic.SystemMonitorWindow
                             callback.Invoke(resp.Item1, resp.Item2);
                         });
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(null, failure(response, ans)));
+                    }
+                }
+                else
+                {
+                    invoke(() => callback.Invoke(null, failure(response, ans)));
                 }
 
 
@@ -371,10 +401,14 @@ namespace Cubic.SystemMonitorWindow
                         });
 
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(null, failure(response, ans)));
+                    }
                 }
                 else
                 {
-                    invoke(() => callback.Invoke(null, new FaultException(response.ErrorMessage)));
+                    invoke(() => callback.Invoke(null, failure(response, ans)));
                 }
             });
 
@@ -411,10 +445,14 @@ namespace Cubic.SystemMonitorWindow
                             callback.Invoke(resp.Item1, resp.Item2);
                         });
                     }
+                    else
+                    {
+                        invoke(() => callback.Invoke(null, failure(response, ans)));
+                    }
                 }
                 else
                 {
-                    invoke(() => callback.Invoke(null, new FaultException(response.ErrorMessage)));
+                    invoke(() => callback.Invoke(null, failure(response, ans)));
                 }
 
             });
@@ -448,6 +486,15 @@ namespace Cubic.SystemMonitorWindow
         {
             // Dispatcher.Invoke blocks the calling thread until the UI thread has run the action.
             CommonDispatcher.Dispatcher.Invoke(action);
+        }
+
+        private FaultException failure(ResponseItem response, SMCommonANS ans)
+        {
+            if (response == null)
+                return new FaultException("No response was received.");
+            if (response.IsSuccess)
+                return new FaultException(ans != null && ans.ErrorMessage != null && ans.ErrorMessage.ErrMsg != null ? (string)ans.ErrorMessage.ErrMsg : "Unexpected response.");
+            return new FaultException(response.ErrorMessage);
         }
         #endregion
     }
