@@ -325,7 +325,10 @@ namespace Cubic.SystemMonitorWindow {
                         .Where(cs => (cs.ServerType & serverType) > 0)
                         .First()
                         .Servers;
-                row.Remove(serverInfo);
+                foreach (var cs in AllCategizedServers)
+                {
+                    cs.Servers.Remove(serverInfo);
+                }
                 row.Add(si);
             };
 
@@ -376,6 +379,8 @@ namespace Cubic.SystemMonitorWindow {
 
         private void GetBasicSystemInfoCallback(BasicSystemInfo basicSystemInfo, FaultException exception)
         {
+            if (exception != null || basicSystemInfo == null)
+                return;
             Trace.WriteLine(basicSystemInfo.OSVersion);
             foreach (var x in basicSystemInfo.CentrualProcessors)
             {
