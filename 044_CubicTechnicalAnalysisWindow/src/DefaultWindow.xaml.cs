@@ -428,10 +428,10 @@ namespace Cubic.TechnicalAnalysisWindow
                                 // The last trailing comma becomes a semicolon before the script is
                                 // appended. Example: parameters N=12 and M=26 give
                                 // "Input:N=12,M=26;" followed by FormulaScript. A formula with no
-                                // parameters sends an empty string and omits the script.
+                                // parameters sends the script alone.
                                 paramsstr.Replace(',', ';', paramsstr.Length - 1, 1);
-                                paramsstr.Append(data.FormulaScript);
                             }
+                            paramsstr.Append(data.FormulaScript);
                             TechnicalAnalysic.AddIndexCanvas(new Formula.Extends.ExtendIndex(data.FormulaName, paramsstr.ToString(), new double[0]));
                             Console.WriteLine(data.FormulaName);
                         }
@@ -521,6 +521,7 @@ namespace Cubic.TechnicalAnalysisWindow
                             if (this.PopupWindow != null)
                             {
                                 this.IsAddToSelfStock = true;
+                                this.IsDeleteFromSelfStock = false;
                                 this.PopupWindow.Popup(x, null);
                             }
                         }
@@ -565,6 +566,7 @@ namespace Cubic.TechnicalAnalysisWindow
                             if (this.PopupWindow != null)
                             {
                                 this.IsDeleteFromSelfStock = true;
+                                this.IsAddToSelfStock = false;
                                 this.PopupWindow.Popup(x, null);
                             }
                         }
