@@ -429,7 +429,7 @@ namespace Cubic.TestWindow
                     return;
                 }
 
-                for (int tempint = 0; tempint <= i; tempint++)
+                for (int tempint = 1; tempint <= i; tempint++)
                 {
                     ChartItem tempitem = SymbolChartBase[i - tempint];
                     if (tempitem != null)
