@@ -81,6 +81,8 @@ namespace Cubic.TestWindow
 
         private static IntPtr currentStdout;
 
+        private static readonly ConsoleCtrlDelegate ctrlHandler = new ConsoleCtrlDelegate(HandlerRoutine);
+
         const int CTRL_CLOSE_EVENT = 2;
         const int CTRL_C_EVENT = 0;
         const int CTRL_BREAK_EVENT = 1;
@@ -207,7 +209,7 @@ namespace Cubic.TestWindow
         {
             // Only Ctrl+C is swallowed by HandlerRoutine, so the other control events still reach
             // the default handling.
-            if (!SetConsoleCtrlHandler(new ConsoleCtrlDelegate(HandlerRoutine), true))
+            if (!SetConsoleCtrlHandler(ctrlHandler, true))
             {
                 Console.WriteLine("注册系统事件失败，千万不要按下Ctrl+C，我是好人，相信我。 ~(-_-)~ \n");
             }
