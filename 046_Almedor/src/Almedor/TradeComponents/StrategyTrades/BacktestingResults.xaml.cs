@@ -68,8 +68,8 @@ namespace Cubic.TradeComponents.StrategyTrades
         {
             // Realised sell minus buy amounts, plus the net open count valued at the latest close.
             // For example, 3 buys and 1 sell of a future with ContractTimes 10 and Close 5 add 2 ×
-            // 1 × 5 × 10 = 100. The multiplier here is 1 only for futures.
-            get { return (this.WorkflowUI == null || this.WorkflowUI.Symbol == null || LastQuotation == null) ? 0 : Math.Round(SellAmt - BuyAmt + (BuyCount - SellCount) * (this.WorkflowUI.Symbol.SymbolType == SymbolType.Future ? 1 : 100) * LastQuotation.Close * this.WorkflowUI.Symbol.ContractTimes, 3); }
+            // 1 × 5 × 10 = 100. The multiplier here is 1 for futures and options.
+            get { return (this.WorkflowUI == null || this.WorkflowUI.Symbol == null || LastQuotation == null) ? 0 : Math.Round(SellAmt - BuyAmt + (BuyCount - SellCount) * (this.WorkflowUI.Symbol.SymbolType == SymbolType.Future || this.WorkflowUI.Symbol.SymbolType == SymbolType.Option ? 1 : 100) * LastQuotation.Close * this.WorkflowUI.Symbol.ContractTimes, 3); }
         }
         
         /// <summary>
