@@ -38,7 +38,7 @@ namespace Cubic.TradeComponents.StrategyTrades.Interfaces
         public override global::StrategyTrade.Interfaces.AccountBase Account { get { return new AccountImpl(OII.AcctID); } }
         public override long TotalOrderQty { get { return OII.TotalOrderQty; } }
         public override long OrigOrderQty { get { return OII.OrigOrderQty; } }
-        public override double OrderPrice { get{ return _OrderPrice;}}
+        public override double OrderPrice { get { return OII.OrigOrderItem == null ? _OrderPrice : (double)OII.OrigOrderItem.OrderPrice; } }
         public override long WithdrawQty { get { return OII.WithdrawQty; } }
         public override double TotalKnockAmt { get { return OII.TotalKnockAmt; } }
         public override string ErrorMsg { get { return OII.ErrorMsg; } }
