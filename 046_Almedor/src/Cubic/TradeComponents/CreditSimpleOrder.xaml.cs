@@ -496,7 +496,7 @@ namespace Cubic.TradeComponents
                         // Quantity is counted in whole lots of LowBuyQtyLimit, priced with accrued
                         // interest and buy commission. Example: 40000 / (100 * (10 + 0) * 1.0003)
                         // floors to 39 lots, so 3900 shares.
-                        long maxLoevel = maxAmt > 0 ? (long)Math.Floor(maxAmt / (symbol.LowBuyQtyLimit * (Price + this.symbol.AccuredInterest) * (1 + fee.CommisionRate))) : 0;
+                        long maxLoevel = maxAmt > 0 && (Price + this.symbol.AccuredInterest) > 0 ? (long)Math.Floor(maxAmt / (symbol.LowBuyQtyLimit * (Price + this.symbol.AccuredInterest) * (1 + fee.CommisionRate))) : 0;
                         // UsabelQty is always a whole multiple of LowBuyQtyLimit.
                         this.UsabelQty = symbol.LowBuyQtyLimit * maxLoevel;
                         this.UsabelAmt = maxAmt;    
@@ -506,7 +506,7 @@ namespace Cubic.TradeComponents
                         // With no credit stock record the cash margin rate falls back to 0.5.
                         double maxAmt = Math.Min((AccountInfo.MaxCreditCashAmt - AccountInfo.CurrentCreditCashAmt - AccountInfo.CurrentCreditFrozenAmt), AccountInfo.MarginUsedAmt / 0.5);
                         maxAmt = maxAmt < 0 ? 0 : maxAmt;
-                        long maxLoevel = maxAmt > 0 ? (long)(Math.Floor(maxAmt / (symbol.LowBuyQtyLimit * (Price + this.symbol.AccuredInterest) * (1 + fee.CommisionRate)))) : 0;
+                        long maxLoevel = maxAmt > 0 && (Price + this.symbol.AccuredInterest) > 0 ? (long)(Math.Floor(maxAmt / (symbol.LowBuyQtyLimit * (Price + this.symbol.AccuredInterest) * (1 + fee.CommisionRate)))) : 0;
                         this.UsabelQty = symbol.LowBuyQtyLimit * maxLoevel;
                         this.UsabelAmt = maxAmt;    
                     }
@@ -533,7 +533,7 @@ namespace Cubic.TradeComponents
                     else
                     {
                         // With no credit stock record the share margin rate falls back to 0.5.
-                        double tmpAmt = Math.Min((AccountInfo.MaxCreditShareAmt - AccountInfo.CurrentCreditCashAmt - AccountInfo.CurrentCreditFrozenAmt), AccountInfo.MarginUsedAmt / 0.5);
+                        double tmpAmt = Math.Min((AccountInfo.MaxCreditShareAmt - AccountInfo.CreditShareStkValue - AccountInfo.CreditShareOpeningAmt), AccountInfo.MarginUsedAmt / 0.5);
                         tmpAmt = tmpAmt < 0 ? 0 : tmpAmt;
                         long maxLoevel = tmpAmt > 0 ? (long)(Math.Floor(tmpAmt / (symbol.LowBuyQtyLimit * (Price + this.symbol.AccuredInterest)))) : 0;
                         this.UsabelQty = symbol.LowBuyQtyLimit * maxLoevel;
