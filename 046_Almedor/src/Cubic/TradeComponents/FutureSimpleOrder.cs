@@ -726,11 +726,8 @@ namespace Cubic.TradeComponents
             else if (Orientation == System.Windows.Controls.Orientation.Vertical)
                 TemplateKey = "VerticalSimpleFutureFTemplate";
 
-            // Pending parameters are applied before the change handlers below are attached, so
-            // these assignments do not each trigger a recalculation. The explicit SymbolIDChanged
-            // call at the end then does one full refresh.
-            FutureSimpleOrder_ParametersChanged();
-
+            // Pending parameters are applied after the change handlers below are attached and
+            // after the first template selection, so the template defaults do not overwrite them.
             BSFlagChanged += FutureSimpleOrder_BSFlagChanged;
             this.ParametersChanged += FutureSimpleOrder_ParametersChanged;
             SymbolIDChanged += HorizontalFuturePanel_SymbolIDChanged;
@@ -744,6 +741,8 @@ namespace Cubic.TradeComponents
             // This forces the first symbol resolution and template selection, since SymbolID may
             // already have been set before the handler existed.
             HorizontalFuturePanel_SymbolIDChanged();
+
+            FutureSimpleOrder_ParametersChanged();
         }
 
         void FutureSimpleOrder_PriceChanged()
@@ -779,6 +778,10 @@ namespace Cubic.TradeComponents
                 else if (OCFlag == 'C')
                 {
                     FOCFlag = 'C';
+                }
+                else if (OCFlag == 'T' || OCFlag == 'Y')
+                {
+                    FOCFlag = OCFlag;
                 }
                 else if (OCFlag == 'A')
                 {
