@@ -373,6 +373,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                         this._State = OrderState.Withdrawed;
                         this.orderInfo.KnockPrice = double.NaN;
                         this.orderInfo.Type = 1;
+                        OrderInfo pendingInfo = this.orderInfo;
                         EventHandler<WithdrawStrategy.OrderInfoEventArgs> handler = null;
                         // The handler removes itself first so that it runs only once per order. It
                         // then records a filled copy (Type 2) at whatever bar the replay has
@@ -380,11 +381,11 @@ namespace Cubic.TradeComponents.StrategyTrades
                         handler = (sender, args) =>
                             {
                                 this.TradeStrategy.Execution.WithdrawStrategy.Finishied -= handler;
-                                this.orderInfo.KnockPrice = this.orderInfo.OrderPrice;
+                                pendingInfo.KnockPrice = pendingInfo.OrderPrice;
                                 // A clone is used so that the Type 1 entry already stored at the
                                 // original bar keeps its own Type. The clone does share
                                 // KnockPrice, which was just reset to OrderPrice, with that entry.
-                                OrderInfo neworderInfo = (OrderInfo)this.orderInfo.Clone();
+                                OrderInfo neworderInfo = (OrderInfo)pendingInfo.Clone();
                                 neworderInfo.Type = 2;
                                 this.OrderLine.AddOrderInfo(this.OrderLine.CurBarNum, neworderInfo);
                             };
