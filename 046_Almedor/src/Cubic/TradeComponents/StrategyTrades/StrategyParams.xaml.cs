@@ -344,7 +344,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                         }
                     }
                     // Values whose parameter name is not found are dropped without any message.
-                    if (p != null) p.Value = setVal;
+                    if (p != null && !(p.Value is double && Math.Round((double)p.Value, 3).ToString() == pi.DefaultValue)) p.Value = setVal;
                 }
             }
             base.OnSure();
