@@ -1416,6 +1416,16 @@ namespace Cubic.TradeComponents
             item.SellOrderQty = 0;
             item.SellTouchQty = 0;
         }
+
+        private void CleanPriceItemWorkingQty(SimpleListItem item)
+        {
+            if (item == null) return;
+
+            item.BuyOrderQty = 0;
+            item.BuyOrderDealQty = 0;
+            item.SellOrderQty = 0;
+            item.SellOrderDealQty = 0;
+        }
         #endregion
 
         #region 期权备兑
@@ -2722,6 +2732,12 @@ namespace Cubic.TradeComponents
         private void Delegate2View()
         {
             MyRecordInfo.Clear();
+            foreach (SimpleListItem item in AllPrice.Values)
+            {
+                CleanPriceItemWorkingQty(item);
+            }
+            CleanPriceItemWorkingQty(MaxOrderPriceInfo);
+            CleanPriceItemWorkingQty(MinOrderPriceInfo);
             if (TradeQueryTool != null && TradeQueryTool.RecordList != null)
             {
                 foreach (var record in TradeQueryTool.RecordList)
