@@ -44,7 +44,7 @@ namespace Cubic.WeightGroupOrderWindow
             {
                 // The weight cell is found by its header text "权重", so renaming that column header
                 // stops this from finding the cell.
-                var weightCell = cell.FirstOrDefault(x => x.Column.Header.ToString() == "权重");
+                var weightCell = cell.FirstOrDefault(x => x.Column.Header != null && x.Column.Header.ToString() == "权重");
                 if (weightCell != default(object))
                 {
                     weightCell.IsEditing = true;
