@@ -394,6 +394,7 @@ namespace Cubic.WeightGroupOrderWindow
                 item.SellStrategy = sellStrategy;
                 item.SellWithUnit = sellwithUnit;
             }
+            UpdateEstimateAmount();
         }
         /// <summary>
         ///  同行业下单选中一条记录调整单条记录的策略
