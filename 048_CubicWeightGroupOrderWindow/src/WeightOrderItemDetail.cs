@@ -86,6 +86,7 @@ namespace Cubic.WeightGroupOrderWindow
 
         private void OnBSTypeChanged()
         {
+            UpdateOrderPrice();
         }
         /// <summary>
         /// 目标委托数量
