@@ -39,10 +39,10 @@ namespace Cubic.WeightGroupOrderWindow
         private ObservableCollection<WeightOrderTradeDetail> weightOrderTradeDetails = new ObservableCollection<WeightOrderTradeDetail>();
         private DateTime orderTime;
         /// <summary>
-        /// Static, so every instance shares one stop signal: Set from any item (completion or stop)
-        /// ends the auto loop of whichever item is running, and a new loop Resets it for all.
+        /// Per instance stop signal: Set from this item (completion or stop) ends this item's auto
+        /// loop, and a new loop of this item Resets it.
         /// </summary>
-        private static ManualResetEvent autoWithdrawFillLock = new ManualResetEvent(false);
+        private ManualResetEvent autoWithdrawFillLock = new ManualResetEvent(false);
 
         /// <summary>
         /// 普通批量委托构造
@@ -797,9 +797,6 @@ namespace Cubic.WeightGroupOrderWindow
                         {
                             detailItem.OrderTime = DateTimeHelper.ToDateTime((long)item.OrderTime);
                         }
-                        // Overwrites the per-leg error code read just above, so each detail item
-                        // reports success whatever the server returned for that leg.
-                        detailItem.ErrCode = Protocol.ErrorMessages.SUCCESS;
                         result.OrderANSItems.Add(detailItem);
                     }
                 }
