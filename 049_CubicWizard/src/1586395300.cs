@@ -99,12 +99,11 @@ namespace Cubic.Wizard
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
             Size size = arrangeBounds;
-            // When maximised, the arrange size is replaced by the MDIClient size scaled by the
-            // device transform, so the content matches the size set by the min/max handling.
+            // When maximised, the arrange size is replaced by the MDIClient size in logical
+            // units, so the content matches the size set by the min/max handling.
             if (this.WindowState == WindowState.Maximized)
             {
-                System.Windows.Media.Matrix matrix = WindowManager.TransformToDevice;
-                size = new Size(this.MDIClient.ActualWidth * matrix.M11, this.MDIClient.ActualHeight * matrix.M22);
+                size = new Size(this.MDIClient.ActualWidth, this.MDIClient.ActualHeight);
 
                 // Measure runs again with the replaced size so that the arrange pass does not use
                 // a desired size taken from the old bounds.
