@@ -133,7 +133,6 @@ namespace Cubic.Account
                     return false;
                 }
                 LastModifyTime = realtimeinfo.LastModifyTime;
-            }
             CurrentAmt = realtimeinfo.CurrentAmt;
             UsableAmt = realtimeinfo.UsableAmt;
             TradeFrozenAmt = realtimeinfo.TradeFrozenAmt;
@@ -141,6 +140,7 @@ namespace Cubic.Account
             RepoAmt = realtimeinfo.RepoAmt;
             T2ExtraUsableAmt = realtimeinfo.T2ExtraUsableAmt;
             ClosePnl = realtimeinfo.ClosePNL;
+            }
             return true;
         }
 
