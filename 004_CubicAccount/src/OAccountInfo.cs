@@ -635,8 +635,8 @@ namespace Cubic.Account
         internal override bool UpdataAccountRealTimeInfo(AccountRealTimeInfo realtimeinfo)
         {
             bool updated = false;
-            // Only the timestamp compare is locked. Updates that are older or have an equal time
-            // are ignored, so the returned flag tells whether the fields changed.
+            // The timestamp compare and the field writes are locked. Updates that are older or have
+            // an equal time are ignored, so the returned flag tells whether the fields changed.
             lock (this)
             {
                 if (realtimeinfo.LastModifyTime > this.LastModifyTime)
@@ -644,7 +644,6 @@ namespace Cubic.Account
                     this.LastModifyTime = realtimeinfo.LastModifyTime;
                     updated = true;
                 }
-            }
             if (updated)
             {
                 this.CurrentAmt = realtimeinfo.CurrentAmt;
@@ -652,6 +651,7 @@ namespace Cubic.Account
                 this.TradeFrozenAmt = realtimeinfo.TradeFrozenAmt;
                 this.PremiumAmt = realtimeinfo.PremiumAmt;
                 this.MarginUsedAmt = realtimeinfo.MarginUsedAmt;
+            }
             }
             return updated;
         }
