@@ -914,8 +914,7 @@ namespace Cubic.Account
                     LastModifyTime = realtimeinfo.LastModifyTime;
                     result = true;
                 }
-            }
-            // The field writes happen outside the lock; only the timestamp comparison is guarded.
+            // The field writes run under the same lock, so an older push cannot overwrite them.
             if (result)
             {
                 CurrentAmt = realtimeinfo.CurrentAmt;
@@ -928,6 +927,7 @@ namespace Cubic.Account
                 //今日保证金
                 MarginUsedAmt = realtimeinfo.MarginUsedAmt;
                 //此处只有这几个值需要更新，其它都必须在成交或持仓更新之后才更新；因为可能会出现值不更新的情况
+            }
             }
             return result;
         }
