@@ -518,8 +518,8 @@ namespace Cubic.Account.Position
             if (RTS != null)
             {
                 bool needprocess = false;
-                // The check and the write of LastModifyTime are atomic under syncRoot. The field
-                // assignments that follow are not, so concurrent updates can interleave them.
+                // The check, the write of LastModifyTime, the field assignments and the recompute
+                // all run under syncRoot, so concurrent updates cannot interleave them.
                 lock (syncRoot)
                 {
                     if ((long)(Int64Field)RTS.LastModifyTime >= LastModifyTime)
@@ -527,7 +527,6 @@ namespace Cubic.Account.Position
                         LastModifyTime = (long)(Int64Field)RTS.LastModifyTime;
                         needprocess = true;
                     }
-                }
 
                 if (!needprocess)
                 {
@@ -557,6 +556,7 @@ namespace Cubic.Account.Position
                 // Recompute only after all raw fields are set. Derived values read several of them
                 // together.
                 UpdateLocalInfo();
+                }
                 OnPositionChanged(false);
                 return true;
             }
