@@ -208,7 +208,6 @@ namespace Cubic.Account.Position
                     return false;
                 }
                 LastModifyTime = RTS.LastModifyTime;
-            }
             StkName = RTS.StkName;
             PreviousQty = RTS.PreviousQty;
             PreviousCostAmt = RTS.PreviousCostAmt;
@@ -229,6 +228,7 @@ namespace Cubic.Account.Position
             TdTotalCloseFee = RTS.TDTotalCloseFee;
             TotalPnl = RTS.TotalPnL;
             UpdateLocalInfo();
+            }
             OnPositionChanged(false);
             return true;
         }
