@@ -116,11 +116,11 @@ namespace Cubic.Account.Position
                 {
                     return false;
                 }
-            }
             Set(RTS.LastModifyTime, RTS.StkName, RTS.PreviousQty, RTS.CurrentQty, RTS.UsableQty, RTS.TDCloseFrozenQty, RTS.AssureUsedQty,
                 RTS.AssureOpeningQty, RTS.AssureTdCloseFrozenQty, RTS.TDTotalOpenQty, RTS.TDTotalOpenAmt, RTS.TDTotalOpenFee,
                 RTS.TDTotalCloseQty, RTS.TDTotalCloseAmt, RTS.TDTotalCloseFee, RTS.PreviousCostAmt, RTS.PostCostAmt,
                 RTS.SettlementPrice, RTS.PrevSettlementPrice, RTS.MarginUsedAmt, RTS.TotalPnL);
+            }
             return true;
         }
 
