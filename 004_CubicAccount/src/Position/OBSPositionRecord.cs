@@ -59,6 +59,7 @@ namespace Cubic.Account.Position
                     BRecordEventWrapper = new EventWrapper(_OBPositionRecord, this);
                 }
                 OnPropertyChanged("OBPositionRecord");
+                RecalcFloatPL();
             }
         }
         /// <summary>
@@ -81,7 +82,24 @@ namespace Cubic.Account.Position
                     SRecordEventWrapper = new EventWrapper(_OSPositionRecord, this);
                 }
                 OnPropertyChanged("OSPositionRecord");
+                RecalcFloatPL();
             }
+        }
+
+        private void RecalcFloatPL()
+        {
+            double _floatpl = 0;
+            if (_OBPositionRecord != null)
+            {
+                _floatpl = _floatpl + _OBPositionRecord.FloatPnl;
+            }
+
+            if (_OSPositionRecord != null)
+            {
+                _floatpl = _floatpl + _OSPositionRecord.FloatPnl;
+            }
+
+            FloatPL = _floatpl;
         }
 
         #endregion
