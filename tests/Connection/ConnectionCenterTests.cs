@@ -58,6 +58,26 @@ namespace Cubic.Tests.Connection
         }
 
         [Fact]
+        public void AsyncReplyWithAnErrorCodeReachesTheCallbackAsAnError()
+        {
+            using (var server = ServeLine(Service.ConstService.Trade_CNS))
+            using (var answered = new ManualResetEvent(false))
+            {
+                var refusal = new ErrorMessage { ErrCode = ErrorMessages.UNSUCCESS, ErrMsg = "refused" };
+                server.OnRequest = (code, package) => new Package(new QRYGLBANS { ServiceCenterName = "center", ErrorMessage = refusal }).GetBytes();
+                QRYGLBANS ans = null;
+                RequestException err = null;
+
+                Center.RequestAsync<QRYGLBANS>(Service.ConstService.Trade_CNS, new QRYGLBREQ { Flag = 1 }, (a, e) => { ans = a; err = e; answered.Set(); }, (Timeout)5000);
+
+                Assert.True(answered.WaitOne(5000));
+                Assert.Null(ans);
+                Assert.NotNull(err);
+                Center.Reset();
+            }
+        }
+
+        [Fact]
         public void FrameWithBadCheckByteDropsTheLine()
         {
             using (var server = ServeLine(Service.ConstService.Trade_CNF))
