@@ -28,6 +28,13 @@ namespace Cubic.Tests.QuadeRiaCommon
         public string Code { get; set; }
     }
 
+    [NodeName("Layout")]
+    public class TestLayout : ConfigNode
+    {
+        public List<TestItem> Items { get; set; }
+        public List<WindowNode> Windows { get; set; }
+    }
+
     public class ConfigTests
     {
         [Fact]
@@ -61,6 +68,25 @@ namespace Cubic.Tests.QuadeRiaCommon
             Assert.Equal(0.5, again.TestChild.Rate);
             Assert.Equal("000001", again.Items.Single().Code);
             Directory.Delete(Path.GetDirectoryName(path), true);
+        }
+
+        [Fact]
+        public void SavingKeepsEditedListItemsAndEverySameNamedRawElement()
+        {
+            var doc = new Document();
+            doc.LoadXml("<Layout><Item Code='600000'/><Pane Name='a'/><Pane Name='b'/></Layout>");
+            var layout = new TestLayout();
+            layout.LoadConfigInfo(doc.RootNode, typeof(TestLayout).Namespace);
+            layout.Items[0].Code = "000001";
+
+            var saved = new Document();
+            saved.LoadXml("<Layout/>");
+            layout.UpdateNodeInfo(saved.RootNode);
+            var again = new TestLayout();
+            again.LoadConfigInfo(saved.RootNode, typeof(TestLayout).Namespace);
+
+            Assert.Equal("000001", again.Items.Single().Code);
+            Assert.Equal(2, again.Windows.Count(x => x.NodeName == "Pane"));
         }
     }
 }
