@@ -114,6 +114,18 @@ namespace QuadeRia.Common.Utils
             // at or below maxValue if the product rounds up to pRange + 1.
             long pRange = maxValue - minValue;
 
+            // Ranges wider than the double mantissa take all their bits from 64-bit samples.
+            if (pRange > (1L << 53))
+            {
+                if (pRange < Int64.MaxValue)
+                {
+                    return NextInt64Below(pRange + 1) + minValue;
+                }
+                byte[] pBuffer = new byte[8];
+                MyRandom.NextBytes(pBuffer);
+                return (BitConverter.ToInt64(pBuffer, 0) & Int64.MaxValue) + minValue;
+            }
+
             // Math.Min(maxValue - minValue, Random.Next() * (maxValue - minValue + 1)) + minValue
             return (Int64)Math.Min(pRange, this.MyRandom.NextDouble() * (pRange + 1d)) + minValue;
         }
