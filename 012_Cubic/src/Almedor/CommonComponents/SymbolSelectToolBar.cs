@@ -525,8 +525,9 @@ namespace Cubic.CommonComponents
             {
                 // Set before writing SymbolID so the SymbolID handler treats this as an internal
                 // echo and returns. If the write is moved before the flag, the handler would
-                // search again and could replace the selection.
-                isselfchanged = true;
+                // search again and could replace the selection. An equal write raises no change,
+                // so the flag is set only when SymbolID really changes.
+                isselfchanged = SymbolID != SelectSymbol.ServerCode;
                 SymbolID = SelectSymbol.ServerCode;
                 if (string.IsNullOrWhiteSpace(this.SymbolID))
                 {
@@ -538,7 +539,7 @@ namespace Cubic.CommonComponents
             }
             else
             {
-                isselfchanged = true;
+                isselfchanged = SymbolID != null;
                 SymbolID = null;
             }
         }
