@@ -379,13 +379,13 @@ namespace Cubic.AssetReportWindow.Controls
             if (SelectSymbol != null && SelectSymbol != SymbolItem.Empty)
             {
                 // The flag must be set before assigning, so the resulting SymbolID change skips
-                // its lookup.
-                isselfchanged = true;
+                // its lookup; an equal value raises no change, so then it stays clear.
+                isselfchanged = SymbolID != SelectSymbol.ServerCode;
                 SymbolID = SelectSymbol.ServerCode;
             }
             else
             {
-                isselfchanged = true;
+                isselfchanged = SymbolID != null;
                 SymbolID = null;
             }
         }
