@@ -745,11 +745,11 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
             sfd.Title = "请选择您要导出文件的位置";
 
-            sfd.DefaultExt = "xls";
+            sfd.DefaultExt = "xlsx";
 
             sfd.AddExtension = true;
 
-            sfd.Filter = "Excel(*.xls;*.xlsx)文件|*.xls;*.xlsx";
+            sfd.Filter = "Excel(*.xlsx;*.xls)文件|*.xlsx;*.xls";
 
             if (sfd.ShowDialog() == true && sfd.ValidateNames)
             {
@@ -852,11 +852,11 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
             sfd.Title = "请选择您要导出文件的位置";
 
-            sfd.DefaultExt = "xls";
+            sfd.DefaultExt = "xlsx";
 
             sfd.AddExtension = true;
 
-            sfd.Filter = "Excel(*.xls;*.xlsx)文件|*.xls;*.xlsx";
+            sfd.Filter = "Excel(*.xlsx;*.xls)文件|*.xlsx;*.xls";
 
             if (sfd.ShowDialog() == true && sfd.ValidateNames)
             {
@@ -947,11 +947,11 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
             sfd.Title = "请选择您要导出文件的位置";
 
-            sfd.DefaultExt = "xls";
+            sfd.DefaultExt = "xlsx";
 
             sfd.AddExtension = true;
 
-            sfd.Filter = "Excel(*.xls;*.xlsx)文件|*.xls;*.xlsx";
+            sfd.Filter = "Excel(*.xlsx;*.xls)文件|*.xlsx;*.xls";
 
             if (sfd.ShowDialog() == true && sfd.ValidateNames)
             {
