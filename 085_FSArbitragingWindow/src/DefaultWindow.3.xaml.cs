@@ -115,9 +115,9 @@ namespace FSArbitragingWindow
                     var saveDlg = new SaveFileDialog
                     {
                         Title = "请选择您要导出文件的位置",
-                        DefaultExt = "xls",
+                        DefaultExt = "xlsx",
                         AddExtension = true,
-                        Filter = "*.xls(Excel 97-2003 工作簿)|*.xls|*.xlsx(2007 工作簿)|*.xlsx"
+                        Filter = "*.xlsx(2007 工作簿)|*.xlsx|*.xls(Excel 97-2003 工作簿)|*.xls"
                     };
                     var result = saveDlg.ShowDialog();
                     if (result == true)
