@@ -467,9 +467,9 @@ namespace FSArbitragingWindow
                     }
                     Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
                     dlg.Title = "请选择您要导出文件的位置";
-                    dlg.DefaultExt = "xls";
+                    dlg.DefaultExt = "xlsx";
                     dlg.AddExtension = true;
-                    dlg.Filter = "*.xls(Excel 97-2003 工作簿)|*.xls|*.xlsx(2007 工作簿)|*.xlsx";
+                    dlg.Filter = "*.xlsx(2007 工作簿)|*.xlsx|*.xls(Excel 97-2003 工作簿)|*.xls";
                     if (dlg.ShowDialog() == true)
                     {
                         ////2012-05-10添加保存文件名带有特殊字符的如*.xls保存返回异常处理
