@@ -309,6 +309,8 @@ namespace Cubic.CommonComponents
             if (oldindex >= 0)
             {
                 HandyToolBarItem item1 = list[oldindex];
+                if (oldindex < index)
+                    index--;
                 MyPanel.RemoveItem(item1);
                 MyPanel.InsertItem(item1, index);
             }
