@@ -20,5 +20,17 @@ namespace Cubic.Tests.FuturePrerequisiteOrder
                 + "(sourceSymbol.TotalKnockQty > 0 && sourceSymbol.DiffRate>=0.025) ", item.ExecStr);
             Assert.Equal(3, item.DisplayCondition.Count);
         }
+
+        [Fact]
+        public void ATimeConditionCanBeRefreshedAgain()
+        {
+            var item = new ConditionOrderItem { SourceSymbol = new CNFSymbol(QuotationTests.Market(), "IF01", "IF01") };
+            item.Time = new CTime { IsChecked = true, Content = System.DateTime.Today.AddHours(14).AddMinutes(30) };
+            item.Refreash();
+            var first = item.ExecStr;
+            item.Refreash();
+            Assert.Equal(first, item.ExecStr);
+            Assert.Equal(2, item.DisplayCondition.Count);
+        }
     }
 }
