@@ -988,6 +988,8 @@ namespace Cubic.OptionTradeWindow
                         IsFilling = true;
                     }
                 }
+                try
+                {
                 Proxy.BeginFillOrder();
                 foreach (OptionStrategyProxyItem item in AllOrderProxyItems)
                 {
@@ -1047,8 +1049,11 @@ namespace Cubic.OptionTradeWindow
                     }
                 }
                 #endregion
-
+                }
+                finally
+                {
                 IsFilling = false;
+                }
                 return ret;
             }
             else
