@@ -1014,6 +1014,8 @@ namespace Cubic.StockGroupOrderWindow
                 }
             }
 
+            try
+            {
             this.Proxy.BeginFillOrder();
             foreach (GroupOrderProxyItem p in this.AllOrderProxyItems)
             {
@@ -1066,7 +1068,11 @@ namespace Cubic.StockGroupOrderWindow
                     }
                 }
             }
+            }
+            finally
+            {
             this.IsFilling = false;
+            }
             return ret;
         }
 
