@@ -1888,6 +1888,8 @@ namespace FSArbitragingWindow
                 IsFilling = true;
             }
 
+            try
+            {
             foreach (ArbitragingOrderProxyInfo item in OrderInfo)
             {
                 item.Proxy.BeginFillOrder();
@@ -1959,7 +1961,11 @@ namespace FSArbitragingWindow
                     }
                 }
             }
+            }
+            finally
+            {
             IsFilling = false;
+            }
 
             return batchReport;
         } 
