@@ -1809,7 +1809,7 @@ namespace FSArbitragingWindow
                 {
                     isNeed = true;
                 }
-                else if (seconds > GlobalInfo.Config.SBuyWithdrawInterval * 1000)
+                else if (item.Item.Symbol.SymbolType != SymbolType.Future && seconds > GlobalInfo.Config.SBuyWithdrawInterval * 1000)
                 {
                     isNeed = true;
                 }
@@ -1821,7 +1821,7 @@ namespace FSArbitragingWindow
                 {
                     isNeed = true;
                 }
-                else if (seconds > GlobalInfo.Config.SSellWithdrawInterval * 1000)
+                else if (item.Item.Symbol.SymbolType != SymbolType.Future && seconds > GlobalInfo.Config.SSellWithdrawInterval * 1000)
                 {
                     isNeed = true;
                 }
