@@ -1001,11 +1001,11 @@ namespace Cubic.OptionQuotationWindow
             }
             // Call and put sides are scaled separately, each against its own maximum over the
             // board.
-            if (OptionQuotationDatas.All(x => x.CallSymbol != null))
+            if (OptionQuotationDatas.All(x => x.CallSymbol != null || x.PutSymbol == null))
             {
-                var max = OptionQuotationDatas.Select(x => x.CallSymbol.KnockQty).Max();
-                var maxT = OptionQuotationDatas.Select(x => Math.Abs(x.CallSymbol.Delta)).Max();
-                foreach (var optionQuotationData in OptionQuotationDatas)
+                var max = OptionQuotationDatas.Where(x => x.CallSymbol != null).Select(x => x.CallSymbol.KnockQty).Max();
+                var maxT = OptionQuotationDatas.Where(x => x.CallSymbol != null).Select(x => Math.Abs(x.CallSymbol.Delta)).Max();
+                foreach (var optionQuotationData in OptionQuotationDatas.Where(x => x.CallSymbol != null))
                 {
                     // With r = qty / max, the width is r / (1 - r). Placed beside a 1* column,
                     // this gives the bar a fraction r of the space. For example, qty 30 and max
@@ -1035,12 +1035,12 @@ namespace Cubic.OptionQuotationWindow
                 }
             }
 
-            if (OptionQuotationDatas.All(x => x.PutSymbol != null))
+            if (OptionQuotationDatas.All(x => x.PutSymbol != null || x.CallSymbol == null))
             {
                 // Put side, using the same mapping as the call side but against the put maxima.
-                var max = OptionQuotationDatas.Select(x => x.PutSymbol.KnockQty).Max();
-                var maxT = OptionQuotationDatas.Select(x => Math.Abs(x.PutSymbol.Delta)).Max();
-                foreach (var optionQuotationData in OptionQuotationDatas)
+                var max = OptionQuotationDatas.Where(x => x.PutSymbol != null).Select(x => x.PutSymbol.KnockQty).Max();
+                var maxT = OptionQuotationDatas.Where(x => x.PutSymbol != null).Select(x => Math.Abs(x.PutSymbol.Delta)).Max();
+                foreach (var optionQuotationData in OptionQuotationDatas.Where(x => x.PutSymbol != null))
                 {
                     if (max == 0 || (1 - 1.0 * optionQuotationData.PutSymbol.KnockQty / max) <= 0)
                     {
