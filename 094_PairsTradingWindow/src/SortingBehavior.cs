@@ -47,8 +47,8 @@ namespace PairsTradingWindow
             }
 
             // With a Descending default, a column that has no sort yet starts descending and after
-            // that flips on each click. With an Ascending default, the current direction is passed
-            // on unchanged, so repeat clicks do not flip it.
+            // that flips on each click. With an Ascending default, a column that has no sort yet
+            // starts ascending and after that flips the same way.
             if (this.DefaultSortDirection == ListSortDirection.Descending)
             {
                 if (e.Column.SortDirection != null)
@@ -64,7 +64,7 @@ namespace PairsTradingWindow
             {
                 if (e.Column.SortDirection != null)
                 {
-                    args.SortDirection = e.Column.SortDirection.Value;
+                    args.SortDirection = this.getOppositeSortDirection(e.Column.SortDirection.Value);
                 }
                 else
                 {
