@@ -78,6 +78,32 @@ namespace Cubic.Tests.QuotationComponents
         }
 
         [Fact]
+        public void RankedRowsResortWhileQuotesKeepComing()
+        {
+            var market = QuotationTests.Market();
+            var a = new CNFSymbol(market, "A", "A") { IsInitBasicInformation = true };
+            var b = new CNFSymbol(market, "B", "B") { IsInitBasicInformation = true };
+            Quote(a, 1, 10);
+            Quote(b, 1, 20);
+            var rows = new List<SymbolModel> { new SymbolModel { Symbol = b }, new SymbolModel { Symbol = a } };
+            var sorter = new AutoSorter();
+            sorter.Start(new List<SymbolBase> { a, b }, rows, RankType.NewPrice, ListSortDirection.Descending, 0);
+            Quote(a, 2, 30);
+            // B's price changes every 40 ms, more often than the 100 ms resort interval.
+            int seq = 2;
+            var feed = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(40) };
+            feed.Tick += (s, e) => Quote(b, seq, 20 + seq++ % 2);
+            feed.Start();
+            var frame = new DispatcherFrame();
+            var stop = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(400) };
+            stop.Tick += (s, e) => { stop.Stop(); feed.Stop(); frame.Continue = false; };
+            stop.Start();
+            Dispatcher.PushFrame(frame);
+            sorter.Stop();
+            Assert.Same(a, rows[0].Symbol);
+        }
+
+        [Fact]
         public void CombinationDetailFlagsAgainstTheirReferences()
         {
             var detail = new CombinQuotationDetail();
