@@ -104,6 +104,17 @@ namespace Cubic.Tests.QuotationComponents
         }
 
         [Fact]
+        public void ClonedYAxisKeepsItsOwnLabels()
+        {
+            var axis = new Cubic.TechnicalAnalysis.YAxisInfo();
+            axis.Labels[0] = "10.00";
+            var copy = (Cubic.TechnicalAnalysis.YAxisInfo)axis.Clone();
+            copy.Labels.Clear();
+            copy.Labels[0] = "20.00";
+            Assert.Equal("10.00", axis.Labels[0]);
+        }
+
+        [Fact]
         public void CombinationDetailFlagsAgainstTheirReferences()
         {
             var detail = new CombinQuotationDetail();
