@@ -11,6 +11,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
         /// </summary>
         protected override Size MeasureOverride(Size constraint)
         {
+            base.MeasureOverride(constraint);
             if (!double.IsPositiveInfinity(constraint.Height) && !double.IsPositiveInfinity(constraint.Width))
                 return constraint;
 
