@@ -725,7 +725,6 @@ namespace Cubic.Trade.BaseBusiness.Basket
                         rtnitem.RegID = item.RegID;
                         rtnitem.SerialNo = item.SerialNo;
                         rtnitem.StkID = item.StkID;
-                        rtnitem.ErrCode = Protocol.ErrorMessages.SUCCESS;
                         rtn.OrderANSItems.Add(rtnitem);
                     }
                 }
