@@ -439,7 +439,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
         public char QtyStrategy { get; private set; }
 
-        private static ManualResetEvent autoWithdrawFillLock = new ManualResetEvent(false);
+        private ManualResetEvent autoWithdrawFillLock = new ManualResetEvent(false);
         private Thread thread;
 
         private Action<Exception> AutoFillExceptionHandler;
