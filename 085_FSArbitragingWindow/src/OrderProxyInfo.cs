@@ -1615,12 +1615,11 @@ namespace FSArbitragingWindow
 
         /// <summary>
         /// syncRoot is static, so holding and cost updates of every instance, for every arbitrage,
-        /// run one at a time. autoWithdrawFillLock is static as well. StopAutoFill on any instance
-        /// sets it, which ends every automatic loop still waiting on it. Each new loop resets it
-        /// when it starts.
+        /// run one at a time. autoWithdrawFillLock belongs to the instance: its StopAutoFill ends
+        /// its own automatic loop, and each new loop resets it when it starts.
         /// </summary>
         static object syncRoot = new object();
-        static ManualResetEvent autoWithdrawFillLock = new ManualResetEvent(false);//自动补单线程
+        ManualResetEvent autoWithdrawFillLock = new ManualResetEvent(false);//自动补单线程
         /// <summary>
         /// The loop wakes about once a second until stopped or timed out. Example: WithdrawTimeout
         /// 60 ends it 60,000 ms after AutoFill set Now. Each pass places fills first and withdraws
