@@ -62,7 +62,7 @@ namespace Cubic.Account.Position
                     BRecordEventWrapper = new EventWrapper(_FBPositionRecord, this);
                 }
                 OnPropertyChanged("FBPositionRecord");
-                RecalcFloatPL();
+                SetFloatPL();
             }
         }
         /// <summary>
@@ -85,24 +85,8 @@ namespace Cubic.Account.Position
                     SRecordEventWrapper = new EventWrapper(_FSPositionRecord, this);
                 }
                 OnPropertyChanged("FSPositionRecord");
-                RecalcFloatPL();
+                SetFloatPL();
             }
-        }
-
-        private void RecalcFloatPL()
-        {
-            double _floatpl = 0;
-            if (_FBPositionRecord != null)
-            {
-                _floatpl = _floatpl + _FBPositionRecord.RealTimePnl;
-            }
-
-            if (_FSPositionRecord != null)
-            {
-                _floatpl = _floatpl + _FSPositionRecord.RealTimePnl;
-            }
-
-            FloatPL = _floatpl;
         }
         #endregion
 
@@ -119,7 +103,18 @@ namespace Cubic.Account.Position
 
         protected override void SetFloatPL()
         {
+            double _floatpl = 0;
+            if (_FBPositionRecord != null)
+            {
+                _floatpl = _floatpl + _FBPositionRecord.RealTimePnl;
+            }
 
+            if (_FSPositionRecord != null)
+            {
+                _floatpl = _floatpl + _FSPositionRecord.RealTimePnl;
+            }
+
+            FloatPL = _floatpl;
         }
 
         /// <summary>
@@ -198,18 +193,7 @@ namespace Cubic.Account.Position
                     FBSPositionRecord bsrecord = BSRecord.Target as FBSPositionRecord;
                     if (bsrecord != null)
                     {
-                        double _floatpl = 0;
-                        if (bsrecord.FBPositionRecord != null)
-                        {
-                            _floatpl = _floatpl + bsrecord.FBPositionRecord.RealTimePnl;
-                        }
-
-                        if (bsrecord.FSPositionRecord != null)
-                        {
-                            _floatpl = _floatpl + bsrecord.FSPositionRecord.RealTimePnl;
-                        }
-
-                        bsrecord.FloatPL = _floatpl;
+                        bsrecord.SetFloatPL();
                     }
                 }
             }

@@ -59,7 +59,7 @@ namespace Cubic.Account.Position
                     BRecordEventWrapper = new EventWrapper(_OBPositionRecord, this);
                 }
                 OnPropertyChanged("OBPositionRecord");
-                RecalcFloatPL();
+                SetFloatPL();
             }
         }
         /// <summary>
@@ -82,24 +82,8 @@ namespace Cubic.Account.Position
                     SRecordEventWrapper = new EventWrapper(_OSPositionRecord, this);
                 }
                 OnPropertyChanged("OSPositionRecord");
-                RecalcFloatPL();
+                SetFloatPL();
             }
-        }
-
-        private void RecalcFloatPL()
-        {
-            double _floatpl = 0;
-            if (_OBPositionRecord != null)
-            {
-                _floatpl = _floatpl + _OBPositionRecord.FloatPnl;
-            }
-
-            if (_OSPositionRecord != null)
-            {
-                _floatpl = _floatpl + _OSPositionRecord.FloatPnl;
-            }
-
-            FloatPL = _floatpl;
         }
 
         #endregion
@@ -116,7 +100,18 @@ namespace Cubic.Account.Position
 
         protected override void SetFloatPL()
         {
-            
+            double _floatpl = 0;
+            if (_OBPositionRecord != null)
+            {
+                _floatpl = _floatpl + _OBPositionRecord.FloatPnl;
+            }
+
+            if (_OSPositionRecord != null)
+            {
+                _floatpl = _floatpl + _OSPositionRecord.FloatPnl;
+            }
+
+            FloatPL = _floatpl;
         }
 
         internal override bool Update(Protocol.ShareHoldingDetail.GroupShareHoldingDetails.GroupShareHoldingDetailsItem RTS)
@@ -185,18 +180,7 @@ namespace Cubic.Account.Position
                     OBSPositionRecord bsrecord = BSRecord.Target as OBSPositionRecord;
                     if (bsrecord != null)
                     {
-                        double _floatpl = 0;
-                        if (bsrecord.OBPositionRecord != null)
-                        {
-                            _floatpl = _floatpl + bsrecord.OBPositionRecord.FloatPnl;
-                        }
-
-                        if (bsrecord.OSPositionRecord != null)
-                        {
-                            _floatpl = _floatpl + bsrecord.OSPositionRecord.FloatPnl;
-                        }
-
-                        bsrecord.FloatPL = _floatpl;
+                        bsrecord.SetFloatPL();
                     }
                     
                 }
