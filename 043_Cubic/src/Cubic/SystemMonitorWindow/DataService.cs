@@ -491,9 +491,9 @@ namespace Cubic.SystemMonitorWindow
         private FaultException failure(ResponseItem response, SMCommonANS ans)
         {
             if (response == null)
-                return new FaultException("No response was received.");
+                return new FaultException("没有收到应答消息。");
             if (response.IsSuccess)
-                return new FaultException(ans != null && ans.ErrorMessage != null && ans.ErrorMessage.ErrMsg != null ? (string)ans.ErrorMessage.ErrMsg : "Unexpected response.");
+                return new FaultException(ans != null && ans.ErrorMessage != null && ans.ErrorMessage.ErrMsg != null ? (string)ans.ErrorMessage.ErrMsg : "应答消息异常!");
             return new FaultException(response.ErrorMessage);
         }
         #endregion

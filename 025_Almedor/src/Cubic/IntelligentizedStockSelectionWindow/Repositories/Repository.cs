@@ -285,7 +285,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Repositories
                 {
                     // Reached when the response is null as well as when it failed; reading
                     // ErrorMessage needs a non-null response.
-                    invoke(() => { callback(null, new CallException(response == null ? "No response received." : response.ErrorMessage)); });
+                    invoke(() => { callback(null, new CallException(response == null ? "没有收到应答消息。" : response.ErrorMessage)); });
                 }
             };
             try
