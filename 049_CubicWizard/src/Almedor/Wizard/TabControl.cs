@@ -138,9 +138,9 @@ namespace Cubic.Wizard
                     {
                         WindowBase wb = this.FindParentWindowBase();
                         // Renaming is allowed when the property permits it or the parent window is
-                        // in user DIY mode. wb is dereferenced when IsAllowModifyHeaderName is
-                        // false.
-                        if (IsAllowModifyHeaderName || wb.InUserDIY)
+                        // in user DIY mode. Without a parent window, only the property can allow
+                        // it.
+                        if (IsAllowModifyHeaderName || (wb != null && wb.InUserDIY))
                         {
                             // The handlers are declared first and assigned later, so each lambda
                             // can unsubscribe both itself and its partner. Losing focus or
@@ -591,13 +591,19 @@ namespace Cubic.Wizard
             }
         }
 
+        private System.Collections.Specialized.INotifyCollectionChanged _observedItemsSource;
+
         /// <summary>
-        /// Rebuilds every tab from the new source. The CollectionChanged subscription is made on
-        /// each new source, and the sender check in the handler ignores events from any earlier
-        /// source.
+        /// Rebuilds every tab from the new source. The CollectionChanged subscription of the
+        /// previous source is removed before the new source is subscribed.
         /// </summary>
         void TabControl_ItemsSourceChanged()
         {
+            if (_observedItemsSource != null)
+            {
+                _observedItemsSource.CollectionChanged -= ItemsSource_CollectionChanged;
+                _observedItemsSource = null;
+            }
             this.TabItems.Clear();
             if (this.ItemsSource == null)
             {
@@ -606,6 +612,7 @@ namespace Cubic.Wizard
 
             if (this.ItemsSource is System.Collections.Specialized.INotifyCollectionChanged)
             {
+                _observedItemsSource = this.ItemsSource as System.Collections.Specialized.INotifyCollectionChanged;
                 (this.ItemsSource as System.Collections.Specialized.INotifyCollectionChanged).CollectionChanged += 
                     new System.Collections.Specialized.NotifyCollectionChangedEventHandler(ItemsSource_CollectionChanged);
             }
@@ -683,6 +690,13 @@ namespace Cubic.Wizard
                         this.TabItems.RemoveAt(index++);
 
                     }
+                }
+                else
+                {
+                    // Reset, Replace and Move rebuild every tab from the source. As for Remove,
+                    // an emptied source keeps the tabs while IsAllowRemoveAll is off.
+                    if (IsAllowRemoveAll || ItemsSource.Count() > 0)
+                        this.TabControl_ItemsSourceChanged();
                 }
             }
         }
@@ -857,9 +871,9 @@ namespace Cubic.Wizard
             // After a tab is removed, selection falls back to the first remaining tab.
             this.SelectedTabItem = this.TabItems.Count > 0 ? this.TabItems[0] : null;
 
-            // When one tab remains after removal, the whole control is removed from its designer
+            // When no tab remains after removal, the whole control is removed from its designer
             // parent.
-            if (this.TabItems.Count == 1)
+            if (this.TabItems.Count == 0)
             {
                 IDesignerTool idt=ViewHelper.TryFindParentWPF<IDesignerTool>(this);
                 if (idt != null)
