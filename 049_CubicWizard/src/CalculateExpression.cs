@@ -14,6 +14,8 @@ namespace Cubic.Wizard
     /// </summary>
     public class CalculateExpression
     {
+        private static readonly Dictionary<string, object> calculateCache = new Dictionary<string, object>();
+        private static readonly object calculateCacheLock = new object();
 
         /// <summary>
         /// 计算表达式。
@@ -30,7 +32,17 @@ namespace Cubic.Wizard
             if (dic != null)
             {
                 string err;
-                object obj = GetCalculateObj(dic, out err);
+                object obj;
+                string cacheKey = expression ?? string.Empty;
+                lock (calculateCacheLock)
+                {
+                    if (!calculateCache.TryGetValue(cacheKey, out obj))
+                    {
+                        obj = GetCalculateObj(dic, out err);
+                        if (obj != null)
+                            calculateCache[cacheKey] = obj;
+                    }
+                }
                 if (obj != null)
                 {
                     MethodInfo method = obj.GetType().GetMethod("Run");
