@@ -18,6 +18,7 @@ namespace Cubic.Wizard
                 _IsActived = value;
                 this.IsHitTestVisible = value;
                 this.Opacity = value ? 1 : 0;
+                this.InvalidateVisual();
             }
         }
 
