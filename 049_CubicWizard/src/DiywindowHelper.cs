@@ -29,7 +29,16 @@ namespace Cubic.Wizard
                 // Blank paths are skipped; relative paths are resolved against the current working
                 // directory.
                 if(!string.IsNullOrWhiteSpace(item))
-                    Assembly.LoadFile(Path.GetFullPath( item));
+                {
+                    try
+                    {
+                        Assembly.LoadFile(Path.GetFullPath( item));
+                    }
+                    catch (Exception ex)
+                    {
+                        LogHelper.LogErrMsg(ex, "加载组件程序集失败：{0}，原因：{1}", item, ex.Message);
+                    }
+                }
             }
         }
 
