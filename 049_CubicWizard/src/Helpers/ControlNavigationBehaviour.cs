@@ -113,6 +113,8 @@ namespace Cubic.Wizard.Helpers
                     (sender as Control).SetValue(ParentControlBaseProperty, parentCb);
                 }
                 (sender as Control).Loaded -= new RoutedEventHandler(ControlNavigationBehaviour_Loaded);
+                (sender as Control).Unloaded -= new RoutedEventHandler(ControlNavigationBehaviour_Unloaded);
+                (sender as Control).Unloaded += new RoutedEventHandler(ControlNavigationBehaviour_Unloaded);
         }
     }
 }
