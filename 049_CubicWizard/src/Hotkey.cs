@@ -62,7 +62,7 @@ namespace Cubic.Wizard
             // Drops the leading "+" put before the first part, so "+Ctrl+F5" becomes "Ctrl+F5".
             return result.Substring(1);
         }
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return ((int)Key << 4) ^ (Control ? 1 : 0) ^ (Shift ? 2 : 0) ^ (Alt ? 4 : 0) ^ (Windows ? 8 : 0); }
         public override bool Equals(object obj) { return (this == (obj as Hotkey)); }
         public static bool operator ==(Hotkey left, Hotkey right)
         {
