@@ -360,7 +360,7 @@ namespace Cubic.Wizard
                                 // inside the loop.
                                 foreach (var y in Hotkeys.Where(a => a.WindowKey == wb.WindowKey).ToList())
                                 {
-                                    PropertyInfo action = actions.FirstOrDefault(a => a.Name == x.ActionName);
+                                    PropertyInfo action = actions.FirstOrDefault(a => a.Name == y.ActionName);
                                     if (action != null)
                                     {
                                         if (y.Actions == null)
