@@ -108,8 +108,11 @@ namespace Cubic.Wizard
                     if (ParentWindow == null)
                         return;
                     var nativeWindow = HwndSource.FromHwnd(new WindowInteropHelper(ParentWindow).Handle);
+                    nativeWindow.RemoveHook(MainWindowProc);
                     nativeWindow.AddHook(MainWindowProc);
                     //set parent window event
+                    ParentWindow.PreviewKeyDown -= OnParentWindowPreviewKeyDown;
+                    ParentWindow.StateChanged -= OnParentWindowStateChanged;
                     ParentWindow.PreviewKeyDown += OnParentWindowPreviewKeyDown;
                     ParentWindow.StateChanged += OnParentWindowStateChanged;
 
@@ -431,6 +434,11 @@ namespace Cubic.Wizard
 					w.Height = value.Height;
 				}
 				w.MoveWindow(value.Location);
+				if (oldState == System.Windows.WindowState.Maximized)
+				{
+					w.Opacity = 1;
+					w.WindowState = System.Windows.WindowState.Maximized;
+				}
 			}
 			else
 			{
