@@ -227,8 +227,8 @@ namespace Cubic.Wizard
             }
             else
             {
-                // When the sibling has no selected component, it is still picked and marked as
-                // default select, but it stays in Root.
+                // When the sibling has no selected component, it is still picked, detached from
+                // Root and marked as default select.
                 if (fe == this.Container1)
                 {
                     container = this.Container2;
@@ -239,6 +239,7 @@ namespace Cubic.Wizard
                 }
                 if (container != null)
                 {
+                    this.Root.Children.Remove(container);
                     container.IsDefaultSelect = true;
                 }
             }
