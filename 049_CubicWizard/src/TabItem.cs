@@ -86,7 +86,7 @@ namespace Cubic.Wizard
 
         protected override int VisualChildrenCount
         {
-            get { return 1;}
+            get { return Content == null ? 0 : 1;}
         }
         #endregion
 
