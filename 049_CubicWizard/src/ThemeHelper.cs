@@ -180,12 +180,12 @@ namespace Cubic.Wizard
             return (bool)d.GetValue(IsDataGridRowOnModifyFlagProperty);
         }
         /// <summary>
-        /// Takes a string although the property type is bool. Passing a string here makes SetValue
-        /// throw ArgumentException, so bind to the property or call SetValue with a bool.
+        /// Takes a string although the property type is bool; the string is converted to bool
+        /// before it is stored.
         /// </summary>
         public static void SetIsDataGridRowOnModifyFlag(DependencyObject d, string value)
         {
-            d.SetValue(IsDataGridRowOnModifyFlagProperty, value);
+            d.SetValue(IsDataGridRowOnModifyFlagProperty, Convert.ToBoolean(value));
         }
 
 
@@ -228,12 +228,12 @@ namespace Cubic.Wizard
             return (bool)d.GetValue(IsSelfStockFlagProperty);
         }
         /// <summary>
-        /// Takes a string for a bool property, so a call with a string is rejected at runtime by
-        /// type validation.
+        /// Takes a string for a bool property; the string is converted to bool before it is
+        /// stored.
         /// </summary>
         public static void SetIsSelfStockFlag(DependencyObject d, string value)
         {
-            d.SetValue(IsSelfStockFlagProperty, value);
+            d.SetValue(IsSelfStockFlagProperty, Convert.ToBoolean(value));
         }
 
 
@@ -254,11 +254,11 @@ namespace Cubic.Wizard
             return (char)d.GetValue(SFFlagProperty);
         }
         /// <summary>
-        /// A string value does not match the char property type and is rejected by SetValue.
+        /// A string value is converted to the char property type before SetValue.
         /// </summary>
         public static void SetSFFlag(DependencyObject d, string value)
         {
-            d.SetValue(SFFlagProperty, value);
+            d.SetValue(SFFlagProperty, Convert.ToChar(value));
         }
 
 
@@ -299,11 +299,11 @@ namespace Cubic.Wizard
             return (bool)d.GetValue(IsClickFlagProperty);
         }
         /// <summary>
-        /// A string value for this bool property fails at SetValue.
+        /// A string value for this bool property is converted to bool before SetValue.
         /// </summary>
         public static void SetIsClickFlag(DependencyObject d, string value)
         {
-            d.SetValue(IsClickFlagProperty, value);
+            d.SetValue(IsClickFlagProperty, Convert.ToBoolean(value));
         }
         #endregion
     }
