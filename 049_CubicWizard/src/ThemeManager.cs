@@ -131,6 +131,8 @@ namespace Cubic.Wizard
                         lock (((System.Collections.ICollection)ProductThemeResource).SyncRoot)
                         {
                             System.Windows.Application.Current.Resources.BeginInit();
+                            try
+                            {
                             foreach (ProductThemeItem pt2 in ProductThemeResource.Values)
                             {
                                 // Only slots already loaded are swapped; a product that never
@@ -148,7 +150,11 @@ namespace Cubic.Wizard
                                     AddInApplicationResources(pt2.ThemeResourceDictionary);
                                 }
                             }
-                            System.Windows.Application.Current.Resources.EndInit();
+                            }
+                            finally
+                            {
+                                System.Windows.Application.Current.Resources.EndInit();
+                            }
                         }
                     }
                     // The name is updated only after the resources are swapped, so if the swap
