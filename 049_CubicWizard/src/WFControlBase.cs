@@ -378,7 +378,7 @@ namespace Cubic.Wizard
 
         /// <summary>
         /// Reflection results are cached per runtime type. The cache holds non-public fields of
-        /// type PropertyChangedHandler, plus those declared on ControlBase. A change to "IsBusy"
+        /// type PropertyChangedHandler, plus those declared on WFControlBase. A change to "IsBusy"
         /// looks up the field "IsBusyChanged" and invokes each handler with no arguments, so those
         /// handlers must take no parameters.
         /// </summary>
@@ -390,7 +390,7 @@ namespace Cubic.Wizard
                 lock (PropertyChangedEvents)
                 {
                     PropertyChangedEvents[type] = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList();
-                    PropertyChangedEvents[type].AddRange(typeof(ControlBase).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList());
+                    PropertyChangedEvents[type].AddRange(typeof(WFControlBase).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(PropertyChangedHandler)).ToList());
                 }
                 lock (Properties)
                 {
