@@ -79,13 +79,15 @@ namespace Cubic.Wizard
             // A collapsed host or an empty host takes no layout space.
             if (Visibility == Visibility.Collapsed || Child == null)
                 return new Size(0, 0);
-            // The constraint is cast to Int32; an infinite constraint does not give a meaningful
-            // pixel size here, so the result depends on how the child handles it.
-            var child_size = Child.GetPreferredSize(new System.Drawing.Size((Int32)constraint.Width, (Int32)constraint.Height));
+            // The constraint is cast to Int32; an infinite constraint is treated as Int32.MaxValue,
+            // so the child's preferred size is used unclamped in that direction.
+            var max_width = Double.IsInfinity(constraint.Width) ? Int32.MaxValue : (Int32)constraint.Width;
+            var max_height = Double.IsInfinity(constraint.Height) ? Int32.MaxValue : (Int32)constraint.Height;
+            var child_size = Child.GetPreferredSize(new System.Drawing.Size(max_width, max_height));
             // Clamp the preferred size so it never exceeds the space offered, e.g. preferred
             // 300x40 in a 200x100 slot gives 200x40.
-            child_size.Width = Math.Min(child_size.Width, (Int32)constraint.Width);
-            child_size.Height = Math.Min(child_size.Height, (Int32)constraint.Height);
+            child_size.Width = Math.Min(child_size.Width, max_width);
+            child_size.Height = Math.Min(child_size.Height, max_height);
             return new Size(child_size.Width, child_size.Height);
         }
         /// <summary>
@@ -133,6 +135,9 @@ namespace Cubic.Wizard
             // Handles only changes raised by this instance.
             if (uc == null || uc != this)
                 return;
+            var oldChild = e.PreviousChild as System.Windows.Forms.Control;
+            if (ViewWindow != null && oldChild != null && oldChild != Child && oldChild.Parent == ViewWindow)
+                ViewWindow.Controls.Remove(oldChild);
             //加载窗口控件
             if (Child != null && Child.Parent != ViewWindow)
                 ViewWindow.Controls.Add(Child);
@@ -154,9 +159,10 @@ namespace Cubic.Wizard
             if (ParentWindow != null)
             {
                 ParentWindowBase = ParentWindow.Content as WindowBase;
-                // ParentWindowBase is the Window's Content cast with "as", so a Window whose
-                // content is not a WindowBase makes this line throw.
-                ParentWindowBase.Disposed += ParentWindowBase_Disposed;
+                // ParentWindowBase is the Window's Content cast with "as", so it is null when the
+                // content is not a WindowBase.
+                if (ParentWindowBase != null)
+                    ParentWindowBase.Disposed += ParentWindowBase_Disposed;
                 // The form is created once and reused across later Unloaded/Loaded cycles, which
                 // only toggle its visibility.
                 if (ViewWindow == null)
@@ -250,7 +256,7 @@ namespace Cubic.Wizard
         {
             // Without a PresentationSource the element is not on screen and has no coordinates to
             // map.
-            if (ViewWindow != null && PresentationSource.FromVisual(this) != null)
+            if (ViewWindow != null && Child != null && PresentationSource.FromVisual(this) != null)
             {
                 // The element's bounds in the parent window's coordinates position the host form.
                 Rect boundingRect = ViewHelper.GetBoundingRect(ParentWindow, new List<FrameworkElement>() { this });
