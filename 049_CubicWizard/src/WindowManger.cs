@@ -327,6 +327,8 @@ namespace Cubic.Wizard
             if (gw == null && !String.IsNullOrEmpty(wsi.WindowKey) && WindowCreator != null)
             {
                 WindowBase wb = WindowCreator.CreateWindowByKey(wsi.WindowKey, parameters, repeatCreate);
+                if (wb == null)
+                    return null;
                 // Non-MDI windows, and MDI windows when another MDI window is active, open
                 // minimized without activation.
                 if (!wsi.IsMDI || MDIClient.ActivedWindow != null)
