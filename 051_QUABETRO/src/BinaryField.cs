@@ -105,9 +105,8 @@ namespace QUABETRO
 
         public override int GetLength(bool includeTag)
         {
-            int len = Value == null ? 0 : Value.Length;
-            // This uses the full array length, not the capped Length, so a 40000-byte array
-            // reports 40004 here but only 32769 bytes are written.
+            int len = Value == null ? 0 : Length;
+            // This uses the capped Length, so it matches the bytes that are written.
             return (includeTag ? 2 : 0) + 2 + len;
         }
 
@@ -195,7 +194,9 @@ namespace QUABETRO
         public override object Clone()
         {
             // The copy is deep; the constructor makes a second copy of the array.
-            return new BinaryField(TagNum, Value == null ? null : (byte[])(Value.Clone()));
+            var rtn = new BinaryField(TagNum, Value == null ? null : (byte[])(Value.Clone()));
+            rtn.isNull = isNull;
+            return rtn;
         }
 
         public override void Dispose()
