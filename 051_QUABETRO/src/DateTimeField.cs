@@ -128,7 +128,9 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new DateTimeField(TagNum, Value);
+            var clone = new DateTimeField(TagNum, Value);
+            clone.isNull = isNull;
+            return clone;
         }
 
         public override void Dispose()
