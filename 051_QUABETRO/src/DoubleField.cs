@@ -129,7 +129,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new DoubleField(TagNum, Value);
+            return new DoubleField(TagNum, Value) { isNull = isNull };
         }
 
         /// <summary>
