@@ -68,6 +68,7 @@ namespace QUABETRO
                 foreach (var property in properties)
                 {
                     FieldBase field = null;
+                    lock (_fieldCaches)
                     if (!_fieldCaches.TryGetValue(property.Name, out field))
                     {
                         if (property.Name.EndsWith("Group"))
