@@ -417,6 +417,8 @@ namespace QUABETRO
                     return;
                 }
 
+                //收到的消息须在释放接收缓冲区之前解码，否则重新准备后消息为空
+                var message = Message;
                 ReceiveMessageDataBuffer = null;
                 SendMessageDataBuffer = null;
                 PackageLength = 0;
@@ -481,7 +483,7 @@ namespace QUABETRO
 
             if ((buff.Length - index) < 8)
             {
-                return 8 - (buff.Length - index); //需要至少接收的字节数  2015-06-11，增加报文长度域和包头消息代码域长度，兼容消息代码和摘要串代码解析。
+                return (buff.Length - index) - 8; //负值为需要至少接收的字节数  2015-06-11，增加报文长度域和包头消息代码域长度，兼容消息代码和摘要串代码解析。
             }
 
             int len = index;
