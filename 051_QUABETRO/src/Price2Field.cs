@@ -53,7 +53,14 @@ namespace QUABETRO
 			if (double.IsNaN(this.Value))
 				return;
 
-			writer.WriteValue(((int)(this.Value * Unit)).ToString());
+			writer.WriteValue(Scale(this.Value).ToString());
+		}
+
+		private static int Scale(double value)
+		{
+			if (double.IsNaN(value) || double.IsInfinity(value))
+				return (int)(value * Unit);
+			return (int)(decimal)(value * Unit);
 		}
 
 		internal override FieldBase GetNullObject() 
@@ -86,7 +93,7 @@ namespace QUABETRO
 			if (isNull)
 				BitConverter.GetBytes(int.MaxValue).CopyTo(buff, write);
             else          
-                BitConverter.GetBytes((int)(Value*Unit)).CopyTo(buff, write);
+                BitConverter.GetBytes(Scale(Value)).CopyTo(buff, write);
 			write += Price2Field.DataLength;
 
 			return write - index;
@@ -119,12 +126,12 @@ namespace QUABETRO
 			if (isNull)				
 				bw.Write(BitConverter.GetBytes(int.MaxValue));
             else
-				bw.Write(BitConverter.GetBytes((int)(Value * Unit)));
+				bw.Write(BitConverter.GetBytes(Scale(Value)));
 		}
 
 		public override object Clone()
 		{ 
-			return new Price2Field(this.Tag, this.Value); 
+			return new Price2Field(this.Tag, this.Value) { isNull = this.isNull }; 
 		}
 	}
 }
