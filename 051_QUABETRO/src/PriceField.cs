@@ -126,7 +126,7 @@ namespace QUABETRO
 
 		public override object Clone()
 		{ 
-			return new PriceField(this.Tag, this.Value); 
+			return new PriceField(this.Tag, this.Value) { isNull = this.isNull }; 
 		}
 	}
 }
