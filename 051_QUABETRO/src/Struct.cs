@@ -168,11 +168,10 @@ namespace QUABETRO
 
         public DynamicStruct(byte[] buff, int index = 0, ushort len = 0)
         {
-            // A zero length means copy to the end of the buffer; longer tails are truncated by the
-            // ushort cast.
-            if (len == 0) { len = (ushort)(buff.Length - index); }
-            this.Data = new byte[len];
-            Buffer.BlockCopy(buff, index, Data, 0, len);
+            // A zero length means copy to the end of the buffer, whatever its size.
+            int count = len == 0 ? buff.Length - index : len;
+            this.Data = new byte[count];
+            Buffer.BlockCopy(buff, index, Data, 0, count);
         }
 
         protected internal override int ParseField(int fieldNum, Tag tag, byte[] buff, int index)
