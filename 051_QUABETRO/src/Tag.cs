@@ -155,10 +155,12 @@ namespace QUABETRO
                         snapshot.TagNames[i] = _DefaultSnapshot.TagNames[i];
                         snapshot.DictNullFields[i] = _DefaultSnapshot.DictNullFields[i];
                     }
-                    // The name map is copied into a new dictionary, so it no longer uses the
-                    // case-insensitive comparer created just above and is not the instance stored
-                    // in the static TagNameMap.
-                    snapshot.TagNameMap = new Dictionary<string, Tag>(_DefaultSnapshot.TagNameMap);
+                    // The name map entries are copied into the case-insensitive dictionary created
+                    // just above, which is the instance stored in the static TagNameMap.
+                    foreach (var pair in _DefaultSnapshot.TagNameMap)
+                    {
+                        snapshot.TagNameMap[pair.Key] = pair.Value;
+                    }
                 }
                 
             }
