@@ -126,7 +126,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new UInt32Field(TagNum, Value);
+            return new UInt32Field(TagNum, Value) { isNull = isNull };
         }
 
         /// <summary>
