@@ -186,6 +186,10 @@ namespace Cubic.Loader
                     StartApplication(args);
                 }
             }
+            else
+            {
+                StartApplication(args);
+            }
         }
 
         /// <summary>
