@@ -65,7 +65,7 @@ namespace Cubic
         /// Same signature as DefWindowProc, so that function can serve as the class window
         /// procedure.
         /// </summary>
-        private delegate int WindowProc(IntPtr hWnd, int Msg, int wParam, int lParam);
+        private delegate IntPtr WindowProc(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
         #endregion
 
         #region struct defintion
@@ -184,7 +184,7 @@ namespace Cubic
         static extern short RegisterClassEx([In] WNDCLASSEX lpWndClass);
 
         [DllImport("User32.dll", CharSet = CharSet.Unicode)]
-        static extern int DefWindowProc(IntPtr hWnd, int Msg, int wParam, int lParam);
+        static extern IntPtr DefWindowProc(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
         [DllImport("User32.dll", CharSet = CharSet.Unicode)]
         static extern IntPtr LoadCursor(IntPtr hInstance, IntPtr lpCursorName);
@@ -270,6 +270,10 @@ namespace Cubic
                     return false;
                 }
                 CreateBitmapBits(resourceStream, out hGlobal, out cx, out cy);
+                if (hGlobal == IntPtr.Zero)
+                {
+                    return false;
+                }
                 // The packed DIB becomes the class background brush; the window has no paint
                 // handler of its own.
                 IntPtr hbr = CreateDIBPatternBrush(hGlobal, 1);
@@ -443,7 +447,7 @@ namespace Cubic
 
                     // Pixels start right after the header, the packed layout CreateDIBPatternBrush
                     // reads.
-                    IntPtr pvBits = (IntPtr)((int)hMemory + Marshal.SizeOf(typeof(BITMAPINFOHEADER)));
+                    IntPtr pvBits = new IntPtr(hMemory.ToInt64() + Marshal.SizeOf(typeof(BITMAPINFOHEADER)));
                     ZeroMemory(hMemory, Marshal.SizeOf(typeof(BITMAPINFOHEADER)));
                     // Positive height marks a bottom-up DIB; biCompression 0 is BI_RGB,
                     // uncompressed.
@@ -486,6 +490,7 @@ namespace Cubic
             {
                 if (hGlobal != IntPtr.Zero)
                     GlobalFree(hGlobal);
+                hGlobal = IntPtr.Zero;
             }
             finally
             {
