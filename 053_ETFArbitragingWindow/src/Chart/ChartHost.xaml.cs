@@ -148,9 +148,9 @@ namespace ETFArbitragingWindow.Chart
             // Per is minutes per pixel, and the offset is rounded up. With Width 480, Per is 0.5,
             // so a mouse 101 pixels right of Left gives 50.5, which becomes minute 51.
             int i = (int)Math.Ceiling((MousePoint.X - ChartInfo.XAxisInfo.Left) * ChartInfo.XAxisInfo.Per);
-            // Needs MyChartData with at least one series in Datas. The index is held within that
-            // series, and an empty series gives 0.
-            if (i < 0 || MyChartData.Datas[0].Datas.Count == 0)
+            // The index is held within the first series of MyChartData. Missing data, no series
+            // or an empty series gives 0.
+            if (i < 0 || MyChartData == null || MyChartData.Datas.Count == 0 || MyChartData.Datas[0].Datas.Count == 0)
             {
                 i = 0;
             }
@@ -231,9 +231,9 @@ namespace ETFArbitragingWindow.Chart
                 ChartInfo.YAxisInfo.Top = top;
                 ChartInfo.YAxisInfo.Bottom = bottom;
 
-                // A MaxDiff of zero means there is no value range. Both scales become 0 so nothing
-                // divides by zero.
-                if (MyChartData.MaxDiff == 0)
+                // Missing data or a MaxDiff of zero means there is no value range. Both scales
+                // become 0 so nothing divides by zero.
+                if (MyChartData == null || MyChartData.MaxDiff == 0)
                 {
                     ChartInfo.YAxisInfo.PerValueOfHeight = 0;
                     ChartInfo.YAxisInfo.PerHeightOfValue = 0;
