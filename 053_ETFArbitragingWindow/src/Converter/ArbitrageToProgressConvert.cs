@@ -20,7 +20,9 @@ namespace ETFArbitragingWindow.Converter {
         /// <returns></returns>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
             // Expected order is direction, stage, buy progress, cash step result, sell progress.
-            // The first two are cast without an unset check.
+            // Until the first two are set, no text is shown.
+            if (!(values[0] is DPFlag) || !(values[1] is OptStatus))
+                return string.Empty;
             DPFlag dpFlag = (DPFlag)values[0];
             OptStatus optStatus = (OptStatus)values[1];
 
