@@ -143,7 +143,7 @@ namespace ETFArbitragingWindow.Model
             {
                 Basket.IsAutoFill = true;
             }
-            if (dpFlag == DPFlag.Discount ? ETFArbitrageSetting.IsSellFundAutoFill : ETFArbitrageSetting.IsBuyStkAutoFill)
+            if (dpFlag == DPFlag.Discount ? ETFArbitrageSetting.IsSellFundAutoFill : ETFArbitrageSetting.IsBuyFundAutoFill)
             {
                 FundOperater.IsAutoFill = true;
             }
@@ -197,7 +197,7 @@ namespace ETFArbitragingWindow.Model
             {
                 Basket.IsAutoFill = true;
             }
-            if (DPFlag == DPFlag.Discount ? ETFArbitrageSetting.IsSellFundAutoFill : ETFArbitrageSetting.IsBuyStkAutoFill)
+            if (DPFlag == DPFlag.Discount ? ETFArbitrageSetting.IsSellFundAutoFill : ETFArbitrageSetting.IsBuyFundAutoFill)
             {
                 FundOperater.IsAutoFill = true;
             }
