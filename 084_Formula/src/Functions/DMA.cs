@@ -33,9 +33,6 @@ namespace Formula.Functions
             {
                 return double.NaN;
             }
-            // The weight is taken at the requested bar but applied to every bar filled in this
-            // pass.
-            double days = Days[barNum, stkId, variables];
             Dictionary<int, double> data = null;
             if (!CacheDatas.TryGetValue(stkId, out data) || data == null)
             {
@@ -64,8 +61,9 @@ namespace Formula.Functions
 
             for (var i = maxBarNum + 1; i < maxArNum; i++)
             {
-                // Exponential smoothing: with weight 0.2, prior 10 and input 15, the result is 11.
-                line = (Line[i, stkId, variables] - line) * days + line;
+                // Exponential smoothing by each bar's own weight: with weight 0.2, prior 10 and
+                // input 15, the result is 11.
+                line = (Line[i, stkId, variables] - line) * Days[i, stkId, variables] + line;
                 data[i] = line;
             }
 
@@ -75,7 +73,7 @@ namespace Formula.Functions
             }
 
             // A bar beyond the data stays uncached, and the result is NaN.
-            return result;
+            return double.NaN;
         }
 
         /// <summary>
