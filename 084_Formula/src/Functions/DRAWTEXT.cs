@@ -21,9 +21,8 @@ namespace Formula.Functions
         /// </summary>
         protected override TextInfo OnGetData(int barNum, string stkId = "", Variables variables = null)
         {
-            // The condition is read with an empty stock id and no variables, not with the
-            // caller's.
-            if (this.Condition[barNum, "", null])
+            // The condition is read with the caller's stock id and variables.
+            if (this.Condition[barNum, stkId, variables])
             {
                 return new TextInfo() { Position = this.Position[barNum, stkId, variables], Content = this.Text[barNum, stkId, variables], };
             }
