@@ -57,7 +57,7 @@ namespace Formula
                         result = (StringLine)(ScriptObjectReference)expression;
                         break;
                     case DataType.Object:
-                        result = (ObjectLine)(VariableReference)expression;
+                        result = (ObjectLine)(ScriptObjectReference)expression;
                         break;
                 }
             }
