@@ -306,7 +306,8 @@ namespace Formula
                 {
                     try
                     {
-                        var value = Convert.ToDouble(vr.Execute(variables, barNum, stkid));
+                        var result = vr.Execute(variables, barNum, stkid);
+                        var value = result == null ? double.NaN : Convert.ToDouble(result);
                         return value;
                     }
                     catch (Exception)
