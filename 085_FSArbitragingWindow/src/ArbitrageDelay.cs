@@ -478,10 +478,11 @@ namespace FSArbitragingWindow
                 //取当前平仓合约之后的合约，没有则取之前的合约
                 int cloSymbolIndex = closeSymbol == null ? -1 : OpenSymbolsSource.FindIndex(x => x.ServerCode == closeSymbol.ServerCode);
                 // If the close contract is not the last entry, take the one after it. If it is the
-                // last, take the one before it. A close contract not found in the list (-1) gives
+                // last, take the one before it, or itself when it is the only entry. A close
+                // contract not found in the list (-1) gives
                 // index 0, the earliest contract. Example: with the close contract at index 2 of
                 // 5, index 3 is chosen.
-                int index = cloSymbolIndex < OpenSymbolsSource.Count - 1 ? cloSymbolIndex + 1 : cloSymbolIndex - 1;
+                int index = cloSymbolIndex < OpenSymbolsSource.Count - 1 ? cloSymbolIndex + 1 : Math.Max(cloSymbolIndex - 1, 0);
                 OpenSymbolID = OpenSymbolsSource[index].ServerCode;
             }
             else
