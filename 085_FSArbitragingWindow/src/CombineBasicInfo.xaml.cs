@@ -75,7 +75,7 @@ namespace FSArbitragingWindow
         }
         private void CombineBasicInfo_SelectedArbitragingChanged()
         {
-            if (this.Symbol != null && SelectedArbitraging != null)
+            if (this.Symbol != null && this.Symbol.Symbol != null && SelectedArbitraging != null)
             {
                 // Symbols are matched by Name here, unlike OnFirstActived, which compares
                 // ServerCode.
