@@ -24,7 +24,8 @@ namespace FSArbitragingWindow
                 if (rowToRefresh == null)
                     continue;
                 // Flipping IsEditing makes the cell switch templates, which forces its bindings to
-                // be rebuilt; if a cell was already editing, this takes it out of edit mode.
+                // be rebuilt; flipping it back leaves the cell in the edit mode it had before.
+                rowToRefresh.IsEditing = !rowToRefresh.IsEditing;
                 rowToRefresh.IsEditing = !rowToRefresh.IsEditing;
             }
         }
