@@ -240,6 +240,30 @@ namespace FSArbitragingWindow
             {
                 if (response != null)
                 {
+                    // Holdings are merged before the order list because CreateArbitrages computes
+                    // cost and holding snapshots from them.
+                    if (response.FSArbStockHoldingInfosGroup != null)
+                    {
+                        var stockHoldings = CreateStockHoldings(response.FSArbStockHoldingInfosGroup);
+
+                        foreach (var item in stockHoldings)
+                        {
+                            // A stock holding is identified by exchange, code and arbitrage number
+                            // together. The same stock in two arbitrages gives two rows.
+                            AddOrUpdate(ArbStockHolding, item, p => p.ExchId == item.ExchId && p.StkId == item.StkId && p.ArbitrageNo == item.ArbitrageNo);
+                        }
+                    }
+
+                    if (response.FSArbFutureHoldingInfosGroup != null)
+                    {
+                        var futureHoldings = CreateFutureHoldings(response.FSArbFutureHoldingInfosGroup);
+
+                        foreach (var item in futureHoldings)
+                        {
+                            AddOrUpdate(ArbFutureHolding, item, p => p.ExchId == item.ExchId && p.StkId == item.StkId && p.ArbitrageNo == item.ArbitrageNo);
+                        }
+                    }
+
                     #region ArbitrageList
 
                     if (response.FSArbitragingInfosGroup != null)
@@ -263,15 +287,6 @@ namespace FSArbitragingWindow
 
                     if (response.FSArbStockHoldingInfosGroup != null)
                     {
-                        var stockHoldings = CreateStockHoldings(response.FSArbStockHoldingInfosGroup);
-
-                        foreach (var item in stockHoldings)
-                        {
-                            // A stock holding is identified by exchange, code and arbitrage number
-                            // together. The same stock in two arbitrages gives two rows.
-                            AddOrUpdate(ArbStockHolding, item, p => p.ExchId == item.ExchId && p.StkId == item.StkId && p.ArbitrageNo == item.ArbitrageNo);
-                        }
-
                         if (arb != null)
                         {
                             // The order's view is rebuilt from the whole shared collection, sorted
@@ -287,14 +302,6 @@ namespace FSArbitragingWindow
                     #region futureholding
                     if (response.FSArbFutureHoldingInfosGroup != null)
                     {
-                        var futureHoldings = CreateFutureHoldings(response.FSArbFutureHoldingInfosGroup);
-
-
-                        foreach (var item in futureHoldings)
-                        {
-                            AddOrUpdate(ArbFutureHolding, item, p => p.ExchId == item.ExchId && p.StkId == item.StkId && p.ArbitrageNo == item.ArbitrageNo);
-                        }
-
                         if (arb != null)
                         {
                             var target = ArbFutureHolding.Where(p => p.ArbitrageNo == arbNo)
