@@ -69,16 +69,18 @@ namespace FSArbitragingWindow
         public static long GetNeedQty(List<long> batchSerialNo, string stkID, char bsType, char ocFlag)
         {
             long result = 0;
-            var info = new BatchOrderProxyMgr();
             foreach (var t in batchSerialNo)
             {
+                // Each batch gets its own manager: ReloadInit refuses a manager already
+                // initialised, so a shared one would keep the first batch's items.
+                var info = new BatchOrderProxyMgr();
                 try
                 {
-                    // A batch that fails to reload is skipped silently, and the lookups below then
-                    // read whatever state the manager holds.
+                    // A batch that fails to reload is skipped silently, and the lookups below are
+                    // not run for it.
                     info.ReloadInit(t);
                 }
-                catch (Exception) { }
+                catch (Exception) { continue; }
 
                 // A char's ToString is never blank unless the char is whitespace, so this test
                 // passes for any non-space flag, including '\0'.
