@@ -215,9 +215,11 @@ namespace FSArbitragingWindow
                     }
                 }
                 info.CloseIndexPrice = TargetSymbol.KnockPrice;
-                // FirstOrDefault returning no combo with ServerCode equal to ComboSymbolID makes
-                // the .Symbol access throw, aborting the whole close for every selected arbitrage.
-                info.CloseBasketPrice = CustomComboSymbol.CustomComboSymbols.ToList().FirstOrDefault(p => p.ServerCode == ComboSymbolID).Symbol.KnockPrice;
+                // When no combo has ServerCode equal to ComboSymbolID, CloseBasketPrice keeps its
+                // default value.
+                var closeCombo = CustomComboSymbol.CustomComboSymbols.ToList().FirstOrDefault(p => p.ServerCode == ComboSymbolID);
+                if (closeCombo != null)
+                    info.CloseBasketPrice = closeCombo.Symbol.KnockPrice;
                 info.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
                 bool flag = false;
                 string itemFailInfo = "";
@@ -292,9 +294,9 @@ namespace FSArbitragingWindow
                         if (fhold != null)
                         {
                             var proxy = ArbitragingOrderProxys.FirstOrDefault(p => p.ArbitragingNo == item.ArbitrageNo && p.OrderProxyItems.OfType<ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem>().Any(x => x.Item.StkId == fhold.StkId) && !p.IsAllComplete);
-                            // The proxy is queried with 'B' and 'O' while the orders built below
-                            // are buy-to-close with OCFlag 'C'.
-                            long qty = proxy == null ? 0 : proxy.GetNeedQty(item.ArbitrageNo, fhold.StkId, 'B', 'O');
+                            // The proxy is queried with 'B' and 'C', matching the buy-to-close
+                            // orders built below.
+                            long qty = proxy == null ? 0 : proxy.GetNeedQty(item.ArbitrageNo, fhold.StkId, 'B', 'C');
                             // Example: 10 held lots with 4 still pending in a live proxy leaves 6
                             // lots to buy back.
                             if (fhold.CurrentQty - qty > 0)
@@ -415,14 +417,18 @@ namespace FSArbitragingWindow
                 catch (RequestException ex)
                 {
                     // Error code "-1" is treated as a request timeout: statuses are marked as
-                    // closing and RequestTimeoutReFill is invoked; other RequestExceptions are
-                    // swallowed with no message.
+                    // closing and RequestTimeoutReFill is invoked; other RequestExceptions only
+                    // show their message.
                     if (ex.ErrorCode == "-1")
                     {
                         SetArbitrageStatus(items, 4);
                         SetFutureOpenCloseStatus(items, false, 0);
                         SetStockBuySellStatus(items, false, 0);
                         RequestTimeoutReFill(items, true);
+                        MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                    else
+                    {
                         MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 }
