@@ -246,8 +246,8 @@ namespace FSArbitragingWindow
                                 }
 
                                 // The basket stock is not held, so the full target is bought. The
-                                // AdjustQty and SellQty values here round in shares, while
-                                // ShouldQty uses the user's quantity type.
+                                // AdjustQty, SellQty and ShouldQty values here all round in the
+                                // user's quantity type.
                                 if (currentHolding == null && sigstock != null && (sigstock.ExecuteQty * item.OrderQty) > 0)
                                 {
                                     //这里是不在持仓里面的买入
@@ -258,8 +258,8 @@ namespace FSArbitragingWindow
                                             BSType = 'B',
                                             ExchID = symbol.ExchID,
                                             ShouldQty = OrderQtyHelper.RoundBuyQty(sigstock.ExecuteQty * item.OrderQty, sigstock.Symbol, UserHelper.GetQtyType()),
-                                            AdjustQty = OrderQtyHelper.RoundBuyQty(sigstock.ExecuteQty * item.OrderQty, symbol, QtyType.Share),
-                                            SellQty = OrderQtyHelper.RoundBuyQty(sigstock.ExecuteQty * item.OrderQty, symbol, QtyType.Share),
+                                            AdjustQty = OrderQtyHelper.RoundBuyQty(sigstock.ExecuteQty * item.OrderQty, symbol, UserHelper.GetQtyType()),
+                                            SellQty = OrderQtyHelper.RoundBuyQty(sigstock.ExecuteQty * item.OrderQty, symbol, UserHelper.GetQtyType()),
                                             OrderPrice = Convert.ToDouble(OrderPrice.GetStrategyPrice(symbol, GlobalInfo.Config.SBuyPriceStrategy, 'B', 100L, 0).Item1)
                                         }
                                     );
@@ -562,12 +562,17 @@ namespace FSArbitragingWindow
                         {
                             // Error code "-1" is treated as a timeout. Statuses are reset, and the
                             // requests are refilled so the UI reflects orders that may or may not
-                            // have been placed. Other request errors are swallowed silently.
+                            // have been placed. Other request errors are shown to the user.
                             if (ex.ErrorCode == "-1")
                             {
                                 SetArbitrageStatus(requests, 2);
                                 SetStockBuySellStatus(requests, true, 0);
                                 RequestTimeoutReFill(requests, true);
+                                MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                            }
+                            else
+                            {
+                                LogHelper.LogErrMsg(ex, "期现套利调仓失败");
                                 MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                         }
