@@ -164,9 +164,11 @@ namespace FSArbitragingWindow
                         // Changes the existing object in place, so views bound to it get
                         // PropertyChanged. Listeners get 'U'.
                         newacct = editor.ArbAccount;
+                        MyAccounts.Remove(newacct);
                         newacct.SAccount = editor.SAccount;
                         newacct.FAccount = editor.FAccount;
                         newacct.SequenceNo = editor.SequenceNo;
+                        MyAccounts.Add(newacct);
 
                         OnAccountChanged(newacct, 'U');
                         resultStringForMessageBox = "修改成功！";
