@@ -665,6 +665,7 @@ namespace FSArbitragingWindow
                 }
 
                 this.stockHolding = value;
+                this.sOldlist = this.stockHolding == null ? new List<FSArbStockHolding>() : this.stockHolding.ToList();
 
                 if (this.stockHolding != null)
                 {
@@ -681,8 +682,8 @@ namespace FSArbitragingWindow
                     this.AddSubscribe(symbols);
                 }
                 this.SetStockFloatFl();
-                this.SetRealFloatFl();
                 this.SetStockRealizeIncome();
+                this.SetRealFloatFl();
                 this.SetStockFillCount();
                 this.SetIncomeRate();
                 this.SetDiffQty();
@@ -712,6 +713,7 @@ namespace FSArbitragingWindow
                 }
 
                 this.futureHolding = value;
+                this.fOldList = this.futureHolding == null ? new List<FSArbFutureHolding>() : this.futureHolding.ToList();
 
                 if (this.futureHolding != null)
                 {
@@ -791,7 +793,7 @@ namespace FSArbitragingWindow
             {
                 // With no holdings the method returns early, so the strings keep their previous
                 // values.
-                if (this.stockHolding.Count == 0)
+                if (this.stockHolding == null || this.stockHolding.Count == 0)
                     return;
                 int count = 0;
                 int totalCount = 0;
