@@ -293,7 +293,7 @@ namespace FSArbitragingWindow
             ArbitrageNo = arbitrage;
 
             // An empty list must exist before activation, because both list builders call Clear on
-            // it rather than replacing it.
+            // it before building.
             SymbolsSource = new List<SymbolBase>();
 
         }
@@ -311,9 +311,9 @@ namespace FSArbitragingWindow
 
 
 
-            ConvertQty = arbitrageItem.ConvertQty;
+            ConvertQty = arbitrageItem == null ? 0 : arbitrageItem.ConvertQty;
 
-            OrderQty = arbitrageItem.OrderQty;
+            OrderQty = arbitrageItem == null ? 0 : arbitrageItem.OrderQty;
 
             // Handlers are attached only here, so changes made earlier, in the constructor or by
             // bindings, trigger no refresh. The direct call at the end does the first fill
@@ -535,6 +535,7 @@ namespace FSArbitragingWindow
                 }
             }
 
+            SymbolsSource = new List<SymbolBase>(SymbolsSource);
             // The first contract becomes the selection, or "" when nothing is held. Either
             // assignment can raise SymbolIDChanged, which recomputes the quantity and price.
             this.SymbolID = SymbolsSource.Count() > 0 ? SymbolsSource.FirstOrDefault().ServerCode : "";
@@ -546,7 +547,7 @@ namespace FSArbitragingWindow
         private void GetOpenFutureList()
         {
             var arbitrage = DataManager.ArbitragingList.FirstOrDefault(x => x.ArbitrageNo == this.ArbitrageNo);
-            this.SymbolsSource.Clear();
+            this.SymbolsSource = new List<SymbolBase>();
             // SymbolID is cleared before the list is rebuilt. Assigning the chosen contract at the
             // end is then a real change and raises SymbolIDChanged, even when the same contract is
             // chosen again.
@@ -605,6 +606,7 @@ namespace FSArbitragingWindow
 
             var closeList = DataManager.ArbFutureHolding.Where(x => x.ArbitrageNo == this.ArbitrageNo).OrderBy(x => x.StkId).ToList();
 
+            SymbolsSource = new List<SymbolBase>(SymbolsSource);
             // Prefers the first listed contract that this arbitrage does not already hold. If
             // every contract is held, or the list is empty, SymbolID stays empty.
             var symbol = SymbolsSource.Count() == 0 ? null : SymbolsSource.Where(x => !closeList.Any(y => y.StkId == x.Code)).FirstOrDefault();
