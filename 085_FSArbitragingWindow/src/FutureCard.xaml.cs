@@ -150,9 +150,9 @@ namespace FSArbitragingWindow
                         }
                         else
                         {
-                            // Only the target falls back: if the futures last price is itself
-                            // missing, that value still goes into the difference unchanged.
-                            SymbolBasic = Math.Round(Symbol.GetLastPrice() - TargetSymbol.ClosePrice, 2);
+                            // A missing futures last price falls back to the futures close as well.
+                            double futurePrice = Symbol.GetLastPrice() > 0 ? Symbol.GetLastPrice() : Symbol.ClosePrice;
+                            SymbolBasic = Math.Round(futurePrice - TargetSymbol.ClosePrice, 2);
                         }
                 }
               
