@@ -92,6 +92,10 @@ namespace FSArbitragingWindow
             }
             lock (syncRoot)
             {
+                if (GlobalInfo.IsBatchSerialNoExisted(batchSerialSO))
+                {
+                    return;
+                }
                 try
                 {
                     RestoreArbitrageInfo arbInfo = DataManager.GetArbitrageAfterKnock(batchSerialSO, isArbitrageExisted);
@@ -224,7 +228,7 @@ namespace FSArbitragingWindow
                 {
                     // Details are matched on exchange and code. A holding with no detail is left
                     // untouched and gets no order item.
-                    var o = request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == futureHolding.ExchId && p.StkID == futureHolding.StkId);
+                    var o = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == futureHolding.ExchId && p.StkID == futureHolding.StkId);
                     if (o != null)
                     {
                         if (!isArbitrageExisted)
@@ -258,7 +262,7 @@ namespace FSArbitragingWindow
                 FSArbStockHolding stockHolding = DataManager.ArbStockHolding[i];
                 if (stockHolding.ArbitrageNo == arbitrageNo)
                 {
-                    var o = request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == stockHolding.ExchId && p.StkID == stockHolding.StkId);
+                    var o = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == stockHolding.ExchId && p.StkID == stockHolding.StkId);
                     if (o != null)
                     {
                         if (!isArbitrageExisted)
