@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace FSArbitragingWindow
@@ -21,12 +22,12 @@ namespace FSArbitragingWindow
 
         public static string GetSelectedFlag(DependencyObject d)
         {
-            return (string)d.GetValue(SelectedFlagProperty);
+            return Convert.ToString(d.GetValue(SelectedFlagProperty));
         }
 
         public static void SetSelectedFlag(DependencyObject d, string value)
         {
-            d.SetValue(SelectedFlagProperty, value);
+            d.SetValue(SelectedFlagProperty, Convert.ToBoolean(value));
         }
 
     }
