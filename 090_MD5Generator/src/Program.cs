@@ -86,9 +86,9 @@ namespace MD5Generator
                                     continue; //pdb文件不需要处理。
                                 }
                                 var filename = Path.GetFileName(fileitem);
-                                var xfile = new MD5Version.XFile(fileitem);
                                 try
                                 {
+                                    var xfile = new MD5Version.XFile(fileitem);
                                     xml.WriteStartElement("File");
                                     xml.WriteAttributeString("Name", filename);
                                     xml.WriteAttributeString("MD5", xfile.MD5Version);
