@@ -1569,7 +1569,7 @@ namespace Protocol
             ErrorMessage obj154 = new ErrorMessage();
             obj154.ErrCode = (QUABETRO.StringField)ErrorMessages.BasketCancelledBecauseOfPartialFailed;
             obj154.ErrName = "BasketCancelledBecauseOfPartialFailed";
-            obj154.ErrMsg = (QUABETRO.StringField)"因篮子中有{}只证券不能委托，导致该篮子中全体股票下单失败";
+            obj154.ErrMsg = (QUABETRO.StringField)"因篮子中有{0}只证券不能委托，导致该篮子中全体股票下单失败";
             obj154.ErrDescr = "";
             ErrorMessageDictionary[ErrorMessages.BasketCancelledBecauseOfPartialFailed] = obj154;
             }
