@@ -49,10 +49,11 @@ namespace Mgmt.Utilities
                 long curTickCount = 0;
                 QueryPerformanceCounter(ref curTickCount);
 
-                // Elapsed counter ticks are converted to 100 ns DateTime ticks by multiplying
-                // before dividing, which keeps precision. For example, with a frequency of
+                // Elapsed counter ticks are converted to 100 ns DateTime ticks by splitting them
+                // into whole seconds and a remainder, which keeps precision. For example, with a frequency of
                 // 10,000,000 and 5,000,000 elapsed counts, the result is a base time plus 0.5 s.
-                return new DateTime(InitDateTime + (curTickCount - InitTickCount) * TimeSpan.TicksPerSecond / frequence) + RegulateTimeSpan;
+                long elapsed = curTickCount - InitTickCount;
+                return new DateTime(InitDateTime + elapsed / frequence * TimeSpan.TicksPerSecond + elapsed % frequence * TimeSpan.TicksPerSecond / frequence) + RegulateTimeSpan;
             }
         }
 
