@@ -5,7 +5,7 @@ using System.Net;
 namespace Mgmt.Utilities
 {
     /// <summary>
-    /// Two endpoints are equal when their "address:port" strings hash the same, so the comparer can
+    /// Two endpoints are equal when their addresses and ports match, so the comparer can
     /// be used in hash-based collections of endpoints.
     /// </summary>
     public class IpEndpointComparer : IEqualityComparer<IPEndPoint>
@@ -40,8 +40,8 @@ namespace Mgmt.Utilities
 
         private bool equals(IPEndPoint x, IPEndPoint y)
         {
-            // Compares IPEndPoint.GetHashCode values, not the interface hash above.
-            return x.GetHashCode() == y.GetHashCode();
+            // Compares address and port through IPEndPoint.Equals.
+            return x.Equals(y);
         }
     }
 }
