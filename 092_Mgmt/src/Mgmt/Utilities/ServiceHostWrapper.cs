@@ -23,11 +23,18 @@ namespace Mgmt.Utilities
         /// </summary>
         public override void Start()
         {
-            // Start doubles as restart: any existing host is closed before a new one opens, so a
-            // faulted host is closed rather than aborted here.
+            // Start doubles as restart: any existing host is closed before a new one opens; a
+            // faulted host is aborted instead.
             if (_serviceHost != null)
             {
-                _serviceHost.Close();
+                if (_serviceHost.State == CommunicationState.Faulted)
+                {
+                    _serviceHost.Abort();
+                }
+                else
+                {
+                    _serviceHost.Close();
+                }
             }
             _serviceHost = new ServiceHost(typeof(T));
             _serviceHost.Open();
