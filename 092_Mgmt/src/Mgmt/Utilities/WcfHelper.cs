@@ -115,6 +115,7 @@ namespace Mgmt.Utilities
         private string _subcriptionMethodName;
         private object[] _subcriptionArgs;
         private Thread _connThread;
+        private readonly object _retryLock = new object();
         /// <summary>
         /// Guards against starting a second subscription thread; Stop clears it so the loop ends.
         /// </summary>
@@ -294,7 +295,9 @@ namespace Mgmt.Utilities
                     {
                         // A wrong method name can never succeed, so it ends the retry loop instead
                         // of repeating.
-                        throw new Exception("请检查订阅服务的方法名", ex);
+                        LogHelper.TryLogExMsg(LogLevel.Fatal, ex, "{0}：请检查订阅服务的方法名", ClassName);
+                        this._started = false;
+                        return;
                     }
                     catch (ThreadAbortException ex)
                     {
@@ -310,6 +313,7 @@ namespace Mgmt.Utilities
                         {
                             LogHelper.TryLogExMsg(LogLevel.Info, ex, "{0}：向{1}订阅失败", ClassName, this._proxy.Endpoint.Address.Uri.OriginalString);
                         }
+                        Thread.Sleep(millisecondsTimeout);
                     }
                 }
 
@@ -388,6 +392,26 @@ namespace Mgmt.Utilities
         #endregion
 
         #region 事件处理
+        private void retrySubcribe()
+        {
+            if (!Monitor.TryEnter(_retryLock))
+            {
+                return;
+            }
+            try
+            {
+                // Both handlers sit on the same channel, so the second one runs after the first
+                // has subscribed again; only a proxy that is still faulted is retried.
+                if (this._proxy == null || this._proxy.State == CommunicationState.Faulted)
+                {
+                    keepTrySubcribe();
+                }
+            }
+            finally
+            {
+                Monitor.Exit(_retryLock);
+            }
+        }
         private void InnerDuplexChannel_Faulted(object sender, EventArgs e)
         {
             LogHelper.TryLogMsg(LogLevel.Error, "{0}：WcfSubClientWrapper.InnerDuplexChannel_Faulted", ClassName);
@@ -396,7 +420,7 @@ namespace Mgmt.Utilities
             if (_started && this._connThread != null 
                 && Thread.CurrentThread.ThreadState != ThreadState.Aborted)
             {
-                keepTrySubcribe();
+                retrySubcribe();
             }
         }
         private void InnerChannel_Faulted(object sender, EventArgs e)
@@ -405,7 +429,7 @@ namespace Mgmt.Utilities
             if (_started && this._connThread != null 
                 && Thread.CurrentThread.ThreadState != ThreadState.Aborted)
             {
-                keepTrySubcribe();
+                retrySubcribe();
             }
         }
         #endregion
