@@ -225,7 +225,7 @@ namespace Performance
                     {
                         var perfCategory = new PerformanceCounterCategory(categoryName);
 
-                        var counters = perfCategory.GetCounters();
+                        var counters = perfCategory.GetCounters(instanceName);
 
                         // Removing one counter's instance removes that instance for the whole
                         // category, so the first match is enough.
@@ -233,6 +233,7 @@ namespace Performance
 
                         if (counter != null)
                         {
+                            counter.ReadOnly = false;
                             counter.RemoveInstance();
                         }
                     }
