@@ -179,6 +179,16 @@ namespace PairsTradingWindow.Entity
             _subscribeProxyG2.Init = KnockPriceUpdateG2;
             _subscribeProxyG2.Update = KnockPriceUpdateG2;
 
+            foreach (var item in group1)
+            {
+                _subscribeProxyG1.SubscribeAsync(item.Symbol);
+            }
+
+            foreach (var item in group2)
+            {
+                _subscribeProxyG2.SubscribeAsync(item.Symbol);
+            }
+
 
             // Spread must run before weights because the weights divide by sumG1 and sumG2, which
             // CalcSpread fills.
@@ -429,9 +439,9 @@ namespace PairsTradingWindow.Entity
                                 List<SymbolBase> symbols = QuotationCenter.QuotCenter.GetSymbols(strid);
                                 if (symbols == null)
                                 {
-                                    // This continue skips the group 2 cell on the same row as
-                                    // well.
-                                    continue;
+                                    // An unknown code adds nothing to group 1; the group 2 cell
+                                    // on the same row is still read.
+                                    symbols = new List<SymbolBase>();
                                 }
                                 foreach (var symbolbase in symbols)
                                 {
