@@ -338,8 +338,7 @@ namespace PairsTradingWindow.Trade
 
         /// <summary>
         /// Routes a fill or order to the record of the same symbol in its leg; an order with no
-        /// matching record is silently dropped. Unlike the other lookups this search does not take
-        /// the lock.
+        /// matching record is silently dropped. Like the other lookups this search takes the lock.
         /// </summary>
         internal void AddOrderItem(OrderDetailItem item)
         {
@@ -347,7 +346,11 @@ namespace PairsTradingWindow.Trade
 
             if (item.Group == 1)
             {
-                OrderProcessPositionRecord record = group1Records.FirstOrDefault(x => x.Symbol == item.ItemInfo.Symbol);
+                OrderProcessPositionRecord record;
+                lock (((System.Collections.ICollection)group1Records).SyncRoot)
+                {
+                    record = group1Records.FirstOrDefault(x => x.Symbol == item.ItemInfo.Symbol);
+                }
                 if (record != null)
                 {
                     record.AddOrderItem(item);
@@ -355,7 +358,11 @@ namespace PairsTradingWindow.Trade
             }
             else
             {
-                OrderProcessPositionRecord record = group2Records.FirstOrDefault(x => x.Symbol == item.ItemInfo.Symbol);
+                OrderProcessPositionRecord record;
+                lock (((System.Collections.ICollection)group2Records).SyncRoot)
+                {
+                    record = group2Records.FirstOrDefault(x => x.Symbol == item.ItemInfo.Symbol);
+                }
                 if (record != null)
                 {
                     record.AddOrderItem(item);
