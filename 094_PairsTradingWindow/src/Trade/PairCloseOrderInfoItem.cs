@@ -56,7 +56,7 @@ namespace PairsTradingWindow.Trade
 
 
             // The credit flags are filled only after the memo checks above have run, so the "14"
-            // and "13" checks saw both flags as false. The memo is not recomputed once the flags
+            // and "13" checks saw both flags as false. The memo is recomputed once the flags
             // are set.
             var cs = BusinessCenter.AccountCenter.CreditSymbols.Where(x => x.Symbol == Symbol).GroupBy(x => x.Symbol).FirstOrDefault();
             if (cs != null)
@@ -66,6 +66,7 @@ namespace PairsTradingWindow.Trade
                 this.CreditCashFlag = cs.Any(x => x.CreditCashFlag == 0);
                 this.CreditShareFlag = cs.Any(x => x.CreditShareFlag == 0);
             }
+            OnOrderTypeDetailFlagChanged();
 
 
             // The same handler is attached to Init and Update. It only reprices when the message
