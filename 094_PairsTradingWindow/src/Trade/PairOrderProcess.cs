@@ -252,7 +252,7 @@ namespace PairsTradingWindow.Trade
             OrderQty = openorder.OrderQty;
             SAccount = openorder.SAccount;
             CAccount = openorder.CAccount;
-            OpenSpread = openorder.Pair.ForwardSpread;
+            OpenSpread = Direction == OperateDirection.Forward ? openorder.Pair.ForwardSpread : openorder.Pair.BackwardSpread;
 
             ShouldQtyGroup.Clear();
             foreach (PairOpenOrderInfoItem item in openorder.OrderItems)
@@ -1281,6 +1281,8 @@ namespace PairsTradingWindow.Trade
 
             List<OrderANS> responses = null;
             Dictionary<BatchOrderProxyMgr, List<OrderDetailItem>> orderdata = new Dictionary<BatchOrderProxyMgr, List<OrderDetailItem>>();
+            try
+            {
             foreach (OrderDetailItem item in AllOrderProxyItems)
             {
                 if (item.IsChecked && item.ItemInfo.CanFillOrder())
@@ -1302,8 +1304,6 @@ namespace PairsTradingWindow.Trade
                 }
             }
 
-            try
-            {
                 // Items already appended are not committed once an exception has been recorded.
                 if (IsException)
                     return null;
@@ -1894,6 +1894,7 @@ namespace PairsTradingWindow.Trade
                 ShouldQtyGroup.Add(new ShouldQtyItem(item.Symbol, item.Group, item.ShouldQty));
             }
             // Step 1 makes requests report the transfer status.
+            int prekey = this.OrderStep;
             OrderStep = 1;
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(orderinfo.OrderItems.Select(x => x.RealOrderItem).ToList(),
                 PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
@@ -1901,6 +1902,8 @@ namespace PairsTradingWindow.Trade
 
             if (orderproxy.IsErrorProxy)
             {
+                OrderStep = prekey;
+                ShouldQtyGroup.Clear();
                 throw new Exception(orderproxy.ErrorMsg);
             }
 
