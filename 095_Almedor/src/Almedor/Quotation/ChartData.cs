@@ -219,7 +219,7 @@ namespace Cubic.Quotation
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ((int)_ChartCategory * 397) ^ _CategoryParam.GetHashCode();
         }
         public override string ToString()
         {
