@@ -495,6 +495,7 @@ namespace Cubic.Quotation
                             ps.PriceDiffCode = pdsg.PriceDiffCode;
                             ps.StartPrice = pdsg.StartPrice;
                             ps.ExchID = pdsg.ExchID;
+                            ps.Version = newverison;
                             //循环价差组
                             if (pdsg.PriceDiffGroupGroup != null)
                             {
@@ -554,6 +555,7 @@ namespace Cubic.Quotation
                             BuyExchRate = item.BuyExchRate;
                             ExchRate = item.ExchRate;
                             SellExchRate = item.SellExchRate;
+                            ExchRateVersion = ver;
                         }
                     }
                 }
