@@ -193,6 +193,7 @@ namespace Cubic.Quotation
                         // 每一个连接对应一个订阅服务
                         foreach (var item in SymbolForConn)
                         {
+                            Response = null;
                             var subItems = new List<SubscribeItemEx>();
                             foreach (var s in item.Value)
                             {
@@ -231,13 +232,13 @@ namespace Cubic.Quotation
                     catch (SubscribeException ex)
                     {
                         LogHelper.LogErrMsg(ex, "同步订阅过程发生异常: {0}", ex.Message);
-                        this.UnSubscribe(symbols);
+                        this.UnSubscribe(SymbolsNeedSub);
                         throw;
                     }
                     catch (Exception ex)
                     {
                         LogHelper.LogErrMsg(ex, "同步订阅过程发生异常: {0}", ex.Message);
-                        this.UnSubscribe(symbols);
+                        this.UnSubscribe(SymbolsNeedSub);
                         // An inner exception with an empty message is not attached.
                         throw new SubscribeException(Response, string.IsNullOrEmpty(ex.Message)?null:ex);
                     }
@@ -349,7 +350,12 @@ namespace Cubic.Quotation
                                                 // no entry at all, are rolled back. A symbol that a
                                                 // later request re-registered keeps that newer
                                                 // subscription.
-                                                this.UnSubscribe(symbs.Where(x=> !this.SubscribeAsyncCallbacks.ContainsKey(x.QuotationCode) || this.SubscribeAsyncCallbacks[x.QuotationCode] == subscribeAsyncCallback).ToList());
+                                                List<SymbolBase> owned;
+                                                lock (((System.Collections.ICollection)SubscribeAsyncCallbacks).SyncRoot)
+                                                {
+                                                    owned = symbs.Where(x=> !this.SubscribeAsyncCallbacks.ContainsKey(x.QuotationCode) || this.SubscribeAsyncCallbacks[x.QuotationCode] == subscribeAsyncCallback).ToList();
+                                                }
+                                                this.UnSubscribe(owned);
                                                 return;
                                             }
                                         }
@@ -360,16 +366,26 @@ namespace Cubic.Quotation
                                             foreach (var s in symbs)
                                             {
                                                 string[] Messages;
+                                                bool isCurrent;
+                                                bool hasMessages;
+                                                lock (this)
+                                                {
+                                                    lock (((System.Collections.ICollection)SubscribeAsyncCallbacks).SyncRoot)
+                                                    {
+                                                        isCurrent = this.SubscribeAsyncCallbacks.ContainsKey(s.QuotationCode) && this.SubscribeAsyncCallbacks[s.QuotationCode] == subscribeAsyncCallback;
+                                                    }
+                                                    hasMessages = this.SubscribeMessages.TryGetValue(s.QuotationCode, out Messages);
+                                                }
 
                                                 // 判断当前回调是否有效，如果否则跳过
-                                                if (!this.SubscribeAsyncCallbacks.ContainsKey(s.QuotationCode) || this.SubscribeAsyncCallbacks[s.QuotationCode] != subscribeAsyncCallback)
+                                                if (!isCurrent)
                                                     continue;
 
                                                 // If the code is gone from SubscribeMessages, the
                                                 // symbol was unsubscribed while the request was in
                                                 // flight. Its server-side items are collected and
                                                 // released again.
-                                                if (!this.SubscribeMessages.TryGetValue(s.QuotationCode, out Messages))
+                                                if (!hasMessages)
                                                 {
                                                     SubscribeItemEx[] subs;
                                                     if (symbolsubitem.TryGetValue(s, out subs))
@@ -484,8 +500,13 @@ namespace Cubic.Quotation
                                                 Symbol_Init(s, new UpdateEventArgs(Messages, s.GetFields(Messages)));
                                             }
                                         }
-                                        conns.Remove(conn);
-                                        if (conns.Count == 0 && callback != null)
+                                        bool conntolen;
+                                        lock (conns)
+                                        {
+                                            conns.Remove(conn);
+                                            conntolen = conns.Count == 0;
+                                        }
+                                        if (conntolen && callback != null)
                                         {
                                             try
                                             {
@@ -507,7 +528,7 @@ namespace Cubic.Quotation
                     catch (Exception ex)
                     {
                         LogHelper.LogErrMsg(ex, "异步订阅发生异常: {0}", ex.Message);
-                        this.UnSubscribe(symbols);
+                        this.UnSubscribe(SymbolsNeedSub);
                         throw new Exception("异步订阅发送异常", ex);
                     }
                 }
