@@ -144,9 +144,8 @@ namespace Cubic.Quotation
         private void InitDefaultValue()
         {
             // Slots not assigned here start as null: Type, TradeType, TransferType, BegingDate,
-            // EndDate, KnockTime, OccurTime, TrackIndexID, KnockAvgPrice, TrackIndexProfit,
-            // ImitateIndexProfit, TradeProperties and TradingPhaseStatus. The double and char
-            // getters among them unbox, so those must be set before they are read.
+            // EndDate, KnockTime, OccurTime, TrackIndexID and TradeProperties. Their getters
+            // return null rather than unboxing.
             this.IsInitBasicInformation = false;
             this.ExtendInfos = new Dictionary<string, object>();
             this.AbbrNames = new List<string>();
@@ -195,6 +194,10 @@ namespace Cubic.Quotation
             this.Diff = 0d;
             this.DiffRate = 0d;
             this.IOPV = 0d;
+            this.KnockAvgPrice = 0d;
+            this.TrackIndexProfit = 0d;
+            this.ImitateIndexProfit = 0d;
+            this.TradingPhaseStatus = ' ';
             this.SellAutoCostPrice = 0d;
             this.TotalBuyQty = 0L;
             this.BuyAvgPrice = 0d;
@@ -1880,9 +1883,12 @@ namespace Cubic.Quotation
 
             // When the count reaches zero or below, the chart leaves the cache, and the next
             // request for the same parameter creates a new one.
-            if (chart.ReferenceCount <= 0)
+            lock (_Charts)
             {
-                _Charts.Remove(chart);
+                if (chart.ReferenceCount <= 0)
+                {
+                    _Charts.Remove(chart);
+                }
             }
         }
 
