@@ -514,8 +514,8 @@ namespace Cubic.Quotation
 									break;
 								case ChartCategory.Second:
 									{
-										var lastSeconds = lastCI.OccurTime.Date == newItem.OccurTime.Date ? Symbol.GetLogicSecond(Parameter, lastCI.OccurTime) : 0;
-										var nextTime = Symbol.TransLogicSecond(Parameter, lastCI.OccurTime.Date, lastSeconds + 1);
+										var lastSeconds = (lastCI != null && lastCI.OccurTime.Date == newItem.OccurTime.Date) ? Symbol.GetLogicSecond(Parameter, lastCI.OccurTime) : 0;
+										var nextTime = Symbol.TransLogicSecond(Parameter, newItem.OccurTime.Date, lastSeconds + 1);
 										while(nextTime < newItem.OccurTime)
 										{
 											lastCI = new ChartItem(lastCI.Sequence + 1, nextTime, lastCI.ClosePrice, lastCI.ClosePrice, lastCI.ClosePrice, lastCI.ClosePrice, 0, 0, lastCI.KnockAvgPrice, lastCI.OpenPosition, lastCI.SettlementPrice);
