@@ -227,13 +227,14 @@ namespace Cubic.Quotation
 
                 // 检查序列
                 int minSeqn = Items.Count == 0 ? 0 : Items.Keys.Min();
+                int mergeBelow = Items.Count == 0 ? int.MaxValue : minSeqn;
                 // Cached ticks are merged only when they reach the fetched range or nothing was
                 // fetched; only those below the current minimum are taken, so fresher server data
                 // wins.
                 if (minSeqn <= cachemax || minSeqn == 0)
                 {
 
-                    foreach (TickItem item in CachedItems.Values.Where(x => x.Sequence < minSeqn))
+                    foreach (TickItem item in CachedItems.Values.Where(x => x.Sequence < mergeBelow))
                     {
                         Items[item.Sequence] = item;
                     }
