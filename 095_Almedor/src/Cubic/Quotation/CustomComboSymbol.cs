@@ -216,9 +216,12 @@ namespace Cubic.Quotation
                 req.BasketCustomID = olditem.Code;
                 req.BasketCustomName = newname;
                 req.ContractTimes = contracttimes;
-                // olditem.TargetIndexSymbol must be non-null here.
-                req.IndexID = olditem.TargetIndexSymbol.Code;
-                req.IndexExchId = olditem.TargetIndexSymbol.ExchID;
+                // The index fields are set only when olditem.TargetIndexSymbol is non-null.
+                if (olditem.TargetIndexSymbol != null)
+                {
+                    req.IndexID = olditem.TargetIndexSymbol.Code;
+                    req.IndexExchId = olditem.TargetIndexSymbol.ExchID;
+                }
                 req.UpdateFlag = '2';
                 req.BasketDetailsGroup = new SETBasketListREQ.BasketDetails();
                 // adds, removes and updates are deferred queries. Each is evaluated once to build
