@@ -101,13 +101,13 @@ namespace QHDAP
                 {
                     bw.Write(this.OccurTime.DateToInt32());
                     bw.Write(this.Sequence);
-                    // The cast truncates toward zero after scaling. For example, 12.3456 is stored
-                    // as 12345, so only three decimals survive a round trip. A price above about
+                    // The value is rounded to the nearest integer after scaling. For example, 12.3456 is stored
+                    // as 12346, so only three decimals survive a round trip. A price above about
                     // 2,147,483.647 overflows Int32.
-                    bw.Write((Int32)(this.OpenPrice * 1000d));
-                    bw.Write((Int32)(this.HighPrice * 1000d));
-                    bw.Write((Int32)(this.LowPrice * 1000d));
-                    bw.Write((Int32)(this.ClosePrice * 1000d));
+                    bw.Write((Int32)Math.Round(this.OpenPrice * 1000d));
+                    bw.Write((Int32)Math.Round(this.HighPrice * 1000d));
+                    bw.Write((Int32)Math.Round(this.LowPrice * 1000d));
+                    bw.Write((Int32)Math.Round(this.ClosePrice * 1000d));
                     bw.Write(this.Volume);
                     bw.Write(this.Amount);
                     bw.Write(this.KnockAvgPrice);
