@@ -99,14 +99,14 @@ namespace QHDAP
                     // DateTime.ToBinary keeps the Kind, which FromBinary restores on read.
                     bw.Write(this.OccurTime.ToBinary());
                     bw.Write(this.DayLineSequence);
-                    // Multiplying by 1000 and casting truncates toward zero, so 12.3456 is stored
-                    // as 12345; floating error can also drop a thousandth, as 0.1 * 3 * 1000 gives
-                    // 300.0000000000001 but 0.29 * 1000 casts to 289. Prices above about
+                    // Multiplying by 1000 and rounding to the nearest integer stores thousandths,
+                    // so 12.3456 is stored as 12346 and 0.29 * 1000 is stored as 290 despite
+                    // floating error. Prices above about
                     // 2147483.647 overflow the int.
-                    bw.Write((int)(this.OpenPrice * 1000));
-                    bw.Write((int)(this.HighPrice * 1000));
-                    bw.Write((int)(this.LowPrice * 1000));
-                    bw.Write((int)(this.ClosePrice * 1000));
+                    bw.Write((int)Math.Round(this.OpenPrice * 1000));
+                    bw.Write((int)Math.Round(this.HighPrice * 1000));
+                    bw.Write((int)Math.Round(this.LowPrice * 1000));
+                    bw.Write((int)Math.Round(this.ClosePrice * 1000));
                     bw.Write(this.Volume);
                     bw.Write(this.Amount);
                     bw.Write(this.KnockAvgPrice);
