@@ -58,8 +58,11 @@ namespace QHDAP
                             for (DateTime date = beginDate; date <= endDate; date = date.AddDays(1))
                             {
                                 // An item is taken only when its OccurTime equals the loop day
-                                // exactly, including the time of day. Until that happens, every
-                                // day gets the empty marker.
+                                // exactly, including the time of day. Items dated before the
+                                // loop day are passed over. Until a match, every day gets the
+                                // empty marker.
+                                while (item != null && item.OccurTime < date)
+                                    item = stackItems.Count > 0 ? stackItems.Pop() : null;
                                 if (item == null || item.OccurTime != date)
                                 {
                                     // A position and sequence of -1 mark a day with no bar. The
