@@ -204,8 +204,11 @@ namespace QHDAP
                     Index.Add(new Tuple<DateTime, MinuteIndex>(i, new MinuteIndex() { Date = i, DataIndex = BitConverter.ToInt32(item, 0), DataLength = BitConverter.ToInt32(item, 4), DateLineSequence = BitConverter.ToInt32(item, 8) }));
                 }
             }
-            this.BeginSequence = this.Index.FirstOrDefault().Item2.DateLineSequence;
-            this.EndSequence = this.Index.LastOrDefault().Item2.DateLineSequence;
+            if (this.Index.Count > 0)
+            {
+                this.BeginSequence = this.Index.FirstOrDefault().Item2.DateLineSequence;
+                this.EndSequence = this.Index.LastOrDefault().Item2.DateLineSequence;
+            }
 
         }
 
