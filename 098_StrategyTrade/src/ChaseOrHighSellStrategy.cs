@@ -87,10 +87,9 @@ namespace StrategyTrade
                 ///下限价格 = @TriggerPrice - @N * @OrderPriceUnit；
                 string upComment = string.Empty,
                     downComment = string.Empty;
-                // symbol is dereferenced here before the null check further down, so the default
-                // band is set only when the symbol exists.
-                if (symbol.SymbolType == SymbolType.Future ||
-                    symbol.SymbolType == SymbolType.Option)
+                // symbol may be null here, so the default band is set only when the symbol exists.
+                if (symbol != null && (symbol.SymbolType == SymbolType.Future ||
+                    symbol.SymbolType == SymbolType.Option))
                 {
                     if (OCFlag == OCFlagOpen)
                     {
@@ -128,8 +127,8 @@ namespace StrategyTrade
                 ///下限价格 = @单笔成交均价 - @N * @OrderPriceUnit；
                 string upComment = string.Empty,
                     downComment = string.Empty;
-                if (symbol.SymbolType == SymbolType.Future ||
-                    symbol.SymbolType == SymbolType.Option)
+                if (symbol != null && (symbol.SymbolType == SymbolType.Future ||
+                    symbol.SymbolType == SymbolType.Option))
                 {
                     if (OCFlag == OCFlagOpen)
                     {
