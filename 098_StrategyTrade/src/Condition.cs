@@ -59,10 +59,11 @@ namespace StrategyTrade
 		/// </summary>
 		protected internal override ActivityState Execute(ActivityExecutionContext context)
 		{
-			// The value is set before the base Execute runs, and the base returns the resulting
-			// state.
+			// The value is set after the base Execute runs, and the state returned by the base is
+			// passed on.
+			var state = base.Execute(context);
 			this.Result = false;
-			return base.Execute(context);
+			return state;
 		}
 	}
 }
