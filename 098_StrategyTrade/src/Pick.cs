@@ -100,9 +100,10 @@ namespace StrategyTrade
             {
                 foreach (var item in pb.Trigger.EnumChildActivity<T>())
                     yield return item;
-                // This throws for a branch without an Action.
-                foreach (var item in pb.Action.EnumChildActivity<T>())
-                    yield return item;
+                // A branch without an Action lists only its Trigger.
+                if (pb.Action != null)
+                    foreach (var item in pb.Action.EnumChildActivity<T>())
+                        yield return item;
             }
         }
 
@@ -122,7 +123,7 @@ namespace StrategyTrade
             // Once a winner is chosen, only its action counts as executing; before that, every
             // trigger that has not closed does.
             if (SelectedBranch != null)
-                foreach (T activity in SelectedBranch.Action.GetExecutingActivity<T>())
+                foreach (T activity in (SelectedBranch.Action != null ? SelectedBranch.Action.GetExecutingActivity<T>() : Enumerable.Empty<T>()))
                     yield return activity;
             else
             {
@@ -171,6 +172,11 @@ namespace StrategyTrade
                     branch.Trigger.Closed -= new EventHandler<ActivityEventArgs>(Trigger_Closed);
                     context.CancelActivity(branch.Trigger);
                 }
+                if (SelectedBranch != null && SelectedBranch.Action != null && SelectedBranch.Action.State == ActivityState.Executing)
+                {
+                    SelectedBranch.Action.Closed -= new EventHandler<ActivityEventArgs>(Action_Closed);
+                    context.CancelActivity(SelectedBranch.Action);
+                }
             }
         }
 
@@ -200,6 +206,7 @@ namespace StrategyTrade
 
             lock (this)
             {
+                if (SelectedBranch != null) return;
                 // If the firing trigger no longer belongs to any branch, nothing is selected and
                 // the race goes on.
                 SelectedBranch = Branches.FirstOrDefault(x => x.Trigger == e.Activity);
