@@ -87,9 +87,9 @@ namespace StrategyTrade
                 // every read.
                 this._OrderPrice = this.GetParameterValue("OrderPrice", this._OrderPrice);
 
-                // Rounded to 3 places for display and comparison, independent of the symbol's own
-                // Decimal.
-                return Math.Round(this._OrderPrice, 3);
+                // Returned as stored; snapping to the symbol's tick grid and Decimal happens where
+                // the price is set or used.
+                return this._OrderPrice;
             }
             internal set
             {
