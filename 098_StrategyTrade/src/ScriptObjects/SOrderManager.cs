@@ -32,7 +32,7 @@ namespace StrategyTrade.ScriptObjects
         {
             // Fallback order: serverCode, then stkId, then the strategy's own security when both
             // are blank.
-            serverCode = serverCode ?? stkId;
+            serverCode = string.IsNullOrWhiteSpace(serverCode) ? stkId : serverCode;
             if (string.IsNullOrWhiteSpace(serverCode))
             {
                 serverCode = ScriptStrategy.StkID;
