@@ -262,7 +262,7 @@ namespace StrategyTrade
             // Clears the field directly so the Script shared with the original is not released by
             // the setter; the clone then compiles its own.
             ss._Script = null;
-
+            ss.ScriptOrderManager = new SOrderManager(ss);
             ss.CompileScript();
             return ss;
         }
@@ -455,14 +455,16 @@ namespace StrategyTrade
                 Execution.QuantityStrategy.Type = QuantityStrategyType.KnockQuantity;
             }
 
-            // Script is used without a null check here and in OnSetParameters, so a strategy whose
-            // script never compiled throws.
-            Script.SetVariable("TriggerPrice", TriggerPrice);
-            Script.SetVariable("BSFlag", BSFlag);
-            Script.SetVariable("OCFlag", OCFlag);
-            // Pushes parameter values into the script before OnInitialized so the handler sees
-            // them.
-            Script.SetParameterValues();
+            // Script work here and in OnSetParameters is skipped when no script has been compiled.
+            if (Script != null)
+            {
+                Script.SetVariable("TriggerPrice", TriggerPrice);
+                Script.SetVariable("BSFlag", BSFlag);
+                Script.SetVariable("OCFlag", OCFlag);
+                // Pushes parameter values into the script before OnInitialized so the handler sees
+                // them.
+                Script.SetParameterValues();
+            }
             if (IsValid())
             {
                 Script.CallFunction("OnInitialized", -1);
@@ -478,7 +480,7 @@ namespace StrategyTrade
         {
             base.OnSetParameters();
 
-            Script.SetParameterValues();
+            if (Script != null) Script.SetParameterValues();
 
             if (IsValid())
             {
@@ -560,8 +562,11 @@ namespace StrategyTrade
                 StrategyState = StrategyState.Listening;
                 // Links the data context to this strategy so strategy code can reach it; Stop and
                 // Dispose remove the link.
-                var sfdc = StrategyDataContext.GetStrategyDataContext(Script.DataContext);
-                sfdc.ScriptStrategy = this;
+                if (Script != null)
+                {
+                    var sfdc = StrategyDataContext.GetStrategyDataContext(Script.DataContext);
+                    sfdc.ScriptStrategy = this;
+                }
                 if (IsValid()) Script.CallFunction("OnStarted", -1);
             }
         }
@@ -577,8 +582,11 @@ namespace StrategyTrade
                 // OnStoped runs before the context link is cleared, so the handler can still reach
                 // the strategy.
                 if (IsValid()) Script.CallFunction("OnStoped", -1);
-                var sfdc = StrategyDataContext.GetStrategyDataContext(Script.DataContext);
-                sfdc.ScriptStrategy = null;
+                if (Script != null)
+                {
+                    var sfdc = StrategyDataContext.GetStrategyDataContext(Script.DataContext);
+                    sfdc.ScriptStrategy = null;
+                }
 
                 StrategyState = StrategyState.Prepared;
             }
