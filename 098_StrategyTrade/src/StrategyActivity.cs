@@ -246,7 +246,7 @@ namespace StrategyTrade
 
         private void OnTick(object sender, WorkflowEventArgs e)
         {
-            if (bOnTicking)
+            if (bOnTicking || Strategy == null)
             {
                 return;
             }
@@ -301,8 +301,12 @@ namespace StrategyTrade
             }
             catch (Exception exp)
             {
-                // Strategy is used here without a null check, so the log call itself can throw if
-                // Strategy is null. The rethrow resets the stack trace.
+                // A strategy disposed meanwhile ends the tick quietly. The rethrow resets the stack
+                // trace.
+                if (Strategy == null)
+                {
+                    return;
+                }
                 StrategyDataContext.GetStrategyDataContext(Strategy.DataContext).LogHelper.LogErrMsg(exp, "策略[{0}]处理逐笔信息发生异常，原因：{1}", Strategy.Name, exp.Message);
                 Trace.WriteLine(string.Format("策略[{0}]处理逐笔信息发生异常，原因：{1}", Strategy.Name, exp.Message));
                 throw exp;
