@@ -129,11 +129,11 @@ namespace StrategyTrade
                     {
                         return;
                     }
-                    // During a sleep period the timer is pushed out by the sleep length, clamped
+                    // During a sleep period the timer is pushed out by the remaining sleep wait, clamped
                     // to between 0 and one day (86400000 ms), and the event is skipped.
                     if (iSymbol.LatestSleepPeriod.TotalSeconds > 0)
                     {
-                        Timer.Change(Math.Min(86400000L, Math.Max(0, (long)iSymbol.LatestSleepPeriod.TotalMilliseconds)), -1);
+                        Timer.Change(Math.Min(86400000L, Math.Max(0, (long)iSymbol.LatestSleepWait.TotalMilliseconds)), -1);
                         return;
                     }
                     try
@@ -192,7 +192,7 @@ namespace StrategyTrade
             TimeSpan ts = iSymbol.LatestSleepPeriod;
             if (ts.TotalSeconds > 0)
             {
-                // Unlike the callback, this waits for LatestSleepWait rather than
+                // Like the callback, this waits for LatestSleepWait rather than
                 // LatestSleepPeriod, with the same one-day cap.
                 Timer.Change(Math.Min(86400000L, Math.Max(0, (long)iSymbol.LatestSleepWait.TotalMilliseconds)), -1);
                 return;
