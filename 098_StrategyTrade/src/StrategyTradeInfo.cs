@@ -105,13 +105,13 @@ namespace StrategyTrade
         /// <summary>
         /// Order price and quantity start null, so a trigger can exist before either is set.
         /// </summary>
-        [XmlAttribute]
+        [XmlElement(IsNullable = true)]
         public double? OrderPrice
         {
             get { return _OrderPrice; }
             set { _OrderPrice = value; OnPropertyChanged("OrderPrice"); }
         }
-        [XmlAttribute]
+        [XmlElement(IsNullable = true)]
         public int? OrderQty
         {
             get { return _OrderQty; }
