@@ -141,9 +141,11 @@ namespace StrategyTrade
         ///<inheritdoc/>加入一条空的None的记录
         protected override void OnEndLoop()
         {
-            // Does not call the base, so iterator never advances here; with no LoopStrategy set,
-            // IsLoopable then stays true after every round.
+            // With no LoopStrategy set, the base advances the loop count/iterator so that
+            // IsLoopable can turn false.
             HisTradeInfos.Add(null);
+            if (this.LoopStrategy == null)
+                base.OnEndLoop();
         }
 
         ///<inheritdoc/>
