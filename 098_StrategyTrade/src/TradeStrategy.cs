@@ -589,6 +589,7 @@ namespace StrategyTrade
         public override object Clone()
         {
             TradeStrategy x = (base.Clone() as TradeStrategy);
+            x._StrategyState = StrategyState.Prepared;
             x.Execution = Execution == null ? null : Execution.Clone() as ExecutionStrategy;
             x.Trigger = Trigger == null ? null : Trigger.Clone() as TriggerStrategy;
             x.SpecialStrategies = new List<SpecialStrategy>(SpecialStrategies.Select(m => m.Clone() as SpecialStrategy));
