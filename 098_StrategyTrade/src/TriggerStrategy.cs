@@ -251,9 +251,8 @@ namespace StrategyTrade {
 
             this.CalcExpectPrice();
 
-            if (oldTriggerPrice != this._TriggerPrice) {
-                // Reached only when the price changed; when TradeStrategy is null here the call
-                // throws.
+            if (oldTriggerPrice != this._TriggerPrice && this.TradeStrategy != null) {
+                // Reached only when the price changed and the step is attached to a strategy.
                 this.TradeStrategy.CalcIntervalTicks();
             }
         }
