@@ -417,12 +417,8 @@ namespace StrategyTrade
 				}
 				catch (Exception)
 				{
-					// An exception after Stop has run is dropped, because the tracking has ended.
-					if (this.WithdrawTimer == null)
-					{
-						return;
-					}
-					throw;
+					// An exception is dropped here, because the timer thread has no caller to handle it.
+					return;
 				}
 				finally
 				{
@@ -551,7 +547,7 @@ namespace StrategyTrade
 					this.OrderInfo.KnockPrice = this.OrderManager.GetOrderItems().ToList()[0].KnockAvgPrice;
 				}
 				Stop(false);
-				this.RaiseFinishiedEvent(this.OrderManager);
+				this.RaiseFinishiedEvent(orderManager);
 			}
 		}
 
@@ -581,6 +577,7 @@ namespace StrategyTrade
 					this.OrderManager.Withdraw();
 				}
 				this.OrderManager.StateChanged -= OPM_StateChanged;
+				this.OrderManager.OrderItemUpdate -= OPM_OrderItemUpdate;
 				// With OrderManager cleared, any later tick or item update returns without acting.
 				this.OrderManager = null;
 			}
