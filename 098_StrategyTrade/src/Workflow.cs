@@ -323,6 +323,7 @@ namespace StrategyTrade
             // iterator is advanced before the next run so IsLoopable compares against the finished
             // round count.
             OnEndLoop();
+            InitWorker();
             Worker.RunWorkerAsync();
         }
 
@@ -463,6 +464,7 @@ namespace StrategyTrade
             if (Root == null) return;
 
             State = WorkflowState.Initialized;
+            iterator = 0;
             InitWorker();
             Root.Reset();
         }
