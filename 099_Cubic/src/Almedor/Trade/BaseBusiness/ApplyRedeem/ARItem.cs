@@ -435,7 +435,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
             if (requests.Count > 0)
             {
-                return TradeCenter.TraCenter.WithdrawOrder(records, timeout, true);
+                return TradeCenter.TraCenter.WithdrawOrder(requests, timeout, true);
             }
 
             return null;
