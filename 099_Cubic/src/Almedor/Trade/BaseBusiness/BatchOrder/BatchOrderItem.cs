@@ -208,16 +208,15 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
         /// </summary>
         public void RepairOrigRecord()
         {
-            // Details are repaired under the lock, but the totals are recomputed after it is
-            // released.
+            // Details are repaired and the totals recomputed under the lock.
             lock (((System.Collections.ICollection)batchOrderItemDetails).SyncRoot)
             {
                 foreach (var item in batchOrderItemDetails)
                 {
                     item.RepairOrigRecord();
                 }
+                UpdateOrderInfos();
             }
-            UpdateOrderInfos();
         }
 
         /// <summary>
@@ -310,7 +309,10 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
             {
                 item.UpdateBatchOrderItem(record);
             }
-            UpdateOrderInfos();
+            lock (((System.Collections.ICollection)batchOrderItemDetails).SyncRoot)
+            {
+                UpdateOrderInfos();
+            }
             // Any report for the batch clears the in-flight flag, so the next fill may be sent.
             CloseFillOrderOnTheRoad();
         }
@@ -346,13 +348,16 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
         {
             List<OrderItem> orderitems = new List<OrderItem>();
             OrderItem orderitem;
-            foreach (var item in batchOrderItemDetails)
+            lock (((System.Collections.ICollection)batchOrderItemDetails).SyncRoot)
             {
-                orderitem = item.GetFillOrderItem();
-                // Details with nothing left to order give no instruction.
-                if (orderitem != null && orderitem.OrderQty > 0)
+                foreach (var item in batchOrderItemDetails)
                 {
-                    orderitems.Add(orderitem);
+                    orderitem = item.GetFillOrderItem();
+                    // Details with nothing left to order give no instruction.
+                    if (orderitem != null && orderitem.OrderQty > 0)
+                    {
+                        orderitems.Add(orderitem);
+                    }
                 }
             }
             return orderitems;
@@ -367,6 +372,7 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
             // Returns null, not an empty list, when nothing may be withdrawn.
             if (!IsCanWithdraw || batchOrderItemDetails.Count == 0) return null;
             List<OrderRecordBase> orderrecords = new List<OrderRecordBase>();
+            lock (((System.Collections.ICollection)batchOrderItemDetails).SyncRoot)
             foreach (var item in batchOrderItemDetails)
             {
                 foreach (var itemrecord in item.AllRecords)
@@ -387,6 +393,7 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
             // Returns null unless the auto-withdraw interval has elapsed.
             if (!IsCanAutoWithdraw || batchOrderItemDetails.Count == 0) return null;
             List<OrderRecordBase> orderrecords = new List<OrderRecordBase>();
+            lock (((System.Collections.ICollection)batchOrderItemDetails).SyncRoot)
             foreach (var item in batchOrderItemDetails)
             {
                 foreach (var itemrecord in item.AllRecords)
