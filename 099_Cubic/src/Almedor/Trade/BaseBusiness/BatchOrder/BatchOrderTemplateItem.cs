@@ -146,9 +146,13 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
                 {
                     bsType = value;
                     // This notifies "BsType" rather than the property name "BSType", so bindings
-                    // to BSType do not refresh, and changing the side does not recalculate the
-                    // price.
+                    // to BSType do not refresh.
                     this.OnPropertyChanged("BsType");
+                    UpdateInfo();
+                    if (this.OrderInfoChanged != null)
+                    {
+                        this.OrderInfoChanged();
+                    }
                 }
             }
         }
