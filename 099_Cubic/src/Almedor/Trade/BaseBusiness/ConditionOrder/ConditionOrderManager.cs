@@ -70,6 +70,8 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
             ConditionItemDic.TryAdd(item.ConditionCode, item);
             item.Method = GetMethod(item.ConditionString);
            
+            lock (Symbol2Condition)
+            {
             if (item.TargetSymbol == null)
             {
                 if (Symbol2Condition.ContainsKey(item.SourceSymbol))
@@ -111,6 +113,7 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                     Symbol2Condition.Add(item.TargetSymbol, new List<int>() { item.ConditionCode });
                 }
                 item.Sp = SetProxy(new SymbolBase[] { item.SourceSymbol, item.TargetSymbol });
+            }
             }
             // Only conditions with a "Time" detail need the one-second timer; a single shared
             // timer is created for the first such condition.
@@ -227,7 +230,10 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                 }
             }
             ConditionItemDic.Clear();
-            Symbol2Condition.Clear();
+            lock (Symbol2Condition)
+            {
+                Symbol2Condition.Clear();
+            }
             if (OrderTimer != null)
                 OrderTimer = null;
         }
@@ -260,15 +266,21 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
             // Keys are collected first because removing entries while enumerating Keys would
             // throw.
             List<SymbolBase> _removelist = new List<SymbolBase>();
-            foreach (SymbolBase sb in Symbol2Condition.Keys)
+            lock (Symbol2Condition)
             {
-                Symbol2Condition[sb].Remove(code);
-                if (Symbol2Condition[sb].Count == 0)
-                    _removelist.Add(sb);
-            }
-            foreach (SymbolBase sb in _removelist)
-            {
-                Symbol2Condition.Remove(sb);
+                foreach (SymbolBase sb in Symbol2Condition.Keys)
+                {
+                    lock (((ICollection)Symbol2Condition[sb]).SyncRoot)
+                    {
+                        Symbol2Condition[sb].Remove(code);
+                        if (Symbol2Condition[sb].Count == 0)
+                            _removelist.Add(sb);
+                    }
+                }
+                foreach (SymbolBase sb in _removelist)
+                {
+                    Symbol2Condition.Remove(sb);
+                }
             }
 
             // The timer reference is cleared once no remaining condition has a "Time" detail.
@@ -420,9 +432,16 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                         }
                         // The compiled method is static, so the target is null; it is always
                         // passed both symbols, and targetSymbol may be null.
-                        if ((bool)info.Method.Invoke(null, new object[] { info.SourceSymbol, info.TargetSymbol }))
+                        try
                         {
-                            _sendlist.Add(code);
+                            if ((bool)info.Method.Invoke(null, new object[] { info.SourceSymbol, info.TargetSymbol }))
+                            {
+                                _sendlist.Add(code);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            LogHelper.LogErrMsg("条件单条件计算异常 {0}", ex.ToString());
                         }
                     }
                 }
