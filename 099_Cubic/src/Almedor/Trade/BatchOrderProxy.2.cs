@@ -91,6 +91,11 @@ namespace Cubic.Trade
         /// </summary>
         private Int32 OrderItemInfoCount=0;
 
+        /// <summary>
+        /// 已计入完成的条目
+        /// </summary>
+        private HashSet<BatchOrderProxyItemInfo> FilledItemInfos = new HashSet<BatchOrderProxyItemInfo>();
+
         #endregion
 
         #region Public Data Members
@@ -276,9 +281,9 @@ namespace Cubic.Trade
 
 
 
-            // The counter drops each time an item's knocked quantity equals its original quantity;
-            // nothing here stops the same item from being counted more than once.
-            if (item.TotalKnockQty == item.OrigOrderQty)
+            // The counter drops when an item's knocked quantity equals its original quantity;
+            // each item is counted only once.
+            if (item.TotalKnockQty == item.OrigOrderQty && FilledItemInfos.Add(item))
             {
                 OrderItemInfoCount--;
                 if (OrderItemInfoCount == 0)
