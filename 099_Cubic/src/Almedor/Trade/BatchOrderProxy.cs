@@ -615,7 +615,9 @@ namespace Cubic.Trade
             OrderItem orderitem;
             if (orb != null && SerialNoToOrderItemDic.TryGetValue(orb.OrigSerialNo, out orderitem))
             {
-                UpdateOrderItemInfo(OrderItemInfoDic[orderitem], orb);
+                BatchOrderProxyItemInfo info;
+                OrderItemInfoDic.TryGetValue(orderitem, out info);
+                UpdateOrderItemInfo(info, orb);
             }
         }
 
@@ -634,9 +636,10 @@ namespace Cubic.Trade
             OrderItem item;
             // The record joins the item's RecordList only on its first add and only if its serial
             // number is already mapped.
-            if (result && SerialNoToOrderItemDic.TryGetValue(orb.OrigSerialNo, out item))
+            BatchOrderProxyItemInfo detailinfo;
+            if (result && SerialNoToOrderItemDic.TryGetValue(orb.OrigSerialNo, out item)
+                && OrderItemInfoDic.TryGetValue(item, out detailinfo))
             {
-                var detailinfo = OrderItemInfoDic[item];
                 detailinfo.RecordList.Add(orb);
                 UpdateOrderItemInfo(detailinfo, orb);
             }
