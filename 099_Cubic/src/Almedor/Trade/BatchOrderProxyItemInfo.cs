@@ -302,7 +302,7 @@ namespace Cubic.Trade
                         // less than one lot, because ToFillOrderItem would round that remainder
                         // down to 0. For example, 1050 ordered with a lot of 100 is complete once
                         // more than 950 has filled and nothing is working.
-                        return TotalKnockQty > OrigOrderQty - Symbol.LowBuyQtyLimit && UnKnockQty == 0;
+                        return (TotalKnockQty > OrigOrderQty - Symbol.LowBuyQtyLimit || TotalKnockQty >= OrigOrderQty) && UnKnockQty == 0;
                     }
                 }
                 else
