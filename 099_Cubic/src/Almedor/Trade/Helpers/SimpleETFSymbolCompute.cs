@@ -165,7 +165,7 @@ namespace Cubic.Trade.Helpers
                 // the close. The premium is added for creations and taken off for redemptions.
                 if (constituent.ReplaceFlag == '1' || (ETFSymbol.ExchID == '1' && constituent.ReplaceFlag == '3'))
                 {//现金替代,上交所的深沽加现额替代
-                    long realapplyqty = 0;
+                    long realapplyqty = (Int64)applyQty * constituent.ExecuteQty;
                     double closeprice = 0;
                     SPositionRecord stkPosRecord = Account.Position.GetRecord(constituent.StkID, constituent.ExchID, null);
                     if (stkPosRecord != null)
@@ -288,8 +288,8 @@ namespace Cubic.Trade.Helpers
                 {
                     // When tt is not positive the cash ratio never binds. The limit becomes usable
                     // funds plus held value over the per-basket value of cash-replaced
-                    // constituents. It is 0 when there are none.
-                    cancashsubscriptqty = baseFundPosValue_stk == 0 ? 0
+                    // constituents. When there are none, the in-kind limit is used.
+                    cancashsubscriptqty = baseFundPosValue_stk == 0 ? canstksubscriptqty
                      : (long)((Account.UsableAmt + baseFundPosValue_cash) / baseFundPosValue_stk);
                 }
 
@@ -328,7 +328,7 @@ namespace Cubic.Trade.Helpers
                         var buyqty = constituent.ExecuteQty * canPurchaseQty - needCashReplaceQty;
                         // Only constituents that come up short add cost, charged at the close plus
                         // the premium.
-                        if (buyqty > 0)
+                        if (buyqty > 0 && constituent.Symbol != null)
                         {
                             totalCashReplaceAmt = (totalCashReplaceAmt + constituent.Symbol.ClosePrice * (1 + constituent.PremiumRate) * ((Int64)constituent.ExecuteQty * canPurchaseQty - needCashReplaceQty));
                         }
@@ -366,8 +366,8 @@ namespace Cubic.Trade.Helpers
                 {
                     long testcansubscriptqty = GetConstituentCanSubscriptQty(constituent);
                     // Only the shortfall beyond what the account can deliver is priced at the
-                    // close. A constituent whose Symbol is null would throw here.
-                    if ((Int64)cansubscriptqty * constituent.ExecuteQty > testcansubscriptqty)
+                    // close. A constituent whose Symbol is null adds nothing.
+                    if (constituent.Symbol != null && (Int64)cansubscriptqty * constituent.ExecuteQty > testcansubscriptqty)
                     {
                         totalAmt = totalAmt + ((Int64)cansubscriptqty * constituent.ExecuteQty - testcansubscriptqty) * constituent.Symbol.ClosePrice;
                     }
