@@ -644,7 +644,7 @@ namespace Cubic.Trade
 
                 case PriceType.StrategyOrder:
                     {
-                        var result = GetStrategyPrice(Symbol, PriceStrategy, BSType, OrderQty);
+                        var result = GetStrategyPrice(Symbol, PriceStrategy, BSType, OrderQty, OffsetTicks);
                         Price = result.Item1;
                         ExpectAmount = result.Item2;
                     }
