@@ -130,6 +130,10 @@ namespace Cubic.Trade.Tools
             CommonDispatcher.Dispatcher.Invoke(new Action(() =>
                 {
                     var List = new List<OrderRecordBase>();
+                    // The subscriptions are made before the existing records are copied, so no
+                    // record added in between is missed. Clear unsubscribes these same handlers.
+                    acctID.RecordChgEvent += new EventHandler<RecordChgEventArgs>(acctID_RecordChgEvent);
+                    acctID.RecordClearEvent += new EventHandler<RecordClearEventArgs>(acctID_RecordClearEvent);
                     // The snapshot is taken under the account list's SyncRoot, so the filter runs
                     // without holding that lock. Ordering newest-first keeps the same order that
                     // Insert(0) produces for later changes.
@@ -139,16 +143,12 @@ namespace Cubic.Trade.Tools
                     }
                     foreach (OrderRecordBase item in List)
                     {
-                        if (QueryFunc(item))
+                        if (QueryFunc(item) && !RecordList.Contains(item))
                         {
                             RecordList.Add(item);
                         }
                     }
 
-                    // The subscriptions are made after the existing records are copied. Clear
-                    // unsubscribes these same handlers.
-                    acctID.RecordChgEvent += new EventHandler<RecordChgEventArgs>(acctID_RecordChgEvent);
-                    acctID.RecordClearEvent += new EventHandler<RecordClearEventArgs>(acctID_RecordClearEvent);
                     AcctList.Add(acctID);
                 }));
         }
