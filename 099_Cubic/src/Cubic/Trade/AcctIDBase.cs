@@ -399,10 +399,11 @@ namespace Cubic.Trade
 
         /// <summary>
         /// Merges one queried order into RecordList by OrigSerialNo. This is used by the gap fill
-        /// and by RefreshOrderInfo, and it can run concurrently with live updates.
+        /// and by RefreshOrderInfo, and it is serialised with live updates through sequenceNoLock.
         /// </summary>
         protected void SufficientOrderData(Protocol.QRYAcctOrderANS.AcctOrderInfo.AcctOrderInfoItem item)
         {
+            lock (sequenceNoLock)
             try
             {
                 OrderRecordBase record;
