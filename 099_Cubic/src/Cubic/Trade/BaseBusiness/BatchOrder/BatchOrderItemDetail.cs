@@ -36,7 +36,10 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
                 // Each read builds a new snapshot list, so callers can enumerate it while records
                 // keep arriving. It is costly in loops, and the order follows the dictionary, not
                 // time.
-                return new ReadOnlyCollection<OrderRecordBase>(allRecords.Values.ToList());
+                lock (((System.Collections.ICollection)allRecords).SyncRoot)
+                {
+                    return new ReadOnlyCollection<OrderRecordBase>(allRecords.Values.ToList());
+                }
             }
         }
         #endregion
@@ -224,11 +227,14 @@ namespace Cubic.Trade.BaseBusiness.BatchOrder
             {
                 return;
             }
-            TotalWithdrawQty = allRecords.Sum(x => x.Value.WithdrawQty);
-            TotalKnockQty = allRecords.Sum(x => x.Value.TotalKnockQty);
-            TotalKnockAmt = allRecords.Sum(x => (double)x.Value.TotalKnockAmt);
-            TotalCommission = allRecords.Sum(x => (double)x.Value.TotalCommission);
-            TotalUnKnockQty = allRecords.Sum(x=>x.Value.UnKnockQty);
+            lock (((System.Collections.ICollection)allRecords).SyncRoot)
+            {
+                TotalWithdrawQty = allRecords.Sum(x => x.Value.WithdrawQty);
+                TotalKnockQty = allRecords.Sum(x => x.Value.TotalKnockQty);
+                TotalKnockAmt = allRecords.Sum(x => (double)x.Value.TotalKnockAmt);
+                TotalCommission = allRecords.Sum(x => (double)x.Value.TotalCommission);
+                TotalUnKnockQty = allRecords.Sum(x=>x.Value.UnKnockQty);
+            }
             // Example: 1000 requested with 300 filled gives a difference of 700. Withdrawn
             // quantity is not subtracted.
             TotalDiffQty = OrderQty - TotalKnockQty;
