@@ -77,16 +77,22 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
             {
                 // Dictionary.Add throws on a duplicate code, so a code must be removed before it
                 // is added again.
-                this.OrderGroupDic.Add(group.Code, group);
-                if (Symbol2Condition.ContainsKey(group.Symbol))
+                lock (this.OrderGroupDic)
                 {
-                    // Removing and then adding keeps each code listed only once for its symbol.
-                    Symbol2Condition[group.Symbol].Remove(group.Code);
-                    Symbol2Condition[group.Symbol].Add(group.Code);
+                    this.OrderGroupDic.Add(group.Code, group);
                 }
-                else
+                lock (this.Symbol2Condition)
                 {
-                    Symbol2Condition.Add(group.Symbol, new List<int> { group.Code });
+                    if (Symbol2Condition.ContainsKey(group.Symbol))
+                    {
+                        // Removing and then adding keeps each code listed only once for its symbol.
+                        Symbol2Condition[group.Symbol].Remove(group.Code);
+                        Symbol2Condition[group.Symbol].Add(group.Code);
+                    }
+                    else
+                    {
+                        Symbol2Condition.Add(group.Symbol, new List<int> { group.Code });
+                    }
                 }
                 // Each group opens its own subscription, even when other groups already watch the
                 // same symbol. Removing one group therefore does not stop the updates for another.
@@ -167,17 +173,26 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
         /// </summary>
         public void RemoveAllGroup()
         {
-            foreach (var @group in this.OrderGroupDic.Values)
+            lock (this.OrderGroupDic)
             {
-                if (@group != null && @group.Sp != null && !@group.Sp.IsDisposed)
+                foreach (var @group in this.OrderGroupDic.Values)
                 {
-                    @group.Sp.Dispose();
-                    @group.Sp = null;
+                    if (@group != null && @group.Sp != null && !@group.Sp.IsDisposed)
+                    {
+                        @group.Sp.Dispose();
+                        @group.Sp = null;
+                    }
                 }
             }
 
-            this.Symbol2Condition.Clear();
-            this.OrderGroupDic.Clear();
+            lock (this.Symbol2Condition)
+            {
+                this.Symbol2Condition.Clear();
+            }
+            lock (this.OrderGroupDic)
+            {
+                this.OrderGroupDic.Clear();
+            }
         }
 
         /// <summary>
@@ -203,30 +218,36 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
         /// <param name="code">比价单code</param>
         private void RemoveOrderGroupByCode(int code)
         {
-            if (this.OrderGroupDic.ContainsKey(code))
+            lock (this.OrderGroupDic)
             {
-                if (OrderGroupDic[code] != null
-                        && OrderGroupDic[code].Sp != null && !OrderGroupDic[code].Sp.IsDisposed)
+                if (this.OrderGroupDic.ContainsKey(code))
                 {
-                    OrderGroupDic[code].Sp.Dispose();
-                    OrderGroupDic[code].Sp = null;
+                    if (OrderGroupDic[code] != null
+                            && OrderGroupDic[code].Sp != null && !OrderGroupDic[code].Sp.IsDisposed)
+                    {
+                        OrderGroupDic[code].Sp.Dispose();
+                        OrderGroupDic[code].Sp = null;
+                    }
+                    this.OrderGroupDic.Remove(code);
                 }
-                this.OrderGroupDic.Remove(code);
             }
             // Keys are collected first and removed afterwards because a Dictionary cannot be
             // changed while its keys are being enumerated.
-            List<SymbolBase> removesymbols = new List<SymbolBase>();
-            foreach (SymbolBase s in this.Symbol2Condition.Keys)
+            lock (this.Symbol2Condition)
             {
-                this.Symbol2Condition[s].Remove(code);
-                if (this.Symbol2Condition[s].Count == 0)
+                List<SymbolBase> removesymbols = new List<SymbolBase>();
+                foreach (SymbolBase s in this.Symbol2Condition.Keys)
                 {
-                    removesymbols.Add(s);
+                    this.Symbol2Condition[s].Remove(code);
+                    if (this.Symbol2Condition[s].Count == 0)
+                    {
+                        removesymbols.Add(s);
+                    }
                 }
-            }
-            foreach (SymbolBase item in removesymbols)
-            {
-                this.Symbol2Condition.Remove(item);
+                foreach (SymbolBase item in removesymbols)
+                {
+                    this.Symbol2Condition.Remove(item);
+                }
             }
         }
 
@@ -268,10 +289,8 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
                 }
                 else if (confirmResult == ConfirmResult.NotSentAndDelete || confirmResult == ConfirmResult.Cancel)
                 {
-                    // Both of these results still send the order but then return before the group
-                    // is removed. The group stays registered and no event is raised.
-                    TradeCenter.TraCenter.Order(realinput, (Timeout)(10 * 1000));
-                    return;
+                    // Neither of these results sends the order. The group is removed and the event
+                    // is raised below.
                 }
             }
             else if (realinput != null)
@@ -330,13 +349,17 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
             }
 
             List<int> list = null;
-            // Only the lookup runs under the lock. The list itself is read afterwards without it,
-            // while removals may change it on the UI thread.
+            // The list is copied under the lock, so removals on the UI thread cannot change it
+            // while it is read afterwards.
             lock (this.Symbol2Condition)
             {
                 if (!this.Symbol2Condition.TryGetValue(symbol, out list))
                 {
                     return;
+                }
+                if (list != null)
+                {
+                    list = new List<int>(list);
                 }
             }
 
