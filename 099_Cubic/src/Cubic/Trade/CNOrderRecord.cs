@@ -331,9 +331,9 @@ namespace Cubic.Trade
             this.StatusCode = confirmRTS.StatusCode;
             this.ErrCode = confirmRTS.ErrCode;
             this.ErrMsg = confirmRTS.ErrMsg;
-            // This casts SequenceNo, so a confirmation with no sequence number throws here once it
-            // has passed the checks above.
-            this.SequenceNo = (int)confirmRTS.SequenceNo;
+            // A confirmation with no sequence number keeps the record's current sequence number.
+            if (confirmRTS.SequenceNo != null)
+                this.SequenceNo = (int)confirmRTS.SequenceNo;
             // The filled amount comes from the record's running total, not from this message. Only
             // the withdrawn amount is replaced.
             this.UnKnockQty = (long)confirmRTS.OrderQty - this.WithdrawQty - this.TotalKnockQty;
