@@ -12,6 +12,6 @@ namespace Cubic.Trade
         /// <summary>
         /// 下调
         /// </summary>
-        Down=0
+        Down=1
     }
 }
