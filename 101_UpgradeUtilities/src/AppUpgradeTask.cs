@@ -342,6 +342,10 @@ namespace UpgradeUtilities
             Assembly[] loadedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
             foreach (var assembly in loadedAssemblies)
             {
+                if (assembly.IsDynamic)
+                {
+                    continue;
+                }
                 var location = assembly.Location;
                 location = Path.GetFileName(location);
                 loadedFileNames.Add(location);
