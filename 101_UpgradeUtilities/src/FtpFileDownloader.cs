@@ -57,10 +57,12 @@ namespace UpgradeUtilities
                         inputStream.Close();
                         response.Close();
 
+                        ms.Position = 0;
                         return ms;
                     }
                     else
                     {
+                        ftpWebRequest.Abort();
                         throw new Exception("连接超时");
                     }
                 }
@@ -106,6 +108,7 @@ namespace UpgradeUtilities
                     }
                     else
                     {
+                        ftpWebRequest.Abort();
                         throw new Exception("连接超时");
                     }
                 }
