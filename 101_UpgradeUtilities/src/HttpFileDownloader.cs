@@ -88,6 +88,7 @@ namespace UpgradeUtilities
                                     readSize = resStream.Read(bytes, 0, BUFFERSIZE);
                                 }
 
+                               ms.Position = 0;
                                return ms;
                             }
                            
