@@ -21,6 +21,7 @@ namespace UpgradeUtilities
         string _appFolder;
         string _downloadFolder;
         string _backupFolder;
+        HashSet<UpgradeFileItem> _backedUpItems = new HashSet<UpgradeFileItem>();
 
         public UpgradeProcessor(IFileDownload fileDownloader, AppUpgradeTask task, Uri upgradeServerUrl)
         {
@@ -205,6 +206,7 @@ namespace UpgradeUtilities
                         }
                         File.Move(currentFullPath, backupFileFullPath);
                         movedFiles.Add(new Tuple<string, string, UpgradeFileItem>(currentFullPath, backupFileFullPath, item));
+                        _backedUpItems.Add(item);
                         LogHelper.LogMsg("备份文件成功：{0}", currentFullPath);
                     }
                     catch (Exception ex)
@@ -240,8 +242,8 @@ namespace UpgradeUtilities
 
         /// <summary>
         /// Each download is moved into the app folder, so it is consumed and a later run downloads
-        /// it again. This stops at the first failure, and only items already marked Installed are
-        /// undone by tryRollbackFiles.
+        /// it again. This stops at the first failure, and tryRollbackFiles undoes items already
+        /// marked Installed and restores the backed-up originals of the rest.
         /// </summary>
         bool tryReplaceFiles(AppUpgradeTask task)
         {
@@ -272,9 +274,9 @@ namespace UpgradeUtilities
                 string currentFullPath = AppHelper.GetAppFileFullPath(task.App, item.FileItem);
                 string downloadFileFullPath = AppHelper.GetDownloadFileFullPath(task.App, item.FileItem);
                 string backupFileFullPath = AppHelper.GetBackupFileFullPath(task.App, item.FileItem);
-                // Only files already replaced are reverted; items that never reached Installed are
-                // left as they are.
-                if (item.Status == UpgradeFileItem.UpgradeStatus.Installed)
+                // Files already replaced are reverted, and files moved to backup by this run are
+                // put back; other items are left as they are.
+                if (item.Status == UpgradeFileItem.UpgradeStatus.Installed || _backedUpItems.Contains(item))
                 {
 
                     if (File.Exists(backupFileFullPath))
