@@ -53,6 +53,15 @@ namespace Cubic.Tests.Wizard
         }
 
         [Fact]
+        public void SameExpressionAgainLoadsNoNewAssembly()
+        {
+            CalculateExpression.Calculate("4 * 5");
+            int loaded = System.AppDomain.CurrentDomain.GetAssemblies().Length;
+            Assert.Equal(20, CalculateExpression.Calculate("4 * 5"));
+            Assert.Equal(loaded, System.AppDomain.CurrentDomain.GetAssemblies().Length);
+        }
+
+        [Fact]
         public void ExpressionThatDoesNotCompileGivesNoObjectAndTheError()
         {
             string err;
