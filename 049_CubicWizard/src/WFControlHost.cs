@@ -162,7 +162,10 @@ namespace Cubic.Wizard
                 // ParentWindowBase is the Window's Content cast with "as", so it is null when the
                 // content is not a WindowBase.
                 if (ParentWindowBase != null)
+                {
+                    ParentWindowBase.Disposed -= ParentWindowBase_Disposed;
                     ParentWindowBase.Disposed += ParentWindowBase_Disposed;
+                }
                 // The form is created once and reused across later Unloaded/Loaded cycles, which
                 // only toggle its visibility.
                 if (ViewWindow == null)
