@@ -131,7 +131,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new FloatField(TagNum, Value);
+            return new FloatField(TagNum, Value) { isNull = isNull };
         }
 
         /// <summary>
