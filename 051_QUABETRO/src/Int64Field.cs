@@ -144,7 +144,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new Int64Field(TagNum, Value);
+            return new Int64Field(TagNum, Value) { isNull = isNull };
         }
 
         /// <summary>
