@@ -179,7 +179,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new StringField(TagNum, Value);
+            return new StringField(TagNum, Value) { isNull = isNull };
         }
 
         public override void Dispose()
