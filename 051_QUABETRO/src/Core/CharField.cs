@@ -107,7 +107,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new CharField(TagNum, Value);
+            return new CharField(TagNum, Value) { isNull = isNull };
         }
 
         public override void Dispose()
