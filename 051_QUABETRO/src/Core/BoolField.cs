@@ -107,7 +107,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new BoolField(TagNum, Value);
+            return new BoolField(TagNum, Value) { isNull = isNull };
         }
 
         public override void Dispose()
