@@ -107,7 +107,7 @@ namespace QUABETRO
 
         public override object Clone()
         {
-            return new Int16Field(TagNum, Value);
+            return new Int16Field(TagNum, Value) { isNull = isNull };
         }
 
         public override void Dispose()
