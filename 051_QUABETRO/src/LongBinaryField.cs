@@ -192,7 +192,7 @@ namespace QUABETRO
         {
             // The array is copied twice, here and again in the constructor, so the clone shares
             // nothing with the source.
-            return new LongBinaryField(TagNum, Value == null ? null : (byte[])(Value.Clone()));
+            return new LongBinaryField(TagNum, Value == null ? null : (byte[])(Value.Clone())) { isNull = isNull };
         }
 
         public override void Dispose()
