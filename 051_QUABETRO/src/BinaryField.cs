@@ -89,7 +89,7 @@ namespace QUABETRO
 
         public override void SetValue(object value)
         {
-            Value = (byte[])Convert.ChangeType(value, typeof(byte[]));
+            Value = value is string ? Convert.FromBase64String((string)value) : (byte[])Convert.ChangeType(value, typeof(byte[]));
         }
 
         public int Length
