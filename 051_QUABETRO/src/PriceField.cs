@@ -34,7 +34,7 @@ namespace QUABETRO
 		/// -1.2345 becomes -1.234.
 		/// </summary>
 		public PriceField(Tag tag, double value)
-			: base(tag, (int)(value * Unit) / (double)Unit)
+			: base(tag, Scale(value) / (double)Unit)
 		{
 		}
 		public override void ReadXml(XmlReader reader)
@@ -54,7 +54,14 @@ namespace QUABETRO
 			if (double.IsNaN(this.Value))
 				return;
 
-			writer.WriteValue(((int)(this.Value * Unit)).ToString());
+			writer.WriteValue(Scale(this.Value).ToString());
+		}
+
+		private static int Scale(double value)
+		{
+			if (double.IsNaN(value) || double.IsInfinity(value))
+				return (int)(value * Unit);
+			return (int)(decimal)(value * Unit);
 		}
 
 		internal override FieldBase GetNullObject() 
@@ -88,7 +95,7 @@ namespace QUABETRO
 			if (isNull)
 				BitConverter.GetBytes(int.MaxValue).CopyTo(buff, write);
             else          
-                BitConverter.GetBytes((int)(Value*Unit)).CopyTo(buff, write);
+                BitConverter.GetBytes(Scale(Value)).CopyTo(buff, write);
 			write += PriceField.DataLength;
 
 			return write - index;
@@ -121,7 +128,7 @@ namespace QUABETRO
 			if (isNull)				
 				bw.Write(BitConverter.GetBytes(int.MaxValue));
             else
-				bw.Write(BitConverter.GetBytes((int)(Value * Unit)));
+				bw.Write(BitConverter.GetBytes(Scale(Value)));
 		}
 
 		public override object Clone()
