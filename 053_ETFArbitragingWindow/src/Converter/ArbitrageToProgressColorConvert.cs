@@ -24,8 +24,10 @@ namespace ETFArbitragingWindow.Converter
         /// <returns></returns>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Values must arrive in the order direction, stage. An unset binding makes these casts
-            // throw, since there is no check for an unset value here.
+            // Values must arrive in the order direction, stage. Until both are set, the fallback
+            // white is shown.
+            if (!(values[0] is DPFlag) || !(values[1] is OptStatus))
+                return Brushes.White;
             DPFlag dpFlag = (DPFlag)values[0];
             OptStatus optStatus = (OptStatus)values[1];
             switch (optStatus)
