@@ -24,12 +24,12 @@ namespace FSArbitragingWindow
             {
                 return priceStrategyName;
             }
-            if (values[0] == null || values[1] == null)
+            // A kind that is not yet set (the unset placeholder) or not a char also gives an empty
+            // name.
+            if (values[0] == null || !(values[1] is char))
             {
                 return priceStrategyName;
             }
-            // This is an unboxing cast, so values[1] must be a boxed char. Any other type throws
-            // InvalidCastException.
             char type = (char)values[1];
             string priceStrategy = values[0].ToString();
             // Futures use their own strategy table. Every other type falls through to the stock
