@@ -63,6 +63,18 @@ namespace Cubic.Tests.Messages
         }
 
         [Fact]
+        public void ReceivedPackageIsSentAgainAfterItsCompressionIsTurnedOff()
+        {
+            string text = new string('x', 400);
+            var received = new Package(new Package(new CubicLoginREQ { CertificateText = text }).GetBytes());
+
+            received.EnableCompression = false;
+            var again = new Package(received.GetBytes());
+
+            Assert.Equal(text, (string)((CubicLoginREQ)again.Message).CertificateText);
+        }
+
+        [Fact]
         public void UnsetFieldsAndNullMarkersComeBackAsNull()
         {
             var req = new CubicLoginREQ { LoginID = "trader", Service = int.MaxValue, LoginMode = char.MaxValue };
