@@ -41,6 +41,16 @@ namespace Cubic.Tests.Messages
         }
 
         [Fact]
+        public void CloneOfANullDateIsStillWrittenAsNull()
+        {
+            byte[] marker = BitConverter.GetBytes(long.MaxValue);
+            var field = new DateTimeField();
+            field.ReadFromBuffer(marker, 0, false);
+
+            Assert.Equal(marker, ((DateTimeField)field.Clone()).GetBytes(false));
+        }
+
+        [Fact]
         public void ZLibDataRoundTripsAndACorruptStreamIsRefused()
         {
             byte[] data = Enumerable.Range(0, 500).Select(i => (byte)(i % 7)).ToArray();
