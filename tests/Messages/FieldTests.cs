@@ -51,6 +51,14 @@ namespace Cubic.Tests.Messages
         }
 
         [Fact]
+        public void DynamicStructKeepsAStringOverSixtyFourKilobytes()
+        {
+            string text = new string('x', 65536);
+
+            Assert.Equal(text, (string)(DynamicStruct)text);
+        }
+
+        [Fact]
         public void ZLibDataRoundTripsAndACorruptStreamIsRefused()
         {
             byte[] data = Enumerable.Range(0, 500).Select(i => (byte)(i % 7)).ToArray();
