@@ -259,7 +259,8 @@ namespace FSArbitragingWindow
                 }
                 else
                 {
-                    if (IsAutoFill && FilterPredicate(updateProxy))
+                    var fillProxy = AllOrderProxyItems.OfType<ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem>().FirstOrDefault(x => x.Item == arg.OrderItem);
+                    if (IsAutoFill && fillProxy != null && FilterPredicate(fillProxy))
                     {                        
                         IsAutoFillEnable = false;
                         #region 委托已被排挡，可以补单
@@ -555,7 +556,7 @@ namespace FSArbitragingWindow
             {
                 if (e.Record.ExchID != 'F')//不是期货              
                 {
-                    if (StockHolding != null && StockHolding.Count > 0)
+                    if (StockHolding != null)
                     {
                         // A holding row is only created during timeout filling. Otherwise a fill
                         // for a contract with no row is not booked by OrderChangedImpl.
@@ -593,7 +594,7 @@ namespace FSArbitragingWindow
                         }
                     }
                 }
-                else if (FutureHolding != null && FutureHolding.Count > 0)
+                else if (FutureHolding != null)
                 {
                     if (IsTimeoutFilling)
                     {
@@ -863,9 +864,9 @@ namespace FSArbitragingWindow
                     {
                         // Average cost including the new shares. Example: 1000 held at 10 plus 500
                         // bought for 5,500 gives (5,500 + 10,000) / 1500 ≈ 10.333. buyCost uses
-                        // the cost price from before this buy.
+                        // the new cost price.
                         costPrice = (amt + stock.CurrentQty * stock.CostPrice) / (stock.CurrentQty + qty);
-                        buyCost = qty * stock.CostPrice;
+                        buyCost = qty * costPrice;
                     }
                     if (arbitraging != null)
                     {
