@@ -388,12 +388,16 @@ namespace FSArbitragingWindow
                                 // Error code "-1" is handled as a request timeout. The stock buy
                                 // status is set to 0 and the order proxy is rebuilt through
                                 // RequestTimeoutReFill, because the order may have reached the
-                                // server anyway. Other RequestException codes are swallowed with
-                                // no message.
+                                // server anyway. Other RequestException codes only show their
+                                // message.
                                 if (ex.ErrorCode == "-1")
                                 {
                                     SetStockBuySellStatus(new List<FSArbTRDOrderREQ>() { req }, true, 0);
                                     RequestTimeoutReFill(new List<FSArbTRDOrderREQ>() { req }, true);
+                                    MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                                }
+                                else
+                                {
                                     MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
                                 }
                             }
