@@ -378,11 +378,11 @@ namespace FSArbitragingWindow
         protected override void OnFirstActived()
         {
             base.OnFirstActived();
-            // Expects ArbitrageNo to be present in DataManager.ArbitragingList when the window is
-            // first activated.
+            // An ArbitrageNo no longer in DataManager.ArbitragingList when the window is first
+            // activated gives quantities of 0.
             FSArbitraging arbitrage = DataManager.ArbitragingList.FirstOrDefault(x => x.ArbitrageNo == ArbitrageNo);
-            ConvertQty = arbitrage.ConvertQty;
-            OrderQty = arbitrage.OrderQty;
+            ConvertQty = arbitrage == null ? 0 : arbitrage.ConvertQty;
+            OrderQty = arbitrage == null ? 0 : arbitrage.OrderQty;
             // The open quantity is the conversion factor times the arbitrage quantity. Example:
             // ConvertQty 2 and OrderQty 5 give 10. The int is widened to long before multiplying.
             OpenAmount = ConvertQty * OrderQty;
