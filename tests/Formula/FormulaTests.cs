@@ -85,6 +85,16 @@ H:G*2+VOL,VOLSTICK;");
         }
 
         [Fact]
+        public void DmaSmoothsEachBarByItsOwnWeight()
+        {
+            var index = new ExtendIndex("W", "A:DMA(CLOSE,IIF(CLOSE>10,1,0.5));");
+            Assert.True(index.IsValid(), index.ErrorInfo);
+            index.DataContext.AttachToDataSource(Bars("A", new double[] { 0, 0, 0, 10, 0 }, new double[] { 0, 0, 0, 12, 0 }, new double[] { 0, 0, 0, 8, 0 }));
+            // Weights 0.5, 1, 0.5: 10, then 12, then (8 - 12) * 0.5 + 12 = 10.
+            Assert.Equal(new[] { 10, 12, 10d }, Values(index, "A", 3));
+        }
+
+        [Fact]
         public void SyntaxErrorGivesRowAndColumn()
         {
             var index = new ExtendIndex("E", "A:MA(CLOSE,5);\nB:CLOSE+*2;\nC:NOSUCH(1);");
