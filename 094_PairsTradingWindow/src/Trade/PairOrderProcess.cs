@@ -244,7 +244,7 @@ namespace PairsTradingWindow.Trade
             if (Pair != null)
             {
                 Pair.PropertyChanged += Pair_PropertyChanged;
-                CloseSpread = Direction == OperateDirection.Forward ? Pair.ForwardSpread : Pair.BackwardSpread;
+                CloseSpread = openorder.Direction == OperateDirection.Forward ? Pair.ForwardSpread : Pair.BackwardSpread;
             }
             PairCode = openorder.Pair.PairCode;
             PairName = openorder.Pair.PairName;
@@ -1429,6 +1429,8 @@ namespace PairsTradingWindow.Trade
             {
                 HashSet<BatchOrderProxyMgr> orders = new HashSet<BatchOrderProxyMgr>();
 
+                try
+                {
                 foreach (OrderDetailItem item in AllOrderProxyItems)
                 {
                     // An item is refilled only when it is checked, can be filled, and its side's
@@ -1445,8 +1447,6 @@ namespace PairsTradingWindow.Trade
                     }
                 }
 
-                try
-                {
                     if (!IsException)
                     {
                         foreach (var order in orders)
