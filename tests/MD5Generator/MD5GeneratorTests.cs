@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Diagnostics;
 using System.Xml.Linq;
 using Xunit;
@@ -30,6 +31,31 @@ namespace Cubic.Tests.MD5Generator
                 var asm = XDocument.Load(Path.Combine(root, "lib", "Files.version")).Root.Element("File");
                 Assert.Equal(UpgradeMd5(dll), (string)asm.Attribute("MD5"));
                 Assert.Equal("Assembly", (string)asm.Attribute("FileType"));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void AFileThatCannotBeReadIsSkipped()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "md5gen" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "lib"));
+            File.WriteAllText(Path.Combine(root, "a.txt"), "hello\n");
+            File.WriteAllText(Path.Combine(root, "lib", "b.txt"), "x");
+            // A link whose target is gone is listed but cannot be opened.
+            Process.Start("ln", "-s \"" + Path.Combine(root, "gone") + "\" \"" + Path.Combine(root, "broken.dll") + "\"").WaitForExit();
+            try
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MD5Generator.exe");
+                using (var tool = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + root + "\"") { UseShellExecute = false }))
+                    tool.WaitForExit();
+
+                var names = XDocument.Load(Path.Combine(root, "Files.version")).Root.Elements("File");
+                Assert.Equal(new[] { "a.txt" }, names.Select(x => (string)x.Attribute("Name")));
+                Assert.True(File.Exists(Path.Combine(root, "lib", "Files.version")));
             }
             finally
             {
