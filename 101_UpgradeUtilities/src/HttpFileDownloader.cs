@@ -53,6 +53,7 @@ namespace UpgradeUtilities
                 }
                 else
                 {
+                    request.Abort();
                     throw new Exception("连接超时");
                 }
             }
@@ -100,6 +101,7 @@ namespace UpgradeUtilities
                 }
                 else
                 {
+                    request.Abort();
                     throw new Exception("连接超时");
                 }
             }
