@@ -36,5 +36,26 @@ namespace Cubic.Tests.QHDAP
                 dir.Delete(true);
             }
         }
+
+        [Fact]
+        public void StoredPricesReadBackAsWritten()
+        {
+            var dir = new DirectoryInfo(Path.Combine(Path.GetTempPath(), "qhdap-" + Guid.NewGuid().ToString("N")));
+            try
+            {
+                var proxy = new DataAccessProxy(dir);
+                proxy.SaveDayLine("600000", new List<DayLineItem> { new DayLineItem(new DateTime(2024, 3, 4), 0, 8.03, 8.12, 8.01, 8.04, 100, 804, 8.04) });
+                proxy.SaveMinuteLine("600000", new List<MinuteLineItem> { new MinuteLineItem(new DateTime(2024, 3, 4, 9, 31, 0), 0, 8.03, 8.12, 8.01, 8.04, 100, 804, 8.04) });
+
+                var day = proxy.GetAllDayLineItems("600000")[0];
+                var minute = proxy.GetAllMinuteLineItems("600000")[0];
+                Assert.Equal(new[] { 8.03, 8.12, 8.01, 8.04 }, new[] { day.OpenPrice, day.HighPrice, day.LowPrice, day.ClosePrice });
+                Assert.Equal(new[] { 8.03, 8.12, 8.01, 8.04 }, new[] { minute.OpenPrice, minute.HighPrice, minute.LowPrice, minute.ClosePrice });
+            }
+            finally
+            {
+                dir.Delete(true);
+            }
+        }
     }
 }
