@@ -595,6 +595,7 @@ namespace StrategyTrade
             x.SpecialStrategies = new List<SpecialStrategy>(SpecialStrategies.Select(m => m.Clone() as SpecialStrategy));
             x.PrevStrategy = null;
             x.HisTradeInfos = new List<TradeInfo>();
+            x._Parameters.AddRange(_Parameters.Select(m => m.Clone() as ScriptParameter));
             x.DataContext = null;
             x.StrategyState = StrategyState.Prepared;
             x.Order = OrderManagerFactory.CreateOrder(x);
