@@ -64,7 +64,7 @@ namespace StrategyTrade
             // A bracket cannot follow a close-position strategy on futures or options.
             if (PrevStrategy != null)
             {
-                if (symbol.SymbolType == SymbolType.Future || symbol.SymbolType == SymbolType.Option)
+                if (symbol != null && (symbol.SymbolType == SymbolType.Future || symbol.SymbolType == SymbolType.Option))
                 {
                     if (PrevStrategy.OCFlag == Strategy.OCFlagClose)
                     {
@@ -86,8 +86,8 @@ namespace StrategyTrade
             {
                 ///上限价格 = @TriggerPrice +@N * @OrderPriceUnit；
                 ///下限价格 = @TriggerPrice - @N * @OrderPriceUnit；
-                this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.PRICE, this.TriggerPrice + 10 * symbol.OrderPriceUnit, null, string.Empty));
-                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, Math.Max(0, this.TriggerPrice - 10 * symbol.OrderPriceUnit), null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("UpPrice", "上限价格", ScriptParameterType.PRICE, symbol == null ? 0 : this.TriggerPrice + 10 * symbol.OrderPriceUnit, null, string.Empty));
+                this.AddScriptParameter(new ScriptParameter("DownPrice", "下限价格", ScriptParameterType.PRICE, symbol == null ? 0 : Math.Max(0, this.TriggerPrice - 10 * symbol.OrderPriceUnit), null, string.Empty));
             }
             else
             {
