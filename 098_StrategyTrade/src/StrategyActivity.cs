@@ -369,6 +369,10 @@ namespace StrategyTrade
             }
             catch (Exception exp)
             {
+                if (Strategy == null)
+                {
+                    return;
+                }
                 StrategyDataContext.GetStrategyDataContext(Strategy.DataContext).LogHelper.LogErrMsg(exp, "策略[{0}]处理Timer事件发生异常，原因：{1}", Strategy.Name, exp.Message);
                 Trace.WriteLine(string.Format("策略[{0}]处理Timer事件发生异常，原因：{1}", Strategy.Name, exp.Message));
                 throw exp;
