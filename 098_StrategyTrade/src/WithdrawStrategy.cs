@@ -356,9 +356,10 @@ namespace StrategyTrade
 						this.OrderInfo.KnockQty = oii.TotalKnockQty;
 						this.OrderInfo.KnockPrice = oii.KnockAvgPrice;
 						// Stop clears OrderManager, so the loop must end here after the first
-						// fill.
+						// fill, and the group is passed on as it was before Stop.
+						var orderManager = this.OrderManager;
 						Stop(false);
-						this.RaiseFinishiedEvent(this.OrderManager);
+						this.RaiseFinishiedEvent(orderManager);
 						break;
 					}
 				}
