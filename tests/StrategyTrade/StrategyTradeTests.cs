@@ -53,9 +53,17 @@ namespace Cubic.Tests.StrategyTrade
             public override SymbolType SymbolType => SymbolType.Stock;
         }
 
+        private class Option : Symbol
+        {
+            public override int Decimal => 4;
+            public override double OrderPriceUnit => 0.0001;
+            public override SymbolType SymbolType => SymbolType.Option;
+        }
+
         private class Quotation : QuotationBase
         {
-            public override SymbolInfoBase GetSymbol(string serverCode) => new Symbol();
+            public SymbolInfoBase Traded = new Symbol();
+            public override SymbolInfoBase GetSymbol(string serverCode) => Traded;
         }
 
         // The host's order interface: records each order sent; Fill() fills all sent so far (the
@@ -168,6 +176,26 @@ namespace Cubic.Tests.StrategyTrade
             for (var bar = 0; bar < 4; bar++)
                 strategy.OnTick(bar);
             Assert.Equal(new[] { "2 600000 S 100 LimitOrder 9.5" }, orders.Sent);
+        }
+
+        [Fact]
+        public void AnOptionsFixedOrderPriceKeepsItsFourDecimals()
+        {
+            var orders = Host();
+            StrategyTradeCenter.Quotation = new Quotation { Traded = new Option() };
+            var strategy = new StopLossStrategy() { StkID = "600000" };
+            strategy.SetDataContext(Closes(0.13, 0.12));
+            strategy.Execution.PriceStrategy.Type = PriceStrategyType.FixPrice;
+            strategy.Initialize();
+            strategy.SetParameterValue("TriggerPrice", 0.125);
+            strategy.SetParameterValue("OrderPrice", 0.1234);
+            strategy.SetParameterValue("OrderQty", 1.0);
+            strategy.OnSetParameters();
+            strategy.Start();
+
+            strategy.OnTick(0);
+            strategy.OnTick(1);
+            Assert.Equal(new[] { "1 600000 S 1 LimitOrder 0.1234" }, orders.Sent);
         }
 
         // As 046 StrategyTradeCanvas.Place does it: a preset, paused, in a sequence, placed on a
