@@ -198,6 +198,24 @@ namespace Cubic.Tests.StrategyTrade
             Assert.Equal(new[] { "1 600000 S 1 LimitOrder 0.1234" }, orders.Sent);
         }
 
+        // LoopCount rounds of a root that closes at once, and as many again after Restart.
+        [Fact]
+        public void ALoopingWorkflowRunsItsRoundsAndAgainAfterRestart()
+        {
+            var workflow = new StrategyWorkflow(new Sequence { Activities = { new TrueCondition() } }) { LoopCount = 3 };
+            Func<int> rounds = () =>
+            {
+                for (var i = 0; i < 500 && workflow.State != WorkflowState.Completed; i++)
+                    Thread.Sleep(10);
+                Assert.Equal(WorkflowState.Completed, workflow.State);
+                return workflow.HisTradeInfos.Count + 1;
+            };
+            workflow.Start(false);
+            Assert.Equal(3, rounds());
+            workflow.Restart();
+            Assert.Equal(3, rounds());
+        }
+
         // As 046 StrategyTradeCanvas.Place does it: a preset, paused, in a sequence, placed on a
         // symbol through 098, then the chart's ticks set on the workflow; a completed workflow is
         // stopped (its 终止 rows written).
