@@ -348,8 +348,10 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                         }
                     });
                 }
-                else if (orderresult == ConfirmResult.NotSentAndDelete)
+                else if (orderresult == ConfirmResult.NotSentAndDelete || orderresult == ConfirmResult.Cancel)
                 {
+                    // Cancel is the answer "do not keep monitoring" (010 UCConditionOrderIF): nothing
+                    // is sent and the condition is removed.
                     RemoveConditionByCode(code);
                 }
             }
