@@ -1348,9 +1348,10 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                         try
                         {
                             var result = SentOrder(input, false, false, true, tupleinfo);
-                            // The trigger is removed only when the confirmation result asks for
-                            // deletion. Otherwise it stays armed and is released in finally.
-                            if (result == ConfirmResult.SentAndDelete || result == ConfirmResult.NotSentAndDelete)
+                            // The trigger is removed when the confirmation result asks for deletion
+                            // or the user declines to keep monitoring (Cancel). Otherwise it stays
+                            // armed and is released in finally.
+                            if (result == ConfirmResult.SentAndDelete || result == ConfirmResult.NotSentAndDelete || result == ConfirmResult.Cancel)
                             {
                                 BuyPriceInfoDic.Remove(tempkey);
                                 OnTouchedOrderDelete(NorraBex.BuySell.Buy, tempkey);
@@ -1397,7 +1398,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                            try
                            {
                                var result = SentOrder(input, false, false, true, tupleinfo);
-                               if (result == ConfirmResult.SentAndDelete || result == ConfirmResult.NotSentAndDelete)
+                               if (result == ConfirmResult.SentAndDelete || result == ConfirmResult.NotSentAndDelete || result == ConfirmResult.Cancel)
                                {
                                    SellPriceInfoDic.Remove(tempkey);
                                    OnTouchedOrderDelete(NorraBex.BuySell.Sell, tempkey);
