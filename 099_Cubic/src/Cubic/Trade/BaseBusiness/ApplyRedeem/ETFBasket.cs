@@ -647,7 +647,6 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                         item.RegID = oi.RegID;
                         item.SerialNo = oi.SerialNo;
                         item.StkID = oi.StkID;
-                        item.ErrCode = ErrorMessages.SUCCESS;
 
                         result.OrderANSItems.Add(item);
                     }
@@ -1247,9 +1246,9 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                             ftlist.Add(bi);
                             Proxy.AppendFillOrderItem(bi.Item, OrderPriceType.LimitOrder,
                                 OrderPrice.GetStrategyPrice(bi.Symbol, BSType == 'B' ? ARItem.AutoSet.BuypriceStrategy : ARItem.AutoSet.SellpriceStrategy, BSType, bi.Item.DiffQty, 0).Item1, ' ');
-                            result = Proxy.CommitFillOrder(10000);
                         }
                     }
+                    result = Proxy.CommitFillOrder(10000);
                     // Marks failures by position, which works only when the answer has one detail
                     // per filled item. The count check guards that.
                     if (result != null && !result.IsOrderAllSuccess && ftlist.Count == result.OrderANSItems.Count)
