@@ -83,6 +83,9 @@ namespace Cubic.Trade.Tools
             CommonDispatcher.Dispatcher.Invoke(new Action(() =>
             {
                 List<OrderRecordBase> list;
+                // The change handler is attached before the snapshot, so no record added in
+                // between is missed.
+                AcctID.RecordChgEvent += AcctID_RecordChgEvent;
                 // The snapshot is taken under the account list's SyncRoot so concurrent record
                 // additions cannot change it mid-enumeration.
                 lock (((ICollection)AcctID.RecordList).SyncRoot)
@@ -92,14 +95,11 @@ namespace Cubic.Trade.Tools
                 }
                 foreach (var item in list)
                 {
-                    if (QueryFunc(item))
+                    if (QueryFunc(item) && !RecordList.Contains(item))
                     {
                         RecordList.Add(item);
                     }
                 }
-                // The change handler is attached only after the initial fill, inside the same
-                // dispatcher call.
-                AcctID.RecordChgEvent += AcctID_RecordChgEvent;
             }));
         }
 
