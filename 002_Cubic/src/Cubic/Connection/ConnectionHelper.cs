@@ -31,7 +31,7 @@ namespace Cubic.Connection
             try
             {
                 // A null callback is passed as a null action, so the reply is simply dropped.
-                connection.RequestAsync(service, msg, callback == null ? (Action<ResponseItem>)null : x =>
+                connection.RequestAsync(service, msg, callback == null ? null : x =>
                     {
                         IBusinessMessage ans = null;
                         // A reply counts only if it succeeded, has a package and its message does
@@ -65,7 +65,7 @@ namespace Cubic.Connection
             try
             {
                 // Same rules as the untyped overload.
-                connection.RequestAsync(service, msg, callback == null ? (Action<ResponseItem>)null : x =>
+                connection.RequestAsync(service, msg, callback == null ? null : x =>
                 {
                     IBusinessMessage ans = null;
                     if (x != null && x.IsSuccess && x.Package != null && !ResponseFailed(x.Package.Message))

@@ -742,7 +742,7 @@ namespace Cubic.Connection
                     bw.Write(recordID);
                     bw.Write(blRequestId);
                     bw.Write((uint)data.Length);
-                    bw.Write((char)'C');
+                    bw.Write('C');
                     bw.Write(data);
 
                     packetBytes = ms.ToArray();
@@ -787,7 +787,7 @@ namespace Cubic.Connection
                     bw.Write(recordID);
                     bw.Write(blRequestId);
                     bw.Write((uint)data.Length);
-                    bw.Write((char)'C');
+                    bw.Write('C');
                     bw.Write(data);
 
                     packetBytes = ms.ToArray();
