@@ -255,7 +255,7 @@ namespace QuadeRia.Common.Interactivity.DragDrop
         /// </summary>
         public static ScrollViewer FindScrollViewer(ItemsControl itemsControl)
         {
-            UIElement obj = itemsControl as UIElement;
+            UIElement obj = itemsControl;
             while(obj != null)
             {
                 if(VisualTreeHelper.GetChildrenCount(obj)==0)
