@@ -246,7 +246,7 @@ namespace Cubic.Account
         {
             // A null hedge flag is treated as speculative. The cast to object skips any ==
             // overload F_HedgeFlag may define.
-            if ((object)hedgeFlag == null)
+            if (hedgeFlag == null)
             {
                 hedgeFlag = F_HedgeFlag.SPEC;
             }

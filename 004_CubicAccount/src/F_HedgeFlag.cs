@@ -31,7 +31,7 @@ namespace Cubic.Account
             SPEC = new F_HedgeFlag("SPEC", 0);
             HEDGE = new F_HedgeFlag("HEDGE", 1);
             ARB = new F_HedgeFlag("ARB", 2);
-            FlagBase<string, F_HedgeFlag>.Initialize((IEqualityComparer<string>)null);
+            FlagBase<string, F_HedgeFlag>.Initialize(null);
         }
 
         private F_HedgeFlag(string value, int sn)

@@ -674,7 +674,7 @@ namespace Cubic.Account
                 TradeType = tradeType,
                 BSType = bsType,
                 CommisionRate = 0.00000,
-                ValueType = (short)0,
+                ValueType = 0,
             };
         }
 
