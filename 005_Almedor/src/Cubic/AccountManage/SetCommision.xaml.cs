@@ -347,7 +347,7 @@ namespace Cubic.AccountManage
         }
         public event PropertyChangedHandler FeeTypeChanged;
 
-        public static readonly DependencyProperty OpenCloseRateProperty = DependencyProperty.Register("OpenCloseRate", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata((double)0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty OpenCloseRateProperty = DependencyProperty.Register("OpenCloseRate", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata(0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public double OpenCloseRate
         {
             get
@@ -358,7 +358,7 @@ namespace Cubic.AccountManage
         }
         public event PropertyChangedHandler OpenCloseRateChanged;
 
-        public static readonly DependencyProperty OpenCloseFeeProperty = DependencyProperty.Register("OpenCloseFee", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata((double)0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty OpenCloseFeeProperty = DependencyProperty.Register("OpenCloseFee", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata(0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public double OpenCloseFee
         {
             get
@@ -369,7 +369,7 @@ namespace Cubic.AccountManage
         }
         public event PropertyChangedHandler OpenCloseFeeChanged;
 
-        public static readonly DependencyProperty CloseTodayRateProperty = DependencyProperty.Register("CloseTodayRate", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata((double)0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty CloseTodayRateProperty = DependencyProperty.Register("CloseTodayRate", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata(0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public double CloseTodayRate
         {
             get
@@ -380,7 +380,7 @@ namespace Cubic.AccountManage
         }
         public event PropertyChangedHandler CloseTodayRateChanged;
 
-        public static readonly DependencyProperty CloseTodayFeeProperty = DependencyProperty.Register("CloseTodayFee", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata((double)0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty CloseTodayFeeProperty = DependencyProperty.Register("CloseTodayFee", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata(0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public double CloseTodayFee
         {
             get
@@ -391,7 +391,7 @@ namespace Cubic.AccountManage
         }
         public event PropertyChangedHandler CloseTodayFeeChanged;
 
-        public static readonly DependencyProperty DeliverRateProperty = DependencyProperty.Register("DeliverRate", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata((double)0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty DeliverRateProperty = DependencyProperty.Register("DeliverRate", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata(0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public double DeliverRate
         {
             get
@@ -402,7 +402,7 @@ namespace Cubic.AccountManage
         }
         public event PropertyChangedHandler DeliverRateChanged;
 
-        public static readonly DependencyProperty DeliverFeeProperty = DependencyProperty.Register("DeliverFee", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata((double)0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty DeliverFeeProperty = DependencyProperty.Register("DeliverFee", typeof(double), typeof(SetCommision), new FrameworkPropertyMetadata(0.00, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public double DeliverFee
         {
             get
