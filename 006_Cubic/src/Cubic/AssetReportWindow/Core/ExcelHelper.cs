@@ -41,10 +41,10 @@ namespace Cubic.AssetReportWindow.Core
             //alignment
             styleHeader.HorizontalAlignment = cellstyle.HorizontalAlignment;
             //font size
-            styleHeader.Font.Size = (float)cellstyle.fontSize;
+            styleHeader.Font.Size = cellstyle.fontSize;
             //height
             for (int i = sRow; i <= eRow; i++)
-                sheet.Row(i).Height = (double)cellstyle.rowHeight;
+                sheet.Row(i).Height = cellstyle.rowHeight;
         }
 
         /// <summary>

@@ -130,7 +130,7 @@ namespace Cubic.AssetReportWindow.Current.Accounts
         /// </summary>
         AccountInfo IAsset.Account
         {
-            get { return (AccountInfo)this.account; }
+            get { return account; }
         }
 
         public virtual void Dispose()

@@ -59,8 +59,8 @@ namespace Cubic.AssetReportWindow.History.Accounts.Stock
 		{
 			return new QRYHisAssetInfoREQ
 			{
-				BeginDate = (Int64Field)((long)DateTimeHelper.DateToInt(begin)),
-				EndDate = (Int64Field)((long)DateTimeHelper.DateToInt(end)),
+				BeginDate = (Int64Field)begin.DateToInt(),
+				EndDate = (Int64Field)end.DateToInt(),
 				InternalAcctId = (Int64Field)this.Account.InternalAcctId
 			};
 		}
