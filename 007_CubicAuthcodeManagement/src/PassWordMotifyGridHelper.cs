@@ -18,7 +18,7 @@ namespace Cubic.AuthcodeManagement
                 var DataGrid = AttachedValue as DataGrid;
                 // Deferred to Loaded priority so the grid's columns exist before they are
                 // searched.
-                DataGrid.Dispatcher.BeginInvoke((System.Action)(() =>
+                DataGrid.Dispatcher.BeginInvoke(() =>
                     {
                         var count = DataGrid.Columns.Count;
                         if (DataGrid.Columns != null)
@@ -44,7 +44,7 @@ namespace Cubic.AuthcodeManagement
                                 }
                             }
                         }
-                    }), System.Windows.Threading.DispatcherPriority.Loaded);
+                    }, System.Windows.Threading.DispatcherPriority.Loaded);
             }));
 
         public static int GetStrategyColumns(DependencyObject obj)
