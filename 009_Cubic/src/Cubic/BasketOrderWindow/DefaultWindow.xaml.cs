@@ -93,7 +93,7 @@ namespace Cubic.BasketOrderWindow
         public event Wizard.PropertyChangedHandler ScaleValueChanged;
         public static readonly DependencyProperty ScaleValueProperty =
         DependencyProperty.Register("ScaleValue", typeof(int), typeof(DefaultWindow),
-            new FrameworkPropertyMetadata((int)2,
+            new FrameworkPropertyMetadata(2,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
                     | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
@@ -247,7 +247,7 @@ namespace Cubic.BasketOrderWindow
 
         public object TabSelectedItem
         {
-            get { return (object)this.GetValue(TabSelectedItemProperty); }
+            get { return this.GetValue(TabSelectedItemProperty); }
             set { this.SetValue(TabSelectedItemProperty, value); }
         }
         public event Wizard.PropertyChangedHandler TabSelectedItemChanged;
