@@ -199,7 +199,7 @@ namespace Cubic.Business
             base.OnFirstActived();
             // The grid is looked up before the design-mode return, because the arrow-key handler
             // scrolls it.
-            dg = this.GetElementByName<System.Windows.Controls.DataGrid>("datagrid") as System.Windows.Controls.DataGrid;
+            dg = this.GetElementByName<System.Windows.Controls.DataGrid>("datagrid");
             if (ViewHelper.IsInDesignMode)
                 return;
             {

@@ -184,7 +184,7 @@ namespace Cubic.Business
                 {
                     // Cancel only closes the window, which leaves IsSuccess false.
                     if (this.Window != null)
-                        ((System.Windows.Window)this.Window).Close();
+                        Window.Close();
                 }, null, false, key);
             }
         }

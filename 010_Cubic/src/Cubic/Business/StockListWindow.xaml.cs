@@ -25,18 +25,18 @@ namespace Cubic.Business
         /// 依赖属性-<see cref="StockList"/>的描述
         /// </summary>
         public static readonly DependencyProperty StockListProperty =
-            DependencyProperty.Register("StockList", typeof(ObservableCollection<SymbolBase>), typeof(StockListWindow), new FrameworkPropertyMetadata((ObservableCollection<SymbolBase>)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+            DependencyProperty.Register("StockList", typeof(ObservableCollection<SymbolBase>), typeof(StockListWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// 依赖属性-<see cref="InputText"/>的描述
         /// </summary>
         public static readonly DependencyProperty InputTextProperty =
-            DependencyProperty.Register("InputText", typeof(string), typeof(StockListWindow), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+            DependencyProperty.Register("InputText", typeof(string), typeof(StockListWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Row of the current symbol in StockList. Key handling keeps it within 0..Count-1, except
         /// that Down on an empty list leaves -1.
         /// </summary>
         public static readonly DependencyProperty SelectedIndexProperty =
-            DependencyProperty.Register("SelectedIndex", typeof(int), typeof(StockListWindow), new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+            DependencyProperty.Register("SelectedIndex", typeof(int), typeof(StockListWindow), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Starts collapsed. OnFirstActived shows it when IsContainsIndex is set.
         /// </summary>

@@ -48,7 +48,7 @@ namespace Cubic.Business
             // than blocking the order.
             foreach (string id in symbolids)
             {
-                SymbolBase sy = BusinessCenter.QuotationCenter.GetSymbol(id) as SymbolBase;
+                SymbolBase sy = BusinessCenter.QuotationCenter.GetSymbol(id);
                 if (sy != null)
                     symbols.Add(sy);
             }

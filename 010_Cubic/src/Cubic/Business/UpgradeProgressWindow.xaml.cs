@@ -124,7 +124,7 @@ namespace Cubic.Business
         #region  dependency properties
 
         public static readonly DependencyProperty UpgradeTaskProperty = DependencyProperty.Register("UpgradeTask",
-            typeof(AppUpgradeTask), typeof(UpgradeProgressWindow), new FrameworkPropertyMetadata((AppUpgradeTask)null,
+            typeof(AppUpgradeTask), typeof(UpgradeProgressWindow), new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
         public AppUpgradeTask UpgradeTask
