@@ -305,7 +305,7 @@ namespace Cubic.CombinQuotationWindow
 
         public object EditingObject
         {
-            get { return (object)GetValue(EditingObjectProperty); }
+            get { return GetValue(EditingObjectProperty); }
             set { SetValue(EditingObjectProperty, value); }
         }
         public static readonly DependencyProperty EditingObjectProperty =

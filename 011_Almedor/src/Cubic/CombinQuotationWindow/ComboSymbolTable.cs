@@ -332,7 +332,7 @@ namespace Cubic.CombinQuotationWindow
                 dynamic win = window;
                 // The chart window's type is only known at runtime, so SymbolID is set through
                 // dynamic after Show; a window type without that property throws here.
-                win.SymbolID = (string)symbol.ServerCode;
+                win.SymbolID = symbol.ServerCode;
             }
         }
         #endregion 命令执行

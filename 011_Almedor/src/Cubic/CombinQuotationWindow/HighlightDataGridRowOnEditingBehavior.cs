@@ -25,7 +25,7 @@ namespace Cubic.CombinQuotationWindow
 
         public object EditingObject
         {
-            get { return (object)GetValue(EditingObjectProperty); }
+            get { return GetValue(EditingObjectProperty); }
             set { SetValue(EditingObjectProperty, value); }
         }
 

@@ -193,20 +193,20 @@ namespace Cubic.CombinQuotationWindow
 
                     // The result must be assigned on the dispatcher thread, since it is a
                     // dependency property.
-                    CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+                    CommonDispatcher.Dispatcher.Invoke(() =>
                     {
                         if (version == this.calculationVersion)
                             this.TrackingAnalysisChartData = data;
-                    }));
+                    });
                 }
                 catch (Exception err)
                 {
                     // BeginInvoke lets the worker end without waiting for the UI thread, while the
                     // exception is still raised there.
-                    CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+                    CommonDispatcher.Dispatcher.BeginInvoke(() =>
                     {
                         throw err;// 強制顯示錯誤,否則在這邊的錯誤只有 debug 會印出來
-                    }));
+                    });
                 }
 
             });
