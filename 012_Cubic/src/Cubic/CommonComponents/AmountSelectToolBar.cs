@@ -50,7 +50,7 @@ namespace Cubic.CommonComponents
         /// <summary>
         /// 金额类型的DependencyProperty的基础实现
         /// </summary>
-        public static readonly DependencyProperty AmountTypeProperty = DependencyProperty.Register("AmountType", typeof(int), typeof(AmountSelectToolBar), new FrameworkPropertyMetadata((int)-1,
+        public static readonly DependencyProperty AmountTypeProperty = DependencyProperty.Register("AmountType", typeof(int), typeof(AmountSelectToolBar), new FrameworkPropertyMetadata(-1,
                     FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// 金额类型

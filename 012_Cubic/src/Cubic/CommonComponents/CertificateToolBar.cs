@@ -96,7 +96,7 @@ namespace Cubic.CommonComponents
         /// 验证码Dependency字段
         /// </summary>
         public static readonly DependencyProperty ValidateCodeProperty =
-            DependencyProperty.Register("ValidateCode", typeof(string), typeof(CertificateToolBar), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+            DependencyProperty.Register("ValidateCode", typeof(string), typeof(CertificateToolBar), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
         /// <summary>
         /// 验证码属性
         /// </summary>
@@ -135,7 +135,7 @@ namespace Cubic.CommonComponents
         /// 识别码Dependency字段
         /// </summary>
         public static readonly DependencyProperty IndentifyingCodeProperty =
-            DependencyProperty.Register("IndentifyingCode", typeof(string), typeof(CertificateToolBar), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+            DependencyProperty.Register("IndentifyingCode", typeof(string), typeof(CertificateToolBar), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
         /// <summary>
         /// 识别码属性
         /// </summary>
@@ -158,7 +158,7 @@ namespace Cubic.CommonComponents
         /// 认证密码Dependency字段
         /// </summary>
         public static readonly DependencyProperty ValidatePwdProperty =
-            DependencyProperty.Register("ValidatePwd", typeof(string), typeof(CertificateToolBar), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+            DependencyProperty.Register("ValidatePwd", typeof(string), typeof(CertificateToolBar), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
         /// <summary>
         /// 认证密码属性
         /// </summary>

@@ -124,13 +124,13 @@ namespace Cubic.CommonComponents
                             try
                             {
                                 var dispatcher = CommonDispatcher.Dispatcher;
-                                dispatcher.Invoke((Action)(() =>
+                                dispatcher.Invoke(() =>
                                 {
                                     // ApplicationIdle priority delays the dialog until the UI
                                     // thread has no pending higher-priority work, such as layout
                                     // or input.
                                     view.ShowDialog(WindowManager.MainWindow);
-                                }), DispatcherPriority.ApplicationIdle);
+                                }, DispatcherPriority.ApplicationIdle);
                             }
                             catch (Exception e)
                             {

@@ -273,7 +273,7 @@ namespace Cubic.CommonComponents
         /// <summary>
         /// 控制初始化时，可以指定默认显示的查询Tab Code
         /// </summary>
-        public static readonly DependencyProperty ActiveCodeProperty = DependencyProperty.Register("ActiveCode", typeof(string), typeof(CommonQueries), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty ActiveCodeProperty = DependencyProperty.Register("ActiveCode", typeof(string), typeof(CommonQueries), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public string ActiveCode
         {

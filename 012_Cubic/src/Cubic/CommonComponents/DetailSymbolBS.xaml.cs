@@ -319,7 +319,7 @@ namespace Cubic.CommonComponents
             // The config node is fetched only on first activation. Until then MyConfig is null,
             // and the area flags keep their ' ' default.
             Config.ConfigTool.GetNodeInUserConfig<SaleCategory>(out this.MyConfig);
-            ((ConfigNode)this.MyConfig).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(MyConfig_PropertyChanged); 
+            MyConfig.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(MyConfig_PropertyChanged); 
             BuyAreaFlag = MyConfig.BuyAreaCategory;
             SellAreaFlag = MyConfig.SellAreaCategory;
             // SymbolId may already have been set before activation. Running the change handler

@@ -107,7 +107,7 @@ namespace Cubic.CommonComponents
         /// <returns></returns>
         public IList GetInternalChildren()
         {
-            return InternalChildren as IList;
+            return InternalChildren;
 
         }
 

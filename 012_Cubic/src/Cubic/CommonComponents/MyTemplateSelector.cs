@@ -20,14 +20,14 @@ namespace Cubic.CommonComponents
                 // Codes 1 and 2 share one template.
                 if (val == 1 || val == 2)
                 {
-                    return (Mode1 as DataTemplate);
+                    return Mode1;
                 }
                 if (val == 3)
                 {
-                    return (Mode2 as DataTemplate);
+                    return Mode2;
                 }
                 // Code 0 and any code not handled above, for example 7 or -1, fall back to Mode0.
-                return (Mode0 as DataTemplate);
+                return Mode0;
             }
             // Anything that is not a boxed int, including null, gets no template here.
             return null;

@@ -43,7 +43,7 @@ namespace Cubic.CommonComponents
 											"RefreshCheckCode",
 											typeof(bool),
 											typeof(ValidateCodeToolBar),
-											new FrameworkPropertyMetadata((bool)false,
+											new FrameworkPropertyMetadata(false,
 																		  FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
 																		  DefaultPropertyChangedCallback));
 
@@ -63,7 +63,7 @@ namespace Cubic.CommonComponents
 										"IndentifyingCode",
 										typeof(string),
 										typeof(ValidateCodeToolBar),
-										new FrameworkPropertyMetadata((string)null,
+										new FrameworkPropertyMetadata(null,
 																		FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
 																		DefaultPropertyChangedCallback));
 
@@ -84,7 +84,7 @@ namespace Cubic.CommonComponents
 										"ValidateCode",
 										typeof(string),
 										typeof(ValidateCodeToolBar),
-										new FrameworkPropertyMetadata((string)null,
+										new FrameworkPropertyMetadata(null,
 																		FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
 																		DefaultPropertyChangedCallback));
 
@@ -164,7 +164,7 @@ namespace Cubic.CommonComponents
 										"RightImageStyle",
 										typeof(System.Windows.Style),
 										typeof(ValidateCodeToolBar),
-										new FrameworkPropertyMetadata((System.Windows.Style)null,
+										new FrameworkPropertyMetadata(null,
 																	  FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
 																	  DefaultPropertyChangedCallback));
 
@@ -182,7 +182,7 @@ namespace Cubic.CommonComponents
 										"WrongImageStyle",
 										typeof(System.Windows.Style),
 										typeof(ValidateCodeToolBar),
-										new FrameworkPropertyMetadata((System.Windows.Style)null,
+										new FrameworkPropertyMetadata(null,
 																	   FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
 																	  DefaultPropertyChangedCallback));
 
@@ -200,7 +200,7 @@ namespace Cubic.CommonComponents
 										"RefreshButtonStyle",
 										typeof(System.Windows.Style),
 										typeof(ValidateCodeToolBar),
-										new FrameworkPropertyMetadata((System.Windows.Style)null,
+										new FrameworkPropertyMetadata(null,
 																	  FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
 																	  DefaultPropertyChangedCallback));
 

@@ -32,7 +32,7 @@ namespace Cubic.CommonComponents.RiskPrompt
         /// control lands on the bound source. Changes go through the shared ControlBase callback.
         /// </summary>
         public static readonly DependencyProperty RiskCodeProperty =
-DependencyProperty.Register("RiskCode", typeof(string), typeof(RiskPromptDetail), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+DependencyProperty.Register("RiskCode", typeof(string), typeof(RiskPromptDetail), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
 
         public string RiskCode
         {
