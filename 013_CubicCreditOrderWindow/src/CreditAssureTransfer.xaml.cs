@@ -23,7 +23,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the AcctID dependency property.
         /// </summary>
-        public static readonly DependencyProperty AcctIDProperty = DependencyProperty.Register("AcctID", typeof(AccountInfo), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((AccountInfo)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty AcctIDProperty = DependencyProperty.Register("AcctID", typeof(AccountInfo), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="AcctID"/> property value changes.
         /// </summary>
@@ -47,7 +47,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the CurrentAccount dependency property.
         /// </summary>
-        public static readonly DependencyProperty CurrentAccountProperty = DependencyProperty.Register("CurrentAccount", typeof(CAccountInfo), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((CAccountInfo)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty CurrentAccountProperty = DependencyProperty.Register("CurrentAccount", typeof(CAccountInfo), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="CurrentAccount"/> property value changes.
         /// </summary>
@@ -71,7 +71,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the SymbolsSource dependency property.
         /// </summary>
-        public static readonly DependencyProperty SymbolsSourceProperty = DependencyProperty.Register("SymbolsSource", typeof(List<SymbolBase>), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((List<SymbolBase>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty SymbolsSourceProperty = DependencyProperty.Register("SymbolsSource", typeof(List<SymbolBase>), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="SymbolsSource"/> property value changes.
         /// </summary>
@@ -140,7 +140,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the SAccount dependency property.
         /// </summary>
-        public static readonly DependencyProperty SAccountProperty = DependencyProperty.Register("SAccount", typeof(SAccountInfo), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((SAccountInfo)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty SAccountProperty = DependencyProperty.Register("SAccount", typeof(SAccountInfo), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="SAccount"/> property value changes.
         /// </summary>
@@ -188,7 +188,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the BSymbolID dependency property.
         /// </summary>
-        public static readonly DependencyProperty BSymbolIDProperty = DependencyProperty.Register("BSymbolID", typeof(string), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty BSymbolIDProperty = DependencyProperty.Register("BSymbolID", typeof(string), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="BSymbolID"/> property value changes.
         /// </summary>
@@ -212,7 +212,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the BAccountCreditPosition dependency property.
         /// </summary>
-        public static readonly DependencyProperty BAccountCreditPositionProperty = DependencyProperty.Register("BAccountCreditPosition", typeof(ObservableCollection<BAssureTransferAccountPosition>), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((ObservableCollection<BAssureTransferAccountPosition>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty BAccountCreditPositionProperty = DependencyProperty.Register("BAccountCreditPosition", typeof(ObservableCollection<BAssureTransferAccountPosition>), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="BAccountCreditPosition"/> property value changes.
         /// </summary>
@@ -260,7 +260,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the SSymbolID dependency property.
         /// </summary>
-        public static readonly DependencyProperty SSymbolIDProperty = DependencyProperty.Register("SSymbolID", typeof(string), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty SSymbolIDProperty = DependencyProperty.Register("SSymbolID", typeof(string), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="SSymbolID"/> property value changes.
         /// </summary>
@@ -284,7 +284,7 @@ namespace Cubic.CreditOrderWindow
         /// <summary>
         /// Identifies the SAccountCreditPosition dependency property.
         /// </summary>
-        public static readonly DependencyProperty SAccountCreditPositionProperty = DependencyProperty.Register("SAccountCreditPosition", typeof(ObservableCollection<SAssureTransferAccountPosition>), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata((ObservableCollection<SAssureTransferAccountPosition>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty SAccountCreditPositionProperty = DependencyProperty.Register("SAccountCreditPosition", typeof(ObservableCollection<SAssureTransferAccountPosition>), typeof(CreditAssureTransfer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         /// <summary>
         /// Occurs when the <see cref="SAccountCreditPosition"/> property value changes.
         /// </summary>
@@ -566,7 +566,7 @@ namespace Cubic.CreditOrderWindow
                 SAccount.Position.PositionChanged += Position_PositionChanged;
 
                 CPosition = CurrentAccount.Position as CAcctPosition;
-                SPosition = SAccount.Position as SAcctPosition;
+                SPosition = SAccount.Position;
 
                 // Ordinary-account positions are loaded first, then credit-account positions. Each
                 // kind fills only its own list.
