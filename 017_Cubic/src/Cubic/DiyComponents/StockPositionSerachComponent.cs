@@ -483,7 +483,7 @@ namespace Cubic.DiyComponents
             if (symbol != null)
             {
                 WindowBase window = null;
-                window = WindowManager.WindowCreator.CreateWindowByKey("StocklightningOrder", null, false) as WindowBase;
+                window = WindowManager.WindowCreator.CreateWindowByKey("StocklightningOrder", null, false);
                 // The as-cast yields null when the created object isn't a WindowBase, and then no
                 // window opens.
                 if (window == null)
