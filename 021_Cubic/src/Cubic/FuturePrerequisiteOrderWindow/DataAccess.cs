@@ -190,9 +190,9 @@ namespace Cubic.FuturePrerequisiteOrderWindow
                         InternalAcctId = item.AcctID.Account.InternalAcctId,
                         SymbolID = item.OrderSymbol.ServerCode,
 
-                        BSType = (char)item.BSType,
-                        OCFlag = (char)item.OCFlag,
-                        MktPrice = (char)item.MktPrice,
+                        BSType = item.BSType,
+                        OCFlag = item.OCFlag,
+                        MktPrice = item.MktPrice,
 
 
                         OrderPrice = item.OrderPrice,
