@@ -24,7 +24,7 @@ namespace Cubic.IndexBaseQuotationWindow
     public partial class IndexQuotationTable : WindowBase
     {
         public static readonly DependencyProperty SelectSymbolsProperty = DependencyProperty.Register(
-         "SelectSymbols", typeof(ObservableCollection<IndexInfo>), typeof(IndexQuotationTable), new FrameworkPropertyMetadata((ObservableCollection<IndexInfo>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+         "SelectSymbols", typeof(ObservableCollection<IndexInfo>), typeof(IndexQuotationTable), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         public ObservableCollection<IndexInfo> SelectSymbols
         {
             get { return (ObservableCollection<IndexInfo>)GetValue(SelectSymbolsProperty); }
@@ -33,7 +33,7 @@ namespace Cubic.IndexBaseQuotationWindow
         public event PropertyChangedHandler SelectSymbolsChanged;
 
         public static readonly DependencyProperty TableInfoProperty = DependencyProperty.Register(
-          "TableInfo", typeof(ObservableCollection<IndexInfo>), typeof(IndexQuotationTable), new FrameworkPropertyMetadata((ObservableCollection<IndexInfo>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+          "TableInfo", typeof(ObservableCollection<IndexInfo>), typeof(IndexQuotationTable), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         public ObservableCollection<IndexInfo> TableInfo
         {
             get { return (ObservableCollection<IndexInfo>)GetValue(TableInfoProperty); }
@@ -42,7 +42,7 @@ namespace Cubic.IndexBaseQuotationWindow
         public event PropertyChangedHandler TableInfoChanged;
 
         public static readonly DependencyProperty ColumnCountProperty = DependencyProperty.Register(
-         "ColumnCount", typeof(int), typeof(IndexQuotationTable), new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+         "ColumnCount", typeof(int), typeof(IndexQuotationTable), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
 
         public int ColumnCount
         {
@@ -53,7 +53,7 @@ namespace Cubic.IndexBaseQuotationWindow
 
 
         public static readonly DependencyProperty StrResultProperty = DependencyProperty.Register(
-         "StrResult", typeof(string), typeof(IndexQuotationTable), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+         "StrResult", typeof(string), typeof(IndexQuotationTable), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
 
         public string StrResult
         {
@@ -122,7 +122,7 @@ namespace Cubic.IndexBaseQuotationWindow
                         newitem.IsCheck = false;
                         newitem.PropertyChanged += new PropertyChangedEventHandler(temp_PropertyChanged);
                         //现在增加的只会是指数品种
-                        newitem.Symbol = e.Symbol as SymbolBase;
+                        newitem.Symbol = e.Symbol;
                         TableInfo.Add(newitem);
 
                         // Only the newly added symbol is subscribed; rows loaded earlier keep
