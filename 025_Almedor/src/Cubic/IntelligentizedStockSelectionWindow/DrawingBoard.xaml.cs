@@ -191,11 +191,11 @@ namespace Cubic.IntelligentizedStockSelectionWindow
             double yStep = getYStep();
             for (int x = 0; x < XPointsCount; x++)
             {
-                _xScales.Add(xStep * (Double)(x));
+                _xScales.Add(xStep * x);
             }
             for (int y = 0; y < YPointsCount; y++)
             {
-                _yScales.Add(yStep * (Double)(y));
+                _yScales.Add(yStep * y);
             }
         }
 
