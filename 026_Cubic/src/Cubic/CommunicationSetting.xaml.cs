@@ -20,23 +20,23 @@ namespace Cubic
   public partial class CommunicationSetting : Window
   {
     #region Dependency Proeprty
-    public static readonly DependencyProperty IsUsingProxyProperty = DependencyProperty.Register("IsUsingProxy", typeof(bool), typeof(CommunicationSetting), new FrameworkPropertyMetadata((bool)false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
+    public static readonly DependencyProperty IsUsingProxyProperty = DependencyProperty.Register("IsUsingProxy", typeof(bool), typeof(CommunicationSetting), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
     /// <summary>
     /// 代理IP地址
     /// </summary>
-    public static readonly DependencyProperty ProxyServerIPProperty = DependencyProperty.Register("ProxyServerIP", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata((string)"127.0.0.1", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
+    public static readonly DependencyProperty ProxyServerIPProperty = DependencyProperty.Register("ProxyServerIP", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata("127.0.0.1", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
     /// <summary>
     /// 端口号
     /// </summary>
-    public static readonly DependencyProperty ProxyServerPortProperty = DependencyProperty.Register("ProxyServerPort", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata((string)"1080", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
+    public static readonly DependencyProperty ProxyServerPortProperty = DependencyProperty.Register("ProxyServerPort", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata("1080", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
     /// <summary>
     /// 用户名
     /// </summary>
-    public static readonly DependencyProperty ProxyUserIdProperty = DependencyProperty.Register("ProxyUserId", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
+    public static readonly DependencyProperty ProxyUserIdProperty = DependencyProperty.Register("ProxyUserId", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
     /// <summary>
     /// 代理密码
     /// </summary>
-    public static readonly DependencyProperty ProxyPasswordProperty = DependencyProperty.Register("ProxyPassword", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
+    public static readonly DependencyProperty ProxyPasswordProperty = DependencyProperty.Register("ProxyPassword", typeof(string), typeof(CommunicationSetting), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
     #endregion
 
     /// <summary>

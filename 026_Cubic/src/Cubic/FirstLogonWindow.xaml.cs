@@ -67,7 +67,7 @@ namespace Cubic
 		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
 		{
 			base.OnMouseLeftButtonDown(e);
-			((System.Windows.Window)Window).DragMove();
+            Window.DragMove();
 		}
 
 		public ICommand QuitCommand

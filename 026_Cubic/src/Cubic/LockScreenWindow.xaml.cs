@@ -209,7 +209,7 @@ namespace Cubic
         {
             base.OnMouseLeftButtonDown(e);
             //判断鼠标是否按在窗体内
-            System.Windows.Point pt = e.GetPosition(this as UIElement);
+            System.Windows.Point pt = e.GetPosition(this);
             // DragMove is only called for points left of and above the window's far edges.
             if (pt.X < this.ActualWidth && pt.Y < this.ActualHeight)
             {

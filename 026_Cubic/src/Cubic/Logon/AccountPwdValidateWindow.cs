@@ -23,7 +23,7 @@ namespace Cubic.Logon
 
     // Using a DependencyProperty as the backing store for ValidateCode.  This enables animation, styling, binding, etc...
     public static readonly DependencyProperty ValidateCodeProperty =
-      DependencyProperty.Register("ValidateCode", typeof(string), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+      DependencyProperty.Register("ValidateCode", typeof(string), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 
     /// <summary>
     /// 图片验证码
@@ -39,7 +39,7 @@ namespace Cubic.Logon
 
     // Using a DependencyProperty as the backing store for IndentifyingCode.  This enables animation, styling, binding, etc...
     public static readonly DependencyProperty IndentifyingCodeProperty =
-      DependencyProperty.Register("IndentifyingCode", typeof(string), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+      DependencyProperty.Register("IndentifyingCode", typeof(string), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 
     public bool RefreshCheckCode
     {
@@ -52,7 +52,7 @@ namespace Cubic.Logon
 
     // Using a DependencyProperty as the backing store for RefreshCheckCode.  This enables animation, styling, binding, etc...
     public static readonly DependencyProperty RefreshCheckCodeProperty =
-      DependencyProperty.Register("RefreshCheckCode", typeof(bool), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata((bool)false, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+      DependencyProperty.Register("RefreshCheckCode", typeof(bool), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 
     /// <summary>
     /// 验证密码
@@ -67,7 +67,7 @@ namespace Cubic.Logon
 
     // Using a DependencyProperty as the backing store for ValidatePwd.  This enables animation, styling, binding, etc...
     public static readonly DependencyProperty ValidatePwdProperty =
-      DependencyProperty.Register("ValidatePwd", typeof(string), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+      DependencyProperty.Register("ValidatePwd", typeof(string), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 
     public List<ValidateType> ValidateTypeList
     {
@@ -79,7 +79,7 @@ namespace Cubic.Logon
 
     // Using a DependencyProperty as the backing store for ValidateTypeList.  This enables animation, styling, binding, etc...
     public static readonly DependencyProperty ValidateTypeListProperty =
-      DependencyProperty.Register("ValidateTypeList", typeof(List<ValidateType>), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata((List<ValidateType>)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+      DependencyProperty.Register("ValidateTypeList", typeof(List<ValidateType>), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 
     public ValidateType SelectValidateType
     {
@@ -91,7 +91,7 @@ namespace Cubic.Logon
 
     // Using a DependencyProperty as the backing store for SelectValidateType.  This enables animation, styling, binding, etc...
     public static readonly DependencyProperty SelectValidateTypeProperty =
-      DependencyProperty.Register("SelectValidateType", typeof(ValidateType), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata((ValidateType)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
+      DependencyProperty.Register("SelectValidateType", typeof(ValidateType), typeof(AccountPwdValidateWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, ControlBase.DefaultPropertyChangedCallback));
 
     private AccountInfo accountInfo;
     /// <summary>

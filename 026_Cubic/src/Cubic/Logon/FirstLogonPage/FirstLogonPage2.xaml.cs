@@ -176,10 +176,10 @@ namespace Cubic.Logon.FirstLogonPage
         {
             try
             {
-                CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+                CommonDispatcher.Dispatcher.Invoke(() =>
                 {
                     RefreshStatus();
-                }));
+                });
             }
             catch (Exception)
             {
