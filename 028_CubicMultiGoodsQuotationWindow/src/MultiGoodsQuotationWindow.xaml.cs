@@ -259,7 +259,7 @@ new FrameworkPropertyMetadata(
                   if (s.Symbol != null)
                   {
                       // The trend window is shown with this window's host Window as its owner.
-                      Business.SymbolTendencyWindow.Show(s.Symbol, (System.Windows.Window)this.Window);
+                      Business.SymbolTendencyWindow.Show(s.Symbol, Window);
                   }
               });
             }
