@@ -52,7 +52,7 @@ namespace Cubic.MyAppWindow
         {
             // scrollViewer is only looked up in OnFirstActived, so wheel input before the first
             // activation finds it null.
-            MouseWheelEventArgs eventArg = e as MouseWheelEventArgs;
+            MouseWheelEventArgs eventArg = e;
             //鼠标滚轮滚动偏移量
             double justValue = eventArg.Delta;
             //进度条移动的距离值
