@@ -28,7 +28,7 @@ namespace Cubic.OptionQuotationWindow
             typeof (RiskMetricsWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public static readonly DependencyProperty IsMultiMonthProperty= DependencyProperty.Register("IsMultiMonth", typeof (bool),
-            typeof (RiskMetricsWindow), new FrameworkPropertyMetadata((bool)false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+            typeof (RiskMetricsWindow), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         public static readonly DependencyProperty SelectedRiskMetricsWindowDataProperty = DependencyProperty.Register("SelectedRiskMetricsWindowData", typeof (RiskMetricsWindowData),
             typeof (RiskMetricsWindow), new PropertyMetadata());
 

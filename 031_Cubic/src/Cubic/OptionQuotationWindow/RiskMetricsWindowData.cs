@@ -33,7 +33,7 @@ namespace Cubic.OptionQuotationWindow{
 			set
 			{
 				// Casting to object compares references, skipping any == overload on CNOSymbol.
-				if ((object)_callSymbol == (object)value)
+				if (_callSymbol == value)
 					return;
 				_callSymbol = value;
 				OnPropertyChanged("CallSymbol");
@@ -43,7 +43,7 @@ namespace Cubic.OptionQuotationWindow{
 			get { return _putSymbol; }
 			set
 			{
-				if ((object)_putSymbol == (object)value)
+				if (_putSymbol == value)
 					return;
 				_putSymbol = value;
 				OnPropertyChanged("PutSymbol");
