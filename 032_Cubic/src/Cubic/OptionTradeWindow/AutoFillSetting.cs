@@ -20,7 +20,7 @@ namespace Cubic.OptionTradeWindow
         /// <summary>
         /// Two-way by default so XAML bindings write edits back without setting Mode explicitly.
         /// </summary>
-        public static readonly DependencyProperty OBuyPriceStrategyInfoProperty = DependencyProperty.Register("OBuyPriceStrategyInfo", typeof(string), typeof(AutoFillSetting), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty OBuyPriceStrategyInfoProperty = DependencyProperty.Register("OBuyPriceStrategyInfo", typeof(string), typeof(AutoFillSetting), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public string OBuyPriceStrategyInfo
         {
@@ -30,7 +30,7 @@ namespace Cubic.OptionTradeWindow
 
         public event PropertyChangedHandler OBuyPriceStrategyInfoChanged;
 
-        public static readonly DependencyProperty OSellPriceStrategyInfoProperty = DependencyProperty.Register("OSellPriceStrategyInfo", typeof(string), typeof(AutoFillSetting), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty OSellPriceStrategyInfoProperty = DependencyProperty.Register("OSellPriceStrategyInfo", typeof(string), typeof(AutoFillSetting), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public string OSellPriceStrategyInfo
         {
@@ -43,7 +43,7 @@ namespace Cubic.OptionTradeWindow
         /// <summary>
         /// Withdraw intervals start at 0 until OnFirstActived copies the stored values in.
         /// </summary>
-        public static readonly DependencyProperty OBuyWithdrawIntervalProperty = DependencyProperty.Register("OBuyWithdrawInterval", typeof(int), typeof(AutoFillSetting), new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty OBuyWithdrawIntervalProperty = DependencyProperty.Register("OBuyWithdrawInterval", typeof(int), typeof(AutoFillSetting), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public int OBuyWithdrawInterval
         {
@@ -53,7 +53,7 @@ namespace Cubic.OptionTradeWindow
 
         public event PropertyChangedHandler OBuyWithdrawIntervalChanged;
 
-        public static readonly DependencyProperty OSellWithdrawIntervalProperty = DependencyProperty.Register("OSellWithdrawInterval", typeof(int), typeof(AutoFillSetting), new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty OSellWithdrawIntervalProperty = DependencyProperty.Register("OSellWithdrawInterval", typeof(int), typeof(AutoFillSetting), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public int OSellWithdrawInterval
         {
@@ -66,7 +66,7 @@ namespace Cubic.OptionTradeWindow
         /// <summary>
         /// Defaults to 1 and is never loaded from or saved to Config.
         /// </summary>
-        public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(int), typeof(AutoFillSetting), new FrameworkPropertyMetadata((int)1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(int), typeof(AutoFillSetting), new FrameworkPropertyMetadata(1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public int Mode
         {

@@ -66,7 +66,7 @@ namespace Cubic.OptionTradeWindow
                 {
                     EndDates.Add(date);
                 }
-                SelectedEndDate = EndDates.Count > 0 ? EndDates[0] : (DateTime?)null;
+                SelectedEndDate = EndDates.Count > 0 ? EndDates[0] : null;
             }
         }
 

@@ -257,7 +257,7 @@ namespace Cubic.OptionTradeWindow
             {
                 if(this.SAccount.Position != null)
                 {
-                    var sPosition = this.SAccount.Position as SAcctPosition;
+                    var sPosition = SAccount.Position;
 
                     if (sPosition != null)
                     {
@@ -338,7 +338,7 @@ namespace Cubic.OptionTradeWindow
             {
                 if (this.SAccount.Position != null)
                 {
-                    var sPosition = this.SAccount.Position as SAcctPosition;
+                    var sPosition = SAccount.Position;
 
                     if (sPosition != null)
                     {

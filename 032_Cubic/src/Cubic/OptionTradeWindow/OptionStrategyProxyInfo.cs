@@ -294,7 +294,7 @@ namespace Cubic.OptionTradeWindow
                     var optionitems = new ObservableCollection<OptionPosition>();
                     foreach (var item in orderitems)
                     {
-                        var record = new OptionPosition(item.InternalAcctId, item.StkID, item.ExchID, item.BSType, (int)item.OptionUsedAssureFlag);
+                        var record = new OptionPosition(item.InternalAcctId, item.StkID, item.ExchID, item.BSType, item.OptionUsedAssureFlag);
                         if (record != null)
                             optionitems.Add(record);
                     }

@@ -74,7 +74,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
          DependencyProperty.Register("SymbolID",
              typeof(string),
              typeof(BasicStockTechnicalAnalysis),
-             new FrameworkPropertyMetadata((string)null,
+             new FrameworkPropertyMetadata(null,
                  FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                  FrameworkPropertyMetadataOptions.Journal, Cubic.Wizard.ControlBase.DefaultPropertyChangedCallback
                  ));
@@ -90,7 +90,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
          DependencyProperty.Register("Symbol",
              typeof(SymbolBase),
              typeof(BasicStockTechnicalAnalysis),
-             new FrameworkPropertyMetadata((SymbolBase)null,
+             new FrameworkPropertyMetadata(null,
                  FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
                  FrameworkPropertyMetadataOptions.Journal, Cubic.Wizard.ControlBase.DefaultPropertyChangedCallback
                  ));
