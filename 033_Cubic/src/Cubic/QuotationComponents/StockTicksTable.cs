@@ -582,7 +582,7 @@ namespace Cubic.QuotationComponents
             // Spreads leftover height evenly across the rows. This assumes at least one row fits.
             // If the height is under HeaderHeight + rowHeight, PerColOfCount is 0 and the division
             // gives a non-finite value.
-            PerDataHeight = dataHeight / (double)PerColOfCount;
+            PerDataHeight = dataHeight / PerColOfCount;
 
             this.TotalCount = this.PerColOfCount * this.ColAreaCount;
             // Reloads the window only when the capacity changes, for example on a resize. Capacity

@@ -639,7 +639,7 @@ namespace Cubic.QuotationComponents
         private bool IsParentWindowActive()
         {
             WindowBase wb = this.FindParentWindowBase();
-            if ((wb != null) && (wb.Window != null) && (wb.Window as System.Windows.Window).IsActive)
+            if ((wb != null) && (wb.Window != null) && wb.Window.IsActive)
             {
                 return true;
             }
@@ -679,7 +679,7 @@ namespace Cubic.QuotationComponents
 
 
                     if (wb != null)
-                        wb.Show((System.Windows.Window)Window, false);
+                        wb.Show(Window, false);
 
                 });
 

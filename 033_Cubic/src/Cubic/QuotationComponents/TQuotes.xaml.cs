@@ -494,10 +494,10 @@ namespace Cubic.QuotationComponents
                     // 0.25/0.75 ≈ 0.333 star, a quarter of the cell. When r reaches 1, or the
                     // maximum is zero, the division would blow up, so a fixed 1000 star stands in
                     // and the bar fills almost the whole cell.
-                    if (maxKnockQty == 0 || 1 - (double)item.CallSymbol.KnockQty / (double)maxKnockQty <= 0)
+                    if (maxKnockQty == 0 || 1 - item.CallSymbol.KnockQty / (double)maxKnockQty <= 0)
                         item.CallKnockQtyWidthRate = new GridLength(1000, GridUnitType.Star);
                     else
-                        item.CallKnockQtyWidthRate = new GridLength((double)item.CallSymbol.KnockQty / (double)maxKnockQty / (1 - (double)item.CallSymbol.KnockQty / (double)maxKnockQty), GridUnitType.Star);
+                        item.CallKnockQtyWidthRate = new GridLength(item.CallSymbol.KnockQty / (double)maxKnockQty / (1 - item.CallSymbol.KnockQty / (double)maxKnockQty), GridUnitType.Star);
 
                     // Delta is compared by absolute value so that puts, whose delta is negative,
                     // scale the same way calls do. Example: |Delta| 0.4 against a maximum of 0.8
@@ -517,10 +517,10 @@ namespace Cubic.QuotationComponents
 
                 foreach (TQuotesData item in TQuotesDatas.Where(x => x.PutSymbol != null))
                 {
-                    if (maxKnockQty == 0 || 1 - (double)item.PutSymbol.KnockQty / (double)maxKnockQty <= 0)
+                    if (maxKnockQty == 0 || 1 - item.PutSymbol.KnockQty / (double)maxKnockQty <= 0)
                         item.PutKnockQtyWidthRate = new GridLength(1000, GridUnitType.Star);
                     else
-                        item.PutKnockQtyWidthRate = new GridLength((double)item.PutSymbol.KnockQty / (double)maxKnockQty / (1 - (double)item.PutSymbol.KnockQty / (double)maxKnockQty), GridUnitType.Star);
+                        item.PutKnockQtyWidthRate = new GridLength(item.PutSymbol.KnockQty / (double)maxKnockQty / (1 - item.PutSymbol.KnockQty / (double)maxKnockQty), GridUnitType.Star);
 
                     if (maxDelta == 0 || 1 - Math.Abs(item.PutSymbol.Delta) / maxDelta <= 0)
                         item.PutDeltaWidthRate = new GridLength(1000, GridUnitType.Star);

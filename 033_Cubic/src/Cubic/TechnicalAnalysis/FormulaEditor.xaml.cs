@@ -301,7 +301,7 @@ namespace Cubic.TechnicalAnalysis
                                         FormulaId = (int)ans.formulaId,
                                         FormulaDesc = txtFormulaDesc.Text,
                                         FormulaScript = txtFormulaScript.Text,
-                                        LineDrawMethod = (int)Convert.ToInt32(cobLineDrawMethod.SelectedValue),
+                                        LineDrawMethod = Convert.ToInt32(cobLineDrawMethod.SelectedValue),
                                         FormulaName = txtFormulaName.Text,
                                         PasswordFlag = PasswordFlag.IsChecked.Value ? 'Y' : 'N',
                                         MasterMap = chkMasterMap.IsChecked.Value ? 'Y' : 'N',
@@ -434,7 +434,7 @@ namespace Cubic.TechnicalAnalysis
                                     {
                                         tif.FormulaDesc = txtFormulaDesc.Text;
                                         tif.FormulaScript = txtFormulaScript.Text;
-                                        tif.LineDrawMethod = (int)Convert.ToInt32(cobLineDrawMethod.SelectedValue);
+                                        tif.LineDrawMethod = Convert.ToInt32(cobLineDrawMethod.SelectedValue);
                                         tif.FormulaName = txtFormulaName.Text;
                                         tif.PasswordFlag = PasswordFlag.IsChecked.Value ? 'Y' : 'N';
                                         tif.MasterMap = chkMasterMap.IsChecked.Value ? 'Y' : 'N';

@@ -94,7 +94,7 @@ namespace Cubic.TechnicalAnalysis
                     typeof(double),
                     typeof(GraphicCanvas),
                     new FrameworkPropertyMetadata(
-                        (double)0d,
+                        0d,
                         FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
                         Cubic.Wizard.ControlBase.DefaultPropertyChangedCallback)
                 );

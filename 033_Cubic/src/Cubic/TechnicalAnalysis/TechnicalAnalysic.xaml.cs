@@ -569,7 +569,7 @@ MA4:MA(CLOSE,M4);
         #region
         public static readonly DependencyProperty CanShowTooltipsProperty =
             DependencyProperty.Register("CanShowTooltips", typeof(bool), typeof(TechnicalAnalysic),
-            new FrameworkPropertyMetadata((bool)false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal,
                 DefaultPropertyChangedCallback));
         public event PropertyChangedHandler CanShowTooltipsChanged;
         public bool CanShowTooltips
@@ -1954,7 +1954,7 @@ J:c2;
                             var kline = (this.MainCanvas.KIndexRender.LineRenders.FirstOrDefault() as KLineRender).KLine;
                             // The horizontal line follows the close of the bar reached by
                             // keyboard, read from the main K-line render.
-                            this.CursorYValue = this.MainCanvas.CursorYValue = ((LineData)kline[DataView.Start + CursorXValue]).Close;
+                            this.CursorYValue = this.MainCanvas.CursorYValue = kline[DataView.Start + CursorXValue].Close;
 
                             var p = new Point((this.CursorXValue + 0.5) * this.CanvasInfo.XAxisInfo.PerWidth, this.MainCanvas.TransValueToYPoint(this.CursorYValue));
                             this.MoveFocusLines(p);

@@ -201,8 +201,8 @@ namespace Cubic.TechnicalAnalysis
             // 24 in total.
             this.CurvedLineColors = new List<Brush>()
             {
-                (Brush)Brushes.White,
-                (Brush)Brushes.Yellow,
+                Brushes.White,
+                Brushes.Yellow,
                 (Brush)brushConvert.ConvertFromString("#FFFF00FF"),
                 (Brush)brushConvert.ConvertFromString("#FF00FF00"),
             };

@@ -147,7 +147,7 @@ namespace Cubic.TrendAnalysis
         {
             // Market status events can arrive off the UI thread. Clearing the charts touches
             // visuals, so the work is marshalled to the common dispatcher.
-            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 // Only a close status clears the charts. Every other status change is ignored.
                 if (e.Market.Status == MarketStatus.Closed)
@@ -172,7 +172,7 @@ namespace Cubic.TrendAnalysis
                         ClearDrawingSpreadChart();
                     }
                 }
-            }));
+            });
         }
 
         #region 绘制图像
@@ -203,7 +203,7 @@ namespace Cubic.TrendAnalysis
         /// </summary>
         private void IndexSymbolProxy_OnRefresh()
         {
-            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 // Both proxies must be ready before drawing, because DrawingSpreadChart reads both
                 // series. A refresh from one side alone redraws nothing until the other has data.
@@ -218,7 +218,7 @@ namespace Cubic.TrendAnalysis
                     ////画差值图
                     DrawingSpreadChart();
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Cubic.TrendAnalysis
         /// </summary>
         private void ComSymbolProxy_OnRefresh()
         {
-            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 // Same two-sided readiness rule as the index refresh. The order of checks differs,
                 // but the condition is the same.
@@ -242,7 +242,7 @@ namespace Cubic.TrendAnalysis
                     ////画差值图
                     DrawingSpreadChart();
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -715,7 +715,7 @@ namespace Cubic.TrendAnalysis
 
         #region 双排模式
 
-        public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(char), typeof(CombinQuotationAnalysis), new FrameworkPropertyMetadata((char)' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(char), typeof(CombinQuotationAnalysis), new FrameworkPropertyMetadata(' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
 
         public char Mode
         {

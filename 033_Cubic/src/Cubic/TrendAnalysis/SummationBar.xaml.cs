@@ -28,7 +28,7 @@ namespace Cubic.TrendAnalysis
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.IsSuccess = false;
-            ((System.Windows.Window)this.Window).Close();
+            Window.Close();
         }
 
         public string SymbolID
@@ -135,14 +135,14 @@ namespace Cubic.TrendAnalysis
             this.IsSuccess = true;
             base.Dispatcher.BeginInvoke(new Action(() =>
             {
-                ((System.Windows.Window)this.Window).Close();
+                Window.Close();
             }), new object[0]);
         }
 
         private void SureButton_Click(object sender, RoutedEventArgs e)
         {
             this.IsSuccess = true;
-            ((System.Windows.Window)base.Window).Close();
+            Window.Close();
         }
     }
 }
