@@ -110,7 +110,7 @@ namespace Cubic.StockGroupOrderWindow
         {
             this.IsSureToUpdate = false;
             {
-                ((System.Windows.Window)this.Window).WindowStyle = WindowStyle.ToolWindow;
+                Window.WindowStyle = WindowStyle.ToolWindow;
             }
             base.OnFirstActived();
         }
@@ -230,7 +230,7 @@ namespace Cubic.StockGroupOrderWindow
                 return new ControlCommand((x) =>
                 {
                     this.IsSureToUpdate = true;
-                    ((System.Windows.Window)this.Window).Close();
+                    Window.Close();
                 });
             }
         }
@@ -245,7 +245,7 @@ namespace Cubic.StockGroupOrderWindow
                 return new ControlCommand((x) =>
                 {
                     this.IsSureToUpdate = false;
-                    ((System.Windows.Window)this.Window).Close();
+                    Window.Close();
                 });
             }
         }
