@@ -55,7 +55,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _ShortCutKey1Changed, newHandler, handler)));
             }
             remove
@@ -66,7 +66,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _ShortCutKey1Changed, newHandler, handler)));
             }
         }
@@ -92,7 +92,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _ShortCutKey2Changed, newHandler, handler)));
             }
             remove
@@ -103,7 +103,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _ShortCutKey2Changed, newHandler, handler)));
             }
         }
@@ -129,7 +129,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _AcctIDChanged, newHandler, handler)));
             }
             remove
@@ -140,7 +140,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _AcctIDChanged, newHandler, handler)));
             }
         }
@@ -166,7 +166,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SSymbolIDChanged, newHandler, handler)));
             }
             remove
@@ -177,7 +177,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SSymbolIDChanged, newHandler, handler)));
             }
         }
@@ -203,7 +203,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SPriceChanged, newHandler, handler)));
             }
             remove
@@ -214,7 +214,7 @@ namespace Cubic.StockShortCutOrderWindow
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SPriceChanged, newHandler, handler)));
             }
         }
@@ -244,7 +244,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SMktPriceChanged, newHandler, handler)));
             }
             remove
@@ -255,7 +255,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SMktPriceChanged, newHandler, handler)));
             }
         }
@@ -281,7 +281,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SBSFlagChanged, newHandler, handler)));
             }
             remove
@@ -292,7 +292,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SBSFlagChanged, newHandler, handler)));
             }
         }
@@ -319,7 +319,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SOrderQtyChanged, newHandler, handler)));
             }
             remove
@@ -330,7 +330,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SOrderQtyChanged, newHandler, handler)));
             }
         }
@@ -356,7 +356,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FSymbolIDChanged, newHandler, handler)));
             }
             remove
@@ -367,13 +367,13 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FSymbolIDChanged, newHandler, handler)));
             }
         }
         public static readonly DependencyProperty FPriceProperty =
    DependencyProperty.Register("FPrice", typeof(double), typeof(StockShortCutOrder),
-   new FrameworkPropertyMetadata((double)0.0,
+   new FrameworkPropertyMetadata(0.0,
    FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
 
         public double FPrice
@@ -393,7 +393,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FPriceChanged, newHandler, handler)));
             }
             remove
@@ -404,7 +404,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FPriceChanged, newHandler, handler)));
             }
         }
@@ -430,7 +430,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FMktPriceChanged, newHandler, handler)));
             }
             remove
@@ -441,7 +441,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FMktPriceChanged, newHandler, handler)));
             }
         }
@@ -467,7 +467,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FBSFlagChanged, newHandler, handler)));
             }
             remove
@@ -478,7 +478,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FBSFlagChanged, newHandler, handler)));
             }
         }
@@ -505,7 +505,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FOrderQtyChanged, newHandler, handler)));
             }
             remove
@@ -516,7 +516,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FOrderQtyChanged, newHandler, handler)));
             }
         }
@@ -546,7 +546,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FOCFlagChanged, newHandler, handler)));
             }
             remove
@@ -557,7 +557,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _FOCFlagChanged, newHandler, handler)));
             }
         }
@@ -676,7 +676,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SFFlagChanged, newHandler, handler)));
             }
             remove
@@ -687,7 +687,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SFFlagChanged, newHandler, handler)));
             }
         }
@@ -714,7 +714,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _ShortCutInfosChanged, newHandler, handler)));
             }
             remove
@@ -725,7 +725,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _ShortCutInfosChanged, newHandler, handler)));
             }
         }
@@ -750,7 +750,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _IsAvailableChanged, newHandler, handler)));
             }
             remove
@@ -761,7 +761,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _IsAvailableChanged, newHandler, handler)));
             }
         }
@@ -782,7 +782,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _DisplayModeChanged, newHandler, handler)));
             }
             remove
@@ -793,7 +793,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _DisplayModeChanged, newHandler, handler)));
             }
         }
@@ -814,7 +814,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Combine(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SelectShortCutInfoChanged, newHandler, handler)));
             }
             remove
@@ -825,7 +825,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                 {
                     newHandler = (PropertyChangedHandler)System.Delegate.Remove(handler, value);
                 }
-                while ((object)handler != (object)
+                while (handler != (object)
                     (handler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref _SelectShortCutInfoChanged, newHandler, handler)));
             }
         }
