@@ -475,7 +475,7 @@ namespace Cubic.StockSimpleOrderWindow
                 //设置自动撤补中按键状态
                 this.IsAutoWithdrawFill = true;
 
-                Thread thread = new Thread((ThreadStart)(() =>
+                Thread thread = new Thread(() =>
                     {
                         // Resetting the event is the lock. FillOrder refuses to act until Stop
                         // sets the event again.
@@ -513,7 +513,7 @@ namespace Cubic.StockSimpleOrderWindow
                             this.IsAutoWithdrawFill = false; //设置为非自动撤补中
                             LogHelper.LogErrMsg("自动撤补异常:{0}", ex.ToString());
                         }
-                    }));
+                    });
 
                 //线程执行自动撤补动作
                 thread.Start();

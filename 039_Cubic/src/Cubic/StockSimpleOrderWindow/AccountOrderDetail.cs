@@ -246,7 +246,7 @@ namespace Cubic.StockSimpleOrderWindow
                 {
                     // Sell quantity is capped at UsableQty and is not rounded to lots here; only
                     // A-share "A0" symbols go through the sell adjustment below.
-                    OrderQty = (long)(Math.Min((long)(orderAmount / multiBuyPrice), UsableQty));
+                    OrderQty = Math.Min((long)(orderAmount / multiBuyPrice), UsableQty);
                     if (((symbol.SymbolType == SymbolType.Stock) && (symbol.TradeType == "A0")))
                     {
 

@@ -560,7 +560,7 @@ namespace Cubic.StockSimpleOrderWindow
         /// <summary>
         /// A space means a limit order; OrderCommand requires a positive price only in that case.
         /// </summary>
-        public static readonly DependencyProperty MktOrderFlgProperty = DependencyProperty.Register("MktOrderFlg", typeof(char), typeof(GroupAccountOrderPlus), new FrameworkPropertyMetadata((char)(' '), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty MktOrderFlgProperty = DependencyProperty.Register("MktOrderFlg", typeof(char), typeof(GroupAccountOrderPlus), new FrameworkPropertyMetadata(' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
 
         public char MktOrderFlg
         {
