@@ -170,10 +170,10 @@ namespace Cubic.SymbolDataDownloadWindow
             List<SymbolBase> tasksymbols = null;
             // Invoke blocks until the UI thread has copied the selection, so the list used below
             // stays fixed for the whole run.
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 tasksymbols = (from p in this.Symbols where p.IsSelect select p.Symbol).ToList();
-            }));
+            });
             // With no selected symbols the loop does nothing and no progress is reported, but the
             // date range is still recorded.
             int count = tasksymbols.Count;
@@ -197,7 +197,7 @@ namespace Cubic.SymbolDataDownloadWindow
                     {
                         // This is the fraction of symbols done, from 0 to 1. For example, 3 of 12
                         // reports 0.25.
-                        UpdateProcessingPercentage((double)i / (double)count);
+                        UpdateProcessingPercentage(i / (double)count);
                     }
                 }
             }
