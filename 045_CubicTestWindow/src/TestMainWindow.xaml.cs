@@ -20,7 +20,7 @@ namespace Cubic.TestWindow
         /// setting the binding mode.
         /// </summary>
         public static readonly DependencyProperty CMDInputProperty =
-            DependencyProperty.Register("CMDInput", typeof(String), typeof(TestMainWindow), new FrameworkPropertyMetadata((String)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
+            DependencyProperty.Register("CMDInput", typeof(String), typeof(TestMainWindow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback));
         public event PropertyChangedHandler CMDInputChanged;
         #endregion
 
