@@ -351,20 +351,20 @@ namespace Cubic.TradeComponents
 
         private void AccountInfo_AccountInfoUpdateEvent(object sender, AccountInfoUpdateArgs e)
         {
-            CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+            CommonDispatcher.Dispatcher.BeginInvoke(() =>
             {
                 ///刷新可用数量？
                 SetAmount();
-            }));
+            });
         }
 
         private void Position_PositionChanged(object sender, Account.Position.PositionChangeArgs e)
         {
-            CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+            CommonDispatcher.Dispatcher.BeginInvoke(() =>
             {
                 ///刷新可用数量？
                 SetAmount();
-            }));
+            });
         }
 
         /// <summary>
@@ -621,11 +621,11 @@ namespace Cubic.TradeComponents
         {
             // Invoke, not BeginInvoke: the quote callback blocks until the limits are recomputed
             // on the UI thread.
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 ///刷新可用数量？
                 SetAmount();
-            }));
+            });
         }
 
         /// <summary>
@@ -645,7 +645,7 @@ namespace Cubic.TradeComponents
                 return true;
             }
             symbol = BusinessCenter.QuotationCenter.GetSymbol(SymbolID);
-            UsabelQty = (long)0;
+            UsabelQty = 0;
             UsabelAmt = 0;
 
             if (this.AccountInfo != null)
@@ -907,7 +907,7 @@ namespace Cubic.TradeComponents
 
             if (SetTemplate())
             {
-                CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+                CommonDispatcher.Dispatcher.BeginInvoke(() =>
                 {
                     // Pending background work is flushed so the new template is in place before
                     // focus is set and limits are refreshed.
@@ -917,7 +917,7 @@ namespace Cubic.TradeComponents
                         InitFocus();
                     }
                     SetAmount();
-                }), DispatcherPriority.Send);
+                }, DispatcherPriority.Send);
             }
         }
 
@@ -937,7 +937,7 @@ namespace Cubic.TradeComponents
 
         private void SetCurrentPositionQty()
         {
-            CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+            CommonDispatcher.Dispatcher.BeginInvoke(() =>
             {
                 if (AccountInfo != null && symbol != null)
                 {
@@ -951,7 +951,7 @@ namespace Cubic.TradeComponents
                         }
                     }
                 }
-            }));
+            });
         }
 
         /// <summary>

@@ -278,7 +278,7 @@ namespace Cubic.TradeComponents
             set { SetValue(UsableAmtProperty, value); }
         }
         public static readonly DependencyProperty UsableAmtProperty =
-            DependencyProperty.Register("UsableAmt", typeof(double), typeof(FutureSimpleOrder), new FrameworkPropertyMetadata((double)0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+            DependencyProperty.Register("UsableAmt", typeof(double), typeof(FutureSimpleOrder), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         /// <summary>
         /// 最大可操作数量

@@ -1054,7 +1054,7 @@ namespace Cubic.TradeComponents
                                 // 该资产账户，该股票期权标的物当前已经被锁定的备兑股数
                                 long lockedQty = 0;
                                 // 先取出该资产账户、该股票期权标的物在资金账户的备兑数
-                                SAcctPosition sPosition = AttachedSAccount.Position as SAcctPosition;
+                                SAcctPosition sPosition = AttachedSAccount.Position;
                                 if (sPosition != null)
                                 {
                                     string mainRegId = OAccountInfo.GetMainRegIDByExchID(CurrentSymbol.BasicStk.ExchID);

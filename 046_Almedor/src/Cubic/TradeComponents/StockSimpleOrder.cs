@@ -586,7 +586,7 @@ namespace Cubic.TradeComponents
                 return position;
             }
 
-            var positions = accountinfo.Position as SAcctPosition;
+            var positions = accountinfo.Position;
             if (positions != null)
             {                
                 position = positions.GetRecord(code, exchid);

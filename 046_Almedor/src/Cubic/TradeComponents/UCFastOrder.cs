@@ -1338,7 +1338,7 @@ namespace Cubic.TradeComponents
 
                     break;
             }
-            if ((object)MyConfig.SplitSetting != null)
+            if (MyConfig.SplitSetting != null)
             {
                 MyTradeManager.SplitStrategy = MyConfig.SplitSetting.SplitStrategy;
                 MyTradeManager.AutoSplitQty = MyConfig.SplitSetting.AutoSplitQty;
@@ -1364,13 +1364,13 @@ namespace Cubic.TradeComponents
                 }
             }
 
-            if ((object)MyConfig.TileOrderSetting != null)
+            if (MyConfig.TileOrderSetting != null)
             {
                 MyTradeManager.TileInterval = MyConfig.TileOrderSetting.TileInterval;
                 MyTradeManager.TileTicks = MyConfig.TileOrderSetting.TileTicks;
             }
 
-            if ((object)MyConfig.TouchedOrderSetting != null)
+            if (MyConfig.TouchedOrderSetting != null)
             {
                 MyTradeManager.TouchedPriceMode = (UCTouchedPriceOrderMode)MyConfig.TouchedOrderSetting.TouchedPriceOrderMode;
                 MyTradeManager.TouchedOrderTicks = MyConfig.TouchedOrderSetting.TouchedTicks;
@@ -1436,7 +1436,7 @@ namespace Cubic.TradeComponents
         /// </summary>
         private void UCFastOrder_SelectedF_OrderPriceTypeChanged()
         {
-            if ((object)SelectedF_OrderPriceType == null)
+            if (SelectedF_OrderPriceType == null)
             {
                 return;
             }
@@ -1478,7 +1478,7 @@ namespace Cubic.TradeComponents
         /// </summary>
         private void UCFastOrder_IsTilePriceOrderChanged()
         {
-            if ((object)MyConfig != null && (object)MyConfig.TileOrderSetting != null)
+            if (MyConfig != null && MyConfig.TileOrderSetting != null)
             {
                 MyTradeManager.IsTilePriceOrder = IsTilePriceOrder;
             }
@@ -1486,7 +1486,7 @@ namespace Cubic.TradeComponents
 
         private void UCFastOrder_IsAutoSplitChanged()
         {
-            if ((object)MyConfig != null && (object)MyConfig.SplitSetting != null)
+            if (MyConfig != null && MyConfig.SplitSetting != null)
             {
                 MyTradeManager.IsAutoSplit = IsAutoSplit;
             }
@@ -1494,7 +1494,7 @@ namespace Cubic.TradeComponents
 
         private void UCFastOrder_IsConfirmChanged()
         {
-            if ((object)MyConfig != null)
+            if (MyConfig != null)
             {
                 // Keeps the saved config, the manager and the property in step. A change made
                 // before the config loads is not forwarded.
@@ -1508,9 +1508,9 @@ namespace Cubic.TradeComponents
         /// </summary>
         private void RefreshConfig(Config.UCFastOrder config, EventArgs e)
         {
-            if ((object)config != null)
+            if (config != null)
             {
-                if ((object)MyConfig.SplitSetting != null)
+                if (MyConfig.SplitSetting != null)
                 {
                     MyTradeManager.SplitStrategy = config.SplitSetting.SplitStrategy;
                     MyTradeManager.AutoSplitQty = config.SplitSetting.AutoSplitQty;
@@ -1519,13 +1519,13 @@ namespace Cubic.TradeComponents
                     MyTradeManager.RandomSplitMinQty = config.SplitSetting.RandomSplitMinQty;
                 }
 
-                if ((object)MyConfig.TileOrderSetting != null)
+                if (MyConfig.TileOrderSetting != null)
                 {
                     MyTradeManager.TileInterval = config.TileOrderSetting.TileInterval;
                     MyTradeManager.TileTicks = config.TileOrderSetting.TileTicks;
                 }
 
-                if ((object)MyConfig.TouchedOrderSetting != null)
+                if (MyConfig.TouchedOrderSetting != null)
                 {
                     MyTradeManager.TouchedPriceMode = (UCTouchedPriceOrderMode)config.TouchedOrderSetting.TouchedPriceOrderMode;
                     MyTradeManager.TouchedOrderTicks = config.TouchedOrderSetting.TouchedTicks;
@@ -2796,9 +2796,9 @@ namespace Cubic.TradeComponents
                 return new ControlCommand(cc =>
                 {
                     WindowBase winbase = WindowManager.WindowCreator.CreateWindowByKey(MenuDllRelation.Relation.OptionBasicStockFrozenOrder);
-                    if ((object)winbase != null)
+                    if (winbase != null)
                     {
-                        if ((object)AcctID != null && (object)Symbol != null)
+                        if (AcctID != null && Symbol != null)
                         {
                             CNOSymbol o = Symbol as CNOSymbol;
                             // The parameter string is "account|product^underlying". The symbol

@@ -39,7 +39,7 @@ namespace Cubic.TradeComponents.StrategyTrades
 		/// </summary>
 		public static readonly DependencyProperty SymbolProperty =
 			DependencyProperty.Register("Symbol", typeof(SymbolBase), typeof(StrategyBar),
-													new FrameworkPropertyMetadata((SymbolBase)null,
+													new FrameworkPropertyMetadata(null,
 																					FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
 																					FrameworkPropertyMetadataOptions.Journal,
 																					new PropertyChangedCallback((d, e) =>
@@ -77,7 +77,7 @@ namespace Cubic.TradeComponents.StrategyTrades
 		/// </summary>
 		public static readonly DependencyProperty StrategyProperty =
 			DependencyProperty.Register("Strategy", typeof(TradeStrategy), typeof(StrategyBar),
-													new FrameworkPropertyMetadata((TradeStrategy)null,
+													new FrameworkPropertyMetadata(null,
 																					FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
 																					FrameworkPropertyMetadataOptions.Journal,
 																					new PropertyChangedCallback((d, e) =>
@@ -97,7 +97,7 @@ namespace Cubic.TradeComponents.StrategyTrades
 		/// </summary>
 		public static readonly DependencyProperty StrategyActivityProperty =
 			DependencyProperty.Register("StrategyActivity", typeof(StrategyActivity), typeof(StrategyBar),
-													new FrameworkPropertyMetadata((StrategyActivity)null,
+													new FrameworkPropertyMetadata(null,
 																					FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
 																					FrameworkPropertyMetadataOptions.Journal));
 
@@ -558,7 +558,7 @@ namespace Cubic.TradeComponents.StrategyTrades
 		#region BorderDashArrayProperty
 		public static readonly DependencyProperty BorderDashArrayProperty =
 				DependencyProperty.Register("BorderDashArray", typeof(DoubleCollection), typeof(StrategyBar),
-																new FrameworkPropertyMetadata((DoubleCollection)null,
+																new FrameworkPropertyMetadata(null,
 																								FrameworkPropertyMetadataOptions.BindsTwoWayByDefault |
 																								FrameworkPropertyMetadataOptions.Journal));
 

@@ -103,7 +103,7 @@ namespace Cubic.TradeComponents.StrategyTrades
             DependencyProperty.Register("StrategyParamInfos",
             typeof(ObservableCollection<StrategyParamInfo>), typeof(StrategyParams),
             new FrameworkPropertyMetadata(
-            (object)null,
+            null,
             FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace Cubic.TradeComponents.StrategyTrades
                             : p.Value.ToString(),
                         Description = p.Description,
                         DataType = p.DataType,
-                        EnumValues = ((List<object>)p.EnumValues)
+                        EnumValues = p.EnumValues
                             .Select(x => x.ToString()).ToList(),
                         ControlType = (int)p.Type,
                         InputFormat = p.Type != ScriptParameterType.PRICE || symbol == null || symbol.SymbolType != Cubic.Quotation.SymbolType.Future && symbol.SymbolType != Cubic.Quotation.SymbolType.Option ? "9.0" : "5.0"
