@@ -471,7 +471,7 @@ namespace Cubic.TradeSettingWindow
                     // SaveConfig runs before Close, so the values bound in the window are read
                     // while it is still open.
                     SaveConfig();
-                    ((System.Windows.Window)this.Window).Close();
+                    Window.Close();
                 }, null, false, name);
             }
         }
@@ -505,7 +505,7 @@ namespace Cubic.TradeSettingWindow
                 string name = "DefaultCancelButtonCommand";
                 return new Cubic.Wizard.ControlCommand((cc) =>
                 {
-                    ((System.Windows.Window)this.Window).Close();
+                    Window.Close();
                 }, null, false, name);
             }
         }
