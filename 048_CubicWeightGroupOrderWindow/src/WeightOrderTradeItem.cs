@@ -863,7 +863,7 @@ namespace Cubic.WeightGroupOrderWindow
                             {
                                 orderQty = OrderQtyHelper.AdjustSellOrderQty(
                                             item.BatchOrderProxyItemInfo.DiffQty, record != null ? record.UsableQty : 0,
-                                            (long)item.Symbol.MinLimitOrderQty);
+                                            item.Symbol.MinLimitOrderQty);
                             }
                             orderItems.Add(new OrderItem()
                             {

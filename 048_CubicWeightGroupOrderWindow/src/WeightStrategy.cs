@@ -19,7 +19,7 @@ namespace Cubic.WeightGroupOrderWindow
         /// Every property here binds two-way by default, so values the user edits are written back
         /// to the bound source.
         /// </summary>
-        public static readonly DependencyProperty ResultProperty = DependencyProperty.Register("Result", typeof(string), typeof(WeightStrategy), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty ResultProperty = DependencyProperty.Register("Result", typeof(string), typeof(WeightStrategy), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
 
         public string Result
         {
@@ -27,7 +27,7 @@ namespace Cubic.WeightGroupOrderWindow
             set { SetValue(ResultProperty, value); }
         }
 
-        public static readonly DependencyProperty BuyStrategyProperty = DependencyProperty.Register("BuyStrategy", typeof(string), typeof(WeightStrategy), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty BuyStrategyProperty = DependencyProperty.Register("BuyStrategy", typeof(string), typeof(WeightStrategy), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
 
         public string BuyStrategy
         {
@@ -36,7 +36,7 @@ namespace Cubic.WeightGroupOrderWindow
         }
         public event PropertyChangedHandler BuyStrategyChanged;
 
-        public static readonly DependencyProperty SellStrategyProperty = DependencyProperty.Register("SellStrategy", typeof(string), typeof(WeightStrategy), new FrameworkPropertyMetadata((string)null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
+        public static readonly DependencyProperty SellStrategyProperty = DependencyProperty.Register("SellStrategy", typeof(string), typeof(WeightStrategy), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DefaultPropertyChangedCallback));
 
         public string SellStrategy
         {
