@@ -85,7 +85,7 @@ namespace Cubic.Wizard.Helpers
         /// <summary>
         /// Remembers the ControlBase the control was added to, so removal needs no tree search.
         /// </summary>
-        public static readonly DependencyProperty ParentControlBaseProperty = DependencyProperty.Register("ParentControlBase", typeof(ControlBase), typeof(Control), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty ParentControlBaseProperty = DependencyProperty.Register("ParentControlBase", typeof(ControlBase), typeof(Control), new FrameworkPropertyMetadata(null));
 
         /// <summary>
         /// 控件unload事件
