@@ -87,7 +87,7 @@ namespace QUABETRO
 
         public static implicit operator Nullable<double>(DoubleField value)
         {
-            return (object)value == null ? null : (Nullable<double>)value.Value;
+            return (object)value == null ? null : value.Value;
         }
 
         public override int GetLength(bool includeTag)

@@ -15,7 +15,7 @@ namespace QUABETRO
         public T Value { get; internal set; }
 
         protected Field(Tag tag, T obj)
-            : this((object)tag == null ? (ushort)0 : tag.Num, obj)
+            : this(tag == null ? (ushort)0 : tag.Num, obj)
         {
         }
 

@@ -88,7 +88,7 @@ namespace QUABETRO
 
         public static implicit operator Nullable<float>(FloatField value)
         {
-            return (object)value == null ? null : (Nullable<float>)value.Value;
+            return (object)value == null ? null : value.Value;
         }
 
         public override int GetLength(bool includeTag)

@@ -85,7 +85,7 @@ namespace QUABETRO
 
         public static implicit operator Nullable<Int64>(Int64Field value)
         {
-            return (object)value == null ? null : (Nullable<Int64>)value.Value;
+            return (object)value == null ? null : value.Value;
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace QUABETRO
         [Obsolete("注意：Int64向Int32转换，可能导致截位！！！")]
         public static explicit operator Int32(Int64Field value)
         {
-            if (value == (Int64Field)null) return 0;
+            if (value == null) return 0;
             // Shifting left then right keeps the low 32 bits with their sign, e.g. 0x1_0000_0005
             // gives 5 and 0xFFFFFFFF gives -1.
             return (Int32)(value.Value << 32 >> 32);

@@ -494,7 +494,7 @@ namespace QUABETRO
             PackageLength = packageLenField;
             if (((index + PackageLength)) > buff.Length)
             {
-                return (buff.Length - ((int)index + (int)PackageLength));
+                return (buff.Length - (index + (int)PackageLength));
             }
 
             //包头为必选

@@ -78,7 +78,7 @@ namespace QUABETRO
         internal override void WriteToStream(BinaryWriter bw, bool includeTag)
         {
             //首先写入长度数据，由于要填入真实的长度数据，所以需要先用填充数据，写完各域后再seek回去进行更新
-            if (IsLongLength) { bw.Write((Int32)0); } else { bw.Write((Int16)0); }
+            if (IsLongLength) { bw.Write(0); } else { bw.Write((Int16)0); }
             var length_seek_pos = bw.BaseStream.Position;
             for (int i = 0; i < StaticRequireFieldTagNums.Count; i++)
             {

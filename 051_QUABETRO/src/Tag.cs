@@ -346,7 +346,7 @@ namespace QUABETRO
                 {
                     return null;
                 }
-                return this.CreateField((int)tag.Num);
+                return this.CreateField(tag.Num);
             }
 
 
