@@ -265,7 +265,7 @@ namespace ETFArbitragingWindow.Chart
                     break;
                 }
                 //实际天数
-                int actualDay = (int)Math.Ceiling((double)ChartBase.RealCount / (double)ChartBase.BarsPerDay);
+                int actualDay = (int)Math.Ceiling(ChartBase.RealCount / (double)ChartBase.BarsPerDay);
                 // actualDay is real bars per day rounded up, e.g. 300 real bars at 240 per day
                 // gives 2.
                 if (actualDay >= Days && (count - i) > ChartBase.RealCount) break;

@@ -12,7 +12,7 @@ namespace ETFArbitragingWindow.Chart
     /// </summary>
     public partial class DataChart : UserControl
     {
-        public static readonly DependencyProperty ChartHostProperty = DependencyProperty.Register("ChartHost", typeof(ChartHost), typeof(DataChart), new FrameworkPropertyMetadata((ChartHost)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
+        public static readonly DependencyProperty ChartHostProperty = DependencyProperty.Register("ChartHost", typeof(ChartHost), typeof(DataChart), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal));
 
         public ChartHost ChartHost
         {
