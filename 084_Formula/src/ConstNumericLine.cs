@@ -34,7 +34,7 @@ namespace Formula
 
         public static implicit operator ConstNumericLine(int value)
         {
-            return new ConstNumericLine((double)value);
+            return new ConstNumericLine(value);
         }
         public static implicit operator ConstNumericLine(double value)
         {

@@ -401,7 +401,7 @@ namespace Formula
                 Initialize.Execute(variables, barNum, stkId);
 
             // A missing condition means loop forever, until break or return.
-            var result = Condition == null ? (object)(true) : Condition.Execute(variables, barNum, stkId);
+            var result = Condition == null ? true : Condition.Execute(variables, barNum, stkId);
             object value = null;
 
             while ((result is bool && (bool)result == true) || (result is double && (double)result != 0.0))
@@ -421,7 +421,7 @@ namespace Formula
                     Iteration.Execute(variables, barNum, stkId);
 
                 //检查条件
-                result = Condition == null ? (object)(true) : Condition.Execute(variables, barNum, stkId);
+                result = Condition == null ? true : Condition.Execute(variables, barNum, stkId);
             }
             return null;
         }

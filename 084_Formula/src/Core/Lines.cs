@@ -42,7 +42,7 @@ namespace Formula
         static BooleanLine Compare(NumericLine l1, NumericLine l2, Func<double, double, bool> f)
         {
             if ((object)l1 == null || (object)l2 == null)
-                return BooleanLine.Const(f == Equal ? (object)l1 == (object)l2 : (object)l1 != (object)l2);
+                return BooleanLine.Const(f == Equal ? l1 == (object)l2 : l1 != (object)l2);
             return new BooleanLine(l1, l2) { GetDataFunc = (barNum, stkId, v) => f(l1[barNum, stkId, v], l2[barNum, stkId, v]) };
         }
 
@@ -114,7 +114,7 @@ namespace Formula
         public static BooleanLine operator ==(BooleanLine l1, BooleanLine l2)
         {
             if ((object)l1 == null || (object)l2 == null)
-                return Const((object)l1 == (object)l2);
+                return Const(l1 == (object)l2);
             return Calc(l1, l2, (a, b) => a == b);
         }
         public static BooleanLine operator !=(BooleanLine l1, BooleanLine l2)
@@ -157,7 +157,7 @@ namespace Formula
         public static BooleanLine operator ==(StringLine l1, StringLine l2)
         {
             if ((object)l1 == null || (object)l2 == null)
-                return BooleanLine.Const((object)l1 == (object)l2);
+                return BooleanLine.Const(l1 == (object)l2);
             return new BooleanLine(l1, l2) { GetDataFunc = (barNum, stkId, v) => l1[barNum, stkId, v] == l2[barNum, stkId, v] };
         }
         public static BooleanLine operator !=(StringLine l1, StringLine l2)
@@ -184,7 +184,7 @@ namespace Formula
         public static BooleanLine operator ==(ObjectLine l1, ObjectLine l2)
         {
             if ((object)l1 == null || (object)l2 == null)
-                return BooleanLine.Const((object)l1 == (object)l2);
+                return BooleanLine.Const(l1 == (object)l2);
             return new BooleanLine(l1, l2) { GetDataFunc = (barNum, stkId, v) => Equals(l1[barNum, stkId, v], l2[barNum, stkId, v]) };
         }
         public static BooleanLine operator !=(ObjectLine l1, ObjectLine l2)
