@@ -174,7 +174,7 @@ namespace FSArbitragingWindow
         /// </summary>
         public static readonly System.Windows.DependencyProperty ArbitrageNoProperty =
             System.Windows.DependencyProperty.Register("ArbitrageNo", typeof(int), typeof(ArbitrageDelay),
-            new System.Windows.FrameworkPropertyMetadata((int)0,
+            new System.Windows.FrameworkPropertyMetadata(0,
             System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | System.Windows.FrameworkPropertyMetadataOptions.Journal,
             ControlBase.DefaultPropertyChangedCallback));
 
@@ -183,7 +183,7 @@ namespace FSArbitragingWindow
         /// </summary>
         public static readonly System.Windows.DependencyProperty ConvertQtyProperty =
             System.Windows.DependencyProperty.Register("ConvertQty", typeof(int), typeof(ArbitrageDelay),
-            new System.Windows.FrameworkPropertyMetadata((int)0,
+            new System.Windows.FrameworkPropertyMetadata(0,
             System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | System.Windows.FrameworkPropertyMetadataOptions.Journal,
             ControlBase.DefaultPropertyChangedCallback));
 

@@ -25,7 +25,7 @@ namespace FSArbitragingWindow
         /// 套利号
         /// </summary>
         public static readonly DependencyProperty ArbitrageNoProperty = DependencyProperty.Register("ArbitrageNo", typeof(int), typeof(ArbitragingDetail),
-         new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+         new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public int ArbitrageNo
         {
@@ -49,7 +49,7 @@ namespace FSArbitragingWindow
         /// 折标系数
         /// </summary>
         public static readonly DependencyProperty ConvertQtyProperty = DependencyProperty.Register("ConvertQty", typeof(int), typeof(ArbitragingDetail),
-         new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+         new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
 
         public int ConvertQty
         {
@@ -70,7 +70,7 @@ namespace FSArbitragingWindow
         }
 
         public static readonly DependencyProperty StockHoldingListProperty = DependencyProperty.Register("StockHoldingList", typeof(ManualSortedObservableCollection<FSArbStockHolding>), typeof(ArbitragingDetail),
-                              new FrameworkPropertyMetadata((ManualSortedObservableCollection<FSArbStockHolding>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+                              new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         /// <summary>
         /// 现货持仓明细列表
         /// </summary>
@@ -83,7 +83,7 @@ namespace FSArbitragingWindow
         public event PropertyChangedHandler StockHoldingListChanged;
 
         public static readonly DependencyProperty FutureHoldingListProperty = DependencyProperty.Register("FutureHoldingList", typeof(ObservableCollection<FSArbFutureHolding>), typeof(ArbitragingDetail),
-                             new FrameworkPropertyMetadata((ObservableCollection<FSArbFutureHolding>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
+                             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, DefaultPropertyChangedCallback));
         /// <summary>
         /// 期现持仓明细列表
         /// </summary>

@@ -287,7 +287,7 @@ namespace FSArbitragingWindow
                 // BImpact and the fees, spread across the basket units, are then subtracted.
                 this.ComOpenYield = Math.Round((this.FutureSymbol.GetLastPrice() - this.ComboSymbol.Symbol.GetLastPrice())
                                                   * this.ComboSymbol.ContractTimes / this.FutureSymbol.ContractTimes - this.ComboSymbol.BImpact
-                                                  - ExpectedTotalFee / this.ComboSymbol.ContractTimes * ((double)this.ComboSymbol.Symbol.ContractTimes / (double)this.FutureSymbol.ContractTimes), 2);
+                                                  - ExpectedTotalFee / this.ComboSymbol.ContractTimes * (ComboSymbol.Symbol.ContractTimes / (double)this.FutureSymbol.ContractTimes), 2);
             }
         }
 

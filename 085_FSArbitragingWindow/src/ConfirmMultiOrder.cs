@@ -94,7 +94,7 @@ namespace FSArbitragingWindow
 
                     orderTypeChanged2 = System.Threading.Interlocked.CompareExchange(ref this.orderTypeChangedHandler, orderTypeChanged3, orderTypeChanged);
                 }
-                while ((object)orderTypeChanged2 != (object)orderTypeChanged);
+                while (orderTypeChanged2 != (object)orderTypeChanged);
             }
             remove
             {
@@ -110,7 +110,7 @@ namespace FSArbitragingWindow
                         orderTypeChanged5 = System.Threading.Interlocked.CompareExchange(
                         ref this.orderTypeChangedHandler, orderTypeChanged4, orderTypeChanged);
                     }
-                    while ((object)orderTypeChanged5 != (object)orderTypeChanged);
+                    while (orderTypeChanged5 != (object)orderTypeChanged);
 
              
             }
@@ -155,7 +155,7 @@ namespace FSArbitragingWindow
 
                     isOnlySellChanged2 = System.Threading.Interlocked.CompareExchange(ref this.isOnlySellChangedHandler, isOnlySellChanged3, isOnlySellChanged);
                 }
-                while ((object)isOnlySellChanged2 != (object)isOnlySellChanged);
+                while (isOnlySellChanged2 != (object)isOnlySellChanged);
             }
             remove
             {
@@ -171,7 +171,7 @@ namespace FSArbitragingWindow
                     orderTypeChanged5 = System.Threading.Interlocked.CompareExchange(
                     ref this.isOnlySellChangedHandler, orderTypeChanged4, orderTypeChanged);
                 }
-                while ((object)orderTypeChanged5 != (object)orderTypeChanged);
+                while (orderTypeChanged5 != (object)orderTypeChanged);
 
 
             }
@@ -202,7 +202,7 @@ namespace FSArbitragingWindow
 
                     isOnlyAdjustChanged2 = System.Threading.Interlocked.CompareExchange(ref this.isOnlyAdjustChangedHandler, isOnlyAdjustChanged3, isOnlyAdjustChanged);
                 }
-                while ((object)isOnlyAdjustChanged2 != (object)isOnlyAdjustChanged);
+                while (isOnlyAdjustChanged2 != (object)isOnlyAdjustChanged);
             }
             remove
             {
@@ -218,7 +218,7 @@ namespace FSArbitragingWindow
                     isOnlyAdjustChanged5 = System.Threading.Interlocked.CompareExchange(
                     ref this.isOnlyAdjustChangedHandler, isOnlyAdjustChanged4, isOnlyAdjustChanged);
                 }
-                while ((object)isOnlyAdjustChanged5 != (object)isOnlyAdjustChanged);
+                while (isOnlyAdjustChanged5 != (object)isOnlyAdjustChanged);
 
 
             }
@@ -249,7 +249,7 @@ namespace FSArbitragingWindow
 
                     showSellModeChanged2 = System.Threading.Interlocked.CompareExchange(ref this.showSellModeChangedHandler, showSellModeChanged3, showSellModeChanged);
                 }
-                while ((object)showSellModeChanged2 != (object)showSellModeChanged);
+                while (showSellModeChanged2 != (object)showSellModeChanged);
             }
             remove
             {
@@ -265,7 +265,7 @@ namespace FSArbitragingWindow
                     showSellModeChanged5 = System.Threading.Interlocked.CompareExchange(
                     ref this.showSellModeChangedHandler, showSellModeChanged4, showSellModeChanged);
                 }
-                while ((object)showSellModeChanged5 != (object)showSellModeChanged);
+                while (showSellModeChanged5 != (object)showSellModeChanged);
 
 
             }
@@ -296,7 +296,7 @@ namespace FSArbitragingWindow
 
                     orderInfoVisibleChanged2 = System.Threading.Interlocked.CompareExchange(ref this.orderInfoVisibleChangedHandler, orderInfoVisibleChanged3, orderInfoVisibleChanged);
                 }
-                while ((object)orderInfoVisibleChanged2 != (object)orderInfoVisibleChanged);
+                while (orderInfoVisibleChanged2 != (object)orderInfoVisibleChanged);
             }
             remove
             {
@@ -312,7 +312,7 @@ namespace FSArbitragingWindow
                     orderInfoVisibleChanged5 = System.Threading.Interlocked.CompareExchange(
                     ref this.orderInfoVisibleChangedHandler, orderInfoVisibleChanged4, orderInfoVisibleChanged);
                 }
-                while ((object)orderInfoVisibleChanged5 != (object)orderInfoVisibleChanged);
+                while (orderInfoVisibleChanged5 != (object)orderInfoVisibleChanged);
 
 
             }
@@ -344,7 +344,7 @@ namespace FSArbitragingWindow
 
                     selectedIndexChanged2 = System.Threading.Interlocked.CompareExchange(ref this.selectedIndexChangedHandler, selectedIndexChanged3, selectedIndexChanged);
                 }
-                while ((object)selectedIndexChanged2 != (object)selectedIndexChanged);
+                while (selectedIndexChanged2 != (object)selectedIndexChanged);
             }
             remove
             {
@@ -360,7 +360,7 @@ namespace FSArbitragingWindow
                     selectedIndexChanged5 = System.Threading.Interlocked.CompareExchange(
                     ref this.selectedIndexChangedHandler, selectedIndexChanged4, selectedIndexChanged);
                 }
-                while ((object)selectedIndexChanged5 != (object)selectedIndexChanged);
+                while (selectedIndexChanged5 != (object)selectedIndexChanged);
 
 
             }

@@ -126,7 +126,7 @@ namespace FSArbitragingWindow
                         {
                             ConnectionHelper.Request<FSArbStopANS>(BusinessCenter.ConnectionCenter
                                 , ConstService.Trade
-                                , (IBusinessMessage)req
+                                , req
                                 , (Cubic.Connection.Timeout)10000);
                         }
                         catch (Exception ex)

@@ -53,10 +53,10 @@ namespace FSArbitragingWindow
                         {
                             // The tab switch is queued on the dispatcher so it runs after the
                             // current mouse event has finished.
-                            Dispatcher.BeginInvoke((Action)(() =>
+                            Dispatcher.BeginInvoke(() =>
                             {
                                 IsProxyItemTabSelected = true;
-                            }));
+                            });
                             SelectedOrderProxy = orderproxy;
                         }
                         else
@@ -71,10 +71,10 @@ namespace FSArbitragingWindow
                                     if (proxy != null)
                                     {
                                         ArbitragingOrderProxys.Add(proxy);
-                                        Dispatcher.BeginInvoke((Action)(() =>
+                                        Dispatcher.BeginInvoke(() =>
                                         {
                                             IsProxyItemTabSelected = true;
-                                        }));
+                                        });
                                         SelectedOrderProxy = proxy;
                                     }
                                 }
@@ -89,10 +89,10 @@ namespace FSArbitragingWindow
                                         if (proxy != null)
                                         {
                                             ArbitragingOrderProxys.Add(proxy);
-                                            Dispatcher.BeginInvoke((Action)(() =>
+                                            Dispatcher.BeginInvoke(() =>
                                             {
                                                 IsProxyItemTabSelected = true;
-                                            }));
+                                            });
                                             SelectedOrderProxy = proxy;
                                         }
                                     }

@@ -92,7 +92,7 @@ namespace FSArbitragingWindow
                 "SymbolsSource",
                 typeof(List<SymbolBase>),
                 typeof(FutureAdjustPosition),
-                new FrameworkPropertyMetadata((List<SymbolBase>)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
             );
         public event PropertyChangedHandler SymbolsSourceChanged;
         /// <summary>
@@ -108,7 +108,7 @@ namespace FSArbitragingWindow
                 "SymbolID",
                 typeof(String),
                 typeof(FutureAdjustPosition),
-                new FrameworkPropertyMetadata((String)null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
             );
         public event PropertyChangedHandler SymbolIDChanged;
 
@@ -125,7 +125,7 @@ namespace FSArbitragingWindow
                 "BSFlag",
                 typeof(char),
                 typeof(FutureAdjustPosition),
-                new FrameworkPropertyMetadata((char)'B', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
+                new FrameworkPropertyMetadata('B', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
             );
         public event PropertyChangedHandler BSFlagChanged;
 
@@ -208,7 +208,7 @@ namespace FSArbitragingWindow
                 "PriceType",
                 typeof(char),
                 typeof(FutureAdjustPosition),
-                new FrameworkPropertyMetadata((char)'C', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
+                new FrameworkPropertyMetadata('C', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { }
             );
         public event PropertyChangedHandler PriceTypeChanged;
 
@@ -225,7 +225,7 @@ namespace FSArbitragingWindow
              "NumberFormat",
              typeof(string),
              typeof(FutureAdjustPosition),
-             new FrameworkPropertyMetadata((string)"6.2", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { });
+             new FrameworkPropertyMetadata("6.2", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, ControlBase.DefaultPropertyChangedCallback) { });
         public event PropertyChangedHandler NumberFormatChanged;
 
         public IControlCommand SureCommand

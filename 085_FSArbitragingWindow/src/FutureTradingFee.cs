@@ -80,7 +80,7 @@ namespace FSArbitragingWindow
                                         // ExchID is already a char, so the cast on p.ExchID has no
                                         // effect.
                                         var rec = CustMargin.FirstOrDefault(p => p.StkID == (string)item.StkID
-                                                                                && (char)p.ExchID == (char)item.ExchID && p.HedgeFlag == (string)item.F_hedgeFlag);
+                                                                                && p.ExchID == (char)item.ExchID && p.HedgeFlag == (string)item.F_hedgeFlag);
                                         if (rec != null)
                                         {
                                             if ((long)item.LastModifyTime > rec.LastModifyTime)
@@ -212,7 +212,7 @@ namespace FSArbitragingWindow
                                     if ((long)item.LastModifyTime > 0)
                                     {
                                         var rec = CustCommision.FirstOrDefault(p => p.StkID == (string)item.StkID
-                                                                                    && (char)p.ExchID == (char)item.ExchID && (string)p.HedgeFlag == (string)item.F_hedgeFlag);
+                                                                                    && p.ExchID == (char)item.ExchID && (string)p.HedgeFlag == (string)item.F_hedgeFlag);
                                         if (rec != null)
                                         {
                                             if ((long)item.LastModifyTime > rec.LastModifyTime)
