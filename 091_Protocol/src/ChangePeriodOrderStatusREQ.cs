@@ -56,7 +56,7 @@ namespace Protocol
         public Int64Field InternalAcctId
         {
             get { return (Int64Field)(StaticFields[ChangePeriodOrderStatusREQ.FieldNumbers.InternalAcctId]); }
-            set { SetStaticFieldValue<Int64>(ChangePeriodOrderStatusREQ.FieldNumbers.InternalAcctId, (Int64Field)value); }
+            set { SetStaticFieldValue<Int64>(ChangePeriodOrderStatusREQ.FieldNumbers.InternalAcctId, value); }
         }
         /// <summary>
         /// OrigSerialNo picks which periodic order to change; it is the same key sent in the batch
@@ -66,7 +66,7 @@ namespace Protocol
         public Int64Field OrigSerialNo
         {
             get { return (Int64Field)(StaticFields[ChangePeriodOrderStatusREQ.FieldNumbers.OrigSerialNo]); }
-            set { SetStaticFieldValue<Int64>(ChangePeriodOrderStatusREQ.FieldNumbers.OrigSerialNo, (Int64Field)value); }
+            set { SetStaticFieldValue<Int64>(ChangePeriodOrderStatusREQ.FieldNumbers.OrigSerialNo, value); }
         }
         /// <summary>
         /// StatusCode is a string, the same type as the status in the batch answer items.
@@ -75,7 +75,7 @@ namespace Protocol
         public StringField StatusCode
         {
             get { return (StringField)(StaticFields[ChangePeriodOrderStatusREQ.FieldNumbers.StatusCode]); }
-            set { SetStaticFieldValue<string>(ChangePeriodOrderStatusREQ.FieldNumbers.StatusCode, (StringField)value); }
+            set { SetStaticFieldValue<string>(ChangePeriodOrderStatusREQ.FieldNumbers.StatusCode, value); }
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Protocol
 		/// A const is copied into every assembly that reads it, so changing this code means
 		/// rebuilding those assemblies as well.
 		/// </summary>
-		public const uint MSGCODE = (uint)1040006u;
+		public const uint MSGCODE = 1040006u;
 
 		/// <summary>
 		/// Fills the tag list shared by every instance of this message type, once per process,

@@ -165,7 +165,7 @@ namespace Protocol
 				public StringField AcctID
 				{
 					get { return (StringField)StaticFields[0]; }
-					set { SetStaticFieldValue<string>(0, (StringField)value); }
+					set { SetStaticFieldValue<string>(0, value); }
 				}
 
 				/// <summary>
@@ -175,7 +175,7 @@ namespace Protocol
 				public StringField CurrencyID
 				{
 					get { return (StringField)StaticFields[1]; }
-					set { SetStaticFieldValue<string>(1, (StringField)value); }
+					set { SetStaticFieldValue<string>(1, value); }
 				}
 
 				/// <summary>
@@ -185,7 +185,7 @@ namespace Protocol
 				public StringField ThirdSystemId
 				{
 					get { return (StringField)StaticFields[2]; }
-					set { SetStaticFieldValue<string>(2, (StringField)value); }
+					set { SetStaticFieldValue<string>(2, value); }
 				}
 
 				/// <summary>
@@ -197,7 +197,7 @@ namespace Protocol
 					// The time is a 64-bit integer, not a DateTime. Its encoding is agreed between
 					// sender and receiver.
 					get { return (Int64Field)StaticFields[3]; }
-					set { SetStaticFieldValue<long>(3, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(3, value); }
 				}
 
 				/// <summary>
@@ -207,7 +207,7 @@ namespace Protocol
 				public Int64Field OrigSerialNo
 				{
 					get { return (Int64Field)StaticFields[4]; }
-					set { SetStaticFieldValue<long>(4, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(4, value); }
 				}
 
 				/// <summary>
@@ -217,7 +217,7 @@ namespace Protocol
 				public CharField ExchID
 				{
 					get { return (CharField)StaticFields[5]; }
-					set { SetStaticFieldValue<char>(5, (CharField)value); }
+					set { SetStaticFieldValue<char>(5, value); }
 				}
 
 				/// <summary>
@@ -227,7 +227,7 @@ namespace Protocol
 				public StringField RegID
 				{
 					get { return (StringField)StaticFields[6]; }
-					set { SetStaticFieldValue<string>(6, (StringField)value); }
+					set { SetStaticFieldValue<string>(6, value); }
 				}
 
 				/// <summary>
@@ -237,7 +237,7 @@ namespace Protocol
 				public StringField StkID
 				{
 					get { return (StringField)StaticFields[7]; }
-					set { SetStaticFieldValue<string>(7, (StringField)value); }
+					set { SetStaticFieldValue<string>(7, value); }
 				}
 
 				/// <summary>
@@ -247,7 +247,7 @@ namespace Protocol
 				public StringField ContractNo
 				{
 					get { return (StringField)StaticFields[8]; }
-					set { SetStaticFieldValue<string>(8, (StringField)value); }
+					set { SetStaticFieldValue<string>(8, value); }
 				}
 
 				/// <summary>
@@ -258,7 +258,7 @@ namespace Protocol
 				public Int16Field CreditFlag
 				{
 					get { return (Int16Field)StaticFields[9]; }
-					set { SetStaticFieldValue<short>(9, (Int16Field)value); }
+					set { SetStaticFieldValue<short>(9, value); }
 				}
 
 				/// <summary>
@@ -270,7 +270,7 @@ namespace Protocol
 					// The cash debt, repaid and unrepaid amounts come as three separate doubles.
 					// This class never checks that they add up.
 					get { return (DoubleField)StaticFields[10]; }
-					set { SetStaticFieldValue<double>(10, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(10, value); }
 				}
 
 				/// <summary>
@@ -280,7 +280,7 @@ namespace Protocol
 				public DoubleField ReturnCreditCashAmt
 				{
 					get { return (DoubleField)StaticFields[11]; }
-					set { SetStaticFieldValue<double>(11, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(11, value); }
 				}
 
 				/// <summary>
@@ -290,7 +290,7 @@ namespace Protocol
 				public DoubleField UnReturnCreditCashAmt
 				{
 					get { return (DoubleField)StaticFields[12]; }
-					set { SetStaticFieldValue<double>(12, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(12, value); }
 				}
 
 				/// <summary>
@@ -302,7 +302,7 @@ namespace Protocol
 					// Quantities are Int64, while money amounts are double. Mixing them in sums
 					// needs an explicit conversion.
 					get { return (Int64Field)StaticFields[13]; }
-					set { SetStaticFieldValue<long>(13, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(13, value); }
 				}
 
 				/// <summary>
@@ -312,7 +312,7 @@ namespace Protocol
 				public DoubleField CreditCashInterest
 				{
 					get { return (DoubleField)StaticFields[14]; }
-					set { SetStaticFieldValue<double>(14, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(14, value); }
 				}
 
 				/// <summary>
@@ -322,7 +322,7 @@ namespace Protocol
 				public DoubleField ReturnCreditCashInterest
 				{
 					get { return (DoubleField)StaticFields[15]; }
-					set { SetStaticFieldValue<double>(15, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(15, value); }
 				}
 
 				/// <summary>
@@ -332,7 +332,7 @@ namespace Protocol
 				public DoubleField UnReturnCreditCashInterest
 				{
 					get { return (DoubleField)StaticFields[16]; }
-					set { SetStaticFieldValue<double>(16, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(16, value); }
 				}
 
 				/// <summary>
@@ -342,7 +342,7 @@ namespace Protocol
 				public DoubleField CreditShareAmt
 				{
 					get { return (DoubleField)StaticFields[17]; }
-					set { SetStaticFieldValue<double>(17, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(17, value); }
 				}
 
 				/// <summary>
@@ -354,7 +354,7 @@ namespace Protocol
 					// The share quantity fields at 18 to 20 come as separate values, not derived
 					// from one another here.
 					get { return (Int64Field)StaticFields[18]; }
-					set { SetStaticFieldValue<long>(18, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(18, value); }
 				}
 
 				/// <summary>
@@ -364,7 +364,7 @@ namespace Protocol
 				public Int64Field ReturnCreditShareQty
 				{
 					get { return (Int64Field)StaticFields[19]; }
-					set { SetStaticFieldValue<long>(19, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(19, value); }
 				}
 
 				/// <summary>
@@ -374,7 +374,7 @@ namespace Protocol
 				public Int64Field UnReturnCreditShareQty
 				{
 					get { return (Int64Field)StaticFields[20]; }
-					set { SetStaticFieldValue<long>(20, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(20, value); }
 				}
 
 				/// <summary>
@@ -384,7 +384,7 @@ namespace Protocol
 				public DoubleField CreditShareFee
 				{
 					get { return (DoubleField)StaticFields[21]; }
-					set { SetStaticFieldValue<double>(21, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(21, value); }
 				}
 
 				/// <summary>
@@ -394,7 +394,7 @@ namespace Protocol
 				public DoubleField ReturnCreditShareFee
 				{
 					get { return (DoubleField)StaticFields[22]; }
-					set { SetStaticFieldValue<double>(22, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(22, value); }
 				}
 
 				/// <summary>
@@ -404,7 +404,7 @@ namespace Protocol
 				public DoubleField UnReturnCreditShareFee
 				{
 					get { return (DoubleField)StaticFields[23]; }
-					set { SetStaticFieldValue<double>(23, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(23, value); }
 				}
 
 				/// <summary>
@@ -416,7 +416,7 @@ namespace Protocol
 					// The name starts with a lowercase letter because it must match
 					// FieldNumbers.knockAvgPrice exactly, as registered above.
 					get { return (DoubleField)StaticFields[24]; }
-					set { SetStaticFieldValue<double>(24, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(24, value); }
 				}
 
 				/// <summary>
@@ -426,7 +426,7 @@ namespace Protocol
 				public Int64Field KnockQty
 				{
 					get { return (Int64Field)StaticFields[25]; }
-					set { SetStaticFieldValue<long>(25, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(25, value); }
 				}
 
 				/// <summary>
@@ -437,7 +437,7 @@ namespace Protocol
 				{
 					// Close and end dates are Int64, like the other time fields in this message.
 					get { return (Int64Field)StaticFields[26]; }
-					set { SetStaticFieldValue<long>(26, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(26, value); }
 				}
 
 				/// <summary>
@@ -447,7 +447,7 @@ namespace Protocol
 				public Int64Field EndTime
 				{
 					get { return (Int64Field)StaticFields[27]; }
-					set { SetStaticFieldValue<long>(27, (Int64Field)value); }
+					set { SetStaticFieldValue<long>(27, value); }
 				}
 
 				/// <summary>
@@ -457,7 +457,7 @@ namespace Protocol
 				public DoubleField CreditCashIntRate
 				{
 					get { return (DoubleField)StaticFields[28]; }
-					set { SetStaticFieldValue<double>(28, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(28, value); }
 				}
 
 				/// <summary>
@@ -467,7 +467,7 @@ namespace Protocol
 				public DoubleField CreditShareIntRate
 				{
 					get { return (DoubleField)StaticFields[29]; }
-					set { SetStaticFieldValue<double>(29, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(29, value); }
 				}
 
 				/// <summary>
@@ -477,7 +477,7 @@ namespace Protocol
 				public DoubleField TradeFee
 				{
 					get { return (DoubleField)StaticFields[30]; }
-					set { SetStaticFieldValue<double>(30, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(30, value); }
 				}
 
 				/// <summary>
@@ -487,7 +487,7 @@ namespace Protocol
 				public DoubleField ReturnTradeFee
 				{
 					get { return (DoubleField)StaticFields[31]; }
-					set { SetStaticFieldValue<double>(31, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(31, value); }
 				}
 
 				/// <summary>
@@ -499,7 +499,7 @@ namespace Protocol
 					// Index 32 is the last slot, so the item must provide at least 33 static field
 					// slots.
 					get { return (StringField)StaticFields[32]; }
-					set { SetStaticFieldValue<string>(32, (StringField)value); }
+					set { SetStaticFieldValue<string>(32, value); }
 				}
 
 				/// <summary>

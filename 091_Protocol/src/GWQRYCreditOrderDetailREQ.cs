@@ -70,7 +70,7 @@ namespace Protocol
 		public StringField AcctID
 		{
 			get { return (StringField)StaticFields[5]; }
-			set { SetStaticFieldValue<string>(5, (StringField)value); }
+			set { SetStaticFieldValue<string>(5, value); }
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace Protocol
 		public StringField CurrencyID
 		{
 			get { return (StringField)StaticFields[6]; }
-			set { SetStaticFieldValue<string>(6, (StringField)value); }
+			set { SetStaticFieldValue<string>(6, value); }
 		}
 
 		/// <summary>
@@ -90,7 +90,7 @@ namespace Protocol
 		public StringField ThirdSystemId
 		{
 			get { return (StringField)StaticFields[7]; }
-			set { SetStaticFieldValue<string>(7, (StringField)value); }
+			set { SetStaticFieldValue<string>(7, value); }
 		}
 
 		/// <summary>
@@ -102,7 +102,7 @@ namespace Protocol
 			// The start date is a 64-bit integer, not a DateTime. Its encoding is left to the two
 			// ends of the link.
 			get { return (Int64Field)StaticFields[8]; }
-			set { SetStaticFieldValue<long>(8, (Int64Field)value); }
+			set { SetStaticFieldValue<long>(8, value); }
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace Protocol
 			// The end date uses the same integer form as BeginDate, so both must be encoded alike
 			// for a range to make sense.
 			get { return (Int64Field)StaticFields[9]; }
-			set { SetStaticFieldValue<long>(9, (Int64Field)value); }
+			set { SetStaticFieldValue<long>(9, value); }
 		}
 
 		/// <summary>
@@ -126,7 +126,7 @@ namespace Protocol
 		{
 			// A short value whose meaning comes from the CreditFlag enum named in the doc comment.
 			get { return (Int16Field)StaticFields[10]; }
-			set { SetStaticFieldValue<short>(10, (Int16Field)value); }
+			set { SetStaticFieldValue<short>(10, value); }
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace Protocol
 			// A single char whose meaning comes from the CreditQueryType enum named in the doc
 			// comment.
 			get { return (CharField)StaticFields[11]; }
-			set { SetStaticFieldValue<char>(11, (CharField)value); }
+			set { SetStaticFieldValue<char>(11, value); }
 		}
 
 		/// <summary>
@@ -149,7 +149,7 @@ namespace Protocol
 		public StringField QueryPostStr
 		{
 			get { return (StringField)StaticFields[12]; }
-			set { SetStaticFieldValue<string>(12, (StringField)value); }
+			set { SetStaticFieldValue<string>(12, value); }
 		}
 
 		#endregion

@@ -137,7 +137,7 @@ namespace Protocol
 				public Int32Field TradeDate {
 					// Slot 0 matches the first tag in the row list, 682.
 					get { return (Int32Field)StaticFields[0]; }
-					set { base.SetStaticFieldValue((byte)0, value); }
+					set { base.SetStaticFieldValue(0, value); }
 				}
 
 				/// <summary>
@@ -146,7 +146,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=1)]
 				public Int64Field OrderTime {
 					get { return (Int64Field)StaticFields[1]; }
-					set { base.SetStaticFieldValue((byte)1, value); }
+					set { base.SetStaticFieldValue(1, value); }
 				}
 
 				/// <summary>
@@ -155,7 +155,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=2)]
 				public Int64Field InternalAcctId {
 					get { return (Int64Field)StaticFields[2]; }
-					set { base.SetStaticFieldValue((byte)2, value); }
+					set { base.SetStaticFieldValue(2, value); }
 				}
 
 				/// <summary>
@@ -164,7 +164,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=3)]
 				public StringField CurrencyID {
 					get { return (StringField)StaticFields[3]; }
-					set { base.SetStaticFieldValue((byte)3, value); }
+					set { base.SetStaticFieldValue(3, value); }
 				}
 
 				/// <summary>
@@ -175,7 +175,7 @@ namespace Protocol
 					// TransferAmt and PostAmt are doubles, so amounts carry binary rounding. For
 					// example, 0.1 + 0.2 reads back as 0.30000000000000004.
 					get { return (DoubleField)StaticFields[4]; }
-					set { base.SetStaticFieldValue((byte)4, value); }
+					set { base.SetStaticFieldValue(4, value); }
 				}
 
 				/// <summary>
@@ -184,7 +184,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=5)]
 				public DoubleField PostAmt {
 					get { return (DoubleField)StaticFields[5]; }
-					set { base.SetStaticFieldValue((byte)5, value); }
+					set { base.SetStaticFieldValue(5, value); }
 				}
 				#endregion
 		

@@ -145,7 +145,7 @@ namespace Protocol
 				{
 					// Index 0 here equals the position of AcctID in the tag list above.
 					get { return (StringField)StaticFields[0]; }
-					set { SetStaticFieldValue<string>(0, (StringField)value); }
+					set { SetStaticFieldValue<string>(0, value); }
 				}
 
 				/// <summary>
@@ -155,7 +155,7 @@ namespace Protocol
 				public StringField CurrencyID
 				{
 					get { return (StringField)StaticFields[1]; }
-					set { SetStaticFieldValue<string>(1, (StringField)value); }
+					set { SetStaticFieldValue<string>(1, value); }
 				}
 
 				/// <summary>
@@ -165,7 +165,7 @@ namespace Protocol
 				public StringField ThirdSystemId
 				{
 					get { return (StringField)StaticFields[2]; }
-					set { SetStaticFieldValue<string>(2, (StringField)value); }
+					set { SetStaticFieldValue<string>(2, value); }
 				}
 
 				/// <summary>
@@ -177,7 +177,7 @@ namespace Protocol
 					// The char field uses SetStaticFieldValue<char>. The type argument must match
 					// the field class, or the stored value will not fit the getter's cast.
 					get { return (CharField)StaticFields[3]; }
-					set { SetStaticFieldValue<char>(3, (CharField)value); }
+					set { SetStaticFieldValue<char>(3, value); }
 				}
 
 				/// <summary>
@@ -187,7 +187,7 @@ namespace Protocol
 				public StringField StkID
 				{
 					get { return (StringField)StaticFields[4]; }
-					set { SetStaticFieldValue<string>(4, (StringField)value); }
+					set { SetStaticFieldValue<string>(4, value); }
 				}
 
 				/// <summary>
@@ -197,7 +197,7 @@ namespace Protocol
 				public StringField StkName
 				{
 					get { return (StringField)StaticFields[5]; }
-					set { SetStaticFieldValue<string>(5, (StringField)value); }
+					set { SetStaticFieldValue<string>(5, value); }
 				}
 
 				/// <summary>
@@ -209,7 +209,7 @@ namespace Protocol
 					// Short flag value, set through SetStaticFieldValue<short> to match
 					// Int16Field.
 					get { return (Int16Field)StaticFields[6]; }
-					set { SetStaticFieldValue<short>(6, (Int16Field)value); }
+					set { SetStaticFieldValue<short>(6, value); }
 				}
 
 				/// <summary>
@@ -221,7 +221,7 @@ namespace Protocol
 					// The discount ratio is carried as a double, so callers see floating-point
 					// values rather than exact decimals.
 					get { return (DoubleField)StaticFields[7]; }
-					set { SetStaticFieldValue<double>(7, (DoubleField)value); }
+					set { SetStaticFieldValue<double>(7, value); }
 				}
 
 				/// <summary>

@@ -69,7 +69,7 @@ namespace Protocol
 			get { return (CharField)StaticFields[5]; }
 			// Scalar fields are stored through SetStaticFieldValue with a byte index, so every
 			// slot number must stay below 256.
-			set { base.SetStaticFieldValue((byte)5, value); }
+			set { base.SetStaticFieldValue(5, value); }
 		}
 
 		/// <summary>
@@ -84,7 +84,7 @@ namespace Protocol
 			// Per its summary, when this flag is set, the header batch number must match across
 			// the orders of one basket.
 			get { return (CharField)StaticFields[6]; }
-			set { base.SetStaticFieldValue((byte)6, value); }
+			set { base.SetStaticFieldValue(6, value); }
 		}
 
 		/// <summary>
@@ -94,7 +94,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=7)]
 		public CharField Source {
 			get { return (CharField)StaticFields[7]; }
-			set { base.SetStaticFieldValue((byte)7, value); }
+			set { base.SetStaticFieldValue(7, value); }
 		}
 
 		/// <summary>
@@ -104,7 +104,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=8)]
 		public CharField Channel {
 			get { return (CharField)StaticFields[8]; }
-			set { base.SetStaticFieldValue((byte)8, value); }
+			set { base.SetStaticFieldValue(8, value); }
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=9)]
 		public StringField AuthCode {
 			get { return (StringField)StaticFields[9]; }
-			set { base.SetStaticFieldValue((byte)9, value); }
+			set { base.SetStaticFieldValue(9, value); }
 		}
 
 		/// <summary>
@@ -124,7 +124,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=10)]
 		public CharField ReSendFlag {
 			get { return (CharField)StaticFields[10]; }
-			set { base.SetStaticFieldValue((byte)10, value); }
+			set { base.SetStaticFieldValue(10, value); }
 		}
 
 		/// <summary>
@@ -134,7 +134,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=11)]
 		public Int32Field OrderMode {
 			get { return (Int32Field)StaticFields[11]; }
-			set { base.SetStaticFieldValue((byte)11, value); }
+			set { base.SetStaticFieldValue(11, value); }
 		}
 
 		/// <summary>
@@ -144,7 +144,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=12)]
 		public StringField ThirdSystemId {
 			get { return (StringField)StaticFields[12]; }
-			set { base.SetStaticFieldValue((byte)12, value); }
+			set { base.SetStaticFieldValue(12, value); }
 		}
 
 		/// <summary>
@@ -154,7 +154,7 @@ namespace Protocol
 		[DataMember(EmitDefaultValue=false, Order=13)]
 		public StringField LoginID {
 			get { return (StringField)StaticFields[13]; }
-			set { base.SetStaticFieldValue((byte)13, value); }
+			set { base.SetStaticFieldValue(13, value); }
 		}
 
 		/// <summary>
@@ -274,7 +274,7 @@ namespace Protocol
 				public Int64Field InternalAcctId {
 					// Slot 0 corresponds to the first tag in the detail list, 1825.
 					get { return (Int64Field)StaticFields[0]; }
-					set { base.SetStaticFieldValue((byte)0, value); }
+					set { base.SetStaticFieldValue(0, value); }
 				}
 
 				/// <summary>
@@ -283,7 +283,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=1)]
 				public StringField AcctID {
 					get { return (StringField)StaticFields[1]; }
-					set { base.SetStaticFieldValue((byte)1, value); }
+					set { base.SetStaticFieldValue(1, value); }
 				}
 
 				/// <summary>
@@ -292,7 +292,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=2)]
 				public StringField CurrencyID {
 					get { return (StringField)StaticFields[2]; }
-					set { base.SetStaticFieldValue((byte)2, value); }
+					set { base.SetStaticFieldValue(2, value); }
 				}
 
 				/// <summary>
@@ -301,7 +301,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=3)]
 				public StringField TradePwd {
 					get { return (StringField)StaticFields[3]; }
-					set { base.SetStaticFieldValue((byte)3, value); }
+					set { base.SetStaticFieldValue(3, value); }
 				}
 
 				/// <summary>
@@ -311,7 +311,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=4)]
 				public CharField BSType {
 					get { return (CharField)StaticFields[4]; }
-					set { base.SetStaticFieldValue((byte)4, value); }
+					set { base.SetStaticFieldValue(4, value); }
 				}
 
 				/// <summary>
@@ -320,7 +320,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=5)]
 				public Int64Field OrigSerialNo {
 					get { return (Int64Field)StaticFields[5]; }
-					set { base.SetStaticFieldValue((byte)5, value); }
+					set { base.SetStaticFieldValue(5, value); }
 				}
 
 				/// <summary>
@@ -331,7 +331,7 @@ namespace Protocol
 					// This slot holds the seventh tag in the list, BatchSerialNo, between
 					// OrigSerialNo and SerialNo.
 					get { return (Int64Field)StaticFields[6]; }
-					set { base.SetStaticFieldValue((byte)6, value); }
+					set { base.SetStaticFieldValue(6, value); }
 				}
 
 				/// <summary>
@@ -341,7 +341,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=7)]
 				public Int64Field SerialNo {
 					get { return (Int64Field)StaticFields[7]; }
-					set { base.SetStaticFieldValue((byte)7, value); }
+					set { base.SetStaticFieldValue(7, value); }
 				}
 
 				/// <summary>
@@ -350,7 +350,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=8)]
 				public StringField ContractNo {
 					get { return (StringField)StaticFields[8]; }
-					set { base.SetStaticFieldValue((byte)8, value); }
+					set { base.SetStaticFieldValue(8, value); }
 				}
 
 				/// <summary>
@@ -360,7 +360,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=9)]
 				public CharField ExchID {
 					get { return (CharField)StaticFields[9]; }
-					set { base.SetStaticFieldValue((byte)9, value); }
+					set { base.SetStaticFieldValue(9, value); }
 				}
 
 				/// <summary>
@@ -370,7 +370,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=10)]
 				public StringField RegID {
 					get { return (StringField)StaticFields[10]; }
-					set { base.SetStaticFieldValue((byte)10, value); }
+					set { base.SetStaticFieldValue(10, value); }
 				}
 
 				/// <summary>
@@ -380,7 +380,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=11)]
 				public StringField StkID {
 					get { return (StringField)StaticFields[11]; }
-					set { base.SetStaticFieldValue((byte)11, value); }
+					set { base.SetStaticFieldValue(11, value); }
 				}
 
 				/// <summary>
@@ -389,7 +389,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=12)]
 				public CharField OCFlag {
 					get { return (CharField)StaticFields[12]; }
-					set { base.SetStaticFieldValue((byte)12, value); }
+					set { base.SetStaticFieldValue(12, value); }
 				}
 
 				/// <summary>
@@ -401,7 +401,7 @@ namespace Protocol
 					// OrderPrice is a double, so prices such as 10.01 are stored inexact. Compare
 					// prices with a tolerance or after rounding to the tick.
 					get { return (DoubleField)StaticFields[13]; }
-					set { base.SetStaticFieldValue((byte)13, value); }
+					set { base.SetStaticFieldValue(13, value); }
 				}
 
 				/// <summary>
@@ -413,7 +413,7 @@ namespace Protocol
 					// Quantities are 64-bit here, while convertQty in slot 25 is only 32-bit.
 					// Copying between them can overflow above 2147483647.
 					get { return (Int64Field)StaticFields[14]; }
-					set { base.SetStaticFieldValue((byte)14, value); }
+					set { base.SetStaticFieldValue(14, value); }
 				}
 
 				/// <summary>
@@ -423,7 +423,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=15)]
 				public CharField MktOrderFlag {
 					get { return (CharField)StaticFields[15]; }
-					set { base.SetStaticFieldValue((byte)15, value); }
+					set { base.SetStaticFieldValue(15, value); }
 				}
 
 				/// <summary>
@@ -435,7 +435,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=16)]
 				public StringField OrderTypeFlag {
 					get { return (StringField)StaticFields[16]; }
-					set { base.SetStaticFieldValue((byte)16, value); }
+					set { base.SetStaticFieldValue(16, value); }
 				}
 
 				/// <summary>
@@ -444,7 +444,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=17)]
 				public StringField OrderTypeDetailFlag {
 					get { return (StringField)StaticFields[17]; }
-					set { base.SetStaticFieldValue((byte)17, value); }
+					set { base.SetStaticFieldValue(17, value); }
 				}
 
 				/// <summary>
@@ -454,7 +454,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=18)]
 				public StringField StkType {
 					get { return (StringField)StaticFields[18]; }
-					set { base.SetStaticFieldValue((byte)18, value); }
+					set { base.SetStaticFieldValue(18, value); }
 				}
 
 				/// <summary>
@@ -464,7 +464,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=19)]
 				public StringField TradeType {
 					get { return (StringField)StaticFields[19]; }
-					set { base.SetStaticFieldValue((byte)19, value); }
+					set { base.SetStaticFieldValue(19, value); }
 				}
 
 				/// <summary>
@@ -473,7 +473,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=20)]
 				public Int64Field ByPatchSerialNo {
 					get { return (Int64Field)StaticFields[20]; }
-					set { base.SetStaticFieldValue((byte)20, value); }
+					set { base.SetStaticFieldValue(20, value); }
 				}
 
 				/// <summary>
@@ -483,7 +483,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=21)]
 				public StringField StatusCode {
 					get { return (StringField)StaticFields[21]; }
-					set { base.SetStaticFieldValue((byte)21, value); }
+					set { base.SetStaticFieldValue(21, value); }
 				}
 
 				/// <summary>
@@ -493,7 +493,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=22)]
 				public Int64Field OccurTime {
 					get { return (Int64Field)StaticFields[22]; }
-					set { base.SetStaticFieldValue((byte)22, value); }
+					set { base.SetStaticFieldValue(22, value); }
 				}
 
 				/// <summary>
@@ -503,7 +503,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=23)]
 				public Int32Field ContractTimes {
 					get { return (Int32Field)StaticFields[23]; }
-					set { base.SetStaticFieldValue((byte)23, value); }
+					set { base.SetStaticFieldValue(23, value); }
 				}
 
 				/// <summary>
@@ -513,7 +513,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=24)]
 				public Int64Field OrderTime {
 					get { return (Int64Field)StaticFields[24]; }
-					set { base.SetStaticFieldValue((byte)24, value); }
+					set { base.SetStaticFieldValue(24, value); }
 				}
 
 				/// <summary>
@@ -523,7 +523,7 @@ namespace Protocol
 				public Int32Field convertQty {
 					// Int32, unlike OrderQty.
 					get { return (Int32Field)StaticFields[25]; }
-					set { base.SetStaticFieldValue((byte)25, value); }
+					set { base.SetStaticFieldValue(25, value); }
 				}
 
 				/// <summary>
@@ -533,7 +533,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=26)]
 				public StringField DeskId {
 					get { return (StringField)StaticFields[26]; }
-					set { base.SetStaticFieldValue((byte)26, value); }
+					set { base.SetStaticFieldValue(26, value); }
 				}
 
 				/// <summary>
@@ -543,7 +543,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=27)]
 				public StringField F_hedgeFlag {
 					get { return (StringField)StaticFields[27]; }
-					set { base.SetStaticFieldValue((byte)27, value); }
+					set { base.SetStaticFieldValue(27, value); }
 				}
 
 				/// <summary>
@@ -553,7 +553,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=28)]
 				public StringField F_MatchCondition {
 					get { return (StringField)StaticFields[28]; }
-					set { base.SetStaticFieldValue((byte)28, value); }
+					set { base.SetStaticFieldValue(28, value); }
 				}
 
 				/// <summary>
@@ -563,7 +563,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=29)]
 				public StringField F_OrderPriceType {
 					get { return (StringField)StaticFields[29]; }
-					set { base.SetStaticFieldValue((byte)29, value); }
+					set { base.SetStaticFieldValue(29, value); }
 				}
 
 				/// <summary>
@@ -573,7 +573,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=30)]
 				public DoubleField StopPrice {
 					get { return (DoubleField)StaticFields[30]; }
-					set { base.SetStaticFieldValue((byte)30, value); }
+					set { base.SetStaticFieldValue(30, value); }
 				}
 
 				/// <summary>
@@ -586,7 +586,7 @@ namespace Protocol
 					// of 0 would make that division fail, and integer division truncates. For
 					// example, 1050 / 100 gives 10.
 					get { return (Int32Field)StaticFields[31]; }
-					set { base.SetStaticFieldValue((byte)31, value); }
+					set { base.SetStaticFieldValue(31, value); }
 				}
 
 				/// <summary>
@@ -596,7 +596,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=32)]
 				public StringField CompactId {
 					get { return (StringField)StaticFields[32]; }
-					set { base.SetStaticFieldValue((byte)32, value); }
+					set { base.SetStaticFieldValue(32, value); }
 				}
 
 				/// <summary>
@@ -609,7 +609,7 @@ namespace Protocol
 					// Per its summary, 0 is ordinary covered locking and 1 is priority covered
 					// locking.
 					get { return (Int16Field)StaticFields[33]; }
-					set { base.SetStaticFieldValue((byte)33, value); }
+					set { base.SetStaticFieldValue(33, value); }
 				}
 
 				/// <summary>
@@ -619,7 +619,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=34)]
 				public Int64Field UsableFrozenQty {
 					get { return (Int64Field)StaticFields[34]; }
-					set { base.SetStaticFieldValue((byte)34, value); }
+					set { base.SetStaticFieldValue(34, value); }
 				}
 
 				/// <summary>
@@ -629,7 +629,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=35)]
 				public CharField OptionCPFlag {
 					get { return (CharField)StaticFields[35]; }
-					set { base.SetStaticFieldValue((byte)35, value); }
+					set { base.SetStaticFieldValue(35, value); }
 				}
 
 				/// <summary>
@@ -639,7 +639,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=36)]
 				public StringField ExtendAttribute {
 					get { return (StringField)StaticFields[36]; }
-					set { base.SetStaticFieldValue((byte)36, value); }
+					set { base.SetStaticFieldValue(36, value); }
 				}
 
 				/// <summary>
@@ -649,7 +649,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=37)]
 				public StringField AppointNo {
 					get { return (StringField)StaticFields[37]; }
-					set { base.SetStaticFieldValue((byte)37, value); }
+					set { base.SetStaticFieldValue(37, value); }
 				}
 
 				/// <summary>
@@ -659,7 +659,7 @@ namespace Protocol
 				[DataMember(EmitDefaultValue=false, Order=38)]
 				public StringField TargetDeskId {
 					get { return (StringField)StaticFields[38]; }
-					set { base.SetStaticFieldValue((byte)38, value); }
+					set { base.SetStaticFieldValue(38, value); }
 				}
 
 				/// <summary>
@@ -671,7 +671,7 @@ namespace Protocol
 					// Per its summary, this must not appear together with the target desk id in
 					// slot 38.
 					get { return (StringField)StaticFields[39]; }
-					set { base.SetStaticFieldValue((byte)39, value); }
+					set { base.SetStaticFieldValue(39, value); }
 				}
 
 				/// <summary>

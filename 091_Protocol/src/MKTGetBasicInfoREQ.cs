@@ -8,7 +8,7 @@ namespace Protocol
 	[DataContract(Namespace = "http://hts.example/Protocol")]
 	public sealed class MKTGetBasicInfoREQ: BusinessMessage<MKTGetBasicInfoREQ>
 	{
-		public const uint MSGCODE = (uint)80055;
+		public const uint MSGCODE = 80055;
 		/// <summary>
 		/// Registers field tags once per type: the base tags, then QuotationSource and the static
 		/// and dynamic version numbers. No required tags are registered, so every field of this

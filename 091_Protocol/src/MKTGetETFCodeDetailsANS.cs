@@ -8,7 +8,7 @@ namespace Protocol
 	[DataContract(Namespace = "http://hts.example/Protocol")]
 	public sealed class MKTGetETFCodeDetailsANS: BusinessMessage<MKTGetETFCodeDetailsANS>
 	{
-		public const uint MSGCODE = (uint)80026;
+		public const uint MSGCODE = 80026;
 		/// <summary>
 		/// Registers field tags once per type, base tags first and then the answer's own fields in
 		/// slot order, ending with the ETFListDetails group tag.

@@ -8,7 +8,7 @@ namespace Protocol
 	[DataContract(Namespace = "http://hts.example/Protocol")]
 	public sealed class MKTGetETFCodeDetailsREQ: BusinessMessage<MKTGetETFCodeDetailsREQ>
 	{
-		public const uint MSGCODE = (uint)80025;
+		public const uint MSGCODE = 80025;
 		/// <summary>
 		/// Registers this message's field tags once per type: the base tags first, then Flag,
 		/// FundID and StockBasicInfoStaticVer. The Count check under the lock keeps a second run

@@ -34,7 +34,7 @@ namespace Protocol
             }
         }
 
-        public const UInt32 MSGCODE = ((UInt32)(80077));
+        public const UInt32 MSGCODE = 80077;
         public MKTGetSnapshotREQ()
             : base(MSGCODE) { }
 

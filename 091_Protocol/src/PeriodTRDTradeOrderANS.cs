@@ -63,7 +63,7 @@ namespace Protocol
         public Int64Field BatchSerialNo
         {
             get { return (Int64Field)(StaticFields[PeriodTRDTradeOrderANS.FieldNumbers.BatchSerialNo]); }
-            set { SetStaticFieldValue<Int64>(PeriodTRDTradeOrderANS.FieldNumbers.BatchSerialNo, (Int64Field)value); }
+            set { SetStaticFieldValue<Int64>(PeriodTRDTradeOrderANS.FieldNumbers.BatchSerialNo, value); }
         }
         /// <summary>
         /// A count of zero is left out of the output because EmitDefaultValue is false, so a
@@ -73,20 +73,20 @@ namespace Protocol
         public Int32Field FailCount
         {
             get { return (Int32Field)(StaticFields[PeriodTRDTradeOrderANS.FieldNumbers.FailCount]); }
-            set { SetStaticFieldValue<Int32>(PeriodTRDTradeOrderANS.FieldNumbers.FailCount, (Int32Field)value); }
+            set { SetStaticFieldValue<Int32>(PeriodTRDTradeOrderANS.FieldNumbers.FailCount, value); }
         }
         [DataMember(Order = PeriodTRDTradeOrderANS.FieldNumbers.SuccessCount, EmitDefaultValue = false)]
         public Int32Field SuccessCount
         {
             get { return (Int32Field)(StaticFields[PeriodTRDTradeOrderANS.FieldNumbers.SuccessCount]); }
-            set { SetStaticFieldValue<Int32>(PeriodTRDTradeOrderANS.FieldNumbers.SuccessCount, (Int32Field)value); }
+            set { SetStaticFieldValue<Int32>(PeriodTRDTradeOrderANS.FieldNumbers.SuccessCount, value); }
         }
         [DataMember(Order = PeriodTRDTradeOrderANS.FieldNumbers.PeriodTradeOrderDetails, EmitDefaultValue = false)]
         public PeriodTradeOrderDetails PeriodTradeOrderDetailsGroup
         {
             get { return (PeriodTradeOrderDetails)(StaticFields[PeriodTRDTradeOrderANS.FieldNumbers.PeriodTradeOrderDetails]); }
             // The group is stored as the object itself, not as an unwrapped value.
-            set { StaticFields[PeriodTRDTradeOrderANS.FieldNumbers.PeriodTradeOrderDetails] = (PeriodTradeOrderDetails)value; }
+            set { StaticFields[PeriodTRDTradeOrderANS.FieldNumbers.PeriodTradeOrderDetails] = value; }
         }
 
         [DataContract(Namespace = "http://hts.example/Protocol")]
@@ -159,73 +159,73 @@ namespace Protocol
                 public Int64Field CreateTime
                 {
                     get { return (Int64Field)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.CreateTime]); }
-                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.CreateTime, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.CreateTime, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrigSerialNo, EmitDefaultValue = false)]
                 public Int64Field OrigSerialNo
                 {
                     get { return (Int64Field)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrigSerialNo]); }
-                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrigSerialNo, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrigSerialNo, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.SerialNo, EmitDefaultValue = false)]
                 public Int64Field SerialNo
                 {
                     get { return (Int64Field)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.SerialNo]); }
-                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.SerialNo, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.SerialNo, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.InternalAcctId, EmitDefaultValue = false)]
                 public Int64Field InternalAcctId
                 {
                     get { return (Int64Field)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.InternalAcctId]); }
-                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.InternalAcctId, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.InternalAcctId, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.RegID, EmitDefaultValue = false)]
                 public StringField RegID
                 {
                     get { return (StringField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.RegID]); }
-                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.RegID, (StringField)value); }
+                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.RegID, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ExchID, EmitDefaultValue = false)]
                 public CharField ExchID
                 {
                     get { return (CharField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ExchID]); }
-                    set { SetStaticFieldValue<char>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ExchID, (CharField)value); }
+                    set { SetStaticFieldValue<char>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ExchID, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StkID, EmitDefaultValue = false)]
                 public StringField StkID
                 {
                     get { return (StringField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StkID]); }
-                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StkID, (StringField)value); }
+                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StkID, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.BSType, EmitDefaultValue = false)]
                 public CharField BSType
                 {
                     get { return (CharField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.BSType]); }
-                    set { SetStaticFieldValue<char>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.BSType, (CharField)value); }
+                    set { SetStaticFieldValue<char>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.BSType, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderPrice, EmitDefaultValue = false)]
                 public DoubleField OrderPrice
                 {
                     get { return (DoubleField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderPrice]); }
-                    set { SetStaticFieldValue<Double>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderPrice, (DoubleField)value); }
+                    set { SetStaticFieldValue<Double>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderPrice, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderQty, EmitDefaultValue = false)]
                 public Int64Field OrderQty
                 {
                     get { return (Int64Field)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderQty]); }
-                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderQty, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderQty, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderTime, EmitDefaultValue = false)]
                 public Int64Field OrderTime
                 {
                     get { return (Int64Field)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderTime]); }
-                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderTime, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.OrderTime, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StatusCode, EmitDefaultValue = false)]
                 public StringField StatusCode
                 {
                     get { return (StringField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StatusCode]); }
-                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StatusCode, (StringField)value); }
+                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.StatusCode, value); }
                 }
                 /// <summary>
                 /// ErrCode and ErrMsg are strings, and with EmitDefaultValue false they are left
@@ -235,13 +235,13 @@ namespace Protocol
                 public StringField ErrCode
                 {
                     get { return (StringField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrCode]); }
-                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrCode, (StringField)value); }
+                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrCode, value); }
                 }
                 [DataMember(Order = PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrMsg, EmitDefaultValue = false)]
                 public StringField ErrMsg
                 {
                     get { return (StringField)(StaticFields[PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrMsg]); }
-                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrMsg, (StringField)value); }
+                    set { SetStaticFieldValue<string>(PeriodTradeOrderDetails.PeriodTradeOrderDetailsItem.FieldNumbers.ErrMsg, value); }
                 }
                 /// <summary>
                 /// Items are built with the group's TAGNUM so they belong to the

@@ -67,13 +67,13 @@ namespace Protocol
             get { return (Int64Field)(StaticFields[PeriodTRDTradeOrderREQ.FieldNumbers.InternalAcctId]); }
             // Values are written through SetStaticFieldValue, which takes the typed value out of
             // the field wrapper.
-            set { SetStaticFieldValue<Int64>(PeriodTRDTradeOrderREQ.FieldNumbers.InternalAcctId, (Int64Field)value); }
+            set { SetStaticFieldValue<Int64>(PeriodTRDTradeOrderREQ.FieldNumbers.InternalAcctId, value); }
         }
         [DataMember(Order = PeriodTRDTradeOrderREQ.FieldNumbers.OrderMode, EmitDefaultValue = false)]
         public Int32Field OrderMode
         {
             get { return (Int32Field)(StaticFields[PeriodTRDTradeOrderREQ.FieldNumbers.OrderMode]); }
-            set { SetStaticFieldValue<Int32>(PeriodTRDTradeOrderREQ.FieldNumbers.OrderMode, (Int32Field)value); }
+            set { SetStaticFieldValue<Int32>(PeriodTRDTradeOrderREQ.FieldNumbers.OrderMode, value); }
         }
         /// <summary>
         /// The detail group holds one item per periodic order in the batch.
@@ -84,7 +84,7 @@ namespace Protocol
             get { return (PeriodOrderDetails)(StaticFields[PeriodTRDTradeOrderREQ.FieldNumbers.PeriodOrderDetails]); }
             // Unlike the scalar fields, the group is stored as the object itself rather than being
             // unwrapped into a value.
-            set { StaticFields[PeriodTRDTradeOrderREQ.FieldNumbers.PeriodOrderDetails] = (PeriodOrderDetails)value; }
+            set { StaticFields[PeriodTRDTradeOrderREQ.FieldNumbers.PeriodOrderDetails] = value; }
         }
 
         [DataContract(Namespace = "http://hts.example/Protocol")]
@@ -149,49 +149,49 @@ namespace Protocol
                 public Int64Field OrigSerialNo
                 {
                     get { return (Int64Field)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrigSerialNo]); }
-                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrigSerialNo, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrigSerialNo, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.ExchID, EmitDefaultValue = false)]
                 public CharField ExchID
                 {
                     get { return (CharField)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.ExchID]); }
-                    set { SetStaticFieldValue<char>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.ExchID, (CharField)value); }
+                    set { SetStaticFieldValue<char>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.ExchID, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.StkID, EmitDefaultValue = false)]
                 public StringField StkID
                 {
                     get { return (StringField)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.StkID]); }
-                    set { SetStaticFieldValue<string>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.StkID, (StringField)value); }
+                    set { SetStaticFieldValue<string>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.StkID, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BSType, EmitDefaultValue = false)]
                 public CharField BSType
                 {
                     get { return (CharField)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BSType]); }
-                    set { SetStaticFieldValue<char>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BSType, (CharField)value); }
+                    set { SetStaticFieldValue<char>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BSType, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderPrice, EmitDefaultValue = false)]
                 public DoubleField OrderPrice
                 {
                     get { return (DoubleField)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderPrice]); }
-                    set { SetStaticFieldValue<Double>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderPrice, (DoubleField)value); }
+                    set { SetStaticFieldValue<Double>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderPrice, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderQty, EmitDefaultValue = false)]
                 public Int64Field OrderQty
                 {
                     get { return (Int64Field)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderQty]); }
-                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderQty, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.OrderQty, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BeginDate, EmitDefaultValue = false)]
                 public Int64Field BeginDate
                 {
                     get { return (Int64Field)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BeginDate]); }
-                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BeginDate, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.BeginDate, value); }
                 }
                 [DataMember(Order = PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.EndDate, EmitDefaultValue = false)]
                 public Int64Field EndDate
                 {
                     get { return (Int64Field)(StaticFields[PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.EndDate]); }
-                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.EndDate, (Int64Field)value); }
+                    set { SetStaticFieldValue<Int64>(PeriodOrderDetails.PeriodOrderDetailsItem.FieldNumbers.EndDate, value); }
                 }
                 /// <summary>
                 /// Items take the group's TAGNUM, so every item is recognised as part of the

@@ -56,7 +56,7 @@ namespace Protocol
 			/// Shared by the group and every item so items are recognized as belonging to this
 			/// group.
 			/// </summary>
-			public static readonly Tag TAGNUM = (ushort)(FieldNumbers.PhoneQryQuotationDetails);
+			public static readonly Tag TAGNUM = FieldNumbers.PhoneQryQuotationDetails;
 			/// <summary>
 			/// Instantiating an item here runs its static constructor early, filling the item tag
 			/// list before groups are used.

@@ -56,7 +56,7 @@ namespace Protocol
 			/// <summary>
 			/// The group and each of its items share this tag, which ties items to this group.
 			/// </summary>
-			public static readonly Tag TAGNUM = (ushort)(FieldNumbers.PhoneCancelOrderDetails);
+			public static readonly Tag TAGNUM = FieldNumbers.PhoneCancelOrderDetails;
 			/// <summary>
 			/// Creating one item forces the item's static constructor, so its field tags exist
 			/// before any group is built.

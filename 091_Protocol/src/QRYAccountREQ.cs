@@ -12,7 +12,7 @@ namespace Protocol
     {
         public const uint MSGCODE = 31007;
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, (Int64Field)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, value); } }
 
         static QRYAccountREQ()
         {

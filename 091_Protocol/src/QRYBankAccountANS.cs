@@ -13,7 +13,7 @@ namespace Protocol
     {
         public const uint MSGCODE = 31002;
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, (Int64Field)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, value); } }
 
         /// <summary>
         /// Stored without SetStaticFieldValue, so the slot holds the group object as assigned and
@@ -37,17 +37,17 @@ namespace Protocol
             [System.Runtime.Serialization.DataContractAttribute(Namespace = "http://hts.dorsanex.com/Protocol")]
             public sealed class GroupBankAccountANSItem : GroupItem<GroupBankAccountANSItem>
             {
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=0)] public QUABETRO.StringField BankID { get { return (StringField)this.StaticFields[0]; } set { this.SetStaticFieldValue(0, (StringField)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=0)] public QUABETRO.StringField BankID { get { return (StringField)this.StaticFields[0]; } set { this.SetStaticFieldValue(0, value); } }
 
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=1)] public QUABETRO.StringField BankName { get { return (StringField)this.StaticFields[1]; } set { this.SetStaticFieldValue(1, (StringField)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=1)] public QUABETRO.StringField BankName { get { return (StringField)this.StaticFields[1]; } set { this.SetStaticFieldValue(1, value); } }
 
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=2)] public QUABETRO.StringField BankAcctID { get { return (StringField)this.StaticFields[2]; } set { this.SetStaticFieldValue(2, (StringField)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=2)] public QUABETRO.StringField BankAcctID { get { return (StringField)this.StaticFields[2]; } set { this.SetStaticFieldValue(2, value); } }
 
                 /// <summary>
                 /// The property name keeps the lowercase first letter of its FieldNumbers entry;
                 /// renaming only one of them would stop the code compiling.
                 /// </summary>
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=3)] public QUABETRO.CharField pwdCheckFlag { get { return (CharField)this.StaticFields[3]; } set { this.SetStaticFieldValue(3, (CharField)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=3)] public QUABETRO.CharField pwdCheckFlag { get { return (CharField)this.StaticFields[3]; } set { this.SetStaticFieldValue(3, value); } }
 
 
                 static GroupBankAccountANSItem()

@@ -13,16 +13,16 @@ namespace Protocol
     {
         public const uint MSGCODE = 31001;
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, (Int64Field)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, value); } }
 
         /// <summary>
         /// The trading password is carried as a plain StringField in slot 6.
         /// </summary>
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=6)] public QUABETRO.StringField TradePwd { get { return (StringField)this.StaticFields[6]; } set { this.SetStaticFieldValue(6, (StringField)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=6)] public QUABETRO.StringField TradePwd { get { return (StringField)this.StaticFields[6]; } set { this.SetStaticFieldValue(6, value); } }
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=7)] public QUABETRO.StringField CurrencyID { get { return (StringField)this.StaticFields[7]; } set { this.SetStaticFieldValue(7, (StringField)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=7)] public QUABETRO.StringField CurrencyID { get { return (StringField)this.StaticFields[7]; } set { this.SetStaticFieldValue(7, value); } }
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=8)] public QUABETRO.StringField ThirdSystemId { get { return (StringField)this.StaticFields[8]; } set { this.SetStaticFieldValue(8, (StringField)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=8)] public QUABETRO.StringField ThirdSystemId { get { return (StringField)this.StaticFields[8]; } set { this.SetStaticFieldValue(8, value); } }
 
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Protocol
                 /// Slot 0 of each row; the single tag in the item's list below must stay in step
                 /// with it.
                 /// </summary>
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=0)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[0]; } set { this.SetStaticFieldValue(0, (Int64Field)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=0)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[0]; } set { this.SetStaticFieldValue(0, value); } }
 
 
                 static AccountInfoGroupItem()

@@ -54,7 +54,7 @@ namespace Protocol
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public GWQRYCommonQueryANS() : base((uint)MSGCODE) { }
+		public GWQRYCommonQueryANS() : base(MSGCODE) { }
 		/// <summary>
 		/// Returns a fresh instance of this exact type, so any object made through it carries this
 		/// class's MSGCODE and tag list.
@@ -137,7 +137,7 @@ namespace Protocol
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public GWQRYReturnSwapFundREQ() : base((uint)MSGCODE) { }
+		public GWQRYReturnSwapFundREQ() : base(MSGCODE) { }
 		/// <summary>
 		/// Returns a fresh instance of this exact type, with its own MSGCODE.
 		/// </summary>
@@ -232,7 +232,7 @@ namespace Protocol
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public GWQRYReturnSwapFundANS() : base((uint)MSGCODE) { }
+		public GWQRYReturnSwapFundANS() : base(MSGCODE) { }
 		/// <summary>
 		/// Returns a fresh instance of this exact type, with its own MSGCODE.
 		/// </summary>
@@ -392,7 +392,7 @@ namespace Protocol
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public GWOptIdLoginREQ() : base((uint)MSGCODE) { }
+		public GWOptIdLoginREQ() : base(MSGCODE) { }
 		/// <summary>
 		/// Returns a fresh instance of this exact type, with its own MSGCODE.
 		/// </summary>
@@ -479,7 +479,7 @@ namespace Protocol
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public GWOptIdLoginANS() : base((uint)MSGCODE) { }
+		public GWOptIdLoginANS() : base(MSGCODE) { }
 		/// <summary>
 		/// Returns a fresh instance of this exact type, with its own MSGCODE.
 		/// </summary>
@@ -795,7 +795,7 @@ namespace Protocol
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public GWQRYSplitLOFPositionREQ() : base((uint)MSGCODE) { }
+		public GWQRYSplitLOFPositionREQ() : base(MSGCODE) { }
 		/// <summary>
 		/// Returns a fresh instance of this exact type, with its own MSGCODE.
 		/// </summary>

@@ -13,7 +13,7 @@ namespace Protocol
         /// </summary>
         public const uint MSGCODE = 30022;
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field AcctGroupId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, (Int64Field)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.Int64Field AcctGroupId { get { return (Int64Field)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, value); } }
 
 
         static SETAccountGroupANS()

@@ -19,13 +19,13 @@ namespace Protocol
         /// the Order value and the position of the tag in the static constructor's list, so adding
         /// a field means appending in all three places together.
         /// </summary>
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.CharField UpdateFlag { get { return (CharField)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, (CharField)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=5)] public QUABETRO.CharField UpdateFlag { get { return (CharField)this.StaticFields[5]; } set { this.SetStaticFieldValue(5, value); } }
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=6)] public QUABETRO.Int64Field AcctGroupId { get { return (Int64Field)this.StaticFields[6]; } set { this.SetStaticFieldValue(6, (Int64Field)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=6)] public QUABETRO.Int64Field AcctGroupId { get { return (Int64Field)this.StaticFields[6]; } set { this.SetStaticFieldValue(6, value); } }
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=7)] public QUABETRO.StringField GroupName { get { return (StringField)this.StaticFields[7]; } set { this.SetStaticFieldValue(7, (StringField)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=7)] public QUABETRO.StringField GroupName { get { return (StringField)this.StaticFields[7]; } set { this.SetStaticFieldValue(7, value); } }
 
-        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=8)] public QUABETRO.CharField AcctAttribute { get { return (CharField)this.StaticFields[8]; } set { this.SetStaticFieldValue(8, (CharField)value); } }
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=8)] public QUABETRO.CharField AcctAttribute { get { return (CharField)this.StaticFields[8]; } set { this.SetStaticFieldValue(8, value); } }
 
         /// <summary>
         /// Repeating group of account rows. The setter stores the group object directly instead of
@@ -61,9 +61,9 @@ namespace Protocol
                 /// <summary>
                 /// Item slots start at 0 because items carry no base message fields.
                 /// </summary>
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=0)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[0]; } set { this.SetStaticFieldValue(0, (Int64Field)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=0)] public QUABETRO.Int64Field InternalAcctId { get { return (Int64Field)this.StaticFields[0]; } set { this.SetStaticFieldValue(0, value); } }
 
-                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=1)] public QUABETRO.Int32Field SequenceNo { get { return (Int32Field)this.StaticFields[1]; } set { this.SetStaticFieldValue(1, (Int32Field)value); } }
+                [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false,Order=1)] public QUABETRO.Int32Field SequenceNo { get { return (Int32Field)this.StaticFields[1]; } set { this.SetStaticFieldValue(1, value); } }
 
 
                 static GroupAccountItem()

@@ -26,7 +26,7 @@ namespace Protocol
                     Component<Protocol.TRDCancelOrderREQ>.FieldTagNums.AddRange(BusinessMessage<Protocol.TRDCancelOrderREQ>.GetBaseFieldTags());
 	                // A single group tag covers every cancel entry; this is how one request can
 	                // cancel several orders.
-	                Component<Protocol.TRDCancelOrderREQ>.FieldTagNums.AddRange(new List<ushort>{  (ushort)FieldNumbers.CancelOrderDetails, });
+	                Component<Protocol.TRDCancelOrderREQ>.FieldTagNums.AddRange(new List<ushort>{ FieldNumbers.CancelOrderDetails, });
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace Protocol
                         {
             	            // These 15 tags follow the Order and slot indexes 0 to 14 below; any
             	            // field added here needs a matching property at the next index.
-            	            Component<Protocol.TRDCancelOrderREQ.CancelOrderDetails.CancelOrderDetailsItem>.FieldTagNums.AddRange(new List<ushort>{  (ushort)FieldNumbers.InternalAcctId,  (ushort)FieldNumbers.OrigSerialNo,  (ushort)FieldNumbers.ExchID,  (ushort)FieldNumbers.ContractNo,  (ushort)FieldNumbers.RegID,  (ushort)FieldNumbers.StkID,  (ushort)FieldNumbers.F_hedgeFlag,  (ushort)FieldNumbers.BSType,  (ushort)FieldNumbers.OCFlag,  (ushort)FieldNumbers.MktOrderFlag,  (ushort)FieldNumbers.OrderTypeFlag,  (ushort)FieldNumbers.OrderTypeDetailFlag,  (ushort)FieldNumbers.OrderPrice,  (ushort)FieldNumbers.OrderQty,  (ushort)FieldNumbers.BatchSerialNo,});
+            	            Component<Protocol.TRDCancelOrderREQ.CancelOrderDetails.CancelOrderDetailsItem>.FieldTagNums.AddRange(new List<ushort>{ FieldNumbers.InternalAcctId, FieldNumbers.OrigSerialNo, FieldNumbers.ExchID, FieldNumbers.ContractNo, FieldNumbers.RegID, FieldNumbers.StkID, FieldNumbers.F_hedgeFlag, FieldNumbers.BSType, FieldNumbers.OCFlag, FieldNumbers.MktOrderFlag, FieldNumbers.OrderTypeFlag, FieldNumbers.OrderTypeDetailFlag, FieldNumbers.OrderPrice, FieldNumbers.OrderQty, FieldNumbers.BatchSerialNo, });
                         }
                     }
                 }

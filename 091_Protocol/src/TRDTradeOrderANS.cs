@@ -28,7 +28,7 @@ namespace Protocol
 	                // These four tags must stay in the same order as the DataMember Order values 5
 	                // to 8 below; reordering one without the other puts the tag list and the slot
 	                // indexes out of step.
-	                Component<Protocol.TRDTradeOrderANS>.FieldTagNums.AddRange(new List<ushort>{  (ushort)FieldNumbers.BatchSerialNo,  (ushort)FieldNumbers.FailCount,  (ushort)FieldNumbers.SuccessCount,  (ushort)FieldNumbers.TradeOrderDetails, });
+	                Component<Protocol.TRDTradeOrderANS>.FieldTagNums.AddRange(new List<ushort>{ FieldNumbers.BatchSerialNo, FieldNumbers.FailCount, FieldNumbers.SuccessCount, FieldNumbers.TradeOrderDetails, });
                 }
             }
         }
@@ -104,7 +104,7 @@ namespace Protocol
                         {
             	            // These 24 tags line up one to one with Order and slot indexes 0 to 23
             	            // below; an item has no base header, so numbering starts at 0.
-            	            Component<Protocol.TRDTradeOrderANS.TradeOrderDetails.TradeOrderDetailsItem>.FieldTagNums.AddRange(new List<ushort>{  (ushort)FieldNumbers.SerialNo,  (ushort)FieldNumbers.ErrCode,  (ushort)FieldNumbers.ErrMsg,  (ushort)FieldNumbers.ExchID,  (ushort)FieldNumbers.RegID,  (ushort)FieldNumbers.InternalAcctId,  (ushort)FieldNumbers.OrderQty,  (ushort)FieldNumbers.StkID,  (ushort)FieldNumbers.BSType,  (ushort)FieldNumbers.OCFlag,  (ushort)FieldNumbers.MktOrderFlag,  (ushort)FieldNumbers.OrderTypeFlag,  (ushort)FieldNumbers.OrderTypeDetailFlag,  (ushort)FieldNumbers.OrderPrice,  (ushort)FieldNumbers.OrderTime,  (ushort)FieldNumbers.ByPatchSerialNo,  (ushort)FieldNumbers.StatusCode,  (ushort)FieldNumbers.OccurTime,  (ushort)FieldNumbers.F_MatchCondition,  (ushort)FieldNumbers.F_OrderPriceType,  (ushort)FieldNumbers.StopPrice,  (ushort)FieldNumbers.AppointNo,  (ushort)FieldNumbers.TargetDeskId,  (ushort)FieldNumbers.TargetRegId,});
+            	            Component<Protocol.TRDTradeOrderANS.TradeOrderDetails.TradeOrderDetailsItem>.FieldTagNums.AddRange(new List<ushort>{ FieldNumbers.SerialNo, FieldNumbers.ErrCode, FieldNumbers.ErrMsg, FieldNumbers.ExchID, FieldNumbers.RegID, FieldNumbers.InternalAcctId, FieldNumbers.OrderQty, FieldNumbers.StkID, FieldNumbers.BSType, FieldNumbers.OCFlag, FieldNumbers.MktOrderFlag, FieldNumbers.OrderTypeFlag, FieldNumbers.OrderTypeDetailFlag, FieldNumbers.OrderPrice, FieldNumbers.OrderTime, FieldNumbers.ByPatchSerialNo, FieldNumbers.StatusCode, FieldNumbers.OccurTime, FieldNumbers.F_MatchCondition, FieldNumbers.F_OrderPriceType, FieldNumbers.StopPrice, FieldNumbers.AppointNo, FieldNumbers.TargetDeskId, FieldNumbers.TargetRegId, });
                         }
                     }
                 }

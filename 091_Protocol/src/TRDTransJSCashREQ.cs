@@ -56,13 +56,13 @@ namespace Protocol
         public Int64Field InternalAcctId
         {
             get { return (Int64Field)(StaticFields[TRDTransJSCashREQ.FieldNumbers.InternalAcctId]); }
-            set { SetStaticFieldValue<Int64>(TRDTransJSCashREQ.FieldNumbers.InternalAcctId, (Int64Field)value); }
+            set { SetStaticFieldValue<Int64>(TRDTransJSCashREQ.FieldNumbers.InternalAcctId, value); }
         }
         [DataMember(Order = TRDTransJSCashREQ.FieldNumbers.CurrencyID, EmitDefaultValue = false)]
         public StringField CurrencyID
         {
             get { return (StringField)(StaticFields[TRDTransJSCashREQ.FieldNumbers.CurrencyID]); }
-            set { SetStaticFieldValue<string>(TRDTransJSCashREQ.FieldNumbers.CurrencyID, (StringField)value); }
+            set { SetStaticFieldValue<string>(TRDTransJSCashREQ.FieldNumbers.CurrencyID, value); }
         }
         /// <summary>
         /// TransferType is a string code, and this class does not check its value.
@@ -71,7 +71,7 @@ namespace Protocol
         public StringField TransferType
         {
             get { return (StringField)(StaticFields[TRDTransJSCashREQ.FieldNumbers.TransferType]); }
-            set { SetStaticFieldValue<string>(TRDTransJSCashREQ.FieldNumbers.TransferType, (StringField)value); }
+            set { SetStaticFieldValue<string>(TRDTransJSCashREQ.FieldNumbers.TransferType, value); }
         }
         /// <summary>
         /// The amount is a double, so decimal sums may not be exact; a zero amount is left out of
@@ -81,7 +81,7 @@ namespace Protocol
         public DoubleField TransferAmt
         {
             get { return (DoubleField)(StaticFields[TRDTransJSCashREQ.FieldNumbers.TransferAmt]); }
-            set { SetStaticFieldValue<Double>(TRDTransJSCashREQ.FieldNumbers.TransferAmt, (DoubleField)value); }
+            set { SetStaticFieldValue<Double>(TRDTransJSCashREQ.FieldNumbers.TransferAmt, value); }
         }
     }
 }
