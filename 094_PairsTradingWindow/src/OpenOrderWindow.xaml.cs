@@ -195,7 +195,7 @@ namespace PairsTradingWindow
         private void OnOrderTypeChanged(PairOpenOrderInfoItem item)
         {
             var isS = item.OrderTypeDetailFlag.Equals("00");
-            item.Account = (isS ? (AccountInfo)OrderInfo.SAccount : OrderInfo.CAccount);
+            item.Account = (isS ? OrderInfo.SAccount : OrderInfo.CAccount);
             string hgdm = string.Empty;
             // If the account is null or the lookup fails, the exception is only logged. hgdm then
             // stays empty and the item is marked IsNoRegIdRisk.

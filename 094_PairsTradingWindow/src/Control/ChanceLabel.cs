@@ -63,7 +63,7 @@ namespace PairsTradingWindow.Control
                 da.Duration = TimeSpan.FromMilliseconds(400);
 
                 //apply animation.
-                this.BeginAnimation(OpacityProperty, (AnimationTimeline)da);
+                this.BeginAnimation(OpacityProperty, da);
             }
             else {
                 // A null timeline removes the animation and returns opacity to its base value.

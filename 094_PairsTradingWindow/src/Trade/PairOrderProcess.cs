@@ -281,7 +281,7 @@ namespace PairsTradingWindow.Trade
             {
                 // Each opened leg gets a position record whose target equals the quantity ordered
                 // and whose prior quantity, cost and fees are zero.
-                Position.AddPositionRecord(new OrderProcessPositionRecord(item.AcctID.Account, item.Symbol, (char)item.BSType, (item.OrigOrderItem as PairOrderItem).Group, item.OrigOrderQty, 0, 0, 0, 0) { OpenOrderTypeDetailFlag = item.OrderTypeDetailFlag });
+                Position.AddPositionRecord(new OrderProcessPositionRecord(item.AcctID.Account, item.Symbol, item.BSType, (item.OrigOrderItem as PairOrderItem).Group, item.OrigOrderQty, 0, 0, 0, 0) { OpenOrderTypeDetailFlag = item.OrderTypeDetailFlag });
             }
             AddOrderProxy(orderproxy);
             UpdateProcessState();
@@ -1921,7 +1921,7 @@ namespace PairsTradingWindow.Trade
                     }
                     else
                     {
-                        Position.AddPositionRecord(new OrderProcessPositionRecord(item.AcctID.Account, item.Symbol, (char)item.BSType, (item.OrigOrderItem as PairOrderItem).Group, shouldItem.ShouldQty, 0, 0, 0, 0) { OpenOrderTypeDetailFlag = item.OrderTypeDetailFlag });
+                        Position.AddPositionRecord(new OrderProcessPositionRecord(item.AcctID.Account, item.Symbol, item.BSType, (item.OrigOrderItem as PairOrderItem).Group, shouldItem.ShouldQty, 0, 0, 0, 0) { OpenOrderTypeDetailFlag = item.OrderTypeDetailFlag });
                     }
                 }
             }
