@@ -88,7 +88,7 @@ namespace Cubic.Quotation
 				}
 				var time = Symbol.KnockTime.Value;
 				var utcTime = Symbol.Dock(_Parameter, time);
-				var newItem = new ChartItem((int)Symbol.TickSequence, utcTime, Symbol.KnockPrice, Symbol.KnockPrice, Symbol.KnockPrice, Symbol.KnockPrice, Symbol.KnockQty, Symbol.KnockAmt, Symbol.KnockAvgPrice, Symbol.OpenPosition, Symbol.SettlementPrice);
+				var newItem = new ChartItem(Symbol.TickSequence, utcTime, Symbol.KnockPrice, Symbol.KnockPrice, Symbol.KnockPrice, Symbol.KnockPrice, Symbol.KnockQty, Symbol.KnockAmt, Symbol.KnockAvgPrice, Symbol.OpenPosition, Symbol.SettlementPrice);
 
 				// Before the first history load, ticks are queued and replayed once history is in,
 				// so they are merged on top of it.
@@ -689,8 +689,8 @@ namespace Cubic.Quotation
 						}
 						// Positive bar offsets are shifted to the first day kept in memory, so the
 						// offset counts from the oldest of the MinuteDays days.
-						req.StartSeqNo = Math.Max(0, Math.Max(0, maxSeq + 1 - (int)MinuteDays) + (int)Math.Floor((double)fromSequence / BarsPerDay));
-						req.EndSeqNo = Math.Max(0, Math.Max(0, maxSeq + 1 - (int)MinuteDays) + (int)Math.Floor((double)toSequence / BarsPerDay));
+						req.StartSeqNo = Math.Max(0, Math.Max(0, maxSeq + 1 - MinuteDays) + (int)Math.Floor((double)fromSequence / BarsPerDay));
+						req.EndSeqNo = Math.Max(0, Math.Max(0, maxSeq + 1 - MinuteDays) + (int)Math.Floor((double)toSequence / BarsPerDay));
 						// Once days are already held, both ends are capped below the oldest held
 						// day so a page request only reaches further back in time.
 						if(minSeq > 0)

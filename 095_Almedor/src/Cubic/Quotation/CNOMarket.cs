@@ -62,8 +62,8 @@ namespace Cubic.Quotation
 				symbol.IndustryType = sbi.IndustryType;
 				// DateTime.MinValue is the stored marker for "no date" and becomes null here; the
 				// write side turns null back into MinValue.
-				symbol.BegingDate = (sbi.BeginDate == DateTime.MinValue ? null : (Nullable<DateTime>)sbi.BeginDate);
-				symbol.EndDate = (sbi.EndDate == DateTime.MinValue ? null : (Nullable<DateTime>)sbi.EndDate);
+				symbol.BegingDate = (sbi.BeginDate == DateTime.MinValue ? null : sbi.BeginDate);
+				symbol.EndDate = (sbi.EndDate == DateTime.MinValue ? null : sbi.EndDate);
 				symbol.OrderPriceUnit = sbi.OrderPriceUnit;
 				symbol.Decimal = sbi.Decimal;
 				symbol.TradeUnit = sbi.TradeUnit;
@@ -80,7 +80,7 @@ namespace Cubic.Quotation
 				symbol.TotalCirculatingShare = sbi.TotalCirculatingShare;
 				symbol.TotalIssueQty = sbi.TotalIssueQty;
 				symbol.StkDeliveryDays = sbi.StkDeliveryDays;
-				symbol.AccountDate = (sbi.AccountDate == DateTime.MinValue ? null : (Nullable<DateTime>)sbi.AccountDate);
+				symbol.AccountDate = (sbi.AccountDate == DateTime.MinValue ? null : sbi.AccountDate);
 				if(sbi.AbbrNames!=null)
 				{
 					// Aliases are stored as one comma-joined string; with a null column the symbol

@@ -1129,7 +1129,7 @@ namespace Cubic.Quotation
                 {
                     // A zero date means absent and becomes null. A bad date is logged and leaves
                     // the previous value, without stopping the other fields.
-                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate((int)item.BeginDate) : (DateTime?)null; //上市起始日
+                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate((int)item.BeginDate) : null; //上市起始日
                 }
                 catch (Exception ex)
                 {
@@ -1137,7 +1137,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate((int)item.EndDate) : (DateTime?)null; //上市结束日
+                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate((int)item.EndDate) : null; //上市结束日
                 }
                 catch (Exception ex)
                 {
@@ -1145,7 +1145,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate((int)item.AccountDate) : (DateTime?) null; //结算日期
+                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate((int)item.AccountDate) : null; //结算日期
                 }
                 catch (Exception ex)
                 {
@@ -1210,7 +1210,7 @@ namespace Cubic.Quotation
 
                 try
                 {
-                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate((int)item.BeginDate) : (DateTime?)null; //上市起始日
+                    BegingDate = item.BeginDate != 0 ? DateTimeHelper.ToDate((int)item.BeginDate) : null; //上市起始日
                 }
                 catch (Exception ex)
                 {
@@ -1218,7 +1218,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate((int)item.EndDate) : (DateTime?) null; //上市结束日
+                    EndDate = item.EndDate != 0 ? DateTimeHelper.ToDate((int)item.EndDate) : null; //上市结束日
                 }
                 catch (Exception ex)
                 {
@@ -1226,7 +1226,7 @@ namespace Cubic.Quotation
                 }
                 try
                 {
-                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate((int)item.AccountDate) : (DateTime?) null; //结算日期
+                    AccountDate = item.AccountDate != 0 ? DateTimeHelper.ToDate((int)item.AccountDate) : null; //结算日期
                 }
                 catch (Exception ex)
                 {

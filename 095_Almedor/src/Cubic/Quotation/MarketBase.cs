@@ -318,7 +318,7 @@ namespace Cubic.Quotation
                 // 10,000,000 gives DateTime ticks of 100 ns. With a frequency of 10,000,000 and
                 // 25,000,000 counts elapsed, 2.5 s (25,000,000 ticks) is added to the base time,
                 // and then the server offset is added.
-                return new DateTime(initDateTime + (long)((double)((double)(time - initTickCount) / (double)frequence) * 10000000)) + RegulateTimeSpan;
+                return new DateTime(initDateTime + (long)((double)((time - initTickCount) / (double)frequence) * 10000000)) + RegulateTimeSpan;
             }
         }
 

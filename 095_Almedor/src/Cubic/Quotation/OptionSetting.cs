@@ -66,7 +66,7 @@ namespace Cubic.Quotation
                 }
                 // Delegates are immutable, so a new list is built and swapped in only if no other
                 // thread changed eh since it was read; otherwise the loop retries.
-                while ((object)System.Threading.Interlocked.CompareExchange
+                while (System.Threading.Interlocked.CompareExchange
                     <System.ComponentModel.PropertyChangedEventHandler>(ref eh, newEh, checkEh) != (object)checkEh);
             }
             remove
@@ -80,7 +80,7 @@ namespace Cubic.Quotation
                 }
                 // This uses the same retry as add; removing a handler that was never added leaves
                 // the list unchanged.
-                while ((object)System.Threading.Interlocked.CompareExchange
+                while (System.Threading.Interlocked.CompareExchange
                     <System.ComponentModel.PropertyChangedEventHandler>(ref eh, newEh, checkEh) != (object)checkEh);
             }
         }

@@ -94,17 +94,17 @@ namespace Cubic.Quotation
                     // A plate id is registered only the first time it appears. A repeat under
                     // another industry is ignored, so that plate belongs only to the first
                     // industry.
-                    if (listItem == null || plateInfoItems.ContainsKey((int)listItem.PlateId.Value)) { continue; }
+                    if (listItem == null || plateInfoItems.ContainsKey(listItem.PlateId.Value)) { continue; }
                     var item = new PlateInfoEx()
                     {
-                        PlateId = (int)listItem.PlateId.Value,
+                        PlateId = listItem.PlateId.Value,
                         PlateName = listItem.PlateName,
                         IndustryName = defineItem.IndustryName
                     };
                     _PlateDetails[defineItem.IndustryName][item] = new List<PlateDetail>();
                     // The lookup holds the same list instance as _PlateDetails, so adding a detail
                     // through plateInfoItems also fills the industry map.
-                    plateInfoItems[(int)listItem.PlateId.Value] = _PlateDetails[defineItem.IndustryName][item];
+                    plateInfoItems[listItem.PlateId.Value] = _PlateDetails[defineItem.IndustryName][item];
                 }
             }
             _PlateDetails[ShMarketName] = new Dictionary<PlateInfo, List<PlateDetail>>();
@@ -138,18 +138,18 @@ namespace Cubic.Quotation
             {
                 if (detailItem == null) { continue; }
                 // Details for plate ids that were not registered above are dropped.
-                if (!plateInfoItems.ContainsKey((int)detailItem.PlateId.Value)) { continue; }
+                if (!plateInfoItems.ContainsKey(detailItem.PlateId.Value)) { continue; }
                 if (detailItem.PlateDetailListGroup == null) { continue; }
                 foreach (var listItem in detailItem.PlateDetailListGroup.Items)
                 {
                     var detail = new PlateDetailEx()
                     {
-                        PlateId = (int)detailItem.PlateId.Value,
+                        PlateId = detailItem.PlateId.Value,
                         ExchId = listItem.ExchID.Value,
                         StockId = listItem.StkID,
                         StockName = listItem.StkName
                     };
-                    plateInfoItems[(int)detailItem.PlateId.Value].Add(detail);
+                    plateInfoItems[detailItem.PlateId.Value].Add(detail);
                 }
             }
 

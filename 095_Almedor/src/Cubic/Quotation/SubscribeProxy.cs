@@ -487,7 +487,7 @@ namespace Cubic.Quotation
                                 {
                                     s.AddSubscribe(this, false);
                                 }
-                                CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+                                CommonDispatcher.Dispatcher.BeginInvoke(() =>
                                     {
                                         if (this.IsDisposed) return;
                                         string[] Messages;
@@ -517,7 +517,7 @@ namespace Cubic.Quotation
                                                 LogHelper.LogErrMsg(ex, "异步订阅回调处理发生异常，原因：{0}", ex.Message);
                                             }
                                         }
-                                    }));
+                                    });
                             }
                         }
                     }

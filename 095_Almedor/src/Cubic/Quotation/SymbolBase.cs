@@ -2442,7 +2442,7 @@ namespace Cubic.Quotation
 
             // A null callback sends a null response handler. The callback is skipped when the
             // response is missing, failed or unparsable.
-            Cubic.Connection.ConnectionCenter.ConnCenter.RequestAsync(this.Market.ConnectionService, REQ, callback == null ? (Action<Cubic.Connection.ResponseItem>)null : x =>
+            Cubic.Connection.ConnectionCenter.ConnCenter.RequestAsync(this.Market.ConnectionService, REQ, callback == null ? null : x =>
             {
                 if (x != null && callback != null)
                 {
@@ -2460,13 +2460,13 @@ namespace Cubic.Quotation
         /// </summary>
         private PVAnalysis PriceVolumeAnalysis(Cubic.Connection.ResponseItem RI)
         {
-            if ((object)RI == null || !RI.IsSuccess || (object)RI.Package == null)
+            if (RI == null || !RI.IsSuccess || RI.Package == null)
             {
                 return null;
             }
 
             Messages.MKTGetPVAnalysisDataANS ANS = RI.Package.Message as Messages.MKTGetPVAnalysisDataANS;
-            if ((object)ANS != null && (object)ANS.PVAnalysisDataGroup != null)
+            if (ANS != null && ANS.PVAnalysisDataGroup != null)
             {
                 // Keyed by price, so two entries with the same KnockPrice make ToDictionary throw
                 // ArgumentException.
