@@ -49,7 +49,7 @@ namespace QHDAP
                     // Prices are stored as Int32 in thousandths, so 12345 reads back as 12.345.
                     this.OccurTime = bw.ReadInt32().Int32ToDate();
                     this.Sequence = bw.ReadInt32();
-                    this.OpenPrice = (double)bw.ReadInt32() / 1000d;
+                    this.OpenPrice = bw.ReadInt32() / 1000d;
                     this.HighPrice = bw.ReadInt32() / 1000d;
                     this.LowPrice = bw.ReadInt32() / 1000d;
                     this.ClosePrice = bw.ReadInt32() / 1000d;

@@ -77,7 +77,7 @@ namespace QHDAP
                                     // The position is taken before the bar is written, so it is
                                     // the byte offset where this bar's block starts in the data
                                     // file.
-                                    indexwriter.Write((Int32)item.Sequence);
+                                    indexwriter.Write(item.Sequence);
                                     //写数据
                                     datawriter.Write(item.ToBinary(), 0, DayLineItem.DataBlockLength);
                                     if(stackItems.Count>0)
