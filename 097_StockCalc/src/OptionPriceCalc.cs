@@ -122,7 +122,7 @@ namespace StockCalc
             try
             {
 
-                op.Delta = ((OneAssetOption)european).delta();
+                op.Delta = european.delta();
                 if (double.IsNaN(op.Delta))
                 {
                     op.Delta = 0;
@@ -134,7 +134,7 @@ namespace StockCalc
 
             try
             {
-                op.Gamma = ((OneAssetOption)european).gamma();
+                op.Gamma = european.gamma();
                 if (double.IsNaN(op.Gamma))
                 {
                     op.Gamma = 0;
@@ -146,7 +146,7 @@ namespace StockCalc
 
             try
             {
-                op.Vega = ((OneAssetOption)european).vega();
+                op.Vega = european.vega();
                 if (double.IsNaN(op.Vega))
                 {
                     op.Vega = 0;
@@ -158,7 +158,7 @@ namespace StockCalc
 
             try
             {
-                op.Theta = ((OneAssetOption)european).theta();
+                op.Theta = european.theta();
                 if (double.IsNaN(op.Theta))
                 {
                     op.Theta = 0;
@@ -170,7 +170,7 @@ namespace StockCalc
 
             try
             {
-                op.Rho = ((OneAssetOption)european).rho();
+                op.Rho = european.rho();
                 if (double.IsNaN(op.Rho))
                 {
                     op.Rho = 0;
