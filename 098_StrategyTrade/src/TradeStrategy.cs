@@ -922,7 +922,7 @@ namespace StrategyTrade
             var dataSource = DataContext.DataSource;
             if (barNum < 0)
             {
-                barNum = ((ICollection<KeyValuePair<int, LineData>>)dataSource).Count + barNum;
+                barNum = dataSource.Count + barNum;
             }
             if (StrategyState == StrategyState.Listening && AllowTrade && (!Trigger.IsTriggered))
             {
