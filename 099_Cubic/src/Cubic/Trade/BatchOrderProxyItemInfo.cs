@@ -709,14 +709,14 @@ namespace Cubic.Trade
                 // Notifications are posted to the GUI dispatcher and run later on its thread, so a
                 // listener reads the value current at that time. The handler is read again there
                 // because subscribers may have left in between.
-                QuadeRia.Common.CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+                QuadeRia.Common.CommonDispatcher.Dispatcher.BeginInvoke(() =>
                 {
                     var handler = PropertyChanged;
                     if (handler != null)
                     {
                         handler(this, new PropertyChangedEventArgs(name));
                     }
-                }));
+                });
             }            
         }
 

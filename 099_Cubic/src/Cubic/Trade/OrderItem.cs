@@ -106,7 +106,7 @@ namespace Cubic.Trade
                 residx = this.Clone();
                 residx.MktOrderFlag = ' ';
 
-                var symbol = QuotationCenter.QuotCenter.GetSymbol(residx.ExchID + residx.StkID) as SymbolBase;
+                var symbol = QuotationCenter.QuotCenter.GetSymbol(residx.ExchID + residx.StkID);
                 if (symbol != null)
                 {
                     // Quotes and bid/ask levels are refreshed, each waiting up to 10000 ms, before
@@ -198,7 +198,7 @@ namespace Cubic.Trade
                         clonebigger.OrigOrderItem = splitobj;
                     }
                     // Example: 1050 with lot 100 gives 1000 and 50.
-                    clonebigger.OrderQty = (long)(splitobj.OrderQty / LowSellQtyLimit) * LowSellQtyLimit;
+                    clonebigger.OrderQty = splitobj.OrderQty / LowSellQtyLimit * LowSellQtyLimit;
                     splititems.Add(clonebigger);
 
                     var clonelow = splitobj.Clone();
@@ -227,7 +227,7 @@ namespace Cubic.Trade
             if (MktOrderFlag == NorraBex.Trade.LimitOrderFalg)
             {
                 //仅限价时
-                msgitem.MktOrderFlag = (CharField)null;
+                msgitem.MktOrderFlag = null;
             }
             else
             {

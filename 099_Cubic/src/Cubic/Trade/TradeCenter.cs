@@ -363,7 +363,7 @@ namespace Cubic.Trade
             }
             // The static instance's service is used instead of this instance's own.
             ConnectionCenter.ConnCenter.RequestAsync((Service)TraCenter.ConnectionService, Convert2Msg(input)
-                , callback == null ? (Action<ResponseItem>)null : x =>
+                , callback == null ? null : x =>
                 {
                     if (callback != null)
                     {
@@ -458,7 +458,7 @@ namespace Cubic.Trade
                 msgItem.F_MatchCondition = item.F_MatchCondition;
                 msgItem.F_OrderPriceType = item.F_OrderPriceType;
                 msgItem.StopPrice = (double)item.StopPrice;
-                msgItem.OptionUsedAssureFlag = (short)item.OptionUsedAssureFlag;
+                msgItem.OptionUsedAssureFlag = item.OptionUsedAssureFlag;
                 req.PreOrderDetailsGroup.Items.Add(msgItem);
             }
             if (req.PreOrderDetailsGroup.Items.Count > 0)

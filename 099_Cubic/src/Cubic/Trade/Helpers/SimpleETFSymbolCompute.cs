@@ -165,14 +165,14 @@ namespace Cubic.Trade.Helpers
                 // the close. The premium is added for creations and taken off for redemptions.
                 if (constituent.ReplaceFlag == '1' || (ETFSymbol.ExchID == '1' && constituent.ReplaceFlag == '3'))
                 {//现金替代,上交所的深沽加现额替代
-                    long realapplyqty = (Int64)applyQty * constituent.ExecuteQty;
+                    long realapplyqty = applyQty * constituent.ExecuteQty;
                     double closeprice = 0;
                     SPositionRecord stkPosRecord = Account.Position.GetRecord(constituent.StkID, constituent.ExchID, null);
                     if (stkPosRecord != null)
                     {
                         long cansubscriptqty = stkPosRecord.UsableQty + stkPosRecord.TdOpenQty - stkPosRecord.ETFKnockQty;
                         //实际申购数量=现金替换标识为1的股票数量*申购份额数-正股可用数量
-                        long teststk = (Int64)applyQty * constituent.ExecuteQty - cansubscriptqty;
+                        long teststk = applyQty * constituent.ExecuteQty - cansubscriptqty;
                         // Shares the account already holds reduce the cash need. The result never
                         // goes negative.
                         realapplyqty = Math.Max(0, teststk);
@@ -330,7 +330,7 @@ namespace Cubic.Trade.Helpers
                         // the premium.
                         if (buyqty > 0 && constituent.Symbol != null)
                         {
-                            totalCashReplaceAmt = (totalCashReplaceAmt + constituent.Symbol.ClosePrice * (1 + constituent.PremiumRate) * ((Int64)constituent.ExecuteQty * canPurchaseQty - needCashReplaceQty));
+                            totalCashReplaceAmt = (totalCashReplaceAmt + constituent.Symbol.ClosePrice * (1 + constituent.PremiumRate) * (constituent.ExecuteQty * canPurchaseQty - needCashReplaceQty));
                         }
                     }
 
@@ -367,21 +367,21 @@ namespace Cubic.Trade.Helpers
                     long testcansubscriptqty = GetConstituentCanSubscriptQty(constituent);
                     // Only the shortfall beyond what the account can deliver is priced at the
                     // close. A constituent whose Symbol is null adds nothing.
-                    if (constituent.Symbol != null && (Int64)cansubscriptqty * constituent.ExecuteQty > testcansubscriptqty)
+                    if (constituent.Symbol != null && cansubscriptqty * constituent.ExecuteQty > testcansubscriptqty)
                     {
-                        totalAmt = totalAmt + ((Int64)cansubscriptqty * constituent.ExecuteQty - testcansubscriptqty) * constituent.Symbol.ClosePrice;
+                        totalAmt = totalAmt + (cansubscriptqty * constituent.ExecuteQty - testcansubscriptqty) * constituent.Symbol.ClosePrice;
                     }
                 }
                 else if (constituent.ReplaceFlag == '0')
                 {//这种情况只要有一个成份证券的可申购数量不符合要求就当这个数量为0
                     // Any in-kind constituent the account cannot fully supply rejects the whole
                     // quantity, whatever the cash figures say.
-                    if ((Int64)cansubscriptqty * constituent.ExecuteQty > GetConstituentCanSubscriptQty(constituent))
+                    if (cansubscriptqty * constituent.ExecuteQty > GetConstituentCanSubscriptQty(constituent))
                         return false;
                 }
                 else if (constituent.ReplaceFlag == '2' || constituent.ReplaceFlag == '3' || constituent.ReplaceFlag == '4')
                 {
-                    totalAmt = totalAmt + (Int64)cansubscriptqty * constituent.ApplyCashReplaceAmt;
+                    totalAmt = totalAmt + cansubscriptqty * constituent.ApplyCashReplaceAmt;
                 }
             }
             //取得价格
@@ -400,7 +400,7 @@ namespace Cubic.Trade.Helpers
             }
             // Both sides are rounded to cents so that floating-point noise does not reject a
             // quantity that sits exactly on the cash-ratio cap.
-            bResult = (Math.Round(totalAmt, 2) <= Math.Round((Int64)cansubscriptqty * cashsubscriptAmt * ETFSymbol.MaxCashRatio, 2));
+            bResult = (Math.Round(totalAmt, 2) <= Math.Round(cansubscriptqty * cashsubscriptAmt * ETFSymbol.MaxCashRatio, 2));
             if (bResult)//进一步确认申购总市值能否小于账户可用资金
                                         bResult = (totalAmt + Math.Max(ETFSymbol.SettlementCashAmt, 0) * cansubscriptqty < Account.UsableAmt);
             return bResult;

@@ -596,7 +596,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                         ,
                         StkID = oi.StkID
                     };
-                    (req.BasketOrderDetailsGroup as Group<BasketTRDTradeOrderREQ.BasketOrderDetails.BasketOrderDetailsItem>).Items.Add(item);
+                    req.BasketOrderDetailsGroup.Items.Add(item);
                     // Sums quantity times price over the details. For example, 200 at 12.34 adds
                     // 2,468.
                     req.TotalAmt = (double)req.TotalAmt + (double)((ExDouble)oi.OrderQty * oi.OrderPrice);
@@ -1202,7 +1202,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                             {
                                 // A sell starts from the item's quantity, adjusted against the
                                 // usable position and the symbol's lowest lot limit.
-                                qty = OrderQtyHelper.AdjustSellOrderQty(bi.OrderQty, ((PositionRecordBase)bi.SPosition).UsableQty, bi.Symbol.LowBuyQtyLimit);
+                                qty = OrderQtyHelper.AdjustSellOrderQty(bi.OrderQty, bi.SPosition.UsableQty, bi.Symbol.LowBuyQtyLimit);
                             }
                             OrderItem oi = new OrderItem();
                             oi.InternalAcctId = CNAcctID.Account.InternalAcctId;

@@ -125,7 +125,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                                     }
                                     else
                                     {
-                                        item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? ((PositionRecordBase)record).UsableQty : 0, item.Symbol.LowBuyQtyLimit);
+                                        item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? record.UsableQty : 0, item.Symbol.LowBuyQtyLimit);
                                     }
                                 }
                             }
@@ -156,7 +156,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                                     }
                                     else
                                     {
-                                        item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? ((PositionRecordBase)record).UsableQty : 0, item.Symbol.LowBuyQtyLimit);
+                                        item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? record.UsableQty : 0, item.Symbol.LowBuyQtyLimit);
                                     }
                                 }
                             }
@@ -198,7 +198,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                                     }
                                     else
                                     {
-                                        item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? ((PositionRecordBase)record).UsableQty : 0, item.Symbol.LowBuyQtyLimit);
+                                        item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? record.UsableQty : 0, item.Symbol.LowBuyQtyLimit);
                                     }
                                 }
                             }
@@ -215,7 +215,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                 foreach (var item in tab.AllBasketItems)
                 {
                     record = position == null ? null : position.GetRecord(item.Symbol.Code, item.Symbol.ExchID);
-                    item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(item.OrderQty, record != null ? ((PositionRecordBase)record).UsableQty : 0, item.Symbol.LowBuyQtyLimit);
+                    item.OrderQty = OrderQtyHelper.AdjustSellOrderQty(item.OrderQty, record != null ? record.UsableQty : 0, item.Symbol.LowBuyQtyLimit);
                 }
             }
             return tab;
@@ -235,16 +235,16 @@ namespace Cubic.Trade.BaseBusiness.Basket
                 case '1':
                     // This buys up to the target. For example, a target of 1000 with 300 already
                     // held orders 700. It never goes below 0.
-                    qty = Math.Max(0L, executeQty - (record != null ? ((PositionRecordBase)record).RealTimePositionQty : 0));
+                    qty = Math.Max(0L, executeQty - (record != null ? record.RealTimePositionQty : 0));
                     break;
                 case '2':
-                    qty = record != null ? ((PositionRecordBase)record).UsableQty : 0;
+                    qty = record != null ? record.UsableQty : 0;
                     break;
                 case '3':
                     // The held amount is usable plus close-frozen plus today's opened quantity,
                     // minus the target. For example, 800 + 0 + 200 - 600 = 400 is offered to sell
                     // before adjustment. With no record, the first operand is 0.
-                    qty = OrderQtyHelper.AdjustSellOrderQty((record == null ? 0 : ((PositionRecordBase)record).UsableQty + record.TdCloseFrozenQty + record.TdOpenQty) - executeQty, record != null ? ((PositionRecordBase)record).UsableQty : 0, item.Symbol.MinLimitOrderQty);
+                    qty = OrderQtyHelper.AdjustSellOrderQty((record == null ? 0 : record.UsableQty + record.TdCloseFrozenQty + record.TdOpenQty) - executeQty, record != null ? record.UsableQty : 0, item.Symbol.MinLimitOrderQty);
                     break;
             }
             // TotalExecuteQty keeps the raw strategy result. OrderQty below is that result after
@@ -254,7 +254,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
             {
                 if (bsType == 'S')
                 {
-                    qty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? ((PositionRecordBase)record).UsableQty : 0, item.Symbol.MinLimitOrderQty);
+                    qty = OrderQtyHelper.AdjustSellOrderQty(qty, record != null ? record.UsableQty : 0, item.Symbol.MinLimitOrderQty);
                 }
                 else if (bsType == 'B')
                 {
@@ -393,10 +393,10 @@ namespace Cubic.Trade.BaseBusiness.Basket
             // The basket code is looked up in the ETF list first, then in the combo list. If it is
             // in neither, ETFSymbol and BasketSymbol stay null, and every item is rebuilt from the
             // proxy quantities with replace flag '0'.
-            etf = QuotationCenter.QuotCenter.ETFSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode) as SymbolBase;
+            etf = QuotationCenter.QuotCenter.ETFSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode);
             if (etf == null)
             {
-                etf = QuotationCenter.QuotCenter.ComboSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode) as SymbolBase;
+                etf = QuotationCenter.QuotCenter.ComboSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode);
             }
             if (etf != null)
             {
@@ -513,10 +513,10 @@ namespace Cubic.Trade.BaseBusiness.Basket
         {
             SymbolBase etf;
             Dictionary<SymbolBase, Tuple<long, char>> origlist = new Dictionary<SymbolBase, Tuple<long, char>>();
-            etf = QuotationCenter.QuotCenter.ETFSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode) as SymbolBase;
+            etf = QuotationCenter.QuotCenter.ETFSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode);
             if (etf == null)
             {
-                etf = QuotationCenter.QuotCenter.ComboSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode) as SymbolBase;
+                etf = QuotationCenter.QuotCenter.ComboSymbols.FirstOrDefault(x => x.ServerCode == ETFSymbolCode);
             }
             if (etf != null)
             {
