@@ -72,7 +72,7 @@ namespace Cubic.Tests.CommonComponents
             Assert.Equal(new[] { "InternalAcctId", "NoSuchField" }, columns.Select(x => x.DictName));
             Assert.Equal(QueryResult.ValueType.Numeric, columns[0].ValueType);
             Assert.Equal("CENTER", columns[0].AlignMode.ToString().ToUpper());
-            Assert.Equal((ushort)FieldNumbers.InternalAcctId, columns[0].Tag.Num);
+            Assert.Equal(FieldNumbers.InternalAcctId, columns[0].Tag.Num);
             Assert.Null(columns[1].Tag);
         }
 
