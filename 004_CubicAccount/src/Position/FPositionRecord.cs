@@ -71,10 +71,10 @@ namespace Cubic.Account.Position
         /// </summary>
         internal static FPositionRecord CreateFPositionRecord(FuturePositionGroup.FuturePositionGroupItem item, AccountInfo acctid)
         {
-            string strkID = (string)(StringField)item.StkID;
-            char cexchID = (char)(CharField)item.ExchID;
-            string sregID = (string)(StringField)item.RegID;
-            char cbstype = (char)(CharField)item.BSType;
+            string strkID = (string)item.StkID;
+            char cexchID = (char)item.ExchID;
+            string sregID = (string)item.RegID;
+            char cbstype = (char)item.BSType;
 
             // '\0' marks an absent char field. Records missing any key part are dropped, because a
             // blank stkID would throw in FPositionKey.
@@ -83,32 +83,32 @@ namespace Cubic.Account.Position
                 try
                 {
                     FPositionRecord newrecord = new FPositionRecord(strkID, cexchID, sregID, cbstype, 
-                        FlagBase<string, F_HedgeFlag>.GetFlag((StringField)item.F_hedgeFlag) ?? F_HedgeFlag.SPEC,acctid)
+                        FlagBase<string, F_HedgeFlag>.GetFlag(item.F_hedgeFlag) ?? F_HedgeFlag.SPEC,acctid)
                     {
-                        LastModifyTime = (long)(Int64Field)item.LastModifyTime,
-                        StkName = (string)(StringField)item.StkName,
+                        LastModifyTime = (long)item.LastModifyTime,
+                        StkName = (string)item.StkName,
 
-                        PreviousCostAmt = (double)(DoubleField)item.PreviousCostAmt,
-                        PreviousQty = (long)(Int64Field)item.PreviousQty,
-                        YdCloseFrozenQty = (long)(Int64Field)item.YDCloseFrozenQty,
-                        MarginUsedAmt = (double)(DoubleField)item.MarginUsedAmt,
-                        CurrentQty = (long)(Int64Field)item.CurrentQty,
+                        PreviousCostAmt = (double)item.PreviousCostAmt,
+                        PreviousQty = (long)item.PreviousQty,
+                        YdCloseFrozenQty = (long)item.YDCloseFrozenQty,
+                        MarginUsedAmt = (double)item.MarginUsedAmt,
+                        CurrentQty = (long)item.CurrentQty,
 
-                        YdUsableQty = (long)(Int64Field)item.YDUsableQty,
-                        TdCloseFrozenQty = (long)(Int64Field)item.TDCloseFrozenQty,
-                        TdTotalCloseAmt = (double)(DoubleField)item.TDTotalCloseAmt,
-                        TdTotalCloseFee = (double)(DoubleField)item.TDTotalCloseFee,
-                        TdTotalCloseQty = (long)(Int64Field)item.TDTotalCloseQty,
-                        TdTotalOpenAmt = (double)(DoubleField)item.TDTotalOpenAmt,
-                        TdTotalOpenFee = (double)(DoubleField)item.TDTotalOpenFee,
-                        TdTotalOpenQty = (long)(Int64Field)item.TDTotalOpenQty,
-                        TotalPnl = (double)(DoubleField)item.TotalPnL,
-                        TdUsableQty = (long)(Int64Field)item.TDUsableQty,
-                        TdOpeningQty = (long)(Int64Field)item.TdOpeningQty,
-                        OpenAvgPrice = (double)(DoubleField)item.TDOpenAvgPrice,
-                        CloseAvgtPrice = (double)(DoubleField)item.TDCloseAvgPrice,
+                        YdUsableQty = (long)item.YDUsableQty,
+                        TdCloseFrozenQty = (long)item.TDCloseFrozenQty,
+                        TdTotalCloseAmt = (double)item.TDTotalCloseAmt,
+                        TdTotalCloseFee = (double)item.TDTotalCloseFee,
+                        TdTotalCloseQty = (long)item.TDTotalCloseQty,
+                        TdTotalOpenAmt = (double)item.TDTotalOpenAmt,
+                        TdTotalOpenFee = (double)item.TDTotalOpenFee,
+                        TdTotalOpenQty = (long)item.TDTotalOpenQty,
+                        TotalPnl = (double)item.TotalPnL,
+                        TdUsableQty = (long)item.TDUsableQty,
+                        TdOpeningQty = (long)item.TdOpeningQty,
+                        OpenAvgPrice = (double)item.TDOpenAvgPrice,
+                        CloseAvgtPrice = (double)item.TDCloseAvgPrice,
 
-                        FIFOCost = (double)(DoubleField)item.FIFOCost
+                        FIFOCost = (double)item.FIFOCost
                     };
 
                     // Derived quantities and profit are computed once here, because the object
@@ -130,39 +130,39 @@ namespace Cubic.Account.Position
         internal static FPositionRecord CreateFPositionRecord(GroupShareHoldingDetailsItem rts, AccountInfo acctid)
         {
             if (rts != null
-                && !string.IsNullOrWhiteSpace((StringField)rts.StkID)
-                && (QUABETRO.Field<char>)rts.ExchID != null
-                && !string.IsNullOrWhiteSpace((StringField)rts.RegID)
-                && (QUABETRO.Field<char>)rts.BSType != null
-                && !string.IsNullOrWhiteSpace((StringField)rts.F_hedgeFlag))
+                && !string.IsNullOrWhiteSpace(rts.StkID)
+                && rts.ExchID != null
+                && !string.IsNullOrWhiteSpace(rts.RegID)
+                && rts.BSType != null
+                && !string.IsNullOrWhiteSpace(rts.F_hedgeFlag))
             {
                 try
                 {
-                    FPositionRecord newrecord = new FPositionRecord((StringField)rts.StkID, (CharField)rts.ExchID, (StringField)rts.RegID, (CharField)rts.BSType,
-                        FlagBase<string, F_HedgeFlag>.GetFlag((StringField)rts.F_hedgeFlag) ?? F_HedgeFlag.SPEC,acctid)
+                    FPositionRecord newrecord = new FPositionRecord(rts.StkID, rts.ExchID, rts.RegID, rts.BSType,
+                        FlagBase<string, F_HedgeFlag>.GetFlag(rts.F_hedgeFlag) ?? F_HedgeFlag.SPEC,acctid)
                     {
-                        LastModifyTime = (long)(Int64Field)rts.LastModifyTime,
-                        StkName = (string)(StringField)rts.StkName,
+                        LastModifyTime = (long)rts.LastModifyTime,
+                        StkName = (string)rts.StkName,
 
-                        PreviousCostAmt = (double)(DoubleField)rts.PreviousCostAmt,
-                        PreviousQty = (long)(Int64Field)rts.PreviousQty,
-                        CurrentQty = (long)(Int64Field)rts.CurrentQty,
-                        YdUsableQty = (long)(Int64Field)rts.YDUsableQty,
-                        YdCloseFrozenQty = (long)(Int64Field)rts.YDCloseFrozenQty,
-                        MarginUsedAmt = (double)(DoubleField)rts.MarginUsedAmt,
-                        TdCloseFrozenQty = (long)(Int64Field)rts.TDCloseFrozenQty,
-                        TdTotalCloseAmt = (double)(DoubleField)rts.TDTotalCloseAmt,
-                        TdTotalCloseFee = (double)(DoubleField)rts.TDTotalCloseFee,
-                        TdTotalCloseQty = (long)(Int64Field)rts.TDTotalCloseQty,
-                        TdTotalOpenAmt = (double)(DoubleField)rts.TDTotalOpenAmt,
-                        TdTotalOpenFee = (double)(DoubleField)rts.TDTotalOpenFee,
-                        TdTotalOpenQty = (long)(Int64Field)rts.TDTotalOpenQty,
-                        TotalPnl = (double)(DoubleField)rts.TotalPnL,
-                        TdUsableQty = (long)(Int64Field)rts.TDUsableQty,
-                        TdOpeningQty = (long)(Int64Field)rts.TdOpeningQty,
-                        OpenAvgPrice = (double)(DoubleField)rts.TDOpenAvgPrice,
-                        CloseAvgtPrice = (double)(DoubleField)rts.TDCloseAvgPrice,
-                        FIFOCost = (double)(DoubleField)rts.FIFOCost
+                        PreviousCostAmt = (double)rts.PreviousCostAmt,
+                        PreviousQty = (long)rts.PreviousQty,
+                        CurrentQty = (long)rts.CurrentQty,
+                        YdUsableQty = (long)rts.YDUsableQty,
+                        YdCloseFrozenQty = (long)rts.YDCloseFrozenQty,
+                        MarginUsedAmt = (double)rts.MarginUsedAmt,
+                        TdCloseFrozenQty = (long)rts.TDCloseFrozenQty,
+                        TdTotalCloseAmt = (double)rts.TDTotalCloseAmt,
+                        TdTotalCloseFee = (double)rts.TDTotalCloseFee,
+                        TdTotalCloseQty = (long)rts.TDTotalCloseQty,
+                        TdTotalOpenAmt = (double)rts.TDTotalOpenAmt,
+                        TdTotalOpenFee = (double)rts.TDTotalOpenFee,
+                        TdTotalOpenQty = (long)rts.TDTotalOpenQty,
+                        TotalPnl = (double)rts.TotalPnL,
+                        TdUsableQty = (long)rts.TDUsableQty,
+                        TdOpeningQty = (long)rts.TdOpeningQty,
+                        OpenAvgPrice = (double)rts.TDOpenAvgPrice,
+                        CloseAvgtPrice = (double)rts.TDCloseAvgPrice,
+                        FIFOCost = (double)rts.FIFOCost
 
                     };
 
@@ -522,9 +522,9 @@ namespace Cubic.Account.Position
                 // all run under syncRoot, so concurrent updates cannot interleave them.
                 lock (syncRoot)
                 {
-                    if ((long)(Int64Field)RTS.LastModifyTime >= LastModifyTime)
+                    if ((long)RTS.LastModifyTime >= LastModifyTime)
                     {
-                        LastModifyTime = (long)(Int64Field)RTS.LastModifyTime;
+                        LastModifyTime = (long)RTS.LastModifyTime;
                         needprocess = true;
                     }
 
@@ -533,25 +533,25 @@ namespace Cubic.Account.Position
                     return false;
                 }
 
-                PreviousCostAmt = (double)(DoubleField)RTS.PreviousCostAmt;
-                PreviousQty = (long)(Int64Field)RTS.PreviousQty;
-                CurrentQty = (long)(Int64Field)RTS.CurrentQty;
-                YdCloseFrozenQty = (long)(Int64Field)RTS.YDCloseFrozenQty;
-                YdUsableQty = (long)(Int64Field)RTS.YDUsableQty;
-                MarginUsedAmt = (double)(DoubleField)RTS.MarginUsedAmt;
-                OpenAvgPrice = (double)(DoubleField)RTS.TDOpenAvgPrice;
-                CloseAvgtPrice = (double)(DoubleField)RTS.TDCloseAvgPrice;
-                TdCloseFrozenQty = (long)(Int64Field)RTS.TDCloseFrozenQty;
-                TdTotalCloseAmt = (double)(DoubleField)RTS.TDTotalCloseAmt;
-                TdTotalCloseFee = (double)(DoubleField)RTS.TDTotalCloseFee;
-                TdTotalCloseQty = (long)(Int64Field)RTS.TDTotalCloseQty;
-                TdTotalOpenAmt = (double)(DoubleField)RTS.TDTotalOpenAmt;
-                TdTotalOpenFee = (double)(DoubleField)RTS.TDTotalOpenFee;
-                TdTotalOpenQty = (long)(Int64Field)RTS.TDTotalOpenQty;
-                TdUsableQty = (long)(Int64Field)RTS.TDUsableQty;
-                TdOpeningQty = (long)(Int64Field)RTS.TdOpeningQty;
-                TotalPnl = (double)(DoubleField)RTS.TotalPnL;
-                FIFOCost = (double)(DoubleField)RTS.FIFOCost;
+                PreviousCostAmt = (double)RTS.PreviousCostAmt;
+                PreviousQty = (long)RTS.PreviousQty;
+                CurrentQty = (long)RTS.CurrentQty;
+                YdCloseFrozenQty = (long)RTS.YDCloseFrozenQty;
+                YdUsableQty = (long)RTS.YDUsableQty;
+                MarginUsedAmt = (double)RTS.MarginUsedAmt;
+                OpenAvgPrice = (double)RTS.TDOpenAvgPrice;
+                CloseAvgtPrice = (double)RTS.TDCloseAvgPrice;
+                TdCloseFrozenQty = (long)RTS.TDCloseFrozenQty;
+                TdTotalCloseAmt = (double)RTS.TDTotalCloseAmt;
+                TdTotalCloseFee = (double)RTS.TDTotalCloseFee;
+                TdTotalCloseQty = (long)RTS.TDTotalCloseQty;
+                TdTotalOpenAmt = (double)RTS.TDTotalOpenAmt;
+                TdTotalOpenFee = (double)RTS.TDTotalOpenFee;
+                TdTotalOpenQty = (long)RTS.TDTotalOpenQty;
+                TdUsableQty = (long)RTS.TDUsableQty;
+                TdOpeningQty = (long)RTS.TdOpeningQty;
+                TotalPnl = (double)RTS.TotalPnL;
+                FIFOCost = (double)RTS.FIFOCost;
 
                 // Recompute only after all raw fields are set. Derived values read several of them
                 // together.
@@ -574,31 +574,31 @@ namespace Cubic.Account.Position
             {
                 // A query result is always applied, even if it is older. Only LastModifyTime is
                 // protected from moving backwards.
-                if ((long)(Int64Field)item.LastModifyTime > LastModifyTime)
+                if ((long)item.LastModifyTime > LastModifyTime)
                 {
-                    LastModifyTime = (long)(Int64Field)item.LastModifyTime;
+                    LastModifyTime = (long)item.LastModifyTime;
                 }
             }
 
-            PreviousCostAmt = (double)(DoubleField)item.PreviousCostAmt;
-            PreviousQty = (long)(Int64Field)item.PreviousQty;
-            CurrentQty = (long)(Int64Field)item.CurrentQty;
-            YdCloseFrozenQty = (long)(Int64Field)item.YDCloseFrozenQty;
-            YdUsableQty = (long)(Int64Field)item.YDUsableQty;
-            MarginUsedAmt = (double)(DoubleField)item.MarginUsedAmt;
-            OpenAvgPrice = (double)(DoubleField)item.TDOpenAvgPrice;
-            CloseAvgtPrice = (double)(DoubleField)item.TDCloseAvgPrice;
-            TdCloseFrozenQty = (long)(Int64Field)item.TDCloseFrozenQty;
-            TdTotalCloseAmt = (double)(DoubleField)item.TDTotalCloseAmt;
-            TdTotalCloseFee = (double)(DoubleField)item.TDTotalCloseFee;
-            TdTotalCloseQty = (long)(Int64Field)item.TDTotalCloseQty;
-            TdTotalOpenAmt = (double)(DoubleField)item.TDTotalOpenAmt;
-            TdTotalOpenFee = (double)(DoubleField)item.TDTotalOpenFee;
-            TdTotalOpenQty = (long)(Int64Field)item.TDTotalOpenQty;
-            TdUsableQty = (long)(Int64Field)item.TDUsableQty;
-            TdOpeningQty = (long)(Int64Field)item.TdOpeningQty;
-            TotalPnl = (double)(DoubleField)item.TotalPnL;
-            FIFOCost = (double)(DoubleField)item.FIFOCost;
+            PreviousCostAmt = (double)item.PreviousCostAmt;
+            PreviousQty = (long)item.PreviousQty;
+            CurrentQty = (long)item.CurrentQty;
+            YdCloseFrozenQty = (long)item.YDCloseFrozenQty;
+            YdUsableQty = (long)item.YDUsableQty;
+            MarginUsedAmt = (double)item.MarginUsedAmt;
+            OpenAvgPrice = (double)item.TDOpenAvgPrice;
+            CloseAvgtPrice = (double)item.TDCloseAvgPrice;
+            TdCloseFrozenQty = (long)item.TDCloseFrozenQty;
+            TdTotalCloseAmt = (double)item.TDTotalCloseAmt;
+            TdTotalCloseFee = (double)item.TDTotalCloseFee;
+            TdTotalCloseQty = (long)item.TDTotalCloseQty;
+            TdTotalOpenAmt = (double)item.TDTotalOpenAmt;
+            TdTotalOpenFee = (double)item.TDTotalOpenFee;
+            TdTotalOpenQty = (long)item.TDTotalOpenQty;
+            TdUsableQty = (long)item.TDUsableQty;
+            TdOpeningQty = (long)item.TdOpeningQty;
+            TotalPnl = (double)item.TotalPnL;
+            FIFOCost = (double)item.FIFOCost;
 
             UpdateLocalInfo();
             OnPositionChanged(false);
