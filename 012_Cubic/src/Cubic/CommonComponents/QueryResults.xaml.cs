@@ -156,7 +156,7 @@ namespace Cubic.CommonComponents
         {
             checked
             {
-                ObservableCollection<QueryResults.ComboQueryResultItem> observableCollection = new ObservableCollection<QueryResults.ComboQueryResultItem>();
+                ObservableCollection<QueryResults.ComboQueryResultItem> groups = new ObservableCollection<QueryResults.ComboQueryResultItem>();
                 if (msg != null)
                 {
                     if (msg.DynamicComponent != null)
@@ -164,47 +164,47 @@ namespace Cubic.CommonComponents
                         DynamicGroup dynamicGroup = msg.DynamicComponent.GetDynamicGroup();
                         if (dynamicGroup != null)
                         {
-                            foreach (DynamicGroupItem current in dynamicGroup.Items)
+                            foreach (DynamicGroupItem topItem in dynamicGroup.Items)
                             {
                                 // Only the first top-level group item whose ResultID is "01" is
                                 // read; the break below stops the scan after it, so any later "01"
                                 // items are ignored.
-                                string text = current.GetValue(FieldNumbers.ResultID, null) as string;
-                                if (text == "01")
+                                string resultId = topItem.GetValue(FieldNumbers.ResultID, null) as string;
+                                if (resultId == "01")
                                 {
-                                    dynamicGroup = current.GetDynamicGroup();
+                                    dynamicGroup = topItem.GetDynamicGroup();
                                     if (dynamicGroup != null)
                                     {
-                                        foreach (DynamicGroupItem current2 in dynamicGroup.Items)
+                                        foreach (DynamicGroupItem row in dynamicGroup.Items)
                                         {
-                                            string text2 = current2.GetValue(FieldNumbers.ThirdSystemId, "") as string;
+                                            string rowThirdSystemId = row.GetValue(FieldNumbers.ThirdSystemId, "") as string;
                                             // The thirdSystemId parameter is reassigned here, so
                                             // the value picked from the first row with an id stays
                                             // in effect for the rest of this loop.
                                             if (string.IsNullOrWhiteSpace(thirdSystemId))
                                             {
-                                                thirdSystemId = text2;
+                                                thirdSystemId = rowThirdSystemId;
                                             }
                                             // The first row with a non-blank ThirdSystemId fixes
                                             // the filter when none was passed in, so every later
                                             // row must carry that same id or it is skipped. Rows
                                             // before it with a blank id are dropped too.
-                                            if (!string.IsNullOrWhiteSpace(thirdSystemId) && !(thirdSystemId != text2))
+                                            if (!string.IsNullOrWhiteSpace(thirdSystemId) && !(thirdSystemId != rowThirdSystemId))
                                             {
                                                 QueryResults.QueryResultItem queryResultItem = new QueryResults.QueryResultItem
                                                 {
-                                                    ResultID = (current2.GetValue(FieldNumbers.ResultID, "") as string),
-                                                    ShowMode = (QueryResults.ShowMode)((short)current2.GetValue(FieldNumbers.ShowMode, 0)),
-                                                    GridHeight = (current2.GetValue(FieldNumbers.GridHeight, "Auto") as string),
-                                                    Operation = (current2.GetValue(FieldNumbers.Operation, "") as string),
+                                                    ResultID = (row.GetValue(FieldNumbers.ResultID, "") as string),
+                                                    ShowMode = (QueryResults.ShowMode)((short)row.GetValue(FieldNumbers.ShowMode, 0)),
+                                                    GridHeight = (row.GetValue(FieldNumbers.GridHeight, "Auto") as string),
+                                                    Operation = (row.GetValue(FieldNumbers.Operation, "") as string),
                                                     QueryConfiguration = msg
                                                 };
-                                                string text3 = current2.GetValue(FieldNumbers.DisplayName, "") as string;
+                                                string displayName = row.GetValue(FieldNumbers.DisplayName, "") as string;
                                                 // Full-width colons are turned into ASCII colons
                                                 // first, so both spellings split the display name
                                                 // into group and result parts.
-                                                text3 = text3.Replace('：', ':');
-                                                string[] array = text3.Split(new char[]
+                                                displayName = displayName.Replace('：', ':');
+                                                string[] nameParts = displayName.Split(new char[]
                                                 {
                                                     ':'
                                                 });
@@ -212,28 +212,28 @@ namespace Cubic.CommonComponents
                                                 // first colon. For "Orders:Filled" and
                                                 // "Orders:Pending" both rows end up in one "Orders"
                                                 // group with result names "Filled" and "Pending".
-                                                QueryResults.ComboQueryResultItem comboQueryResultItem = observableCollection.FirstOrDefault((QueryResults.ComboQueryResultItem x) => x.DisplayName == array[0]);
+                                                QueryResults.ComboQueryResultItem comboQueryResultItem = groups.FirstOrDefault((QueryResults.ComboQueryResultItem x) => x.DisplayName == nameParts[0]);
                                                 // A name with no colon always starts a new group,
                                                 // even when a group of that name already exists. Its
                                                 // result name is then the whole text.
-                                                if (array.Length <= 1 || comboQueryResultItem == null)
+                                                if (nameParts.Length <= 1 || comboQueryResultItem == null)
                                                 {
-                                                    // With only a colon-free name, array[1] would be out
+                                                    // With only a colon-free name, nameParts[1] would be out
                                                     // of range, so the full text is used instead.
-                                                    queryResultItem.ResultName = ((array.Length <= 1) ? text3 : array[1]);
+                                                    queryResultItem.ResultName = ((nameParts.Length <= 1) ? displayName : nameParts[1]);
                                                     comboQueryResultItem = new QueryResults.ComboQueryResultItem
                                                     {
-                                                        DisplayName = array[0],
+                                                        DisplayName = nameParts[0],
                                                         Items = new ObservableCollection<QueryResults.QueryResultItem>
                                                         {
                                                             queryResultItem
                                                         }
                                                     };
-                                                    observableCollection.Add(comboQueryResultItem);
+                                                    groups.Add(comboQueryResultItem);
                                                 }
                                                 else
                                                 {
-                                                    queryResultItem.ResultName = array[1];
+                                                    queryResultItem.ResultName = nameParts[1];
                                                     comboQueryResultItem.Items.Add(queryResultItem);
                                                 }
                                             }
@@ -245,7 +245,7 @@ namespace Cubic.CommonComponents
                         }
                     }
                 }
-                return observableCollection;
+                return groups;
             }
         }
 
