@@ -75,8 +75,8 @@ namespace QuadeRia.Common.Interactivity.DragDrop
                     // Sources that implement only the generic IList<T> are edited by calling
                     // Insert through reflection. Other enumerables are left unchanged.
                     Type sourceType = itemsControl.ItemsSource.GetType();
-                    Type list1 = sourceType.GetInterface("IList`1");
-                    if (list1 != null)
+                    Type genericListInterface = sourceType.GetInterface("IList`1");
+                    if (genericListInterface != null)
                     {
                         sourceType.GetMethod("Insert").Invoke(itemsControl.ItemsSource, new Object[] { insertIndex, item });
                     }
@@ -137,8 +137,8 @@ namespace QuadeRia.Common.Interactivity.DragDrop
                     else
                     {
                         Type sourceType = itemsControl.ItemsSource.GetType();
-                        Type list1 = sourceType.GetInterface("IList`1");
-                        if (list1 != null)
+                        Type genericListInterface = sourceType.GetInterface("IList`1");
+                        if (genericListInterface != null)
                         {
                             sourceType.GetMethod("RemoveAt").Invoke(itemsControl.ItemsSource, new Object[] { removeIndex });
                         }
