@@ -673,13 +673,13 @@ namespace Cubic.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(item);
 
-                Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem item2 = new Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem
+                Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem neighbourItem = new Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem
                 {
                     InternalAcctId = AccountInfos[rowIndex - 1].InternalAcctID,
                     UpdateFlag = '2',
                     SequenceNo = rowIndex
                 };
-                reqMsg.AccountInfoGroup.Items.Add(item2);
+                reqMsg.AccountInfoGroup.Items.Add(neighbourItem);
 
                 RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
 
@@ -750,13 +750,13 @@ namespace Cubic.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(item);
 
-                Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem item2 = new Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem
+                Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem neighbourItem = new Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem
                 {
                     InternalAcctId = AccountInfos[rowIndex + 1].InternalAcctID,
                     UpdateFlag = '2',
                     SequenceNo = rowIndex
                 };
-                reqMsg.AccountInfoGroup.Items.Add(item2);
+                reqMsg.AccountInfoGroup.Items.Add(neighbourItem);
 
                 RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
 
