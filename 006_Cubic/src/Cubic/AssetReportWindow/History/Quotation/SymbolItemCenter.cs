@@ -31,23 +31,23 @@ namespace Cubic.AssetReportWindow.History.Quotation
 							// Ranking is 0 for an exact code or name match, 1 for a prefix match,
 							// 2 for any other match; OrderBy is stable, so ties keep their source
 							// order.
-							int result2;
+							int rank;
 							if (!string.Equals(x.Code, codeOrName, StringComparison.OrdinalIgnoreCase) && !string.Equals(x.Name, codeOrName, StringComparison.OrdinalIgnoreCase))
 							{
 								if (x.Code.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) != 0 && (x.Name == null || x.Name.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) != 0))
 								{
-									result2 = 2;
+									rank = 2;
 								}
 								else
 								{
-									result2 = 1;
+									rank = 1;
 								}
 							}
 							else
 							{
-								result2 = 0;
+								rank = 0;
 							}
-							return result2;
+							return rank;
 						})
 						.ToList<SymbolItem>();
 				}
@@ -61,23 +61,23 @@ namespace Cubic.AssetReportWindow.History.Quotation
 					.Where((SymbolItem x) => (x.Code.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) >= 0 || (!string.IsNullOrEmpty(x.Name) && x.Name.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) >= 0) || SymbolItemCenter.ContainsAbbrNames(x.AbbrNames, codeOrName)) && (customFilter == null || customFilter(x)))
 					.OrderBy(delegate(SymbolItem x)
 					{
-						int result3;
+						int rank;
 						if (!string.Equals(x.Code, codeOrName, StringComparison.OrdinalIgnoreCase) && !string.Equals(x.Name, codeOrName, StringComparison.OrdinalIgnoreCase))
 						{
 							if (x.Code.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) != 0 && (x.Name == null || x.Name.IndexOf(codeOrName, StringComparison.OrdinalIgnoreCase) != 0))
 							{
-								result3 = 2;
+								rank = 2;
 							}
 							else
 							{
-								result3 = 1;
+								rank = 1;
 							}
 						}
 						else
 						{
-							result3 = 0;
+							rank = 0;
 						}
-						return result3;
+						return rank;
 					})
 					.ToList<SymbolItem>();
 			}
