@@ -308,11 +308,11 @@ namespace Cubic.CommonComponents
             int oldindex = list.IndexOf(moveItem);
             if (oldindex >= 0)
             {
-                HandyToolBarItem item1 = list[oldindex];
+                HandyToolBarItem listedItem = list[oldindex];
                 if (oldindex < index)
                     index--;
-                MyPanel.RemoveItem(item1);
-                MyPanel.InsertItem(item1, index);
+                MyPanel.RemoveItem(listedItem);
+                MyPanel.InsertItem(listedItem, index);
             }
 
         }
