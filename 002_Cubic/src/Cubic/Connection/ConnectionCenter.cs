@@ -1981,8 +1981,7 @@ namespace Cubic.Connection
         /// </summary>
         public bool AllConnect(Timeout timeout = Timeout.Short)
         {
-            bool ret = true;
-            return ret;
+            return true;
         }
 
         /// <summary>
