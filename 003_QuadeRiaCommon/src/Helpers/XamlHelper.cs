@@ -238,8 +238,7 @@ namespace QuadeRia.Common.Helpers
             var rect = new System.Drawing.Rectangle(cropX, cropY, cropWidth, cropHeight);
             // The crop rectangle must lie inside the source bitmap, and the copy keeps the source
             // pixel format.
-            var clonedBitmap = bitmap.Clone(rect, bitmap.PixelFormat);
-            return clonedBitmap;
+            return bitmap.Clone(rect, bitmap.PixelFormat);
         }
 
         public static System.Drawing.Bitmap BitmapSourceToBitmap(BitmapSource srs)
