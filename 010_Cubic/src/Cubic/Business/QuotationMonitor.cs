@@ -37,8 +37,7 @@ namespace Cubic.Business
             SymbolBase SourceSymbol, SymbolBase TargetSymbol=null)
         {
             // Always returns 0. None of the arguments are used.
-            int result = 0;
-            return result;
+            return 0;
         }
 
         /// <summary>
