@@ -275,9 +275,7 @@ namespace Cubic.CombinQuotationWindow.Models
             }
             // The clone shares the same symbol objects but subscribes its own handlers and
             // requests quotes again; each clone must be disposed separately.
-            Combo cloned = new Combo(this.symbol, this.targetIndexSymbol, this.Code, this.Name, this.ContractTimes, itemsToClone);
-
-            return cloned;
+            return new Combo(this.symbol, this.targetIndexSymbol, this.Code, this.Name, this.ContractTimes, itemsToClone);
         }
 
         /// <summary>
