@@ -57,8 +57,7 @@ namespace Cubic.CommonComponents
 
         public IList GetInternalChildren()
         {
-            IList lst = this.InternalChildren;
-            return lst;
+            return this.InternalChildren;
         }
 
         /// <summary>

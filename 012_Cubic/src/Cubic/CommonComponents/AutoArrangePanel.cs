@@ -148,8 +148,7 @@ namespace Cubic.CommonComponents
         {
             MyScrollViewer.Width = double.IsInfinity(constraint.Width) ? double.NaN : constraint.Width;
              MyContent.Width = double.IsInfinity(constraint.Width) ? double.NaN : constraint.Width;
-            Size size = base.MeasureOverride(constraint);
-            return size;
+            return base.MeasureOverride(constraint);
 
         }
 		#endregion

@@ -205,8 +205,7 @@ namespace Cubic.CommonComponents
 
         public ObservableCollection<HandyToolBarItem> GetDataSource()
         {
-            ObservableCollection<HandyToolBarItem> ds = ItemsSource as ObservableCollection<HandyToolBarItem>;
-            return ds;
+            return ItemsSource as ObservableCollection<HandyToolBarItem>;
         }
         #endregion
 
