@@ -432,13 +432,13 @@ namespace Cubic.Connection
 
             // On success the event is raised only after Connect returns true. A failed connect
             // still leaves the line in the dictionary under Login.
-            var flag = ci.ConnectionObject.Connect((int)timeout);
+            var connected = ci.ConnectionObject.Connect((int)timeout);
 
-            if (flag)
+            if (connected)
             {
                 OnStatusChanged(ci, NorraBex.Service.ConstService.Login, ConnectionCenterEventType.ConnectionReady);
             }
-            return flag;
+            return connected;
         }
 
         /// <summary>
@@ -459,16 +459,16 @@ namespace Cubic.Connection
                                            {
                                                try
                                                {
-                                                   var flag = ci.ConnectionObject.Connect((int)timeout);
+                                                   var connected = ci.ConnectionObject.Connect((int)timeout);
 
-                                                   if (flag)
+                                                   if (connected)
                                                    {
                                                        OnStatusChanged(ci,
                                                                        NorraBex.Service.ConstService.Login,
                                                                        ConnectionCenterEventType.ConnectionReady);
                                                    }
                                                    if (connectedcallback != null)
-                                                       connectedcallback(flag);
+                                                       connectedcallback(connected);
                                                }
                                                catch (Exception ex)
                                                {
@@ -599,7 +599,7 @@ namespace Cubic.Connection
             ConnectionInfo connInfo;
             TimeSpan interval;
 
-            Boolean flag = false;
+            Boolean allServicesConnected = false;
             {
                 var connInfos = new List<ConnectionInfo>();
 
@@ -635,11 +635,11 @@ namespace Cubic.Connection
                                 connInfo.MaskService = tempservice;
                                 Log.LogInfoMsg(String.Format("连线：{0}-{1}的速度{2}", gd.ServerIP, gd.ServerPort, interval.TotalMilliseconds.ToString("n0")));
                                 beservice ^= tempservice;
-                                // beservice1 clears each bit once it has a logged-in line. flag
-                                // becomes true only when every requested bit has at least one such
-                                // line.
+                                // beservice1 clears each bit once it has a logged-in line.
+                                // allServicesConnected becomes true only when every requested bit
+                                // has at least one such line.
                                 beservice1 ^= mservice;
-                                if (beservice1 == NorraBex.Service.ConstService.None) flag = true;
+                                if (beservice1 == NorraBex.Service.ConstService.None) allServicesConnected = true;
                                 connInfos.Add(connInfo);
                             }
                             else
@@ -651,7 +651,7 @@ namespace Cubic.Connection
                 }
                 // If some bit has no working server, the method throws. Any lines already opened
                 // in connInfos are left open and are not registered.
-                if (!flag)
+                if (!allServicesConnected)
                     throw new GLBException("GLB查询结果集缺少必要的服务连线信息");
 
                 //选择同一服务延时最小的连线
@@ -2361,7 +2361,7 @@ namespace Cubic.Connection
                         hostAddresses.RemoveAll(x => x.ToString() == ip.ToString());
                     }
 
-                    bool flag = false;
+                    bool connected = false;
                     for (int i = 0; i < hostAddresses.Count; i++)
                     {
                         ip = hostAddresses[i];
@@ -2369,11 +2369,11 @@ namespace Cubic.Connection
                         {
                             ConnectionCenter.ConnCenter.IsIntranet = server.IsIntranet;
 
-                            flag = true;
+                            connected = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (connected)
                     {
                         break;
                     }
