@@ -1103,9 +1103,9 @@ namespace Cubic.Connection
             // A 5000 ms timeout is used, and the last argument turns off resend for the login
             // request.
             ri = conn.Request(req.Code, ref responserid, req.RequestID, new Package(req).GetBytes(), 5000, false);
-            bool b = (ri != null && ri.Package != null &&
+            bool loggedIn = (ri != null && ri.Package != null &&
                       ri.Package.Message != null && ri.Package.Message.Code == 0x00002EE2 && !ConnectionHelper.ResponseFailed(ri.Package.Message));
-            if (!b)
+            if (!loggedIn)
             {
                 if (ri == null || ri.Package == null || ri.Package.Message == null)
                 {
@@ -1120,7 +1120,7 @@ namespace Cubic.Connection
                     ConnectionCenter.Log.LogDebugMsg("ErrCode:{0},ErrorMessage:{1}", ri.Package.Message.ErrorMessage.ErrCode, ri.Package.Message.ErrorMessage.ErrMsg);
                 }
             }
-            return b;
+            return loggedIn;
 
         }
 
