@@ -388,10 +388,10 @@ namespace QuadeRia.Common.Utils
                 {
                     // The lookup is case-sensitive, on a property named exactly Value. With
                     // several text children, the last one wins.
-                    var aa = loadconfignodeobject.GetType().GetProperty("Value");
-                    if (aa != null && aa.PropertyType == typeof(string))
+                    var valueProperty = loadconfignodeobject.GetType().GetProperty("Value");
+                    if (valueProperty != null && valueProperty.PropertyType == typeof(string))
                     {
-                        aa.SetValue(loadconfignodeobject, cnode.Value, null);
+                        valueProperty.SetValue(loadconfignodeobject, cnode.Value, null);
                     }
                 }
 
