@@ -593,18 +593,18 @@ namespace Cubic.Account
                 double u = symbol.BasicStk.ClosePrice * margin.MarginRate - GetDummyValue(symbol);
                 // Written as 2 / 3d so the division is done in double; 2 / 3 in integers would be
                 // 0 and v would always be 0.
-                double temp = 2 / 3d;
+                double twoThirds = 2 / 3d;
                 // v stays 0 when OptionCPFlag is neither 'C' nor 'P', so only u counts then.
                 double v = 0;
                 //看涨期权: 虚值 / 平价
                 if (symbol.OptionCPFlag == 'C')
                 {
-                    v = temp * symbol.BasicStk.ClosePrice * margin.MarginRate;
+                    v = twoThirds * symbol.BasicStk.ClosePrice * margin.MarginRate;
                 }
                 //看跌期权: 虚值 / 平价
                 else if (symbol.OptionCPFlag == 'P')
                 {
-                    v = temp * symbol.ExecPrice * margin.MarginRate;
+                    v = twoThirds * symbol.ExecPrice * margin.MarginRate;
                 }
                 tradingMargin = (settlementPrice + (u > v ? u : v)) * symbol.ContractTimes * qty;
             }
