@@ -837,8 +837,8 @@ namespace Cubic.AccountManage
             int columnIdx = this.AcctDataGrid.CurrentCell.Column.DisplayIndex + 1;
             if (columnIdx == 0)
             {
-                var temp = ControlHelper.GetJustCell(this.AcctDataGrid, this.AcctDataGrid.SelectedIndex, columnIdx);
-                temp.Focus();
+                var cell = ControlHelper.GetJustCell(this.AcctDataGrid, this.AcctDataGrid.SelectedIndex, columnIdx);
+                cell.Focus();
                 columnIdx = AcctDataGrid.CurrentCell.Column.DisplayIndex + 1;
             }
             int curIdx = columnIdx;
