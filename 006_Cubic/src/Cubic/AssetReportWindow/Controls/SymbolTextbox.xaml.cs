@@ -402,8 +402,8 @@ namespace Cubic.AssetReportWindow.Controls
             }
 
             // A code that is null or unknown gives null here.
-            var temp = SymbolItemCenter.GetSymbol(SymbolID);
-            if (SelectSymbol == null && temp == null)
+            var found = SymbolItemCenter.GetSymbol(SymbolID);
+            if (SelectSymbol == null && found == null)
             {
                 // Setting null over null changes nothing in WPF. Passing through SymbolItem.Empty
                 // makes SelectSymbol really change, so change processing still runs, and it ends
@@ -414,7 +414,7 @@ namespace Cubic.AssetReportWindow.Controls
             else
             {
                 // A null result clears an existing selection.
-                SelectSymbol = temp;
+                SelectSymbol = found;
             }
         }
 
@@ -429,9 +429,9 @@ namespace Cubic.AssetReportWindow.Controls
                 // The list is cleared and refilled in place, so anything bound to this collection
                 // instance sees the new results.
                 SymbolItems.Clear();
-                var temp = SymbolItemCenter.FilterSymbols(code, null, SourceSymbols);
+                var matches = SymbolItemCenter.FilterSymbols(code, null, SourceSymbols);
                 // A null filter result leaves the list empty.
-                temp?.ForEach((x) => SymbolItems.Add(x));
+                matches?.ForEach((x) => SymbolItems.Add(x));
             }
             return true;
         }
