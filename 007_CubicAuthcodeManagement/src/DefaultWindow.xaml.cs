@@ -1233,9 +1233,9 @@ namespace Cubic.AuthcodeManagement {
         /// <param name="interiorId">常量值</param>
         /// <returns></returns>
         private string TransferGlobalConst(string constName, string interiorId) {
-            var temp = GlobalConst.GetGlobalConst(constName, interiorId);
-            if (temp != null) {
-                return temp.DisplayName;
+            var constItem = GlobalConst.GetGlobalConst(constName, interiorId);
+            if (constItem != null) {
+                return constItem.DisplayName;
             }
             return "";
         }
