@@ -1371,8 +1371,8 @@ namespace Cubic.BasketOrderWindow
                 {
                     if (TabSelectedItem != null)
                     {
-                        var temp = TabSelectedItem as BasketTab;
-                        if (temp != null)
+                        var basketTab = TabSelectedItem as BasketTab;
+                        if (basketTab != null)
                         {
                             if (IsChecked)
                             {
