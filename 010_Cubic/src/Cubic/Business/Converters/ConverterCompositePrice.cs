@@ -35,10 +35,10 @@ namespace Cubic.Business.Converters
             }
             else if (values[2] is OrderRecordBase)
             {
-                var temp = values[2] as OrderRecordBase;
+                var order = values[2] as OrderRecordBase;
                 // The lookup key is the exchange id followed by the stock id, the same order that
                 // ConverterPrice builds from its char and string bindings.
-                symbol = QuotationCenter.QuotCenter.GetSymbol(temp.ExchID + temp.StkId);
+                symbol = QuotationCenter.QuotCenter.GetSymbol(order.ExchID + order.StkId);
             }
             else if (values[2] is SymbolBase)
             {

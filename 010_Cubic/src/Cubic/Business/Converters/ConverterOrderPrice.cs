@@ -30,19 +30,19 @@ namespace Cubic.Business.Converters
             }
 
             object result = null;
-            var temp = value as OrderRecordBase;
-            if (temp != null)
+            var order = value as OrderRecordBase;
+            if (order != null)
             {
-                if (temp.MktOrderFlag == NorraBex.Trade.LimitOrderFalg)
+                if (order.MktOrderFlag == NorraBex.Trade.LimitOrderFalg)
                 {
-                    result = temp.OrderPrice;
+                    result = order.OrderPrice;
                 }
                 else
                 {
                     // The exchange id is first mapped to the name of its flag table, and then that
                     // table is searched by InteriorId.
-                    List<GlobalConst> consts = GlobalConst.GetGlobalConstDataList(GlobalConst.TransGlobalConstById("Exch_Mkt", temp.ExchID.ToString()));
-                    GlobalConst con = consts.FirstOrDefault(x => x.InteriorId == temp.MktOrderFlag.ToString());
+                    List<GlobalConst> consts = GlobalConst.GetGlobalConstDataList(GlobalConst.TransGlobalConstById("Exch_Mkt", order.ExchID.ToString()));
+                    GlobalConst con = consts.FirstOrDefault(x => x.InteriorId == order.MktOrderFlag.ToString());
                     // An unknown flag leaves the result null, so nothing is shown.
                     if (con != null)
                     {

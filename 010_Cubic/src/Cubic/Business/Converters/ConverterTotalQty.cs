@@ -74,18 +74,18 @@ namespace Cubic.Business.Converters
                 {
                     if (values[1] != null && values[1] is SymbolBase)
                     {
-                        var temp = values[1] as SymbolBase;
-                        if (temp != null)
+                        var symbol = values[1] as SymbolBase;
+                        if (symbol != null)
                         {
-                            lotSize = temp.ConvertQty;                            
+                            lotSize = symbol.ConvertQty;                            
                         }
                     }
                     else if (values[1] != null && values[1] is string)
                     {
-                        var temp = QuotationCenter.QuotCenter.GetSymbol(values[1] as string);
-                        if (temp != null)
+                        var symbol = QuotationCenter.QuotCenter.GetSymbol(values[1] as string);
+                        if (symbol != null)
                         {
-                           lotSize = temp.ConvertQty;
+                           lotSize = symbol.ConvertQty;
                         }
                     }
                 }
@@ -93,10 +93,10 @@ namespace Cubic.Business.Converters
                 {
                     if (values[1] != null && values[2] != null && values[1] is string && values[2] is char)
                     {
-                        var temp = QuotationCenter.QuotCenter.GetSymbol(values[2].ToString() + (values[1] as string));
-                        if (temp != null)
+                        var symbol = QuotationCenter.QuotCenter.GetSymbol(values[2].ToString() + (values[1] as string));
+                        if (symbol != null)
                         {
-                            lotSize = temp.ConvertQty;                          
+                            lotSize = symbol.ConvertQty;                          
                         }
                     }
                 }
