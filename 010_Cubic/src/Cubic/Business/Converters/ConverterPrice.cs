@@ -74,12 +74,12 @@ namespace Cubic.Business.Converters
                 {
                     if (values[1] != null && values[1] is SymbolBase)
                     {
-                        var temp = values[1] as SymbolBase;
-                        if (temp != null)
+                        var symbol = values[1] as SymbolBase;
+                        if (symbol != null)
                         {
-                            dec = temp.Decimal;
+                            dec = symbol.Decimal;
                             //如果是二级市场证券，并且没有成交。即：最新价为0
-                            if (temp.SuspendedFlag == 'T' && temp.KnockPrice.Equals(0))
+                            if (symbol.SuspendedFlag == 'T' && symbol.KnockPrice.Equals(0))
                             {
                                 // A 'T' symbol that has not traded shows "-" unless the parameter
                                 // is "VISIBLE".
@@ -90,7 +90,7 @@ namespace Cubic.Business.Converters
 
                             }
                             //如果是总貌指数，最高、最低价格为“-”
-                            if (parameter != null && (temp.Type == "A1" || temp.Type == "A6" || temp.ExchID == '5') && (parameter.ToString() == "H" || parameter.ToString() == "L"))
+                            if (parameter != null && (symbol.Type == "A1" || symbol.Type == "A6" || symbol.ExchID == '5') && (parameter.ToString() == "H" || parameter.ToString() == "L"))
                             {
                                 return "-";
                             }
@@ -113,10 +113,10 @@ namespace Cubic.Business.Converters
                     }
                     else if (values[1] != null && values[1] is string)
                     {
-                        var temp = QuotationCenter.QuotCenter.GetSymbol(values[1] as string);
-                        if (temp != null)
+                        var symbol = QuotationCenter.QuotCenter.GetSymbol(values[1] as string);
+                        if (symbol != null)
                         {
-                            dec = temp.Decimal;
+                            dec = symbol.Decimal;
                         }
                         else
                         {
@@ -138,10 +138,10 @@ namespace Cubic.Business.Converters
                     if (values[1] != null && values[2] != null && values[1] is string && values[2] is char)
                     {
                         // The lookup key is the exchange char followed by the stock code.
-                        var temp = QuotationCenter.QuotCenter.GetSymbol(values[2].ToString() + (values[1] as string));
-                        if (temp != null)
+                        var symbol = QuotationCenter.QuotCenter.GetSymbol(values[2].ToString() + (values[1] as string));
+                        if (symbol != null)
                         {
-                            dec = temp.Decimal;
+                            dec = symbol.Decimal;
                         }
                         else
                         {

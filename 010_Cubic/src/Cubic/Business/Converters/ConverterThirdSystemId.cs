@@ -40,10 +40,10 @@ namespace Cubic.Business.Converters
             {
                 // The first entry with a matching id wins, and the comparison is a case-sensitive
                 // string match.
-                var temp = ThirdSystemInfo.ThirdSystemInfos.FirstOrDefault(x => x.ThirdSystemId == value.ToString());
-                if (temp != null)
+                var thirdSystem = ThirdSystemInfo.ThirdSystemInfos.FirstOrDefault(x => x.ThirdSystemId == value.ToString());
+                if (thirdSystem != null)
                 {
-                    returnResult = temp.ThirdSystemName;
+                    returnResult = thirdSystem.ThirdSystemName;
                 }
             }
 
