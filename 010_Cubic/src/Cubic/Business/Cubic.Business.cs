@@ -207,23 +207,23 @@ namespace Cubic.Business
                 // also reports are offered.
                 if (FutureExchList.Count>0)
                 {
-                    var tmp = new List<Tuple<char, string>>();
+                    var exchanges = new List<Tuple<char, string>>();
                     var exchIds = FutureExchList.Intersect(BusinessCenter.QuotationCenter.GetAllFExchID());
                     foreach (var exchId in exchIds)
                     {
-                        tmp.Add(new Tuple<char, string>(exchId, GlobalConst.TransGlobalConstById("ExchID", exchId.ToString())));
+                        exchanges.Add(new Tuple<char, string>(exchId, GlobalConst.TransGlobalConstById("ExchID", exchId.ToString())));
                     } 
-                    ExchList = tmp;              
+                    ExchList = exchanges;              
                 }
                 else
                 {                                   
-                    var tmp = new List<Tuple<char, string>>();
+                    var exchanges = new List<Tuple<char, string>>();
                     var exchIds = BusinessCenter.QuotationCenter.GetAllFExchID();
                     foreach (var exchId in exchIds)
                     {
-                        tmp.Add(new Tuple<char, string>(exchId, GlobalConst.TransGlobalConstById("ExchID", exchId.ToString())));
+                        exchanges.Add(new Tuple<char, string>(exchId, GlobalConst.TransGlobalConstById("ExchID", exchId.ToString())));
                     } 
-                    ExchList = tmp;    
+                    ExchList = exchanges;    
                 }                
             }
             // This fills the list for whatever SelectedExchID the caller set before the window was
