@@ -138,16 +138,16 @@ namespace Cubic.CommonComponents
             int index = destItem.Sequence;
 
             //交换每一个子项在位置字典中的位置
-            var temp = this.PositionInfos[sourceItem];
+            var sourcePosition = this.PositionInfos[sourceItem];
             this.PositionInfos[sourceItem] = this.PositionInfos[destItem];
-            this.PositionInfos[destItem] = temp;
+            this.PositionInfos[destItem] = sourcePosition;
 
             //设置子项的位置坐标
-            destItem.Left = temp.Left;
-            destItem.Top = temp.Top;
+            destItem.Left = sourcePosition.Left;
+            destItem.Top = sourcePosition.Top;
             sourceItem.Left = left;
             sourceItem.Top = top;
-            destItem.Sequence = temp.Sequence;
+            destItem.Sequence = sourcePosition.Sequence;
             sourceItem.Sequence = index;
 
             // Indexes are read after the sequence swap but before the move, so the backing
