@@ -361,17 +361,17 @@ namespace Cubic.CommonComponents
 
                         var kids = MyArrangeContent.GetInternalChildren();
 
-                        foreach (var a in kids)
+                        foreach (var child in kids)
                         {
-                            var b = a as AutoArrangeItem;
+                            var tile = child as AutoArrangeItem;
                             // Another deletable tile counts as the target when it lies within half
                             // its Width and half its Height. With Width 80, that is within 40
                             // units horizontally. Only the first match is repositioned on each
                             // move.
-                            if (b != this && b.IsCanDelete && Math.Abs(b.Left - this.Left) < b.Width / 2 && Math.Abs(b.Top - this.Top) < b.Height / 2)
+                            if (tile != this && tile.IsCanDelete && Math.Abs(tile.Left - this.Left) < tile.Width / 2 && Math.Abs(tile.Top - this.Top) < tile.Height / 2)
                             {
 
-                                MyArrangeContent.SetArrangePosition(this, b);
+                                MyArrangeContent.SetArrangePosition(this, tile);
                                 break;
                             }
                         }
