@@ -37,11 +37,11 @@ namespace Cubic.CommonComponents.AutoArrange
         /// </summary>
         public static byte[] GetJpgImage(System.Windows.Shapes.Rectangle uielement)
         {
-            double a = uielement.Width;
-            double a1 = uielement.Height;
+            double width = uielement.Width;
+            double height = uielement.Height;
             // The bitmap is created with Width as pixel width and Height as pixel height, and the
             // drawn rectangle uses the same order.
-            var rtb = new System.Windows.Media.Imaging.RenderTargetBitmap((int)a, (int)a1, 96d, 96d,
+            var rtb = new System.Windows.Media.Imaging.RenderTargetBitmap((int)width, (int)height, 96d, 96d,
                                                                           System.Windows.Media.PixelFormats.Pbgra32);
             // The element is drawn through a VisualBrush so it renders at the origin regardless of
             // where it sits in its parent.
@@ -50,7 +50,7 @@ namespace Cubic.CommonComponents.AutoArrange
             using (System.Windows.Media.DrawingContext dc = dv.RenderOpen())
             {
                 dc.DrawRectangle( //background 
-                    vb, null, new System.Windows.Rect(new System.Windows.Point(0, 0), new System.Windows.Point(a, a1)));
+                    vb, null, new System.Windows.Rect(new System.Windows.Point(0, 0), new System.Windows.Point(width, height)));
             }
             rtb.Render(dv);
             System.Windows.Media.Imaging.PngBitmapEncoder savefile =
