@@ -49,17 +49,17 @@ namespace Cubic.Account.Position
         public double ExercisePnl { get { return exercisePnl; } private set { exercisePnl = value; OnPropertyChanged("ExercisePnl"); } }
 
         /// <summary>认购C/认沽P</summary>
-        public char OptionCPFlag { get { var o = Symbol as CNOSymbol; return o == null ? default(char) : o.OptionCPFlag; } }
+        public char OptionCPFlag { get { var optionSymbol = Symbol as CNOSymbol; return optionSymbol == null ? default(char) : optionSymbol.OptionCPFlag; } }
 
         /// <summary>实值I/虚值O (按标的现价与行权价)</summary>
         public char OptionInOutMoneyFlag
         {
             get
             {
-                var o = Symbol as CNOSymbol;
-                if (o == null || o.BasicStk == null) return default(char);
-                double diff = o.BasicStk.GetLastPrice() - o.ExecPrice;
-                return (o.OptionCPFlag == 'P' ? -diff : diff) > 0 ? 'I' : 'O';
+                var optionSymbol = Symbol as CNOSymbol;
+                if (optionSymbol == null || optionSymbol.BasicStk == null) return default(char);
+                double diff = optionSymbol.BasicStk.GetLastPrice() - optionSymbol.ExecPrice;
+                return (optionSymbol.OptionCPFlag == 'P' ? -diff : diff) > 0 ? 'I' : 'O';
             }
         }
 
@@ -164,19 +164,19 @@ namespace Cubic.Account.Position
 
         protected override void SetFloatPL()
         {
-            var o = Symbol as CNOSymbol;
-            if (o == null)
+            var optionSymbol = Symbol as CNOSymbol;
+            if (optionSymbol == null)
             {
                 return;
             }
-            NewPrice = o.GetLastPrice();
-            MarketValue = RealTimePositionQty * NewPrice * o.ContractTimes;
-            FloatPnl = (BSType == 'B' ? 1 : -1) * (NewPrice - RealtimeCostPrice) * RealTimePositionQty * o.ContractTimes;
-            if (o.BasicStk != null)
+            NewPrice = optionSymbol.GetLastPrice();
+            MarketValue = RealTimePositionQty * NewPrice * optionSymbol.ContractTimes;
+            FloatPnl = (BSType == 'B' ? 1 : -1) * (NewPrice - RealtimeCostPrice) * RealTimePositionQty * optionSymbol.ContractTimes;
+            if (optionSymbol.BasicStk != null)
             {
-                ExercisePnl = StockCalc.OptionPriceCalc.GetExercisePnl(o.BasicStk.GetLastPrice(), o.ExecPrice, NewPrice,
+                ExercisePnl = StockCalc.OptionPriceCalc.GetExercisePnl(optionSymbol.BasicStk.GetLastPrice(), optionSymbol.ExecPrice, NewPrice,
                     BSType == 'B' ? StockCalc.BSType.Buy : StockCalc.BSType.Sell,
-                    o.OptionCPFlag == 'P' ? StockCalc.OptionType.Put : StockCalc.OptionType.Call, RealTimePositionQty, o.ContractTimes);
+                    optionSymbol.OptionCPFlag == 'P' ? StockCalc.OptionType.Put : StockCalc.OptionType.Call, RealTimePositionQty, optionSymbol.ContractTimes);
             }
         }
     }
