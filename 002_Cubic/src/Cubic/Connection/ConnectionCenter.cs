@@ -1104,7 +1104,7 @@ namespace Cubic.Connection
             // request.
             ri = conn.Request(req.Code, ref responserid, req.RequestID, new Package(req).GetBytes(), 5000, false);
             bool loggedIn = (ri != null && ri.Package != null &&
-                      ri.Package.Message != null && ri.Package.Message.Code == 0x00002EE2 && !ConnectionHelper.ResponseFailed(ri.Package.Message));
+                      ri.Package.Message != null && ri.Package.Message.Code == CubicLoginANS.MSGCODE && !ConnectionHelper.ResponseFailed(ri.Package.Message));
             if (!loggedIn)
             {
                 if (ri == null || ri.Package == null || ri.Package.Message == null)
@@ -1696,7 +1696,7 @@ namespace Cubic.Connection
                     if (ri != null && ri.Milliseconds > 20)
                     {
                         String info = msg.Code + "-" + msg.GetType().Name;
-                        if (msg.Code == 69001)
+                        if (msg.Code == QRYCommonQueryREQ.MSGCODE)
                         {
                             var item = msg as QRYCommonQueryREQ;
                             info += String.Format("(QueryCode={0},RequestID={1})", item.QueryCode, item.RequestID);
@@ -1777,7 +1777,7 @@ namespace Cubic.Connection
                 if (rst != null && rst.Milliseconds > 20)
                 {
                     String info = msg.Code + "-" + msg.GetType().Name;
-                    if (msg.Code == 69001)
+                    if (msg.Code == QRYCommonQueryREQ.MSGCODE)
                     {
                         var item = msg as QRYCommonQueryREQ;
                         info += String.Format("(QueryCode={0},RequestID={1})", item.QueryCode, item.RequestID);
@@ -2210,7 +2210,7 @@ namespace Cubic.Connection
                 }
                 switch (e.Package.MsgCode)
                 {
-                    case 0x00002EE7://双向挤兑
+                    case CubicKickOutNotify.MSGCODE://双向挤兑
                         var refresh = e.Package.Message as CubicKickOutNotify;
                         // Only a kick-out carrying a different session key resets the centre and
                         // blocks further use through IsServerCutline. One with our own key is
@@ -2414,7 +2414,7 @@ namespace Cubic.Connection
                 ResponseItem ri = ConnectionCenter.ConnCenter.Request(NorraBex.Service.ConstService.Login, req, Timeout.Short);
                 // Only the answer code is checked here, so a failed login answer with code 0x2EE2
                 // is still treated as success.
-                if (ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != 0x00002EE2)
+                if (ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != CubicLoginANS.MSGCODE)
                 {
                     throw new Exception("发送登录请求异常");
                 }
