@@ -633,7 +633,7 @@ namespace Cubic.Account
             // Message 35006 carries differences in the credit stock list. It is passed to the
             // account centre so that rates read by later margin and estimate calculations are
             // current.
-            if (message.Code == 35006)
+            if (message.Code == Protocol.QryCreditStksDiffANS.MSGCODE)
             {
                 AccountCenter.Instance.UpdateCreditStock(message as Protocol.QryCreditStksDiffANS);
                 return true;

@@ -879,14 +879,14 @@ namespace Cubic.Account
         protected override bool HandleRTSMessage(Protocol.IBusinessMessage message)
         {
             //实时推送保证金消息
-            if (message.Code == 35007)
+            if (message.Code == FutureSyncMarginDiffANS.MSGCODE)
             {
                 //更新帐户合约保证金参数
                 UpdateFutureMargin(message as FutureSyncMarginDiffANS);
                 return true;
             }
             //实时推送手续费消息
-            else if (message.Code == 35008)
+            else if (message.Code == FutureSyncCommisionDiffANS.MSGCODE)
             {
                 //手续费
                 UpdateCustCommision(message as FutureSyncCommisionDiffANS);
