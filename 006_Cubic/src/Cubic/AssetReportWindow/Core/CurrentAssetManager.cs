@@ -99,7 +99,7 @@ namespace Cubic.AssetReportWindow.Core
 		{
 			// Only code 40007 carrying an RTSAccountExceptionInfoANS marks the account as not
 			// valid; other messages are ignored.
-			if (e.Message.Code == 40007)
+			if (e.Message.Code == RTSAccountExceptionInfoANS.MSGCODE)
 			{
 				var info = e.Message as RTSAccountExceptionInfoANS;
 				if (info != null)
