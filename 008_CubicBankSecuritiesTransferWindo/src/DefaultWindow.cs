@@ -589,7 +589,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 
             // Messages with any other code are ignored, and so are messages of this code that are
             // not a TRDBankTransExecutionANS.
-            if (e.Message.Code != 47004)
+            if (e.Message.Code != TRDBankTransExecutionANS.MSGCODE)
                 return;
 
             TRDBankTransExecutionANS ans = e.Message as TRDBankTransExecutionANS;
