@@ -266,7 +266,7 @@ namespace Cubic.Account
                             // Any exception from the request is swallowed and leaves ans null. The
                             // call waits for at most 10000, in the unit the connection helper
                             // takes.
-                            ans = CN.ConnectionHelper.Request<Protocol.QRYStockCustTradingFeeANS>(CN.ConnectionCenter.ConnCenter, Service.ConstService.Trade_CNS, new Protocol.QRYStockCustTradingFeeREQ(), (CN.Timeout)10000);
+                            ans = CN.ConnectionHelper.Request<Protocol.QRYStockCustTradingFeeANS>(CN.ConnectionCenter.ConnCenter, Service.ConstService.Trade_CNS, new Protocol.QRYStockCustTradingFeeREQ(), CN.Timeout.Short);
                         }
                         catch { }
                         if (ans != null)

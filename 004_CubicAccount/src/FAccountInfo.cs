@@ -263,7 +263,7 @@ namespace Cubic.Account
                         QRYFutureCustCommisionANS answer = null;
                         try
                         {
-                            answer = ConnectionHelper.Request<QRYFutureCustCommisionANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYFutureCustCommisionREQ { InternalAcctId = InternalAcctId }, (Cubic.Connection.Timeout)(1000 * 10));
+                            answer = ConnectionHelper.Request<QRYFutureCustCommisionANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYFutureCustCommisionREQ { InternalAcctId = InternalAcctId }, Cubic.Connection.Timeout.Short);
                         }
                         catch
                         {
@@ -381,7 +381,7 @@ namespace Cubic.Account
                         QRYOptionFutCustMarginANS answer = null;
                         try
                         {
-                            answer = ConnectionHelper.Request<QRYOptionFutCustMarginANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYOptionFutCustMarginREQ { InternalAcctId = InternalAcctId }, (Cubic.Connection.Timeout)(1000 * 10));
+                            answer = ConnectionHelper.Request<QRYOptionFutCustMarginANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYOptionFutCustMarginREQ { InternalAcctId = InternalAcctId }, Cubic.Connection.Timeout.Short);
                         }
                         catch
                         {
@@ -447,7 +447,7 @@ namespace Cubic.Account
                         QRYOptionFutCustTradingFeeANS answer = null;
                         try
                         {
-                            answer = ConnectionHelper.Request<QRYOptionFutCustTradingFeeANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYOptionFutCustTradingFeeREQ { InternalAcctId = InternalAcctId }, (Cubic.Connection.Timeout)(1000 * 10));
+                            answer = ConnectionHelper.Request<QRYOptionFutCustTradingFeeANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYOptionFutCustTradingFeeREQ { InternalAcctId = InternalAcctId }, Cubic.Connection.Timeout.Short);
                         }
                         catch
                         {
@@ -1017,7 +1017,7 @@ namespace Cubic.Account
             {
                 try
                 {
-                    QRYFutureCustMarginANS answer = ConnectionHelper.Request<QRYFutureCustMarginANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYFutureCustMarginREQ { InternalAcctId = InternalAcctId }, (Cubic.Connection.Timeout)(1000 * 10));
+                    QRYFutureCustMarginANS answer = ConnectionHelper.Request<QRYFutureCustMarginANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS, new QRYFutureCustMarginREQ { InternalAcctId = InternalAcctId }, Cubic.Connection.Timeout.Short);
                     // answer is not null-checked; a null reply throws, and the exception is logged
                     // by the catch below.
                     if (answer.AcctMarginInfoGroup != null)

@@ -52,7 +52,7 @@ namespace Cubic.Account
                     try
                     {
                         ans = ConnectionHelper.Request<QRYStockCustTradingFeeANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade_CNS,
-                            new QRYStockCustTradingFeeREQ { InternalAcctId = InternalAcctId }, (Timeout)10000);
+                            new QRYStockCustTradingFeeREQ { InternalAcctId = InternalAcctId }, Timeout.Short);
                     }
                     catch (ConnectionExceptionBase) { }
                     catch (RequestException) { }
