@@ -449,7 +449,7 @@ namespace Cubic.AccountManage
                     _request.RegID = MyAccountInfo.RegID;
                     try
                     {
-                        RequestCenter.ReqCenter.Request(_request, (Cubic.Connection.Timeout)20000);
+                        RequestCenter.ReqCenter.Request(_request, Cubic.Connection.Timeout.Long);
                         System.Windows.MessageBox.Show("修改密码成功", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
                         Close();
                     }

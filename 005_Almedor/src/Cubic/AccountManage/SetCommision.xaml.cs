@@ -193,7 +193,7 @@ namespace Cubic.AccountManage
             {
                 QRYFutureCustCommisionREQ reuqest = new QRYFutureCustCommisionREQ();
                 reuqest.InternalAcctId = InternalAcctID;
-                var response = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(reuqest, (Timeout)10000) as QRYFutureCustCommisionANS;
+                var response = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(reuqest, Timeout.Short) as QRYFutureCustCommisionANS;
                 // Each enumeration of this lazy Select builds fresh Commision objects, so later
                 // queries over CommisionList yield rows that are not the same instances as those
                 // currently in Commisions.
@@ -498,7 +498,7 @@ namespace Cubic.AccountManage
                 }
                 // If this request throws, the row keeps its edit state and the entered values
                 // stay, so the user can retry or cancel.
-                Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, (Timeout)10000);
+                Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, Timeout.Short);
                 // The local row is updated and redrawn first. GetCommision then replaces the whole
                 // collection with server data, so the server's version is what finally appears.
                 EditItem.AddOrUpdate = 'D';
@@ -650,7 +650,7 @@ namespace Cubic.AccountManage
                 request.sortSerial = item.SortSerial;
                 request.F_productId = item.F_ProductID;
                 request.UpdateFlag = '1';
-                Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, (Timeout)10000);
+                Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, Timeout.Short);
                 //手动触发数据刷新
                 GetCommision();
             }

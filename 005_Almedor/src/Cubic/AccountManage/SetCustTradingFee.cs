@@ -29,7 +29,7 @@ namespace Cubic.AccountManage
             try
             {
                 var request = new QRYStockCustTradingFeeREQ { InternalAcctId = internalAcctID };
-                var response = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, (Timeout)10000) as QRYStockCustTradingFeeANS;
+                var response = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, Timeout.Short) as QRYStockCustTradingFeeANS;
                 foreach (var x in response.AcctStockStdTradingFeeInfoGroup.OrderBy(x => (char)x.ExchID))
                 {
                     TradingFees.Add(new TradingFee

@@ -29,7 +29,7 @@ namespace Cubic.AccountManage
             try
             {
                 var request = new QRYFutureCustMarginREQ { InternalAcctId = internalAcctID };
-                var response = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, (Timeout)10000) as QRYFutureCustMarginANS;
+                var response = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, Timeout.Short) as QRYFutureCustMarginANS;
                 foreach (var x in response.AcctMarginInfoGroup.OrderBy(x => (char)x.ExchID).ThenBy(x => (string)x.F_productId).ThenBy(x => (int)x.sortSerial))
                 {
                     FutureMargins.Add(new FutureMargin

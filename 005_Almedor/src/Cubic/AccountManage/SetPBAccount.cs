@@ -339,7 +339,7 @@ namespace Cubic.AccountManage
             try
             {
                 // The timeout is in milliseconds: 20 * 1000 gives 20 seconds.
-                var ans = RequestCenter.ReqCenter.Request<Protocol.QRYOptIdAccountsANS>(reqMsg, (Timeout)(20 * 1000));
+                var ans = RequestCenter.ReqCenter.Request<Protocol.QRYOptIdAccountsANS>(reqMsg, Timeout.Long);
                 if (ans != null && ans.OPLoginMultiAccountGroup != null)
                 {
                     List<long> newAccounts = new List<long>();
@@ -515,7 +515,7 @@ namespace Cubic.AccountManage
                 reqMsg.AccountInfoGroup.Items.Add(item);
                 // The reload and grid rebuild run only after the request returns without throwing.
                 // A failure leaves the window in Update mode with the edit still open.
-                RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, Cubic.Connection.Timeout.Short);
                 AccountCenter.Instance.ReloadMultiAccount(EditItem.InternalAcctID);
                 // OperationMode.Delete is used as the idle state after an operation. Editing and
                 // the move commands are blocked only in Add and Update.
@@ -553,7 +553,7 @@ namespace Cubic.AccountManage
                     reqMsg.AccountInfoGroup.Items.Add(item);
                 }
 
-                RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, Cubic.Connection.Timeout.Short);
 
                 #region 重新设置全局账号集合的值
 
@@ -632,7 +632,7 @@ namespace Cubic.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(acctItem);
 
-                RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, Cubic.Connection.Timeout.Short);
 
                 // The row is removed locally only after the server request succeeds. The login
                 // group entry is removed after that.
@@ -681,7 +681,7 @@ namespace Cubic.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(neighbourItem);
 
-                RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, Cubic.Connection.Timeout.Short);
 
                 // The grid is reordered only after the server request returns, so a failed request
                 // leaves the order unchanged.
@@ -758,7 +758,7 @@ namespace Cubic.AccountManage
                 };
                 reqMsg.AccountInfoGroup.Items.Add(neighbourItem);
 
-                RequestCenter.ReqCenter.Request(reqMsg, (Cubic.Connection.Timeout)(10 * 1000));
+                RequestCenter.ReqCenter.Request(reqMsg, Cubic.Connection.Timeout.Short);
 
                 AccountInfos.Move(rowIndex, rowIndex + 1);
 
