@@ -136,7 +136,7 @@ namespace Cubic.BankSecuritiesTransferWindow
             // This is a synchronous request with a timeout of up to 10000 ms during Loaded. A null
             // answer leaves _bankTransferParas null, and ProcessTranslateOrder then applies no
             // per-bank password rule.
-            var ans = GlobalInfo.RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)10000) as QRYBankTransferParaANS;
+            var ans = GlobalInfo.RequestCenter.ReqCenter.Request(req, Cubic.Connection.Timeout.Short) as QRYBankTransferParaANS;
 
 			_bankTransferParas = ans != null ? ans.BankTransferParasGroup : null;
 
@@ -197,7 +197,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 							this.PositionTransferAmt = null;
 						}
 					}));
-				}, (Cubic.Connection.Timeout)10000);
+				}, Cubic.Connection.Timeout.Short);
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace Cubic.BankSecuritiesTransferWindow
                         InternalAcctId = this.AcctID.InternalAcctId,
                         ThirdSystemId = this.AcctID.ThirdSystemId
 					};
-                    var ib = Business.BusinessCenter.RequestCenter.Request(req, (Cubic.Connection.Timeout)10000);
+                    var ib = Business.BusinessCenter.RequestCenter.Request(req, Cubic.Connection.Timeout.Short);
                     var ans = ib as QRYBankAccountANS;
                     if (ans != null && ans.GroupBankAccountANSGroup != null)
                     {
@@ -351,7 +351,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 						}));
 					}
 				}
-			}, (Cubic.Connection.Timeout)10000);
+			}, Cubic.Connection.Timeout.Short);
 		}
 
 		private void ProcessTranslateOrder(short saveFetchFlag)
@@ -413,7 +413,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 				};
                 // This is a synchronous call with a timeout of up to 10000 ms. The outcome of the
                 // transfer arrives later through the realtime handler.
-                var ans = ConnectionHelper.Request<TRDBankTransOrderANS>(Business.BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade_CNS, req, (Cubic.Connection.Timeout)10000);
+                var ans = ConnectionHelper.Request<TRDBankTransOrderANS>(Business.BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade_CNS, req, Cubic.Connection.Timeout.Short);
 
                 // Only the success code shows "submitted". Any other code shows the server's error
                 // text.
@@ -495,7 +495,7 @@ namespace Cubic.BankSecuritiesTransferWindow
 				CurrencyID = this.CurrencyID,
 				InternalAcctId = this.AcctID.InternalAcctId
 			};
-            var ib = Business.BusinessCenter.RequestCenter.Request(req, (Cubic.Connection.Timeout)10000);
+            var ib = Business.BusinessCenter.RequestCenter.Request(req, Cubic.Connection.Timeout.Short);
             var ans = ib as QRYBankAccountANS;
             if (ans != null && ans.GroupBankAccountANSGroup != null)
             {
@@ -571,7 +571,7 @@ namespace Cubic.BankSecuritiesTransferWindow
                                             isRefresh = false;
                                         }
                                     }));
-                                }, (Cubic.Connection.Timeout)10000);
+                                }, Cubic.Connection.Timeout.Short);
                             }
                             catch (Exception ex)
                             {
