@@ -40,7 +40,7 @@ namespace Cubic.Business
         /// CommitFillOrder.
         /// </summary>
         public BatchOrderProxyMgr(List<OrderItem> orderitems, int ordermode = 0
-            , Timeout timeout = (Timeout)(10 * 1000)
+            , Timeout timeout = Timeout.Short
             , ITradeConfirmation itc = null
             , Func<OrderInput, Timeout, OrderANS> orderfunc = null
             , FillType _filltype = FillType.Type1)
@@ -165,7 +165,7 @@ namespace Cubic.Business
         /// <param name="ordermode"></param>
         /// <param name="basketID"></param>
         public void EndInit(int ordermode, string basketID = null, ITradeConfirmation tradeConfirmation = null,
-            Timeout timeout = (Timeout)(10 * 1000), Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.Type1)
+            Timeout timeout = Timeout.Short, Func<OrderInput, Timeout, OrderANS> orderfunc = null, FillType _filltype = FillType.Type1)
         {
             if (this.IsInitialized)
             {
