@@ -24,7 +24,7 @@ namespace Cubic.CombinQuotationWindow
         {
             uint days = (uint)daysCount;
             var chartPara = new ChartParameter(ChartCategory.Daily, 1, days + 1);
-            var indexChart = indexSymbol.GetCharts(chartPara, (Timeout)10000);
+            var indexChart = indexSymbol.GetCharts(chartPara, Timeout.Short);
             if (indexChart == null)
             {
                 return null;
@@ -87,7 +87,7 @@ namespace Cubic.CombinQuotationWindow
                 // back to its quotation.
                 try
                 {
-                    cb = symbol.GetCharts(para, (Timeout)10000);
+                    cb = symbol.GetCharts(para, Timeout.Short);
                 }
                 catch (Exception ex)
                 {
@@ -167,7 +167,7 @@ namespace Cubic.CombinQuotationWindow
             fillChartItemDicWithQuotation(List<DateTime> tradeDays, SymbolBase symbol,
             Dictionary<DateTime, ChartItem> dic)
         {
-            symbol.GetQuotation((Timeout)10000);
+            symbol.GetQuotation(Timeout.Short);
 
             ChartItem chartItem = new ChartItem(
                 0, DateTime.Now,

@@ -186,13 +186,13 @@ namespace Cubic.CombinQuotationWindow.Models
             {
                 // Requests the quote with a 10000 timeout before subscribing; the Init and Update
                 // handlers then recompute the fit error when KnockPrice arrives.
-                symbol.GetQuotation((Timeout)10000);
+                symbol.GetQuotation(Timeout.Short);
                 symbol.Init += symbol_Update;
                 symbol.Update += symbol_Update;
             }
             if (targetIndexSymbol != null)
             {
-                targetIndexSymbol.GetQuotation((Timeout)10000);
+                targetIndexSymbol.GetQuotation(Timeout.Short);
                 targetIndexSymbol.Init += symbol_Update;
                 targetIndexSymbol.Update += symbol_Update;
             }
