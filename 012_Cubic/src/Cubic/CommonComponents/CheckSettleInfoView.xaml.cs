@@ -107,7 +107,7 @@ namespace Cubic.CommonComponents
             request.DynamicComponent.SetValue(Protocol.FieldNumbers.InternalAcctId, SelectedAccountInfo.InternalAcctId);
             request.DynamicComponent.SetValue(Protocol.FieldNumbers.BeginDate, DateTimeHelper.DateToInt(StartDate));
             request.DynamicComponent.SetValue(Protocol.FieldNumbers.EndDate, DateTimeHelper.DateToInt(EndDate));
-            var requestANS = RequestCenter.ReqCenter.Request<Protocol.QRYCommonQueryANS>(request, (Timeout)10000);
+            var requestANS = RequestCenter.ReqCenter.Request<Protocol.QRYCommonQueryANS>(request, Timeout.Short);
 
             GetDataTable(requestANS);
         }

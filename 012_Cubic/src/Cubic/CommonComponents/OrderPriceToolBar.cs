@@ -275,7 +275,7 @@ namespace Cubic.CommonComponents
                         return;
                     }
                     // The quote is refreshed with a timeout before KnockPrice is read.
-                    sb.GetQuotation((Timeout)(10 * 1000));
+                    sb.GetQuotation(Timeout.Short);
                     SetPrice(sb.KnockPrice);
                     FocusInput();
                 });

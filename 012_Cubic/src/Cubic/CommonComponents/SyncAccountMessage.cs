@@ -51,7 +51,7 @@ namespace Cubic.CommonComponents
                     Protocol.SyncAccountInfoANS ansMsg = null;
                     // The request waits up to 10000 for the answer; a timeout or an answer of
                     // another type both show the generic failure message.
-                    ansMsg = RequestCenter.ReqCenter.Request(reqMsg, (Timeout)10000) as Protocol.SyncAccountInfoANS;
+                    ansMsg = RequestCenter.ReqCenter.Request(reqMsg, Timeout.Short) as Protocol.SyncAccountInfoANS;
 
                     if (ansMsg == null)
                     {

@@ -43,7 +43,7 @@ namespace Cubic.CommonComponents.RiskPrompt
                     orderReq.QueryCode = this.RiskType;
                     orderReq.DynamicComponent = new DynamicComponent();
                     orderReq.DynamicComponent.SetValue(internalKey, acct.InternalAcctId);
-                    QRYCommonQueryANS qryAns = RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(orderReq, (Cubic.Connection.Timeout)10000);
+                    QRYCommonQueryANS qryAns = RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(orderReq, Cubic.Connection.Timeout.Short);
 
                     GetDataTable(qryAns);
                 }

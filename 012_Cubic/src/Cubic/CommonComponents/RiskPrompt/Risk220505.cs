@@ -47,7 +47,7 @@ namespace Cubic.CommonComponents.RiskPrompt
                     // Unlike the other risk types, this query also sends the account ID under
                     // FutureStkID.
                     orderReq.DynamicComponent.SetValue(futureStkID, acct.AcctID);
-                    QRYCommonQueryANS qryAns = RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(orderReq, (Cubic.Connection.Timeout)10000);
+                    QRYCommonQueryANS qryAns = RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(orderReq, Cubic.Connection.Timeout.Short);
                     GetDataTable(qryAns);
                 }
                 catch (Exception e)

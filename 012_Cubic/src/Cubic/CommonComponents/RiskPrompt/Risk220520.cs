@@ -44,7 +44,7 @@ namespace Cubic.CommonComponents.RiskPrompt
                     orderReq.DynamicComponent = new DynamicComponent();
                     orderReq.DynamicComponent.SetValue(internalKey, acct.InternalAcctId);
 
-                    GetDataTable(RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(orderReq, (Cubic.Connection.Timeout)10000));
+                    GetDataTable(RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(orderReq, Cubic.Connection.Timeout.Short));
                 }
                 catch (Exception ex)
                 {

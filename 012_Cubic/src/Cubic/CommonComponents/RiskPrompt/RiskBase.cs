@@ -109,7 +109,7 @@ namespace Cubic.CommonComponents.RiskPrompt
             columnReq.DynamicComponent = new DynamicComponent();
             columnReq.DynamicComponent.SetValue(FieldNumbers.QueryCode, this.RiskType);
                       
-            QRYCommonQueryANS columnAns = RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(columnReq, (Cubic.Connection.Timeout)10000);
+            QRYCommonQueryANS columnAns = RequestCenter.ReqCenter.Request<QRYCommonQueryANS>(columnReq, Cubic.Connection.Timeout.Short);
             //获取列信息
 
             columns.Clear();
