@@ -227,7 +227,7 @@ namespace Cubic.CreditOrderWindow
                 QRYCreditOrderDetailANS ans =
                     ConnectionHelper.Request<QRYCreditOrderDetailANS>(ConnectionCenter.ConnCenter,
                                                                               NorraBex.Service.ConstService.Trade_CNS, req,
-                                                                              (Timeout)(20 * 1000));
+                                                                              Timeout.Long);
                 RefreshUI(ans);
             }
             else
@@ -250,7 +250,7 @@ namespace Cubic.CreditOrderWindow
                                                                                    return;
                                                                                }
                                                                                RefreshUI(ans);
-                                                                           })), (Timeout)(20 * 1000));
+                                                                           })), Timeout.Long);
                 
             }
         }
@@ -421,7 +421,7 @@ namespace Cubic.CreditOrderWindow
                             // Loads a fresh quotation (up to 10 seconds per row) so the last price
                             // used below is current; this runs before confirmation for each
                             // selected row.
-                            detailItem.Symbol.GetQuotation((Timeout)(10 * 1000));
+                            detailItem.Symbol.GetQuotation(Timeout.Short);
                             item.OrderPrice = (ExDouble)(double)detailItem.Symbol.GetLastPrice();
                             item.ExchID = detailItem.ExchID;
                             item.OrderQty = detailItem.CreditShareQty - detailItem.ReturnCreditShareQty;
@@ -447,7 +447,7 @@ namespace Cubic.CreditOrderWindow
                     // a response; the list refreshes only on a non-null response.
                     if (cdcr.IsSuccess)
                     {
-                        OrderResponse or = BusinessCenter.TradeCenter.Order(input, (Timeout)(10 * 1000));
+                        OrderResponse or = BusinessCenter.TradeCenter.Order(input, Timeout.Short);
                         foreach (CreditOrderDetailItem detailItem in DetailItems)
                         {
                             detailItem.IsChecked = false;
@@ -522,7 +522,7 @@ namespace Cubic.CreditOrderWindow
                             {
                                 CreditReturnCashANS ans =
                                     ConnectionHelper.Request<CreditReturnCashANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade_CNS, req,
-                                                                                  (Timeout)(10 * 1000));
+                                                                                  Timeout.Short);
                                 // Only status code "1" counts as success; a null answer or any
                                 // other code or an exception is counted as a failure.
                                 if (ans == null || ans.StatusCode!="1")
