@@ -122,7 +122,7 @@ namespace Cubic.DailyInformation
                         // This is a blocking call with a 10-second timeout, made from the
                         // property-changed handler. On an exception the scroll position is left
                         // unreset.
-                        ans = RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)(10 * 1000)) as MKTGetStkInfomationANS;
+                        ans = RequestCenter.ReqCenter.Request(req, Cubic.Connection.Timeout.Short) as MKTGetStkInfomationANS;
                     }
                     catch (Exception ex)
                     {
@@ -206,7 +206,7 @@ namespace Cubic.DailyInformation
                 MKTGetStkInfomationANS ans = null;
                 try
                 {
-                    ans = RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)(10 * 1000)) as MKTGetStkInfomationANS;
+                    ans = RequestCenter.ReqCenter.Request(req, Cubic.Connection.Timeout.Short) as MKTGetStkInfomationANS;
                 }
                 catch (Exception ex)
                 {
@@ -267,7 +267,7 @@ namespace Cubic.DailyInformation
                     MKTGetStkInfomationANS ans = null;
                     try
                     {
-                        ans = RequestCenter.ReqCenter.Request(req, (Cubic.Connection.Timeout)(10 * 1000)) as MKTGetStkInfomationANS;
+                        ans = RequestCenter.ReqCenter.Request(req, Cubic.Connection.Timeout.Short) as MKTGetStkInfomationANS;
                     }
                     catch (Exception ex)
                     {
