@@ -660,24 +660,24 @@ namespace Cubic.Connection
                     ConnectionInfo faster = null;
                     var minms = Int32.MaxValue;
                     //找到延时最小的连线
-                    foreach (var conn1 in conns)
+                    foreach (var candidate in conns)
                     {
                         // The strict greater-than keeps the first line on ties. Every line that
                         // loses is closed, so each group leaves exactly one open line.
-                        if (minms > conn1.ConnectMilliseconds)
+                        if (minms > candidate.ConnectMilliseconds)
                         {
                             if (faster != null && faster.ConnectionObject != null)
                             {
                                 faster.ConnectionObject.Close();
                                 faster = null;
                             }
-                            faster = conn1;
-                            minms = conn1.ConnectMilliseconds;
+                            faster = candidate;
+                            minms = candidate.ConnectMilliseconds;
                         }
                         else
                         {
-                            if (conn1.ConnectionObject != null)
-                                conn1.ConnectionObject.Close();
+                            if (candidate.ConnectionObject != null)
+                                candidate.ConnectionObject.Close();
                         }
 
                     }
