@@ -38,14 +38,14 @@ namespace Cubic.AccountManage
             {
                 iac = item as Commision;
             }
-            char st = iac.FeeType;
+            char feeType = iac.FeeType;
             
-            if (st.Equals('0'))
+            if (feeType.Equals('0'))
             {
                 return NullTemplate;
             }
-            char st1 = iac.AddOrUpdate;
-            if (st1.Equals('A') || (iac).AddOrUpdate.Equals('U'))
+            char addOrUpdate = iac.AddOrUpdate;
+            if (addOrUpdate.Equals('A') || (iac).AddOrUpdate.Equals('U'))
             {
                 return EditTemplate;
             }
@@ -80,13 +80,13 @@ namespace Cubic.AccountManage
             {
                 iac = item as Commision;
             }
-            char st = iac.FeeType;
-            if (st.Equals('1'))
+            char feeType = iac.FeeType;
+            if (feeType.Equals('1'))
             {
                 return NullTemplate;
             }
-            char st1 = iac.AddOrUpdate;
-            if (st1.Equals('A') || (iac).AddOrUpdate.Equals('U'))
+            char addOrUpdate = iac.AddOrUpdate;
+            if (addOrUpdate.Equals('A') || (iac).AddOrUpdate.Equals('U'))
             {
                 return EditTemplate;
             }
