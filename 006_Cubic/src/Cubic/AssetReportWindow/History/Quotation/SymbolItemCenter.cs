@@ -114,9 +114,9 @@ namespace Cubic.AssetReportWindow.History.Quotation
 		/// </summary>
 		internal static SymbolItem CreateOrGetSymbol(char exchid, string code, string name)
 		{
-			string text = exchid + code;
+			string serverCode = exchid + code;
 			SymbolItem result;
-			if (string.IsNullOrWhiteSpace(text))
+			if (string.IsNullOrWhiteSpace(serverCode))
 			{
 				result = null;
 			}
@@ -125,7 +125,7 @@ namespace Cubic.AssetReportWindow.History.Quotation
 				SymbolItem symbolItem;
 				lock (((System.Collections.ICollection)SymbolItemCenter.AllSymbols.Values).SyncRoot)
 				{
-				if (SymbolItemCenter.AllSymbols.TryGetValue(text, out symbolItem))
+				if (SymbolItemCenter.AllSymbols.TryGetValue(serverCode, out symbolItem))
 				{
 					if (!string.Equals(symbolItem.Name, name, StringComparison.OrdinalIgnoreCase))
 					{
