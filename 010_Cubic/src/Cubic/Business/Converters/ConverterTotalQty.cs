@@ -46,10 +46,9 @@ namespace Cubic.Business.Converters
 
             if(values != null)
             {
-                // Returns null only when every binding is null. Despite its name, containsNull
-                // does not mean that any single binding is null.
-                bool containsNull = values.All(value => value == null);
-                if (containsNull)
+                // Returns null only when every binding is null.
+                bool allNull = values.All(value => value == null);
+                if (allNull)
                     return null;
             }
 
