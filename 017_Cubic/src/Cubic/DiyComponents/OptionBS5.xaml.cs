@@ -22,31 +22,31 @@ namespace Cubic.DiyComponents
     /// The inner/outer volume ratio as a star width. It defaults to 1* and is reset to 1* whenever
     /// the book is cleared.
     /// </summary>
-    public static readonly DependencyProperty WidthRateProperty = DependencyProperty.Register("WidthRate", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(1.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRateProperty = DependencyProperty.Register("WidthRate", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(1.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
     /// <summary>
     /// WidthRate1 to WidthRate10 are the ten order-book bar widths. Their mapping to buy or sell
     /// levels depends on Orientation, and they start at 0* so no bar shows until quotes arrive.
     /// </summary>
-    public static readonly DependencyProperty WidthRate1Property = DependencyProperty.Register("WidthRate1", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate2Property = DependencyProperty.Register("WidthRate2", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate3Property = DependencyProperty.Register("WidthRate3", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate4Property = DependencyProperty.Register("WidthRate4", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate5Property = DependencyProperty.Register("WidthRate5", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate6Property = DependencyProperty.Register("WidthRate6", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate7Property = DependencyProperty.Register("WidthRate7", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate8Property = DependencyProperty.Register("WidthRate8", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate9Property = DependencyProperty.Register("WidthRate9", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty WidthRate10Property = DependencyProperty.Register("WidthRate10", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata((object) new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty BuyAreaFlagProperty = DependencyProperty.Register("BuyAreaFlag", typeof (char), typeof (OptionBS5), new FrameworkPropertyMetadata((object) ' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty SellAreaFlagProperty = DependencyProperty.Register("SellAreaFlag", typeof (char), typeof (OptionBS5), new FrameworkPropertyMetadata((object) ' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty KnockAreaFlagProperty = DependencyProperty.Register("KnockAreaFlag", typeof (char), typeof (OptionBS5), new FrameworkPropertyMetadata((object) ' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate1Property = DependencyProperty.Register("WidthRate1", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate2Property = DependencyProperty.Register("WidthRate2", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate3Property = DependencyProperty.Register("WidthRate3", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate4Property = DependencyProperty.Register("WidthRate4", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate5Property = DependencyProperty.Register("WidthRate5", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate6Property = DependencyProperty.Register("WidthRate6", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate7Property = DependencyProperty.Register("WidthRate7", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate8Property = DependencyProperty.Register("WidthRate8", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate9Property = DependencyProperty.Register("WidthRate9", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty WidthRate10Property = DependencyProperty.Register("WidthRate10", typeof (GridLength), typeof (OptionBS5), new FrameworkPropertyMetadata(new GridLength(0.0, GridUnitType.Star), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty BuyAreaFlagProperty = DependencyProperty.Register("BuyAreaFlag", typeof (char), typeof (OptionBS5), new FrameworkPropertyMetadata(' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty SellAreaFlagProperty = DependencyProperty.Register("SellAreaFlag", typeof (char), typeof (OptionBS5), new FrameworkPropertyMetadata(' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty KnockAreaFlagProperty = DependencyProperty.Register("KnockAreaFlag", typeof (char), typeof (OptionBS5), new FrameworkPropertyMetadata(' ', FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
     /// <summary>
     /// Vertical by default. Changing it switches the template and the way levels are mapped to
     /// WidthRate1 to WidthRate10.
     /// </summary>
-    public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register("Orientation", typeof (Orientation), typeof (OptionBS5), new FrameworkPropertyMetadata((object) Orientation.Vertical, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty SymbolIdProperty = DependencyProperty.Register("SymbolId", typeof (string), typeof (OptionBS5), new FrameworkPropertyMetadata((object) null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
-    public static readonly DependencyProperty SymbolProperty = DependencyProperty.Register("Symbol", typeof (SymbolBase), typeof (OptionBS5), new FrameworkPropertyMetadata((object) null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register("Orientation", typeof (Orientation), typeof (OptionBS5), new FrameworkPropertyMetadata(Orientation.Vertical, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty SymbolIdProperty = DependencyProperty.Register("SymbolId", typeof (string), typeof (OptionBS5), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
+    public static readonly DependencyProperty SymbolProperty = DependencyProperty.Register("Symbol", typeof (SymbolBase), typeof (OptionBS5), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault | FrameworkPropertyMetadataOptions.Journal, new PropertyChangedCallback(ControlBase.DefaultPropertyChangedCallback)));
     public static readonly DependencyProperty BuyOrderProperty = DependencyProperty.Register("BuyOrder", typeof (ICommand), typeof (OptionBS5), new FrameworkPropertyMetadata(new PropertyChangedCallback(ControlBase.DefaultControlCommandChangedCallback)));
     public static readonly DependencyProperty SellOrderProperty = DependencyProperty.Register("SellOrder", typeof (ICommand), typeof (OptionBS5), new FrameworkPropertyMetadata(new PropertyChangedCallback(ControlBase.DefaultControlCommandChangedCallback)));
     public static readonly DependencyProperty KnockOrderProperty = DependencyProperty.Register("KnockOrder", typeof (ICommand), typeof (OptionBS5), new FrameworkPropertyMetadata(new PropertyChangedCallback(ControlBase.DefaultControlCommandChangedCallback)));
@@ -96,7 +96,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRateProperty, (object) value);
+        this.SetValue(WidthRateProperty, value);
       }
     }
 
@@ -110,7 +110,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate1Property, (object) value);
+        this.SetValue(WidthRate1Property, value);
       }
     }
 
@@ -124,7 +124,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate2Property, (object) value);
+        this.SetValue(WidthRate2Property, value);
       }
     }
 
@@ -138,7 +138,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate3Property, (object) value);
+        this.SetValue(WidthRate3Property, value);
       }
     }
 
@@ -152,7 +152,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate4Property, (object) value);
+        this.SetValue(WidthRate4Property, value);
       }
     }
 
@@ -166,7 +166,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate5Property, (object) value);
+        this.SetValue(WidthRate5Property, value);
       }
     }
 
@@ -180,7 +180,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate6Property, (object) value);
+        this.SetValue(WidthRate6Property, value);
       }
     }
 
@@ -194,7 +194,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate7Property, (object) value);
+        this.SetValue(WidthRate7Property, value);
       }
     }
 
@@ -208,7 +208,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate8Property, (object) value);
+        this.SetValue(WidthRate8Property, value);
       }
     }
 
@@ -222,7 +222,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate9Property, (object) value);
+        this.SetValue(WidthRate9Property, value);
       }
     }
 
@@ -236,7 +236,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(WidthRate10Property, (object) value);
+        this.SetValue(WidthRate10Property, value);
       }
     }
 
@@ -250,7 +250,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(BuyAreaFlagProperty, (object) value);
+        this.SetValue(BuyAreaFlagProperty, value);
       }
     }
 
@@ -264,7 +264,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(SellAreaFlagProperty, (object) value);
+        this.SetValue(SellAreaFlagProperty, value);
       }
     }
 
@@ -278,7 +278,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(KnockAreaFlagProperty, (object) value);
+        this.SetValue(KnockAreaFlagProperty, value);
       }
     }
 
@@ -292,7 +292,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(OrientationProperty, (object) value);
+        this.SetValue(OrientationProperty, value);
       }
     }
 
@@ -303,7 +303,7 @@ namespace Cubic.DiyComponents
     /// </summary>
     public OptionBS5()
     {
-      Application.LoadComponent((object) this, XamlHelper.GetRelativeUri("OptionBS5.xaml", UriKind.Relative));
+      Application.LoadComponent(this, XamlHelper.GetRelativeUri("OptionBS5.xaml", UriKind.Relative));
       // In the designer, or when constructed off the UI thread, no commands or events are hooked.
       // Such an instance never subscribes and never reacts to symbol changes.
       if (ViewHelper.IsInDesignMode || !ApplicaionHelper.IsInMainThread)
@@ -385,7 +385,7 @@ namespace Cubic.DiyComponents
         this.SP.Dispose();
         // SP is null after disposal, so nothing may call OptionBS5_SymbolIdChanged after this
         // point.
-        this.SP = (SubscribeProxy) null;
+        this.SP = null;
       }
       QuotationCenter.QuotCenter.MarketStatusChangedEvent -= new EventHandler<MarketStatusChangedArgs>(this.Market_MarketStatusChangedEvent);
     }
@@ -436,7 +436,7 @@ namespace Cubic.DiyComponents
         // paint and live refreshes use the same scaling.
         this.SP.Init = new Action<object, UpdateEventArgs>(this.SP_Update);
         this.SP.Update = new Action<object, UpdateEventArgs>(this.SP_Update);
-        this.SP.SubscribeAsync(this.Symbol, (Action<SubscribeProxy>) null, (Timeout) 0);
+        this.SP.SubscribeAsync(this.Symbol, null, (Timeout) 0);
         // Draws straight away from whatever the symbol already holds, without waiting for the
         // asynchronous subscription to deliver.
         this.SymbolCallback(this.Symbol);
@@ -457,7 +457,7 @@ namespace Cubic.DiyComponents
       this.WidthRate8 = new GridLength(0.0, GridUnitType.Star);
       this.WidthRate9 = new GridLength(0.0, GridUnitType.Star);
       this.WidthRate10 = new GridLength(0.0, GridUnitType.Star);
-      this.Symbol = (SymbolBase) null;
+      this.Symbol = null;
     }
 
     /// <summary>
@@ -466,7 +466,7 @@ namespace Cubic.DiyComponents
     /// </summary>
     private void Market_MarketStatusChangedEvent(object sender, MarketStatusChangedArgs e)
     {
-      CommonDispatcher.Dispatcher.Invoke((Delegate) new Action(() =>
+      CommonDispatcher.Dispatcher.Invoke(new Action(() =>
       {
         if (this.Symbol == null || this.Symbol.Market != e.Market || e.Market.Status != MarketStatus.Open)
           return;
@@ -491,7 +491,7 @@ namespace Cubic.DiyComponents
     /// </summary>
     private void SymbolCallback(SymbolBase symb)
     {
-      CommonDispatcher.Dispatcher.Invoke((Delegate) new Action(() =>
+      CommonDispatcher.Dispatcher.Invoke(new Action(() =>
       {
         // Drops callbacks for a symbol that is no longer the one displayed, for example a late
         // update from a subscription that has just been replaced.
@@ -507,7 +507,7 @@ namespace Cubic.DiyComponents
         // outer 100 give 2*. When the outer volume is zero, 1* is used so there is no division by
         // zero.
         if (symbolBase.OuterVolume != 0L)
-          this.WidthRate = new GridLength(((double) symbolBase.InnerVolume + 0.0) / (double) symbolBase.OuterVolume, GridUnitType.Star);
+          this.WidthRate = new GridLength((symbolBase.InnerVolume + 0.0) / symbolBase.OuterVolume, GridUnitType.Star);
         else
           this.WidthRate = new GridLength(1.0, GridUnitType.Star);
         if (this.Orientation == Orientation.Horizontal)
@@ -524,24 +524,24 @@ namespace Cubic.DiyComponents
             // Each level's star width is r/(1-r), where r = qty/max. Placed beside a 1-star
             // column, this makes the bar fill exactly r of the row. For example, qty 300 and max
             // 400 give r = 0.75 and a width of 3*, and 3/(3+1) = 0.75.
-            if (1.0 - (double) (symbolBase.BuyQty1 + 0) / (double) maxQty1 > 0.0)
-              this.WidthRate1 = new GridLength((double) (symbolBase.BuyQty1 + 0) / (double) maxQty1 / (1.0 - (double) (symbolBase.BuyQty1 + 0) / (double) maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxQty1 > 0.0)
+              this.WidthRate1 = new GridLength((double) (symbolBase.BuyQty1 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxQty1), GridUnitType.Star);
             else
               this.WidthRate1 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty2 + 0) / (double) maxQty1 > 0.0)
-              this.WidthRate2 = new GridLength((double) (symbolBase.BuyQty2 + 0) / (double) maxQty1 / (1.0 - (double) (symbolBase.BuyQty2 + 0) / (double) maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxQty1 > 0.0)
+              this.WidthRate2 = new GridLength((double) (symbolBase.BuyQty2 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxQty1), GridUnitType.Star);
             else
               this.WidthRate2 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty3 + 0) / (double) maxQty1 > 0.0)
-              this.WidthRate3 = new GridLength((double) (symbolBase.BuyQty3 + 0) / (double) maxQty1 / (1.0 - (double) (symbolBase.BuyQty3 + 0) / (double) maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxQty1 > 0.0)
+              this.WidthRate3 = new GridLength((double) (symbolBase.BuyQty3 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxQty1), GridUnitType.Star);
             else
               this.WidthRate3 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty4 + 0) / (double) maxQty1 > 0.0)
-              this.WidthRate4 = new GridLength((double) (symbolBase.BuyQty4 + 0) / (double) maxQty1 / (1.0 - (double) (symbolBase.BuyQty4 + 0) / (double) maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxQty1 > 0.0)
+              this.WidthRate4 = new GridLength((double) (symbolBase.BuyQty4 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxQty1), GridUnitType.Star);
             else
               this.WidthRate4 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty5 + 0) / (double) maxQty1 > 0.0)
-              this.WidthRate5 = new GridLength((double) (symbolBase.BuyQty5 + 0) / (double) maxQty1 / (1.0 - (double) (symbolBase.BuyQty5 + 0) / (double) maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxQty1 > 0.0)
+              this.WidthRate5 = new GridLength((double) (symbolBase.BuyQty5 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxQty1), GridUnitType.Star);
             else
               this.WidthRate5 = new GridLength(1000.0, GridUnitType.Star);
           }
@@ -549,25 +549,25 @@ namespace Cubic.DiyComponents
           // values.
           if (maxQty2 != 0L)
           {
-            if (1.0 - (double) (symbolBase.SellQty1 + 0) / (double) maxQty2 > 0.0)
-              this.WidthRate6 = new GridLength((double) (symbolBase.SellQty1 + 0) / (double) maxQty2 / (1.0 - (double) (symbolBase.SellQty1 + 0) / (double) maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty1 + 0) / maxQty2 > 0.0)
+              this.WidthRate6 = new GridLength((double) (symbolBase.SellQty1 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty1 + 0) / maxQty2), GridUnitType.Star);
             else
               this.WidthRate6 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty2 + 0) / (double) maxQty2 > 0.0)
-              this.WidthRate7 = new GridLength((double) (symbolBase.SellQty2 + 0) / (double) maxQty2 / (1.0 - (double) (symbolBase.SellQty2 + 0) / (double) maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty2 + 0) / maxQty2 > 0.0)
+              this.WidthRate7 = new GridLength((double) (symbolBase.SellQty2 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty2 + 0) / maxQty2), GridUnitType.Star);
             else
               this.WidthRate7 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty3 + 0) / (double) maxQty2 > 0.0)
-              this.WidthRate8 = new GridLength((double) (symbolBase.SellQty3 + 0) / (double) maxQty2 / (1.0 - (double) (symbolBase.SellQty3 + 0) / (double) maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty3 + 0) / maxQty2 > 0.0)
+              this.WidthRate8 = new GridLength((double) (symbolBase.SellQty3 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty3 + 0) / maxQty2), GridUnitType.Star);
             else
               this.WidthRate8 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty4 + 0) / (double) maxQty2 > 0.0)
-              this.WidthRate9 = new GridLength((double) (symbolBase.SellQty4 + 0) / (double) maxQty2 / (1.0 - (double) (symbolBase.SellQty4 + 0) / (double) maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty4 + 0) / maxQty2 > 0.0)
+              this.WidthRate9 = new GridLength((double) (symbolBase.SellQty4 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty4 + 0) / maxQty2), GridUnitType.Star);
             else
               this.WidthRate9 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty5 + 0) / (double) maxQty2 > 0.0)
+            if (1.0 - (double) (symbolBase.SellQty5 + 0) / maxQty2 > 0.0)
             {
-              this.WidthRate10 = new GridLength((double) (symbolBase.SellQty5 + 0) / (double) maxQty2 / (1.0 - (double) (symbolBase.SellQty5 + 0) / (double) maxQty2), GridUnitType.Star);
+              this.WidthRate10 = new GridLength((double) (symbolBase.SellQty5 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty5 + 0) / maxQty2), GridUnitType.Star);
               // This return only leaves the dispatched lambda. Nothing follows in the horizontal
               // branch, so it does not skip any work.
               return;
@@ -587,47 +587,47 @@ namespace Cubic.DiyComponents
             // In vertical layout, buy levels 1 to 5 go to WidthRate6 to WidthRate10 in order. Sell
             // levels go to WidthRate5 down to WidthRate1, so sell level 1 sits next to buy level 1
             // in the middle. Reordering these assignments changes which bar shows which level.
-            if (1.0 - (double) (symbolBase.BuyQty1 + 0) / (double) maxQty > 0.0)
-              this.WidthRate6 = new GridLength((double) (symbolBase.BuyQty1 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.BuyQty1 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxQty > 0.0)
+              this.WidthRate6 = new GridLength((double) (symbolBase.BuyQty1 + 0) / maxQty / (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate6 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty2 + 0) / (double) maxQty > 0.0)
-              this.WidthRate7 = new GridLength((double) (symbolBase.BuyQty2 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.BuyQty2 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxQty > 0.0)
+              this.WidthRate7 = new GridLength((double) (symbolBase.BuyQty2 + 0) / maxQty / (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate7 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty3 + 0) / (double) maxQty > 0.0)
-              this.WidthRate8 = new GridLength((double) (symbolBase.BuyQty3 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.BuyQty3 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxQty > 0.0)
+              this.WidthRate8 = new GridLength((double) (symbolBase.BuyQty3 + 0) / maxQty / (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate8 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty4 + 0) / (double) maxQty > 0.0)
-              this.WidthRate9 = new GridLength((double) (symbolBase.BuyQty4 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.BuyQty4 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxQty > 0.0)
+              this.WidthRate9 = new GridLength((double) (symbolBase.BuyQty4 + 0) / maxQty / (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate9 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty5 + 0) / (double) maxQty > 0.0)
-              this.WidthRate10 = new GridLength((double) (symbolBase.BuyQty5 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.BuyQty5 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxQty > 0.0)
+              this.WidthRate10 = new GridLength((double) (symbolBase.BuyQty5 + 0) / maxQty / (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate10 = new GridLength(1000.0, GridUnitType.Star);
             // Sell levels are written in reverse: SellQty1 goes to WidthRate5 and SellQty5 to
             // WidthRate1.
-            if (1.0 - (double) (symbolBase.SellQty1 + 0) / (double) maxQty > 0.0)
-              this.WidthRate5 = new GridLength((double) (symbolBase.SellQty1 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.SellQty1 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty1 + 0) / maxQty > 0.0)
+              this.WidthRate5 = new GridLength((double) (symbolBase.SellQty1 + 0) / maxQty / (1.0 - (double) (symbolBase.SellQty1 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate5 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty2 + 0) / (double) maxQty > 0.0)
-              this.WidthRate4 = new GridLength((double) (symbolBase.SellQty2 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.SellQty2 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty2 + 0) / maxQty > 0.0)
+              this.WidthRate4 = new GridLength((double) (symbolBase.SellQty2 + 0) / maxQty / (1.0 - (double) (symbolBase.SellQty2 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate4 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty3 + 0) / (double) maxQty > 0.0)
-              this.WidthRate3 = new GridLength((double) (symbolBase.SellQty3 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.SellQty3 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty3 + 0) / maxQty > 0.0)
+              this.WidthRate3 = new GridLength((double) (symbolBase.SellQty3 + 0) / maxQty / (1.0 - (double) (symbolBase.SellQty3 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate3 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty4 + 0) / (double) maxQty > 0.0)
-              this.WidthRate2 = new GridLength((double) (symbolBase.SellQty4 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.SellQty4 + 0) / (double) maxQty), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty4 + 0) / maxQty > 0.0)
+              this.WidthRate2 = new GridLength((double) (symbolBase.SellQty4 + 0) / maxQty / (1.0 - (double) (symbolBase.SellQty4 + 0) / maxQty), GridUnitType.Star);
             else
               this.WidthRate2 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty5 + 0) / (double) maxQty > 0.0)
+            if (1.0 - (double) (symbolBase.SellQty5 + 0) / maxQty > 0.0)
             {
-              this.WidthRate1 = new GridLength((double) (symbolBase.SellQty5 + 0) / (double) maxQty / (1.0 - (double) (symbolBase.SellQty5 + 0) / (double) maxQty), GridUnitType.Star);
+              this.WidthRate1 = new GridLength((double) (symbolBase.SellQty5 + 0) / maxQty / (1.0 - (double) (symbolBase.SellQty5 + 0) / maxQty), GridUnitType.Star);
               return;
             }
             this.WidthRate1 = new GridLength(1000.0, GridUnitType.Star);
@@ -654,7 +654,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(OptionBS5.SymbolIdProperty, (object) value);
+        this.SetValue(OptionBS5.SymbolIdProperty, value);
       }
     }
 
@@ -668,7 +668,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(OptionBS5.SymbolProperty, (object) value);
+        this.SetValue(OptionBS5.SymbolProperty, value);
       }
     }
 
@@ -682,7 +682,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(OptionBS5.BuyOrderProperty, (object) value);
+        this.SetValue(OptionBS5.BuyOrderProperty, value);
       }
     }
 
@@ -695,12 +695,12 @@ namespace Cubic.DiyComponents
     {
       get
       {
-        return (ICommand) new DelegateCommand<double>((Action<double>) (cc =>
+        return new DelegateCommand<double>(cc =>
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.BuyArea), (WindowBase) this, TradeType.Option);
-        }));
+          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.BuyArea), this, TradeType.Option);
+        });
       }
     }
 
@@ -712,7 +712,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(OptionBS5.SellOrderProperty, (object) value);
+        this.SetValue(OptionBS5.SellOrderProperty, value);
       }
     }
 
@@ -723,12 +723,12 @@ namespace Cubic.DiyComponents
     {
       get
       {
-        return (ICommand) new DelegateCommand<double>((Action<double>) (cc =>
+        return new DelegateCommand<double>(cc =>
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.SellArea), (WindowBase) this, TradeType.Option);
-        }));
+          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.SellArea), this, TradeType.Option);
+        });
       }
     }
 
@@ -740,7 +740,7 @@ namespace Cubic.DiyComponents
       }
       set
       {
-        this.SetValue(OptionBS5.KnockOrderProperty, (object) value);
+        this.SetValue(OptionBS5.KnockOrderProperty, value);
       }
     }
 
@@ -751,12 +751,12 @@ namespace Cubic.DiyComponents
     {
       get
       {
-        return (ICommand) new DelegateCommand<double>((Action<double>) (cc =>
+        return new DelegateCommand<double>(cc =>
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.KnockArea), (WindowBase) this, TradeType.Option);
-        }));
+          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.KnockArea), this, TradeType.Option);
+        });
       }
     }
   }
