@@ -173,7 +173,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
             // The reload event may be raised off the UI thread, and dependency properties such as
             // SourceSymbols can only be set on the thread that owns the window, so the work is
             // queued to the dispatcher.
-            CommonDispatcher.Dispatcher.BeginInvoke((Action)delegate()
+            CommonDispatcher.Dispatcher.BeginInvoke(delegate()
                 {
                     SourceSymbols = new ObservableCollection<SymbolBase>(from x in QuotationCenter.QuotCenter.ETFSymbols where x.ETFType == "1" || x.ETFType == "2" || x.ETFType == "3" || x.ETFType == "4" ||
                                                                                                                         x.ETFType == "5" || x.ETFType == "6" || x.ETFType == "7" orderby x.ServerCode select x);
@@ -309,7 +309,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
             // handler may be called from any thread.
             if (e != null)
             {
-                CommonDispatcher.Dispatcher.BeginInvoke((Action)delegate()
+                CommonDispatcher.Dispatcher.BeginInvoke(delegate()
                 {
                     MessageBox.Show("自动撤补发生异常：" + e.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                 });
