@@ -34,12 +34,12 @@ namespace Cubic.Logon.NoticeInfo
 					if (systemManagementInfos.Count > 0)
 					{
 						Dispatcher.BeginInvoke(
-						 (Action)(() =>
+						 () =>
 						 {
 							 NotifyInfoView view = new NotifyInfoView(systemManagementInfos);
 							 view.Show(WindowManager.MainWindow, false);
 							 view.Focus();
-						 }), System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+						 }, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
 					}
 				}
 				catch (Exception ex)
@@ -81,12 +81,12 @@ namespace Cubic.Logon.NoticeInfo
 					if (systemManagementInfos.Count > 0)
 					{
 						Dispatcher.BeginInvoke(
-						 (Action)(() =>
+						 () =>
 						 {
 							 NotifyInfoView view = new NotifyInfoView(systemManagementInfos);
 							 view.Show(WindowManager.MainWindow, false);
 							 view.Focus();
-						 }), System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+						 }, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
 					}
 				}
 				catch (Exception ex)
@@ -109,11 +109,11 @@ namespace Cubic.Logon.NoticeInfo
 				if (systemManagementInfos.Count > 0)
 				{
 					Dispatcher.BeginInvoke(
-						(Action)(() =>
+						() =>
 						{
 							NotifyInfoView view = new NotifyInfoView(systemManagementInfos);
 							 view.Show(WindowManager.MainWindow, false);
-						}), System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+						}, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
 				}
 			}
 			catch (Exception ex)
