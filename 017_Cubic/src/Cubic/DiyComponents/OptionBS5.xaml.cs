@@ -59,33 +59,33 @@ namespace Cubic.DiyComponents
     /// </summary>
     private static SymbolField[] SubscribeFields = new SymbolField[27]
     {
-      (SymbolField) 45,
-      (SymbolField) 113,
-      (SymbolField) 112,
-      (SymbolField) 59,
-      (SymbolField) 60,
-      (SymbolField) 68,
-      (SymbolField) 69,
-      (SymbolField) 70,
-      (SymbolField) 71,
-      (SymbolField) 72,
-      (SymbolField) 78,
-      (SymbolField) 79,
-      (SymbolField) 80,
-      (SymbolField) 81,
-      (SymbolField) 82,
-      (SymbolField) 88,
-      (SymbolField) 89,
-      (SymbolField) 90,
-      (SymbolField) 91,
-      (SymbolField) 92,
-      (SymbolField) 98,
-      (SymbolField) 99,
-      (SymbolField) 100,
-      (SymbolField) 101,
-      (SymbolField) 102,
-      (SymbolField) 31,
-      (SymbolField) 58
+      SymbolField.KnockPrice,
+      SymbolField.VolumeRate,
+      SymbolField.VolumeDiff,
+      SymbolField.InnerVolume,
+      SymbolField.OuterVolume,
+      SymbolField.BuyPrice1,
+      SymbolField.BuyPrice2,
+      SymbolField.BuyPrice3,
+      SymbolField.BuyPrice4,
+      SymbolField.BuyPrice5,
+      SymbolField.SellPrice1,
+      SymbolField.SellPrice2,
+      SymbolField.SellPrice3,
+      SymbolField.SellPrice4,
+      SymbolField.SellPrice5,
+      SymbolField.BuyQty1,
+      SymbolField.BuyQty2,
+      SymbolField.BuyQty3,
+      SymbolField.BuyQty4,
+      SymbolField.BuyQty5,
+      SymbolField.SellQty1,
+      SymbolField.SellQty2,
+      SymbolField.SellQty3,
+      SymbolField.SellQty4,
+      SymbolField.SellQty5,
+      SymbolField.ContractTimes,
+      SymbolField.PositDiff
     };
 
     public GridLength WidthRate
@@ -436,7 +436,7 @@ namespace Cubic.DiyComponents
         // paint and live refreshes use the same scaling.
         this.SP.Init = new Action<object, UpdateEventArgs>(this.SP_Update);
         this.SP.Update = new Action<object, UpdateEventArgs>(this.SP_Update);
-        this.SP.SubscribeAsync(this.Symbol, null, (Timeout) 0);
+        this.SP.SubscribeAsync(this.Symbol, null, Timeout.None);
         // Draws straight away from whatever the symbol already holds, without waiting for the
         // asynchronous subscription to deliver.
         this.SymbolCallback(this.Symbol);
