@@ -534,7 +534,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                     {
                         // A fixed timeout of 10000 is passed here rather than WithdrawTimeout from
                         // the global settings. ETFOperator is not checked for null on this path.
-                        OrderResponse rev = ETFOperator.FundWithdrawOrder(cc, (Timeout)10000);
+                        OrderResponse rev = ETFOperator.FundWithdrawOrder(cc, Timeout.Short);
                         if (rev != null && !rev.IsOrderAllSuccess && rev.TRDTradeOrderANS != null && ConnectionHelper.ResponseFailed(rev.TRDTradeOrderANS))
                         {
                             string infoText = string.Format("[{0}]:{1}", rev.TRDTradeOrderANS.ErrorMessage.ErrCode, rev.TRDTradeOrderANS.ErrorMessage.ErrMsg);

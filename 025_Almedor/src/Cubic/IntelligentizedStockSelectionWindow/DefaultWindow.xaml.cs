@@ -778,7 +778,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
                 // The request waits up to 10000 for chart data. A null result or fewer than two
                 // bars ends the export with a message.
-                ChartBase chartBase = symbol.GetCharts(chartParameter, (Timeout)10000);
+                ChartBase chartBase = symbol.GetCharts(chartParameter, Timeout.Short);
 
                 if (null == chartBase || chartBase.Count < 2)
                 {
@@ -879,7 +879,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
                 // last Interval of them are exported.
                 ChartParameter chartParameter = new ChartParameter(ChartCategory.Minute, (uint)queryParameters.SearchTarget, 100);
 
-                ChartBase chartBase = symbol.GetCharts(chartParameter, (Timeout)10000);
+                ChartBase chartBase = symbol.GetCharts(chartParameter, Timeout.Short);
 
                 if (null == chartBase || chartBase.Count < 2)
                 {
@@ -981,7 +981,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
 
                 ChartParameter param = new ChartParameter(ChartCategory.Daily, 1u, 100u);
 
-                ChartBase chartBase = symbol.GetCharts(param, (Timeout)10000);
+                ChartBase chartBase = symbol.GetCharts(param, Timeout.Short);
 
                 if (null == chartBase || chartBase.Count < 2)
                 {

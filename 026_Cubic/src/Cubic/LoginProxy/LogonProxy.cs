@@ -141,7 +141,7 @@ namespace Cubic.LoginProxy
             SetLogonStateChange(LogonState.Processing, "正在 登录服务器...");
             // The server has 20000 ms to answer. The result arrives in
             // CubicLogin_ResponseCallback.
-            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, logonReq, CubicLogin_ResponseCallback, (Timeout)20000);
+            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, logonReq, CubicLogin_ResponseCallback, Timeout.Long);
         }
 
         private void CubicLogin_ResponseCallback(ResponseItem ri)
@@ -255,7 +255,7 @@ namespace Cubic.LoginProxy
             ConnectionCenter.ConnCenter.SetUserInfo(CurrentLoginUser.UserName, GlobalContext.UserContext.AuthCode, CurrentLoginUser.Password, logonInfoAns.SessionIDKey, logonInfoAns.CertificateText);
             // The second stage queries login info with a 10000 ms timeout, half of the 20000 ms
             // allowed for the login request.
-            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, new QRYLoginInfoREQ(), Logon_ResponseCallback, (Timeout)10000);
+            ConnectionCenter.ConnCenter.RequestAsync(NorraBex.Service.ConstService.Login, new QRYLoginInfoREQ(), Logon_ResponseCallback, Timeout.Short);
         }
 
         private void SetLoginControl(bool bSuccuss)
