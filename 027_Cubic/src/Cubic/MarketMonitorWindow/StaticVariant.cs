@@ -139,19 +139,19 @@ namespace Cubic.MarketMonitorWindow
             PlateCatalog plateCatalog;
             StockCatalog stockCatalog;
 
-            foreach (KeyValuePair<string, Dictionary<PlateInfo, List<PlateDetail>>> item1 in PlateParam.PlateDetails)
+            foreach (KeyValuePair<string, Dictionary<PlateInfo, List<PlateDetail>>> category in PlateParam.PlateDetails)
             {
-                foreach (KeyValuePair<PlateInfo, List<PlateDetail>> item2 in item1.Value)
+                foreach (KeyValuePair<PlateInfo, List<PlateDetail>> plate in category.Value)
                 {
-                    plateCatalog = new PlateCatalog(item2.Key.PlateId, item2.Key.PlateName, item1.Key);
+                    plateCatalog = new PlateCatalog(plate.Key.PlateId, plate.Key.PlateName, category.Key);
                     // Plate IDs are global across categories, so a later entry with the same ID
                     // overwrites the earlier one. The category stored is the outer key of
                     // PlateDetails.
                     _plateCatalogs[plateCatalog.PlateID] = plateCatalog;
 
-                    foreach (PlateDetail item3 in item2.Value)
+                    foreach (PlateDetail detail in plate.Value)
                     {
-                        stockCatalog = new StockCatalog(item3.ExchId.ToString(), item3.StockId, item3.PlateId);
+                        stockCatalog = new StockCatalog(detail.ExchId.ToString(), detail.StockId, detail.PlateId);
                         if (!_stockCatalogs.ContainsKey(stockCatalog.ExchangeID))
                         {
                             _stockCatalogs[stockCatalog.ExchangeID] = new Dictionary<string, Dictionary<int, StockCatalog>>();
