@@ -474,40 +474,40 @@ namespace Cubic.FutureUCPickedOrderWindow
             inputs[0].OrderMode = 4;
             inputs[1].OrderMode = 4;
             var regID = info.AcctID.Account.GetMainRegIDByExchID(info.Symbol.ExchID, null);
-            var item = new OrderItem();
-            item.InternalAcctId = info.AcctID.Account.InternalAcctId;
-            item.RegID = regID; 
-            item.ExchID = info.Symbol.ExchID;
-            item.BSType = info.First_Condition.BSType;
-            item.OCFlag = info.First_Condition.OCFlag;
-            item.OrderPrice = (ExDouble)(double)info.First_Condition.OrderPrice;
-            item.MktOrderFlag = info.First_Condition.MktPrice;
-            item.OrderQty = info.First_Condition.OrderQty;
-            item.StkID = info.Symbol.TradeCode;
-            item.OrderTypeFlag = "0";
-            item.OrderTypeDetailFlag = "00";
-            inputs[0].OrderList.Add(item);
+            var firstItem = new OrderItem();
+            firstItem.InternalAcctId = info.AcctID.Account.InternalAcctId;
+            firstItem.RegID = regID; 
+            firstItem.ExchID = info.Symbol.ExchID;
+            firstItem.BSType = info.First_Condition.BSType;
+            firstItem.OCFlag = info.First_Condition.OCFlag;
+            firstItem.OrderPrice = (ExDouble)(double)info.First_Condition.OrderPrice;
+            firstItem.MktOrderFlag = info.First_Condition.MktPrice;
+            firstItem.OrderQty = info.First_Condition.OrderQty;
+            firstItem.StkID = info.Symbol.TradeCode;
+            firstItem.OrderTypeFlag = "0";
+            firstItem.OrderTypeDetailFlag = "00";
+            inputs[0].OrderList.Add(firstItem);
 
-            var item2 = new OrderItem();
-            item2.InternalAcctId = info.AcctID.Account.InternalAcctId;
-            item2.RegID = regID;
-            item2.ExchID = info.Symbol.ExchID;
-            item2.BSType = info.Second_Condition.BSType;
-            item2.OCFlag = info.Second_Condition.OCFlag;
-            item2.OrderPrice =(ExDouble)(double)info.Second_Condition.OrderPrice;
-            item2.MktOrderFlag = info.Second_Condition.MktPrice;
-            item2.OrderQty = info.Second_Condition.OrderQty;
-            item2.StkID = info.Symbol.TradeCode;
-            item2.OrderTypeFlag = "0";
-            item2.OrderTypeDetailFlag = "00";
-            inputs[1].OrderList.Add(item2);
+            var secondItem = new OrderItem();
+            secondItem.InternalAcctId = info.AcctID.Account.InternalAcctId;
+            secondItem.RegID = regID;
+            secondItem.ExchID = info.Symbol.ExchID;
+            secondItem.BSType = info.Second_Condition.BSType;
+            secondItem.OCFlag = info.Second_Condition.OCFlag;
+            secondItem.OrderPrice =(ExDouble)(double)info.Second_Condition.OrderPrice;
+            secondItem.MktOrderFlag = info.Second_Condition.MktPrice;
+            secondItem.OrderQty = info.Second_Condition.OrderQty;
+            secondItem.StkID = info.Symbol.TradeCode;
+            secondItem.OrderTypeFlag = "0";
+            secondItem.OrderTypeDetailFlag = "00";
+            inputs[1].OrderList.Add(secondItem);
             // The hedge flag is looked up only when a registration ID was found. The ID is
             // expected to be present in RegList.
             if (!string.IsNullOrEmpty(regID))
             {
                 var hedgeFlag = info.AcctID.Account.RegList.FirstOrDefault(p => p.RegID == regID).F_hedgeFlag;
-                item.HedgeFlag = hedgeFlag;
-                item2.HedgeFlag = hedgeFlag;
+                firstItem.HedgeFlag = hedgeFlag;
+                secondItem.HedgeFlag = hedgeFlag;
             }
             // TrySplitOrder runs on each leg after all fields are set, so any split copies the
             // final values.
