@@ -64,15 +64,15 @@ namespace Cubic.Server
             EndProcessRequest();
             if (SendDatas != null)
             {
-                bool lr = false;
+                bool lockTaken = false;
                 try
                 {
-                    Monitor.Enter(SendDatas, ref lr);
+                    Monitor.Enter(SendDatas, ref lockTaken);
                     SendDatas.Clear();
                 }
                 finally
                 {
-                    if (lr)
+                    if (lockTaken)
                         Monitor.Exit(SendDatas);
                 }
                 SendDatas = null;
@@ -114,15 +114,15 @@ namespace Cubic.Server
         {
             if (data == null || data.DataBuffer == null || !IsValid())
                 return;
-            bool lr = false;
+            bool lockTaken = false;
             try
             {
-                Monitor.Enter(SendDatas, ref lr);
+                Monitor.Enter(SendDatas, ref lockTaken);
                 SendDatas.Add(data);
             }
             finally
             {
-                if (lr)
+                if (lockTaken)
                     Monitor.Exit(SendDatas);
             }
             NewDataEvent.Set();
@@ -264,10 +264,10 @@ namespace Cubic.Server
                     {
                         while (SendDatas != null && SendDatas.Count > 0)
                         {
-                            bool lr = false;
+                            bool lockTaken = false;
                             try
                             {
-                                Monitor.Enter(SendDatas, ref lr);
+                                Monitor.Enter(SendDatas, ref lockTaken);
                                 if (SendDatas.Count == 0)
                                     break;
                                 SendBuffer = SendDatas[0].DataBuffer;
@@ -275,7 +275,7 @@ namespace Cubic.Server
                             }
                             finally
                             {
-                                if (lr)
+                                if (lockTaken)
                                     Monitor.Exit(SendDatas);
                             }
                             Stream.Write(SendBuffer, 0, SendBuffer.Length);
