@@ -695,11 +695,11 @@ namespace Cubic.DiyComponents
     {
       get
       {
-        return new DelegateCommand<double>(cc =>
+        return new DelegateCommand<double>(price =>
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.BuyArea), this, TradeType.Option);
+          OrderWindow.Show(this.Symbol.ServerCode, price, false, new BSArea?(BSArea.BuyArea), this, TradeType.Option);
         });
       }
     }
@@ -723,11 +723,11 @@ namespace Cubic.DiyComponents
     {
       get
       {
-        return new DelegateCommand<double>(cc =>
+        return new DelegateCommand<double>(price =>
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.SellArea), this, TradeType.Option);
+          OrderWindow.Show(this.Symbol.ServerCode, price, false, new BSArea?(BSArea.SellArea), this, TradeType.Option);
         });
       }
     }
@@ -751,11 +751,11 @@ namespace Cubic.DiyComponents
     {
       get
       {
-        return new DelegateCommand<double>(cc =>
+        return new DelegateCommand<double>(price =>
         {
           if (this.Symbol == null)
             return;
-          OrderWindow.Show(this.Symbol.ServerCode, cc, false, new BSArea?(BSArea.KnockArea), this, TradeType.Option);
+          OrderWindow.Show(this.Symbol.ServerCode, price, false, new BSArea?(BSArea.KnockArea), this, TradeType.Option);
         });
       }
     }
