@@ -180,21 +180,21 @@ namespace Cubic.DiyComponents
                 return false;
             }
 
-            bool flag = false;
+            bool keep = false;
             // Only OPositionRecord entries can pass; any other PositionRecordBase returns false.
             if (orb is OPositionRecord)
             {
-                flag = true;
+                keep = true;
                 // When IsChecked is set, only records with a positive live quantity are kept, so
                 // positions closed earlier today are hidden.
                 if (IsChecked)
-                    flag = ((OPositionRecord)orb).RealTimePositionQty > 0;
+                    keep = ((OPositionRecord)orb).RealTimePositionQty > 0;
                 // With a resolved symbol, exchange and code must both match. With no symbol, every
                 // option record passes.
                 if (Symbol != null)
-                    flag = flag && orb.ExchID == Symbol.ExchID && orb.StkID == Symbol.Code;
+                    keep = keep && orb.ExchID == Symbol.ExchID && orb.StkID == Symbol.Code;
             }
-            return flag;
+            return keep;
 
         }
 
