@@ -101,10 +101,10 @@ namespace Cubic.IntelligentizedStockSelectionWindow
             {
                 foreach (StockTypeViewModel vm in AllStockTypes.OrderByDescending(v => SelectedStockTypes.Any(s => s.ID == v.StockType.ID)))
                 {
-                    bool flag = SelectedStockTypes.Any(st => st.ID == vm.StockType.ID);
+                    bool isSelected = SelectedStockTypes.Any(st => st.ID == vm.StockType.ID);
                     // The uncheck guard still applies here, so if SelectedStockTypes names none of
                     // the listed types, the last item left checked stays checked.
-                    vm.IsChecked = flag;
+                    vm.IsChecked = isSelected;
                 }
             }
             else
