@@ -991,11 +991,11 @@ namespace Cubic.IntelligentizedStockSelectionWindow
                 }
 
                 // At most SearchInterval bars are kept, and never more than the chart holds.
-                int num = Math.Min(chartBase.Count, queryParameters.SearchInterval);
+                int maxBarCount = Math.Min(chartBase.Count, queryParameters.SearchInterval);
 
                 List<ChartBase.ChartItem> avgPricelist = new List<ChartBase.ChartItem>();
 
-                for (int i = chartBase.Count - 1; i >= 0 && avgPricelist.Count < num; i--)
+                for (int i = chartBase.Count - 1; i >= 0 && avgPricelist.Count < maxBarCount; i--)
                 {
                     ChartBase.ChartItem chartItem = chartBase[i];
 
