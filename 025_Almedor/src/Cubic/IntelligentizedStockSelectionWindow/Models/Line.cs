@@ -25,7 +25,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Models
         /// </summary>
         public string Serialize()
         {
-            var text = new List<string>();
+            var pointTexts = new List<string>();
             if(Points != null)
             {
                 foreach(var p in Points)
@@ -34,10 +34,10 @@ namespace Cubic.IntelligentizedStockSelectionWindow.Models
                     // a dot and TryDeserialize reads the point back regardless of the current
                     // culture.
                     var pText = string.Format(CultureInfo.InvariantCulture, "({0},{1})", p.X, p.Y);
-                    text.Add(pText);
+                    pointTexts.Add(pText);
                 }
             }
-            return string.Join(";", text);
+            return string.Join(";", pointTexts);
         }
 
         /// <summary>
