@@ -71,18 +71,18 @@ namespace Cubic.IntelligentizedStockSelectionWindow
         public static List<double> GetDelta(ref List<double> samplePoints, out bool adjusted)
         {
             adjusted = false;
-            var c0 = samplePoints.First();
-            if (c0 == 0)
+            var firstValue = samplePoints.First();
+            if (firstValue == 0)
             {
-                var s1 = from s in samplePoints
+                var shifted = from s in samplePoints
                          select s + 1;
-                samplePoints = s1.ToList();
-                c0 = 1;
+                samplePoints = shifted.ToList();
+                firstValue = 1;
                 adjusted = true;
             }
 
             var delta = from s in samplePoints
-                        select (s - c0) / c0;
+                        select (s - firstValue) / firstValue;
 
             return delta.ToList();
         }
