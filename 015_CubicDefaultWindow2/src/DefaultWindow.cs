@@ -514,8 +514,7 @@ namespace Cubic.DefaultWindow2
             {
                 return () =>
                 {
-                    var res = new Tuple<bool, string>(true, null);
-                    return res;
+                    return new Tuple<bool, string>(true, null);
                 };
             }
         }
