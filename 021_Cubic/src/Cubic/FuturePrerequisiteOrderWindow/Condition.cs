@@ -46,8 +46,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
         /// </summary>
         public object Clone()
         {
-            Condition condition = this.MemberwiseClone() as Condition;
-            return condition;
+            return this.MemberwiseClone() as Condition;
         }
         #endregion
 

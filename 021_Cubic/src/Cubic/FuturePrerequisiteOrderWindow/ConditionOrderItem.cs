@@ -350,8 +350,7 @@ namespace Cubic.FuturePrerequisiteOrderWindow
         /// </summary>
         public object Clone()
         {
-            ConditionOrderItem item = this.MemberwiseClone() as ConditionOrderItem;
-            return item;
+            return this.MemberwiseClone() as ConditionOrderItem;
         }
         #endregion
 
