@@ -58,9 +58,7 @@ namespace Cubic.IntelligentizedStockSelectionWindow
         private static List<double> cleanSamplePoints(List<double> samplePoints)
         {
             bool adjusted;
-            var deltaValues = GetDelta(ref samplePoints, out adjusted);
-
-            return deltaValues;
+            return GetDelta(ref samplePoints, out adjusted);
         }
 
         /// <summary>
