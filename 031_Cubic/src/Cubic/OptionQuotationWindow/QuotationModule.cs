@@ -118,8 +118,7 @@ namespace Cubic.OptionQuotationWindow
             List<OptionQuotationData> month2Options = yearMonthOptionDict.Values.Last();
             var VIXOfMonth = ComputeVIXImpl(month1Options, occurTime);
             var VIXOfNextMonth = ComputeVIXImpl(month2Options, occurTime);
-            double ret = CalculateVIXByVolatility(VIXOfMonth, VIXOfNextMonth);
-            return ret;
+            return CalculateVIXByVolatility(VIXOfMonth, VIXOfNextMonth);
         }
 
        
@@ -140,8 +139,7 @@ namespace Cubic.OptionQuotationWindow
             {
                 return 0;
             }
-            double ret = CalculateVIXByVolatility(VIXOfMonth, VIXOfNextMonth);
-            return ret;
+            return CalculateVIXByVolatility(VIXOfMonth, VIXOfNextMonth);
         }
 
         private static double CalculateVIXByVolatility(VIXInfo VIXOfMonth, VIXInfo VIXOfNextMonth)
