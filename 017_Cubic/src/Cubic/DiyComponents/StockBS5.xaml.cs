@@ -821,13 +821,13 @@ namespace Cubic.DiyComponents
             {
                 // The command parameter is the clicked price, passed to the order window as a
                 // double. With no Symbol the click does nothing.
-                return new DelegateCommand<double>(cc =>
+                return new DelegateCommand<double>(price =>
                 {
                     if (Symbol != null)
                     {
                         // This opens a buy order window for the current symbol's server code at
                         // the clicked price.
-                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.BuyArea, this, TradeType.StockOrder);
+                        OrderWindow.Show(Symbol.ServerCode, price, true, BSArea.BuyArea, this, TradeType.StockOrder);
                     }
                 });
             }
@@ -847,13 +847,13 @@ namespace Cubic.DiyComponents
         {
             get
             {
-                return new DelegateCommand<double>(cc =>
+                return new DelegateCommand<double>(price =>
                 {
                     if (Symbol != null)
                     {
                         // This opens a sell order window at the clicked price, using the same
                         // rules as the buy command.
-                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.SellArea, this, TradeType.StockOrder);
+                        OrderWindow.Show(Symbol.ServerCode, price, true, BSArea.SellArea, this, TradeType.StockOrder);
                     }
                 });
             }
@@ -873,13 +873,13 @@ namespace Cubic.DiyComponents
         {
             get
             {
-                return new DelegateCommand<double>(cc =>
+                return new DelegateCommand<double>(price =>
                 {
                     if (Symbol != null)
                     {
                         // This opens the order window in the Knock area at the clicked price, for
                         // the current symbol's server code.
-                        OrderWindow.Show(Symbol.ServerCode, cc, true, BSArea.KnockArea, this, TradeType.StockOrder);
+                        OrderWindow.Show(Symbol.ServerCode, price, true, BSArea.KnockArea, this, TradeType.StockOrder);
                     }
                 });
             }
