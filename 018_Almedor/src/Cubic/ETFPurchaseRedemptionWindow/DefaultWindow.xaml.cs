@@ -415,13 +415,13 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                                 return;
                             }
                         }
-                        OrderResponse rev = ETFOperator.Order();
+                        OrderResponse response = ETFOperator.Order();
                         // An error is shown only when the response exists, is not fully
                         // successful, carries an answer, and that answer is judged failed. Any
                         // other outcome, including a null response, shows nothing.
-                        if (rev != null && !rev.IsOrderAllSuccess && rev.TRDTradeOrderANS != null && ConnectionHelper.ResponseFailed(rev.TRDTradeOrderANS))
+                        if (response != null && !response.IsOrderAllSuccess && response.TRDTradeOrderANS != null && ConnectionHelper.ResponseFailed(response.TRDTradeOrderANS))
                         {
-                            string infoText = string.Format("[{0}]:{1}", rev.TRDTradeOrderANS.ErrorMessage.ErrCode, rev.TRDTradeOrderANS.ErrorMessage.ErrMsg);
+                            string infoText = string.Format("[{0}]:{1}", response.TRDTradeOrderANS.ErrorMessage.ErrCode, response.TRDTradeOrderANS.ErrorMessage.ErrMsg);
                             MessageBox.Show(infoText, "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         }
                     }
@@ -534,10 +534,10 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                     {
                         // A fixed timeout of 10000 is passed here rather than WithdrawTimeout from
                         // the global settings. ETFOperator is not checked for null on this path.
-                        OrderResponse rev = ETFOperator.FundWithdrawOrder(cc, Timeout.Short);
-                        if (rev != null && !rev.IsOrderAllSuccess && rev.TRDTradeOrderANS != null && ConnectionHelper.ResponseFailed(rev.TRDTradeOrderANS))
+                        OrderResponse response = ETFOperator.FundWithdrawOrder(cc, Timeout.Short);
+                        if (response != null && !response.IsOrderAllSuccess && response.TRDTradeOrderANS != null && ConnectionHelper.ResponseFailed(response.TRDTradeOrderANS))
                         {
-                            string infoText = string.Format("[{0}]:{1}", rev.TRDTradeOrderANS.ErrorMessage.ErrCode, rev.TRDTradeOrderANS.ErrorMessage.ErrMsg);
+                            string infoText = string.Format("[{0}]:{1}", response.TRDTradeOrderANS.ErrorMessage.ErrCode, response.TRDTradeOrderANS.ErrorMessage.ErrMsg);
                             MessageBox.Show(infoText, "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         }
                     }
@@ -610,13 +610,13 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                     {
                         try
                         {
-                            var rev = cc.Order(this);
+                            var response = cc.Order(this);
                             // The basket's running-only filter is reset to the window checkbox
                             // after sending.
                             cc.IsOnlyShowRunning = IsChecked;
-                            if (rev != null && !rev.IsOrderAllSuccess)
+                            if (response != null && !response.IsOrderAllSuccess)
                             {
-                                string infoText = string.Format("总共委托{0}笔，成功{1}笔，失败{2}笔。", rev.FailCount + rev.SuccessCount, rev.SuccessCount, rev.FailCount);
+                                string infoText = string.Format("总共委托{0}笔，成功{1}笔，失败{2}笔。", response.FailCount + response.SuccessCount, response.SuccessCount, response.FailCount);
                                 MessageBox.Show(infoText, "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                             }
                         }
