@@ -528,13 +528,13 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<OrderRecordBase>((cc) =>
+                return new DelegateCommand<OrderRecordBase>((orderRecord) =>
                 {
-                    if (cc != null && MessageBox.Show("是否撤单?", "确认", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
+                    if (orderRecord != null && MessageBox.Show("是否撤单?", "确认", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         // A fixed timeout of 10000 is passed here rather than WithdrawTimeout from
                         // the global settings. ETFOperator is not checked for null on this path.
-                        OrderResponse response = ETFOperator.FundWithdrawOrder(cc, Timeout.Short);
+                        OrderResponse response = ETFOperator.FundWithdrawOrder(orderRecord, Timeout.Short);
                         if (response != null && !response.IsOrderAllSuccess && response.TRDTradeOrderANS != null && ConnectionHelper.ResponseFailed(response.TRDTradeOrderANS))
                         {
                             string infoText = string.Format("[{0}]:{1}", response.TRDTradeOrderANS.ErrorMessage.ErrCode, response.TRDTradeOrderANS.ErrorMessage.ErrMsg);
@@ -583,14 +583,14 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<ETFBasket>((cc) =>
+                return new DelegateCommand<ETFBasket>((basket) =>
                 {
                     // Baskets that have been ordered cannot be deleted. A removed basket is
                     // disposed at once, so it must not be used afterwards.
-                    if (ETFOperator != null && ETFOperator.BasketItems != null && ETFOperator.BasketItems.Contains(cc) && !cc.IsOrder)
+                    if (ETFOperator != null && ETFOperator.BasketItems != null && ETFOperator.BasketItems.Contains(basket) && !basket.IsOrder)
                     {
-                        ETFOperator.BasketItems.Remove(cc);
-                        cc.Dispose();
+                        ETFOperator.BasketItems.Remove(basket);
+                        basket.Dispose();
                     }
                 });
             }
@@ -602,18 +602,18 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<ETFBasket>((cc) =>
+                return new DelegateCommand<ETFBasket>((basket) =>
                 {
                     // A basket can be sent only once, since IsOrder guards re-entry. For example,
                     // 7 successes and 3 failures produce a total of 10 in the message.
-                    if (cc != null && !cc.IsOrder)
+                    if (basket != null && !basket.IsOrder)
                     {
                         try
                         {
-                            var response = cc.Order(this);
+                            var response = basket.Order(this);
                             // The basket's running-only filter is reset to the window checkbox
                             // after sending.
-                            cc.IsOnlyShowRunning = IsChecked;
+                            basket.IsOnlyShowRunning = IsChecked;
                             if (response != null && !response.IsOrderAllSuccess)
                             {
                                 string infoText = string.Format("总共委托{0}笔，成功{1}笔，失败{2}笔。", response.FailCount + response.SuccessCount, response.SuccessCount, response.FailCount);
@@ -635,13 +635,13 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<ETFBasket>((cc) =>
+                return new DelegateCommand<ETFBasket>((basket) =>
                 {
-                    if (cc != null && cc.IsWithdrawEnable)
+                    if (basket != null && basket.IsWithdrawEnable)
                     {
                         // Only checked rows with an item that can currently be withdrawn are
                         // counted. With none, a hint is shown and no confirmation is asked.
-                        var withdrawCount = cc.BasketItems.Count(o => o != null && o.Item != null && o.IsChecked && o.Item.CanWithdrawOrder(true));
+                        var withdrawCount = basket.BasketItems.Count(o => o != null && o.Item != null && o.IsChecked && o.Item.CanWithdrawOrder(true));
                         if (withdrawCount == 0)
                         {
                             MessageBox.Show("请选择满足撤单条件（挂单数量大于零）的证券代码", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
@@ -649,7 +649,7 @@ namespace Cubic.ETFPurchaseRedemptionWindow
                         }
                         if (MessageBox.Show("是否进行撤单", "确认窗口", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                         {
-                            cc.WithdrawOrder();
+                            basket.WithdrawOrder();
                         }
                     }
                 });
@@ -662,22 +662,22 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<ETFBasket>((cc) =>
+                return new DelegateCommand<ETFBasket>((basket) =>
                 {
                     try
                     {
-                        if (cc != null && cc.IsFillEnable)
+                        if (basket != null && basket.IsFillEnable)
                         {
                             // Only checked rows whose item allows a fill are counted. Any
                             // exception raised while checking or filling ends the command with
                             // a message.
-                            var fillCount = cc.BasketItems.Count(o => o != null && o.IsChecked && o.Item != null && o.Item.CanFillOrder());
+                            var fillCount = basket.BasketItems.Count(o => o != null && o.IsChecked && o.Item != null && o.Item.CanFillOrder());
                             if (fillCount == 0)
                             {
                                 MessageBox.Show("请选择满足补单条件（差额大于零，并且挂单数量等于零）的证券代码", "提示", MessageBoxButton.OK);
                                 return;
                             }
-                            cc.FillOrder();
+                            basket.FillOrder();
                         }
                     }
                     catch (Exception ex)
@@ -694,16 +694,16 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<ETFBasket>((cc) =>
+                return new DelegateCommand<ETFBasket>((basket) =>
                 {
-                    if (cc != null && cc.IsAutoFillEnable)
+                    if (basket != null && basket.IsAutoFillEnable)
                     {
                         if (MessageBox.Show("是否启动自动撤补", "确认窗口", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                         {
                             // WithdrawTimeout is read from the global settings in OnFirstActived
                             // and stays 0 until then. Failures during auto-fill are reported
                             // through AutoFillExceptionHandler, not thrown here.
-                            cc.AutoFill(WithdrawTimeout, AutoFillExceptionHandler);
+                            basket.AutoFill(WithdrawTimeout, AutoFillExceptionHandler);
                         }
                     }
                 });
@@ -716,13 +716,13 @@ namespace Cubic.ETFPurchaseRedemptionWindow
         {
             get
             {
-                return new DelegateCommand<ETFBasket>((cc) =>
+                return new DelegateCommand<ETFBasket>((basket) =>
                 {
-                    if (cc != null && cc.IsStopAutoFillEnble)
+                    if (basket != null && basket.IsStopAutoFillEnble)
                     {
                         if (MessageBox.Show("是否停止自动撤补", "确认窗口", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                         {
-                            cc.StopAutoFill();
+                            basket.StopAutoFill();
                         }
                     }
                 });
