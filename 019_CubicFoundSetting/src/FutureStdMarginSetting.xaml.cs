@@ -91,7 +91,7 @@ namespace Cubic.FoundSetting {
         }
 
         private void LoadMargins() {
-            var ans = ReqCenter.Request(new QRYFutureStdMarginREQ(), (Cubic.Connection.Timeout)10000) as QRYFutureStdMarginANS;
+            var ans = ReqCenter.Request(new QRYFutureStdMarginREQ(), Cubic.Connection.Timeout.Short) as QRYFutureStdMarginANS;
             Margins.Clear();
             foreach (var margin in StdSettingInfo.ToMargins(ans)) {
                 Margins.Add(margin);
@@ -147,7 +147,7 @@ namespace Cubic.FoundSetting {
                     ExchID = ExchID, F_ProductId = F_ProductID, SortSerial = SortSerial,
                     FeeType = FeeType, MarginRate = MarginRate, MarginAmt = MarginAmt
                 };
-                ReqCenter.Request(StdSettingInfo.ToRequest(row, adding ? '0' : '2'), (Cubic.Connection.Timeout)10000);
+                ReqCenter.Request(StdSettingInfo.ToRequest(row, adding ? '0' : '2'), Cubic.Connection.Timeout.Short);
                 _editItem.ExchID = row.ExchID;
                 _editItem.F_ProductId = row.F_ProductId;
                 _editItem.SortSerial = row.SortSerial;
@@ -179,7 +179,7 @@ namespace Cubic.FoundSetting {
                 return;
             }
             try {
-                ReqCenter.Request(StdSettingInfo.ToRequest(item, '1'), (Cubic.Connection.Timeout)10000);
+                ReqCenter.Request(StdSettingInfo.ToRequest(item, '1'), Cubic.Connection.Timeout.Short);
                 LoadMargins();
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);

@@ -183,7 +183,7 @@ namespace Cubic.FoundSetting {
             InitData();
             try {
                 var req = new QRYFutureStdCommisionREQ();
-                var resMessage = BusinessCenter.RequestCenter.Request(req, (Cubic.Connection.Timeout)10000);
+                var resMessage = BusinessCenter.RequestCenter.Request(req, Cubic.Connection.Timeout.Short);
                 var ans = resMessage as QRYFutureStdCommisionANS;
                 // With no answer or an empty group the window opens with an empty list.
                 if (ans == null || ans.StdFutureCommisionInfoGroup == null) {
@@ -472,7 +472,7 @@ namespace Cubic.FoundSetting {
         private void GetCommision() {
             try {
                 var req = new QRYFutureStdCommisionREQ();
-                var resMessage = ReqCenter.Request(req, (Cubic.Connection.Timeout)10000);
+                var resMessage = ReqCenter.Request(req, Cubic.Connection.Timeout.Short);
                 var ans = resMessage as QRYFutureStdCommisionANS;
                 // Reloads the whole list from the server and replaces the collection instead of
                 // patching rows.
@@ -676,7 +676,7 @@ namespace Cubic.FoundSetting {
                 } else if (AddOrUpdate == OperationMode.Update) {
                     req.UpdateFlag = '2';
                 }
-                ReqCenter.Request(req, (Cubic.Connection.Timeout)10000);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Short);
                 _editItem.AddOrUpdate = 'D';
                 // Only now are the edited values written back to the row, after the request has
                 // returned; if the request throws, the catch below leaves the row and the editing
@@ -789,7 +789,7 @@ namespace Cubic.FoundSetting {
                 req.F_productId = item.F_ProductID;
                 // Only the key fields and the delete flag are sent; the rates are not needed.
                 req.UpdateFlag = '1';
-                ReqCenter.Request(req, (Cubic.Connection.Timeout)10000);
+                ReqCenter.Request(req, Cubic.Connection.Timeout.Short);
                 // After a delete the list is reloaded from the server rather than having the row
                 // removed locally.
                 GetCommision();

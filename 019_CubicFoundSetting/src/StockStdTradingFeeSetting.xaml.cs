@@ -73,7 +73,7 @@ namespace Cubic.FoundSetting {
         }
 
         private void LoadTradingFees() {
-            var ans = ReqCenter.Request(new QRYStockStdTradingFeeREQ(), (Cubic.Connection.Timeout)10000) as QRYStockStdTradingFeeANS;
+            var ans = ReqCenter.Request(new QRYStockStdTradingFeeREQ(), Cubic.Connection.Timeout.Short) as QRYStockStdTradingFeeANS;
             TradingFees.Clear();
             foreach (var fee in StdSettingInfo.ToTradingFees(ans)) {
                 TradingFees.Add(fee);
@@ -126,7 +126,7 @@ namespace Cubic.FoundSetting {
                     return;
                 }
                 var row = new TradingFee { ExchID = ExchID, StkType = StkType, TradeType = TradeType, BsType = BsType, CommisionRate = CommisionRate };
-                ReqCenter.Request(StdSettingInfo.ToRequest(row, adding ? '0' : '2'), (Cubic.Connection.Timeout)10000);
+                ReqCenter.Request(StdSettingInfo.ToRequest(row, adding ? '0' : '2'), Cubic.Connection.Timeout.Short);
                 _editItem.ExchID = row.ExchID;
                 _editItem.StkType = row.StkType;
                 _editItem.TradeType = row.TradeType;
@@ -157,7 +157,7 @@ namespace Cubic.FoundSetting {
                 return;
             }
             try {
-                ReqCenter.Request(StdSettingInfo.ToRequest(item, '1'), (Cubic.Connection.Timeout)10000);
+                ReqCenter.Request(StdSettingInfo.ToRequest(item, '1'), Cubic.Connection.Timeout.Short);
                 LoadTradingFees();
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);

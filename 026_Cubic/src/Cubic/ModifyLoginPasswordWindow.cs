@@ -203,7 +203,7 @@ namespace Cubic
                         ConnectionCenter.ConnCenter.SetClientConnInfo(req);
 
                         CubicLoginANS ans = ConnectionHelper.Request<CubicLoginANS>(ConnectionCenter.ConnCenter,
-                                NorraBex.Service.ConstService.Login, req, (Cubic.Connection.Timeout)20000);
+                                NorraBex.Service.ConstService.Login, req, Cubic.Connection.Timeout.Long);
                         if (ans != null)
                         {
                             LastGetPassword = Stopwatch.StartNew();
@@ -358,7 +358,7 @@ namespace Cubic
             try
             {
                 ConnectionCenter.ConnCenter.CreateLogonSocket();
-                ResponseItem response = ConnectionCenter.ConnCenter.Request(NorraBex.Service.ConstService.Login, req, (Cubic.Connection.Timeout)20000);
+                ResponseItem response = ConnectionCenter.ConnCenter.Request(NorraBex.Service.ConstService.Login, req, Cubic.Connection.Timeout.Long);
                 if (response != null)
                 {
                     if (response == null || response.Package == null || response.Package.Message == null || response.Package.Message.Code != 99996u)

@@ -339,7 +339,7 @@ namespace Cubic
                 ConnectionCenter.ConnCenter.SetLogonConnection();
 
                 ConnectionCenter.ConnCenter.AllServiceConnection(NorraBex.Service.ConstService.Trade,
-                        NorraBex.Service.ConstService.None, (Cubic.Connection.Timeout)20000);
+                        NorraBex.Service.ConstService.None, Cubic.Connection.Timeout.Long);
                 ReConnectInfo = ReConnectSuccess;
             }
             catch (ServiceCenterNameChangedException ex)

@@ -47,7 +47,7 @@ namespace Cubic.GlobalInfo
                         {
                             // Each query waits up to 10000 ms; the two queries run one after the
                             // other, so a first read can block for about 20 seconds.
-                            ans1 = RequestCenter.ReqCenter.Request(req1, (Connection.Timeout)10000) as QRYTechIndicatorANS;
+                            ans1 = RequestCenter.ReqCenter.Request(req1, Connection.Timeout.Short) as QRYTechIndicatorANS;
                         }
                         catch (Exception ex)
                         {
@@ -83,7 +83,7 @@ namespace Cubic.GlobalInfo
                         QRYTechIndicatorFormulaANS ans2 = null;
                         try
                         {
-                            ans2 = RequestCenter.ReqCenter.Request(req2, (Connection.Timeout)10000) as QRYTechIndicatorFormulaANS;
+                            ans2 = RequestCenter.ReqCenter.Request(req2, Connection.Timeout.Short) as QRYTechIndicatorFormulaANS;
                         }
                         catch (Exception ex)
                         {
@@ -266,7 +266,7 @@ namespace Cubic.GlobalInfo
                 var ans = Connection.ConnectionHelper.Request<QRYVersionControlANS>(
                     Connection.ConnectionCenter.ConnCenter,
                     NorraBex.Service.ConstService.Query,
-                    new QRYVersionControlREQ(), (Connection.Timeout)10000);
+                    new QRYVersionControlREQ(), Connection.Timeout.Short);
                 // If the server answers nothing, the cache stays empty and every category is
                 // reported as needing an update.
                 if (ans != null && ans.GROUPVersionControlGroup != null)

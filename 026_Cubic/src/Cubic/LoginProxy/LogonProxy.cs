@@ -424,7 +424,7 @@ namespace Cubic.LoginProxy
                 SetLogonStateChange(LogonState.Processing, "正在 建立服务连线...");
                 // The services are connected before anything is queued to the dispatcher. An
                 // exception here aborts through the catch below.
-                ConnectionCenter.ConnCenter.AllServiceConnection(NorraBex.Service.ConstService.All, NorraBex.Service.ConstService.Query, (Cubic.Connection.Timeout)20000);
+                ConnectionCenter.ConnCenter.AllServiceConnection(NorraBex.Service.ConstService.All, NorraBex.Service.ConstService.Query, Cubic.Connection.Timeout.Long);
 
                 // The quotation center, the account check and global loading run in this order on
                 // the common dispatcher. Each one can abort and stop the rest.

@@ -576,19 +576,19 @@ namespace Cubic.Server
                         //行情类型
                         case '1':
                             {
-                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BaseInfo, (Cubic.Connection.Timeout)10000);
+                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BaseInfo, Cubic.Connection.Timeout.Short);
                                 break;
                             }
                         case '3':
                             {
-                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_Tick, (Cubic.Connection.Timeout)10000);
+                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_Tick, Cubic.Connection.Timeout.Short);
                                 break;
                             }
                         //默认五档
                         case '2':
                         default:
                             {
-                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BidAsk, (Cubic.Connection.Timeout)10000);
+                                subscribeProxy.Subscribe(symbol, Cubic.Quotation.CNSymbol.Fields_BidAsk, Cubic.Connection.Timeout.Short);
                                 break;
                             }
                     }
@@ -756,7 +756,7 @@ namespace Cubic.Server
                 };
 
                 //触发请求
-                orderProxy.EndInit(90, string.Empty, null, (Cubic.Connection.Timeout)10000);
+                orderProxy.EndInit(90, string.Empty, null, Cubic.Connection.Timeout.Short);
 
                 //等待处理完成30s
                 if (orderProxy.State == '0' && !wait.WaitOne(30000))
@@ -1134,7 +1134,7 @@ namespace Cubic.Server
             try
             {
                 var multiAccAns = Cubic.Connection.ConnectionHelper.Request<QRYMultiAccountANS>(Cubic.Connection.ConnectionCenter.ConnCenter,
-                        NorraBex.Service.ConstService.Query, multiAccReq, (Cubic.Connection.Timeout)20000);
+                        NorraBex.Service.ConstService.Query, multiAccReq, Cubic.Connection.Timeout.Long);
 
                 //返回空值
                 if (multiAccAns.MultiAccountGroup == null
@@ -1211,7 +1211,7 @@ namespace Cubic.Server
             try
             {
                 var positionAns = Cubic.Connection.ConnectionHelper.Request<QRYStockPositionANS>(Cubic.Connection.ConnectionCenter.ConnCenter,
-                        NorraBex.Service.ConstService.Query, positionReq, (Cubic.Connection.Timeout)20000);
+                        NorraBex.Service.ConstService.Query, positionReq, Cubic.Connection.Timeout.Long);
 
                 if (positionAns.StockPositionGroupGroup == null
                     || positionAns.StockPositionGroupGroup.Count() == 0)
@@ -1296,7 +1296,7 @@ namespace Cubic.Server
             try
             {
                 var positionAns = Cubic.Connection.ConnectionHelper.Request<QRYOptionStockPositionANS>(Cubic.Connection.ConnectionCenter.ConnCenter,
-                        NorraBex.Service.ConstService.Trade_CNF, positionReq, (Cubic.Connection.Timeout)20000);
+                        NorraBex.Service.ConstService.Trade_CNF, positionReq, Cubic.Connection.Timeout.Long);
                 if (positionAns.OptionStockPositionGroupGroup == null
                     || positionAns.OptionStockPositionGroupGroup.Count() == 0)
                 {

@@ -136,7 +136,7 @@ namespace Cubic.Logon.NoticeInfo
 				req.QueryType = queryType;
 				req.ConditionValue = serialNo;
 				
-				QRYSystemManagementNotifyANS ans  = RequestCenter.ReqCenter.Request<QRYSystemManagementNotifyANS>(req, (Cubic.Connection.Timeout)10000);
+				QRYSystemManagementNotifyANS ans  = RequestCenter.ReqCenter.Request<QRYSystemManagementNotifyANS>(req, Cubic.Connection.Timeout.Short);
 				if (ans.SystemManagementNoticeInfosGroup != null)
 				{
 					foreach (QRYSystemManagementNotifyANS.SystemManagementNoticeInfos.SystemManagementNoticeInfosItem item in ans.SystemManagementNoticeInfosGroup)
