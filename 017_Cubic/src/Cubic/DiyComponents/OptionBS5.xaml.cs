@@ -515,59 +515,59 @@ namespace Cubic.DiyComponents
           // Horizontal layout scales each side against its own largest level, so the buy bars and
           // the sell bars each reach full length independently. Buy levels 1 to 5 go to WidthRate1
           // to WidthRate5 and sell levels 1 to 5 go to WidthRate6 to WidthRate10.
-          long maxQty1 = Math.Max(symbolBase.BuyQty1, Math.Max(symbolBase.BuyQty2, Math.Max(symbolBase.BuyQty3, Math.Max(symbolBase.BuyQty4, symbolBase.BuyQty5))));
-          long maxQty2 = Math.Max(symbolBase.SellQty1, Math.Max(symbolBase.SellQty2, Math.Max(symbolBase.SellQty3, Math.Max(symbolBase.SellQty4, symbolBase.SellQty5))));
+          long maxBuyQty = Math.Max(symbolBase.BuyQty1, Math.Max(symbolBase.BuyQty2, Math.Max(symbolBase.BuyQty3, Math.Max(symbolBase.BuyQty4, symbolBase.BuyQty5))));
+          long maxSellQty = Math.Max(symbolBase.SellQty1, Math.Max(symbolBase.SellQty2, Math.Max(symbolBase.SellQty3, Math.Max(symbolBase.SellQty4, symbolBase.SellQty5))));
           // When every buy quantity is zero, WidthRate1 to WidthRate5 are left as they were, which
           // is the zero reset applied when the symbol or market state last changed.
-          if (maxQty1 != 0L)
+          if (maxBuyQty != 0L)
           {
             // Each level's star width is r/(1-r), where r = qty/max. Placed beside a 1-star
             // column, this makes the bar fill exactly r of the row. For example, qty 300 and max
             // 400 give r = 0.75 and a width of 3*, and 3/(3+1) = 0.75.
-            if (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxQty1 > 0.0)
-              this.WidthRate1 = new GridLength((double) (symbolBase.BuyQty1 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxBuyQty > 0.0)
+              this.WidthRate1 = new GridLength((double) (symbolBase.BuyQty1 + 0) / maxBuyQty / (1.0 - (double) (symbolBase.BuyQty1 + 0) / maxBuyQty), GridUnitType.Star);
             else
               this.WidthRate1 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxQty1 > 0.0)
-              this.WidthRate2 = new GridLength((double) (symbolBase.BuyQty2 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxBuyQty > 0.0)
+              this.WidthRate2 = new GridLength((double) (symbolBase.BuyQty2 + 0) / maxBuyQty / (1.0 - (double) (symbolBase.BuyQty2 + 0) / maxBuyQty), GridUnitType.Star);
             else
               this.WidthRate2 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxQty1 > 0.0)
-              this.WidthRate3 = new GridLength((double) (symbolBase.BuyQty3 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxBuyQty > 0.0)
+              this.WidthRate3 = new GridLength((double) (symbolBase.BuyQty3 + 0) / maxBuyQty / (1.0 - (double) (symbolBase.BuyQty3 + 0) / maxBuyQty), GridUnitType.Star);
             else
               this.WidthRate3 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxQty1 > 0.0)
-              this.WidthRate4 = new GridLength((double) (symbolBase.BuyQty4 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxBuyQty > 0.0)
+              this.WidthRate4 = new GridLength((double) (symbolBase.BuyQty4 + 0) / maxBuyQty / (1.0 - (double) (symbolBase.BuyQty4 + 0) / maxBuyQty), GridUnitType.Star);
             else
               this.WidthRate4 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxQty1 > 0.0)
-              this.WidthRate5 = new GridLength((double) (symbolBase.BuyQty5 + 0) / maxQty1 / (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxQty1), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxBuyQty > 0.0)
+              this.WidthRate5 = new GridLength((double) (symbolBase.BuyQty5 + 0) / maxBuyQty / (1.0 - (double) (symbolBase.BuyQty5 + 0) / maxBuyQty), GridUnitType.Star);
             else
               this.WidthRate5 = new GridLength(1000.0, GridUnitType.Star);
           }
           // When every sell quantity is zero, WidthRate6 to WidthRate10 keep their previous
           // values.
-          if (maxQty2 != 0L)
+          if (maxSellQty != 0L)
           {
-            if (1.0 - (double) (symbolBase.SellQty1 + 0) / maxQty2 > 0.0)
-              this.WidthRate6 = new GridLength((double) (symbolBase.SellQty1 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty1 + 0) / maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty1 + 0) / maxSellQty > 0.0)
+              this.WidthRate6 = new GridLength((double) (symbolBase.SellQty1 + 0) / maxSellQty / (1.0 - (double) (symbolBase.SellQty1 + 0) / maxSellQty), GridUnitType.Star);
             else
               this.WidthRate6 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty2 + 0) / maxQty2 > 0.0)
-              this.WidthRate7 = new GridLength((double) (symbolBase.SellQty2 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty2 + 0) / maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty2 + 0) / maxSellQty > 0.0)
+              this.WidthRate7 = new GridLength((double) (symbolBase.SellQty2 + 0) / maxSellQty / (1.0 - (double) (symbolBase.SellQty2 + 0) / maxSellQty), GridUnitType.Star);
             else
               this.WidthRate7 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty3 + 0) / maxQty2 > 0.0)
-              this.WidthRate8 = new GridLength((double) (symbolBase.SellQty3 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty3 + 0) / maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty3 + 0) / maxSellQty > 0.0)
+              this.WidthRate8 = new GridLength((double) (symbolBase.SellQty3 + 0) / maxSellQty / (1.0 - (double) (symbolBase.SellQty3 + 0) / maxSellQty), GridUnitType.Star);
             else
               this.WidthRate8 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty4 + 0) / maxQty2 > 0.0)
-              this.WidthRate9 = new GridLength((double) (symbolBase.SellQty4 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty4 + 0) / maxQty2), GridUnitType.Star);
+            if (1.0 - (double) (symbolBase.SellQty4 + 0) / maxSellQty > 0.0)
+              this.WidthRate9 = new GridLength((double) (symbolBase.SellQty4 + 0) / maxSellQty / (1.0 - (double) (symbolBase.SellQty4 + 0) / maxSellQty), GridUnitType.Star);
             else
               this.WidthRate9 = new GridLength(1000.0, GridUnitType.Star);
-            if (1.0 - (double) (symbolBase.SellQty5 + 0) / maxQty2 > 0.0)
+            if (1.0 - (double) (symbolBase.SellQty5 + 0) / maxSellQty > 0.0)
             {
-              this.WidthRate10 = new GridLength((double) (symbolBase.SellQty5 + 0) / maxQty2 / (1.0 - (double) (symbolBase.SellQty5 + 0) / maxQty2), GridUnitType.Star);
+              this.WidthRate10 = new GridLength((double) (symbolBase.SellQty5 + 0) / maxSellQty / (1.0 - (double) (symbolBase.SellQty5 + 0) / maxSellQty), GridUnitType.Star);
               // This return only leaves the dispatched lambda. Nothing follows in the horizontal
               // branch, so it does not skip any work.
               return;
