@@ -41,13 +41,13 @@ namespace Cubic.GlobalInfo
                     if (RequestCenter.ReqCenter != null)
                     {
                         //---查询公式组代码
-                        QRYTechIndicatorREQ req1 = new QRYTechIndicatorREQ();
-                        QRYTechIndicatorANS ans1 = null;
+                        QRYTechIndicatorREQ groupReq = new QRYTechIndicatorREQ();
+                        QRYTechIndicatorANS groupAns = null;
                         try
                         {
                             // Each query waits up to 10000 ms; the two queries run one after the
                             // other, so a first read can block for about 20 seconds.
-                            ans1 = RequestCenter.ReqCenter.Request(req1, Connection.Timeout.Short) as QRYTechIndicatorANS;
+                            groupAns = RequestCenter.ReqCenter.Request(groupReq, Connection.Timeout.Short) as QRYTechIndicatorANS;
                         }
                         catch (Exception ex)
                         {
@@ -56,9 +56,9 @@ namespace Cubic.GlobalInfo
                             // dropped.
                             LogHelper.LogDebugMsg("查询技术分析公式组失败：{0}", ex.Message);
                         }
-                        if (ans1 != null)
+                        if (groupAns != null)
                         {
-                            foreach (var item in ans1.IndicatorGroupGroup.Items)
+                            foreach (var item in groupAns.IndicatorGroupGroup.Items)
                             {
                                 if (item == null)
                                     continue;
@@ -77,21 +77,21 @@ namespace Cubic.GlobalInfo
                             }
                         }
                         //---查询所有公式
-                        QRYTechIndicatorFormulaREQ req2 = new QRYTechIndicatorFormulaREQ();
+                        QRYTechIndicatorFormulaREQ formulaReq = new QRYTechIndicatorFormulaREQ();
                         // The formula query is sent with action flag '1'.
-                        req2.ActionFlag = '1';
-                        QRYTechIndicatorFormulaANS ans2 = null;
+                        formulaReq.ActionFlag = '1';
+                        QRYTechIndicatorFormulaANS formulaAns = null;
                         try
                         {
-                            ans2 = RequestCenter.ReqCenter.Request(req2, Connection.Timeout.Short) as QRYTechIndicatorFormulaANS;
+                            formulaAns = RequestCenter.ReqCenter.Request(formulaReq, Connection.Timeout.Short) as QRYTechIndicatorFormulaANS;
                         }
                         catch (Exception ex)
                         {
                             LogHelper.LogDebugMsg("查询技术分析公式失败：{0}", ex.Message);
                         }
-                        if (ans2 != null)
+                        if (formulaAns != null)
                         {
-                            foreach (var item in ans2.TechIndicatorFormulaGroup.Items)
+                            foreach (var item in formulaAns.TechIndicatorFormulaGroup.Items)
                             {
                                 if (item == null)
                                     continue;
