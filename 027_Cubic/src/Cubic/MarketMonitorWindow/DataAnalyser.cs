@@ -337,8 +337,8 @@ namespace Cubic.MarketMonitorWindow
             SummaryItem result = null;
             // Markets may be joined by any of these separators. An empty piece from adjacent
             // separators matches no market and is skipped.
-            var markets1 = markets.Split(new char[] { '|', '^', ',', ';', ' ' });
-            foreach (var market in markets1)
+            var marketKeys = markets.Split(new char[] { '|', '^', ',', ';', ' ' });
+            foreach (var market in marketKeys)
             {
                 if (CatalogSummaries.ContainsKey(market) && CatalogSummaries[market].ContainsKey(catalogName))
                 {
