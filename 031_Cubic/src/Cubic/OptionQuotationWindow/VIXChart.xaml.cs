@@ -176,8 +176,8 @@ namespace Cubic.OptionQuotationWindow {
                 return;
             // Kept in a static field, so all VIXChart instances share it.
             VIXDrawingData = vixDataInfo;
-            List<VIXData> dict = ProcessDataByTime(vixDataInfo);
-            List<double> vixList = FillGap(dict);
+            List<VIXData> series = ProcessDataByTime(vixDataInfo);
+            List<double> vixList = FillGap(series);
             double max = vixList.Max();
             double min = vixList.Min();
             // Pads the axis range by 10% of the spread on each side. For min 18 and max 20 the
@@ -200,7 +200,7 @@ namespace Cubic.OptionQuotationWindow {
             List<VIXData> rst = new List<VIXData>();
             VIXData firstData = vixDataInfo.FirstOrDefault();
             DateTime startTime = VIXParameter.MarketTimes[0];
-            DateTime tempFirstDataTime = VIXParameter.MarketTimes[3];
+            DateTime closeTime = VIXParameter.MarketTimes[3];
             DateTime firstDataTime = firstData.OccurTime;
             if (firstDataTime > startTime) {
                 TimeSpan ts = firstDataTime - startTime;
@@ -210,13 +210,13 @@ namespace Cubic.OptionQuotationWindow {
                     rst.Add(new VIXData() { OccurTime = t, VIXValue = firstData.VIXValue });
                 }
                 foreach (var data in vixDataInfo) {
-                    if (data.OccurTime <= tempFirstDataTime) {
+                    if (data.OccurTime <= closeTime) {
                         rst.Add(data);
                     }
                 }
             } else {
                 foreach (var data in vixDataInfo) {
-                    if (data.OccurTime >= startTime && data.OccurTime <= tempFirstDataTime) {
+                    if (data.OccurTime >= startTime && data.OccurTime <= closeTime) {
                         rst.Add(data);
                     }
                 }
