@@ -199,8 +199,8 @@ namespace Cubic.OptionQuotationWindow {
         private List<VIXData> ProcessDataByTime(List<VIXData> vixDataInfo) {
             List<VIXData> rst = new List<VIXData>();
             VIXData firstData = vixDataInfo.FirstOrDefault();
-            DateTime startTime = VIXParameter.MarketTimes[0];
-            DateTime closeTime = VIXParameter.MarketTimes[3];
+            DateTime startTime = VIXParameter.MarketTimes[(int)status.open];
+            DateTime closeTime = VIXParameter.MarketTimes[(int)status.close];
             DateTime firstDataTime = firstData.OccurTime;
             if (firstDataTime > startTime) {
                 TimeSpan ts = firstDataTime - startTime;
