@@ -360,15 +360,15 @@ namespace Cubic.DesignWindow
             // name sets IsModifyAllow to false.
             if (e.PropertyName == "IsReadOnly")
             {
-                var cc = sender as ComponentInfo;
-                if (cc != null)
+                var componentInfo = sender as ComponentInfo;
+                if (componentInfo != null)
                 {
-                    if (cc.IsReadOnly)
+                    if (componentInfo.IsReadOnly)
                     {
                         //检测名字是否重复
-                        if (!GroupNameCheck(cc.Name) || string.IsNullOrWhiteSpace(cc.Name))
+                        if (!GroupNameCheck(componentInfo.Name) || string.IsNullOrWhiteSpace(componentInfo.Name))
                         {
-                            cc.IsModifyAllow = false;
+                            componentInfo.IsModifyAllow = false;
                         }
                     }
                 }
@@ -744,13 +744,13 @@ namespace Cubic.DesignWindow
                     //判断双击项目是否为空
                     if (s.SelectedItem != null)
                     {
-                        var cc = s.SelectedItem;
-                        if (cc is Cubic.GlobalInfo.EntityClass.Component)
+                        var selectedItem = s.SelectedItem;
+                        if (selectedItem is Cubic.GlobalInfo.EntityClass.Component)
                         {
                             // Reset to null first, so the second assignment is a change of value
                             // even when the same component is double-clicked again.
                             ViewDesign.NewComponentInfo = null;
-                            ViewDesign.NewComponentInfo = cc as Cubic.GlobalInfo.EntityClass.Component;
+                            ViewDesign.NewComponentInfo = selectedItem as Cubic.GlobalInfo.EntityClass.Component;
 
                         }
                     }
