@@ -1047,33 +1047,33 @@ namespace Cubic.DefaultWindow2
             // true.
             if (name == "SymbolID" && value != null && IsOrderSymbolID)
             {
-                var temp = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
+                var symbol = BusinessCenter.QuotationCenter.GetSymbol(value.ToString());
 
 
-                if (temp != null)
+                if (symbol != null)
                 {
-                    if (temp.SymbolType == SymbolType.Stock)
+                    if (symbol.SymbolType == SymbolType.Stock)
                     {
-                        SSymbolID = temp.ServerCode;
+                        SSymbolID = symbol.ServerCode;
                         // Credit symbols are matched by reference, so a stock that is also a
                         // margin target fills both the stock and credit selections.
-                        if (BusinessCenter.AccountCenter.CreditSymbols.Any(x => x.Symbol == temp))
+                        if (BusinessCenter.AccountCenter.CreditSymbols.Any(x => x.Symbol == symbol))
                         {
                             //信用Tab中快速交易
-                            CSymbolID = temp.ServerCode;
+                            CSymbolID = symbol.ServerCode;
                         }
                         IsOrderSymbolID = false;
                         return;
                     }
-                    else if (temp.SymbolType == SymbolType.Future)
+                    else if (symbol.SymbolType == SymbolType.Future)
                     {
-                        FSymbolID = temp.ServerCode;
+                        FSymbolID = symbol.ServerCode;
                         IsOrderSymbolID = false;
                         return;
                     }
-                    else if (temp.SymbolType == SymbolType.Option)
+                    else if (symbol.SymbolType == SymbolType.Option)
                     {
-                        OSymbolID = temp.ServerCode;
+                        OSymbolID = symbol.ServerCode;
                         IsOrderSymbolID = false;
                         return;
                     }
