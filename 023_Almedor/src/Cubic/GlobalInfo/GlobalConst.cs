@@ -75,7 +75,7 @@ namespace Cubic.GlobalInfo
                                 Memo = item.memo,
                                 SortSerial = item.sortSerial
                             });
-                        var tmp = new DBModels.GLOBALCONST()
+                        var row = new DBModels.GLOBALCONST()
                         {
                             DisplayName = item.constDisplayName,
                             InteriorId = item.interiorId,
@@ -83,7 +83,7 @@ namespace Cubic.GlobalInfo
                             Memo = item.memo,
                             SortSerial = item.sortSerial
                         };
-                        tmp.Insert();
+                        row.Insert();
                     }
                     db.CommitTransaction();
                 }
@@ -161,12 +161,12 @@ namespace Cubic.GlobalInfo
         /// </summary>
         public static string TransGlobalConstById(string constName, string interiorId)
         {
-            var tmp = GlobalConstDatas.FirstOrDefault(x => x.ConstName == constName && x.InteriorId == interiorId);            
-            if (tmp == null)
+            var entry = GlobalConstDatas.FirstOrDefault(x => x.ConstName == constName && x.InteriorId == interiorId);            
+            if (entry == null)
             {
                 return null;
             }
-            return tmp.DisplayName;
+            return entry.DisplayName;
         }
 
         /// <summary>
@@ -178,12 +178,12 @@ namespace Cubic.GlobalInfo
         {
             // Reverse lookup by display text; the first entry wins when display names repeat
             // within a group.
-            var tmp = GlobalConstDatas.FirstOrDefault(x => x.ConstName == constName && x.DisplayName == displayName);
-            if (tmp == null)
+            var entry = GlobalConstDatas.FirstOrDefault(x => x.ConstName == constName && x.DisplayName == displayName);
+            if (entry == null)
             {
                 return null;
             }
-            return tmp.InteriorId;
+            return entry.InteriorId;
         }
 
         /// <summary>
