@@ -147,8 +147,8 @@ namespace Cubic.IndexBaseQuotationWindow
                     {
                         // Matches by reference, so this relies on GetSymbol returning the same
                         // instance held in the rows.
-                        IndexInfo temp = TableInfo.FirstOrDefault(x => x.Symbol == sb);
-                        if (temp != null)
+                        IndexInfo target = TableInfo.FirstOrDefault(x => x.Symbol == sb);
+                        if (target != null)
                         {
                             // Checking rows one at a time goes through temp_PropertyChanged, so
                             // clearing all first empties SelectSymbols before the target is
@@ -157,13 +157,13 @@ namespace Cubic.IndexBaseQuotationWindow
                             {
                                 symbol.IsCheck = false;
                             }
-                            temp.IsCheck = true;
+                            target.IsCheck = true;
 
                             //滚动
                             DataGrid dataGrid = GetElementByName<DataGrid>("datagrid1");
                             if (dataGrid != null)
                             {
-                                dataGrid.ScrollIntoView(temp);
+                                dataGrid.ScrollIntoView(target);
                             }
                         }
                     }
