@@ -37,20 +37,20 @@ namespace Cubic.IntelligentizedStockSelectionWindow
             var resultPoints = new List<double>();
             for (int i = 0; i < pointCount; i++)
             {
-                var v = basePointWidth * i;
-                var x = (int)v;
+                var position = basePointWidth * i;
+                var x = (int)position;
                 var next = x + 1;
-                double v2;
+                double value;
                 if (next < samplePoints.Count)
                 {
-                    v2 = LinearInterpolation.getY(x, samplePoints[x], next, samplePoints[next], v);
+                    value = LinearInterpolation.getY(x, samplePoints[x], next, samplePoints[next], position);
                 }
                 else
                 {
                     // The last position has no right neighbour, so it keeps the last input value.
-                    v2 = samplePoints[x];
+                    value = samplePoints[x];
                 }
-                resultPoints.Add(v2);
+                resultPoints.Add(value);
             }
             return resultPoints;
         }
