@@ -146,22 +146,22 @@ namespace Cubic.Wizard
         /// <returns></returns>
         public object FindName(string name)
         {
-            object obj2 = null;
-            if (obj2 == null)
+            object found = null;
+            if (found == null)
             {
                 // Names registered on this control come first, then the nearest INameScope
                 // ancestor, which may itself search further up.
-                obj2 = this.FindNameInScope(name);
+                found = this.FindNameInScope(name);
             }
-            if (obj2 == null)
+            if (found == null)
             {
                 INameScope scope = ViewHelper.TryFindParentWPF<INameScope>(this);
                 if (scope != null)
                 {
-                    obj2 = scope.FindName(name);
+                    found = scope.FindName(name);
                 }
             }
-            return obj2;
+            return found;
         }
 
         /// <summary>
