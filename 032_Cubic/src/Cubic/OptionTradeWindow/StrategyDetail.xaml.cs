@@ -200,9 +200,9 @@ namespace Cubic.OptionTradeWindow
             }
             if (this.StrategyOrderProxys != null)
             {
-                foreach (OptionProxyInfo info2 in this.StrategyOrderProxys)
+                foreach (OptionProxyInfo proxy in this.StrategyOrderProxys)
                 {
-                    info2.Dispose();
+                    proxy.Dispose();
                 }
                 this.StrategyOrderProxys.CollectionChanged -= new NotifyCollectionChangedEventHandler(this.StrategyDetail_CollectionChanged);
                 // The disposed proxies are let go, so the next window and the next order reload them.
@@ -386,22 +386,22 @@ namespace Cubic.OptionTradeWindow
             get
             {
                 return new ControlCommand(delegate (ControlCommand cc) {
-                    List<StrategyInfo> list = this.StrategyItems.Where<StrategyInfo>(p => p.IsSelected).ToList<StrategyInfo>();
-                    if (list.Count < 1)
+                    List<StrategyInfo> selected = this.StrategyItems.Where<StrategyInfo>(p => p.IsSelected).ToList<StrategyInfo>();
+                    if (selected.Count < 1)
                     {
                         MessageBox.Show("请选择要平仓的套利", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                     else
                     {
-                        List<int> list2 = new List<int>();
-                        List<Tuple<OrderInput, int, string, int>> list3 = new List<Tuple<OrderInput, int, string, int>>();
-                        foreach (StrategyInfo info in list)
+                        List<int> unclosableNos = new List<int>();
+                        List<Tuple<OrderInput, int, string, int>> closeOrders = new List<Tuple<OrderInput, int, string, int>>();
+                        foreach (StrategyInfo info in selected)
                         {
                             // Strategies in status 4 are collected for a warning and get no order.
                             // Strategies below status 1 are skipped without a message.
                             if (info.ArbitrageStatus == 4)
                             {
-                                list2.Add(info.ArbitrageNo);
+                                unclosableNos.Add(info.ArbitrageNo);
                             }
                             else if (info.ArbitrageStatus >= 1)
                             {
@@ -423,8 +423,8 @@ namespace Cubic.OptionTradeWindow
                                     // arbitrage number and code. For example, a current quantity
                                     // of 10 with 3 still working gives an order of 7, so open
                                     // orders are not closed twice.
-                                    long num = this.GetNeedQty(info.ArbitrageNo, info.OptionRecords[0].Symbol.Code);
-                                    oi.OrderQty = info.OptionRecords[0].CurrentQty - num;
+                                    long unfilledQty = this.GetNeedQty(info.ArbitrageNo, info.OptionRecords[0].Symbol.Code);
+                                    oi.OrderQty = info.OptionRecords[0].CurrentQty - unfilledQty;
                                 }
                                 else
                                 {
@@ -456,8 +456,8 @@ namespace Cubic.OptionTradeWindow
                                     };
                                     if (info.ArbitrageStatus < 4)
                                     {
-                                        long num2 = this.GetNeedQty(info.ArbitrageNo, info.OptionRecords[1].Symbol.Code);
-                                        bi.OrderQty = info.OptionRecords[1].CurrentQty - num2;
+                                        long unfilledQty = this.GetNeedQty(info.ArbitrageNo, info.OptionRecords[1].Symbol.Code);
+                                        bi.OrderQty = info.OptionRecords[1].CurrentQty - unfilledQty;
                                     }
                                     else
                                     {
@@ -471,45 +471,45 @@ namespace Cubic.OptionTradeWindow
                                         item.OrderList.Add(bi.ToRealPriceItem());
                                     }
                                 }
-                                list3.Add(new Tuple<OrderInput, int, string, int>(item, info.ArbitrageNo, info.StrategyID, 2));
+                                closeOrders.Add(new Tuple<OrderInput, int, string, int>(item, info.ArbitrageNo, info.StrategyID, 2));
                             }
                         }
-                        if (list2.Count > 0)
+                        if (unclosableNos.Count > 0)
                         {
                             // This compares against every row in the list, not just the selected
                             // rows. So the "none available" branch is reached only when every row
                             // in the list is selected and in status 4.
-                            if (list2.Count < this.StrategyItems.Count)
+                            if (unclosableNos.Count < this.StrategyItems.Count)
                             {
-                                string str = string.Join<int>("、", list2.ToArray());
+                                string arbitrageNos = string.Join<int>("、", unclosableNos.ToArray());
                                 // The message lists the arbitrage numbers that cannot be closed,
                                 // joined with "、". Cancel aborts the whole batch, and OK goes on
                                 // with the rest.
-                                if (MessageBox.Show($"{$"套利号{str}"}不能进行平仓", "提示", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
+                                if (MessageBox.Show($"{$"套利号{arbitrageNos}"}不能进行平仓", "提示", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                                 {
                                     return;
                                 }
                             }
-                            else if (list2.Count == this.StrategyItems.Count)
+                            else if (unclosableNos.Count == this.StrategyItems.Count)
                             {
                                 MessageBox.Show("没有可用的策略进行平仓", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                                 return;
                             }
                         }
-                        if (list3.Count > 0)
+                        if (closeOrders.Count > 0)
                         {
                             try
                             {
                                 // The tuples are copied into a new list for the confirm dialog,
                                 // and the orders are sent from the dialog's Input afterwards.
                                 // Anything the dialog changes there is what reaches GroupOrder.
-                                List<Tuple<OrderInput, int, string, int>> list4 = new List<Tuple<OrderInput, int, string, int>>();
-                                foreach (Tuple<OrderInput, int, string, int> tuple in list3)
+                                List<Tuple<OrderInput, int, string, int>> confirmInput = new List<Tuple<OrderInput, int, string, int>>();
+                                foreach (Tuple<OrderInput, int, string, int> tuple in closeOrders)
                                 {
-                                    list4.Add(new Tuple<OrderInput, int, string, int>(tuple.Item1, tuple.Item2, tuple.Item3, tuple.Item4));
+                                    confirmInput.Add(new Tuple<OrderInput, int, string, int>(tuple.Item1, tuple.Item2, tuple.Item3, tuple.Item4));
                                 }
                                 ConfirmStrategyOrder order = new ConfirmStrategyOrder {
-                                    Input = list4,
+                                    Input = confirmInput,
                                     Mode = 1
                                 };
                                 order.ShowDialog(this, null);
@@ -520,14 +520,14 @@ namespace Cubic.OptionTradeWindow
                                     return;
                                 }
                                 this.Manager.GroupOrder(order.Input, this);
-                                foreach (StrategyInfo info2 in list)
+                                foreach (StrategyInfo strategy in selected)
                                 {
-                                    info2.IsSelected = false;
+                                    strategy.IsSelected = false;
                                 }
                             }
-                            catch (Exception exception2)
+                            catch (Exception exception)
                             {
-                                MessageBox.Show(exception2.Message, "创建下单代理失败", MessageBoxButton.OK, MessageBoxImage.Hand);
+                                MessageBox.Show(exception.Message, "创建下单代理失败", MessageBoxButton.OK, MessageBoxImage.Hand);
                             }
                             // These two lines run after a send and also after a failure caught
                             // above, so the proxy tab is always brought forward once anything was
@@ -695,7 +695,7 @@ namespace Cubic.OptionTradeWindow
 
         public long GetNeedQty(int arbitrageNo, string stkID)
         {
-            long num = 0L;
+            long unfilledQty = 0L;
             // Returns 0 when there is no proxy for the arbitrage number or no running item for the
             // code. The running items are cast to the strategy proxy item type without a check.
             if (this.StrategyOrderProxys.Count > 0)
@@ -703,14 +703,14 @@ namespace Cubic.OptionTradeWindow
                 OptionProxyInfo info = this.StrategyOrderProxys.FirstOrDefault<OptionProxyInfo>(p => p.ArbitrageNo == arbitrageNo);
                 if (info != null)
                 {
-                    OptionStrategyProxyItemBase base2 = info.RunningItems.FirstOrDefault<OptionStrategyProxyItemBase>(p => (p as OptionStrategyProxyInfo.OptionStrategyProxyItem).Item.StkId == stkID);
-                    if (base2 != null)
+                    OptionStrategyProxyItemBase runningItem = info.RunningItems.FirstOrDefault<OptionStrategyProxyItemBase>(p => (p as OptionStrategyProxyInfo.OptionStrategyProxyItem).Item.StkId == stkID);
+                    if (runningItem != null)
                     {
-                        num = ((OptionStrategyProxyInfo.OptionStrategyProxyItem) base2).Item.UnKnockQty;
+                        unfilledQty = ((OptionStrategyProxyInfo.OptionStrategyProxyItem) runningItem).Item.UnKnockQty;
                     }
                 }
             }
-            return num;
+            return unfilledQty;
         }
     }
 }
