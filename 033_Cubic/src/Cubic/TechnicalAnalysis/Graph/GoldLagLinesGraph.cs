@@ -132,13 +132,12 @@ namespace Cubic.TechnicalAnalysis.Graph
             list.Add(point);
             list.Add(point2);
             list.Add(pos3);
-            var list2 = list;
             // With Pos2 there are two segments (Pos0 to Pos1, Pos1 to Pos2); without it only the
             // first is drawn, because pos3 is still the default point.
-            for (var i = 0; i < (Pos2 != null ? list2.Count - 1 : list2.Count - 2); i++)
+            for (var i = 0; i < (Pos2 != null ? list.Count - 1 : list.Count - 2); i++)
             {
-                var tmpx1 = list2[i];
-                var tmpx2 = list2[i + 1];
+                var tmpx1 = list[i];
+                var tmpx2 = list[i + 1];
                 var pos4 = new Point();
 
                 var pos5 = new List<Point>();
@@ -216,15 +215,14 @@ namespace Cubic.TechnicalAnalysis.Graph
             list3.Add(0.809);
             list3.Add(1);
           
-            var list4 = list3;
             var segmentCollection = new PathSegmentCollection();
             path3.Data = null;
-            for (var i = 0; i < list4.Count; i++)
+            for (var i = 0; i < list3.Count; i++)
             {
                 // Level price is Pos2.Y minus ratio times (Pos0.Y minus Pos1.Y), e.g. Pos0 110,
                 // Pos1 100, Pos2 105 at 0.382 gives 101.18. Temp2 is 5 px to the right only to set
                 // a horizontal direction for the edge test.
-                var temp1 = new Point(pos3.X, (maxYValue - (Pos2.Y - (Pos0.Y - Pos1.Y) * list4[i])) * num3 + top);
+                var temp1 = new Point(pos3.X, (maxYValue - (Pos2.Y - (Pos0.Y - Pos1.Y) * list3[i])) * num3 + top);
                 var temp2 = new Point(temp1.X + 5, temp1.Y);
                 var pos4 = new Point();
 
@@ -256,7 +254,7 @@ namespace Cubic.TechnicalAnalysis.Graph
                 {
                     // The base line goes into its own solid path, so it can be told apart from the
                     // dashed levels.
-                    if (Functions.Equal(list4[i], 0d))//100%水平线
+                    if (Functions.Equal(list3[i], 0d))//100%水平线
                     {
                         path3.Data = new PathGeometry(new[] { new PathFigure(new Point(0, 0), new PathSegment[] { new LineSegment(list5[0], false), new LineSegment(list5[1], true) }, false) });
                         var textBlock = DrawHelper.DrawText(string.Format("BASE {0:N3}", Pos2.Y), new Point(0, 0), HorizontalAlignment.Left,
@@ -271,7 +269,7 @@ namespace Cubic.TechnicalAnalysis.Graph
                     {
                          segmentCollection.Add(new LineSegment(list5[0], false));
                          segmentCollection.Add(new LineSegment(list5[1], true));
-                         var textBlock = DrawHelper.DrawText(string.Format("{1:N1}% {0:N3}", Pos2.Y - (Pos0.Y - Pos1.Y) * list4[i], list4[i] * 100), new Point(0, 0), HorizontalAlignment.Left,
+                         var textBlock = DrawHelper.DrawText(string.Format("{1:N1}% {0:N3}", Pos2.Y - (Pos0.Y - Pos1.Y) * list3[i], list3[i] * 100), new Point(0, 0), HorizontalAlignment.Left,
                                         VerticalAlignment.Top, LineColor, Brushes.Transparent, new FontFamily("Microsoft YaHei"), 12 * 1, FontWeights.Normal);
                          textBlock.Tag = this;
                          Canvas.SetLeft(textBlock, rect.Left + 5);
