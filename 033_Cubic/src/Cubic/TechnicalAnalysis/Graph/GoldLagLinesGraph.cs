@@ -43,7 +43,7 @@ namespace Cubic.TechnicalAnalysis.Graph
                 return;
             double top = info.YAxisInfo.Top;
             double perWidth = info.XAxisInfo.PerWidth;
-            double num3 = info.YAxisInfo.TransPositionScale;
+            double yScale = info.YAxisInfo.TransPositionScale;
             double maxYValue = info.YAxisInfo.MaxYValue;
             Path path;
             Path path2;
@@ -69,13 +69,13 @@ namespace Cubic.TechnicalAnalysis.Graph
             }
             if (Canvas.Children.Count < 2)
             {
-                var path32 = new Path();
-                path32.SnapsToDevicePixels = true;
-                path32.Tag = this;
-                path32.Stroke = LineColor;
-                path32.StrokeThickness = LineWidth;
-                path32.Cursor = Cursors.Hand;
-                path2 = path32;
+                var newPath = new Path();
+                newPath.SnapsToDevicePixels = true;
+                newPath.Tag = this;
+                newPath.Stroke = LineColor;
+                newPath.StrokeThickness = LineWidth;
+                newPath.Cursor = Cursors.Hand;
+                path2 = newPath;
                 Canvas.Children.Add(path2);
             }
             else
@@ -84,13 +84,13 @@ namespace Cubic.TechnicalAnalysis.Graph
             }
             if (Canvas.Children.Count < 3)//100%线
             {
-                var path32 = new Path();
-                path32.SnapsToDevicePixels = true;
-                path32.Tag = this;
-                path32.Stroke = LineColor;
-                path32.StrokeThickness = LineWidth;
-                path32.Cursor = Cursors.Hand;
-                path3 = path32;
+                var newPath = new Path();
+                newPath.SnapsToDevicePixels = true;
+                newPath.Tag = this;
+                newPath.Stroke = LineColor;
+                newPath.StrokeThickness = LineWidth;
+                newPath.Cursor = Cursors.Hand;
+                path3 = newPath;
                 Canvas.Children.Add(path3);
             }
             else
@@ -99,14 +99,14 @@ namespace Cubic.TechnicalAnalysis.Graph
             }
             if (Canvas.Children.Count < 4)//水平线
             {
-                var path32 = new Path();
-                path32.SnapsToDevicePixels = true;
-                path32.Tag = this;
-                path32.Stroke = LineColor;
-                path32.StrokeThickness = LineWidth;
-                path32.StrokeDashArray = new DoubleCollection { 2, 2 };
-                path32.Cursor = Cursors.Hand;
-                path4 = path32;
+                var newPath = new Path();
+                newPath.SnapsToDevicePixels = true;
+                newPath.Tag = this;
+                newPath.Stroke = LineColor;
+                newPath.StrokeThickness = LineWidth;
+                newPath.StrokeDashArray = new DoubleCollection { 2, 2 };
+                newPath.Cursor = Cursors.Hand;
+                path4 = newPath;
                 Canvas.Children.Add(path4);
             }
             else
@@ -121,68 +121,68 @@ namespace Cubic.TechnicalAnalysis.Graph
             Rect rect = new Rect(info.Rect.Left, info.YAxisInfo.HeaderHeight, info.Rect.Width - info.YAxisInfo.Width, info.Rect.Height - info.YAxisInfo.HeaderHeight);
             // The +0.5 puts the point in the middle of its bar; y is flipped so a higher price
             // sits nearer the top, e.g. maxYValue 10, price 8, scale 20, top 5 gives y 45.
-            Point point = new Point((Pos0.X - DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxYValue - Pos0.Y) * num3 + top);
-            Point point2 = new Point((Pos1.X - DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxYValue - Pos1.Y) * num3 + top);
+            Point point = new Point((Pos0.X - DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxYValue - Pos0.Y) * yScale + top);
+            Point point2 = new Point((Pos1.X - DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxYValue - Pos1.Y) * yScale + top);
             var pos3 = new Point();
             if (Pos2 != null)
             {
-                pos3 = new Point((Pos2.X - DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxYValue - Pos2.Y) * num3 + top);
+                pos3 = new Point((Pos2.X - DataContext.DataViewInfo.Start + 0.5) * perWidth, (maxYValue - Pos2.Y) * yScale + top);
             }
-            var list = new List<Point>();
-            list.Add(point);
-            list.Add(point2);
-            list.Add(pos3);
+            var anchorPoints = new List<Point>();
+            anchorPoints.Add(point);
+            anchorPoints.Add(point2);
+            anchorPoints.Add(pos3);
             // With Pos2 there are two segments (Pos0 to Pos1, Pos1 to Pos2); without it only the
             // first is drawn, because pos3 is still the default point.
-            for (var i = 0; i < (Pos2 != null ? list.Count - 1 : list.Count - 2); i++)
+            for (var i = 0; i < (Pos2 != null ? anchorPoints.Count - 1 : anchorPoints.Count - 2); i++)
             {
-                var tmpx1 = list[i];
-                var tmpx2 = list[i + 1];
-                var pos4 = new Point();
+                var tmpx1 = anchorPoints[i];
+                var tmpx2 = anchorPoints[i + 1];
+                var crossing = new Point();
 
-                var pos5 = new List<Point>();
+                var crossings = new List<Point>();
                
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.TopRight, ref pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.TopRight, ref crossing) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopRight, rect.BottomRight, ref pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopRight, rect.BottomRight, ref crossing) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.BottomLeft, rect.BottomRight, ref pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.BottomLeft, rect.BottomRight, ref crossing) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
-                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.BottomLeft, ref pos4) == 1)
+                if (DrawHelper.GetIntersection(tmpx1, tmpx2, rect.TopLeft, rect.BottomLeft, ref crossing) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
 
                 // One crossing means one end is inside the area, so the outside end is moved to
                 // the crossing. Two crossings mean the segment passes through, so it is drawn
                 // between them.
-                if (pos5.Count == 1)//有一个交点
+                if (crossings.Count == 1)//有一个交点
                 {
                     if (rect.Contains(tmpx1))//头部在显示区内,使用尾部的点
                     {
-                        tmpx2 = pos5[0];
+                        tmpx2 = crossings[0];
                     }
                     else if (rect.Contains(tmpx2))
                     {
-                        tmpx1 = pos5[0];
+                        tmpx1 = crossings[0];
                     }
                 }
-                else if (pos5.Count >= 2)//有两个交点
+                else if (crossings.Count >= 2)//有两个交点
                 {
-                    tmpx1 = pos5[0];
-                    tmpx2 = pos5[1];
+                    tmpx1 = crossings[0];
+                    tmpx2 = crossings[1];
                 }
 
 
                 // A segment with no crossing and both ends outside is not drawn, and its path
                 // geometry is cleared.
-                if (pos5.Count > 0 || rect.Contains(tmpx1) || rect.Contains(tmpx2))
+                if (crossings.Count > 0 || rect.Contains(tmpx1) || rect.Contains(tmpx2))
                 {
                     if (i == 0)
                     {
@@ -206,74 +206,74 @@ namespace Cubic.TechnicalAnalysis.Graph
                 return;
             // Level ratios of the Pos0 to Pos1 height measured from the Pos2 price; ratio 0 is the
             // base line at Pos2 itself.
-            var list3 = new List<double>();
-            list3.Add(0);
-            list3.Add(0.191);
-            list3.Add(0.382);
-            list3.Add(0.5);
-            list3.Add(0.618);
-            list3.Add(0.809);
-            list3.Add(1);
+            var levelRatios = new List<double>();
+            levelRatios.Add(0);
+            levelRatios.Add(0.191);
+            levelRatios.Add(0.382);
+            levelRatios.Add(0.5);
+            levelRatios.Add(0.618);
+            levelRatios.Add(0.809);
+            levelRatios.Add(1);
           
             var segmentCollection = new PathSegmentCollection();
             path3.Data = null;
-            for (var i = 0; i < list3.Count; i++)
+            for (var i = 0; i < levelRatios.Count; i++)
             {
                 // Level price is Pos2.Y minus ratio times (Pos0.Y minus Pos1.Y), e.g. Pos0 110,
                 // Pos1 100, Pos2 105 at 0.382 gives 101.18. Temp2 is 5 px to the right only to set
                 // a horizontal direction for the edge test.
-                var temp1 = new Point(pos3.X, (maxYValue - (Pos2.Y - (Pos0.Y - Pos1.Y) * list3[i])) * num3 + top);
+                var temp1 = new Point(pos3.X, (maxYValue - (Pos2.Y - (Pos0.Y - Pos1.Y) * levelRatios[i])) * yScale + top);
                 var temp2 = new Point(temp1.X + 5, temp1.Y);
-                var pos4 = new Point();
+                var crossing = new Point();
 
-                var pos5 = new List<Point>();
+                var crossings = new List<Point>();
 
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.TopRight, ref pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.TopRight, ref crossing)) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopRight, rect.BottomRight, ref pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopRight, rect.BottomRight, ref crossing)) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.BottomLeft, rect.BottomRight, ref pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.BottomLeft, rect.BottomRight, ref crossing)) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
-                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.BottomLeft, ref pos4)) == 1)
+                if (Math.Abs(DrawHelper.GetIntersection(temp1, temp2, rect.TopLeft, rect.BottomLeft, ref crossing)) == 1)
                 {
-                    pos5.Add(new Point(pos4.X, pos4.Y));
+                    crossings.Add(new Point(crossing.X, crossing.Y));
                 }
 
                 // Only crossings that lie on the plot area edges (within the tolerance of the
                 // Functions checks) are kept, so a level outside the visible price range gets no
                 // line and no label.
-                var list5 = pos5.Where(x => Functions.GreatThenOrEqual(x.X, rect.Left) && Functions.LessThenOrEqual(x.X, rect.Right) && Functions.GreatThenOrEqual(x.Y, rect.Top) && Functions.LessThenOrEqual(x.Y, rect.Bottom)).ToList();
+                var visibleCrossings = crossings.Where(x => Functions.GreatThenOrEqual(x.X, rect.Left) && Functions.LessThenOrEqual(x.X, rect.Right) && Functions.GreatThenOrEqual(x.Y, rect.Top) && Functions.LessThenOrEqual(x.Y, rect.Bottom)).ToList();
 
-                if (list5.Count == 2) //有两个交点
+                if (visibleCrossings.Count == 2) //有两个交点
                 {
                     // The base line goes into its own solid path, so it can be told apart from the
                     // dashed levels.
-                    if (Functions.Equal(list3[i], 0d))//100%水平线
+                    if (Functions.Equal(levelRatios[i], 0d))//100%水平线
                     {
-                        path3.Data = new PathGeometry(new[] { new PathFigure(new Point(0, 0), new PathSegment[] { new LineSegment(list5[0], false), new LineSegment(list5[1], true) }, false) });
+                        path3.Data = new PathGeometry(new[] { new PathFigure(new Point(0, 0), new PathSegment[] { new LineSegment(visibleCrossings[0], false), new LineSegment(visibleCrossings[1], true) }, false) });
                         var textBlock = DrawHelper.DrawText(string.Format("BASE {0:N3}", Pos2.Y), new Point(0, 0), HorizontalAlignment.Left,
                                        VerticalAlignment.Top, LineColor, Brushes.Transparent, new FontFamily("Microsoft YaHei"), 12 * 1, FontWeights.Normal);
                         textBlock.Tag = this;
                         Canvas.SetLeft(textBlock, rect.Left + 5);
                         // The label sits just above its line, near the left edge of the plot area.
-                        Canvas.SetTop(textBlock, list5[0].Y - textBlock.DesiredSize.Height);
+                        Canvas.SetTop(textBlock, visibleCrossings[0].Y - textBlock.DesiredSize.Height);
                         Canvas.Children.Add(textBlock);
                     }
                     else
                     {
-                         segmentCollection.Add(new LineSegment(list5[0], false));
-                         segmentCollection.Add(new LineSegment(list5[1], true));
-                         var textBlock = DrawHelper.DrawText(string.Format("{1:N1}% {0:N3}", Pos2.Y - (Pos0.Y - Pos1.Y) * list3[i], list3[i] * 100), new Point(0, 0), HorizontalAlignment.Left,
+                         segmentCollection.Add(new LineSegment(visibleCrossings[0], false));
+                         segmentCollection.Add(new LineSegment(visibleCrossings[1], true));
+                         var textBlock = DrawHelper.DrawText(string.Format("{1:N1}% {0:N3}", Pos2.Y - (Pos0.Y - Pos1.Y) * levelRatios[i], levelRatios[i] * 100), new Point(0, 0), HorizontalAlignment.Left,
                                         VerticalAlignment.Top, LineColor, Brushes.Transparent, new FontFamily("Microsoft YaHei"), 12 * 1, FontWeights.Normal);
                          textBlock.Tag = this;
                          Canvas.SetLeft(textBlock, rect.Left + 5);
-                         Canvas.SetTop(textBlock, list5[0].Y - textBlock.DesiredSize.Height);
+                         Canvas.SetTop(textBlock, visibleCrossings[0].Y - textBlock.DesiredSize.Height);
                          Canvas.Children.Add(textBlock);
                     }
                 }
