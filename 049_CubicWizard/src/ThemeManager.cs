@@ -88,7 +88,7 @@ namespace Cubic.Wizard
             }
             // Queued asynchronously at Render priority, so the caller returns before the skin
             // changes and errors never reach the caller.
-            CommonDispatcher.Dispatcher.BeginInvoke((Action)(() =>
+            CommonDispatcher.Dispatcher.BeginInvoke(() =>
             {
                 try
                 {
@@ -171,7 +171,7 @@ namespace Cubic.Wizard
                 {
                     QuadeRia.Common.Helpers.LogHelper.LogDebugMsg("加载皮肤框架失败：{0}", ex.Message);
                 }
-            }), DispatcherPriority.Render);
+            }, DispatcherPriority.Render);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Cubic.Wizard
             {
                 return;
             }
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 ProductThemeItem pti = null;
                 if (ProductThemeResource.TryGetValue(ass, out pti) == false)
@@ -324,7 +324,7 @@ namespace Cubic.Wizard
                         }
                     }
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace Cubic.Wizard
             {
                 return;
             }
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 ProductThemeItem pti = null;
                 if (ProductThemeResource.TryGetValue(ass, out pti) == false)
@@ -393,7 +393,7 @@ namespace Cubic.Wizard
                         }
                     }
                 }
-            }));
+            });
         }
 
         /// <summary>
