@@ -395,7 +395,7 @@ namespace Cubic.TestWindow
         {
             // Invoke runs the body synchronously on the UI dispatcher and blocks the calling
             // thread until ChartItems has been updated.
-            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            QuadeRia.Common.CommonDispatcher.Dispatcher.Invoke(() =>
             {
 
                 // Rejects responses for an instrument or request that has since been replaced, and
@@ -438,7 +438,7 @@ namespace Cubic.TestWindow
                     }
                 }
                 return;
-            }));
+            });
         }
 
         /// <summary>
@@ -454,54 +454,54 @@ namespace Cubic.TestWindow
             {
                 // An ItemsCount of 0 means use the default: 240 bars for one minute, and 100 bars
                 // for every other period.
-                mycount = (this.ItemsCount == 0) ? (uint)240 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 240 : this.ItemsCount;
                 // The second argument is the bar length in units of the category. Here that is one
                 // minute; the branches below use 5, 15, 30 and 60 minutes.
                 ChartParameter = new ChartParameter(ChartCategory.Minute, 1, mycount);
             }
             else if(mode == ChartMode.Fivemin)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Minute, 5, mycount);
             }
             else if(mode == ChartMode.Fifteenmin)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Minute, 15, mycount);
             }
             else if (mode == ChartMode.Thirtymin)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Minute, 30, mycount);
             }
             else if(mode == ChartMode.Sixtymin)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Minute, 60, mycount);
             }
             else if(mode == ChartMode.Day)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Daily, 1, mycount);
             }
             else if(mode== ChartMode.Week)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Weekly, 1, mycount);
             }
             else if(mode == ChartMode.Month)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Monthly, 1, mycount);
             }
             else if(mode == ChartMode.Quarterly)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Quarterly, 1, mycount);
             }
             else if(mode == ChartMode.Year)
             {
-                mycount = (this.ItemsCount == 0) ? (uint)100 : this.ItemsCount;
+                mycount = (this.ItemsCount == 0) ? 100 : this.ItemsCount;
                 ChartParameter = new ChartParameter(ChartCategory.Yearly, 1, mycount);
             }
 
