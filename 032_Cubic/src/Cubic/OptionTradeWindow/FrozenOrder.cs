@@ -46,22 +46,22 @@ namespace Cubic.OptionTradeWindow
 			// and remove calls cannot drop a handler. The other events below follow the same
 			// pattern.
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.SymbolIDDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.SymbolIDDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SymbolIDDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SymbolIDDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.SymbolIDDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.SymbolIDDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SymbolIDDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SymbolIDDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 		public static readonly DependencyProperty UnderlyingSelectToolBarParametersProperty;
@@ -80,22 +80,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler UnderlyingSelectToolBarParametersChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.UnderlyingSelectToolBarParametersDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.UnderlyingSelectToolBarParametersDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.UnderlyingSelectToolBarParametersDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.UnderlyingSelectToolBarParametersDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.UnderlyingSelectToolBarParametersDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.UnderlyingSelectToolBarParametersDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.UnderlyingSelectToolBarParametersDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.UnderlyingSelectToolBarParametersDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
@@ -116,22 +116,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler BSFlagChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.BSFlagDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.BSFlagDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.BSFlagDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.BSFlagDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.BSFlagDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.BSFlagDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.BSFlagDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.BSFlagDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
@@ -152,22 +152,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler AmountChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.AmountDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.AmountDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AmountDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AmountDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.AmountDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.AmountDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AmountDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AmountDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
@@ -188,22 +188,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler AcctIDChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.AcctIDDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.AcctIDDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AcctIDDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AcctIDDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.AcctIDDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.AcctIDDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AcctIDDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.AcctIDDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
@@ -224,22 +224,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler SAcctIDChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.SAcctIDDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.SAcctIDDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SAcctIDDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SAcctIDDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.SAcctIDDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.SAcctIDDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SAcctIDDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.SAcctIDDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
@@ -260,22 +260,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler IsCloseWindowAfterSentOrderChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.IsCloseWindowAfterSentOrderDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.IsCloseWindowAfterSentOrderDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.IsCloseWindowAfterSentOrderDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.IsCloseWindowAfterSentOrderDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.IsCloseWindowAfterSentOrderDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.IsCloseWindowAfterSentOrderDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.IsCloseWindowAfterSentOrderDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.IsCloseWindowAfterSentOrderDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
@@ -347,22 +347,22 @@ namespace Cubic.OptionTradeWindow
 
 		public event PropertyChangedHandler ProductIdFilterChanged {
 			add {
-				PropertyChangedHandler propertyChangedHandler = this.ProductIdFilterDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.ProductIdFilterDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Combine(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.ProductIdFilterDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.ProductIdFilterDynamic, updated, expected);
+				} while (current != expected);
 			}
 			remove {
-				PropertyChangedHandler propertyChangedHandler = this.ProductIdFilterDynamic;
-				PropertyChangedHandler propertyChangedHandler2;
+				PropertyChangedHandler current = this.ProductIdFilterDynamic;
+				PropertyChangedHandler expected;
 				do {
-					propertyChangedHandler2 = propertyChangedHandler;
-					var value2 = (PropertyChangedHandler)Delegate.Remove(propertyChangedHandler2, value);
-					propertyChangedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.ProductIdFilterDynamic, value2, propertyChangedHandler2);
-				} while (propertyChangedHandler != propertyChangedHandler2);
+					expected = current;
+					var updated = (PropertyChangedHandler)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<PropertyChangedHandler>(ref this.ProductIdFilterDynamic, updated, expected);
+				} while (current != expected);
 			}
 		}
 
