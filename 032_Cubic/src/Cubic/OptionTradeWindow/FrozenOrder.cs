@@ -399,21 +399,21 @@ namespace Cubic.OptionTradeWindow
 			{
 				// Theme resources are looked up under the StockSimpleOrder type name joined with
 				// this window's ResourceKey.
-				string text = typeof(StockSimpleOrder).FullName + "_" + ResourceKey;
-				ResourceDictionary resourceDictionary = ThemeManager.FindResourceDictionaryByKey(text);
+				string themeKey = typeof(StockSimpleOrder).FullName + "_" + ResourceKey;
+				ResourceDictionary resourceDictionary = ThemeManager.FindResourceDictionaryByKey(themeKey);
 				if (resourceDictionary != null)
 				{
-					foreach (object current in resourceDictionary.Keys)
+					foreach (object key in resourceDictionary.Keys)
 					{
 						// Each entry is copied into both Resources and DynamicResource, so the two
 						// dictionaries hold the same keys.
-						base.Resources.Add(current, resourceDictionary[current]);
-						DynamicResource.Add(current, resourceDictionary[current]);
+						base.Resources.Add(key, resourceDictionary[key]);
+						DynamicResource.Add(key, resourceDictionary[key]);
 					}
-					foreach (ResourceDictionary current2 in resourceDictionary.MergedDictionaries)
+					foreach (ResourceDictionary mergedDictionary in resourceDictionary.MergedDictionaries)
 					{
-						base.Resources.MergedDictionaries.Add(current2);
-						DynamicResource.MergedDictionaries.Add(current2);
+						base.Resources.MergedDictionaries.Add(mergedDictionary);
+						DynamicResource.MergedDictionaries.Add(mergedDictionary);
 					}
 				}
 			}
