@@ -912,9 +912,9 @@ namespace Cubic.Wizard
                     {
                         try
                         {
-                            foreach (Delegate d1 in multicastDelegate.GetInvocationList())
+                            foreach (Delegate handler in multicastDelegate.GetInvocationList())
                             {
-                                d1.Method.Invoke(d1.Target, null);
+                                handler.Method.Invoke(handler.Target, null);
                             }
                         }
                         catch (TargetInvocationException exp)

@@ -254,10 +254,10 @@ namespace Cubic.Wizard
                 // change notice.
                 return null;
             }
-            var o1 = Property.SetValue(value);
+            var result = Property.SetValue(value);
             //当值成功设置后，通知容器
             ModelItem.RaisePropertyChangedEvent(this);
-            return o1;
+            return result;
         }
         #endregion
     }
