@@ -641,10 +641,10 @@ namespace Cubic.StockGroupOrderWindow
                             arg.OrderItem.FillOrder(OrderPriceType.LimitOrder, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty));
                         }
 
-                        var t2 = this.AllOrderProxyItems.FirstOrDefault(x => x is GroupOrderProxyItem ? ((x as GroupOrderProxyItem).Item == arg.OrderItem) : false) as GroupOrderProxyItem;
-                        if (t2 != null)
+                        var proxyItem = this.AllOrderProxyItems.FirstOrDefault(x => x is GroupOrderProxyItem ? ((x as GroupOrderProxyItem).Item == arg.OrderItem) : false) as GroupOrderProxyItem;
+                        if (proxyItem != null)
                         {
-                            t2.LastFillTime = DateTimeHelper.Now;
+                            proxyItem.LastFillTime = DateTimeHelper.Now;
                         }
                     }
                 }
