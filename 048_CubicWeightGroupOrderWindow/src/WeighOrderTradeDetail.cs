@@ -466,9 +466,9 @@ namespace Cubic.WeightGroupOrderWindow
                 orderAns = RequestCenter.ReqCenter.Request(
                     new Protocol.QRYGroupOrderREQ() { OrderMode = 16 }, Connection.Timeout.Short) as Protocol.QRYGroupOrderANS;
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                LogHelper.LogErrMsg(e2);
+                LogHelper.LogErrMsg(ex);
             }
             if (orderAns == null || orderAns.GroupOrderInfoGroup == null)
             {
