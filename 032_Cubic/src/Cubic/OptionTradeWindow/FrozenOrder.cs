@@ -431,12 +431,12 @@ namespace Cubic.OptionTradeWindow
 			// The product ids are joined with '^' and the trailing separator is dropped. For
 			// example, ids A and B give "A^B^", which becomes "A^B".
 			List<GlobalConst> globalConstDataList = GlobalConst.GetGlobalConstDataList("Option_S_ProductId");
-			string text = string.Empty;
-			foreach (GlobalConst current in globalConstDataList)
+			string productIds = string.Empty;
+			foreach (GlobalConst productConst in globalConstDataList)
 			{
-				text = text + current.InteriorId + "^";
+				productIds = productIds + productConst.InteriorId + "^";
 			}
-			ProductIdFilter = text.Substring(0, text.Length - 1);
+			ProductIdFilter = productIds.Substring(0, productIds.Length - 1);
 			// The account handler runs before the counts below, because it is what fills SAcctID
 			// from the option account and puts the position handler on both accounts.
 			AcctIDChanged += new PropertyChangedHandler(FrozenOrder_AcctIDChanged);
@@ -447,9 +447,9 @@ namespace Cubic.OptionTradeWindow
 				if (oAcctPosition != null)
 				{
 					AssureUsableQty = 0L;
-					foreach (PositionRecordBase current in oAcctPosition.Positions)
+					foreach (PositionRecordBase position in oAcctPosition.Positions)
 					{
-						OPositionRecord oPositionRecord = current as OPositionRecord;
+						OPositionRecord oPositionRecord = position as OPositionRecord;
 						if (oPositionRecord != null)
 						{
 							CNOSymbol cNOSymbol = QuotationCenter.QuotCenter.GetSymbol(oPositionRecord.ExchID + oPositionRecord.StkID) as CNOSymbol;
@@ -503,9 +503,9 @@ namespace Cubic.OptionTradeWindow
 					// This resets to zero before summing, so repeated events don't accumulate
 					// stale totals.
 					AssureUsableQty = 0L;
-					foreach (PositionRecordBase current in oAcctPosition.Positions)
+					foreach (PositionRecordBase position in oAcctPosition.Positions)
 					{
-						OPositionRecord oPositionRecord = current as OPositionRecord;
+						OPositionRecord oPositionRecord = position as OPositionRecord;
 						if (oPositionRecord != null)
 						{
 							CNOSymbol cNOSymbol = QuotationCenter.QuotCenter.GetSymbol(oPositionRecord.ExchID + oPositionRecord.StkID) as CNOSymbol;
@@ -552,9 +552,9 @@ namespace Cubic.OptionTradeWindow
 				OAcctPosition oAcctPosition = AcctID.Position as OAcctPosition;
 				if (oAcctPosition != null)
 				{
-					foreach (PositionRecordBase current in oAcctPosition.Positions)
+					foreach (PositionRecordBase position in oAcctPosition.Positions)
 					{
-						OPositionRecord oPositionRecord = current as OPositionRecord;
+						OPositionRecord oPositionRecord = position as OPositionRecord;
 						if (oPositionRecord != null)
 						{
 							CNOSymbol cNOSymbol = QuotationCenter.QuotCenter.GetSymbol(oPositionRecord.ExchID + oPositionRecord.StkID) as CNOSymbol;
@@ -620,9 +620,9 @@ namespace Cubic.OptionTradeWindow
 				OAcctPosition oAcctPosition = AcctID.Position as OAcctPosition;
 				if (oAcctPosition != null)
 				{
-					foreach (PositionRecordBase current in oAcctPosition.Positions)
+					foreach (PositionRecordBase position in oAcctPosition.Positions)
 					{
-						OPositionRecord oPositionRecord = current as OPositionRecord;
+						OPositionRecord oPositionRecord = position as OPositionRecord;
 						if (oPositionRecord != null)
 						{
 							CNOSymbol cNOSymbol = QuotationCenter.QuotCenter.GetSymbol(oPositionRecord.ExchID + oPositionRecord.StkID) as CNOSymbol;
