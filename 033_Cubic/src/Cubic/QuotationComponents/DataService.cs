@@ -190,39 +190,39 @@ namespace Cubic.QuotationComponents
 
         private HashSet<string> getStkTypeStrings(QuotationListStkType stkType)
         {
-            HashSet<string> array = new HashSet<string>();
+            HashSet<string> stkTypes = new HashSet<string>();
             var flags = GetIndividualFlags(stkType);
             foreach (QuotationListStkType item in flags)
             {
-                array.Add(item.GetStringValue());
+                stkTypes.Add(item.GetStringValue());
             }
-            return array;
+            return stkTypes;
         }
 
         private HashSet<char> getExchChars(Exchange exch)
         {
-            HashSet<char> array = new HashSet<char>();
+            HashSet<char> exchChars = new HashSet<char>();
             if (exch == Exchange.None)
             {
-                return array;
+                return exchChars;
             }
             var flags = GetIndividualFlags(exch);
             foreach (Exchange item in flags)
             {
-                array.Add(item.GetStringValue().First());
+                exchChars.Add(item.GetStringValue().First());
             }
-            return array;
+            return exchChars;
         }
 
         private HashSet<string> GetTradeTypeStrings(QuotationListTradeType tradeType)
         {
-            HashSet<string> array = new HashSet<string>();
+            HashSet<string> tradeTypes = new HashSet<string>();
             var flags = GetIndividualFlags(tradeType);
             foreach (QuotationListTradeType item in flags)
             {
-                array.Add(item.GetStringValue());
+                tradeTypes.Add(item.GetStringValue());
             }
-            return array;
+            return tradeTypes;
         }
 
         private string serializeStkType(QuotationListStkType stkType)
