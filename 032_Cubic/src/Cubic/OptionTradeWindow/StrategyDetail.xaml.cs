@@ -340,14 +340,14 @@ namespace Cubic.OptionTradeWindow
 
         public bool QueryFunc(StrategyInfo info)
         {
-            bool flag = true;
+            bool passes = true;
             if (this.IsFinished)
             {
                 // With the filter on, only strategies below status 4 are shown. With it off, every
                 // strategy passes.
-                flag = info.ArbitrageStatus < 4;
+                passes = info.ArbitrageStatus < 4;
             }
-            return flag;
+            return passes;
         }
 
         public ICommand DataGridDoubleClickCommand
