@@ -359,15 +359,15 @@ namespace Cubic.QuotationComponents
                         // case, so no rebuild is done here.
                         if (totalCount < TotalCount)
                             return;
-                        // Same tail anchor as in GetDataSource. The window starts num + 1 ticks
+                        // Same tail anchor as in GetDataSource. The window starts tailCount + 1 ticks
                         // before the end, so roughly the last column area stays empty for new
                         // trades before the next rebuild.
-                        int num = (ColAreaCount - 1) * PerColOfCount;
+                        int tailCount = (ColAreaCount - 1) * PerColOfCount;
                         if (ColAreaCount < 3)
                         {
-                            num = TotalCount * 2 / 3;
+                            tailCount = TotalCount * 2 / 3;
                         }
-                        int begin = totalCount - num - 1;
+                        int begin = totalCount - tailCount - 1;
                         for (int i = begin; i < totalCount; i++)
                         {
                             if (i >= totalCount)
@@ -1023,12 +1023,12 @@ namespace Cubic.QuotationComponents
                 }
 
                 //容错begin-totalCount数据有丢失的情况
-                int num = (ColAreaCount - 1) * PerColOfCount;
+                int tailCount = (ColAreaCount - 1) * PerColOfCount;
                 if (ColAreaCount < 3)
                 {
-                    num = TotalCount * 2 / 3;
+                    tailCount = TotalCount * 2 / 3;
                 }
-                int tempBegin = totalCount - num - 1;
+                int tempBegin = totalCount - tailCount - 1;
                 if (tempBegin < begin)
                 {
                     begin = tempBegin;

@@ -70,7 +70,7 @@ namespace Cubic.TrendAnalysis
             }
             else
             {
-                double num = 0.0;
+                double priceUnit = 0.0;
                 if (this.Symbol != null)
                 {
                     if (this.Symbol.SymbolType == SymbolType.Stock)
@@ -86,8 +86,8 @@ namespace Cubic.TrendAnalysis
                         this.DisplayMinutePerDay = this.ChartProxy.MinutesPerDay;
                     }
                     // Decimal count comes from the order price step at the last close price.
-                    num = this.Symbol.GetOrderPriceUnit(false, this.Symbol.ClosePrice);
-                    this.precision = this.Symbol.GetRealTimeDecimal(num);
+                    priceUnit = this.Symbol.GetOrderPriceUnit(false, this.Symbol.ClosePrice);
+                    this.precision = this.Symbol.GetRealTimeDecimal(priceUnit);
                 }
             }
         }
