@@ -2463,12 +2463,12 @@ namespace Cubic.TradeComponents
         //判断价格是否合理
         private bool IsPriceValid(ExDouble price)
         {
-            bool flag = false;
+            bool valid = false;
             if (Symbol != null)
             {
-                flag = Symbol.IsValidPrice(price);
+                valid = Symbol.IsValidPrice(price);
             }
-            return flag;
+            return valid;
         }
         #endregion
 
@@ -2773,15 +2773,15 @@ namespace Cubic.TradeComponents
 
         private bool QueryFunc(OrderRecordBase orb)
         {
-            bool flag = false;
+            bool matches = false;
             CommonDispatcher.Dispatcher.Invoke(new Action(() =>
             {
-                flag = orb != null && orb.StkId == Symbol.TradeCode && orb.ExchID == Symbol.ExchID
+                matches = orb != null && orb.StkId == Symbol.TradeCode && orb.ExchID == Symbol.ExchID
                     && orb.UnKnockQty > 0 && (orb.OrderMode == (int)OrderMode.GeneralOrder || orb.OrderMode == (int)OrderMode.TouchOrder)
                     && orb.MktOrderFlag == NorraBex.Trade.LimitOrderFalg;
             }));
 
-            return flag;
+            return matches;
         }
 
 
