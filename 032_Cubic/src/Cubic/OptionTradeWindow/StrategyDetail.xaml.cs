@@ -604,13 +604,12 @@ namespace Cubic.OptionTradeWindow
         {
             get
             {
-                string str = "WithdrawOrder";
                 return new ControlCommand(delegate (ControlCommand cc) {
                     if (this.SelectedOrderProxy != null)
                     {
                         this.SelectedOrderProxy.WithdrawOrder();
                     }
-                }, null, false, str);
+                }, null, false, "WithdrawOrder");
             }
         }
 
@@ -618,13 +617,12 @@ namespace Cubic.OptionTradeWindow
         {
             get
             {
-                string str = "FillOrder";
                 return new ControlCommand(delegate (ControlCommand cc) {
                     if (this.SelectedOrderProxy != null)
                     {
                         this.SelectedOrderProxy.FillOrder();
                     }
-                }, null, false, str);
+                }, null, false, "FillOrder");
             }
         }
 
@@ -632,7 +630,6 @@ namespace Cubic.OptionTradeWindow
         {
             get
             {
-                string str = "AutoFill";
                 return new ControlCommand(delegate (ControlCommand cc) {
                     if (this.SelectedOrderProxy != null)
                     {
@@ -640,7 +637,7 @@ namespace Cubic.OptionTradeWindow
                         // the window was first activated.
                         this.SelectedOrderProxy.AutoFill(this.WithdrawTimeout);
                     }
-                }, null, false, str);
+                }, null, false, "AutoFill");
             }
         }
 
@@ -648,13 +645,12 @@ namespace Cubic.OptionTradeWindow
         {
             get
             {
-                string str = "StopAutoFill";
                 return new ControlCommand(delegate (ControlCommand cc) {
                     if (this.SelectedOrderProxy != null)
                     {
                         this.SelectedOrderProxy.StopAutoFill();
                     }
-                }, null, false, str);
+                }, null, false, "StopAutoFill");
             }
         }
 
