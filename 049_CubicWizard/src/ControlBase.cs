@@ -1026,8 +1026,7 @@ namespace Cubic.Wizard
 
         public virtual T GetElementByName<T>(String name) where T : class
         {
-            T ret = GetElementByName(name) as T;
-            return ret;
+            return GetElementByName(name) as T;
         }
 
         /// <summary>

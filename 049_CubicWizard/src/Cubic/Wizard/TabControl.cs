@@ -904,8 +904,7 @@ namespace Cubic.Wizard
             {
                 return null;
             }
-            DXTabItem item = this.WinTabControl.ItemContainerGenerator.ContainerFromItem(this.SelectedTabItem) as DXTabItem;
-            return item;
+            return this.WinTabControl.ItemContainerGenerator.ContainerFromItem(this.SelectedTabItem) as DXTabItem;
         }
 
         /// <summary>
@@ -927,8 +926,7 @@ namespace Cubic.Wizard
                 this.SelectedTabItem = this.WinTabControl.SelectedItem as TabItem;
                 if (this.SelectedTabItem != null)
                 {
-                    System.Windows.Controls.TabItem item = this.WinTabControl.ItemContainerGenerator.ContainerFromItem(this.SelectedTabItem) as System.Windows.Controls.TabItem;
-                    return item;
+                    return this.WinTabControl.ItemContainerGenerator.ContainerFromItem(this.SelectedTabItem) as System.Windows.Controls.TabItem;
                 }
                 else
                 {
