@@ -154,8 +154,7 @@ namespace Cubic.StockSimpleOrderWindow
 
         private List<GlobalConst> GetPreOrderStatus()
         {
-            List<GlobalConst> statusList = GlobalConst.GetGlobalConstDataList("PreOrderStatus");
-           return statusList;
+            return GlobalConst.GetGlobalConstDataList("PreOrderStatus");
         }
         /// <summary>
         /// Returns null when no constant has this id.
@@ -163,8 +162,7 @@ namespace Cubic.StockSimpleOrderWindow
         private GlobalConst GetPreOrderStatus(char status)
         {
             List<GlobalConst> statusList = GlobalConst.GetGlobalConstDataList("PreOrderStatus");
-            var defaultStatus = statusList.FirstOrDefault(p => p.InteriorId == status.ToString());
-            return defaultStatus;
+            return statusList.FirstOrDefault(p => p.InteriorId == status.ToString());
         }
         /// <summary>
         /// Returns an empty list when there are no rows. Only rows with status id "0" are included.
@@ -194,8 +192,7 @@ namespace Cubic.StockSimpleOrderWindow
         private string GetMarketOrderName(char exchId, char marketOrderFlag)
         {
             string exchType = GlobalConst.TransGlobalConstById("Exch_Mkt", exchId.ToString());
-            string marketType = GlobalConst.TransGlobalConstById(exchType, marketOrderFlag.ToString());
-            return marketType;
+            return GlobalConst.TransGlobalConstById(exchType, marketOrderFlag.ToString());
         }
     }
 }
