@@ -378,8 +378,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 			System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(stringReader);
 			// The template is parsed at runtime, so every xmlns prefix used in the markup must be
 			// declared in the string above, or loading throws.
-			DataTemplate dataTemplate = (DataTemplate) System.Windows.Markup.XamlReader.Load(xmlReader);
-			return dataTemplate;
+			return (DataTemplate) System.Windows.Markup.XamlReader.Load(xmlReader);
 		}
 	}
 }
