@@ -652,8 +652,7 @@ namespace Cubic.TrendAnalysis.Painter
             double valueOfPoint = height / diffValue;
             // Midpoint comes from a temporary CurveInfo of the given height, so the reference
             // price maps to that centre.
-            double relateivHeight = curveInfo.Midpoint + valueOfPoint * (Data.ChartProxy.DayClosePrice - price);
-            return relateivHeight;
+            return curveInfo.Midpoint + valueOfPoint * (Data.ChartProxy.DayClosePrice - price);
         }
 
         public virtual bool CheckDrawingInfo(DrawingDataProxy Data)
