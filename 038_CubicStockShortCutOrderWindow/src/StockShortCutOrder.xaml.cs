@@ -1250,7 +1250,7 @@ FrameworkPropertyMetadataOptions.Journal | FrameworkPropertyMetadataOptions.Bind
                     OrderInput orderInput = new OrderInput();
                     // OrderMode 7, together with type flags "0" and "00", is the combination this
                     // window sends for every shortcut order.
-                    orderInput.OrderMode = 7;
+                    orderInput.OrderMode = (int)OrderMode.ShortOrder;
                     OrderItem item = new OrderItem();
                     item.StkID = symbol.TradeCode;
                     item.ExchID = symbol.ExchID;

@@ -783,7 +783,7 @@ namespace Cubic.OptionTradeWindow
 				return;
 			}
 			OrderInput orderInput = new OrderInput();
-			orderInput.OrderMode = 0;
+			orderInput.OrderMode = (int)OrderMode.Normal;
 			OptionTransferOrderItem optionTransferOrderItem = new OptionTransferOrderItem();
 			// OrderTypeFlag is always "2" for this window.
 			optionTransferOrderItem.OrderTypeFlag = "2";

@@ -1006,7 +1006,7 @@ namespace Cubic.TradeComponents
                 return;
             }
             var input = new Cubic.Trade.OrderInput();
-            input.OrderMode = 0;
+            input.OrderMode = (int)Trade.OrderMode.Normal;
 
             Cubic.Trade.OrderItem oi = new Cubic.Trade.OrderItem();
             //委托类型标志

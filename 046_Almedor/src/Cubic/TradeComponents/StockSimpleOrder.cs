@@ -1330,7 +1330,7 @@ namespace Cubic.TradeComponents
             }
             //订单输入信息
             OrderInput orderInput = new OrderInput();
-            orderInput.OrderMode = 0;
+            orderInput.OrderMode = (int)Trade.OrderMode.Normal;
             //订单参数
             OrderItem order = new OrderItem();
 
