@@ -89,7 +89,7 @@ namespace Cubic.RAClient
                                             {
                                                 if (System.Net.IPAddress.TryParse(info.IP, out var ipAddress))
                                                 {
-                                                    if (ConnectionCenter.ConnCenter.ConnectionLogin(new System.Net.IPEndPoint(ipAddress, info.Port), (Timeout)10000))
+                                                    if (ConnectionCenter.ConnCenter.ConnectionLogin(new System.Net.IPEndPoint(ipAddress, info.Port), Timeout.Short))
                                                     {
                                                         break;
                                                     }
@@ -103,7 +103,7 @@ namespace Cubic.RAClient
                                         ques.SetValue(FieldNumbers.LoginID, this.LoginId.Trim());
                                         ques.SetValue(FieldNumbers.LoginPwd, pwd);
 
-                                        var ans = ConnectionHelper.Request<QRYLoginRegisterANS>(ConnectionCenter.ConnCenter, Service.ConstService.Login, ques, (Timeout)10000);
+                                        var ans = ConnectionHelper.Request<QRYLoginRegisterANS>(ConnectionCenter.ConnCenter, Service.ConstService.Login, ques, Timeout.Short);
                                         if (ans == null)
                                         {
                                             MessageBox.Show("获取设置的问题失败", "提示信息", MessageBoxButton.OK, MessageBoxImage.Warning);

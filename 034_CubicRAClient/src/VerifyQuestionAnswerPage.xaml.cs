@@ -191,7 +191,7 @@ namespace Cubic.RAClient
                                         System.Security.Cryptography.RSACryptoServiceProvider privateKey;
                                         ques.Certificate = RAHelper.CreateRequest(out privateKey, this.AuthCode.Trim(), this.LoginId.Trim(), this.Place.Trim());
 
-                                        var ans = ConnectionHelper.Request<CertificateAuthenticationANS>(ConnectionCenter.ConnCenter, Service.ConstService.Login, ques, (Timeout)20000);
+                                        var ans = ConnectionHelper.Request<CertificateAuthenticationANS>(ConnectionCenter.ConnCenter, Service.ConstService.Login, ques, Timeout.Long);
                                         if (ans == null || ans.Certificate == null || ans.Certificate.Length == 0)
                                         {
                                             MessageBox.Show("申请数字证书失败", "提示信息", MessageBoxButton.OK, MessageBoxImage.Warning);

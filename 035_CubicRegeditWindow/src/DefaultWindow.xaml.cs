@@ -520,7 +520,7 @@ namespace Cubic.RegeditWindow
             Protocol.BizAckMsg BizAckMsg = null;
             try
             {
-                BizAckMsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(SETLoginRegisterREQ, (Cubic.Connection.Timeout)10000) as Protocol.BizAckMsg;
+                BizAckMsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(SETLoginRegisterREQ, Cubic.Connection.Timeout.Short) as Protocol.BizAckMsg;
             }
             catch (System.Exception)
             {
@@ -617,7 +617,7 @@ namespace Cubic.RegeditWindow
                     Protocol.BizAckMsg BizAckMsg = null;
                     try
                     {
-                        BizAckMsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(SETLoginRegisterREQ, (Cubic.Connection.Timeout)10000) as Protocol.BizAckMsg;
+                        BizAckMsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(SETLoginRegisterREQ, Cubic.Connection.Timeout.Short) as Protocol.BizAckMsg;
                     }
                     catch (System.Exception PObjException)
                     {
@@ -662,7 +662,7 @@ namespace Cubic.RegeditWindow
         /// </summary>
         private void GetQRYLoginRegisterREQ()
         {
-            Protocol.QRYLoginRegisterANS BusinessReply = Business.BusinessCenter.RequestCenter.Request(new Protocol.QRYLoginRegisterREQ(), (Cubic.Connection.Timeout)10000) as Protocol.QRYLoginRegisterANS;
+            Protocol.QRYLoginRegisterANS BusinessReply = Business.BusinessCenter.RequestCenter.Request(new Protocol.QRYLoginRegisterREQ(), Cubic.Connection.Timeout.Short) as Protocol.QRYLoginRegisterANS;
             if (BusinessReply != null)
             {
                 LoginID = BusinessReply.LoginID;

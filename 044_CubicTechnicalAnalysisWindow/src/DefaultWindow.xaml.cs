@@ -348,7 +348,7 @@ namespace Cubic.TechnicalAnalysisWindow
                             SetTechIndicatorFormulaANS ans = null;
                             try
                             {
-                                ans = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, (Timeout)10000) as SetTechIndicatorFormulaANS;
+                                ans = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, Timeout.Short) as SetTechIndicatorFormulaANS;
                             }
                             catch (Exception ex)
                             {

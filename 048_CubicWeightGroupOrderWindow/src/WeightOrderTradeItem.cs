@@ -115,7 +115,7 @@ namespace Cubic.WeightGroupOrderWindow
         {
             // 16 and 20000 are passed to the proxy as given; the timeout is in milliseconds, so
             // this waits up to 20 seconds for the group answer.
-            this.BatchOrderProxy = new BatchOrderProxyMgr(this.OrderItems, 16, (Connection.Timeout)20000,
+            this.BatchOrderProxy = new BatchOrderProxyMgr(this.OrderItems, 16, Connection.Timeout.Long,
                        new WeightOrderConfirm(window, false), this.OrderImplementation);
 
             if (this.BatchOrderProxy.IsErrorProxy)

@@ -96,7 +96,7 @@ namespace Cubic.OptionTradeWindow
             {
                 // The order waits up to 10000 for a reply; a null response is treated as no answer
                 // received.
-                ors = TradeCenter.TraCenter.Order(input, (Timeout)10000);
+                ors = TradeCenter.TraCenter.Order(input, Timeout.Short);
                 if (ors != null)
                 {
                     if (!ors.IsOrderAllSuccess)

@@ -264,7 +264,7 @@ namespace Cubic.OptionTradeWindow
             // The manager gets OrderImplementation as its order callback. That callback is where
             // ArbitrageNo, CreateTime, ArbitrageStatus, BatchSerialNo and OrderQty are taken from
             // the answer, and the steps below read them.
-            BatchOrderProxyMgr mgr = new BatchOrderProxyMgr(input.OrderList, 16, (Cubic.Connection.Timeout)20000, null, OrderImplementation, FillType.Type1);
+            BatchOrderProxyMgr mgr = new BatchOrderProxyMgr(input.OrderList, 16, Cubic.Connection.Timeout.Long, null, OrderImplementation, FillType.Type1);
             if (mgr.IsErrorProxy)
                 throw new Exception(mgr.ErrorMsg);
 

@@ -374,7 +374,7 @@ namespace Cubic.StockGroupOrderWindow
             // Throws when the batch reports an error or no first answer arrived, so a constructed
             // instance always has an answered batch. The order time comes from the server answer
             // when it is a group answer, else from local time.
-            var proxy = new BatchOrderProxyMgr(orderitems, 6, (Cubic.Connection.Timeout)60000, itc, this.OrderImplementation, FillType.Type1);
+            var proxy = new BatchOrderProxyMgr(orderitems, 6, Cubic.Connection.Timeout.PrettyLong, itc, this.OrderImplementation, FillType.Type1);
             if (proxy.IsErrorProxy)
             {
                 throw new Exception(proxy.ErrorMsg);

@@ -321,7 +321,7 @@ namespace Cubic.StockSimpleOrderWindow
             QRYGroupOrderREQ request = new QRYGroupOrderREQ();
             // 50 is the order mode shared by both interfaces, as the original comment states.
             request.OrderMode = 50; //50:FA和FB共用 
-            QRYGroupOrderANS answer = RequestCenter.ReqCenter.Request(request, (Cubic.Connection.Timeout)10000) as QRYGroupOrderANS; //根据FB接口的数据结构撰写
+            QRYGroupOrderANS answer = RequestCenter.ReqCenter.Request(request, Cubic.Connection.Timeout.Short) as QRYGroupOrderANS; //根据FB接口的数据结构撰写
 
             // The request result is cast with as, so a timeout or another answer type leaves
             // answer null and no past orders are loaded.

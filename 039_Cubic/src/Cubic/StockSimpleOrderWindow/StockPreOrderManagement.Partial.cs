@@ -246,7 +246,7 @@ namespace Cubic.StockSimpleOrderWindow
                          });
                 }
                 // The cancel goes to the Trade service, while queries go to the Query service.
-                TRDCancelPreTradeOrderANS response = ConnectionHelper.Request<TRDCancelPreTradeOrderANS>(Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, request, (Timeout)10000);
+                TRDCancelPreTradeOrderANS response = ConnectionHelper.Request<TRDCancelPreTradeOrderANS>(Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, request, Timeout.Short);
                 if (response != null)
                 {
                     // Reports the counts before the local statuses change. Refresh mutates the

@@ -94,7 +94,7 @@ namespace Cubic.StockSimpleOrderWindow
             {
                 // response is dereferenced without a null check, so a null reply surfaces as an
                 // exception. That exception is logged and rethrown.
-                QRYPreTradeOrderANS response = ConnectionHelper.Request<QRYPreTradeOrderANS>(Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Query, request, (Timeout)10000);
+                QRYPreTradeOrderANS response = ConnectionHelper.Request<QRYPreTradeOrderANS>(Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Query, request, Timeout.Short);
                 // The list is replaced only after the request returns, so a failed request leaves
                 // the earlier rows on screen.
                 PreStockOrders = new ObservableCollection<PreStockOrder>();

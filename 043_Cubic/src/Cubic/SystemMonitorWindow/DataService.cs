@@ -467,7 +467,7 @@ namespace Cubic.SystemMonitorWindow
         {
             // Every request times out after 10000, which is 10 seconds if the unit is
             // milliseconds.
-            _connCenter.RequestAsync(_constSerive, req, responseCallback, (Timeout)10000);
+            _connCenter.RequestAsync(_constSerive, req, responseCallback, Timeout.Short);
         }
 
         void subscribe(Action<BroadcastItem> subCallback)

@@ -1618,7 +1618,7 @@ namespace Cubic.TradeComponents
 
             // A blocking request with a 10000 timeout argument; callers catch and log any
             // exception it throws.
-            var rsp = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request<Protocol.QRYReturnSwapFundANS>(req, (Cubic.Connection.Timeout)10000);
+            var rsp = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request<Protocol.QRYReturnSwapFundANS>(req, Cubic.Connection.Timeout.Short);
 
             RsUsableAmt = rsp.UsableAmt;
             RsMarginAmt = rsp.rsMarginUsableAmt;

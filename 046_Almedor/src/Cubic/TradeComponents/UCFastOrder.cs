@@ -1077,7 +1077,7 @@ namespace Cubic.TradeComponents
                 {
                     // The subscription waits up to 10000 ms. Any exception is treated as a failed
                     // initialisation.
-                    SP.Subscribe(Symbol, (Timeout)10000);
+                    SP.Subscribe(Symbol, Timeout.Short);
                 }
                 catch (Exception)
                 {

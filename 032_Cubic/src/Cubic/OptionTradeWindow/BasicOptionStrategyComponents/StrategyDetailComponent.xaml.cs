@@ -236,7 +236,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 				if (strategyItemVm.StrategyItem1 != null && strategyItemVm.StrategyItem2 != null) return;
 				if (strategyItemVm.StrategyItem1.OptionSymbol.BasicStk == null) return;
 				LastSymbol = strategyItemVm.StrategyItem1.OptionSymbol.BasicStk;
-				basicProxy.Subscribe(LastSymbol, (Timeout) 10000);
+				basicProxy.Subscribe(LastSymbol, Timeout.Short);
 				SetEqualprice(LastSymbol.KnockPrice);
 			}
 		}
