@@ -126,7 +126,7 @@ namespace Cubic.TrendAnalysis
                 // Each HHMM value is split with x / 100 for the hour and x % 100 for the minute,
                 // and placed on today's date. A pair that crosses midnight would give a negative
                 // span here.
-                List<DateTime> a1 = Symbol.GetMarketTime().Select(x =>
+                List<DateTime> times = Symbol.GetMarketTime().Select(x =>
                 {
                     DateTime now = DateTimeHelper.Now;
                     return new DateTime(now.Year, DateTimeHelper.Now.Month, DateTimeHelper.Now.Day, x / 100, x % 100, 0);
@@ -134,20 +134,20 @@ namespace Cubic.TrendAnalysis
 
                 if (Symbol.GetMarketTime().Count % 2 == 0)
                 {
-                    for (int i = 0; i < a1.Count; i++)
+                    for (int i = 0; i < times.Count; i++)
                     {
                         if (i == 0) continue;
 
                         if (i % 2 == 1)
                         {
-                            TimeSpan span1 = a1[i] - a1[i - 1];
-                            minutes += (int)span1.TotalMinutes;
+                            TimeSpan session = times[i] - times[i - 1];
+                            minutes += (int)session.TotalMinutes;
                         }
                     }
                 }
 
                 MinutesPerDay = minutes;
-                MarketTimes = a1;
+                MarketTimes = times;
                 // Asks for Days * MinutesPerDay one-minute bars so that up to Days full sessions
                 // are covered. The reply comes asynchronously through CallBack.
                 Symbol.BeginChart(new ChartParameter(ChartCategory.Minute, 1, (uint)(_Days * MinutesPerDay)), CallBack);
