@@ -421,10 +421,10 @@ namespace Cubic.OptionTradeWindow
                         // for option legs whose side has auto fill on with the MP strategy; other
                         // legs wait for the timer. If a fill batch is already running, the update
                         // is dropped by the return below.
-                        bool temp = false;
+                        bool lockTaken = false;
                         try
                         {
-                            System.Threading.Monitor.Enter(canfillorderlock, ref temp);
+                            System.Threading.Monitor.Enter(canfillorderlock, ref lockTaken);
                             if (IsFilling)
                                 return;
                             else
@@ -432,7 +432,7 @@ namespace Cubic.OptionTradeWindow
                         }
                         finally
                         {
-                            if (temp)
+                            if (lockTaken)
                                 System.Threading.Monitor.Exit(canfillorderlock);
                         }
                         //填写用户指定的成交方式和成交价
@@ -495,19 +495,19 @@ namespace Cubic.OptionTradeWindow
 
             if (IsAutoFill == true || IsAllComplete == true)
                 return;
-            bool temp1 = false;
-            bool temp2 = false;
+            bool canFill = false;
+            bool canWithdraw = false;
             foreach (OptionStrategyProxyItem item in AllOrderProxyItems)
             {
                 if (item.Item != null && item.Item.CanFillOrder()){
-                    temp1 = true;
+                    canFill = true;
                 } else if (item.Item != null && item.Item.CanWithdrawOrder(true)){
-                    temp2 = true;
+                    canWithdraw = true;
                 }
                 
             }
-            IsFillEnable = temp1;
-            IsWithdrawEnable = temp2;
+            IsFillEnable = canFill;
+            IsWithdrawEnable = canWithdraw;
         }
 
         /// <summary>
@@ -599,7 +599,7 @@ namespace Cubic.OptionTradeWindow
                 return;
             }
             bool fillorder = true;
-            bool temp1 = false;
+            bool lockTaken = false;
             try
             {
                 // IsFilling is tested and set under the lock so this tick, a manual FillOrder and
@@ -607,7 +607,7 @@ namespace Cubic.OptionTradeWindow
                 // same time. The lock covers only the test-and-set; the batch itself runs outside
                 // it, with IsFilling as the busy flag. When busy, this tick skips filling but
                 // still runs the withdraw phase.
-                System.Threading.Monitor.Enter(canfillorderlock, ref temp1);
+                System.Threading.Monitor.Enter(canfillorderlock, ref lockTaken);
                 if (IsFilling)
                     fillorder = false;
                 else
@@ -615,7 +615,7 @@ namespace Cubic.OptionTradeWindow
             }
             finally
             {
-                if (temp1)
+                if (lockTaken)
                     System.Threading.Monitor.Exit(canfillorderlock);
             }
             //首先补单
@@ -845,10 +845,10 @@ namespace Cubic.OptionTradeWindow
             }
 
             OrderANS orderans = null;
-            bool temp1 = false;
+            bool lockTaken = false;
             try
             {
-                System.Threading.Monitor.Enter(canfillorderlock, ref temp1);
+                System.Threading.Monitor.Enter(canfillorderlock, ref lockTaken);
                 if (IsFilling)
                     return orderans;
                 else
@@ -856,7 +856,7 @@ namespace Cubic.OptionTradeWindow
             }
             finally
             {
-                if (temp1)
+                if (lockTaken)
                     System.Threading.Monitor.Exit(canfillorderlock);
             }
             
