@@ -456,10 +456,10 @@ namespace Cubic.StockGroupOrderWindow
             // RunningItems is bound to the UI and is only changed on the dispatcher thread. This
             // adds the starting set of unfinished items.
             CommonDispatcher.Dispatcher.Invoke(new Action(() => {
-                var temp = this.AllOrderProxyItems.Where(x => !(x as GroupOrderProxyItem).Item.IsComplete);
-                if (temp != null)
+                var unfinished = this.AllOrderProxyItems.Where(x => !(x as GroupOrderProxyItem).Item.IsComplete);
+                if (unfinished != null)
                 {
-                    foreach (var p in temp)
+                    foreach (var p in unfinished)
                     {
                         this.RunningItems.Add(p);
                     }
@@ -602,7 +602,7 @@ namespace Cubic.StockGroupOrderWindow
             else if (this.IsAutoFill && arg.OrderRecord.StatusCode == "DS")
             {
                 //加锁 防止自动补单在同时触发
-                bool exec = false;
+                bool lockTaken = false;
                 // Check-and-set of IsFilling under the lock. The lock is released before ordering,
                 // so the fill itself runs unlocked while the flag keeps this handler, the timer
                 // and the manual FillOrder from filling at the same time. A caller that finds the
@@ -610,14 +610,14 @@ namespace Cubic.StockGroupOrderWindow
                 // left to the timer.
                 try
                 {
-                    Monitor.Enter(canfillorderlock, ref exec);
+                    Monitor.Enter(canfillorderlock, ref lockTaken);
                     if (this.IsFilling)
                         return;
                     this.IsFilling = true;
                 }
                 finally
                 {
-                    if (exec)
+                    if (lockTaken)
                     { Monitor.Exit(canfillorderlock); }
                 }
 
@@ -893,7 +893,7 @@ namespace Cubic.StockGroupOrderWindow
 
                 // Buys on a Resting symbol and sells on an Exercise symbol are left out of the
                 // withdraw. Every other checked item past its interval is passed to WithdrawOrder.
-                var temp = new List<BatchOrderProxyItemInfo>();
+                var toWithdraw = new List<BatchOrderProxyItemInfo>();
                 foreach (GroupOrderProxyItem p in this.AllOrderProxyItems)
                 {
                     if (p.IsChecked && IsNeedWithdrawAndOrder(p))
@@ -901,7 +901,7 @@ namespace Cubic.StockGroupOrderWindow
                         if ((p.Item.Symbol.Status != SymbolStatus.SurgedLimit || p.Item.BSType != 'B')
                             && (p.Item.Symbol.Status != SymbolStatus.DeclineLimit || p.Item.BSType != 'S'))
                         {
-                            temp.Add(p.Item);
+                            toWithdraw.Add(p.Item);
                         }
                     }
                 }
@@ -910,7 +910,7 @@ namespace Cubic.StockGroupOrderWindow
                 {
                     try
                     {
-                        this.Proxy.WithdrawOrder(temp, false);
+                        this.Proxy.WithdrawOrder(toWithdraw, false);
                     }
                     catch (Exception ex)
                     {
@@ -972,16 +972,16 @@ namespace Cubic.StockGroupOrderWindow
         /// </summary>
         public OrderResponse WithdrawOrder()
         {
-            var temp = new List<BatchOrderProxyItemInfo>();
+            var toWithdraw = new List<BatchOrderProxyItemInfo>();
             foreach (GroupOrderProxyItem p in this.AllOrderProxyItems)
             {
                 if (p.IsChecked)
                 {
-                    temp.Add(p.Item);
+                    toWithdraw.Add(p.Item);
                 }
             }
-            if (temp.Count > 0)
-                return this.Proxy.WithdrawOrder(temp, true);
+            if (toWithdraw.Count > 0)
+                return this.Proxy.WithdrawOrder(toWithdraw, true);
             return null;
         }
 
@@ -998,17 +998,17 @@ namespace Cubic.StockGroupOrderWindow
             }
             OrderANS ret = null;
             //加锁 防止自动补单在同时触发
-            bool exec = false;
+            bool lockTaken = false;
             try
             {
-                Monitor.Enter(canfillorderlock, ref exec);
+                Monitor.Enter(canfillorderlock, ref lockTaken);
                 if (this.IsFilling)
                     return null;
                 this.IsFilling = true;
             }
             finally
             {
-                if (exec)
+                if (lockTaken)
                 {
                     Monitor.Exit(canfillorderlock);
                 }
@@ -1086,7 +1086,7 @@ namespace Cubic.StockGroupOrderWindow
             this.Now = DateTimeHelper.Now;
             this.WithdrawTimeout = timeout;
             IsAutoFill = true;
-            var temp = new List<BatchOrderProxyItemInfo>();
+            var toWithdraw = new List<BatchOrderProxyItemInfo>();
             foreach (GroupOrderProxyItem p in this.AllOrderProxyItems)
             {
                 if (p.IsChecked)
@@ -1094,13 +1094,13 @@ namespace Cubic.StockGroupOrderWindow
                     if ((p.Item.Symbol.Status != SymbolStatus.SurgedLimit || p.Item.BSType != 'B')
                       && (p.Item.Symbol.Status != SymbolStatus.DeclineLimit || p.Item.BSType != 'S'))
                     {
-                        temp.Add(p.Item);
+                        toWithdraw.Add(p.Item);
                     }
                 }
             }
-            if (temp.Count > 0)
+            if (toWithdraw.Count > 0)
             {
-                this.Proxy.WithdrawOrder(temp, false);
+                this.Proxy.WithdrawOrder(toWithdraw, false);
             }
 
             this.OrderTimer.Change(1000, 1000);
