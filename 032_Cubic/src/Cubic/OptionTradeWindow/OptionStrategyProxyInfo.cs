@@ -675,12 +675,12 @@ namespace Cubic.OptionTradeWindow
                         }
                         else
                             arg.OrderItem.FillOrder(OrderPriceType.LimitOrder, GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty), ' ');
-                        var temp = AllOrderProxyItems.FirstOrDefault(x => x is OptionStrategyProxyItem && (x as OptionStrategyProxyItem).Item == arg.OrderItem) as OptionStrategyProxyItem;
-                        if (temp != null)
+                        var proxyItem = AllOrderProxyItems.FirstOrDefault(x => x is OptionStrategyProxyItem && (x as OptionStrategyProxyItem).Item == arg.OrderItem) as OptionStrategyProxyItem;
+                        if (proxyItem != null)
                         {
                             // Restarts the leg's withdraw interval so the timer does not pull this
                             // refill at once.
-                            temp.LastFillTime = DateTimeHelper.Now;
+                            proxyItem.LastFillTime = DateTimeHelper.Now;
                         }
                     }
                 }
@@ -1034,16 +1034,16 @@ namespace Cubic.OptionTradeWindow
                     {
                         if (item.ErrCode != Protocol.ErrorMessages.SUCCESS)
                         {
-                            OptionStrategyProxyItem temp = AllOrderProxyItems.FirstOrDefault(x =>
+                            OptionStrategyProxyItem failedItem = AllOrderProxyItems.FirstOrDefault(x =>
                                 {
-                                    OptionStrategyProxyItem temp2 = x as OptionStrategyProxyItem;
-                                    if (temp2 == null || temp2.Item == null)
+                                    OptionStrategyProxyItem candidate = x as OptionStrategyProxyItem;
+                                    if (candidate == null || candidate.Item == null)
                                         return false;
-                                    return temp2.Item.Symbol.ExchID == item.ExchID && temp2.Item.Symbol.TradeCode == item.StkID;
+                                    return candidate.Item.Symbol.ExchID == item.ExchID && candidate.Item.Symbol.TradeCode == item.StkID;
                                 }) as OptionStrategyProxyItem;
-                            if (temp != null)
+                            if (failedItem != null)
                             {
-                                temp.Status = '3';
+                                failedItem.Status = '3';
                             }
                         }
                     }
