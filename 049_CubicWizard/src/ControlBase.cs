@@ -131,10 +131,10 @@ namespace Cubic.Wizard
         /// <returns></returns>
         public object FindNameInScope(string name)
         {
-            object obj;
-            if (items.TryGetValue(name, out obj))
+            object found;
+            if (items.TryGetValue(name, out found))
             {
-                return obj;
+                return found;
             }
             return null;
         }
@@ -2052,7 +2052,7 @@ namespace Cubic.Wizard
                     ControlTemplate newTemplate = this.TryFindResource(templateKey) as ControlTemplate;
                     if (newTemplate != null && CurTemplate != newTemplate)
                     {
-                        ThreadStart w = null;
+                        ThreadStart disposeOldContent = null;
 
                         {
                             //清空注册元件名称
@@ -2073,9 +2073,9 @@ namespace Cubic.Wizard
                             this.OnApplyTemplate();
                             if (oldContent != null)
                             {
-                                if (w == null)
+                                if (disposeOldContent == null)
                                 {
-                                    w = delegate
+                                    disposeOldContent = delegate
                                     {
                                         List<ControlBase> list = new List<ControlBase>();
                                         if (oldContent is ControlBase)
@@ -2110,7 +2110,7 @@ namespace Cubic.Wizard
                                 // Old nested ControlBases are detached and disposed at
                                 // ApplicationIdle, after pending input and layout work, not inside
                                 // the property change that swapped the content.
-                                this.Dispatcher.BeginInvoke(w, DispatcherPriority.ApplicationIdle);
+                                this.Dispatcher.BeginInvoke(disposeOldContent, DispatcherPriority.ApplicationIdle);
                             }
                         }
                     }
