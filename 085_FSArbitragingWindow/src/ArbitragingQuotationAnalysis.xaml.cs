@@ -218,7 +218,7 @@ namespace FSArbitragingWindow
         {
             // Market status can change on another thread. Invoke runs the reset on the UI thread
             // and blocks the caller until it finishes.
-            CommonDispatcher.Dispatcher.Invoke((Action)delegate
+            CommonDispatcher.Dispatcher.Invoke(delegate
             {
                 //1-收盘
                 if (e.Market.Status == Cubic.Quotation.MarketStatus.Closed)
@@ -248,30 +248,30 @@ namespace FSArbitragingWindow
         {
             // Proxy refreshes may arrive off the UI thread, and chart rendering and dependency
             // property writes must run on it.
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 this.ClosePriceChart.OnRender();
                 DrawingFutIndSpreadChart();
-            }));
+            });
         }
 
         private void ComSymbolProxy_OnRefresh()
         {
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 this.ClosePriceChart.OnRender();
                 DrawingFutCobSpreadChart();
-            }));
+            });
         }
         private void FutureSymbolProxy_OnRefresh()
         {
-            CommonDispatcher.Dispatcher.Invoke((Action)(() =>
+            CommonDispatcher.Dispatcher.Invoke(() =>
             {
                 this.ClosePriceChart.OnRender();
                 // A futures refresh affects both spreads, so both are rebuilt.
                 DrawingFutIndSpreadChart();
                 DrawingFutCobSpreadChart();
-            }));
+            });
         }
 
         //合约 价格图与 指数 的价格图叠加 标的期指
