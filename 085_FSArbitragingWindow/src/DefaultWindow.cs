@@ -221,7 +221,7 @@ namespace FSArbitragingWindow
                 if (closeCombo != null)
                     info.CloseBasketPrice = closeCombo.Symbol.KnockPrice;
                 info.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
-                bool flag = false;
+                bool hasStockOrder = false;
                 string itemFailInfo = "";
                 if (CloseSFlag)
                 {
@@ -255,22 +255,22 @@ namespace FSArbitragingWindow
                                 {
                                     var account = AccountCenter.Instance.GetAccount(item.StockInternalAcctId);
                                     SPositionRecord splr = account != null ? account.Position.Positions.FirstOrDefault(query) as SPositionRecord : null;
-                                    long num = hold.SellQty - qty;
+                                    long sellQty = hold.SellQty - qty;
                                     // The remaining sell quantity is adjusted against the
                                     // account's usable quantity and the symbol's lot limit; 0 is
                                     // passed as usable when no position record is found.
-                                    num = OrderQtyHelper.AdjustSellOrderQty(num, splr == null ? 0 : splr.UsableQty, symbol.LowBuyQtyLimit);
-                                    if (num > 0)
+                                    sellQty = OrderQtyHelper.AdjustSellOrderQty(sellQty, splr == null ? 0 : splr.UsableQty, symbol.LowBuyQtyLimit);
+                                    if (sellQty > 0)
                                     {
                                         info.FSArbOrderDetailsGroup.Items.Add(new FSArbTRDOrderREQ.FSArbOrderDetails.FSArbOrderDetailsItem
                                         {
                                             StkID = symbol.Code,
                                             ExchID = symbol.ExchID,
                                             OrderPrice = Convert.ToDouble(OrderPrice.GetStrategyPrice(symbol, GlobalInfo.Config.SSellPriceStrategy, 'S', 1).Item1),
-                                            OrderQty = num,
+                                            OrderQty = sellQty,
                                             BSType = 'S',
                                         });
-                                        flag = true;
+                                        hasStockOrder = true;
                                     }
                                 }
                             }
@@ -281,11 +281,11 @@ namespace FSArbitragingWindow
                     if (info.FSArbOrderDetailsGroup.Items.All(x => x.OrderQty == 0))
                     {
                         itemFailInfo = string.Format("    套利号{0}：所有现货持仓的可用数为零，不能进行平仓", item.ArbitrageNo);
-                        flag = false;
+                        hasStockOrder = false;
                     }
                 }
 
-                bool flag1 = false;
+                bool hasFutureOrder = false;
                 if (CloseFFlag)
                 {
                     var fholds = ArbFutureHolding.Where(x => x.FutureInternalAcctId == item.FutureInternalAcctId && x.ArbitrageNo == item.ArbitrageNo);
@@ -304,15 +304,15 @@ namespace FSArbitragingWindow
                                 SymbolBase symbol = QuotationCenter.QuotCenter.GetSymbol(fhold.ExchId + fhold.StkId);
                                 if (symbol != null)
                                 {
-                                    var num = fhold.CurrentQty - qty;
-                                    if (num > 0)
+                                    var closeQty = fhold.CurrentQty - qty;
+                                    if (closeQty > 0)
                                     {
                                         info.FSArbOrderDetailsGroup.Items.Add(new FSArbTRDOrderREQ.FSArbOrderDetails.FSArbOrderDetailsItem
                                         {
                                             StkID = symbol.Code,
                                             ExchID = symbol.ExchID,
                                             OrderPrice = Convert.ToDouble(OrderPrice.GetStrategyPrice(symbol, GlobalInfo.Config.FBuyPriceStrategy, 'B', 1).Item1),
-                                            OrderQty = num,
+                                            OrderQty = closeQty,
                                             BSType = 'B',
                                             OCFlag = 'C'
                                         });
@@ -326,7 +326,7 @@ namespace FSArbitragingWindow
                                             info.FSArbOrderDetailsGroup.Last().F_hedgeFlag = regInfo.F_hedgeFlag.Value.ToString();
                                         }
 
-                                        flag1 = true;
+                                        hasFutureOrder = true;
                                     }
                                 }
                             }
@@ -335,12 +335,12 @@ namespace FSArbitragingWindow
                 }
                 // An arbitrage is submitted if either side produced at least one order; the
                 // stock-side warning is then only reported, not blocking.
-                if (flag || flag1)
+                if (hasStockOrder || hasFutureOrder)
                 {
                     items.Add(info);
                     count++;
                 }
-                if (!flag && !flag1)
+                if (!hasStockOrder && !hasFutureOrder)
                 {
                     // Neither side produced an order, so the arbitrage is listed as having nothing
                     // to close and is not in items.
