@@ -453,10 +453,10 @@ namespace FSArbitragingWindow
                         SelectedOrderProxy.IsOnlyShowRunning = IsChecked;
                         this.SelectedOrderProxy.AutoFillBySetting(WithdrawTimeout);
                         var ans = result.Item2;
-                        var execute = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == ans.ArbitrageNo);
-                        if (execute != null)
+                        var arbitraging = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == ans.ArbitrageNo);
+                        if (arbitraging != null)
                         {
-                            execute.ArbitrageStatus = 4;
+                            arbitraging.ArbitrageStatus = 4;
                             var item = items.FirstOrDefault(p => p.ArbitrageNo == ans.ArbitrageNo);
                             if (item != null)
                             {
@@ -464,18 +464,18 @@ namespace FSArbitragingWindow
                                 {
                                     // Status 0 is set only for the sides that actually had orders,
                                     // leaving the other side's status unchanged.
-                                    execute.StkSellStatus = 0;
+                                    arbitraging.StkSellStatus = 0;
                                 }
                                 if (item.FSArbOrderDetailsGroup.Where(x => x.BSType == 'B' && x.OCFlag == 'C').Count() > 0)
                                 {
-                                    execute.FutCloseStatus = 0;
+                                    arbitraging.FutCloseStatus = 0;
                                 }
                             }
                             // A zero CloseBeginTime from the answer means no time was given, so
                             // the existing value is kept.
                             if ((long)ans.CloseBeginTime != 0)
                             {
-                                execute.CloseBeginTime = DateTimeHelper.ToDateTime(ans.CloseBeginTime.Value);
+                                arbitraging.CloseBeginTime = DateTimeHelper.ToDateTime(ans.CloseBeginTime.Value);
                             }
                         }
 
