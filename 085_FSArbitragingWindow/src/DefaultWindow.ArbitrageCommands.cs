@@ -343,11 +343,11 @@ namespace FSArbitragingWindow
                         req.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
                         // The basket is found by matching ServerCode without its first character
                         // against BasketId, the same prefix rule that Search uses.
-                        var symbol =
+                        var basketItems =
                             CustomComboSymbol.CustomComboSymbols.FirstOrDefault(p => p.ServerCode.Substring(1) == SelectedItem.BasketId).Items;
-                        if (symbol != null)
+                        if (basketItems != null)
                         {
-                            foreach (var item in symbol)
+                            foreach (var item in basketItems)
                             {
                                 if (item.Symbol != null)
                                 {
@@ -487,16 +487,16 @@ namespace FSArbitragingWindow
         {
             foreach (var request in requests)
             {
-                var orders = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == request.ArbitrageNo);
-                if (orders != null)
+                var arbitraging = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == request.ArbitrageNo);
+                if (arbitraging != null)
                 {
-                    orders.ArbitrageStatus = status;
+                    arbitraging.ArbitrageStatus = status;
                     // Status 4 marks the start of closing, and CloseBeginTime is stamped with
                     // local time only on that transition.
                     var i = 4;
                     if (status == i)
                     {
-                        orders.CloseBeginTime = DateTime.Now;
+                        arbitraging.CloseBeginTime = DateTime.Now;
                     }
                 }
             }
@@ -511,8 +511,8 @@ namespace FSArbitragingWindow
         {
             foreach (var request in requests)
             {
-                var orders = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == request.ArbitrageNo);
-                if (orders != null)
+                var arbitraging = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == request.ArbitrageNo);
+                if (arbitraging != null)
                 {
                     // Only requests holding at least one 'B' detail line change the stock status.
                     // The flag then chooses between the buy leg and the sell leg.
@@ -520,11 +520,11 @@ namespace FSArbitragingWindow
                     {
                         if (isBuy)
                         {
-                            orders.StkBuyStatus = status;
+                            arbitraging.StkBuyStatus = status;
                         }
                         else
                         {
-                            orders.StkSellStatus = status;
+                            arbitraging.StkSellStatus = status;
                         }
                     }
                 }
@@ -535,8 +535,8 @@ namespace FSArbitragingWindow
         {
             foreach (var request in requests)
             {
-                var orders = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == request.ArbitrageNo);
-                if (orders != null)
+                var arbitraging = ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == request.ArbitrageNo);
+                if (arbitraging != null)
                 {
                     // Only requests holding at least one 'O' detail line change the futures
                     // status. The flag then chooses between the open leg and the close leg.
@@ -544,11 +544,11 @@ namespace FSArbitragingWindow
                     {
                         if (isOpen)
                         {
-                            orders.FutOpenStatus = status;
+                            arbitraging.FutOpenStatus = status;
                         }
                         else
                         {
-                            orders.FutCloseStatus = status;
+                            arbitraging.FutCloseStatus = status;
                         }
                     }
                 }
@@ -607,12 +607,12 @@ namespace FSArbitragingWindow
                         req.Channel = 'E';
                         req.Source = 'C';
                         req.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
-                        var symbol =
+                        var basketItems =
                             CustomComboSymbol.CustomComboSymbols
                             .FirstOrDefault(p => p.ServerCode.Substring(1) == SelectedItem.BasketId).Items;
-                        if (symbol != null)
+                        if (basketItems != null)
                         {
-                            foreach (var item in symbol)
+                            foreach (var item in basketItems)
                             {
                                 if (item.Symbol != null)
                                 {
