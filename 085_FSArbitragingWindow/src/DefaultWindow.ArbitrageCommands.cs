@@ -493,8 +493,7 @@ namespace FSArbitragingWindow
                     arbitraging.ArbitrageStatus = status;
                     // Status 4 marks the start of closing, and CloseBeginTime is stamped with
                     // local time only on that transition.
-                    var i = 4;
-                    if (status == i)
+                    if (status == 4)
                     {
                         arbitraging.CloseBeginTime = DateTime.Now;
                     }
