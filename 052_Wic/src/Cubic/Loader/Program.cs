@@ -60,15 +60,15 @@ namespace Cubic.Loader
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool GetUpgradeEnabledFromConfig()
         {
-            string str2 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpgradeConfig.xml");
-            bool flag = false;
-            if (!File.Exists(str2))
+            string configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpgradeConfig.xml");
+            bool upgradeEnabled = false;
+            if (!File.Exists(configPath))
             {
-                return flag;
+                return upgradeEnabled;
             }
             try
             {
-                string s = File.ReadAllText(str2, Encoding.UTF8);
+                string s = File.ReadAllText(configPath, Encoding.UTF8);
                 // Plain text match instead of XML parsing: only the first Enabled element counts,
                 // in any letter case, and bool.Parse accepts either case. A missing file, no match
                 // or a read error all mean no upgrade.
@@ -77,11 +77,11 @@ namespace Cubic.Loader
                 {
                     return bool.Parse(match.Groups[1].Value);
                 }
-                return flag;
+                return upgradeEnabled;
             }
             catch
             {
-                return flag;
+                return upgradeEnabled;
             }
         }
         #endregion
