@@ -329,8 +329,7 @@ namespace QUABETRO
 
             internal FieldBase GetNullField(int tagNum)
             {
-                var seed = DictNullFields[tagNum];
-                return seed;
+                return DictNullFields[tagNum];
             }
 
             /// <summary>
