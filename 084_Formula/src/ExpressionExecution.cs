@@ -38,8 +38,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = Convert.ToDouble(vr.Execute(variables, barNum, stkid));
-                        return value;
+                        return Convert.ToDouble(vr.Execute(variables, barNum, stkid));
                     }
                     catch (Exception)
                     {
@@ -66,8 +65,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = vr.Execute(variables, barNum, stkid) as string;
-                        return value;
+                        return vr.Execute(variables, barNum, stkid) as string;
                     }
                     catch (Exception)
                     {
@@ -94,8 +92,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = (bool)vr.Execute(variables, barNum, stkid);
-                        return value;
+                        return (bool)vr.Execute(variables, barNum, stkid);
                     }
                     catch
                     {
@@ -122,8 +119,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = vr.Execute(variables, barNum, stkid);
-                        return value;
+                        return vr.Execute(variables, barNum, stkid);
                     }
                     catch (Exception)
                     {

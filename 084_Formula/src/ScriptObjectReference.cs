@@ -307,8 +307,7 @@ namespace Formula
                     try
                     {
                         var result = vr.Execute(variables, barNum, stkid);
-                        var value = result == null ? double.NaN : Convert.ToDouble(result);
-                        return value;
+                        return result == null ? double.NaN : Convert.ToDouble(result);
                     }
                     catch (Exception)
                     {
@@ -331,8 +330,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = vr.Execute(variables, barNum, stkid) as string;
-                        return value;
+                        return vr.Execute(variables, barNum, stkid) as string;
                     }
                     catch (Exception)
                     {
@@ -355,8 +353,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = (bool)vr.Execute(variables, barNum, stkid);
-                        return value;
+                        return (bool)vr.Execute(variables, barNum, stkid);
                     }
                     catch
                     {
@@ -380,8 +377,7 @@ namespace Formula
                 {
                     try
                     {
-                        var value = vr.Execute(variables, barNum, stkid);
-                        return value;
+                        return vr.Execute(variables, barNum, stkid);
                     }
                     catch (Exception)
                     {

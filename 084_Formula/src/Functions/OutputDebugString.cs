@@ -33,9 +33,7 @@ namespace Formula.Functions
         {
             // The value comes from the wrapped line for the same bar, stock and variables, so this
             // calculation never alters it; any change here alters every script that reads it.
-            string line = this.Line[barNum, stkId, variables];
-
-            return line;
+            return this.Line[barNum, stkId, variables];
         }
     }
 }

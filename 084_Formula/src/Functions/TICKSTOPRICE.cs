@@ -39,9 +39,7 @@ namespace Formula.Functions
             // The tick count is rounded to the nearest integer first, so 2.6 ticks with a 0.01
             // unit gives 0.03.
             var ticks = (int)Math.Round(this.Ticks[barNum, stkId, variables]);
-            var result = ticks * symbol.OrderPriceUnit;
-
-            return result;
+            return ticks * symbol.OrderPriceUnit;
         }
     }
 }
