@@ -46,8 +46,7 @@ namespace FSArbitragingWindow
             if (presenter == null)
                 return null;
             // try to get the cell but it may possibly be virtualized 
-            DataGridCell cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(cellIndex);
-            return cell;
+            return (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(cellIndex);
         }
 
 

@@ -58,8 +58,7 @@ namespace FSArbitragingWindow
                 var comboItem = new ComboItem(item.Symbol, item.ExecuteQty);
                 comboItems.Add(comboItem);
             }
-            var combo = new Combo(comboSymbol.Symbol, comboSymbol.TargetIndexSymbol, comboSymbol.Code, comboSymbol.Name, comboSymbol.ContractTimes, comboItems);
-            return combo;
+            return new Combo(comboSymbol.Symbol, comboSymbol.TargetIndexSymbol, comboSymbol.Code, comboSymbol.Name, comboSymbol.ContractTimes, comboItems);
         }
 
         /// <summary>

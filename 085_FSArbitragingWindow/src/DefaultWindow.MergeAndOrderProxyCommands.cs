@@ -304,8 +304,7 @@ namespace FSArbitragingWindow
             // If the id has no digit, Match fails and Index is 0, so the product id is empty; a
             // leading digit also gives an empty id. All such ids still compare equal in
             // IsSameFutureContract.
-            var productId = futureStkId.Substring(0, endIndex);
-            return productId;
+            return futureStkId.Substring(0, endIndex);
         }
 
 

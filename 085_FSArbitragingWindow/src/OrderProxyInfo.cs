@@ -990,15 +990,13 @@ namespace FSArbitragingWindow
         private List<OrderRecordBase> GetArbitrageOrders(string stkId, char exchId, char bsType)
         {
             var list = GetArbitrageBatchSerialNoList();
-            List<OrderRecordBase> orders = TradeCenter.TraCenter.GetOrderRecordByFunc(p => list.Contains(p.BatchSerialNo) && p.StkId == stkId && p.ExchID == exchId && p.BSType == bsType);
-            return orders;
+            return TradeCenter.TraCenter.GetOrderRecordByFunc(p => list.Contains(p.BatchSerialNo) && p.StkId == stkId && p.ExchID == exchId && p.BSType == bsType);
         }
 
         private List<OrderRecordBase> GetArbitrageOrders(string stkId, char exchId, char bsType, char ocFlag)
         {
             var list = GetArbitrageBatchSerialNoList();
-            List<OrderRecordBase> orders = TradeCenter.TraCenter.GetOrderRecordByFunc(p => list.Contains(p.BatchSerialNo) && p.StkId == stkId && p.ExchID == exchId && p.BSType == bsType && p.OCFlag == ocFlag);
-            return orders;
+            return TradeCenter.TraCenter.GetOrderRecordByFunc(p => list.Contains(p.BatchSerialNo) && p.StkId == stkId && p.ExchID == exchId && p.BSType == bsType && p.OCFlag == ocFlag);
         }
         private List<long> GetArbitrageBatchSerialNoList()
         {
