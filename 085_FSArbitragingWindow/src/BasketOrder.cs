@@ -206,7 +206,7 @@ namespace FSArbitragingWindow
             }
             // This is a synchronous request with a 10000 timeout, so it blocks the calling thread
             // until the server answers.
-            var ans = BusinessCenter.ConnectionCenter.Request<FSArbTRDTradeOrderANS>(ConstService.Trade, this.Request, (Cubic.Connection.Timeout)10000);
+            var ans = BusinessCenter.ConnectionCenter.Request<FSArbTRDTradeOrderANS>(ConstService.Trade, this.Request, Cubic.Connection.Timeout.Short);
             if (ans.ErrorMessage != null && ans.ErrorMessage.ErrCode != null
                 && (string)ans.ErrorMessage.ErrCode != ErrorMessages.SUCCESS)
             {

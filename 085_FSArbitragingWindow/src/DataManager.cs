@@ -70,7 +70,7 @@ namespace FSArbitragingWindow
 
                 // The server is queried by batch serial number. Only the first arbitrage in the
                 // answer is used.
-                QRYFSArbInfoANS responese = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, (Timeout)10000) as QRYFSArbInfoANS;
+                QRYFSArbInfoANS responese = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, Timeout.Short) as QRYFSArbInfoANS;
 
                 if (responese != null && responese.ErrorMessage != null && responese.ErrorMessage.ErrCode == ErrorMessages.SUCCESS)
                 {
@@ -166,7 +166,7 @@ namespace FSArbitragingWindow
                 QRYFSArbInfoREQ req = new QRYFSArbInfoREQ();
                 req.ArbitrageNo = maxArbNo;
 
-                QRYFSArbInfoANS responese = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, (Timeout)10000) as QRYFSArbInfoANS;
+                QRYFSArbInfoANS responese = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, Timeout.Short) as QRYFSArbInfoANS;
 
                 if (responese != null && responese.ErrorMessage != null && responese.ErrorMessage.ErrCode == ErrorMessages.SUCCESS)
                 {
@@ -364,7 +364,7 @@ namespace FSArbitragingWindow
             {
                 // The answer is kept in ans because GetGroupProxyData later builds batch order
                 // proxies from it rather than from the live collections.
-                ans = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, (Timeout)10000) as QRYFSArbInfoANS;
+                ans = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(req, Timeout.Short) as QRYFSArbInfoANS;
             }
             catch (Exception e)
             {

@@ -127,7 +127,7 @@ namespace FSArbitragingWindow
                             ConnectionHelper.Request<FSArbStopANS>(BusinessCenter.ConnectionCenter
                                 , ConstService.Trade
                                 , req
-                                , (Cubic.Connection.Timeout)10000);
+                                , Cubic.Connection.Timeout.Short);
                         }
                         catch (Exception ex)
                         {

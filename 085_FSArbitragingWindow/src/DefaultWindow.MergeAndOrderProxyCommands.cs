@@ -247,7 +247,7 @@ namespace FSArbitragingWindow
                     BusinessCenter.ConnectionCenter,
                     NorraBex.Service.ConstService.Trade,
                     request,
-                    (Timeout)10000);
+                    Timeout.Short);
                     if (ret.ErrorMessage.ErrCode == Protocol.ErrorMessages.SUCCESS)
                     {
                         isSuccessCombine = true;

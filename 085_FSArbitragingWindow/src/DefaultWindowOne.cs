@@ -362,7 +362,7 @@ namespace FSArbitragingWindow
                                         // This call blocks the UI thread for up to 10 seconds. On
                                         // failure, the exception is logged and no local quantities
                                         // change for this arbitrage.
-                                        var response = ConnectionHelper.Request<FSArbMessages.FSArbTRDAdjustQtyANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade, request, (Timeout)10000);
+                                        var response = ConnectionHelper.Request<FSArbMessages.FSArbTRDAdjustQtyANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade, request, Timeout.Short);
                                         var selecthold = this.ArbStockHolding.Where(p => p.ArbitrageNo == group.ArbitrageNo);
                                         var selectarb = this.ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == group.ArbitrageNo);
                                         foreach (var detail in request.FSArbAdjustQtyDetailsGroup.Items)

@@ -56,7 +56,7 @@ namespace FSArbitragingWindow
             FSArbMessages.QRYFSArbAccountANS REQ = null;
             try
             {
-                REQ = Cubic.Business.BusinessCenter.RequestCenter.Request(new QRYFSArbAccountREQ(), (Cubic.Connection.Timeout)10000) as QRYFSArbAccountANS;
+                REQ = Cubic.Business.BusinessCenter.RequestCenter.Request(new QRYFSArbAccountREQ(), Cubic.Connection.Timeout.Short) as QRYFSArbAccountANS;
             }
             catch (Exception err)
             {
@@ -139,7 +139,7 @@ namespace FSArbitragingWindow
 
             REQ.FSArbAccountGroup.Items.Add(setFSArbAccountitem);
 
-            SETFSArbAccountANS resultmsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(REQ, (Cubic.Connection.Timeout)10000) as SETFSArbAccountANS;
+            SETFSArbAccountANS resultmsg = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(REQ, Cubic.Connection.Timeout.Short) as SETFSArbAccountANS;
 
             if (resultmsg != null)
             {
@@ -303,7 +303,7 @@ namespace FSArbitragingWindow
             REQ.FSArbAccountGroup.Items.Add(setFSArbAccountitem);                      //NOTE 注意将消息一个item加到 组消息中去 
 
             SETFSArbAccountANS resultmsg
-                = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(REQ, (Cubic.Connection.Timeout)10000) as SETFSArbAccountANS;
+                = Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(REQ, Cubic.Connection.Timeout.Short) as SETFSArbAccountANS;
 
             if (resultmsg != null)
             {

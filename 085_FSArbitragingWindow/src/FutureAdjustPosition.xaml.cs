@@ -707,7 +707,7 @@ namespace FSArbitragingWindow
             });
             try
             {
-                Cubic.Connection.ConnectionHelper.Request<FSArbTRDAdjustQtyANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade, request, (Cubic.Connection.Timeout)10000);
+                Cubic.Connection.ConnectionHelper.Request<FSArbTRDAdjustQtyANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade, request, Cubic.Connection.Timeout.Short);
                 return true;
             }
             catch (Exception ex)
