@@ -84,33 +84,33 @@ namespace FSArbitragingWindow
         {
             add
             {
-                PropertyChangedHandler orderTypeChanged;
-                PropertyChangedHandler orderTypeChanged2;
+                PropertyChangedHandler current;
+                PropertyChangedHandler previous;
                 do
                 {
-                    orderTypeChanged = this.orderTypeChangedHandler;
+                    current = this.orderTypeChangedHandler;
 
-                    PropertyChangedHandler orderTypeChanged3 = (PropertyChangedHandler)Delegate.Combine(orderTypeChanged, value);//添加一方法到代表内；
+                    PropertyChangedHandler combined = (PropertyChangedHandler)Delegate.Combine(current, value);//添加一方法到代表内；
 
-                    orderTypeChanged2 = System.Threading.Interlocked.CompareExchange(ref this.orderTypeChangedHandler, orderTypeChanged3, orderTypeChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(ref this.orderTypeChangedHandler, combined, current);
                 }
-                while (orderTypeChanged2 != (object)orderTypeChanged);
+                while (previous != (object)current);
             }
             remove
             {
-                PropertyChangedHandler orderTypeChanged=this.orderTypeChangedHandler;
+                PropertyChangedHandler current=this.orderTypeChangedHandler;
 
-                    PropertyChangedHandler orderTypeChanged5;
+                    PropertyChangedHandler previous;
                     do
                     {
-                        orderTypeChanged = this.orderTypeChangedHandler;
+                        current = this.orderTypeChangedHandler;
 
-                        PropertyChangedHandler orderTypeChanged4 = (PropertyChangedHandler)Delegate.Remove(orderTypeChanged, value);//从代表内移除一方法；
+                        PropertyChangedHandler remaining = (PropertyChangedHandler)Delegate.Remove(current, value);//从代表内移除一方法；
 
-                        orderTypeChanged5 = System.Threading.Interlocked.CompareExchange(
-                        ref this.orderTypeChangedHandler, orderTypeChanged4, orderTypeChanged);
+                        previous = System.Threading.Interlocked.CompareExchange(
+                        ref this.orderTypeChangedHandler, remaining, current);
                     }
-                    while (orderTypeChanged5 != (object)orderTypeChanged);
+                    while (previous != (object)current);
 
              
             }
@@ -145,33 +145,33 @@ namespace FSArbitragingWindow
         {
             add
             {
-                PropertyChangedHandler isOnlySellChanged;
-                PropertyChangedHandler isOnlySellChanged2;
+                PropertyChangedHandler current;
+                PropertyChangedHandler previous;
                 do
                 {
-                    isOnlySellChanged = this.isOnlySellChangedHandler;
+                    current = this.isOnlySellChangedHandler;
 
-                    PropertyChangedHandler isOnlySellChanged3 = (PropertyChangedHandler)Delegate.Combine(isOnlySellChanged, value);//添加一方法到代表内；
+                    PropertyChangedHandler combined = (PropertyChangedHandler)Delegate.Combine(current, value);//添加一方法到代表内；
 
-                    isOnlySellChanged2 = System.Threading.Interlocked.CompareExchange(ref this.isOnlySellChangedHandler, isOnlySellChanged3, isOnlySellChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(ref this.isOnlySellChangedHandler, combined, current);
                 }
-                while (isOnlySellChanged2 != (object)isOnlySellChanged);
+                while (previous != (object)current);
             }
             remove
             {
-                PropertyChangedHandler orderTypeChanged = this.isOnlySellChangedHandler;
+                PropertyChangedHandler current = this.isOnlySellChangedHandler;
 
-                PropertyChangedHandler orderTypeChanged5;
+                PropertyChangedHandler previous;
                 do
                 {
-                    orderTypeChanged = this.isOnlySellChangedHandler;
+                    current = this.isOnlySellChangedHandler;
 
-                    PropertyChangedHandler orderTypeChanged4 = (PropertyChangedHandler)Delegate.Remove(orderTypeChanged, value);//从代表内移除一方法；
+                    PropertyChangedHandler remaining = (PropertyChangedHandler)Delegate.Remove(current, value);//从代表内移除一方法；
 
-                    orderTypeChanged5 = System.Threading.Interlocked.CompareExchange(
-                    ref this.isOnlySellChangedHandler, orderTypeChanged4, orderTypeChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(
+                    ref this.isOnlySellChangedHandler, remaining, current);
                 }
-                while (orderTypeChanged5 != (object)orderTypeChanged);
+                while (previous != (object)current);
 
 
             }
@@ -192,33 +192,33 @@ namespace FSArbitragingWindow
         {
             add
             {
-                PropertyChangedHandler isOnlyAdjustChanged;
-                PropertyChangedHandler isOnlyAdjustChanged2;
+                PropertyChangedHandler current;
+                PropertyChangedHandler previous;
                 do
                 {
-                    isOnlyAdjustChanged = this.isOnlyAdjustChangedHandler;
+                    current = this.isOnlyAdjustChangedHandler;
 
-                    PropertyChangedHandler isOnlyAdjustChanged3 = (PropertyChangedHandler)Delegate.Combine(isOnlyAdjustChanged, value);//添加一方法到代表内；
+                    PropertyChangedHandler combined = (PropertyChangedHandler)Delegate.Combine(current, value);//添加一方法到代表内；
 
-                    isOnlyAdjustChanged2 = System.Threading.Interlocked.CompareExchange(ref this.isOnlyAdjustChangedHandler, isOnlyAdjustChanged3, isOnlyAdjustChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(ref this.isOnlyAdjustChangedHandler, combined, current);
                 }
-                while (isOnlyAdjustChanged2 != (object)isOnlyAdjustChanged);
+                while (previous != (object)current);
             }
             remove
             {
-                PropertyChangedHandler isOnlyAdjustChanged = this.isOnlyAdjustChangedHandler;
+                PropertyChangedHandler current = this.isOnlyAdjustChangedHandler;
 
-                PropertyChangedHandler isOnlyAdjustChanged5;
+                PropertyChangedHandler previous;
                 do
                 {
-                    isOnlyAdjustChanged = this.isOnlyAdjustChangedHandler;
+                    current = this.isOnlyAdjustChangedHandler;
 
-                    PropertyChangedHandler isOnlyAdjustChanged4 = (PropertyChangedHandler)Delegate.Remove(isOnlyAdjustChanged, value);//从代表内移除一方法；
+                    PropertyChangedHandler remaining = (PropertyChangedHandler)Delegate.Remove(current, value);//从代表内移除一方法；
 
-                    isOnlyAdjustChanged5 = System.Threading.Interlocked.CompareExchange(
-                    ref this.isOnlyAdjustChangedHandler, isOnlyAdjustChanged4, isOnlyAdjustChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(
+                    ref this.isOnlyAdjustChangedHandler, remaining, current);
                 }
-                while (isOnlyAdjustChanged5 != (object)isOnlyAdjustChanged);
+                while (previous != (object)current);
 
 
             }
@@ -239,33 +239,33 @@ namespace FSArbitragingWindow
         {
             add
             {
-                PropertyChangedHandler showSellModeChanged;
-                PropertyChangedHandler showSellModeChanged2;
+                PropertyChangedHandler current;
+                PropertyChangedHandler previous;
                 do
                 {
-                    showSellModeChanged = this.showSellModeChangedHandler;
+                    current = this.showSellModeChangedHandler;
 
-                    PropertyChangedHandler showSellModeChanged3 = (PropertyChangedHandler)Delegate.Combine(showSellModeChanged, value);//添加一方法到代表内；
+                    PropertyChangedHandler combined = (PropertyChangedHandler)Delegate.Combine(current, value);//添加一方法到代表内；
 
-                    showSellModeChanged2 = System.Threading.Interlocked.CompareExchange(ref this.showSellModeChangedHandler, showSellModeChanged3, showSellModeChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(ref this.showSellModeChangedHandler, combined, current);
                 }
-                while (showSellModeChanged2 != (object)showSellModeChanged);
+                while (previous != (object)current);
             }
             remove
             {
-                PropertyChangedHandler showSellModeChanged = this.showSellModeChangedHandler;
+                PropertyChangedHandler current = this.showSellModeChangedHandler;
 
-                PropertyChangedHandler showSellModeChanged5;
+                PropertyChangedHandler previous;
                 do
                 {
-                    showSellModeChanged = this.showSellModeChangedHandler;
+                    current = this.showSellModeChangedHandler;
 
-                    PropertyChangedHandler showSellModeChanged4 = (PropertyChangedHandler)Delegate.Remove(showSellModeChanged, value);//从代表内移除一方法；
+                    PropertyChangedHandler remaining = (PropertyChangedHandler)Delegate.Remove(current, value);//从代表内移除一方法；
 
-                    showSellModeChanged5 = System.Threading.Interlocked.CompareExchange(
-                    ref this.showSellModeChangedHandler, showSellModeChanged4, showSellModeChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(
+                    ref this.showSellModeChangedHandler, remaining, current);
                 }
-                while (showSellModeChanged5 != (object)showSellModeChanged);
+                while (previous != (object)current);
 
 
             }
@@ -286,33 +286,33 @@ namespace FSArbitragingWindow
         {
             add
             {
-                PropertyChangedHandler orderInfoVisibleChanged;
-                PropertyChangedHandler orderInfoVisibleChanged2;
+                PropertyChangedHandler current;
+                PropertyChangedHandler previous;
                 do
                 {
-                    orderInfoVisibleChanged = this.orderInfoVisibleChangedHandler;
+                    current = this.orderInfoVisibleChangedHandler;
 
-                    PropertyChangedHandler orderInfoVisibleChanged3 = (PropertyChangedHandler)Delegate.Combine(orderInfoVisibleChanged, value);//添加一方法到代表内；
+                    PropertyChangedHandler combined = (PropertyChangedHandler)Delegate.Combine(current, value);//添加一方法到代表内；
 
-                    orderInfoVisibleChanged2 = System.Threading.Interlocked.CompareExchange(ref this.orderInfoVisibleChangedHandler, orderInfoVisibleChanged3, orderInfoVisibleChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(ref this.orderInfoVisibleChangedHandler, combined, current);
                 }
-                while (orderInfoVisibleChanged2 != (object)orderInfoVisibleChanged);
+                while (previous != (object)current);
             }
             remove
             {
-                PropertyChangedHandler orderInfoVisibleChanged = this.orderInfoVisibleChangedHandler;
+                PropertyChangedHandler current = this.orderInfoVisibleChangedHandler;
 
-                PropertyChangedHandler orderInfoVisibleChanged5;
+                PropertyChangedHandler previous;
                 do
                 {
-                    orderInfoVisibleChanged = this.orderInfoVisibleChangedHandler;
+                    current = this.orderInfoVisibleChangedHandler;
 
-                    PropertyChangedHandler orderInfoVisibleChanged4 = (PropertyChangedHandler)Delegate.Remove(orderInfoVisibleChanged, value);//从代表内移除一方法；
+                    PropertyChangedHandler remaining = (PropertyChangedHandler)Delegate.Remove(current, value);//从代表内移除一方法；
 
-                    orderInfoVisibleChanged5 = System.Threading.Interlocked.CompareExchange(
-                    ref this.orderInfoVisibleChangedHandler, orderInfoVisibleChanged4, orderInfoVisibleChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(
+                    ref this.orderInfoVisibleChangedHandler, remaining, current);
                 }
-                while (orderInfoVisibleChanged5 != (object)orderInfoVisibleChanged);
+                while (previous != (object)current);
 
 
             }
@@ -334,33 +334,33 @@ namespace FSArbitragingWindow
         {
             add
             {
-                PropertyChangedHandler selectedIndexChanged;
-                PropertyChangedHandler selectedIndexChanged2;
+                PropertyChangedHandler current;
+                PropertyChangedHandler previous;
                 do
                 {
-                    selectedIndexChanged = this.selectedIndexChangedHandler;
+                    current = this.selectedIndexChangedHandler;
 
-                    PropertyChangedHandler selectedIndexChanged3 = (PropertyChangedHandler)Delegate.Combine(selectedIndexChanged, value);//添加一方法到代表内；
+                    PropertyChangedHandler combined = (PropertyChangedHandler)Delegate.Combine(current, value);//添加一方法到代表内；
 
-                    selectedIndexChanged2 = System.Threading.Interlocked.CompareExchange(ref this.selectedIndexChangedHandler, selectedIndexChanged3, selectedIndexChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(ref this.selectedIndexChangedHandler, combined, current);
                 }
-                while (selectedIndexChanged2 != (object)selectedIndexChanged);
+                while (previous != (object)current);
             }
             remove
             {
-                PropertyChangedHandler selectedIndexChanged = this.selectedIndexChangedHandler;
+                PropertyChangedHandler current = this.selectedIndexChangedHandler;
 
-                PropertyChangedHandler selectedIndexChanged5;
+                PropertyChangedHandler previous;
                 do
                 {
-                    selectedIndexChanged = this.selectedIndexChangedHandler;
+                    current = this.selectedIndexChangedHandler;
 
-                    PropertyChangedHandler selectedIndexChanged4 = (PropertyChangedHandler)Delegate.Remove(selectedIndexChanged, value);//从代表内移除一方法；
+                    PropertyChangedHandler remaining = (PropertyChangedHandler)Delegate.Remove(current, value);//从代表内移除一方法；
 
-                    selectedIndexChanged5 = System.Threading.Interlocked.CompareExchange(
-                    ref this.selectedIndexChangedHandler, selectedIndexChanged4, selectedIndexChanged);
+                    previous = System.Threading.Interlocked.CompareExchange(
+                    ref this.selectedIndexChangedHandler, remaining, current);
                 }
-                while (selectedIndexChanged5 != (object)selectedIndexChanged);
+                while (previous != (object)current);
 
 
             }
