@@ -29,8 +29,8 @@ namespace ETFArbitragingWindow.Chart
             if (Datas.Count > 0)
             {
                 //确定最大差值
-                double max1 = double.MinValue;
-                double min1 = double.MaxValue;
+                double max = double.MinValue;
+                double min = double.MaxValue;
                 double tempMax, tempMin;
                 foreach (LineData ld in Datas)
                 {
@@ -40,21 +40,21 @@ namespace ETFArbitragingWindow.Chart
                         continue;
                     }
                     tempMax = ld.Datas.Max();
-                    if (tempMax > max1)
+                    if (tempMax > max)
                     {
-                        max1 = tempMax;
+                        max = tempMax;
                     }
                     tempMin = ld.Datas.Min();
-                    if (tempMin < min1)
+                    if (tempMin < min)
                     {
-                        min1 = tempMin;
+                        min = tempMin;
                     }
                     // This is recomputed after each line from the running extremes, so the last
                     // value covers all lines. Example: Middle 1.000, max 1.020 and min 0.990 give
                     // 0.020 against 0.010, so MaxDiff is 0.022 with the 10% margin.
                     MaxDiff = 
-                        Math.Abs(max1-Middle) > Math.Abs(min1 - Middle) ?
-                        Math.Abs(max1 - Middle) * 1.1 : Math.Abs(Middle - min1)*1.1;
+                        Math.Abs(max-Middle) > Math.Abs(min - Middle) ?
+                        Math.Abs(max - Middle) * 1.1 : Math.Abs(Middle - min)*1.1;
                 }
             }
         }

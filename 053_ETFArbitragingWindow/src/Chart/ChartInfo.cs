@@ -23,19 +23,19 @@ namespace ETFArbitragingWindow.Chart
 
             // DateTime.Parse of a time alone gives today's date at that time, so the stored dates
             // follow the day the chart is built.
-            DateTime temp = DateTime.Parse("9:30");
+            DateTime morningStart = DateTime.Parse("9:30");
             int i;
             // 121 points cover 9:30 through 11:30 inclusive.
             for (i = 0; i < 121; i++)
             {
-                XAxisInfo.TimeValue.Add(temp.AddMinutes(i));
+                XAxisInfo.TimeValue.Add(morningStart.AddMinutes(i));
             }
             // The afternoon starts at 13:01 and runs 120 points to 15:00. Index 120 (11:30) is
             // followed directly by 13:01, giving 241 entries with no lunch gap on the axis.
-            DateTime temp2 = DateTime.Parse("13:01");
+            DateTime afternoonStart = DateTime.Parse("13:01");
             for (i = 0; i < 120; i++)
             {
-                XAxisInfo.TimeValue.Add(temp2.AddMinutes(i));
+                XAxisInfo.TimeValue.Add(afternoonStart.AddMinutes(i));
             }
             //endregion
             GetBrush();
@@ -89,15 +89,15 @@ namespace ETFArbitragingWindow.Chart
             // own keys.
             RisePen = new Pen(brush, 1.0);
             RisePen.Freeze();
-            Brush brush2 = TryFindResource("FallBrush") as Brush;
-            FallPen = new Pen(brush2, 1.0);
+            Brush fallBrush = TryFindResource("FallBrush") as Brush;
+            FallPen = new Pen(fallBrush, 1.0);
             FallPen.Freeze();
             // This sets a local value, so a missing key replaces the registered default brush with
             // null. The CommonBrush property is never set here, and changing it does not affect
             // the pens.
             ForceLineBrush = TryFindResource("ForceLineBrush") as Brush;
-            Brush brush3 = TryFindResource("ZeroBrush") as Brush;
-            ZeroPen = new Pen(brush3, 1.0);
+            Brush zeroBrush = TryFindResource("ZeroBrush") as Brush;
+            ZeroPen = new Pen(zeroBrush, 1.0);
             ZeroPen.Freeze();
             LabelBorderBrush = TryFindResource("LabelBorderBrush") as Brush;
             LabelBackground = TryFindResource("LabelBackground") as Brush;

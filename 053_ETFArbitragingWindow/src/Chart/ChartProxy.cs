@@ -308,26 +308,26 @@ namespace ETFArbitragingWindow.Chart
         {
             // With no bars, MaxOrderPrice/MinOrderPrice form the price range and volume and amount
             // stay 0.
-            double price = Symbol.ClosePrice;
-            double price2 = Symbol.ClosePrice;
+            double maxPrice = Symbol.ClosePrice;
+            double minPrice = Symbol.ClosePrice;
             long volumn = 0;
             double amount = 0;
             if (DataSource.Count == 0)
             {
-                price = Symbol.MaxOrderPrice;
-                price2 = Symbol.MinOrderPrice;
+                maxPrice = Symbol.MaxOrderPrice;
+                minPrice = Symbol.MinOrderPrice;
             }
             if (DataSource.Count > 0)
             {
                 for (int i = 0; i < DataSource.Count; i++)
                 {
-                    if (DataSource[i].HighPrice > price)
+                    if (DataSource[i].HighPrice > maxPrice)
                     {
-                        price = DataSource[i].HighPrice;
+                        maxPrice = DataSource[i].HighPrice;
                     }
-                    if (DataSource[i].LowPrice < price2)
+                    if (DataSource[i].LowPrice < minPrice)
                     {
-                        price2 = DataSource[i].LowPrice;
+                        minPrice = DataSource[i].LowPrice;
                     }
                     if (DataSource[i].Volume > volumn)
                     {
@@ -351,26 +351,26 @@ namespace ETFArbitragingWindow.Chart
                 {
                     closePrice = DayClosePrice;
                 }
-                if (closePrice > price) price = closePrice;
-                if (closePrice < price2) price2 = closePrice;
+                if (closePrice > maxPrice) maxPrice = closePrice;
+                if (closePrice < minPrice) minPrice = closePrice;
 
                 // The range is made symmetric around the reference with 10% headroom: close 10,
                 // high 10.5, low 9.8 gives 9.45..10.55.
-                if (Math.Abs(price - closePrice) >= Math.Abs(price2 - closePrice))
+                if (Math.Abs(maxPrice - closePrice) >= Math.Abs(minPrice - closePrice))
                 {
-                    double disheight = Math.Abs(price - closePrice) * 1.1;
-                    price = closePrice + disheight;
-                    price2 = closePrice - disheight;
+                    double disheight = Math.Abs(maxPrice - closePrice) * 1.1;
+                    maxPrice = closePrice + disheight;
+                    minPrice = closePrice - disheight;
                 }
                 else
                 {
-                    double disheight = Math.Abs(closePrice - price2) * 1.1;
-                    price = closePrice + disheight;
-                    price2 = closePrice - disheight;
+                    double disheight = Math.Abs(closePrice - minPrice) * 1.1;
+                    maxPrice = closePrice + disheight;
+                    minPrice = closePrice - disheight;
                 }
             }
-            MaxPrice = price;
-            MinPrice = price2;
+            MaxPrice = maxPrice;
+            MinPrice = minPrice;
             MaxVolumn = volumn;
             MaxAmount = amount;
             if (ActualDays == 1)
