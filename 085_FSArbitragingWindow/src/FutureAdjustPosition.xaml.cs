@@ -622,21 +622,21 @@ namespace FSArbitragingWindow
                 return 0;
             }
             var contractTimes = 0;
-            var tmpSymbol = QuotationCenter.QuotCenter.GetSymbol(serverCode);
-            if (tmpSymbol != null)
+            var symbol = QuotationCenter.QuotCenter.GetSymbol(serverCode);
+            if (symbol != null)
             {
-                contractTimes = tmpSymbol.ContractTimes;
+                contractTimes = symbol.ContractTimes;
             }
 
             // Fallback: the first exchange 'F' contract whose product ID equals characters 1–2 of
             // the code, which assumes the first character is the exchange.
             if (contractTimes == 0)
             {
-                var tmpSymbol1 = QuotationCenter.QuotCenter.AllSymbols.FirstOrDefault(x => x.ExchID == 'F'
+                var sameProductSymbol = QuotationCenter.QuotCenter.AllSymbols.FirstOrDefault(x => x.ExchID == 'F'
                     && string.Equals(x.ProductID, serverCode.Substring(1, 2), StringComparison.OrdinalIgnoreCase));
-                if (tmpSymbol1 != null)
+                if (sameProductSymbol != null)
                 {
-                    contractTimes = tmpSymbol1.ContractTimes;
+                    contractTimes = sameProductSymbol.ContractTimes;
                 }
             }
 
