@@ -53,31 +53,31 @@ namespace FSArbitragingWindow
         /// </summary>
         static FSArbAccount()
         {
-            FSArbMessages.QRYFSArbAccountANS REQ = null;
+            FSArbMessages.QRYFSArbAccountANS answer = null;
             try
             {
-                REQ = Cubic.Business.BusinessCenter.RequestCenter.Request(new QRYFSArbAccountREQ(), Cubic.Connection.Timeout.Short) as QRYFSArbAccountANS;
+                answer = Cubic.Business.BusinessCenter.RequestCenter.Request(new QRYFSArbAccountREQ(), Cubic.Connection.Timeout.Short) as QRYFSArbAccountANS;
             }
             catch (Exception err)
             {
                 GlobalInfo.PlatformProxy.LogErrMsg(err,"获取期现套利账号异常：{0}",err.ToString());
             }
 
-            if (REQ != null && REQ.QueryFSArbAccountGroup != null)
+            if (answer != null && answer.QueryFSArbAccountGroup != null)
             {
                 
-                foreach (QRYFSArbAccountANS.QueryFSArbAccount.QueryFSArbAccountItem temp in REQ.QueryFSArbAccountGroup)
+                foreach (QRYFSArbAccountANS.QueryFSArbAccount.QueryFSArbAccountItem accountItem in answer.QueryFSArbAccountGroup)
                 {
-                    FAccountInfo tempfAcct = AccountCenter.Instance.GetAccount<FAccountInfo>(temp.FutureInternalAcctId);
-                    SAccountInfo tempsAcct = AccountCenter.Instance.GetAccount<SAccountInfo>(temp.StockInternalAcctId);
-                    if (tempfAcct != null && tempsAcct != null)
+                    FAccountInfo futureAccount = AccountCenter.Instance.GetAccount<FAccountInfo>(accountItem.FutureInternalAcctId);
+                    SAccountInfo stockAccount = AccountCenter.Instance.GetAccount<SAccountInfo>(accountItem.StockInternalAcctId);
+                    if (futureAccount != null && stockAccount != null)
                     {
                         MyAccounts.Add(new FSArbAccount()
                         {
-                            FAccount = tempfAcct,
-                            OriStockInternalAcctId = tempsAcct.InternalAcctId,
-                            SAccount = tempsAcct,
-                            SequenceNo = (int)temp.SequenceNo
+                            FAccount = futureAccount,
+                            OriStockInternalAcctId = stockAccount.InternalAcctId,
+                            SAccount = stockAccount,
+                            SequenceNo = (int)accountItem.SequenceNo
                         });
                     }
                 }
