@@ -305,11 +305,11 @@ namespace FSArbitragingWindow
                                             GetPrice(arg.OrderItem.Symbol, arg.OrderItem.BSType, arg.OrderItem.DiffQty),
                                             ' ');
                                     }
-                                    var temp = AllOrderProxyItems.FirstOrDefault(x => x is ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem ? (x as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem).Item == arg.OrderItem : false) as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem;
-                                    if (temp != null)
+                                    var proxyItem = AllOrderProxyItems.FirstOrDefault(x => x is ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem ? (x as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem).Item == arg.OrderItem : false) as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem;
+                                    if (proxyItem != null)
                                     {
                                         //记录补单时间
-                                        temp.LastFillTime = DateTimeHelper.Now;
+                                        proxyItem.LastFillTime = DateTimeHelper.Now;
                                     }
                                 }
                             }
@@ -1946,12 +1946,12 @@ namespace FSArbitragingWindow
                     if (item.ErrCode != Protocol.ErrorMessages.SUCCESS)
                     {
                         var order = AllOrderProxyItems.FirstOrDefault(x => {
-                            var temp = x as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem;
-                            if (temp == null || temp.Item == null)
+                            var proxyItem = x as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem;
+                            if (proxyItem == null || proxyItem.Item == null)
                             {
                                 return false;
                             }
-                            return temp.Item.Symbol.ExchID == item.ExchID && temp.Item.Symbol.TradeCode == item.StkID;
+                            return proxyItem.Item.Symbol.ExchID == item.ExchID && proxyItem.Item.Symbol.TradeCode == item.StkID;
                             
                         }) as ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem;
                         if (order != null)

@@ -228,15 +228,15 @@ namespace FSArbitragingWindow
                 {
                     // Details are matched on exchange and code. A holding with no detail is left
                     // untouched and gets no order item.
-                    var o = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == futureHolding.ExchId && p.StkID == futureHolding.StkId);
-                    if (o != null)
+                    var detail = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == futureHolding.ExchId && p.StkID == futureHolding.StkId);
+                    if (detail != null)
                     {
                         if (!isArbitrageExisted)
                         {
                             FSArbFutureHolding newFutureHolding = new FSArbFutureHolding();
                             ResetFutureHolding(futureHolding, newFutureHolding);
-                            newFutureHolding.BSType = o.BSType.Value;
-                            newFutureHolding.OCFlag = o.OCFlag.Value;
+                            newFutureHolding.BSType = detail.BSType.Value;
+                            newFutureHolding.OCFlag = detail.OCFlag.Value;
                             DataManager.ArbFutureHolding[i] = newFutureHolding;
                         }
                         {
@@ -244,7 +244,7 @@ namespace FSArbitragingWindow
                             // It reads the old holding, but the request detail overrides its
                             // direction and quantity.
                             var item = CreateFutureBatchProxyItem(futureHolding, request);
-                            arbProxyItem.AddOrderItem(item, o.OrderPrice);
+                            arbProxyItem.AddOrderItem(item, detail.OrderPrice);
                         }
                     }
                 }
@@ -262,19 +262,19 @@ namespace FSArbitragingWindow
                 FSArbStockHolding stockHolding = DataManager.ArbStockHolding[i];
                 if (stockHolding.ArbitrageNo == arbitrageNo)
                 {
-                    var o = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == stockHolding.ExchId && p.StkID == stockHolding.StkId);
-                    if (o != null)
+                    var detail = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == stockHolding.ExchId && p.StkID == stockHolding.StkId);
+                    if (detail != null)
                     {
                         if (!isArbitrageExisted)
                         {
                             FSArbStockHolding newStockHolding = new FSArbStockHolding();
                             ResetStockHolding(stockHolding, newStockHolding);
-                            newStockHolding.BSType = o.BSType.Value;
+                            newStockHolding.BSType = detail.BSType.Value;
                             DataManager.ArbStockHolding[i] = newStockHolding;
                         }
                         {
                             var item = CreateStockBatchProxyItem(stockHolding, request);
-                            arbProxyItem.AddOrderItem(item, o.OrderPrice);
+                            arbProxyItem.AddOrderItem(item, detail.OrderPrice);
                         }
                     }
                 }
@@ -330,9 +330,9 @@ namespace FSArbitragingWindow
 
         private BatchOrderProxyItemInfo CreateStockBatchProxyItem(FSArbStockHolding stock, FSArbTRDOrderREQ request)
         {
-            var o = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == stock.ExchId && p.StkID == stock.StkId);
-            char bsType = o == null ? stock.BSType : o.BSType.Value;
-            long qty = o == null ? stock.CurrentQty : o.OrderQty.Value;
+            var detail = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == stock.ExchId && p.StkID == stock.StkId);
+            char bsType = detail == null ? stock.BSType : detail.BSType.Value;
+            long qty = detail == null ? stock.CurrentQty : detail.OrderQty.Value;
             // Stock items always use open flag 'O'. Quantity comes from the request, or from the
             // current holding when no detail matches.
             return new BatchOrderProxyItemInfo(stockInternalAccountId, stock.StkId, bsType, stock.ExchId, 'O', qty);
@@ -340,10 +340,10 @@ namespace FSArbitragingWindow
 
         private BatchOrderProxyItemInfo CreateFutureBatchProxyItem(FSArbFutureHolding future, FSArbTRDOrderREQ request)
         {
-            var o = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == future.ExchId && p.StkID == future.StkId);
-            char ocFlag = o == null ? future.OCFlag : o.OCFlag.Value;
-            char bsType = o == null ? future.BSType : o.BSType.Value;
-            long qty = o == null ? future.CurrentQty : o.OrderQty.Value;
+            var detail = request == null ? null : request.FSArbOrderDetailsGroup.Items.FirstOrDefault(p => p.ExchID == future.ExchId && p.StkID == future.StkId);
+            char ocFlag = detail == null ? future.OCFlag : detail.OCFlag.Value;
+            char bsType = detail == null ? future.BSType : detail.BSType.Value;
+            long qty = detail == null ? future.CurrentQty : detail.OrderQty.Value;
             return new BatchOrderProxyItemInfo(futureInternalAccountId, future.StkId, bsType, future.ExchId, ocFlag, qty);
         }
 
