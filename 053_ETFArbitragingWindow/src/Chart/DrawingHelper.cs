@@ -142,8 +142,8 @@ namespace ETFArbitragingWindow.Chart
             // then 280/7=40>20, so 8.
             if (interval % 2 == 1)
             {
-                double temp = actualHeight / interval;
-                if (temp > 20)
+                double segmentHeight = actualHeight / interval;
+                if (segmentHeight > 20)
                 {
                     interval = interval + 1;
                 }
