@@ -46,12 +46,12 @@ namespace Formula
                 this.Level = Parent.Level + 1;
 
             AllVariables = new Variables[Level + 1];
-            var temp = this;
+            var scope = this;
 
             for (var i = Level; i >= 0; i--)
             {
-                AllVariables[i] = temp;
-                temp = temp.Parent;
+                AllVariables[i] = scope;
+                scope = scope.Parent;
             }
         }
 
