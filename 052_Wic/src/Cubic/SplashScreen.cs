@@ -456,7 +456,7 @@ namespace Cubic
                         biSize = (uint)Marshal.SizeOf(typeof(BITMAPINFOHEADER)),
                         biPlanes = 1,
                         biBitCount = 32,
-                        biCompression = 0,
+                        biCompression = BI_RGB,
                         biWidth = (int)cx_,
                         biHeight = (int)cy_,
                         biSizeImage = (uint)cbStride * cy_
