@@ -39,10 +39,10 @@ namespace MD5Generator
         {
             // This is only the display name for the domain and the console. For a folder under the
             // application base it is the relative part, and an empty result is printed as ".".
-            var db = dir.Replace(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, string.Empty);
-            var domain = AppDomain.CreateDomain("GenerateDirectoryFileVersions:" + db);
+            var relativeDir = dir.Replace(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, string.Empty);
+            var domain = AppDomain.CreateDomain("GenerateDirectoryFileVersions:" + relativeDir);
             Console.WriteLine(Environment.NewLine);
-            Console.WriteLine(string.Format("------正在处理目录：{0}", string.IsNullOrEmpty(db) ? "." : db));
+            Console.WriteLine(string.Format("------正在处理目录：{0}", string.IsNullOrEmpty(relativeDir) ? "." : relativeDir));
             // Folders with no files get no manifest and no domain callback, and they are not added
             // to the reference list. Their subfolders are still walked.
             if (Directory.EnumerateFiles(dir).ToList().Count > 0)
