@@ -1635,8 +1635,8 @@ namespace FSArbitragingWindow
                     if (autoWithdrawFillLock.WaitOne(1000))
                         break;
                     var now = DateTimeHelper.Now;
-                    var sec = now - Now;
-                    if (sec.TotalMilliseconds > WithdrawTimeout * 1000)
+                    var elapsed = now - Now;
+                    if (elapsed.TotalMilliseconds > WithdrawTimeout * 1000)
                     {
                         StopAutoFill();
                         break;
@@ -1734,7 +1734,7 @@ namespace FSArbitragingWindow
                     #endregion
 
                     #region 统计需要撤单的委托
-                   var t = new Dictionary<long, List<BatchOrderProxyItemInfo>>();
+                   var itemsByBatch = new Dictionary<long, List<BatchOrderProxyItemInfo>>();
                    foreach (ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem item in AllOrderProxyItems)
                    {
                        if (FilterPredicate(item) && IsNeedWithdrawAndOrder(item))
@@ -1746,13 +1746,13 @@ namespace FSArbitragingWindow
                            {
                                if (item.IsChecked)
                                {
-                                   if (t.ContainsKey(item.BatchSerialNo))
+                                   if (itemsByBatch.ContainsKey(item.BatchSerialNo))
                                    {
-                                       t[item.BatchSerialNo].Add(item.Item);
+                                       itemsByBatch[item.BatchSerialNo].Add(item.Item);
                                    }
                                    else
                                    {
-                                       t.Add(item.BatchSerialNo, new List<BatchOrderProxyItemInfo> { item.Item });
+                                       itemsByBatch.Add(item.BatchSerialNo, new List<BatchOrderProxyItemInfo> { item.Item });
                                    }
                                }
                            }
@@ -1765,12 +1765,12 @@ namespace FSArbitragingWindow
                     {
                         try
                         {
-                            foreach (var item in t.Keys)
+                            foreach (var item in itemsByBatch.Keys)
                             {
                                 var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item);
                                 if (proxy != null)
                                 {
-                                    proxy.Proxy.WithdrawOrder(t[item], false);
+                                    proxy.Proxy.WithdrawOrder(itemsByBatch[item], false);
                                 }
                             }
                         }
@@ -1835,29 +1835,29 @@ namespace FSArbitragingWindow
         /// <summary>撤单</summary>
         public OrderResponse WithdrawOrder()
         {
-            var t = new Dictionary<long, List<BatchOrderProxyItemInfo>>();
+            var itemsByBatch = new Dictionary<long, List<BatchOrderProxyItemInfo>>();
             foreach (ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem item in AllOrderProxyItems)
             {
                 if (item.IsChecked)
                 {
-                    if (t.ContainsKey(item.BatchSerialNo))
+                    if (itemsByBatch.ContainsKey(item.BatchSerialNo))
                     {
-                        t[item.BatchSerialNo].Add(item.Item);
+                        itemsByBatch[item.BatchSerialNo].Add(item.Item);
                     }
                     else
                     {
-                        t.Add(item.BatchSerialNo, new List<BatchOrderProxyItemInfo> { item.Item });
+                        itemsByBatch.Add(item.BatchSerialNo, new List<BatchOrderProxyItemInfo> { item.Item });
                     }
                 }
             }
-            if (t.Count > 0)
+            if (itemsByBatch.Count > 0)
             {
-                foreach (var item in t.Keys)
+                foreach (var item in itemsByBatch.Keys)
                 {
                     var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item);
                     if (proxy != null)
                     {
-                        proxy.Proxy.WithdrawOrder(t[item], true);
+                        proxy.Proxy.WithdrawOrder(itemsByBatch[item], true);
                     }
                 }                
             }
@@ -2004,7 +2004,7 @@ namespace FSArbitragingWindow
             IsAutoFill = true;
             FilterPredicate = filterPredicate;
 
-            var t = new Dictionary<long, List<BatchOrderProxyItemInfo>>();
+            var itemsByBatch = new Dictionary<long, List<BatchOrderProxyItemInfo>>();
             foreach (ArbitragingOrderProxyInfo.ArbitragingOrderProxyItem item in AllOrderProxyItems)
             {
                 if (FilterPredicate(item))
@@ -2012,25 +2012,25 @@ namespace FSArbitragingWindow
                     if (!(item.Item.Symbol.Status == SymbolStatus.SurgedLimit && item.Item.BSType == 'B'
                         || item.Item.Symbol.Status == SymbolStatus.DeclineLimit && item.Item.BSType == 'S'))
                     {
-                        if (t.ContainsKey(item.BatchSerialNo))
+                        if (itemsByBatch.ContainsKey(item.BatchSerialNo))
                         {
-                            t[item.BatchSerialNo].Add(item.Item);
+                            itemsByBatch[item.BatchSerialNo].Add(item.Item);
                         }
                         else
                         {
-                            t.Add(item.BatchSerialNo, new List<BatchOrderProxyItemInfo> { item.Item });
+                            itemsByBatch.Add(item.BatchSerialNo, new List<BatchOrderProxyItemInfo> { item.Item });
                         }
                     }
                 }
             }
-            if (t.Count > 0)
+            if (itemsByBatch.Count > 0)
             {
-                foreach (var item in t.Keys)
+                foreach (var item in itemsByBatch.Keys)
                 {
                     var proxy = OrderInfo.FirstOrDefault(p => p.BatchSerialNo == item);
                     if (proxy != null)
                     {
-                        proxy.Proxy.WithdrawOrder(t[item], false);
+                        proxy.Proxy.WithdrawOrder(itemsByBatch[item], false);
                     }
                 }
             }
