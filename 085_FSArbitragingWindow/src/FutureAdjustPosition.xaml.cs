@@ -498,12 +498,12 @@ namespace FSArbitragingWindow
             {
                 //获取当前合约调入调出情况
                 FSArbFutureHolding fSArbFuture = DataManager.ArbFutureHolding.FirstOrDefault(x => x.ArbitrageNo == this.ArbitrageNo && x.ExchId + x.StkId == this.SymbolID);
-                OrderProxyInfo fa = OrderManager.GetInstance(null).ProxyInfoItems.FirstOrDefault(x => x.ArbitragingNo == ArbitrageNo);
+                OrderProxyInfo orderProxy = OrderManager.GetInstance(null).ProxyInfoItems.FirstOrDefault(x => x.ArbitragingNo == ArbitrageNo);
                 if (fSArbFuture != null)
                 {
                     //看看我是不是存在 没有被操作过的委托单，如果存在 就减掉。
                     //防止出现快捷操作的情况
-                    long currentArbOper = fa != null ? fa.GetNeedQty(ArbitrageNo, fSArbFuture.StkId, 'B', 'O') : 0;
+                    long currentArbOper = orderProxy != null ? orderProxy.GetNeedQty(ArbitrageNo, fSArbFuture.StkId, 'B', 'O') : 0;
                     // Clamped at zero. For example, CurrentQty 5 with 2 pending gives 3, and with
                     // 6 pending gives 0.
                     if (fSArbFuture.CurrentQty - currentArbOper > 0)
