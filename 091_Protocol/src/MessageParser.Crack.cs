@@ -20,7 +20,7 @@ namespace Protocol
                 // Every case follows one pattern. First reuse msg if it already has the expected
                 // type. Otherwise build a fresh instance and decode it from buff at index. A
                 // decode result of zero or less aborts with false before the handler is called.
-                case 10001:
+                case SETLoginRegisterREQ.MSGCODE:
                 {
                     // The "as" cast yields null both when msg is null and when msg is a different
                     // message type. In either case the payload is decoded from the buffer rather
@@ -56,7 +56,7 @@ namespace Protocol
 
                 // The 10011 to 10020 codes come in request/answer pairs: an odd code for the REQ
                 // and the next even code for its ANS. 10001 has no ANS case here.
-                case 10011:
+                case QRYLoginClientInfoREQ.MSGCODE:
                 {
                     QRYLoginClientInfoREQ _QRYLoginClientInfoREQ = msg as QRYLoginClientInfoREQ;
 
@@ -74,7 +74,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10012:
+                case QRYLoginClientInfoANS.MSGCODE:
                 {
                     QRYLoginClientInfoANS _QRYLoginClientInfoANS = msg as QRYLoginClientInfoANS;
 
@@ -92,7 +92,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10013:
+                case SetLoginClientInfoREQ.MSGCODE:
                 {
                     SetLoginClientInfoREQ _SetLoginClientInfoREQ = msg as SetLoginClientInfoREQ;
 
@@ -110,7 +110,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10014:
+                case SetLoginClientInfoANS.MSGCODE:
                 {
                     SetLoginClientInfoANS _SetLoginClientInfoANS = msg as SetLoginClientInfoANS;
 
@@ -130,7 +130,7 @@ namespace Protocol
 
                 // Both the pair 10015/10016 and the pair 10017/10018 work on client accounts. The
                 // QRY and SET prefixes separate a query from an update.
-                case 10015:
+                case QRYLoginClientAccountREQ.MSGCODE:
                 {
                     QRYLoginClientAccountREQ _QRYLoginClientAccountREQ = msg as QRYLoginClientAccountREQ;
 
@@ -148,7 +148,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10016:
+                case QRYLoginClientAccountANS.MSGCODE:
                 {
                     QRYLoginClientAccountANS _QRYLoginClientAccountANS = msg as QRYLoginClientAccountANS;
 
@@ -166,7 +166,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10017:
+                case SETLoginClientAccountREQ.MSGCODE:
                 {
                     SETLoginClientAccountREQ _SETLoginClientAccountREQ = msg as SETLoginClientAccountREQ;
 
@@ -184,7 +184,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10018:
+                case SETLoginClientAccountANS.MSGCODE:
                 {
                     SETLoginClientAccountANS _SETLoginClientAccountANS = msg as SETLoginClientAccountANS;
 
@@ -202,7 +202,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10019:
+                case QRYOptIdAccountsREQ.MSGCODE:
                 {
                     QRYOptIdAccountsREQ _QRYOptIdAccountsREQ = msg as QRYOptIdAccountsREQ;
 
@@ -220,7 +220,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 10020:
+                case QRYOptIdAccountsANS.MSGCODE:
                 {
                     QRYOptIdAccountsANS _QRYOptIdAccountsANS = msg as QRYOptIdAccountsANS;
 
@@ -240,7 +240,7 @@ namespace Protocol
 
                 // The 11xxx codes group standard margin, commission and trading-fee settings. Each
                 // one uses the same odd-REQ / even-ANS pairing.
-                case 11011:
+                case QRYFutureStdMarginREQ.MSGCODE:
                 {
                     QRYFutureStdMarginREQ _QRYFutureStdMarginREQ = msg as QRYFutureStdMarginREQ;
 
@@ -258,7 +258,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11012:
+                case QRYFutureStdMarginANS.MSGCODE:
                 {
                     QRYFutureStdMarginANS _QRYFutureStdMarginANS = msg as QRYFutureStdMarginANS;
 
@@ -276,7 +276,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11013:
+                case SETFutureStdMarginREQ.MSGCODE:
                 {
                     SETFutureStdMarginREQ _SETFutureStdMarginREQ = msg as SETFutureStdMarginREQ;
 
@@ -294,7 +294,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11014:
+                case SETFutureStdMarginANS.MSGCODE:
                 {
                     SETFutureStdMarginANS _SETFutureStdMarginANS = msg as SETFutureStdMarginANS;
 
@@ -312,7 +312,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11015:
+                case QRYFutureStdCommisionREQ.MSGCODE:
                 {
                     QRYFutureStdCommisionREQ _QRYFutureStdCommisionREQ = msg as QRYFutureStdCommisionREQ;
 
@@ -330,7 +330,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11016:
+                case QRYFutureStdCommisionANS.MSGCODE:
                 {
                     QRYFutureStdCommisionANS _QRYFutureStdCommisionANS = msg as QRYFutureStdCommisionANS;
 
@@ -348,7 +348,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11017:
+                case SETFutureStdCommisionREQ.MSGCODE:
                 {
                     SETFutureStdCommisionREQ _SETFutureStdCommisionREQ = msg as SETFutureStdCommisionREQ;
 
@@ -366,7 +366,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11018:
+                case SETFutureStdCommisionANS.MSGCODE:
                 {
                     SETFutureStdCommisionANS _SETFutureStdCommisionANS = msg as SETFutureStdCommisionANS;
 
@@ -384,7 +384,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11021:
+                case QRYStockStdTradingFeeREQ.MSGCODE:
                 {
                     QRYStockStdTradingFeeREQ _QRYStockStdTradingFeeREQ = msg as QRYStockStdTradingFeeREQ;
 
@@ -402,7 +402,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11022:
+                case QRYStockStdTradingFeeANS.MSGCODE:
                 {
                     QRYStockStdTradingFeeANS _QRYStockStdTradingFeeANS = msg as QRYStockStdTradingFeeANS;
 
@@ -420,7 +420,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11023:
+                case SETStockStdTradingFeeREQ.MSGCODE:
                 {
                     SETStockStdTradingFeeREQ _SETStockStdTradingFeeREQ = msg as SETStockStdTradingFeeREQ;
 
@@ -438,7 +438,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11024:
+                case SETStockStdTradingFeeANS.MSGCODE:
                 {
                     SETStockStdTradingFeeANS _SETStockStdTradingFeeANS = msg as SETStockStdTradingFeeANS;
 
@@ -456,7 +456,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11025:
+                case SETSystemManagementNotifyREQ.MSGCODE:
                 {
                     SETSystemManagementNotifyREQ _SETSystemManagementNotifyREQ = msg as SETSystemManagementNotifyREQ;
 
@@ -474,7 +474,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 11026:
+                case SETSystemManagementNotifyANS.MSGCODE:
                 {
                     SETSystemManagementNotifyANS _SETSystemManagementNotifyANS = msg as SETSystemManagementNotifyANS;
 
@@ -494,7 +494,7 @@ namespace Protocol
 
                 // 64002 is the answer of the pair whose request, 64001, appears much further down.
                 // Their position in the list has no effect because the switch matches by value.
-                case 64002:
+                case QRYIntSelectStockALGOANS.MSGCODE:
                 {
                     QRYIntSelectStockALGOANS _QRYIntSelectStockALGOANS = msg as QRYIntSelectStockALGOANS;
 
@@ -514,7 +514,7 @@ namespace Protocol
 
                 // The 12xxx codes cover session login, logout, locking, authorisation codes and
                 // branch settings.
-                case 12001:
+                case CubicLoginREQ.MSGCODE:
                 {
                     CubicLoginREQ _CubicLoginREQ = msg as CubicLoginREQ;
 
@@ -532,7 +532,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12002:
+                case CubicLoginANS.MSGCODE:
                 {
                     CubicLoginANS _CubicLoginANS = msg as CubicLoginANS;
 
@@ -550,7 +550,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12003:
+                case QRYGLBREQ.MSGCODE:
                 {
                     QRYGLBREQ _QRYGLBREQ = msg as QRYGLBREQ;
 
@@ -568,7 +568,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12004:
+                case QRYGLBANS.MSGCODE:
                 {
                     QRYGLBANS _QRYGLBANS = msg as QRYGLBANS;
 
@@ -588,7 +588,7 @@ namespace Protocol
 
                 // 12005 is a logout request with no answer case in this switch. An ANS arriving
                 // with code 12006 would go to the base parser.
-                case 12005:
+                case CubicLogoutREQ.MSGCODE:
                 {
                     CubicLogoutREQ _CubicLogoutREQ = msg as CubicLogoutREQ;
 
@@ -608,7 +608,7 @@ namespace Protocol
 
                 // 12007 and 12008 are notifications rather than request/answer pairs, so they have
                 // no partner code.
-                case 12007:
+                case CubicKickOutNotify.MSGCODE:
                 {
                     CubicKickOutNotify _CubicKickOutNotify = msg as CubicKickOutNotify;
 
@@ -626,7 +626,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12008:
+                case TradeKickOutNotify.MSGCODE:
                 {
                     TradeKickOutNotify _TradeKickOutNotify = msg as TradeKickOutNotify;
 
@@ -644,7 +644,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12009:
+                case CubicLockStatusChangeREQ.MSGCODE:
                 {
                     CubicLockStatusChangeREQ _CubicLockStatusChangeREQ = msg as CubicLockStatusChangeREQ;
 
@@ -662,7 +662,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12010:
+                case CubicLockStatusChangeANS.MSGCODE:
                 {
                     CubicLockStatusChangeANS _CubicLockStatusChangeANS = msg as CubicLockStatusChangeANS;
 
@@ -680,7 +680,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12011:
+                case AuthCodeActiveREQ.MSGCODE:
                 {
                     AuthCodeActiveREQ _AuthCodeActiveREQ = msg as AuthCodeActiveREQ;
 
@@ -698,7 +698,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12012:
+                case AuthCodeActiveANS.MSGCODE:
                 {
                     AuthCodeActiveANS _AuthCodeActiveANS = msg as AuthCodeActiveANS;
 
@@ -716,7 +716,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12017:
+                case CertificateAuthenticationREQ.MSGCODE:
                 {
                     CertificateAuthenticationREQ _CertificateAuthenticationREQ = msg as CertificateAuthenticationREQ;
 
@@ -734,7 +734,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12018:
+                case CertificateAuthenticationANS.MSGCODE:
                 {
                     CertificateAuthenticationANS _CertificateAuthenticationANS = msg as CertificateAuthenticationANS;
 
@@ -752,7 +752,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12021:
+                case QRYLoginInfoREQ.MSGCODE:
                 {
                     QRYLoginInfoREQ _QRYLoginInfoREQ = msg as QRYLoginInfoREQ;
 
@@ -770,7 +770,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12022:
+                case QRYLoginInfoANS.MSGCODE:
                 {
                     QRYLoginInfoANS _QRYLoginInfoANS = msg as QRYLoginInfoANS;
 
@@ -788,7 +788,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12023:
+                case QRYLoginRegisterREQ.MSGCODE:
                 {
                     QRYLoginRegisterREQ _QRYLoginRegisterREQ = msg as QRYLoginRegisterREQ;
 
@@ -806,7 +806,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12024:
+                case QRYLoginRegisterANS.MSGCODE:
                 {
                     QRYLoginRegisterANS _QRYLoginRegisterANS = msg as QRYLoginRegisterANS;
 
@@ -824,7 +824,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12025:
+                case OpenLoginClientREQ.MSGCODE:
                 {
                     OpenLoginClientREQ _OpenLoginClientREQ = msg as OpenLoginClientREQ;
 
@@ -842,7 +842,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12026:
+                case OpenLoginClientANS.MSGCODE:
                 {
                     OpenLoginClientANS _OpenLoginClientANS = msg as OpenLoginClientANS;
 
@@ -860,7 +860,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12027:
+                case SetLoginClientREQ.MSGCODE:
                 {
                     SetLoginClientREQ _SetLoginClientREQ = msg as SetLoginClientREQ;
 
@@ -878,7 +878,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12028:
+                case SetLoginClientANS.MSGCODE:
                 {
                     SetLoginClientANS _SetLoginClientANS = msg as SetLoginClientANS;
 
@@ -896,7 +896,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12029:
+                case CubicVerifyCodeREQ.MSGCODE:
                 {
                     CubicVerifyCodeREQ _CubicVerifyCodeREQ = msg as CubicVerifyCodeREQ;
 
@@ -914,7 +914,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12030:
+                case CubicVerifyCodeANS.MSGCODE:
                 {
                     CubicVerifyCodeANS _CubicVerifyCodeANS = msg as CubicVerifyCodeANS;
 
@@ -932,7 +932,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12031:
+                case CubicVerifyCapitalPwdREQ.MSGCODE:
                 {
                     CubicVerifyCapitalPwdREQ _CubicVerifyCapitalPwdREQ = msg as CubicVerifyCapitalPwdREQ;
 
@@ -950,7 +950,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12032:
+                case CubicVerifyCapitalPwdANS.MSGCODE:
                 {
                     CubicVerifyCapitalPwdANS _CubicVerifyCapitalPwdANS = msg as CubicVerifyCapitalPwdANS;
 
@@ -968,7 +968,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12033:
+                case SetBranchInfoREQ.MSGCODE:
                 {
                     SetBranchInfoREQ _SetBranchInfoREQ = msg as SetBranchInfoREQ;
 
@@ -986,7 +986,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 12034:
+                case SetBranchInfoANS.MSGCODE:
                 {
                     SetBranchInfoANS _SetBranchInfoANS = msg as SetBranchInfoANS;
 
@@ -1005,7 +1005,7 @@ namespace Protocol
                 return true;
 
                 // 13001 carries only an ANS type and no matching request case.
-                case 13001:
+                case SysNextDaySignalANS.MSGCODE:
                 {
                     SysNextDaySignalANS _SysNextDaySignalANS = msg as SysNextDaySignalANS;
 
@@ -1025,7 +1025,7 @@ namespace Protocol
 
                 // The 19xxx codes are system-level queries such as menus, version control, global
                 // constants and product information.
-                case 19001:
+                case QRYSysMenuREQ.MSGCODE:
                 {
                     QRYSysMenuREQ _QRYSysMenuREQ = msg as QRYSysMenuREQ;
 
@@ -1043,7 +1043,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19002:
+                case QRYSysMenuANS.MSGCODE:
                 {
                     QRYSysMenuANS _QRYSysMenuANS = msg as QRYSysMenuANS;
 
@@ -1061,7 +1061,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19003:
+                case QRYVersionControlREQ.MSGCODE:
                 {
                     QRYVersionControlREQ _QRYVersionControlREQ = msg as QRYVersionControlREQ;
 
@@ -1079,7 +1079,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19004:
+                case QRYVersionControlANS.MSGCODE:
                 {
                     QRYVersionControlANS _QRYVersionControlANS = msg as QRYVersionControlANS;
 
@@ -1097,7 +1097,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19005:
+                case QRYGlobalConstREQ.MSGCODE:
                 {
                     QRYGlobalConstREQ _QRYGlobalConstREQ = msg as QRYGlobalConstREQ;
 
@@ -1115,7 +1115,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19006:
+                case QRYGlobalConstANS.MSGCODE:
                 {
                     QRYGlobalConstANS _QRYGlobalConstANS = msg as QRYGlobalConstANS;
 
@@ -1133,7 +1133,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19007:
+                case QRYCubicProductInfoREQ.MSGCODE:
                 {
                     QRYCubicProductInfoREQ _QRYCubicProductInfoREQ = msg as QRYCubicProductInfoREQ;
 
@@ -1151,7 +1151,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19008:
+                case QRYCubicProductInfoANS.MSGCODE:
                 {
                     QRYCubicProductInfoANS _QRYCubicProductInfoANS = msg as QRYCubicProductInfoANS;
 
@@ -1169,7 +1169,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19009:
+                case QRYProductAuthCodeREQ.MSGCODE:
                 {
                     QRYProductAuthCodeREQ _QRYProductAuthCodeREQ = msg as QRYProductAuthCodeREQ;
 
@@ -1187,7 +1187,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19010:
+                case QRYProductAuthCodeANS.MSGCODE:
                 {
                     QRYProductAuthCodeANS _QRYProductAuthCodeANS = msg as QRYProductAuthCodeANS;
 
@@ -1208,7 +1208,7 @@ namespace Protocol
                 // 19056 is an answer, but its request type, QRYTechIndicatorFormulaREQ, is
                 // dispatched under 85005 further down. Request and answer codes for this pair are
                 // not adjacent.
-                case 19056:
+                case QRYTechIndicatorFormulaANS.MSGCODE:
                 {
                     QRYTechIndicatorFormulaANS _QRYTechIndicatorFormulaANS = msg as QRYTechIndicatorFormulaANS;
 
@@ -1227,7 +1227,7 @@ namespace Protocol
                 return true;
 
                 // 19057 and 19058 form an ordinary pair for setting a technical indicator formula.
-                case 19057:
+                case SetTechIndicatorFormulaREQ.MSGCODE:
                 {
                     SetTechIndicatorFormulaREQ _SetTechIndicatorFormulaREQ = msg as SetTechIndicatorFormulaREQ;
 
@@ -1245,7 +1245,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19058:
+                case SetTechIndicatorFormulaANS.MSGCODE:
                 {
                     SetTechIndicatorFormulaANS _SetTechIndicatorFormulaANS = msg as SetTechIndicatorFormulaANS;
 
@@ -1263,7 +1263,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19061:
+                case QRYThirdSystemInfoREQ.MSGCODE:
                 {
                     QRYThirdSystemInfoREQ _QRYThirdSystemInfoREQ = msg as QRYThirdSystemInfoREQ;
 
@@ -1281,7 +1281,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19062:
+                case QRYThirdSystemInfoANS.MSGCODE:
                 {
                     QRYThirdSystemInfoANS _QRYThirdSystemInfoANS = msg as QRYThirdSystemInfoANS;
 
@@ -1299,7 +1299,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19071:
+                case QRYBankTransferParaREQ.MSGCODE:
                 {
                     QRYBankTransferParaREQ _QRYBankTransferParaREQ = msg as QRYBankTransferParaREQ;
 
@@ -1317,7 +1317,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 19072:
+                case QRYBankTransferParaANS.MSGCODE:
                 {
                     QRYBankTransferParaANS _QRYBankTransferParaANS = msg as QRYBankTransferParaANS;
 
@@ -1336,7 +1336,7 @@ namespace Protocol
                 return true;
 
                 // The 30xxx codes are account updates. 30001 has a request case only.
-                case 30001:
+                case SETMultiAccountREQ.MSGCODE:
                 {
                     SETMultiAccountREQ _SETMultiAccountREQ = msg as SETMultiAccountREQ;
 
@@ -1354,7 +1354,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 30015:
+                case SETAccountPwdREQ.MSGCODE:
                 {
                     SETAccountPwdREQ _SETAccountPwdREQ = msg as SETAccountPwdREQ;
 
@@ -1372,7 +1372,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 30016:
+                case SETAccountPwdANS.MSGCODE:
                 {
                     SETAccountPwdANS _SETAccountPwdANS = msg as SETAccountPwdANS;
 
@@ -1390,7 +1390,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 30021:
+                case SETAccountGroupREQ.MSGCODE:
                 {
                     SETAccountGroupREQ _SETAccountGroupREQ = msg as SETAccountGroupREQ;
 
@@ -1408,7 +1408,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 30022:
+                case SETAccountGroupANS.MSGCODE:
                 {
                     SETAccountGroupANS _SETAccountGroupANS = msg as SETAccountGroupANS;
 
@@ -1427,7 +1427,7 @@ namespace Protocol
                 return true;
 
                 // The 31xxx codes are account and bank-account queries in odd/even pairs.
-                case 31001:
+                case QRYBankAccountREQ.MSGCODE:
                 {
                     QRYBankAccountREQ _QRYBankAccountREQ = msg as QRYBankAccountREQ;
 
@@ -1445,7 +1445,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31002:
+                case QRYBankAccountANS.MSGCODE:
                 {
                     QRYBankAccountANS _QRYBankAccountANS = msg as QRYBankAccountANS;
 
@@ -1463,7 +1463,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31005:
+                case QRYMultiAccountREQ.MSGCODE:
                 {
                     QRYMultiAccountREQ _QRYMultiAccountREQ = msg as QRYMultiAccountREQ;
 
@@ -1481,7 +1481,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31006:
+                case QRYMultiAccountANS.MSGCODE:
                 {
                     QRYMultiAccountANS _QRYMultiAccountANS = msg as QRYMultiAccountANS;
 
@@ -1499,7 +1499,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31007:
+                case QRYAccountREQ.MSGCODE:
                 {
                     QRYAccountREQ _QRYAccountREQ = msg as QRYAccountREQ;
 
@@ -1517,7 +1517,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31008:
+                case QRYAccountANS.MSGCODE:
                 {
                     QRYAccountANS _QRYAccountANS = msg as QRYAccountANS;
 
@@ -1535,7 +1535,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31021:
+                case QRYAccountGroupREQ.MSGCODE:
                 {
                     QRYAccountGroupREQ _QRYAccountGroupREQ = msg as QRYAccountGroupREQ;
 
@@ -1553,7 +1553,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 31022:
+                case QRYAccountGroupANS.MSGCODE:
                 {
                     QRYAccountGroupANS _QRYAccountGroupANS = msg as QRYAccountGroupANS;
 
@@ -1574,7 +1574,7 @@ namespace Protocol
                 // The 32xxx codes cover customer-level margin, commission and trading-fee settings
                 // for futures, stocks and options. SET requests in this range, for example 32013,
                 // 32017 and 32023, have no ANS case here.
-                case 32001:
+                case CHECKCustIdentifyingREQ.MSGCODE:
                 {
                     CHECKCustIdentifyingREQ _CHECKCustIdentifyingREQ = msg as CHECKCustIdentifyingREQ;
 
@@ -1592,7 +1592,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32002:
+                case CHECKCustIdentifyingANS.MSGCODE:
                 {
                     CHECKCustIdentifyingANS _CHECKCustIdentifyingANS = msg as CHECKCustIdentifyingANS;
 
@@ -1610,7 +1610,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32011:
+                case QRYFutureCustMarginREQ.MSGCODE:
                 {
                     QRYFutureCustMarginREQ _QRYFutureCustMarginREQ = msg as QRYFutureCustMarginREQ;
 
@@ -1628,7 +1628,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32012:
+                case QRYFutureCustMarginANS.MSGCODE:
                 {
                     QRYFutureCustMarginANS _QRYFutureCustMarginANS = msg as QRYFutureCustMarginANS;
 
@@ -1646,7 +1646,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32013:
+                case SETFutureCustMarginREQ.MSGCODE:
                 {
                     SETFutureCustMarginREQ _SETFutureCustMarginREQ = msg as SETFutureCustMarginREQ;
 
@@ -1664,7 +1664,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32015:
+                case QRYFutureCustCommisionREQ.MSGCODE:
                 {
                     QRYFutureCustCommisionREQ _QRYFutureCustCommisionREQ = msg as QRYFutureCustCommisionREQ;
 
@@ -1682,7 +1682,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32016:
+                case QRYFutureCustCommisionANS.MSGCODE:
                 {
                     QRYFutureCustCommisionANS _QRYFutureCustCommisionANS = msg as QRYFutureCustCommisionANS;
 
@@ -1700,7 +1700,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32017:
+                case SETFutureCustCommisionREQ.MSGCODE:
                 {
                     SETFutureCustCommisionREQ _SETFutureCustCommisionREQ = msg as SETFutureCustCommisionREQ;
 
@@ -1718,7 +1718,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32021:
+                case QRYStockCustTradingFeeREQ.MSGCODE:
                 {
                     QRYStockCustTradingFeeREQ _QRYStockCustTradingFeeREQ = msg as QRYStockCustTradingFeeREQ;
 
@@ -1736,7 +1736,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32022:
+                case QRYStockCustTradingFeeANS.MSGCODE:
                 {
                     QRYStockCustTradingFeeANS _QRYStockCustTradingFeeANS = msg as QRYStockCustTradingFeeANS;
 
@@ -1754,7 +1754,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32023:
+                case SETStockCustTradingFeeREQ.MSGCODE:
                 {
                     SETStockCustTradingFeeREQ _SETStockCustTradingFeeREQ = msg as SETStockCustTradingFeeREQ;
 
@@ -1772,7 +1772,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32031:
+                case QRYOptionFutCustMarginREQ.MSGCODE:
                 {
                     QRYOptionFutCustMarginREQ _QRYOptionFutCustMarginREQ = msg as QRYOptionFutCustMarginREQ;
 
@@ -1790,7 +1790,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32032:
+                case QRYOptionFutCustMarginANS.MSGCODE:
                 {
                     QRYOptionFutCustMarginANS _QRYOptionFutCustMarginANS = msg as QRYOptionFutCustMarginANS;
 
@@ -1808,7 +1808,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32033:
+                case SETOptionFutCustMarginREQ.MSGCODE:
                 {
                     SETOptionFutCustMarginREQ _SETOptionFutCustMarginREQ = msg as SETOptionFutCustMarginREQ;
 
@@ -1826,7 +1826,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32035:
+                case QRYOptionStockCustMarginREQ.MSGCODE:
                 {
                     QRYOptionStockCustMarginREQ _QRYOptionStockCustMarginREQ = msg as QRYOptionStockCustMarginREQ;
 
@@ -1844,7 +1844,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32036:
+                case QRYOptionStockCustMarginANS.MSGCODE:
                 {
                     QRYOptionStockCustMarginANS _QRYOptionStockCustMarginANS = msg as QRYOptionStockCustMarginANS;
 
@@ -1862,7 +1862,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32037:
+                case SETOptionStockCustMarginREQ.MSGCODE:
                 {
                     SETOptionStockCustMarginREQ _SETOptionStockCustMarginREQ = msg as SETOptionStockCustMarginREQ;
 
@@ -1880,7 +1880,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32039:
+                case QRYOptionFutCustTradingFeeREQ.MSGCODE:
                 {
                     QRYOptionFutCustTradingFeeREQ _QRYOptionFutCustTradingFeeREQ = msg as QRYOptionFutCustTradingFeeREQ;
 
@@ -1898,7 +1898,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32040:
+                case QRYOptionFutCustTradingFeeANS.MSGCODE:
                 {
                     QRYOptionFutCustTradingFeeANS _QRYOptionFutCustTradingFeeANS = msg as QRYOptionFutCustTradingFeeANS;
 
@@ -1916,7 +1916,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32041:
+                case SETOptionFutCustTradingFeeREQ.MSGCODE:
                 {
                     SETOptionFutCustTradingFeeREQ _SETOptionFutCustTradingFeeREQ = msg as SETOptionFutCustTradingFeeREQ;
 
@@ -1934,7 +1934,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32043:
+                case QRYOptionStockCustTradingFeeREQ.MSGCODE:
                 {
                     QRYOptionStockCustTradingFeeREQ _QRYOptionStockCustTradingFeeREQ = msg as QRYOptionStockCustTradingFeeREQ;
 
@@ -1952,7 +1952,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32044:
+                case QRYOptionStockCustTradingFeeANS.MSGCODE:
                 {
                     QRYOptionStockCustTradingFeeANS _QRYOptionStockCustTradingFeeANS = msg as QRYOptionStockCustTradingFeeANS;
 
@@ -1970,7 +1970,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32045:
+                case SETOptionStockCustTradingFeeREQ.MSGCODE:
                 {
                     SETOptionStockCustTradingFeeREQ _SETOptionStockCustTradingFeeREQ = msg as SETOptionStockCustTradingFeeREQ;
 
@@ -1989,7 +1989,7 @@ namespace Protocol
                 return true;
 
                 // 32081 to 32084 are account login and option exercise agreement pairs.
-                case 32081:
+                case CubicAccountLoginREQ.MSGCODE:
                 {
                     CubicAccountLoginREQ _CubicAccountLoginREQ = msg as CubicAccountLoginREQ;
 
@@ -2007,7 +2007,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32082:
+                case CubicAccountLoginANS.MSGCODE:
                 {
                     CubicAccountLoginANS _CubicAccountLoginANS = msg as CubicAccountLoginANS;
 
@@ -2025,7 +2025,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32083:
+                case SetOptionExeAgreementREQ.MSGCODE:
                 {
                     SetOptionExeAgreementREQ _SetOptionExeAgreementREQ = msg as SetOptionExeAgreementREQ;
 
@@ -2043,7 +2043,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 32084:
+                case SetOptionExeAgreementANS.MSGCODE:
                 {
                     SetOptionExeAgreementANS _SetOptionExeAgreementANS = msg as SetOptionExeAgreementANS;
 
@@ -2063,7 +2063,7 @@ namespace Protocol
 
                 // The 35xxx codes hold credit stock lists, sync differences and self-selected
                 // stock items. 35007 and 35008 are answers with no request case.
-                case 35001:
+                case QryCreditStksREQ.MSGCODE:
                 {
                     QryCreditStksREQ _QryCreditStksREQ = msg as QryCreditStksREQ;
 
@@ -2081,7 +2081,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35002:
+                case QryCreditStksANS.MSGCODE:
                 {
                     QryCreditStksANS _QryCreditStksANS = msg as QryCreditStksANS;
 
@@ -2099,7 +2099,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35005:
+                case QryCreditStksDiffREQ.MSGCODE:
                 {
                     QryCreditStksDiffREQ _QryCreditStksDiffREQ = msg as QryCreditStksDiffREQ;
 
@@ -2117,7 +2117,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35006:
+                case QryCreditStksDiffANS.MSGCODE:
                 {
                     QryCreditStksDiffANS _QryCreditStksDiffANS = msg as QryCreditStksDiffANS;
 
@@ -2135,7 +2135,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35007:
+                case FutureSyncMarginDiffANS.MSGCODE:
                 {
                     FutureSyncMarginDiffANS _FutureSyncMarginDiffANS = msg as FutureSyncMarginDiffANS;
 
@@ -2153,7 +2153,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35008:
+                case FutureSyncCommisionDiffANS.MSGCODE:
                 {
                     FutureSyncCommisionDiffANS _FutureSyncCommisionDiffANS = msg as FutureSyncCommisionDiffANS;
 
@@ -2171,7 +2171,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35009:
+                case SyncAccountInfoREQ.MSGCODE:
                 {
                     SyncAccountInfoREQ _SyncAccountInfoREQ = msg as SyncAccountInfoREQ;
 
@@ -2189,7 +2189,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35010:
+                case SyncAccountInfoANS.MSGCODE:
                 {
                     SyncAccountInfoANS _SyncAccountInfoANS = msg as SyncAccountInfoANS;
 
@@ -2207,7 +2207,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35011:
+                case QRYSelfStockItemsREQ.MSGCODE:
                 {
                     QRYSelfStockItemsREQ _QRYSelfStockItemsREQ = msg as QRYSelfStockItemsREQ;
 
@@ -2225,7 +2225,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35012:
+                case QRYSelfStockItemsANS.MSGCODE:
                 {
                     QRYSelfStockItemsANS _QRYSelfStockItemsANS = msg as QRYSelfStockItemsANS;
 
@@ -2243,7 +2243,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35013:
+                case SETSelfStockItemsREQ.MSGCODE:
                 {
                     SETSelfStockItemsREQ _SETSelfStockItemsREQ = msg as SETSelfStockItemsREQ;
 
@@ -2261,7 +2261,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35015:
+                case QRYPreTradeOrderREQ.MSGCODE:
                 {
                     QRYPreTradeOrderREQ _QRYPreTradeOrderREQ = msg as QRYPreTradeOrderREQ;
 
@@ -2279,7 +2279,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 35016:
+                case QRYPreTradeOrderANS.MSGCODE:
                 {
                     QRYPreTradeOrderANS _QRYPreTradeOrderANS = msg as QRYPreTradeOrderANS;
 
@@ -2300,7 +2300,7 @@ namespace Protocol
                 // The 40xxx codes carry order entry, cancellation, confirmation and execution.
                 // 40003 is a cancel request without its own answer code. Confirmations and
                 // executions arrive as 40004 and 40006.
-                case 40001:
+                case TRDTradeOrderREQ.MSGCODE:
                 {
                     TRDTradeOrderREQ _TRDTradeOrderREQ = msg as TRDTradeOrderREQ;
 
@@ -2318,7 +2318,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40002:
+                case TRDTradeOrderANS.MSGCODE:
                 {
                     TRDTradeOrderANS _TRDTradeOrderANS = msg as TRDTradeOrderANS;
 
@@ -2336,7 +2336,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40003:
+                case TRDCancelOrderREQ.MSGCODE:
                 {
                     TRDCancelOrderREQ _TRDCancelOrderREQ = msg as TRDCancelOrderREQ;
 
@@ -2354,7 +2354,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40004:
+                case TRDOrderConfirmANS.MSGCODE:
                 {
                     TRDOrderConfirmANS _TRDOrderConfirmANS = msg as TRDOrderConfirmANS;
 
@@ -2374,7 +2374,7 @@ namespace Protocol
 
                 // 40006 is an execution report. It is dispatched like any other answer, with no
                 // link to the order request that caused it.
-                case 40006:
+                case TRDKnockExecutionANS.MSGCODE:
                 {
                     TRDKnockExecutionANS _TRDKnockExecutionANS = msg as TRDKnockExecutionANS;
 
@@ -2393,7 +2393,7 @@ namespace Protocol
                 return true;
 
                 // 40007 is an answer with no request case in this switch.
-                case 40007:
+                case RTSAccountExceptionInfoANS.MSGCODE:
                 {
                     RTSAccountExceptionInfoANS _RTSAccountExceptionInfoANS = msg as RTSAccountExceptionInfoANS;
 
@@ -2412,7 +2412,7 @@ namespace Protocol
                 return true;
 
                 // 40011 to 40020 are basket, group, option arbitrage and periodic order pairs.
-                case 40011:
+                case BasketTRDTradeOrderREQ.MSGCODE:
                 {
                     BasketTRDTradeOrderREQ _BasketTRDTradeOrderREQ = msg as BasketTRDTradeOrderREQ;
 
@@ -2430,7 +2430,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40012:
+                case BasketTRDTradeOrderANS.MSGCODE:
                 {
                     BasketTRDTradeOrderANS _BasketTRDTradeOrderANS = msg as BasketTRDTradeOrderANS;
 
@@ -2448,7 +2448,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40013:
+                case GroupTRDTradeOrderREQ.MSGCODE:
                 {
                     GroupTRDTradeOrderREQ _GroupTRDTradeOrderREQ = msg as GroupTRDTradeOrderREQ;
 
@@ -2466,7 +2466,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40014:
+                case GroupTRDTradeOrderANS.MSGCODE:
                 {
                     GroupTRDTradeOrderANS _GroupTRDTradeOrderANS = msg as GroupTRDTradeOrderANS;
 
@@ -2484,7 +2484,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40015:
+                case TRDOptionArbitrageOrderREQ.MSGCODE:
                 {
                     TRDOptionArbitrageOrderREQ _TRDOptionArbitrageOrderREQ = msg as TRDOptionArbitrageOrderREQ;
 
@@ -2502,7 +2502,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40016:
+                case TRDOptionArbitrageOrderANS.MSGCODE:
                 {
                     TRDOptionArbitrageOrderANS _TRDOptionArbitrageOrderANS = msg as TRDOptionArbitrageOrderANS;
 
@@ -2520,7 +2520,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40017:
+                case PeriodTRDTradeOrderREQ.MSGCODE:
                 {
                     PeriodTRDTradeOrderREQ _PeriodTRDTradeOrderREQ = msg as PeriodTRDTradeOrderREQ;
 
@@ -2538,7 +2538,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40018:
+                case PeriodTRDTradeOrderANS.MSGCODE:
                 {
                     PeriodTRDTradeOrderANS _PeriodTRDTradeOrderANS = msg as PeriodTRDTradeOrderANS;
 
@@ -2556,7 +2556,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40019:
+                case ChangePeriodOrderStatusREQ.MSGCODE:
                 {
                     ChangePeriodOrderStatusREQ _ChangePeriodOrderStatusREQ = msg as ChangePeriodOrderStatusREQ;
 
@@ -2574,7 +2574,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40020:
+                case ChangePeriodOrderStatusANS.MSGCODE:
                 {
                     ChangePeriodOrderStatusANS _ChangePeriodOrderStatusANS = msg as ChangePeriodOrderStatusANS;
 
@@ -2594,7 +2594,7 @@ namespace Protocol
 
                 // 47091 and 47092 form a cash transfer pair. The gateway form of the same pair
                 // uses 1040091 and 1040092.
-                case 47091:
+                case TRDTransJSCashREQ.MSGCODE:
                 {
                     TRDTransJSCashREQ _TRDTransJSCashREQ = msg as TRDTransJSCashREQ;
 
@@ -2612,7 +2612,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 47092:
+                case TRDTransJSCashANS.MSGCODE:
                 {
                     TRDTransJSCashANS _TRDTransJSCashANS = msg as TRDTransJSCashANS;
 
@@ -2631,7 +2631,7 @@ namespace Protocol
                 return true;
 
                 // The 51xxx codes are strategy management and stock selection pairs.
-                case 51001:
+                case STRDManageStrategyREQ.MSGCODE:
                 {
                     STRDManageStrategyREQ _STRDManageStrategyREQ = msg as STRDManageStrategyREQ;
 
@@ -2649,7 +2649,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51002:
+                case STRDManageStrategyANS.MSGCODE:
                 {
                     STRDManageStrategyANS _STRDManageStrategyANS = msg as STRDManageStrategyANS;
 
@@ -2667,7 +2667,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51003:
+                case STRDQueryTradeStrategyREQ.MSGCODE:
                 {
                     STRDQueryTradeStrategyREQ _STRDQueryTradeStrategyREQ = msg as STRDQueryTradeStrategyREQ;
 
@@ -2685,7 +2685,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51004:
+                case STRDQueryTradeStrategyANS.MSGCODE:
                 {
                     STRDQueryTradeStrategyANS _STRDQueryTradeStrategyANS = msg as STRDQueryTradeStrategyANS;
 
@@ -2703,7 +2703,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51005:
+                case STRDQueryStrategyTradeOrdersREQ.MSGCODE:
                 {
                     STRDQueryStrategyTradeOrdersREQ _STRDQueryStrategyTradeOrdersREQ = msg as STRDQueryStrategyTradeOrdersREQ;
 
@@ -2721,7 +2721,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51006:
+                case STRDQueryStrategyTradeOrdersANS.MSGCODE:
                 {
                     STRDQueryStrategyTradeOrdersANS _STRDQueryStrategyTradeOrdersANS = msg as STRDQueryStrategyTradeOrdersANS;
 
@@ -2739,7 +2739,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51101:
+                case SQRYSelectStockREQ.MSGCODE:
                 {
                     SQRYSelectStockREQ _SQRYSelectStockREQ = msg as SQRYSelectStockREQ;
 
@@ -2757,7 +2757,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 51102:
+                case SQRYSelectStockANS.MSGCODE:
                 {
                     SQRYSelectStockANS _SQRYSelectStockANS = msg as SQRYSelectStockANS;
 
@@ -2778,7 +2778,7 @@ namespace Protocol
                 // The seven-digit codes starting with 104 are the gateway-side forms of trading
                 // messages. They are placed here among five-digit codes, which is harmless because
                 // the switch matches by value.
-                case 1040021:
+                case CreditReturnCashREQ.MSGCODE:
                 {
                     CreditReturnCashREQ _CreditReturnCashREQ = msg as CreditReturnCashREQ;
 
@@ -2796,7 +2796,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040022:
+                case CreditReturnCashANS.MSGCODE:
                 {
                     CreditReturnCashANS _CreditReturnCashANS = msg as CreditReturnCashANS;
 
@@ -2814,7 +2814,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040091:
+                case GWTRDTransJSCashREQ.MSGCODE:
                 {
                     GWTRDTransJSCashREQ _GWTRDTransJSCashREQ = msg as GWTRDTransJSCashREQ;
 
@@ -2832,7 +2832,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040092:
+                case GWTRDTransJSCashANS.MSGCODE:
                 {
                     GWTRDTransJSCashANS _GWTRDTransJSCashANS = msg as GWTRDTransJSCashANS;
 
@@ -2850,7 +2850,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040093:
+                case GWSetOptionExeAgreementREQ.MSGCODE:
                 {
                     GWSetOptionExeAgreementREQ _GWSetOptionExeAgreementREQ = msg as GWSetOptionExeAgreementREQ;
 
@@ -2868,7 +2868,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040094:
+                case GWSetOptionExeAgreementANS.MSGCODE:
                 {
                     GWSetOptionExeAgreementANS _GWSetOptionExeAgreementANS = msg as GWSetOptionExeAgreementANS;
 
@@ -2888,7 +2888,7 @@ namespace Protocol
 
                 // 40031 to 40034 are pre-trade order and pre-trade cancel pairs. They belong with
                 // the 40xxx range despite appearing after the 104xxxx codes.
-                case 40031:
+                case TRDPreTradeOrderREQ.MSGCODE:
                 {
                     TRDPreTradeOrderREQ _TRDPreTradeOrderREQ = msg as TRDPreTradeOrderREQ;
 
@@ -2906,7 +2906,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40032:
+                case TRDPreTradeOrderANS.MSGCODE:
                 {
                     TRDPreTradeOrderANS _TRDPreTradeOrderANS = msg as TRDPreTradeOrderANS;
 
@@ -2924,7 +2924,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40033:
+                case TRDCancelPreTradeOrderREQ.MSGCODE:
                 {
                     TRDCancelPreTradeOrderREQ _TRDCancelPreTradeOrderREQ = msg as TRDCancelPreTradeOrderREQ;
 
@@ -2942,7 +2942,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 40034:
+                case TRDCancelPreTradeOrderANS.MSGCODE:
                 {
                     TRDCancelPreTradeOrderANS _TRDCancelPreTradeOrderANS = msg as TRDCancelPreTradeOrderANS;
 
@@ -2962,7 +2962,7 @@ namespace Protocol
 
                 // 47001 and 47002 form a bank transfer pair. 47004 reports the transfer's
                 // execution, and no 47003 case exists.
-                case 47001:
+                case TRDBankTransOrderREQ.MSGCODE:
                 {
                     TRDBankTransOrderREQ _TRDBankTransOrderREQ = msg as TRDBankTransOrderREQ;
 
@@ -2980,7 +2980,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 47002:
+                case TRDBankTransOrderANS.MSGCODE:
                 {
                     TRDBankTransOrderANS _TRDBankTransOrderANS = msg as TRDBankTransOrderANS;
 
@@ -2998,7 +2998,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 47004:
+                case TRDBankTransExecutionANS.MSGCODE:
                 {
                     TRDBankTransExecutionANS _TRDBankTransExecutionANS = msg as TRDBankTransExecutionANS;
 
@@ -3018,7 +3018,7 @@ namespace Protocol
 
                 // The 61xxx codes are position queries for stock, credit, futures and stock
                 // options.
-                case 61001:
+                case QRYStockPositionREQ.MSGCODE:
                 {
                     QRYStockPositionREQ _QRYStockPositionREQ = msg as QRYStockPositionREQ;
 
@@ -3036,7 +3036,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61002:
+                case QRYStockPositionANS.MSGCODE:
                 {
                     QRYStockPositionANS _QRYStockPositionANS = msg as QRYStockPositionANS;
 
@@ -3054,7 +3054,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61003:
+                case QRYCreditPositionREQ.MSGCODE:
                 {
                     QRYCreditPositionREQ _QRYCreditPositionREQ = msg as QRYCreditPositionREQ;
 
@@ -3072,7 +3072,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61004:
+                case QRYCreditPositionANS.MSGCODE:
                 {
                     QRYCreditPositionANS _QRYCreditPositionANS = msg as QRYCreditPositionANS;
 
@@ -3090,7 +3090,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61005:
+                case QRYFuturePositionREQ.MSGCODE:
                 {
                     QRYFuturePositionREQ _QRYFuturePositionREQ = msg as QRYFuturePositionREQ;
 
@@ -3108,7 +3108,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61006:
+                case QRYFuturePositionANS.MSGCODE:
                 {
                     QRYFuturePositionANS _QRYFuturePositionANS = msg as QRYFuturePositionANS;
 
@@ -3126,7 +3126,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61007:
+                case QRYOptionStockPositionREQ.MSGCODE:
                 {
                     QRYOptionStockPositionREQ _QRYOptionStockPositionREQ = msg as QRYOptionStockPositionREQ;
 
@@ -3144,7 +3144,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 61008:
+                case QRYOptionStockPositionANS.MSGCODE:
                 {
                     QRYOptionStockPositionANS _QRYOptionStockPositionANS = msg as QRYOptionStockPositionANS;
 
@@ -3164,7 +3164,7 @@ namespace Protocol
 
                 // The 62xxx and 63xxx codes query orders, executions, batch and group orders,
                 // credit repayment and asset sync.
-                case 62001:
+                case QRYAcctOrderREQ.MSGCODE:
                 {
                     QRYAcctOrderREQ _QRYAcctOrderREQ = msg as QRYAcctOrderREQ;
 
@@ -3182,7 +3182,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 62002:
+                case QRYAcctOrderANS.MSGCODE:
                 {
                     QRYAcctOrderANS _QRYAcctOrderANS = msg as QRYAcctOrderANS;
 
@@ -3200,7 +3200,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 62003:
+                case QRYNoOrderKnockExecutionREQ.MSGCODE:
                 {
                     QRYNoOrderKnockExecutionREQ _QRYNoOrderKnockExecutionREQ = msg as QRYNoOrderKnockExecutionREQ;
 
@@ -3218,7 +3218,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 62004:
+                case QRYNoOrderKnockExecutionANS.MSGCODE:
                 {
                     QRYNoOrderKnockExecutionANS _QRYNoOrderKnockExecutionANS = msg as QRYNoOrderKnockExecutionANS;
 
@@ -3236,7 +3236,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63001:
+                case QRYBatchOrderREQ.MSGCODE:
                 {
                     QRYBatchOrderREQ _QRYBatchOrderREQ = msg as QRYBatchOrderREQ;
 
@@ -3254,7 +3254,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63002:
+                case QRYBatchOrderANS.MSGCODE:
                 {
                     QRYBatchOrderANS _QRYBatchOrderANS = msg as QRYBatchOrderANS;
 
@@ -3272,7 +3272,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63011:
+                case QRYGroupOrderREQ.MSGCODE:
                 {
                     QRYGroupOrderREQ _QRYGroupOrderREQ = msg as QRYGroupOrderREQ;
 
@@ -3290,7 +3290,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63012:
+                case QRYGroupOrderANS.MSGCODE:
                 {
                     QRYGroupOrderANS _QRYGroupOrderANS = msg as QRYGroupOrderANS;
 
@@ -3308,7 +3308,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63013:
+                case QryOptionArbitrageInfoREQ.MSGCODE:
                 {
                     QryOptionArbitrageInfoREQ _QryOptionArbitrageInfoREQ = msg as QryOptionArbitrageInfoREQ;
 
@@ -3326,7 +3326,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63014:
+                case QryOptionArbitrageInfoANS.MSGCODE:
                 {
                     QryOptionArbitrageInfoANS _QryOptionArbitrageInfoANS = msg as QryOptionArbitrageInfoANS;
 
@@ -3344,7 +3344,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63021:
+                case QRYCreditReturnCashREQ.MSGCODE:
                 {
                     QRYCreditReturnCashREQ _QRYCreditReturnCashREQ = msg as QRYCreditReturnCashREQ;
 
@@ -3362,7 +3362,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63022:
+                case QRYCreditReturnCashANS.MSGCODE:
                 {
                     QRYCreditReturnCashANS _QRYCreditReturnCashANS = msg as QRYCreditReturnCashANS;
 
@@ -3380,7 +3380,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63023:
+                case QrySyncAccountAssetREQ.MSGCODE:
                 {
                     QrySyncAccountAssetREQ _QrySyncAccountAssetREQ = msg as QrySyncAccountAssetREQ;
 
@@ -3398,7 +3398,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 63024:
+                case QrySyncAccountAssetANS.MSGCODE:
                 {
                     QrySyncAccountAssetANS _QrySyncAccountAssetANS = msg as QrySyncAccountAssetANS;
 
@@ -3418,7 +3418,7 @@ namespace Protocol
 
                 // The 67xxx codes are bank transfer, LOF split and merge, and cash transfer
                 // queries.
-                case 67001:
+                case QRYBankTransOrderREQ.MSGCODE:
                 {
                     QRYBankTransOrderREQ _QRYBankTransOrderREQ = msg as QRYBankTransOrderREQ;
 
@@ -3436,7 +3436,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67002:
+                case QRYBankTransOrderANS.MSGCODE:
                 {
                     QRYBankTransOrderANS _QRYBankTransOrderANS = msg as QRYBankTransOrderANS;
 
@@ -3454,7 +3454,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67003:
+                case QRYSplitLOFPositionREQ.MSGCODE:
                 {
                     QRYSplitLOFPositionREQ _QRYSplitLOFPositionREQ = msg as QRYSplitLOFPositionREQ;
 
@@ -3472,7 +3472,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67004:
+                case QRYSplitLOFPositionANS.MSGCODE:
                 {
                     QRYSplitLOFPositionANS _QRYSplitLOFPositionANS = msg as QRYSplitLOFPositionANS;
 
@@ -3490,7 +3490,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67005:
+                case QRYSplitMainFundREQ.MSGCODE:
                 {
                     QRYSplitMainFundREQ _QRYSplitMainFundREQ = msg as QRYSplitMainFundREQ;
 
@@ -3508,7 +3508,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67006:
+                case QRYSplitMainFundANS.MSGCODE:
                 {
                     QRYSplitMainFundANS _QRYSplitMainFundANS = msg as QRYSplitMainFundANS;
 
@@ -3526,7 +3526,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67007:
+                case QRYLOFSplitMergeParamsInfoREQ.MSGCODE:
                 {
                     QRYLOFSplitMergeParamsInfoREQ _QRYLOFSplitMergeParamsInfoREQ = msg as QRYLOFSplitMergeParamsInfoREQ;
 
@@ -3544,7 +3544,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67008:
+                case QRYLOFSplitMergeParamsInfoANS.MSGCODE:
                 {
                     QRYLOFSplitMergeParamsInfoANS _QRYLOFSplitMergeParamsInfoANS = msg as QRYLOFSplitMergeParamsInfoANS;
 
@@ -3562,7 +3562,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67009:
+                case QRYLOFSplitQtyREQ.MSGCODE:
                 {
                     QRYLOFSplitQtyREQ _QRYLOFSplitQtyREQ = msg as QRYLOFSplitQtyREQ;
 
@@ -3580,7 +3580,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67010:
+                case QRYLOFSplitQtyANS.MSGCODE:
                 {
                     QRYLOFSplitQtyANS _QRYLOFSplitQtyANS = msg as QRYLOFSplitQtyANS;
 
@@ -3598,7 +3598,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67091:
+                case QRYTransJSCashREQ.MSGCODE:
                 {
                     QRYTransJSCashREQ _QRYTransJSCashREQ = msg as QRYTransJSCashREQ;
 
@@ -3616,7 +3616,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 67092:
+                case QRYTransJSCashANS.MSGCODE:
                 {
                     QRYTransJSCashANS _QRYTransJSCashANS = msg as QRYTransJSCashANS;
 
@@ -3636,7 +3636,7 @@ namespace Protocol
 
                 // The 68xxx and 69xxx codes are historical asset queries and the generic common
                 // query.
-                case 68001:
+                case QRYHisAssetInfoREQ.MSGCODE:
                 {
                     QRYHisAssetInfoREQ _QRYHisAssetInfoREQ = msg as QRYHisAssetInfoREQ;
 
@@ -3654,7 +3654,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 68002:
+                case QRYHisAssetInfoANS.MSGCODE:
                 {
                     QRYHisAssetInfoANS _QRYHisAssetInfoANS = msg as QRYHisAssetInfoANS;
 
@@ -3672,7 +3672,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 69001:
+                case QRYCommonQueryREQ.MSGCODE:
                 {
                     QRYCommonQueryREQ _QRYCommonQueryREQ = msg as QRYCommonQueryREQ;
 
@@ -3690,7 +3690,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 69002:
+                case QRYCommonQueryANS.MSGCODE:
                 {
                     QRYCommonQueryANS _QRYCommonQueryANS = msg as QRYCommonQueryANS;
 
@@ -3710,7 +3710,7 @@ namespace Protocol
 
                 // The 72xxx codes are detail queries for credit, fetchable amounts, stock
                 // executions, historical orders, periodic orders and swap funds.
-                case 72001:
+                case QRYCreditOrderDetailREQ.MSGCODE:
                 {
                     QRYCreditOrderDetailREQ _QRYCreditOrderDetailREQ = msg as QRYCreditOrderDetailREQ;
 
@@ -3728,7 +3728,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72002:
+                case QRYCreditOrderDetailANS.MSGCODE:
                 {
                     QRYCreditOrderDetailANS _QRYCreditOrderDetailANS = msg as QRYCreditOrderDetailANS;
 
@@ -3746,7 +3746,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72003:
+                case QRYCreditAssetUpdateREQ.MSGCODE:
                 {
                     QRYCreditAssetUpdateREQ _QRYCreditAssetUpdateREQ = msg as QRYCreditAssetUpdateREQ;
 
@@ -3764,7 +3764,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72004:
+                case QRYCreditAssetUpdateANS.MSGCODE:
                 {
                     QRYCreditAssetUpdateANS _QRYCreditAssetUpdateANS = msg as QRYCreditAssetUpdateANS;
 
@@ -3782,7 +3782,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72005:
+                case QRYAccountFetchUsableAmtREQ.MSGCODE:
                 {
                     QRYAccountFetchUsableAmtREQ _QRYAccountFetchUsableAmtREQ = msg as QRYAccountFetchUsableAmtREQ;
 
@@ -3800,7 +3800,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72006:
+                case QRYAccountFetchUsableAmtANS.MSGCODE:
                 {
                     QRYAccountFetchUsableAmtANS _QRYAccountFetchUsableAmtANS = msg as QRYAccountFetchUsableAmtANS;
 
@@ -3818,7 +3818,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72007:
+                case QryTodayStockExecutionREQ.MSGCODE:
                 {
                     QryTodayStockExecutionREQ _QryTodayStockExecutionREQ = msg as QryTodayStockExecutionREQ;
 
@@ -3836,7 +3836,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72008:
+                case QryTodayStockExecutionANS.MSGCODE:
                 {
                     QryTodayStockExecutionANS _QryTodayStockExecutionANS = msg as QryTodayStockExecutionANS;
 
@@ -3854,7 +3854,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72009:
+                case QryHistoryStockExecutionREQ.MSGCODE:
                 {
                     QryHistoryStockExecutionREQ _QryHistoryStockExecutionREQ = msg as QryHistoryStockExecutionREQ;
 
@@ -3872,7 +3872,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72010:
+                case QryHistoryStockExecutionANS.MSGCODE:
                 {
                     QryHistoryStockExecutionANS _QryHistoryStockExecutionANS = msg as QryHistoryStockExecutionANS;
 
@@ -3890,7 +3890,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72011:
+                case QryHistoryStockOrderREQ.MSGCODE:
                 {
                     QryHistoryStockOrderREQ _QryHistoryStockOrderREQ = msg as QryHistoryStockOrderREQ;
 
@@ -3908,7 +3908,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72012:
+                case QryHistoryStockOrderANS.MSGCODE:
                 {
                     QryHistoryStockOrderANS _QryHistoryStockOrderANS = msg as QryHistoryStockOrderANS;
 
@@ -3926,7 +3926,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72013:
+                case QRYPeriodOrderREQ.MSGCODE:
                 {
                     QRYPeriodOrderREQ _QRYPeriodOrderREQ = msg as QRYPeriodOrderREQ;
 
@@ -3944,7 +3944,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72014:
+                case QRYPeriodOrderANS.MSGCODE:
                 {
                     QRYPeriodOrderANS _QRYPeriodOrderANS = msg as QRYPeriodOrderANS;
 
@@ -3962,7 +3962,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72015:
+                case QRYPeriodDetailOrdersREQ.MSGCODE:
                 {
                     QRYPeriodDetailOrdersREQ _QRYPeriodDetailOrdersREQ = msg as QRYPeriodDetailOrdersREQ;
 
@@ -3980,7 +3980,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72016:
+                case QRYPeriodDetailOrdersANS.MSGCODE:
                 {
                     QRYPeriodDetailOrdersANS _QRYPeriodDetailOrdersANS = msg as QRYPeriodDetailOrdersANS;
 
@@ -3998,7 +3998,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72017:
+                case QRYReturnSwapFundREQ.MSGCODE:
                 {
                     QRYReturnSwapFundREQ _QRYReturnSwapFundREQ = msg as QRYReturnSwapFundREQ;
 
@@ -4016,7 +4016,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 72018:
+                case QRYReturnSwapFundANS.MSGCODE:
                 {
                     QRYReturnSwapFundANS _QRYReturnSwapFundANS = msg as QRYReturnSwapFundANS;
 
@@ -4035,7 +4035,7 @@ namespace Protocol
                 return true;
 
                 // The 73xxx codes query current and historical system management notifications.
-                case 73001:
+                case QRYSystemManagementNotifyREQ.MSGCODE:
                 {
                     QRYSystemManagementNotifyREQ _QRYSystemManagementNotifyREQ = msg as QRYSystemManagementNotifyREQ;
 
@@ -4053,7 +4053,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 73002:
+                case QRYSystemManagementNotifyANS.MSGCODE:
                 {
                     QRYSystemManagementNotifyANS _QRYSystemManagementNotifyANS = msg as QRYSystemManagementNotifyANS;
 
@@ -4071,7 +4071,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 73003:
+                case QRYHISSystemManagementNotifyREQ.MSGCODE:
                 {
                     QRYHISSystemManagementNotifyREQ _QRYHISSystemManagementNotifyREQ = msg as QRYHISSystemManagementNotifyREQ;
 
@@ -4089,7 +4089,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 73004:
+                case QRYHISSystemManagementNotifyANS.MSGCODE:
                 {
                     QRYHISSystemManagementNotifyANS _QRYHISSystemManagementNotifyANS = msg as QRYHISSystemManagementNotifyANS;
 
@@ -4108,7 +4108,7 @@ namespace Protocol
                 return true;
 
                 // The 80xxx codes are market data requests and answers.
-                case 80010:
+                case SubscribeREQ.MSGCODE:
                 {
                     SubscribeREQ _SubscribeREQ = msg as SubscribeREQ;
 
@@ -4126,7 +4126,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80011:
+                case SubscribeANS.MSGCODE:
                 {
                     SubscribeANS _SubscribeANS = msg as SubscribeANS;
 
@@ -4144,7 +4144,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80023:
+                case MKTGetETFListREQ.MSGCODE:
                 {
                     MKTGetETFListREQ _MKTGetETFListREQ = msg as MKTGetETFListREQ;
 
@@ -4162,7 +4162,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80024:
+                case MKTGetETFListANS.MSGCODE:
                 {
                     MKTGetETFListANS _MKTGetETFListANS = msg as MKTGetETFListANS;
 
@@ -4180,7 +4180,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80025:
+                case MKTGetETFCodeDetailsREQ.MSGCODE:
                 {
                     MKTGetETFCodeDetailsREQ _MKTGetETFCodeDetailsREQ = msg as MKTGetETFCodeDetailsREQ;
 
@@ -4198,7 +4198,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80026:
+                case MKTGetETFCodeDetailsANS.MSGCODE:
                 {
                     MKTGetETFCodeDetailsANS _MKTGetETFCodeDetailsANS = msg as MKTGetETFCodeDetailsANS;
 
@@ -4216,7 +4216,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80055:
+                case MKTGetBasicInfoREQ.MSGCODE:
                 {
                     MKTGetBasicInfoREQ _MKTGetBasicInfoREQ = msg as MKTGetBasicInfoREQ;
 
@@ -4234,7 +4234,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80056:
+                case MKTGetBasicInfoANS.MSGCODE:
                 {
                     MKTGetBasicInfoANS _MKTGetBasicInfoANS = msg as MKTGetBasicInfoANS;
 
@@ -4252,7 +4252,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80065:
+                case MKTGetBidAskREQ.MSGCODE:
                 {
                     MKTGetBidAskREQ _MKTGetBidAskREQ = msg as MKTGetBidAskREQ;
 
@@ -4270,7 +4270,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80066:
+                case MKTGetBidAskANS.MSGCODE:
                 {
                     MKTGetBidAskANS _MKTGetBidAskANS = msg as MKTGetBidAskANS;
 
@@ -4288,7 +4288,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80075:
+                case MKTGetQuotationREQ.MSGCODE:
                 {
                     MKTGetQuotationREQ _MKTGetQuotationREQ = msg as MKTGetQuotationREQ;
 
@@ -4306,7 +4306,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80076:
+                case MKTGetQuotationANS.MSGCODE:
                 {
                     MKTGetQuotationANS _MKTGetQuotationANS = msg as MKTGetQuotationANS;
 
@@ -4324,7 +4324,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80077:
+                case MKTGetSnapshotREQ.MSGCODE:
                 {
                     MKTGetSnapshotREQ _MKTGetSnapshotREQ = msg as MKTGetSnapshotREQ;
 
@@ -4342,7 +4342,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80078:
+                case MKTGetSnapshotANS.MSGCODE:
                 {
                     MKTGetSnapshotANS _MKTGetSnapshotANS = msg as MKTGetSnapshotANS;
 
@@ -4360,7 +4360,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80079:
+                case MKTGetKnockPriceREQ.MSGCODE:
                 {
                     MKTGetKnockPriceREQ _MKTGetKnockPriceREQ = msg as MKTGetKnockPriceREQ;
 
@@ -4378,7 +4378,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80080:
+                case MKTGetKnockPriceANS.MSGCODE:
                 {
                     MKTGetKnockPriceANS _MKTGetKnockPriceANS = msg as MKTGetKnockPriceANS;
 
@@ -4396,7 +4396,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80085:
+                case MKTGetTickREQ.MSGCODE:
                 {
                     MKTGetTickREQ _MKTGetTickREQ = msg as MKTGetTickREQ;
 
@@ -4414,7 +4414,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80086:
+                case MKTGetTickANS.MSGCODE:
                 {
                     MKTGetTickANS _MKTGetTickANS = msg as MKTGetTickANS;
 
@@ -4432,7 +4432,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80087:
+                case MKTGetKDataREQ.MSGCODE:
                 {
                     MKTGetKDataREQ _MKTGetKDataREQ = msg as MKTGetKDataREQ;
 
@@ -4450,7 +4450,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80088:
+                case MKTGetKDataANS.MSGCODE:
                 {
                     MKTGetKDataANS _MKTGetKDataANS = msg as MKTGetKDataANS;
 
@@ -4470,7 +4470,7 @@ namespace Protocol
 
                 // 80083 is paired with 80094 rather than 80084, so the MKTGetTodayKData request
                 // and answer codes are not adjacent. Changing either code breaks that pairing.
-                case 80083:
+                case MKTGetTodayKDataREQ.MSGCODE:
                 {
                     MKTGetTodayKDataREQ _MKTGetTodayKDataREQ = msg as MKTGetTodayKDataREQ;
 
@@ -4488,7 +4488,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80094:
+                case MKTGetTodayKDataANS.MSGCODE:
                 {
                     MKTGetTodayKDataANS _MKTGetTodayKDataANS = msg as MKTGetTodayKDataANS;
 
@@ -4508,7 +4508,7 @@ namespace Protocol
 
                 // 80095 and 80096 are a normal pair. They sit after 80083 and before 80090 only in
                 // listing order.
-                case 80095:
+                case MKTGetProtocolTransferInfoREQ.MSGCODE:
                 {
                     MKTGetProtocolTransferInfoREQ _MKTGetProtocolTransferInfoREQ = msg as MKTGetProtocolTransferInfoREQ;
 
@@ -4526,7 +4526,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80096:
+                case MKTGetProtocolTransferInfoANS.MSGCODE:
                 {
                     MKTGetProtocolTransferInfoANS _MKTGetProtocolTransferInfoANS = msg as MKTGetProtocolTransferInfoANS;
 
@@ -4546,7 +4546,7 @@ namespace Protocol
 
                 // 80090, 80092, 80098 and 80099 are subscription pushes. They exist only as ANS
                 // types, with no request cases.
-                case 80090:
+                case MKTSubscribeTradeStatusANS.MSGCODE:
                 {
                     MKTSubscribeTradeStatusANS _MKTSubscribeTradeStatusANS = msg as MKTSubscribeTradeStatusANS;
 
@@ -4564,7 +4564,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80092:
+                case MKTSubscribeBasicInfoANS.MSGCODE:
                 {
                     MKTSubscribeBasicInfoANS _MKTSubscribeBasicInfoANS = msg as MKTSubscribeBasicInfoANS;
 
@@ -4582,7 +4582,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80098:
+                case MKTSubscribeQuotationANS.MSGCODE:
                 {
                     MKTSubscribeQuotationANS _MKTSubscribeQuotationANS = msg as MKTSubscribeQuotationANS;
 
@@ -4600,7 +4600,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80099:
+                case MKTSubscribeProtocolTransferInfoANS.MSGCODE:
                 {
                     MKTSubscribeProtocolTransferInfoANS _MKTSubscribeProtocolTransferInfoANS = msg as MKTSubscribeProtocolTransferInfoANS;
 
@@ -4618,7 +4618,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80103:
+                case QRYExchsTimeREQ.MSGCODE:
                 {
                     QRYExchsTimeREQ _QRYExchsTimeREQ = msg as QRYExchsTimeREQ;
 
@@ -4636,7 +4636,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80104:
+                case QRYExchsTimeANS.MSGCODE:
                 {
                     QRYExchsTimeANS _QRYExchsTimeANS = msg as QRYExchsTimeANS;
 
@@ -4654,7 +4654,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80105:
+                case MKTGetMarketMonitorDataREQ.MSGCODE:
                 {
                     MKTGetMarketMonitorDataREQ _MKTGetMarketMonitorDataREQ = msg as MKTGetMarketMonitorDataREQ;
 
@@ -4672,7 +4672,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80106:
+                case MKTGetMarketMonitorDataANS.MSGCODE:
                 {
                     MKTGetMarketMonitorDataANS _MKTGetMarketMonitorDataANS = msg as MKTGetMarketMonitorDataANS;
 
@@ -4690,7 +4690,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80107:
+                case MKTGetPVAnalysisDataREQ.MSGCODE:
                 {
                     MKTGetPVAnalysisDataREQ _MKTGetPVAnalysisDataREQ = msg as MKTGetPVAnalysisDataREQ;
 
@@ -4708,7 +4708,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80108:
+                case MKTGetPVAnalysisDataANS.MSGCODE:
                 {
                     MKTGetPVAnalysisDataANS _MKTGetPVAnalysisDataANS = msg as MKTGetPVAnalysisDataANS;
 
@@ -4726,7 +4726,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80109:
+                case QRYExdividendInfoREQ.MSGCODE:
                 {
                     QRYExdividendInfoREQ _QRYExdividendInfoREQ = msg as QRYExdividendInfoREQ;
 
@@ -4744,7 +4744,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80110:
+                case QRYExdividendInfoANS.MSGCODE:
                 {
                     QRYExdividendInfoANS _QRYExdividendInfoANS = msg as QRYExdividendInfoANS;
 
@@ -4762,7 +4762,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80111:
+                case QRYExchangeStatusREQ.MSGCODE:
                 {
                     QRYExchangeStatusREQ _QRYExchangeStatusREQ = msg as QRYExchangeStatusREQ;
 
@@ -4780,7 +4780,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80112:
+                case QRYExchangeStatusANS.MSGCODE:
                 {
                     QRYExchangeStatusANS _QRYExchangeStatusANS = msg as QRYExchangeStatusANS;
 
@@ -4798,7 +4798,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80113:
+                case QRYQuotSnapshotInfoREQ.MSGCODE:
                 {
                     QRYQuotSnapshotInfoREQ _QRYQuotSnapshotInfoREQ = msg as QRYQuotSnapshotInfoREQ;
 
@@ -4816,7 +4816,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 80114:
+                case QRYQuotSnapshotInfoANS.MSGCODE:
                 {
                     QRYQuotSnapshotInfoANS _QRYQuotSnapshotInfoANS = msg as QRYQuotSnapshotInfoANS;
 
@@ -4836,7 +4836,7 @@ namespace Protocol
 
                 // 81091 and 81092 pair a request named MKTGetRinkingListREQ with an answer named
                 // MKTRinkingListANS, so the two names do not share a prefix.
-                case 81091:
+                case MKTGetRinkingListREQ.MSGCODE:
                 {
                     MKTGetRinkingListREQ _MKTGetRinkingListREQ = msg as MKTGetRinkingListREQ;
 
@@ -4854,7 +4854,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 81092:
+                case MKTRinkingListANS.MSGCODE:
                 {
                     MKTRinkingListANS _MKTRinkingListANS = msg as MKTRinkingListANS;
 
@@ -4875,7 +4875,7 @@ namespace Protocol
                 // The 82xxx to 87xxx codes cover griddle, basket lists, stock selection
                 // algorithms, technical indicators, plate info, stock indices and stock
                 // information.
-                case 82001:
+                case QryGriddleREQ.MSGCODE:
                 {
                     QryGriddleREQ _QryGriddleREQ = msg as QryGriddleREQ;
 
@@ -4893,7 +4893,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 82002:
+                case QryGriddleANS.MSGCODE:
                 {
                     QryGriddleANS _QryGriddleANS = msg as QryGriddleANS;
 
@@ -4911,7 +4911,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 83001:
+                case SETBasketListREQ.MSGCODE:
                 {
                     SETBasketListREQ _SETBasketListREQ = msg as SETBasketListREQ;
 
@@ -4929,7 +4929,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 83002:
+                case SETBasketListANS.MSGCODE:
                 {
                     SETBasketListANS _SETBasketListANS = msg as SETBasketListANS;
 
@@ -4947,7 +4947,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 83003:
+                case QRYBasketListREQ.MSGCODE:
                 {
                     QRYBasketListREQ _QRYBasketListREQ = msg as QRYBasketListREQ;
 
@@ -4965,7 +4965,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 83004:
+                case QRYBasketListANS.MSGCODE:
                 {
                     QRYBasketListANS _QRYBasketListANS = msg as QRYBasketListANS;
 
@@ -4983,7 +4983,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 83051:
+                case QRYBasketBasicInfoREQ.MSGCODE:
                 {
                     QRYBasketBasicInfoREQ _QRYBasketBasicInfoREQ = msg as QRYBasketBasicInfoREQ;
 
@@ -5001,7 +5001,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 83052:
+                case QRYBasketBasicInfoANS.MSGCODE:
                 {
                     QRYBasketBasicInfoANS _QRYBasketBasicInfoANS = msg as QRYBasketBasicInfoANS;
 
@@ -5021,7 +5021,7 @@ namespace Protocol
 
                 // 64001 is the request half of the pair whose answer, 64002, is listed near the
                 // top.
-                case 64001:
+                case QRYIntSelectStockALGOREQ.MSGCODE:
                 {
                     QRYIntSelectStockALGOREQ _QRYIntSelectStockALGOREQ = msg as QRYIntSelectStockALGOREQ;
 
@@ -5039,7 +5039,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 84005:
+                case ALGOIntSelectStockREQ.MSGCODE:
                 {
                     ALGOIntSelectStockREQ _ALGOIntSelectStockREQ = msg as ALGOIntSelectStockREQ;
 
@@ -5057,7 +5057,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 84006:
+                case ALGOIntSelectStockANS.MSGCODE:
                 {
                     ALGOIntSelectStockANS _ALGOIntSelectStockANS = msg as ALGOIntSelectStockANS;
 
@@ -5075,7 +5075,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 85001:
+                case QRYTechIndicatorREQ.MSGCODE:
                 {
                     QRYTechIndicatorREQ _QRYTechIndicatorREQ = msg as QRYTechIndicatorREQ;
 
@@ -5093,7 +5093,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 85002:
+                case QRYTechIndicatorANS.MSGCODE:
                 {
                     QRYTechIndicatorANS _QRYTechIndicatorANS = msg as QRYTechIndicatorANS;
 
@@ -5113,7 +5113,7 @@ namespace Protocol
 
                 // 85005 decodes the request for the technical indicator formula query. Its answer
                 // is dispatched under 19056.
-                case 85005:
+                case QRYTechIndicatorFormulaREQ.MSGCODE:
                 {
                     QRYTechIndicatorFormulaREQ _QRYTechIndicatorFormulaREQ = msg as QRYTechIndicatorFormulaREQ;
 
@@ -5131,7 +5131,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 86001:
+                case QRYPlateInfoREQ.MSGCODE:
                 {
                     QRYPlateInfoREQ _QRYPlateInfoREQ = msg as QRYPlateInfoREQ;
 
@@ -5149,7 +5149,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 86002:
+                case QRYPlateInfoANS.MSGCODE:
                 {
                     QRYPlateInfoANS _QRYPlateInfoANS = msg as QRYPlateInfoANS;
 
@@ -5167,7 +5167,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 86011:
+                case QRYStkIndexREQ.MSGCODE:
                 {
                     QRYStkIndexREQ _QRYStkIndexREQ = msg as QRYStkIndexREQ;
 
@@ -5185,7 +5185,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 86012:
+                case QRYStkIndexANS.MSGCODE:
                 {
                     QRYStkIndexANS _QRYStkIndexANS = msg as QRYStkIndexANS;
 
@@ -5203,7 +5203,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 86015:
+                case QRYStkIndexdetailREQ.MSGCODE:
                 {
                     QRYStkIndexdetailREQ _QRYStkIndexdetailREQ = msg as QRYStkIndexdetailREQ;
 
@@ -5221,7 +5221,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 86016:
+                case QRYStkIndexdetailANS.MSGCODE:
                 {
                     QRYStkIndexdetailANS _QRYStkIndexdetailANS = msg as QRYStkIndexdetailANS;
 
@@ -5241,7 +5241,7 @@ namespace Protocol
 
                 // The 87001 and 89xxx request types end in "Req" rather than "REQ". The names are
                 // used as they stand.
-                case 87001:
+                case MKTGetStkInfomationReq.MSGCODE:
                 {
                     MKTGetStkInfomationReq _MKTGetStkInfomationReq = msg as MKTGetStkInfomationReq;
 
@@ -5259,7 +5259,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 87002:
+                case MKTGetStkInfomationANS.MSGCODE:
                 {
                     MKTGetStkInfomationANS _MKTGetStkInfomationANS = msg as MKTGetStkInfomationANS;
 
@@ -5277,7 +5277,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 89001:
+                case MKTGetExchRateReq.MSGCODE:
                 {
                     MKTGetExchRateReq _MKTGetExchRateReq = msg as MKTGetExchRateReq;
 
@@ -5295,7 +5295,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 89002:
+                case MKTGetExchRateANS.MSGCODE:
                 {
                     MKTGetExchRateANS _MKTGetExchRateANS = msg as MKTGetExchRateANS;
 
@@ -5313,7 +5313,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 89003:
+                case MKTGetPriceDiffReq.MSGCODE:
                 {
                     MKTGetPriceDiffReq _MKTGetPriceDiffReq = msg as MKTGetPriceDiffReq;
 
@@ -5331,7 +5331,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 89004:
+                case MKTGetPriceDiffANS.MSGCODE:
                 {
                     MKTGetPriceDiffANS _MKTGetPriceDiffANS = msg as MKTGetPriceDiffANS;
 
@@ -5352,7 +5352,7 @@ namespace Protocol
                 // 99993, 99994 and 99996 are connection-level messages: heartbeat and its answer,
                 // and a business acknowledgement. They decode and dispatch exactly like business
                 // messages, so a heartbeat with an undecodable body also returns false.
-                case 99993:
+                case NetHeartbeatANS.MSGCODE:
                 {
                     NetHeartbeatANS _NetHeartbeatANS = msg as NetHeartbeatANS;
 
@@ -5370,7 +5370,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 99994:
+                case NetHeartbeat.MSGCODE:
                 {
                     NetHeartbeat _NetHeartbeat = msg as NetHeartbeat;
 
@@ -5388,7 +5388,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 99996:
+                case BizAckMsg.MSGCODE:
                 {
                     BizAckMsg _BizAckMsg = msg as BizAckMsg;
 
@@ -5408,7 +5408,7 @@ namespace Protocol
 
                 // The codes starting with 102 are gateway sequence numbers, third-system status,
                 // order execution subscription and account logon status.
-                case 1020017:
+                case GWSeqNo.MSGCODE:
                 {
                     GWSeqNo _GWSeqNo = msg as GWSeqNo;
 
@@ -5426,7 +5426,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020020:
+                case GWThirdSystemsANS.MSGCODE:
                 {
                     GWThirdSystemsANS _GWThirdSystemsANS = msg as GWThirdSystemsANS;
 
@@ -5444,7 +5444,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020021:
+                case GWThirdSystemStatusREQ.MSGCODE:
                 {
                     GWThirdSystemStatusREQ _GWThirdSystemStatusREQ = msg as GWThirdSystemStatusREQ;
 
@@ -5462,7 +5462,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020022:
+                case GWThirdSystemStatusANS.MSGCODE:
                 {
                     GWThirdSystemStatusANS _GWThirdSystemStatusANS = msg as GWThirdSystemStatusANS;
 
@@ -5480,7 +5480,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020023:
+                case GWOrderExecutionSubcriptionREQ.MSGCODE:
                 {
                     GWOrderExecutionSubcriptionREQ _GWOrderExecutionSubcriptionREQ = msg as GWOrderExecutionSubcriptionREQ;
 
@@ -5498,7 +5498,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020024:
+                case GWOrderExecutionSubcriptionANS.MSGCODE:
                 {
                     GWOrderExecutionSubcriptionANS _GWOrderExecutionSubcriptionANS = msg as GWOrderExecutionSubcriptionANS;
 
@@ -5516,7 +5516,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020025:
+                case GWAcctLogonStatusREQ.MSGCODE:
                 {
                     GWAcctLogonStatusREQ _GWAcctLogonStatusREQ = msg as GWAcctLogonStatusREQ;
 
@@ -5534,7 +5534,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1020026:
+                case GWAcctLogonStatusANS.MSGCODE:
                 {
                     GWAcctLogonStatusANS _GWAcctLogonStatusANS = msg as GWAcctLogonStatusANS;
 
@@ -5555,7 +5555,7 @@ namespace Protocol
                 // The codes starting with 103 are gateway login, logout, password, bank account,
                 // registration and password check messages. 1031021 and 1031025 are two different
                 // check requests. Both have their answers under 1031026.
-                case 1030001:
+                case GWUserLoginREQ.MSGCODE:
                 {
                     GWUserLoginREQ _GWUserLoginREQ = msg as GWUserLoginREQ;
 
@@ -5573,7 +5573,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1030002:
+                case GWUserLoginANS.MSGCODE:
                 {
                     GWUserLoginANS _GWUserLoginANS = msg as GWUserLoginANS;
 
@@ -5591,7 +5591,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1030003:
+                case GWUserLogoutREQ.MSGCODE:
                 {
                     GWUserLogoutREQ _GWUserLogoutREQ = msg as GWUserLogoutREQ;
 
@@ -5609,7 +5609,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1030004:
+                case GWUserLogoutANS.MSGCODE:
                 {
                     GWUserLogoutANS _GWUserLogoutANS = msg as GWUserLogoutANS;
 
@@ -5627,7 +5627,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1030015:
+                case GWSETAccountPwdREQ.MSGCODE:
                 {
                     GWSETAccountPwdREQ _GWSETAccountPwdREQ = msg as GWSETAccountPwdREQ;
 
@@ -5645,7 +5645,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1030016:
+                case GWSETAccountPwdANS.MSGCODE:
                 {
                     GWSETAccountPwdANS _GWSETAccountPwdANS = msg as GWSETAccountPwdANS;
 
@@ -5663,7 +5663,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031001:
+                case GWQRYBankAccountREQ.MSGCODE:
                 {
                     GWQRYBankAccountREQ _GWQRYBankAccountREQ = msg as GWQRYBankAccountREQ;
 
@@ -5681,7 +5681,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031002:
+                case GWQRYBankAccountANS.MSGCODE:
                 {
                     GWQRYBankAccountANS _GWQRYBankAccountANS = msg as GWQRYBankAccountANS;
 
@@ -5699,7 +5699,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031005:
+                case GWQRYRegistrationREQ.MSGCODE:
                 {
                     GWQRYRegistrationREQ _GWQRYRegistrationREQ = msg as GWQRYRegistrationREQ;
 
@@ -5717,7 +5717,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031006:
+                case GWQRYRegistrationANS.MSGCODE:
                 {
                     GWQRYRegistrationANS _GWQRYRegistrationANS = msg as GWQRYRegistrationANS;
 
@@ -5735,7 +5735,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031021:
+                case GWCHECKTradePwdREQ.MSGCODE:
                 {
                     GWCHECKTradePwdREQ _GWCHECKTradePwdREQ = msg as GWCHECKTradePwdREQ;
 
@@ -5753,7 +5753,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031025:
+                case GWCHECKAcctPwdREQ.MSGCODE:
                 {
                     GWCHECKAcctPwdREQ _GWCHECKAcctPwdREQ = msg as GWCHECKAcctPwdREQ;
 
@@ -5771,7 +5771,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031026:
+                case GWTradePwdANS.MSGCODE:
                 {
                     GWTradePwdANS _GWTradePwdANS = msg as GWTradePwdANS;
 
@@ -5789,7 +5789,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031091:
+                case GWQRYTransJSCashREQ.MSGCODE:
                 {
                     GWQRYTransJSCashREQ _GWQRYTransJSCashREQ = msg as GWQRYTransJSCashREQ;
 
@@ -5807,7 +5807,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1031092:
+                case GWQRYTransJSCashANS.MSGCODE:
                 {
                     GWQRYTransJSCashANS _GWQRYTransJSCashANS = msg as GWQRYTransJSCashANS;
 
@@ -5828,7 +5828,7 @@ namespace Protocol
                 // The codes starting with 104 here are gateway trade orders, executions, bank
                 // transfers and credit repayment. 1040001 has no answer case. Executions come as
                 // 1040006.
-                case 1040001:
+                case GWTradeOrderREQ.MSGCODE:
                 {
                     GWTradeOrderREQ _GWTradeOrderREQ = msg as GWTradeOrderREQ;
 
@@ -5846,7 +5846,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040006:
+                case GWOrderExecutionANS.MSGCODE:
                 {
                     GWOrderExecutionANS _GWOrderExecutionANS = msg as GWOrderExecutionANS;
 
@@ -5866,7 +5866,7 @@ namespace Protocol
 
                 // 1040011 is a bank transfer request, but its partner 1040012 decodes
                 // GWQRYBankTransOrderANS, a query answer type.
-                case 1040011:
+                case GWTRDBankTransOrderREQ.MSGCODE:
                 {
                     GWTRDBankTransOrderREQ _GWTRDBankTransOrderREQ = msg as GWTRDBankTransOrderREQ;
 
@@ -5884,7 +5884,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040012:
+                case GWQRYBankTransOrderANS.MSGCODE:
                 {
                     GWQRYBankTransOrderANS _GWQRYBankTransOrderANS = msg as GWQRYBankTransOrderANS;
 
@@ -5902,7 +5902,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040015:
+                case GWBankTransSeqNo.MSGCODE:
                 {
                     GWBankTransSeqNo _GWBankTransSeqNo = msg as GWBankTransSeqNo;
 
@@ -5920,7 +5920,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040016:
+                case GWBankTransExecutionANS.MSGCODE:
                 {
                     GWBankTransExecutionANS _GWBankTransExecutionANS = msg as GWBankTransExecutionANS;
 
@@ -5938,7 +5938,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040053:
+                case GWCreditReturnCashREQ.MSGCODE:
                 {
                     GWCreditReturnCashREQ _GWCreditReturnCashREQ = msg as GWCreditReturnCashREQ;
 
@@ -5956,7 +5956,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1040054:
+                case GWCreditReturnCashANS.MSGCODE:
                 {
                     GWCreditReturnCashANS _GWCreditReturnCashANS = msg as GWCreditReturnCashANS;
 
@@ -5976,7 +5976,7 @@ namespace Protocol
 
                 // The codes starting with 106 are gateway position, delivery, new stock allotment,
                 // credit and futures sync queries.
-                case 1060001:
+                case GWQRYStockPositionREQ.MSGCODE:
                 {
                     GWQRYStockPositionREQ _GWQRYStockPositionREQ = msg as GWQRYStockPositionREQ;
 
@@ -5994,7 +5994,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060002:
+                case GWQRYStockPositionANS.MSGCODE:
                 {
                     GWQRYStockPositionANS _GWQRYStockPositionANS = msg as GWQRYStockPositionANS;
 
@@ -6012,7 +6012,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060011:
+                case GWQRYStockDeliveryOrderREQ.MSGCODE:
                 {
                     GWQRYStockDeliveryOrderREQ _GWQRYStockDeliveryOrderREQ = msg as GWQRYStockDeliveryOrderREQ;
 
@@ -6030,7 +6030,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060012:
+                case GWQRYStockDeliveryOrderANS.MSGCODE:
                 {
                     GWQRYStockDeliveryOrderANS _GWQRYStockDeliveryOrderANS = msg as GWQRYStockDeliveryOrderANS;
 
@@ -6048,7 +6048,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060015:
+                case GWQRYNewStkAllotInfoREQ.MSGCODE:
                 {
                     GWQRYNewStkAllotInfoREQ _GWQRYNewStkAllotInfoREQ = msg as GWQRYNewStkAllotInfoREQ;
 
@@ -6066,7 +6066,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060016:
+                case GWQRYNewStkAllotInfoANS.MSGCODE:
                 {
                     GWQRYNewStkAllotInfoANS _GWQRYNewStkAllotInfoANS = msg as GWQRYNewStkAllotInfoANS;
 
@@ -6084,7 +6084,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060021:
+                case GWQRYNewStkLuchyInfoREQ.MSGCODE:
                 {
                     GWQRYNewStkLuchyInfoREQ _GWQRYNewStkLuchyInfoREQ = msg as GWQRYNewStkLuchyInfoREQ;
 
@@ -6102,7 +6102,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060022:
+                case GWQRYNewStkLuchyInfoANS.MSGCODE:
                 {
                     GWQRYNewStkLuchyInfoANS _GWQRYNewStkLuchyInfoANS = msg as GWQRYNewStkLuchyInfoANS;
 
@@ -6120,7 +6120,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060051:
+                case GWQryCreditStksREQ.MSGCODE:
                 {
                     GWQryCreditStksREQ _GWQryCreditStksREQ = msg as GWQryCreditStksREQ;
 
@@ -6138,7 +6138,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060052:
+                case GWQryCreditStksANS.MSGCODE:
                 {
                     GWQryCreditStksANS _GWQryCreditStksANS = msg as GWQryCreditStksANS;
 
@@ -6156,7 +6156,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060053:
+                case GWQryCreditAssureStksREQ.MSGCODE:
                 {
                     GWQryCreditAssureStksREQ _GWQryCreditAssureStksREQ = msg as GWQryCreditAssureStksREQ;
 
@@ -6174,7 +6174,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060054:
+                case GWQryCreditAssureStksANS.MSGCODE:
                 {
                     GWQryCreditAssureStksANS _GWQryCreditAssureStksANS = msg as GWQryCreditAssureStksANS;
 
@@ -6192,7 +6192,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060055:
+                case GWQRYCreditOrderDetailREQ.MSGCODE:
                 {
                     GWQRYCreditOrderDetailREQ _GWQRYCreditOrderDetailREQ = msg as GWQRYCreditOrderDetailREQ;
 
@@ -6210,7 +6210,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060056:
+                case GWQRYCreditOrderDetailANS.MSGCODE:
                 {
                     GWQRYCreditOrderDetailANS _GWQRYCreditOrderDetailANS = msg as GWQRYCreditOrderDetailANS;
 
@@ -6228,7 +6228,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060057:
+                case GWQRYFutureSyncMarginREQ.MSGCODE:
                 {
                     GWQRYFutureSyncMarginREQ _GWQRYFutureSyncMarginREQ = msg as GWQRYFutureSyncMarginREQ;
 
@@ -6246,7 +6246,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060058:
+                case GWQRYFutureSyncMarginANS.MSGCODE:
                 {
                     GWQRYFutureSyncMarginANS _GWQRYFutureSyncMarginANS = msg as GWQRYFutureSyncMarginANS;
 
@@ -6264,7 +6264,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060059:
+                case GWQRYFutureSyncCommisionREQ.MSGCODE:
                 {
                     GWQRYFutureSyncCommisionREQ _GWQRYFutureSyncCommisionREQ = msg as GWQRYFutureSyncCommisionREQ;
 
@@ -6282,7 +6282,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060060:
+                case GWQRYFutureSyncCommisionANS.MSGCODE:
                 {
                     GWQRYFutureSyncCommisionANS _GWQRYFutureSyncCommisionANS = msg as GWQRYFutureSyncCommisionANS;
 
@@ -6300,7 +6300,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060061:
+                case GWQRYAccountFetchUsableAmtREQ.MSGCODE:
                 {
                     GWQRYAccountFetchUsableAmtREQ _GWQRYAccountFetchUsableAmtREQ = msg as GWQRYAccountFetchUsableAmtREQ;
 
@@ -6318,7 +6318,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1060062:
+                case GWQRYAccountFetchUsableAmtANS.MSGCODE:
                 {
                     GWQRYAccountFetchUsableAmtANS _GWQRYAccountFetchUsableAmtANS = msg as GWQRYAccountFetchUsableAmtANS;
 
@@ -6336,7 +6336,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1061001:
+                case GWQRYFuturePositionREQ.MSGCODE:
                 {
                     GWQRYFuturePositionREQ _GWQRYFuturePositionREQ = msg as GWQRYFuturePositionREQ;
 
@@ -6354,7 +6354,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1061002:
+                case GWQRYFuturePositionANS.MSGCODE:
                 {
                     GWQRYFuturePositionANS _GWQRYFuturePositionANS = msg as GWQRYFuturePositionANS;
 
@@ -6372,7 +6372,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1061003:
+                case GWQRYFuturePositionDetailREQ.MSGCODE:
                 {
                     GWQRYFuturePositionDetailREQ _GWQRYFuturePositionDetailREQ = msg as GWQRYFuturePositionDetailREQ;
 
@@ -6390,7 +6390,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1061004:
+                case GWQRYFuturePositionDetailANS.MSGCODE:
                 {
                     GWQRYFuturePositionDetailANS _GWQRYFuturePositionDetailANS = msg as GWQRYFuturePositionDetailANS;
 
@@ -6408,7 +6408,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1061011:
+                case GWQRYFutureDeliveryOrderREQ.MSGCODE:
                 {
                     GWQRYFutureDeliveryOrderREQ _GWQRYFutureDeliveryOrderREQ = msg as GWQRYFutureDeliveryOrderREQ;
 
@@ -6426,7 +6426,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1061012:
+                case GWQRYFutureDeliveryOrderANS.MSGCODE:
                 {
                     GWQRYFutureDeliveryOrderANS _GWQRYFutureDeliveryOrderANS = msg as GWQRYFutureDeliveryOrderANS;
 
@@ -6444,7 +6444,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062001:
+                case GWQRYAccountAssetREQ.MSGCODE:
                 {
                     GWQRYAccountAssetREQ _GWQRYAccountAssetREQ = msg as GWQRYAccountAssetREQ;
 
@@ -6462,7 +6462,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062002:
+                case GWQRYAccountAssetANS.MSGCODE:
                 {
                     GWQRYAccountAssetANS _GWQRYAccountAssetANS = msg as GWQRYAccountAssetANS;
 
@@ -6480,7 +6480,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062003:
+                case GWQRYCreditAssetREQ.MSGCODE:
                 {
                     GWQRYCreditAssetREQ _GWQRYCreditAssetREQ = msg as GWQRYCreditAssetREQ;
 
@@ -6498,7 +6498,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062004:
+                case GWQRYCreditAssetANS.MSGCODE:
                 {
                     GWQRYCreditAssetANS _GWQRYCreditAssetANS = msg as GWQRYCreditAssetANS;
 
@@ -6516,7 +6516,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062005:
+                case GWQRYAccountCashLogREQ.MSGCODE:
                 {
                     GWQRYAccountCashLogREQ _GWQRYAccountCashLogREQ = msg as GWQRYAccountCashLogREQ;
 
@@ -6534,7 +6534,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062006:
+                case GWQRYAccountCashLogANS.MSGCODE:
                 {
                     GWQRYAccountCashLogANS _GWQRYAccountCashLogANS = msg as GWQRYAccountCashLogANS;
 
@@ -6552,7 +6552,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062011:
+                case GWQRYHisAccountCashLogREQ.MSGCODE:
                 {
                     GWQRYHisAccountCashLogREQ _GWQRYHisAccountCashLogREQ = msg as GWQRYHisAccountCashLogREQ;
 
@@ -6570,7 +6570,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062012:
+                case GWQRYHisAccountCashLogANS.MSGCODE:
                 {
                     GWQRYHisAccountCashLogANS _GWQRYHisAccountCashLogANS = msg as GWQRYHisAccountCashLogANS;
 
@@ -6588,7 +6588,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062021:
+                case GWQRYOptionStockPositionREQ.MSGCODE:
                 {
                     GWQRYOptionStockPositionREQ _GWQRYOptionStockPositionREQ = msg as GWQRYOptionStockPositionREQ;
 
@@ -6606,7 +6606,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1062022:
+                case GWQRYOptionStockPositionANS.MSGCODE:
                 {
                     GWQRYOptionStockPositionANS _GWQRYOptionStockPositionANS = msg as GWQRYOptionStockPositionANS;
 
@@ -6626,7 +6626,7 @@ namespace Protocol
 
                 // The codes starting with 1069 are the gateway forms of common query, swap fund,
                 // option login and LOF split queries.
-                case 1069001:
+                case GWQRYCommonQueryREQ.MSGCODE:
                 {
                     GWQRYCommonQueryREQ _GWQRYCommonQueryREQ = msg as GWQRYCommonQueryREQ;
 
@@ -6644,7 +6644,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069002:
+                case GWQRYCommonQueryANS.MSGCODE:
                 {
                     GWQRYCommonQueryANS _GWQRYCommonQueryANS = msg as GWQRYCommonQueryANS;
 
@@ -6662,7 +6662,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069003:
+                case GWQRYReturnSwapFundREQ.MSGCODE:
                 {
                     GWQRYReturnSwapFundREQ _GWQRYReturnSwapFundREQ = msg as GWQRYReturnSwapFundREQ;
 
@@ -6680,7 +6680,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069004:
+                case GWQRYReturnSwapFundANS.MSGCODE:
                 {
                     GWQRYReturnSwapFundANS _GWQRYReturnSwapFundANS = msg as GWQRYReturnSwapFundANS;
 
@@ -6698,7 +6698,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069005:
+                case GWOptIdLoginREQ.MSGCODE:
                 {
                     GWOptIdLoginREQ _GWOptIdLoginREQ = msg as GWOptIdLoginREQ;
 
@@ -6716,7 +6716,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069006:
+                case GWOptIdLoginANS.MSGCODE:
                 {
                     GWOptIdLoginANS _GWOptIdLoginANS = msg as GWOptIdLoginANS;
 
@@ -6734,7 +6734,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069007:
+                case GWQRYSplitLOFPositionREQ.MSGCODE:
                 {
                     GWQRYSplitLOFPositionREQ _GWQRYSplitLOFPositionREQ = msg as GWQRYSplitLOFPositionREQ;
 
@@ -6752,7 +6752,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069008:
+                case GWQRYSplitLOFPositionANS.MSGCODE:
                 {
                     GWQRYSplitLOFPositionANS _GWQRYSplitLOFPositionANS = msg as GWQRYSplitLOFPositionANS;
 
@@ -6770,7 +6770,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069009:
+                case GWQRYSplitMainFundREQ.MSGCODE:
                 {
                     GWQRYSplitMainFundREQ _GWQRYSplitMainFundREQ = msg as GWQRYSplitMainFundREQ;
 
@@ -6788,7 +6788,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069010:
+                case GWQRYSplitMainFundANS.MSGCODE:
                 {
                     GWQRYSplitMainFundANS _GWQRYSplitMainFundANS = msg as GWQRYSplitMainFundANS;
 
@@ -6806,7 +6806,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069011:
+                case GWQRYLOFSplitMergeParamsInfoREQ.MSGCODE:
                 {
                     GWQRYLOFSplitMergeParamsInfoREQ _GWQRYLOFSplitMergeParamsInfoREQ = msg as GWQRYLOFSplitMergeParamsInfoREQ;
 
@@ -6824,7 +6824,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069012:
+                case GWQRYLOFSplitMergeParamsInfoANS.MSGCODE:
                 {
                     GWQRYLOFSplitMergeParamsInfoANS _GWQRYLOFSplitMergeParamsInfoANS = msg as GWQRYLOFSplitMergeParamsInfoANS;
 
@@ -6842,7 +6842,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069013:
+                case GWQRYLOFSplitQtyREQ.MSGCODE:
                 {
                     GWQRYLOFSplitQtyREQ _GWQRYLOFSplitQtyREQ = msg as GWQRYLOFSplitQtyREQ;
 
@@ -6860,7 +6860,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1069014:
+                case GWQRYLOFSplitQtyANS.MSGCODE:
                 {
                     GWQRYLOFSplitQtyANS _GWQRYLOFSplitQtyANS = msg as GWQRYLOFSplitQtyANS;
 
@@ -6880,7 +6880,7 @@ namespace Protocol
 
                 // The eight-digit 88xxxxxx codes are the phone-channel messages. These values
                 // still fit in an int, whose maximum is 2147483647.
-                case 88000001:
+                case PhoneOpenLoginClientREQ.MSGCODE:
                 {
                     PhoneOpenLoginClientREQ _PhoneOpenLoginClientREQ = msg as PhoneOpenLoginClientREQ;
 
@@ -6898,7 +6898,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000002:
+                case PhoneOpenLoginClientANS.MSGCODE:
                 {
                     PhoneOpenLoginClientANS _PhoneOpenLoginClientANS = msg as PhoneOpenLoginClientANS;
 
@@ -6916,7 +6916,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000003:
+                case PhoneLoginREQ.MSGCODE:
                 {
                     PhoneLoginREQ _PhoneLoginREQ = msg as PhoneLoginREQ;
 
@@ -6934,7 +6934,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000004:
+                case PhoneLoginANS.MSGCODE:
                 {
                     PhoneLoginANS _PhoneLoginANS = msg as PhoneLoginANS;
 
@@ -6952,7 +6952,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000005:
+                case PhoneQryStockAcctAssetREQ.MSGCODE:
                 {
                     PhoneQryStockAcctAssetREQ _PhoneQryStockAcctAssetREQ = msg as PhoneQryStockAcctAssetREQ;
 
@@ -6970,7 +6970,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000006:
+                case PhoneQryStockAcctAssetANS.MSGCODE:
                 {
                     PhoneQryStockAcctAssetANS _PhoneQryStockAcctAssetANS = msg as PhoneQryStockAcctAssetANS;
 
@@ -6988,7 +6988,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000007:
+                case PhoneTRDCancelOrderREQ.MSGCODE:
                 {
                     PhoneTRDCancelOrderREQ _PhoneTRDCancelOrderREQ = msg as PhoneTRDCancelOrderREQ;
 
@@ -7006,7 +7006,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000008:
+                case PhoneQryQuotationREQ.MSGCODE:
                 {
                     PhoneQryQuotationREQ _PhoneQryQuotationREQ = msg as PhoneQryQuotationREQ;
 
@@ -7024,7 +7024,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000009:
+                case PhoneQryQuotationANS.MSGCODE:
                 {
                     PhoneQryQuotationANS _PhoneQryQuotationANS = msg as PhoneQryQuotationANS;
 
@@ -7042,7 +7042,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000010:
+                case PhoneQryStockPositionREQ.MSGCODE:
                 {
                     PhoneQryStockPositionREQ _PhoneQryStockPositionREQ = msg as PhoneQryStockPositionREQ;
 
@@ -7060,7 +7060,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88000011:
+                case PhoneQryStockPositionANS.MSGCODE:
                 {
                     PhoneQryStockPositionANS _PhoneQryStockPositionANS = msg as PhoneQryStockPositionANS;
 
@@ -7079,7 +7079,7 @@ namespace Protocol
                 return true;
 
                 // The 8801xxxx codes are gateway phone account opening and cash transfer pairs.
-                case 88010001:
+                case GWPhoneOpenUniteAcctREQ.MSGCODE:
                 {
                     GWPhoneOpenUniteAcctREQ _GWPhoneOpenUniteAcctREQ = msg as GWPhoneOpenUniteAcctREQ;
 
@@ -7097,7 +7097,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88010002:
+                case GWPhoneOpenUniteAcctANS.MSGCODE:
                 {
                     GWPhoneOpenUniteAcctANS _GWPhoneOpenUniteAcctANS = msg as GWPhoneOpenUniteAcctANS;
 
@@ -7115,7 +7115,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88010003:
+                case GWPhoneSaveFetchCashREQ.MSGCODE:
                 {
                     GWPhoneSaveFetchCashREQ _GWPhoneSaveFetchCashREQ = msg as GWPhoneSaveFetchCashREQ;
 
@@ -7133,7 +7133,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 88010004:
+                case GWPhoneSaveFetchCashANS.MSGCODE:
                 {
                     GWPhoneSaveFetchCashANS _GWPhoneSaveFetchCashANS = msg as GWPhoneSaveFetchCashANS;
 
@@ -7153,7 +7153,7 @@ namespace Protocol
 
                 // The 90xxxxxx codes are one-way notifications named as requests, with no answer
                 // cases here.
-                case 90001001:
+                case NotifyThirdSystemInfoInitREQ.MSGCODE:
                 {
                     NotifyThirdSystemInfoInitREQ _NotifyThirdSystemInfoInitREQ = msg as NotifyThirdSystemInfoInitREQ;
 
@@ -7171,7 +7171,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 90001002:
+                case NotifyInternalNextDayREQ.MSGCODE:
                 {
                     NotifyInternalNextDayREQ _NotifyInternalNextDayREQ = msg as NotifyInternalNextDayREQ;
 
@@ -7189,7 +7189,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 90001011:
+                case NotifyThirdCommQueryConfigREQ.MSGCODE:
                 {
                     NotifyThirdCommQueryConfigREQ _NotifyThirdCommQueryConfigREQ = msg as NotifyThirdCommQueryConfigREQ;
 
@@ -7207,7 +7207,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 90002001:
+                case NotifyDelistStockInfoREQ.MSGCODE:
                 {
                     NotifyDelistStockInfoREQ _NotifyDelistStockInfoREQ = msg as NotifyDelistStockInfoREQ;
 
@@ -7225,7 +7225,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 90002003:
+                case NotifyFutureInstrumentsREQ.MSGCODE:
                 {
                     NotifyFutureInstrumentsREQ _NotifyFutureInstrumentsREQ = msg as NotifyFutureInstrumentsREQ;
 
@@ -7243,7 +7243,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 90003001:
+                case NotifyStockInfoREQ.MSGCODE:
                 {
                     NotifyStockInfoREQ _NotifyStockInfoREQ = msg as NotifyStockInfoREQ;
 
@@ -7261,7 +7261,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 90003002:
+                case NotifyNoticeInfoREQ.MSGCODE:
                 {
                     NotifyNoticeInfoREQ _NotifyNoticeInfoREQ = msg as NotifyNoticeInfoREQ;
 
@@ -7281,7 +7281,7 @@ namespace Protocol
 
                 // The codes starting with 1001 are SM common request/answer and a server status
                 // subscription push.
-                case 1001001:
+                case SMCommonREQ.MSGCODE:
                 {
                     SMCommonREQ _SMCommonREQ = msg as SMCommonREQ;
 
@@ -7299,7 +7299,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1001002:
+                case SMCommonANS.MSGCODE:
                 {
                     SMCommonANS _SMCommonANS = msg as SMCommonANS;
 
@@ -7317,7 +7317,7 @@ namespace Protocol
                 }
                 return true;
 
-                case 1001012:
+                case SMServerStatusSubcriptionANS.MSGCODE:
                 {
                     SMServerStatusSubcriptionANS _SMServerStatusSubcriptionANS = msg as SMServerStatusSubcriptionANS;
 
