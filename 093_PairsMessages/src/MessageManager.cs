@@ -50,41 +50,40 @@ namespace PairsMessages
 
         /// <summary>
         /// Codes 10031xxx cover order request/answer and 10036xxx cover queries; requests take odd
-        /// codes and their answers the next even code. Each code must equal the MSGCODE of its
-        /// class, or Crack will pick the wrong type.
+        /// codes and their answers the next even code.
         /// </summary>
         private void InitMessages()
         {
-            this.RegisterMessage(10031001u, typeof(PairsTradeOrderREQ));
+            this.RegisterMessage(PairsTradeOrderREQ.MSGCODE, typeof(PairsTradeOrderREQ));
             // The prototype instance lets the platform build groups of this tag while decoding;
             // the name string must match the FieldNumbers member.
             this.RegisterDictionary(FieldNumbers.PairsTradeOrderDetails, "PairsTradeOrderDetails", new PairsTradeOrderREQ.PairsTradeOrderDetails());
-            this.RegisterMessage(10031002u, typeof(PairsTradeOrderANS));
+            this.RegisterMessage(PairsTradeOrderANS.MSGCODE, typeof(PairsTradeOrderANS));
             this.RegisterDictionary(FieldNumbers.ParisTradeOrderANSDetails, "ParisTradeOrderANSDetails", new PairsTradeOrderANS.ParisTradeOrderANSDetails());
-            this.RegisterMessage(10036001u, typeof(QRYPairsTradeInfoREQ));
-            this.RegisterMessage(10036002u, typeof(QRYPairsTradeInfoANS));
+            this.RegisterMessage(QRYPairsTradeInfoREQ.MSGCODE, typeof(QRYPairsTradeInfoREQ));
+            this.RegisterMessage(QRYPairsTradeInfoANS.MSGCODE, typeof(QRYPairsTradeInfoANS));
             this.RegisterDictionary(FieldNumbers.PairsTradeInfos, "PairsTradeInfos", new QRYPairsTradeInfoANS.PairsTradeInfos());
             // Nested groups inside trade info items get their own tags and must be registered here
             // like top-level ones, otherwise they cannot be decoded.
             this.RegisterDictionary(FieldNumbers.PairsTradeShareHoldings, "PairsTradeShareHoldings", new QRYPairsTradeInfoANS.PairsTradeInfos.PairsTradeInfosItem.PairsTradeShareHoldings());
             this.RegisterDictionary(FieldNumbers.PairsTradeBatchSerialNos, "PairsTradeBatchSerialNos", new QRYPairsTradeInfoANS.PairsTradeInfos.PairsTradeInfosItem.PairsTradeBatchSerialNos());
             this.RegisterDictionary(FieldNumbers.PairsTradePairsGroups, "PairsTradePairsGroups", new QRYPairsTradeInfoANS.PairsTradeInfos.PairsTradeInfosItem.PairsTradePairsGroups());
-            this.RegisterMessage(10036003u, typeof(QRYSetPairsSettingREQ));
+            this.RegisterMessage(QRYSetPairsSettingREQ.MSGCODE, typeof(QRYSetPairsSettingREQ));
             this.RegisterDictionary(FieldNumbers.SettingDetailInfos, "SettingDetailInfos", new QRYSetPairsSettingREQ.SettingDetailInfos());
-            this.RegisterMessage(10036004u, typeof(QRYSetPairsSettingANS));
-            this.RegisterMessage(10036005u, typeof(QRYPairsSettingREQ));
-            this.RegisterMessage(10036006u, typeof(QRYPairsSettingANS));
+            this.RegisterMessage(QRYSetPairsSettingANS.MSGCODE, typeof(QRYSetPairsSettingANS));
+            this.RegisterMessage(QRYPairsSettingREQ.MSGCODE, typeof(QRYPairsSettingREQ));
+            this.RegisterMessage(QRYPairsSettingANS.MSGCODE, typeof(QRYPairsSettingANS));
             this.RegisterDictionary(FieldNumbers.PairsSettingInfos, "PairsSettingInfos", new QRYPairsSettingANS.PairsSettingInfos());
             this.RegisterDictionary(FieldNumbers.QRYSettingDetailInfos, "QRYSettingDetailInfos", new QRYPairsSettingANS.PairsSettingInfos.PairsSettingInfosItem.QRYSettingDetailInfos());
-            this.RegisterMessage(10036007u, typeof(QRYSetPairsAccountGroupREQ));
-            this.RegisterMessage(10036008u, typeof(QRYSetPairsAccountGroupANS));
-            this.RegisterMessage(10036009u, typeof(QRYPairsAccountGroupREQ));
-            this.RegisterMessage(10036010u, typeof(QRYPairsAccountGroupANS));
+            this.RegisterMessage(QRYSetPairsAccountGroupREQ.MSGCODE, typeof(QRYSetPairsAccountGroupREQ));
+            this.RegisterMessage(QRYSetPairsAccountGroupANS.MSGCODE, typeof(QRYSetPairsAccountGroupANS));
+            this.RegisterMessage(QRYPairsAccountGroupREQ.MSGCODE, typeof(QRYPairsAccountGroupREQ));
+            this.RegisterMessage(QRYPairsAccountGroupANS.MSGCODE, typeof(QRYPairsAccountGroupANS));
             this.RegisterDictionary(FieldNumbers.PairsAccountGroups, "PairsAccountGroups", new QRYPairsAccountGroupANS.PairsAccountGroups());
-            this.RegisterMessage(10036011u, typeof(QRYHisPairsSpreadREQ));
+            this.RegisterMessage(QRYHisPairsSpreadREQ.MSGCODE, typeof(QRYHisPairsSpreadREQ));
             this.RegisterDictionary(FieldNumbers.PairsTradeShouldQtyGroup1, "PairsTradeShouldQtyGroup1", new QRYHisPairsSpreadREQ.PairsTradeShouldQtyGroup1());
             this.RegisterDictionary(FieldNumbers.PairsTradeShouldQtyGroup2, "PairsTradeShouldQtyGroup2", new QRYHisPairsSpreadREQ.PairsTradeShouldQtyGroup2());
-            this.RegisterMessage(10036012u, typeof(QRYHisPairsSpreadANS));
+            this.RegisterMessage(QRYHisPairsSpreadANS.MSGCODE, typeof(QRYHisPairsSpreadANS));
             this.RegisterDictionary(FieldNumbers.PairsSpreadGroup, "PairsSpreadGroup", new QRYHisPairsSpreadANS.PairsSpreadGroup());
         }
     }

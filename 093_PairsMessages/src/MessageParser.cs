@@ -21,7 +21,7 @@ namespace PairsMessages
             {
                 // Every case follows the same pattern; a new message needs a case here, a handler
                 // below and a RegisterMessage entry with the same code.
-                case 10031001: 
+                case PairsTradeOrderREQ.MSGCODE: 
                     {
                         PairsTradeOrderREQ message = msg as PairsTradeOrderREQ;
                         if (null == message)
@@ -35,7 +35,7 @@ namespace PairsMessages
                         OnPairsTradeOrderREQ(message);
                         return true;
                     }
-                case 10031002: 
+                case PairsTradeOrderANS.MSGCODE: 
                     {
                         PairsTradeOrderANS message = msg as PairsTradeOrderANS;
                         if (null == message)
@@ -49,7 +49,7 @@ namespace PairsMessages
                         OnPairsTradeOrderANS(message);
                         return true;
                     }
-                case 10036001: 
+                case QRYPairsTradeInfoREQ.MSGCODE: 
                     {
                         QRYPairsTradeInfoREQ message = msg as QRYPairsTradeInfoREQ;
                         if (null == message)
@@ -63,7 +63,7 @@ namespace PairsMessages
                         OnQRYPairsTradeInfoREQ(message);
                         return true;
                     }
-                case 10036002: 
+                case QRYPairsTradeInfoANS.MSGCODE: 
                     {
                         QRYPairsTradeInfoANS message = msg as QRYPairsTradeInfoANS;
                         if (null == message)
@@ -77,7 +77,7 @@ namespace PairsMessages
                         OnQRYPairsTradeInfoANS(message);
                         return true;
                     }
-                case 10036003: 
+                case QRYSetPairsSettingREQ.MSGCODE: 
                     {
                         QRYSetPairsSettingREQ message = msg as QRYSetPairsSettingREQ;
                         if (null == message)
@@ -91,7 +91,7 @@ namespace PairsMessages
                         OnQRYSetPairsSettingREQ(message);
                         return true;
                     }
-                case 10036004: 
+                case QRYSetPairsSettingANS.MSGCODE: 
                     {
                         QRYSetPairsSettingANS message = msg as QRYSetPairsSettingANS;
                         if (null == message)
@@ -105,7 +105,7 @@ namespace PairsMessages
                         OnQRYSetPairsSettingANS(message);
                         return true;
                     }
-                case 10036005: 
+                case QRYPairsSettingREQ.MSGCODE: 
                     {
                         QRYPairsSettingREQ message = msg as QRYPairsSettingREQ;
                         if (null == message)
@@ -119,7 +119,7 @@ namespace PairsMessages
                         OnQRYPairsSettingREQ(message);
                         return true;
                     }
-                case 10036006: 
+                case QRYPairsSettingANS.MSGCODE: 
                     {
                         QRYPairsSettingANS message = msg as QRYPairsSettingANS;
                         if (null == message)
@@ -133,7 +133,7 @@ namespace PairsMessages
                         OnQRYPairsSettingANS(message);
                         return true;
                     }
-                case 10036007: 
+                case QRYSetPairsAccountGroupREQ.MSGCODE: 
                     {
                         QRYSetPairsAccountGroupREQ message = msg as QRYSetPairsAccountGroupREQ;
                         if (null == message)
@@ -147,7 +147,7 @@ namespace PairsMessages
                         OnQRYSetPairsAccountGroupREQ(message);
                         return true;
                     }
-                case 10036008: 
+                case QRYSetPairsAccountGroupANS.MSGCODE: 
                     {
                         QRYSetPairsAccountGroupANS message = msg as QRYSetPairsAccountGroupANS;
                         if (null == message)
@@ -161,7 +161,7 @@ namespace PairsMessages
                         OnQRYSetPairsAccountGroupANS(message);
                         return true;
                     }
-                case 10036009: 
+                case QRYPairsAccountGroupREQ.MSGCODE: 
                     {
                         QRYPairsAccountGroupREQ message = msg as QRYPairsAccountGroupREQ;
                         if (null == message)
@@ -175,7 +175,7 @@ namespace PairsMessages
                         OnQRYPairsAccountGroupREQ(message);
                         return true;
                     }
-                case 10036010: 
+                case QRYPairsAccountGroupANS.MSGCODE: 
                     {
                         QRYPairsAccountGroupANS message = msg as QRYPairsAccountGroupANS;
                         if (null == message)
@@ -189,7 +189,7 @@ namespace PairsMessages
                         OnQRYPairsAccountGroupANS(message);
                         return true;
                     }
-                case 10036011: 
+                case QRYHisPairsSpreadREQ.MSGCODE: 
                     {
                         QRYHisPairsSpreadREQ message = msg as QRYHisPairsSpreadREQ;
                         if (null == message)
@@ -203,7 +203,7 @@ namespace PairsMessages
                         OnQRYHisPairsSpreadREQ(message);
                         return true;
                     }
-                case 10036012: 
+                case QRYHisPairsSpreadANS.MSGCODE: 
                     {
                         QRYHisPairsSpreadANS message = msg as QRYHisPairsSpreadANS;
                         if (null == message)
