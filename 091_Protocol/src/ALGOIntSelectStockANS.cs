@@ -12,7 +12,7 @@ namespace Protocol
     public sealed class ALGOIntSelectStockANS : BusinessMessage<ALGOIntSelectStockANS>
     {
         /// <summary>
-        /// Must equal the literal passed to the base constructor below.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 84006;
 
@@ -58,11 +58,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Same code as MSGCODE, written out as a literal, so a change to one must also be made to
-        /// the other.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public ALGOIntSelectStockANS()
-            : base(84006)
+            : base(MSGCODE)
         {
         }
 

@@ -14,8 +14,7 @@ namespace Protocol
     public sealed class BasketTRDTradeOrderANS : BusinessMessage<BasketTRDTradeOrderANS>
     {
         /// <summary>
-        /// Must stay equal to the code passed to the base constructor below, since both identify
-        /// this message type.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 40012;
         /// <summary>
@@ -60,10 +59,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Same value as MSGCODE; keep the two in step.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public BasketTRDTradeOrderANS()
-            : base(40012)
+            : base(MSGCODE)
         {
 
         }

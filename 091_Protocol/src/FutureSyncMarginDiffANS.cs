@@ -15,7 +15,7 @@ namespace Protocol {
 	public sealed class FutureSyncMarginDiffANS : BusinessMessage<FutureSyncMarginDiffANS> {
 
 		/// <summary>
-		/// Must stay equal to the literal passed to the base constructor.
+		/// The code of this message; the constructor passes it to the base.
 		/// </summary>
 		public const uint MSGCODE = 35007;
 
@@ -37,9 +37,9 @@ namespace Protocol {
 		}
 
 		/// <summary>
-		/// Same value as MSGCODE.
+		/// Builds an empty message stamped with MSGCODE.
 		/// </summary>
-		public FutureSyncMarginDiffANS() : base(35007) {}
+		public FutureSyncMarginDiffANS() : base(MSGCODE) {}
 
 		protected sealed override object NewObject() { return new FutureSyncMarginDiffANS(); }
 

@@ -32,7 +32,7 @@ namespace Protocol
 		}
 
 		public GWQRYLOFSplitMergeParamsInfoREQ()
-		: base(1069011)
+		: base(MSGCODE)
 		{
 		}
 
@@ -107,7 +107,7 @@ namespace Protocol
 		}
 
 		public GWQRYLOFSplitMergeParamsInfoANS()
-		: base(1069012)
+		: base(MSGCODE)
 		{
 		}
 

@@ -33,7 +33,7 @@ namespace Protocol
 		}
 
 		public GWQRYLOFSplitQtyREQ()
-		: base(1069013)
+		: base(MSGCODE)
 		{
 		}
 

@@ -28,7 +28,7 @@ namespace Protocol
 		}
 
 		public GWQRYSplitLOFPositionANS()
-		: base(1069008)
+		: base(MSGCODE)
 		{
 		}
 

@@ -30,7 +30,7 @@ namespace Protocol
 		}
 
 		public GWQRYSplitMainFundREQ()
-		: base(1069009)
+		: base(MSGCODE)
 		{
 		}
 
@@ -84,7 +84,7 @@ namespace Protocol
 		}
 
 		public GWQRYSplitMainFundANS()
-		: base(1069010)
+		: base(MSGCODE)
 		{
 		}
 

@@ -12,8 +12,7 @@ namespace Protocol
     public sealed class GWQRYStockDeliveryOrderANS : BusinessMessage<GWQRYStockDeliveryOrderANS>
     {
         /// <summary>
-        /// This must stay equal to the code passed to the base constructor below. A mismatch would
-        /// make the constant identify a different message than the instances actually carry.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 1060012u;
 
@@ -42,10 +41,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Same value as MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public GWQRYStockDeliveryOrderANS()
-            : base(1060012u)
+            : base(MSGCODE)
         {
         }
 
@@ -367,7 +366,7 @@ namespace Protocol
     public sealed class GWQRYNewStkAllotInfoREQ : BusinessMessage<GWQRYNewStkAllotInfoREQ>
     {
         /// <summary>
-        /// Must stay equal to the value passed to the base constructor.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 1060015u;
 
@@ -396,7 +395,7 @@ namespace Protocol
         }
 
         public GWQRYNewStkAllotInfoREQ()
-            : base(1060015u)
+            : base(MSGCODE)
         {
         }
 
@@ -476,7 +475,7 @@ namespace Protocol
     public sealed class GWQRYNewStkAllotInfoANS : BusinessMessage<GWQRYNewStkAllotInfoANS>
     {
         /// <summary>
-        /// Must stay equal to the value passed to the base constructor.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 1060016u;
 
@@ -494,7 +493,7 @@ namespace Protocol
         }
 
         public GWQRYNewStkAllotInfoANS()
-            : base(1060016u)
+            : base(MSGCODE)
         {
         }
 

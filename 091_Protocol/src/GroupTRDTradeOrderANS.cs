@@ -14,8 +14,7 @@ namespace Protocol
     public sealed class GroupTRDTradeOrderANS : BusinessMessage<GroupTRDTradeOrderANS>
     {
         /// <summary>
-        /// Answer message code for a batch order; the constructor passes the same literal 40014 to
-        /// the base, so keep the two equal.
+        /// Answer message code for a batch order; the constructor passes it to the base.
         /// </summary>
         public new const uint MSGCODE = 40014;
 
@@ -51,10 +50,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Message code passed to the base; it has to equal MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public GroupTRDTradeOrderANS()
-            : base(40014)
+            : base(MSGCODE)
         {
         }
 

@@ -14,9 +14,7 @@ namespace Protocol
     public sealed class GroupTRDTradeOrderREQ : BusinessMessage<GroupTRDTradeOrderREQ>
     {
         /// <summary>
-        /// Request message code for a batch order; the constructor passes the same literal 40013 to
-        /// the base, so changing one without the other leaves MSGCODE and the instance code out of
-        /// step.
+        /// Request message code for a batch order; the constructor passes it to the base.
         /// </summary>
         public new const uint MSGCODE = 40013;
 
@@ -60,10 +58,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Passes the message code to the base; it has to equal MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public GroupTRDTradeOrderREQ()
-            : base(40013)
+            : base(MSGCODE)
         {
         }
 

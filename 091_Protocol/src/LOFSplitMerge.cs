@@ -10,9 +10,8 @@ namespace Protocol
 	public sealed class QRYSplitLOFPositionANS : BusinessMessage<QRYSplitLOFPositionANS>
 	{
 		/// <summary>
-		/// This must stay equal to the value passed to base in the constructor. "new" hides the
-		/// base MSGCODE, so code that reads it through the base type sees the base value, not this
-		/// one.
+		/// The constructor passes this to base. "new" hides the base MSGCODE, so code that reads it
+		/// through the base type sees the base value, not this one.
 		/// </summary>
 		public new const UInt32 MSGCODE = 67004;
 
@@ -35,10 +34,9 @@ namespace Protocol
 		}
 
 		/// <summary>
-		/// The literal repeats MSGCODE. Changing one without the other gives a message whose
-		/// declared code differs from the code it is built with.
+		/// Builds an empty message stamped with MSGCODE.
 		/// </summary>
-		public QRYSplitLOFPositionANS() : base(67004U)
+		public QRYSplitLOFPositionANS() : base(MSGCODE)
 		{
 		}
 
@@ -216,7 +214,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYSplitMainFundREQ() : base(67005U)
+		public QRYSplitMainFundREQ() : base(MSGCODE)
 		{
 		}
 
@@ -265,7 +263,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYSplitMainFundANS() : base(67006U)
+		public QRYSplitMainFundANS() : base(MSGCODE)
 		{
 		}
 
@@ -398,7 +396,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYLOFSplitMergeParamsInfoREQ() : base(67007U)
+		public QRYLOFSplitMergeParamsInfoREQ() : base(MSGCODE)
 		{
 		}
 
@@ -474,7 +472,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYLOFSplitMergeParamsInfoANS() : base(67008U)
+		public QRYLOFSplitMergeParamsInfoANS() : base(MSGCODE)
 		{
 		}
 
@@ -762,7 +760,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYLOFSplitQtyREQ() : base(67009U)
+		public QRYLOFSplitQtyREQ() : base(MSGCODE)
 		{
 		}
 
@@ -843,7 +841,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYLOFSplitQtyANS() : base(67010U)
+		public QRYLOFSplitQtyANS() : base(MSGCODE)
 		{
 		}
 
@@ -888,7 +886,7 @@ namespace Protocol
 			}
 		}
 
-		public QRYTransJSCashREQ() : base(67091U)
+		public QRYTransJSCashREQ() : base(MSGCODE)
 		{
 		}
 

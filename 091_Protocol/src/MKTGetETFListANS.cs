@@ -41,7 +41,7 @@ namespace Protocol
         /// <summary>
         /// 构造函数
         /// </summary>
-        public MKTGetETFListANS():base(80024u)
+        public MKTGetETFListANS():base(MSGCODE)
         {
         }
 

@@ -43,7 +43,7 @@ namespace Protocol
         /// <summary>
         /// 构造函数
         /// </summary>
-        public MKTGetETFListREQ():base(80023u)
+        public MKTGetETFListREQ():base(MSGCODE)
         {
         }
 

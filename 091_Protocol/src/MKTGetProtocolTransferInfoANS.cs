@@ -50,7 +50,7 @@ namespace Protocol
         ///     Constructor of message "MKTGetProtocolTransferInfoANS".
         /// </summary>
         public MKTGetProtocolTransferInfoANS()
-            : base(80096)
+            : base(MSGCODE)
         {
         }
 

@@ -52,7 +52,7 @@ namespace Protocol
         ///     Constructor of message "MKTSubscribeTradeStatusANS".
         /// </summary>
         public MKTSubscribeTradeStatusANS()
-            : base(80090)
+            : base(MSGCODE)
         {
         }
 

@@ -14,10 +14,10 @@ namespace Protocol
     public sealed class QRYAcctOrderANS : BusinessMessage<QRYAcctOrderANS>
     {
         /// <summary>
-        /// The code passed to the base constructor repeats this value, so change both together.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const UInt32 MSGCODE=62002;
-        public QRYAcctOrderANS():base(62002)
+        public QRYAcctOrderANS():base(MSGCODE)
         {
         }
 

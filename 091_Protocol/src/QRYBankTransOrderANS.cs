@@ -30,9 +30,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// This must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYBankTransOrderANS() : base(0x105ba)
+        public QRYBankTransOrderANS() : base(MSGCODE)
         {
         }
 

@@ -30,9 +30,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// This must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYBankTransOrderREQ() : base(0x105b9)
+        public QRYBankTransOrderREQ() : base(MSGCODE)
         {
         }
 

@@ -13,7 +13,7 @@ namespace Protocol
     public sealed class QRYCreditReturnCashANS : BusinessMessage<QRYCreditReturnCashANS>
     {
         /// <summary>
-        /// The literal passed to base() in the constructor must stay equal to this code.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 0xf62e;
 
@@ -41,10 +41,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// This must equal MSGCODE. The value is written out here as a literal rather than taken
-        /// from the constant.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYCreditReturnCashANS() : base(0xf62e)
+        public QRYCreditReturnCashANS() : base(MSGCODE)
         {
         }
 

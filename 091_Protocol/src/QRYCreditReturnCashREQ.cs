@@ -37,10 +37,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// The literal must stay equal to MSGCODE; the two are written separately.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public QRYCreditReturnCashREQ()
-            : base(0x0000F62D)
+            : base(MSGCODE)
         {
             
         }

@@ -38,7 +38,7 @@ using Protocol;
     /// <summary>
     /// Constructor
     /// </summary>
-    public QRYGlobalConstANS():base(19006){}
+    public QRYGlobalConstANS():base(MSGCODE){}
 
         protected override object NewObject()
         {

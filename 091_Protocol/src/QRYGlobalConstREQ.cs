@@ -38,7 +38,7 @@ using Protocol;
     /// <summary>
     /// Constructor
     /// </summary>
-    public QRYGlobalConstREQ():base(19005){}
+    public QRYGlobalConstREQ():base(MSGCODE){}
 
         /// <summary>
         /// Returns a fresh empty instance of the same type, used by the base class whenever it

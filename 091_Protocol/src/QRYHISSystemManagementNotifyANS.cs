@@ -47,7 +47,7 @@ namespace Protocol
         /// <summary>
         /// 构造函数
         /// </summary>
-        public QRYHISSystemManagementNotifyANS():base(73004u)
+        public QRYHISSystemManagementNotifyANS():base(MSGCODE)
         {
         }
 

@@ -40,7 +40,7 @@ namespace Protocol
             }
         }
 
-        public QRYIntSelectStockALGOANS() : base(64002)
+        public QRYIntSelectStockALGOANS() : base(MSGCODE)
         {
         }
 

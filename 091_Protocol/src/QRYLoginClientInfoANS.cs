@@ -14,7 +14,7 @@ namespace Protocol
     {
         #region Const
         /// <summary>
-        /// Must match the literal in the instance constructor.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 10012U;
         #endregion
@@ -41,9 +41,9 @@ namespace Protocol
         #endregion
 
         /// <summary>
-        /// Same value as MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYLoginClientInfoANS() : base(10012U)
+        public QRYLoginClientInfoANS() : base(MSGCODE)
         {
         }
 

@@ -14,7 +14,7 @@ namespace Protocol
     {
         #region Const
         /// <summary>
-        /// Must match the literal in the instance constructor.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 10011U;
         #endregion
@@ -48,9 +48,9 @@ namespace Protocol
         #endregion
 
         /// <summary>
-        /// Same value as MSGCODE. Keep them in step.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYLoginClientInfoREQ() : base(10011U)
+        public QRYLoginClientInfoREQ() : base(MSGCODE)
         {
         }
 

@@ -14,10 +14,10 @@ namespace Protocol
     public sealed class QRYNoOrderKnockExecutionREQ : BusinessMessage<QRYNoOrderKnockExecutionREQ>
     {
         /// <summary>
-        /// The same value is passed to the base constructor below, so the two must be kept equal.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const UInt32 MSGCODE=62003;
-        public QRYNoOrderKnockExecutionREQ():base(62003)
+        public QRYNoOrderKnockExecutionREQ():base(MSGCODE)
         {
         }
 

@@ -29,11 +29,10 @@ namespace Protocol
 		}
 		
 		/// <summary>
-		/// Must match the code passed to the base constructor below; 32040 pairs with the set
-		/// request 32041.
+		/// Passed to the base constructor below; 32040 pairs with the set request 32041.
 		/// </summary>
 		public const uint MSGCODE = 32040;
-		public QRYOptionFutCustTradingFeeANS():base(32040){}
+		public QRYOptionFutCustTradingFeeANS():base(MSGCODE){}
 
 		/// <summary>
 		/// Lets the generic base build fresh instances of this exact type without reflection.

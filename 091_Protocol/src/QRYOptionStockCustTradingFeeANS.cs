@@ -26,10 +26,10 @@ namespace Protocol
 		}
 		
 		/// <summary>
-		/// Reply code for the 32043 query; the constant and the base argument must stay equal.
+		/// Reply code for the 32043 query; the constructor passes it to the base.
 		/// </summary>
 		public const uint MSGCODE = 32044;
-		public QRYOptionStockCustTradingFeeANS():base(32044){}
+		public QRYOptionStockCustTradingFeeANS():base(MSGCODE){}
 
 		protected override object NewObject ()
 		{

@@ -26,11 +26,10 @@ namespace Protocol
 		}
 		
 		/// <summary>
-		/// 32043 is the query and 32044 is its reply; keep the constant and the base argument the
-		/// same.
+		/// 32043 is the query and 32044 is its reply.
 		/// </summary>
 		public const uint MSGCODE = 32043;
-		public QRYOptionStockCustTradingFeeREQ():base(32043){}
+		public QRYOptionStockCustTradingFeeREQ():base(MSGCODE){}
 
 		protected override object NewObject ()
 		{

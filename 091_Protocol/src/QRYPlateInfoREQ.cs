@@ -48,10 +48,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Literal must equal MSGCODE 86001.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public QRYPlateInfoREQ()
-            : base(86001)
+            : base(MSGCODE)
         {
         }
 

@@ -32,9 +32,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// This must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYSplitLOFPositionREQ() : base(0x105bb)
+        public QRYSplitLOFPositionREQ() : base(MSGCODE)
         {
         }
 

@@ -32,7 +32,7 @@ namespace Protocol
         }
 
         public QRYTechIndicatorREQ()
-            : base(85001)
+            : base(MSGCODE)
         {
         }
 
@@ -87,10 +87,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Literal must equal MSGCODE 85002.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public QRYTechIndicatorANS()
-            : base(85002)
+            : base(MSGCODE)
         {
         }
 
@@ -248,10 +248,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Literal must equal MSGCODE 85005.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public QRYTechIndicatorFormulaREQ()
-            : base(85005)
+            : base(MSGCODE)
         {
         }
 

@@ -15,7 +15,7 @@ namespace Protocol {
 	public sealed class QryCreditStksDiffANS : BusinessMessage<QryCreditStksDiffANS> {
 
 		/// <summary>
-		/// Must stay equal to the literal passed to the base constructor.
+		/// The code of this message; the constructor passes it to the base.
 		/// </summary>
 		public const uint MSGCODE = 35006;
 
@@ -40,9 +40,9 @@ namespace Protocol {
 		}
 
 		/// <summary>
-		/// Same value as MSGCODE.
+		/// Builds an empty message stamped with MSGCODE.
 		/// </summary>
-		public QryCreditStksDiffANS() : base(35006) {}
+		public QryCreditStksDiffANS() : base(MSGCODE) {}
 
 		protected sealed override object NewObject() { return new QryCreditStksDiffANS(); }
 

@@ -16,8 +16,7 @@ namespace Protocol {
     public sealed class QryCreditStksDiffREQ : BusinessMessage<QryCreditStksDiffREQ> {
 
 		/// <summary>
-		/// Must stay equal to the literal passed to the base constructor below; the two are not
-		/// linked.
+		/// The code of this message; the constructor passes it to the base.
 		/// </summary>
 		public const uint MSGCODE = 35005;
 
@@ -44,9 +43,9 @@ namespace Protocol {
         }
 
 		/// <summary>
-		/// Same value as MSGCODE.
+		/// Builds an empty message stamped with MSGCODE.
 		/// </summary>
-		public QryCreditStksDiffREQ() : base(35005) {}
+		public QryCreditStksDiffREQ() : base(MSGCODE) {}
 
 		protected sealed override object NewObject() { return new QryCreditStksDiffREQ(); }
 	

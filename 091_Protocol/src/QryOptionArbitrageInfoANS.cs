@@ -41,11 +41,10 @@ namespace Protocol
         }
 
         /// <summary>
-        /// The code passed to the base must match MSGCODE; the literal is repeated here, so
-        /// changing one without the other gives mismatched codes.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
         public QryOptionArbitrageInfoANS()
-            : base(0x0000F626)
+            : base(MSGCODE)
         {
             
         }

@@ -31,9 +31,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// This must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QrySyncAccountAssetANS() : base(0xf630)
+        public QrySyncAccountAssetANS() : base(MSGCODE)
         {
         }
 

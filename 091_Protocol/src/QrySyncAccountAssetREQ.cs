@@ -31,9 +31,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// This must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QrySyncAccountAssetREQ() : base(0xf62f)
+        public QrySyncAccountAssetREQ() : base(MSGCODE)
         {
         }
 

@@ -15,8 +15,7 @@ namespace Protocol
     {
         #region Const
         /// <summary>
-        /// Must stay equal to the literal passed to the base constructor below. The two are not
-        /// tied together by the compiler.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const uint MSGCODE = 10001U;
         #endregion
@@ -51,9 +50,9 @@ namespace Protocol
         #endregion
 
         /// <summary>
-        /// Same value as MSGCODE. Change both together.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public SETLoginRegisterREQ() : base(10001U)
+        public SETLoginRegisterREQ() : base(MSGCODE)
         {
         }
 

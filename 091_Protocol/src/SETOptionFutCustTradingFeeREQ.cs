@@ -36,11 +36,10 @@ namespace Protocol
 		}
 		
 		/// <summary>
-		/// Sent as 32041, next to the futures-option reply 32040; the constant and the base
-		/// argument must stay equal.
+		/// Sent as 32041, next to the futures-option reply 32040.
 		/// </summary>
 		public const uint MSGCODE = 32041;
-		public SETOptionFutCustTradingFeeREQ():base(32041){}
+		public SETOptionFutCustTradingFeeREQ():base(MSGCODE){}
 
 		protected override object NewObject ()
 		{

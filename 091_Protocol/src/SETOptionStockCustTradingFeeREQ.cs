@@ -36,11 +36,10 @@ namespace Protocol
 		}
 		
 		/// <summary>
-		/// Code 32045 follows the stock-option reply 32044; it must equal the base constructor
-		/// argument.
+		/// Code 32045 follows the stock-option reply 32044.
 		/// </summary>
 		public const uint MSGCODE = 32045;
-		public SETOptionStockCustTradingFeeREQ():base(32045){}
+		public SETOptionStockCustTradingFeeREQ():base(MSGCODE){}
 
 		protected override object NewObject ()
 		{

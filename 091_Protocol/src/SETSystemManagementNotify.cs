@@ -54,10 +54,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// The code passed to the base must equal MSGCODE. The two are written separately, so
-        /// changing one without the other puts a wrong code on this type.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public SETSystemManagementNotifyREQ() : base(11025)
+        public SETSystemManagementNotifyREQ() : base(MSGCODE)
         {
         }
 
@@ -219,7 +218,7 @@ namespace Protocol
             }
         }
 
-        public SETSystemManagementNotifyANS() : base(11026)
+        public SETSystemManagementNotifyANS() : base(MSGCODE)
         {
         }
 

@@ -38,7 +38,7 @@ namespace Protocol
         /// <summary>
         /// 构造函数
         /// </summary>
-        public SubscribeANS():base(80011u)
+        public SubscribeANS():base(MSGCODE)
         {
         }
 

@@ -43,7 +43,7 @@ namespace Protocol
         /// <summary>
         /// 构造函数
         /// </summary>
-        public SubscribeREQ():base(80010u)
+        public SubscribeREQ():base(MSGCODE)
         {
         }
 

@@ -43,9 +43,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public CubicLoginREQ() : base(12001)
+        public CubicLoginREQ() : base(MSGCODE)
         {
         }
 
@@ -235,9 +235,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public CubicLoginANS() : base(12002)
+        public CubicLoginANS() : base(MSGCODE)
         {
         }
 
@@ -468,9 +468,9 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Must stay equal to MSGCODE.
+        /// Builds an empty message stamped with MSGCODE.
         /// </summary>
-        public QRYGLBREQ() : base(12003)
+        public QRYGLBREQ() : base(MSGCODE)
         {
         }
 

@@ -9,7 +9,7 @@ namespace Protocol
     public sealed class TRDCancelOrderREQ : BusinessMessage<TRDCancelOrderREQ>
     {
         /// <summary>
-        /// Must stay equal to the literal passed to the base constructor.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const UInt32 MSGCODE = 40003;
         /// <summary>
@@ -30,7 +30,7 @@ namespace Protocol
                 }
             }
         }
-        public TRDCancelOrderREQ() : base(40003)
+        public TRDCancelOrderREQ() : base(MSGCODE)
         {
         }
         protected override object NewObject() { return new TRDCancelOrderREQ();}

@@ -9,8 +9,7 @@ namespace Protocol
     public sealed class TRDTradeOrderANS : BusinessMessage<TRDTradeOrderANS>
     {
         /// <summary>
-        /// Must equal the code passed to the base constructor; the two are written separately, so
-        /// changing one means changing both.
+        /// The code of this message; the constructor passes it to the base.
         /// </summary>
         public const UInt32 MSGCODE = 40002;
         static TRDTradeOrderANS()
@@ -33,9 +32,9 @@ namespace Protocol
             }
         }
         /// <summary>
-        /// The literal matches MSGCODE and tags every instance as this reply type.
+        /// Passes MSGCODE, which tags every instance as this reply type.
         /// </summary>
-        public TRDTradeOrderANS() : base(40002)
+        public TRDTradeOrderANS() : base(MSGCODE)
         {
         }
         /// <summary>
