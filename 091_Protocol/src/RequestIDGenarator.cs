@@ -27,14 +27,14 @@ namespace Protocol
         {
             // Interlocked keeps each sequence number unique across threads. The first ID ever
             // issued uses sequence 1, not 0.
-            var maxId = Interlocked.Increment(ref NextRequestID);
+            var seqNo = Interlocked.Increment(ref NextRequestID);
             //自增数达到上限时重置
-            if (maxId == MaxRequestIDSeqNo)
+            if (seqNo == MaxRequestIDSeqNo)
                 Interlocked.Exchange(ref NextRequestID, 0);
             var now = DateTime.Now;
             // Example: sequence 5 at 13:45:07.123 gives 5 * 1000000000 + 134507123 = 5134507123.
             // The time part is at most 235959999, so it always fits the lower nine digits.
-            return maxId * 1000000000L + ((now.Hour * 10000 + now.Minute * 100 + now.Second) * 1000 + now.Millisecond);
+            return seqNo * 1000000000L + ((now.Hour * 10000 + now.Minute * 100 + now.Second) * 1000 + now.Millisecond);
         }
     }
 }
