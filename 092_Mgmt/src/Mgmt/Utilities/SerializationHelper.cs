@@ -34,8 +34,7 @@ namespace Mgmt.Utilities
                 byte[] byt = msObj.ToArray();
                 // The serializer writes UTF-8 by default, so decoding with UTF-8 here gives back
                 // the same text.
-                string result = Encoding.UTF8.GetString(byt, 0, byt.Length);
-                return result;
+                return Encoding.UTF8.GetString(byt, 0, byt.Length);
             }
         }
 
