@@ -282,7 +282,7 @@ namespace Cubic.Trade
 			// With no subscribers nothing is queued, so changes made before a binding attaches
 			// raise no notice.
 			if (_PropertyChanged != null)
-				CommonDispatcher.Dispatcher.BeginInvoke((Action)delegate()
+				CommonDispatcher.Dispatcher.BeginInvoke(delegate()
 				{
 					// Checked again because the last handler may be removed between queuing and
 					// running.
