@@ -449,98 +449,98 @@ namespace StrategyTrade
             return idx;
         }
 
-        internal IExpression Calculate(IExpression obj1, IExpression obj2, string op)
+        internal IExpression Calculate(IExpression left, IExpression right, string op)
         {
-            var tmpObj1 = obj1;
-            var tmpObj2 = obj2;
+            var unconvertedLeft = left;
+            var unconvertedRight = right;
             // Only "!" is unary. Every other operator needs both operands, and a missing operand
             // gives null, not an error.
-            if (obj1 == null || (op != "!" && obj2 == null))
+            if (left == null || (op != "!" && right == null))
             {
                 return null;
             }
-            if (obj1.DataType == DataType.None || (op != "!" && obj2.DataType == DataType.None))
+            if (left.DataType == DataType.None || (op != "!" && right.DataType == DataType.None))
             {
                 throw new Exception(string.Format("参与{0}运算的表达式数据类型不正确", op));
             }
             var numbericOps = new List<string>() { "+", "-", "*", "%", "/" };
             var booleanOps = new List<string>() { "&&", "||", "!" };
             //转换日期对象
-            obj1 = LineConverter.ConvertFrom(obj1, null);
-            obj2 = LineConverter.ConvertFrom(obj2, null);
+            left = LineConverter.ConvertFrom(left, null);
+            right = LineConverter.ConvertFrom(right, null);
             // "+" also accepts two strings, while -, *, / and % need numeric operands. Both sides
             // must have the same type, so numeric + string throws.
             if (numbericOps.Contains(op))
             {
-                if (obj1.DataType != DataType.Numeric && op != "+")
+                if (left.DataType != DataType.Numeric && op != "+")
                 {
                     throw new Exception(string.Format("只有numeric类型才能进行{0}运算", op));
                 }
-                if (op == "+" && obj1.DataType != DataType.Numeric && obj1.DataType != DataType.String)
+                if (op == "+" && left.DataType != DataType.Numeric && left.DataType != DataType.String)
                 {
                     throw new Exception(string.Format("只有numeric和string类型才能进行{0}运算", op));
                 }
-                if (obj1.DataType != obj2.DataType)
+                if (left.DataType != right.DataType)
                 {
                     throw new Exception(string.Format("参与{0}运算的多个表达式数据类型必须一致", op));
                 }
                 if (op == "+")
                 {
-                    if (obj1.DataType == DataType.Numeric)
-                        return (NumericLine)obj1 + (NumericLine)obj2;
-                    else if (obj1.DataType == DataType.String)
-                        return (StringLine)obj1 + (StringLine)obj2;
+                    if (left.DataType == DataType.Numeric)
+                        return (NumericLine)left + (NumericLine)right;
+                    else if (left.DataType == DataType.String)
+                        return (StringLine)left + (StringLine)right;
                 }
                 if (op == "-")
                 {
-                    return (NumericLine)obj1 - (NumericLine)obj2;
+                    return (NumericLine)left - (NumericLine)right;
                 }
                 if (op == "*")
                 {
-                    return (NumericLine)obj1 * (NumericLine)obj2;
+                    return (NumericLine)left * (NumericLine)right;
                 }
                 if (op == "/")
                 {
-                    return (NumericLine)obj1 / (NumericLine)obj2;
+                    return (NumericLine)left / (NumericLine)right;
                 }
                 if (op == "%")
                 {
-                    return (NumericLine)obj1 % (NumericLine)obj2;
+                    return (NumericLine)left % (NumericLine)right;
                 }
             }
             else if (booleanOps.Contains(op))
             {
                 // Boolean operators accept numeric or boolean operands. A mismatch is reported
                 // through Parser.Error and yields null, while the other branches throw.
-                if (((obj1.DataType != DataType.Numeric && obj1.DataType != DataType.Boolean) ||
-                    op != "!" && obj2 != null && obj2.DataType != DataType.Numeric && obj2.DataType != DataType.Boolean))
+                if (((left.DataType != DataType.Numeric && left.DataType != DataType.Boolean) ||
+                    op != "!" && right != null && right.DataType != DataType.Numeric && right.DataType != DataType.Boolean))
                 {
                     this.Parser.Error(string.Format("只有bool类型和numeric类型的表达式才能进行{0}运算", op));
                     return null;
                 }
                 // Numeric operands become BooleanLine with a warning, so &&, || and ! always work
                 // on boolean lines.
-                if (obj1 is NumericLine)
+                if (left is NumericLine)
                 {
-                    obj1 = (BooleanLine)(NumericLine)obj1;
-                    this.Parser.Warning("将numeric类型数据当bool类型使用", obj1.Row, obj1.Col);
+                    left = (BooleanLine)(NumericLine)left;
+                    this.Parser.Warning("将numeric类型数据当bool类型使用", left.Row, left.Col);
                 }
-                if (op != "!" && obj2 is NumericLine)
+                if (op != "!" && right is NumericLine)
                 {
-                    obj2 = (BooleanLine)(NumericLine)obj2;
-                    this.Parser.Warning("将numeric类型数据当bool类型使用", obj1.Row, obj1.Col);
+                    right = (BooleanLine)(NumericLine)right;
+                    this.Parser.Warning("将numeric类型数据当bool类型使用", left.Row, left.Col);
                 }
                 if (op == "&&")
                 {
-                    return (BooleanLine)obj1 & (BooleanLine)obj2;
+                    return (BooleanLine)left & (BooleanLine)right;
                 }
                 if (op == "||")
                 {
-                    return (BooleanLine)obj1 | (BooleanLine)obj2;
+                    return (BooleanLine)left | (BooleanLine)right;
                 }
                 if (op == "!")
                 {
-                    return !(BooleanLine)obj1;
+                    return !(BooleanLine)left;
                 }
             }
             else
@@ -548,11 +548,11 @@ namespace StrategyTrade
                 // These checks use the operands as passed in, before LineConverter ran. A
                 // NullReference compared with a string is turned into a StringLine so that the
                 // type match below succeeds.
-                if (obj1.DataType == DataType.String && tmpObj2 is NullReference)
-                    obj2 = (StringLine)(NullReference)tmpObj2;
-                else if (obj2.DataType == DataType.String && tmpObj1 is NullReference)
-                    obj1 = (StringLine)(NullReference)tmpObj1;
-                if (obj1.DataType != obj2.DataType)
+                if (left.DataType == DataType.String && unconvertedRight is NullReference)
+                    right = (StringLine)(NullReference)unconvertedRight;
+                else if (right.DataType == DataType.String && unconvertedLeft is NullReference)
+                    left = (StringLine)(NullReference)unconvertedLeft;
+                if (left.DataType != right.DataType)
                 {
                     throw new Exception(string.Format("参与{0}运算的多个表达式数据类型必须一致", op));
                 }
@@ -562,48 +562,48 @@ namespace StrategyTrade
                 {
                     if (op == "==" || op == "=")
                     {
-                        if (obj1.DataType == DataType.Numeric)
-                            return (NumericLine)obj1 == (NumericLine)obj2;
-                        else if (obj1.DataType == DataType.String)
-                            return (StringLine)obj1 == (StringLine)obj2;
-                        else if (obj1.DataType == DataType.Boolean)
-                            return (BooleanLine)obj1 == (BooleanLine)obj2;
-                        else if (obj1.DataType == DataType.Object)
-                            return (ObjectLine)obj1 == (ObjectLine)obj2;
+                        if (left.DataType == DataType.Numeric)
+                            return (NumericLine)left == (NumericLine)right;
+                        else if (left.DataType == DataType.String)
+                            return (StringLine)left == (StringLine)right;
+                        else if (left.DataType == DataType.Boolean)
+                            return (BooleanLine)left == (BooleanLine)right;
+                        else if (left.DataType == DataType.Object)
+                            return (ObjectLine)left == (ObjectLine)right;
                     }
                     else if (op == "!=")
                     {
-                        if (obj1.DataType == DataType.Numeric)
-                            return (NumericLine)obj1 != (NumericLine)obj2;
-                        else if (obj1.DataType == DataType.String)
-                            return (StringLine)obj1 != (StringLine)obj2;
-                        else if (obj1.DataType == DataType.Boolean)
-                            return (BooleanLine)obj1 != (BooleanLine)obj2;
-                        else if (obj1.DataType == DataType.Object)
-                            return (ObjectLine)obj1 != (ObjectLine)obj2;
+                        if (left.DataType == DataType.Numeric)
+                            return (NumericLine)left != (NumericLine)right;
+                        else if (left.DataType == DataType.String)
+                            return (StringLine)left != (StringLine)right;
+                        else if (left.DataType == DataType.Boolean)
+                            return (BooleanLine)left != (BooleanLine)right;
+                        else if (left.DataType == DataType.Object)
+                            return (ObjectLine)left != (ObjectLine)right;
                     }
                 }
                 else
                 {
-                    if (obj1.DataType != DataType.Numeric)
+                    if (left.DataType != DataType.Numeric)
                     {
                         throw new Exception(string.Format("只有numeric类型才能{0}运算", op));
                     }
                     if (op == ">")
                     {
-                        return (NumericLine)obj1 > (NumericLine)obj2;
+                        return (NumericLine)left > (NumericLine)right;
                     }
                     if (op == "<")
                     {
-                        return (NumericLine)obj1 < (NumericLine)obj2;
+                        return (NumericLine)left < (NumericLine)right;
                     }
                     if (op == ">=")
                     {
-                        return (NumericLine)obj1 >= (NumericLine)obj2;
+                        return (NumericLine)left >= (NumericLine)right;
                     }
                     if (op == "<=")
                     {
-                        return (NumericLine)obj1 <= (NumericLine)obj2;
+                        return (NumericLine)left <= (NumericLine)right;
                     }
                 }
             }
