@@ -280,28 +280,28 @@ namespace Cubic.Quotation
                 // Lock-free subscribe. If another thread replaced the delegate between the read
                 // and the CompareExchange, the loop retries against the newer value, so no handler
                 // is lost.
-                EventHandler<UpdateEventArgs> temp = this._Init;
+                EventHandler<UpdateEventArgs> current = this._Init;
                 do
                 {
-                    comparand = temp;
+                    comparand = current;
                     // Combining with a null delegate yields just the new handler, and removing a
                     // handler that is absent leaves the list unchanged.
-                    EventHandler<UpdateEventArgs> value2 = (EventHandler<UpdateEventArgs>)Delegate.Combine(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Init, value2, comparand);
+                    EventHandler<UpdateEventArgs> withHandler = (EventHandler<UpdateEventArgs>)Delegate.Combine(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Init, withHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
             remove
             {
                 EventHandler<UpdateEventArgs> comparand;
-                EventHandler<UpdateEventArgs> temp = this._Init;
+                EventHandler<UpdateEventArgs> current = this._Init;
                 do
                 {
-                    comparand = temp;
-                    EventHandler<UpdateEventArgs> value2 = (EventHandler<UpdateEventArgs>)Delegate.Remove(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Init, value2, comparand);
+                    comparand = current;
+                    EventHandler<UpdateEventArgs> withoutHandler = (EventHandler<UpdateEventArgs>)Delegate.Remove(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Init, withoutHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
         }
 
@@ -326,26 +326,26 @@ namespace Cubic.Quotation
             {
                 EventHandler<UpdateEventArgs> comparand;
                 // Uses the same compare-and-swap loop as Init.
-                EventHandler<UpdateEventArgs> temp = this._Update;
+                EventHandler<UpdateEventArgs> current = this._Update;
                 do
                 {
-                    comparand = temp;
-                    EventHandler<UpdateEventArgs> value2 = (EventHandler<UpdateEventArgs>)Delegate.Combine(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Update, value2, comparand);
+                    comparand = current;
+                    EventHandler<UpdateEventArgs> withHandler = (EventHandler<UpdateEventArgs>)Delegate.Combine(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Update, withHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
             remove
             {
                 EventHandler<UpdateEventArgs> comparand;
-                EventHandler<UpdateEventArgs> temp = this._Update;
+                EventHandler<UpdateEventArgs> current = this._Update;
                 do
                 {
-                    comparand = temp;
-                    EventHandler<UpdateEventArgs> value2 = (EventHandler<UpdateEventArgs>)Delegate.Remove(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Update, value2, comparand);
+                    comparand = current;
+                    EventHandler<UpdateEventArgs> withoutHandler = (EventHandler<UpdateEventArgs>)Delegate.Remove(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._Update, withoutHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
         }
 
@@ -378,26 +378,26 @@ namespace Cubic.Quotation
             add
             {
                 EventHandler<UpdateEventArgs> comparand;
-                EventHandler<UpdateEventArgs> temp = this._SimulateUpdate;
+                EventHandler<UpdateEventArgs> current = this._SimulateUpdate;
                 do
                 {
-                    comparand = temp;
-                    EventHandler<UpdateEventArgs> value2 = (EventHandler<UpdateEventArgs>)Delegate.Combine(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._SimulateUpdate, value2, comparand);
+                    comparand = current;
+                    EventHandler<UpdateEventArgs> withHandler = (EventHandler<UpdateEventArgs>)Delegate.Combine(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._SimulateUpdate, withHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
             remove
             {
                 EventHandler<UpdateEventArgs> comparand;
-                EventHandler<UpdateEventArgs> temp = this._SimulateUpdate;
+                EventHandler<UpdateEventArgs> current = this._SimulateUpdate;
                 do
                 {
-                    comparand = temp;
-                    EventHandler<UpdateEventArgs> value2 = (EventHandler<UpdateEventArgs>)Delegate.Remove(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._SimulateUpdate, value2, comparand);
+                    comparand = current;
+                    EventHandler<UpdateEventArgs> withoutHandler = (EventHandler<UpdateEventArgs>)Delegate.Remove(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<UpdateEventArgs>>(ref this._SimulateUpdate, withoutHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
         }
         /// <summary>
@@ -426,26 +426,26 @@ namespace Cubic.Quotation
             add
             {
                 EventHandler comparand;
-                EventHandler temp = this._Remove;
+                EventHandler current = this._Remove;
                 do
                 {
-                    comparand = temp;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler>(ref this._Remove, value2, comparand);
+                    comparand = current;
+                    EventHandler withHandler = (EventHandler)Delegate.Combine(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler>(ref this._Remove, withHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
             remove
             {
                 EventHandler comparand;
-                EventHandler temp = this._Remove;
+                EventHandler current = this._Remove;
                 do
                 {
-                    comparand = temp;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(comparand, value);
-                    temp = Interlocked.CompareExchange<EventHandler>(ref this._Remove, value2, comparand);
+                    comparand = current;
+                    EventHandler withoutHandler = (EventHandler)Delegate.Remove(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler>(ref this._Remove, withoutHandler, comparand);
                 }
-                while (temp != comparand);
+                while (current != comparand);
             }
         }
         /// <summary>
