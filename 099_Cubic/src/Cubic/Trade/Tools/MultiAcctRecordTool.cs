@@ -91,27 +91,27 @@ namespace Cubic.Trade.Tools
         {
             add
             {
-                EventHandler<RecordChgEventArgs> handler = this.ih;
-                EventHandler<RecordChgEventArgs> holder2;
+                EventHandler<RecordChgEventArgs> current = this.ih;
+                EventHandler<RecordChgEventArgs> comparand;
                 do
                 {
-                    holder2 = handler;
-                    EventHandler<RecordChgEventArgs> value2 = (EventHandler<RecordChgEventArgs>)Delegate.Combine(holder2, value);
-                    handler = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this.ih, value2, holder2);
+                    comparand = current;
+                    EventHandler<RecordChgEventArgs> withHandler = (EventHandler<RecordChgEventArgs>)Delegate.Combine(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this.ih, withHandler, comparand);
                 }
-                while (handler != holder2);
+                while (current != comparand);
             }
             remove
             {
-                EventHandler<RecordChgEventArgs> handler = this.ih;
-                EventHandler<RecordChgEventArgs> holder2;
+                EventHandler<RecordChgEventArgs> current = this.ih;
+                EventHandler<RecordChgEventArgs> comparand;
                 do
                 {
-                    holder2 = handler;
-                    EventHandler<RecordChgEventArgs> value2 = (EventHandler<RecordChgEventArgs>)Delegate.Remove(holder2, value);
-                    handler = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this.ih, value2, holder2);
+                    comparand = current;
+                    EventHandler<RecordChgEventArgs> withoutHandler = (EventHandler<RecordChgEventArgs>)Delegate.Remove(comparand, value);
+                    current = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this.ih, withoutHandler, comparand);
                 }
-                while (handler != holder2);
+                while (current != comparand);
             }
         }
 
