@@ -86,30 +86,30 @@ namespace Cubic.Trade.Tools
         /// The add and remove accessors swap the delegate with a compare-exchange loop. Subscribing
         /// from several threads at once therefore never loses a handler.
         /// </summary>
-        private EventHandler<RecordChgEventArgs> ih;
+        private EventHandler<RecordChgEventArgs> _RecordChgEvent;
         public event EventHandler<RecordChgEventArgs> RecordChgEvent
         {
             add
             {
-                EventHandler<RecordChgEventArgs> current = this.ih;
+                EventHandler<RecordChgEventArgs> current = this._RecordChgEvent;
                 EventHandler<RecordChgEventArgs> comparand;
                 do
                 {
                     comparand = current;
                     EventHandler<RecordChgEventArgs> withHandler = (EventHandler<RecordChgEventArgs>)Delegate.Combine(comparand, value);
-                    current = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this.ih, withHandler, comparand);
+                    current = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this._RecordChgEvent, withHandler, comparand);
                 }
                 while (current != comparand);
             }
             remove
             {
-                EventHandler<RecordChgEventArgs> current = this.ih;
+                EventHandler<RecordChgEventArgs> current = this._RecordChgEvent;
                 EventHandler<RecordChgEventArgs> comparand;
                 do
                 {
                     comparand = current;
                     EventHandler<RecordChgEventArgs> withoutHandler = (EventHandler<RecordChgEventArgs>)Delegate.Remove(comparand, value);
-                    current = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this.ih, withoutHandler, comparand);
+                    current = Interlocked.CompareExchange<EventHandler<RecordChgEventArgs>>(ref this._RecordChgEvent, withoutHandler, comparand);
                 }
                 while (current != comparand);
             }
@@ -215,7 +215,7 @@ namespace Cubic.Trade.Tools
         {
             Clear();
             // Dropping the delegate means no RecordChgEvent is raised after Dispose.
-            this.ih = null;
+            this._RecordChgEvent = null;
         }
 
         #endregion
@@ -268,12 +268,12 @@ namespace Cubic.Trade.Tools
 
         private void OnRecordChg(char state, OrderRecordBase record)
         {
-            // The check and the invoke both read the field ih again, so another thread clearing it
+            // The check and the invoke both read the field again, so another thread clearing it
             // between them could make Invoke run on null.
-            if (ih!=null)
+            if (_RecordChgEvent!=null)
             {
                 RecordChgEventArgs e = new RecordChgEventArgs(state, record);
-                this.ih.Invoke(this, e);
+                this._RecordChgEvent.Invoke(this, e);
             }
         }
     }
