@@ -69,7 +69,7 @@ namespace PairsTradingWindow.Entity
             // the list empty, and nothing is logged here.
             if (resp != null && resp.IsSuccess
                 && resp.Package != null
-                && resp.Package.MsgCode == 10036010u)
+                && resp.Package.MsgCode == QRYPairsAccountGroupANS.MSGCODE)
             {
                 QRYPairsAccountGroupANS ans = resp.Package.Message as QRYPairsAccountGroupANS;
                 if (ans != null
@@ -155,7 +155,7 @@ namespace PairsTradingWindow.Entity
             // Add, update and delete all expect reply code 10036008u.
             if (resp != null && resp.IsSuccess
                 && resp.Package != null
-                && resp.Package.MsgCode == 10036008u)
+                && resp.Package.MsgCode == QRYSetPairsAccountGroupANS.MSGCODE)
             {
                 QRYSetPairsAccountGroupANS ans = resp.Package.Message as QRYSetPairsAccountGroupANS;
                 if (ans != null)
@@ -392,7 +392,7 @@ namespace PairsTradingWindow.Entity
                 (Cubic.Connection.Timeout)10000);
             if (resp != null && resp.IsSuccess
                 && resp.Package != null
-                && resp.Package.MsgCode == 10036008u)
+                && resp.Package.MsgCode == QRYSetPairsAccountGroupANS.MSGCODE)
             {
                 QRYSetPairsAccountGroupANS ans = resp.Package.Message as QRYSetPairsAccountGroupANS;
                 if (ans != null)

@@ -50,7 +50,7 @@ namespace PairsTradingWindow.Entity
 			if (rsp != null
 				&& rsp.IsSuccess
 				&& rsp.Package != null
-				&& rsp.Package.MsgCode == 10036006u)
+				&& rsp.Package.MsgCode == QRYPairsSettingANS.MSGCODE)
 			{
 				var ans = rsp.Package.Message as QRYPairsSettingANS;
 				if (ans != null && ans.PairsSettingInfosGroup != null)
@@ -218,7 +218,7 @@ namespace PairsTradingWindow.Entity
 			if (rsp != null
 				&& rsp.IsSuccess
 				&& rsp.Package != null
-				 && rsp.Package.MsgCode == 10036004u)
+				 && rsp.Package.MsgCode == QRYSetPairsSettingANS.MSGCODE)
 			{
 				var ans = rsp.Package.Message as QRYSetPairsSettingANS;
 				if (ans != null)
@@ -841,7 +841,7 @@ namespace PairsTradingWindow.Entity
             if (rsp != null
                 && rsp.IsSuccess
                 && rsp.Package != null
-                 && rsp.Package.MsgCode == 10036004u)
+                 && rsp.Package.MsgCode == QRYSetPairsSettingANS.MSGCODE)
             {
                 var ans = rsp.Package.Message as QRYSetPairsSettingANS;
                 if (ans != null  && (ans.ErrorMessage == null || ans.ErrorMessage.ErrCode == Protocol.ErrorMessages.SUCCESS))

@@ -644,7 +644,7 @@ namespace PairsTradingWindow.Entity
                 });
             }
             var item1 = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, (Cubic.Connection.Timeout)10000);
-            if (item1 != null && item1.IsSuccess && item1.Package != null && item1.Package.MsgCode == 10036012u)
+            if (item1 != null && item1.IsSuccess && item1.Package != null && item1.Package.MsgCode == QRYHisPairsSpreadANS.MSGCODE)
             {
                 var ans = item1.Package.Message as QRYHisPairsSpreadANS;
                 // A missing ErrorMessage is treated as success.

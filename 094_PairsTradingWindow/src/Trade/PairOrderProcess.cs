@@ -44,7 +44,7 @@ namespace PairsTradingWindow.Trade
 
             // Only an answer with message code 10036002 is treated as the trade info list. Any
             // other answer leaves the list empty.
-            if (task != null && task.IsSuccess && task.Package != null && task.Package.MsgCode == 10036002)
+            if (task != null && task.IsSuccess && task.Package != null && task.Package.MsgCode == QRYPairsTradeInfoANS.MSGCODE)
             {
                 QRYPairsTradeInfoANS qryans = task.Package.Message as QRYPairsTradeInfoANS;
                 if (qryans != null && qryans.PairsTradeInfosGroup != null)
