@@ -643,10 +643,10 @@ namespace PairsTradingWindow.Entity
                     StkID = item.Symbol.Code
                 });
             }
-            var item1 = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, (Cubic.Connection.Timeout)10000);
-            if (item1 != null && item1.IsSuccess && item1.Package != null && item1.Package.MsgCode == QRYHisPairsSpreadANS.MSGCODE)
+            var response = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, (Cubic.Connection.Timeout)10000);
+            if (response != null && response.IsSuccess && response.Package != null && response.Package.MsgCode == QRYHisPairsSpreadANS.MSGCODE)
             {
-                var ans = item1.Package.Message as QRYHisPairsSpreadANS;
+                var ans = response.Package.Message as QRYHisPairsSpreadANS;
                 // A missing ErrorMessage is treated as success.
                 if (ans != null && (ans.ErrorMessage == null || ans.ErrorMessage.ErrCode == ErrorMessages.SUCCESS))
                 {
