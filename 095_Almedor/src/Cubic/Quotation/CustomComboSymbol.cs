@@ -79,12 +79,12 @@ namespace Cubic.Quotation
 
                             if (item.BasketList2Group != null)
                             {
-                                foreach (var item2 in item.BasketList2Group)
+                                foreach (var member in item.BasketList2Group)
                                 {
-                                    var symbol = QuotationCenter.QuotCenter.GetSymbol(item2.StkExchID + item2.StkID);
+                                    var symbol = QuotationCenter.QuotCenter.GetSymbol(member.StkExchID + member.StkID);
                                     if (symbol != null)
                                     {
-                                        newitem.Items.Add(new ComboSymbolItem() { Symbol = symbol, ExecuteQty = item2.ExecuteQty, Weight = item2.WeightRate });
+                                        newitem.Items.Add(new ComboSymbolItem() { Symbol = symbol, ExecuteQty = member.ExecuteQty, Weight = member.WeightRate });
                                     }
                                 }
                             }
