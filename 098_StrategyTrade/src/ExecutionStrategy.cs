@@ -128,7 +128,7 @@ namespace StrategyTrade
             OrderBase order = this.TradeStrategy.AllowMultiOrders ? StrategyTradeCenter.OrderManagerFactory.CreateOrder(this.TradeStrategy) : this.TradeStrategy.Order;
             // The post-decrement check allows up to six attempts in total: the first try plus five
             // retries.
-            int num = 5;
+            int retriesLeft = 5;
             do
             {
                 try
@@ -172,7 +172,7 @@ namespace StrategyTrade
                     break;
                 }
             }
-            while (num-- > 0);
+            while (retriesLeft-- > 0);
             if (order.IsOrderSuccess == true)
             {
                 // Only a successful order adds to RealOrderQty and starts withdraw tracking. Each
