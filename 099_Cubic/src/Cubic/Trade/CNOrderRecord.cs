@@ -379,40 +379,40 @@ namespace Cubic.Trade
         //状态转化合理性
         private bool IsCanUpdate(string nowstatus,string targetstatus)
         {
-            bool flag = false;
+            bool canUpdate = false;
             if(nowstatus=="NI")//未委托状态
             {
-                flag=(targetstatus=="NS")||(targetstatus=="NF")||(targetstatus=="DI")
+                canUpdate=(targetstatus=="NS")||(targetstatus=="NF")||(targetstatus=="DI")
                     ||(targetstatus=="DS")||(targetstatus=="EP")||(targetstatus=="EA");
             }
             else if(nowstatus=="NS")//已委托状态
             {
-                flag=(targetstatus=="DI")||(targetstatus=="DS")
+                canUpdate=(targetstatus=="DI")||(targetstatus=="DS")
                     ||(targetstatus=="EP")||(targetstatus=="EA")||(targetstatus=="NF");
             }
             else if(nowstatus=="NF")//废单
             {
-                flag=false;
+                canUpdate=false;
             }
             else if(nowstatus=="DI")//提交柜台状态
             {
-                flag=(targetstatus=="NS")||(targetstatus=="DS")
+                canUpdate=(targetstatus=="NS")||(targetstatus=="DS")
                     ||(targetstatus=="DF")||(targetstatus=="NF")||(targetstatus=="EP")||(targetstatus=="EA");
             }
             else if(nowstatus=="DS")//提交柜台成功完成
             {
-                flag=false;
+                canUpdate=false;
             }
             else if(nowstatus=="EP")//部成
             {
-                flag=(targetstatus=="DI")||(targetstatus=="DS")
+                canUpdate=(targetstatus=="DI")||(targetstatus=="DS")
                     ||(targetstatus=="EP")||(targetstatus=="EA");
             }
             else if(nowstatus=="EA")//完成
             {
-                flag=false;
+                canUpdate=false;
             }
-            return flag;
+            return canUpdate;
         }
 
         /// <summary>
