@@ -378,7 +378,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
         /// <returns></returns>
         internal bool IsNeedWithdrawAndOrder()
         {
-            bool flag = false;
+            bool needWithdraw = false;
             if (this.Item != null)
             {
                 if (this.Basket.BSType == 'B')
@@ -387,16 +387,16 @@ namespace Cubic.Trade.BaseBusiness.Basket
                     // example, an interval of 5 fires once more than 5000 ms have passed since
                     // LastFillTime. LastFillTime starts at construction time, so the first check
                     // measures from creation.
-                    flag = (DateTimeHelper.Now - this.LastFillTime).TotalMilliseconds > BasketGroup.AutoSet.BuyWithdrawInterval * 1000;
+                    needWithdraw = (DateTimeHelper.Now - this.LastFillTime).TotalMilliseconds > BasketGroup.AutoSet.BuyWithdrawInterval * 1000;
                 }
                 else if (this.Basket.BSType == 'S')
                 {
-                    flag = (DateTimeHelper.Now - this.LastFillTime).TotalMilliseconds > BasketGroup.AutoSet.SellWithdrawInterval * 1000;
+                    needWithdraw = (DateTimeHelper.Now - this.LastFillTime).TotalMilliseconds > BasketGroup.AutoSet.SellWithdrawInterval * 1000;
                 }
             }
 
             // This is false when Item is null or BSType is neither 'B' nor 'S'.
-            return flag;
+            return needWithdraw;
         }
 
         /// <summary>
