@@ -301,18 +301,18 @@ namespace Cubic.Trade
         /// </summary>
         private Boolean RecordQueryFunc(OrderRecordBase orderrecord)
         {
-            Boolean flag = false;
+            Boolean accepted = false;
             if (orderrecord != null)
             {                
                 if (orderrecord.BatchSerialNo != 0)
                 {
                     if (SerialNoToOrderItemDic.Keys.Contains(orderrecord.BatchSerialNo))
                     {
-                        flag = true;
+                        accepted = true;
                     }
                 }
             }
-            return flag;
+            return accepted;
         }
 
         private void OrderItemInfo_SentOrder(object sender, SentOrderEventArgs e)
@@ -474,18 +474,18 @@ namespace Cubic.Trade
                 List<OrderRecordBase> orderrecords = new List<OrderRecordBase>();
                 foreach (var item in OrderItemInfos)
                 {
-                    bool flag = false;
+                    bool hasWithdrawable = false;
                     foreach (var record in item.RecordList)
                     {
                         // Only records that report they can be withdrawn are collected; an item's
                         // error text is cleared only when it has at least one.
                         if (record.IsCanWithdraw(true))
                         {
-                            flag = true;
+                            hasWithdrawable = true;
                             orderrecords.Add(record);
                         }
                     }
-                    if (flag) item.ErrorMsg = string.Empty;
+                    if (hasWithdrawable) item.ErrorMsg = string.Empty;
                 }
 
                 // Uses a fixed 10000 ms, not the millisecondsTimeout argument.
