@@ -53,10 +53,10 @@ namespace ServiceHost.Util
         /// </summary>
         public static DateTime GetNextTradeDay(char exchid, DateTime next)
         {
-            int num = 30;
+            int daysLeft = 30;
             // Gives up after 30 days; if none of them is a trading day, the date 30 days after the
             // input is returned anyway.
-            while (num-- > 0)
+            while (daysLeft-- > 0)
             {       
                 next = next.AddDays(1);
                 if (IsTradeDay(exchid, next))
