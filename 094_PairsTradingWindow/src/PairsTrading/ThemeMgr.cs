@@ -56,8 +56,7 @@ namespace PairsTrading
             if (ResourceMap.TryGetValue(themename, out asm))
             {
                 Uri uri = XamlHelper.GetRelativeUri(asm, "Icon.xaml", UriKind.Relative);
-                ResourceDictionary rd = Application.LoadComponent(uri) as ResourceDictionary;
-                return rd;
+                return Application.LoadComponent(uri) as ResourceDictionary;
             }
 
             return null;
@@ -73,8 +72,7 @@ namespace PairsTrading
             if (ResourceMap.TryGetValue(themename, out asm))
             {
                 Uri uri = XamlHelper.GetRelativeUri(asm, "Theme.xaml", UriKind.Relative);
-                ResourceDictionary rd = Application.LoadComponent(uri) as ResourceDictionary;
-                return rd;
+                return Application.LoadComponent(uri) as ResourceDictionary;
             }
 
             return null;

@@ -1613,8 +1613,7 @@ namespace PairsTradingWindow.Trade
             // can therefore be empty, and callers remove such infos.
             items.RemoveAll(x => x == null || x.Symbol.Status == SymbolStatus.Suspension || x.OrderQty <= 0);
 
-            PairCloseOrderInfo closeinfo = new PairCloseOrderInfo(this, items);
-            return closeinfo;
+            return new PairCloseOrderInfo(this, items);
         }
 
         /// <summary>
@@ -1873,8 +1872,7 @@ namespace PairsTradingWindow.Trade
             // Suspended symbols and legs with no quantity are dropped.
             items.RemoveAll(x => x == null || x.Symbol.Status == SymbolStatus.Suspension || x.OrderQty <= 0);
 
-            PairTransferOrderInfo transferinfo = new PairTransferOrderInfo(this, items);
-            return transferinfo;
+            return new PairTransferOrderInfo(this, items);
         }
         /// <summary>
         /// 调仓
