@@ -383,8 +383,7 @@ namespace StrategyTrade
         {
             // The type needs a public parameterless constructor or this throws. A type that is not
             // an IExpression gives null.
-            var obj = Activator.CreateInstance(t);
-            return obj as IExpression;
+            return Activator.CreateInstance(t) as IExpression;
         }
 
         internal ScriptParameter DefineScriptParameter(string name, string title, string type, object defValue, List<object> enumValues,string description)

@@ -250,8 +250,7 @@ namespace StrategyTrade
                     {
                         // The call is built against the cached FunctionDefine that GetObject
                         // returns for user functions.
-                        var cs = new CallStatement(fd, paramList, true);
-                        return cs;
+                        return new CallStatement(fd, paramList, true);
                     }
                     else
                     {
