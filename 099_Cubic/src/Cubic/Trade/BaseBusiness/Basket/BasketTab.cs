@@ -274,8 +274,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
         internal static BasketTab CreateBasketTab(Protocol.QRYBatchOrderANS.RunningBasketGroup.RunningBasketGroupItem item)
         {
             if (item == null) return null;
-            var tab = new BasketTab((long)item.InternalAcctId, (char)item.BasketStrategy, (string)item.StrategyParaText, (char)item.QtyStrategy, "AT", (char)item.BSType, 8, (string)item.BasketId, (string)item.BasketName, (long)item.BatchSerialNo, (long)item.OrderTime, (double)item.TotalAmt);
-            return tab;
+            return new BasketTab((long)item.InternalAcctId, (char)item.BasketStrategy, (string)item.StrategyParaText, (char)item.QtyStrategy, "AT", (char)item.BSType, 8, (string)item.BasketId, (string)item.BasketName, (long)item.BatchSerialNo, (long)item.OrderTime, (double)item.TotalAmt);
         }
 
         /// <summary>
@@ -284,8 +283,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
         internal static BasketTab CreateBasketTab(long internalacctid, char basketStrategy, string strategyParaText, char qstry, string pricestry, char bstype, DateTime ordertime, string basketsymbolID, string basketName, Dictionary<SymbolBase, Tuple<bool, string, long>> itemlist)
         {
             if (itemlist == null) return null;
-            var tab = new BasketTab(internalacctid, basketStrategy, strategyParaText, qstry, pricestry, bstype, ordertime, 8, basketsymbolID, basketName, itemlist);
-            return tab;
+            return new BasketTab(internalacctid, basketStrategy, strategyParaText, qstry, pricestry, bstype, ordertime, 8, basketsymbolID, basketName, itemlist);
         }
 
         #endregion
