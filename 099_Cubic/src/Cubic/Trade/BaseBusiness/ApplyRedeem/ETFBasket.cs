@@ -874,9 +874,9 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
                     if(isAutoFill)
                     {
                         // In auto mode a checked item is withdrawn only if it is due for re-order
-                        // and can be withdrawn. It is also skipped when the symbol status is 1 on
-                        // a buy basket or 2 on a sell basket.
-                        if (bi.IsNeedWithdrawAndOrder() && bi.Item.CanWithdrawOrder(!isAutoFill) && !(bi.Symbol.Status == (SymbolStatus)1 && BSType == 'B') && !(bi.Symbol.Status == (SymbolStatus)2 && BSType == 'S'))
+                        // and can be withdrawn. It is also skipped when the symbol is SurgedLimit on
+                        // a buy basket or DeclineLimit on a sell basket.
+                        if (bi.IsNeedWithdrawAndOrder() && bi.Item.CanWithdrawOrder(!isAutoFill) && !(bi.Symbol.Status == SymbolStatus.SurgedLimit && BSType == 'B') && !(bi.Symbol.Status == SymbolStatus.DeclineLimit && BSType == 'S'))
                         {
                             result.Add(bi.Item);
                         }
@@ -902,8 +902,8 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             if (symbol != null && BasketStockMap.TryGetValue(symbol, out item))
             {
                 item.RefreshPrice();
-                // Only updates carrying field 9 recompute the item's cash replacement amount.
-                if (e.UpdateFields.Contains((SymbolField)9))
+                // Only updates carrying ClosePrice recompute the item's cash replacement amount.
+                if (e.UpdateFields.Contains(SymbolField.ClosePrice))
                 {
                     item.UpdateApplyCashReplaceAmt();
                 }
