@@ -228,25 +228,25 @@ namespace PairsTradingWindow.Entity
 					if (ans.ErrorMessage == null || ans.ErrorMessage.ErrCode == Protocol.ErrorMessages.SUCCESS)
 					{
                         
-						SymbolPair tmp = null;
+						SymbolPair pair = null;
 						// The local list and objects change only after the server confirms, so a
 						// rejected request leaves the client state untouched. A new pair takes its
 						// code from the reply, not from the editor.
 						if (spe.Parent == null)
 						{
-							tmp = new SymbolPair(ans.PairsNo);
-					        tmp.Update(spe);
-						    MySymbolPairs.Add(tmp);
+							pair = new SymbolPair(ans.PairsNo);
+					        pair.Update(spe);
+						    MySymbolPairs.Add(pair);
                             // Change types raised are 'A' for add, 'U' for update and 'D' for
                             // delete. The pair itself is passed as the sender.
-                            OnSymbolPairChanged(tmp, 'A');
+                            OnSymbolPairChanged(pair, 'A');
 							msg = "添加成功！";
 						}
 						else
 						{
-							tmp = spe.Parent;
-							tmp.Update(spe);
-                            OnSymbolPairChanged(tmp, 'U');
+							pair = spe.Parent;
+							pair.Update(spe);
+                            OnSymbolPairChanged(pair, 'U');
 							msg = "修改成功！";
 						}
 
@@ -743,32 +743,32 @@ namespace PairsTradingWindow.Entity
 		private void CalcSpread()
 		{
 			//买入总价
-			var tmp1 = 0.0;
+			var group1Value = 0.0;
 			//卖出总价
-            var tmp2 = 0.0;
+            var group2Value = 0.0;
 			lock (UpdateObject)
 			{
 				//分组1
-				tmp1 = Group1.Sum(x => x.ExecuteQty * (x.Symbol.GetLastPrice() + x.Symbol.AccuredInterest));
+				group1Value = Group1.Sum(x => x.ExecuteQty * (x.Symbol.GetLastPrice() + x.Symbol.AccuredInterest));
 				//分组2
-				tmp2 = Group2.Sum(x => x.ExecuteQty * (x.Symbol.GetLastPrice() + x.Symbol.AccuredInterest));
+				group2Value = Group2.Sum(x => x.ExecuteQty * (x.Symbol.GetLastPrice() + x.Symbol.AccuredInterest));
 			}
 
 			//计算正向价值
-			var fc = tmp1 * ForwardOpportunitySetting.Multiplier3;
+			var fc = group1Value * ForwardOpportunitySetting.Multiplier3;
 			// Forward spread = (Multiplier1 × group-2 value − Multiplier2 × group-1 value) /
 			// (group-1 value × Multiplier3). Example: group 1 worth 1000, group 2 worth 1050,
 			// multipliers 1, 1, 1 give (1050 − 1000) / 1000 = 0.05. When group 1 is worth zero
 			// (empty, or no prices yet) or Multiplier3 is zero, the spread is 0 rather than a
 			// division by zero.
-			ForwardSpread = fc == 0 ? 0 : (ForwardOpportunitySetting.Multiplier1 * tmp2 - ForwardOpportunitySetting.Multiplier2 * tmp1) / fc;
+			ForwardSpread = fc == 0 ? 0 : (ForwardOpportunitySetting.Multiplier1 * group2Value - ForwardOpportunitySetting.Multiplier2 * group1Value) / fc;
 
 			//计算反向价值
-			var bfc = tmp1 * BackwardOpportunitySetting.Multiplier3;
+			var bfc = group1Value * BackwardOpportunitySetting.Multiplier3;
 			// Backward spread swaps the roles of the groups in the numerator but still divides by
 			// the group-1 value times Multiplier3. With the same numbers and multipliers: (1000 −
 			// 1050) / 1000 = −0.05. A zero denominator again yields 0.
-			BackwardSpread = bfc == 0 ? 0 : (BackwardOpportunitySetting.Multiplier1 * tmp1 - BackwardOpportunitySetting.Multiplier2 * tmp2) / bfc;
+			BackwardSpread = bfc == 0 ? 0 : (BackwardOpportunitySetting.Multiplier1 * group1Value - BackwardOpportunitySetting.Multiplier2 * group2Value) / bfc;
 
             //是否需要报警
             IsForwardOpenChance = ForwardOpportunitySetting.IsOpenNotify && ForwardSpread > ForwardOpportunitySetting.OpenThreshold / 100;
