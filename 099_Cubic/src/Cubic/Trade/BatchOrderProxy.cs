@@ -163,9 +163,9 @@ namespace Cubic.Trade
                 // lock.
                 if (state != value)
                 {
-                    var tmp = state;
+                    var oldState = state;
                     state = value;
-                    OnStateChanged(tmp, state);
+                    OnStateChanged(oldState, state);
                 }
             }
         }
