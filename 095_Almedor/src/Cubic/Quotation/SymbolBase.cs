@@ -1922,21 +1922,21 @@ namespace Cubic.Quotation
                 }
             }
 
-            TickBase temp = null;
+            TickBase created = null;
             // CreateTicks runs outside the lock so a slow creation does not block other threads.
             // Two threads can both create one here.
             if (this.Ticks == null)
             {
-                temp = this.CreateTicks(pageSize);
+                created = this.CreateTicks(pageSize);
             }
 
             lock (TickLock)
             {
-                // If another thread stored its object first, that object wins and temp is dropped.
+                // If another thread stored its object first, that object wins and ours is dropped.
                 // All callers then share one instance.
                 if (this.Ticks == null)
                 {
-                    this.Ticks = temp;
+                    this.Ticks = created;
                 }
                 if (this.Ticks != null)
                 {
@@ -1976,10 +1976,10 @@ namespace Cubic.Quotation
                     }
 
                     // 当前无逐笔对象则创建新的
-                    TickBase temp = null;
+                    TickBase created = null;
                     if (this.Ticks == null)
                     {
-                        temp = this.CreateTicks(pageSize);
+                        created = this.CreateTicks(pageSize);
                     }
 
                     // 优先保证属性分时对象
@@ -1987,7 +1987,7 @@ namespace Cubic.Quotation
                     {
                         if (this.Ticks == null)
                         {
-                            this.Ticks = temp;
+                            this.Ticks = created;
                         }
                         if (this.Ticks != null)
                         {
