@@ -1537,13 +1537,13 @@ namespace Cubic.Quotation
                 return false;
             }
 
-            var temp = Market.Now;
-            var list = GetMarketTime().Select(x => new DateTime(temp.Year, temp.Month, temp.Day, x / 100, x % 100, 0)).ToList();
+            var now = Market.Now;
+            var list = GetMarketTime().Select(x => new DateTime(now.Year, now.Month, now.Day, x / 100, x % 100, 0)).ToList();
 
             for (int i = 0; i < list.Count / 2; i++)
             {
                 // Sessions are half-open here: the closing minute itself counts as closed.
-                if (temp >= list[2 * i] && temp < list[2 * i + 1])
+                if (now >= list[2 * i] && now < list[2 * i + 1])
                 {
                     return true;
                 }
@@ -1563,14 +1563,14 @@ namespace Cubic.Quotation
                 return false;
             }
 
-            var temp = Market.Now;
-            var list = GetMarketTime().Select(x => new DateTime(temp.Year, temp.Month, temp.Day, x / 100, x % 100, 0)).ToList();
+            var now = Market.Now;
+            var list = GetMarketTime().Select(x => new DateTime(now.Year, now.Month, now.Day, x / 100, x % 100, 0)).ToList();
 
             for (int i = 0; i < list.Count / 2; i++)
             {
                 // The window is widened by 5 minutes on both sides of every session, so 09:25 and
                 // 15:04 both count for a 09:30–15:00 session.
-                if (temp >= list[2 * i].AddMinutes(-5) && temp < list[2 * i + 1].AddMinutes(5))
+                if (now >= list[2 * i].AddMinutes(-5) && now < list[2 * i + 1].AddMinutes(5))
                 {
                     return true;
                 }
@@ -1606,12 +1606,12 @@ namespace Cubic.Quotation
             // 120 minutes and maps to 13:00 + 5 = 13:05.
             for (int i = 0; i < list.Count / 2; i++)
             {
-                var temp = (int)(list[2 * i + 1] - list[2 * i]).TotalMinutes;
+                var sessionMinutes = (int)(list[2 * i + 1] - list[2 * i]).TotalMinutes;
 
                 // The last session always takes the remainder, and the result is clamped to that
                 // session's close below. A logic minute past the day's total minutes therefore
                 // returns the final close and never a later time.
-                if (totalMinutes + temp >= logicMinute || i == list.Count / 2 - 1)
+                if (totalMinutes + sessionMinutes >= logicMinute || i == list.Count / 2 - 1)
                 {
                     dt = list[2 * i].AddMinutes(logicMinute - totalMinutes);
                     if (dt > list[2 * i + 1])
@@ -1621,7 +1621,7 @@ namespace Cubic.Quotation
                     break;
                 }
 
-                totalMinutes += temp;
+                totalMinutes += sessionMinutes;
             }
 
             return dt;
