@@ -35,26 +35,26 @@ namespace Cubic.Trade
 
         public static bool TrySplitOrder(List<OrderItem> items)
         {
-            bool tag = false;
+            bool anySplit = false;
             if (items != null)
             {
                 // Works from a copy because the original list is cleared and refilled in the same
                 // pass.
-                List<OrderItem> temp = new List<OrderItem>(items);
+                List<OrderItem> original = new List<OrderItem>(items);
                 items.Clear();
-                foreach (OrderItem item in temp)
+                foreach (OrderItem item in original)
                 {
                     List<OrderItem> splititems;
                     if (OrderItem.TrySplitOrderItem(item, out splititems))
                     {
                         items.AddRange(splititems);
-                        tag = true;
+                        anySplit = true;
                     }
                     else
                         items.Add(item);
                 }
             }
-            return tag;
+            return anySplit;
         }
 
         /// <summary>
