@@ -169,8 +169,8 @@ namespace Cubic.Trade.Tools
 
             // Matching records are copied first, because removing while enumerating RecordList
             // would throw.
-            var temp = RecordList.Where(x => x.AcctID == e.AcctId).ToList();
-            foreach (var item in temp)
+            var matching = RecordList.Where(x => x.AcctID == e.AcctId).ToList();
+            foreach (var item in matching)
             {
                 this.RecordList.Remove(item);
             }
