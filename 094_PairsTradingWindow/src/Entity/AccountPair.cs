@@ -64,7 +64,7 @@ namespace PairsTradingWindow.Entity
             ResponseItem resp = PairManagementCore.PlatformProxy.Request(
                 ConstService.Trade,
                 new QRYPairsAccountGroupREQ(),
-                (Cubic.Connection.Timeout)10000);
+                Cubic.Connection.Timeout.Short);
             // Only a successful reply with message code 10036010u is read. Any other reply leaves
             // the list empty, and nothing is logged here.
             if (resp != null && resp.IsSuccess
@@ -151,7 +151,7 @@ namespace PairsTradingWindow.Entity
             ResponseItem resp = PairManagementCore.PlatformProxy.Request(
                 ConstService.Trade,
                 req,
-                (Cubic.Connection.Timeout)10000);
+                Cubic.Connection.Timeout.Short);
             // Add, update and delete all expect reply code 10036008u.
             if (resp != null && resp.IsSuccess
                 && resp.Package != null
@@ -389,7 +389,7 @@ namespace PairsTradingWindow.Entity
             ResponseItem resp = PairManagementCore.PlatformProxy.Request(
                 ConstService.Trade,
                 req,
-                (Cubic.Connection.Timeout)10000);
+                Cubic.Connection.Timeout.Short);
             if (resp != null && resp.IsSuccess
                 && resp.Package != null
                 && resp.Package.MsgCode == QRYSetPairsAccountGroupANS.MSGCODE)

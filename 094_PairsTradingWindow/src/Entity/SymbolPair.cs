@@ -44,7 +44,7 @@ namespace PairsTradingWindow.Entity
 		internal static void InitSymbolPair()
 		{
 
-			var rsp = PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, new QRYPairsSettingREQ(), (Timeout)10000);
+			var rsp = PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, new QRYPairsSettingREQ(), Timeout.Short);
 			// Only a successful reply with message code 10036006 is read. On any other outcome the
 			// list is left empty and no error is reported to the caller.
 			if (rsp != null
@@ -214,7 +214,7 @@ namespace PairsTradingWindow.Entity
 					});
 			}
 
-			var rsp = PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, req, (Timeout)10000);		
+			var rsp = PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, req, Timeout.Short);		
 			if (rsp != null
 				&& rsp.IsSuccess
 				&& rsp.Package != null
@@ -837,7 +837,7 @@ namespace PairsTradingWindow.Entity
             req.PairsNo = PairCode;
             req.UpdateFlag = '1';
 
-            var rsp = PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, req, (Timeout)10000);
+            var rsp = PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, req, Timeout.Short);
             if (rsp != null
                 && rsp.IsSuccess
                 && rsp.Package != null

@@ -643,7 +643,7 @@ namespace PairsTradingWindow.Entity
                     StkID = item.Symbol.Code
                 });
             }
-            var response = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, (Cubic.Connection.Timeout)10000);
+            var response = PairManagementCore.PlatformProxy.Request(Service.ConstService.Trade, req, Cubic.Connection.Timeout.Short);
             if (response != null && response.IsSuccess && response.Package != null && response.Package.MsgCode == QRYHisPairsSpreadANS.MSGCODE)
             {
                 var ans = response.Package.Message as QRYHisPairsSpreadANS;

@@ -40,7 +40,7 @@ namespace PairsTradingWindow.Trade
 
         internal static void InitPairOrderProcess()
         {
-            ResponseItem task = PairsTradingWindow.Core.PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, new QRYPairsTradeInfoREQ(), (Cubic.Connection.Timeout)10000);
+            ResponseItem task = PairsTradingWindow.Core.PairManagementCore.PlatformProxy.Request(NorraBex.Service.ConstService.Trade, new QRYPairsTradeInfoREQ(), Cubic.Connection.Timeout.Short);
 
             // Only an answer with message code 10036002 is treated as the trade info list. Any
             // other answer leaves the list empty.
@@ -262,7 +262,7 @@ namespace PairsTradingWindow.Trade
             // Orders go out in mode 26 with a 20000 timeout, and fills are not handled by the
             // proxy itself.
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(openorder.OrderItems.Select(x => x.PairOrderItem).Cast<OrderItem>().ToList(),
-                PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
+                PairOrderProcess.OrderMode, Cubic.Connection.Timeout.Long,
                 null, OrderImplementation, FillType.NotHandlingFill);
 
             // A failed build throws before the process is added to the list, so OpenOrder
@@ -1643,7 +1643,7 @@ namespace PairsTradingWindow.Trade
             int prekey = this.OrderStep;
             OrderStep = 2;
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(orderinfo.OrderItems.Select(x => x.RealOrderItem).ToList(),
-                 PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
+                 PairOrderProcess.OrderMode, Cubic.Connection.Timeout.Long,
                  null, OrderImplementation, FillType.NotHandlingFill);
 
             if (orderproxy.IsErrorProxy)
@@ -1895,7 +1895,7 @@ namespace PairsTradingWindow.Trade
             int prekey = this.OrderStep;
             OrderStep = 1;
             BatchOrderProxyMgr orderproxy = new BatchOrderProxyMgr(orderinfo.OrderItems.Select(x => x.RealOrderItem).ToList(),
-                PairOrderProcess.OrderMode, (Cubic.Connection.Timeout)20000,
+                PairOrderProcess.OrderMode, Cubic.Connection.Timeout.Long,
                 null, OrderImplementation, FillType.NotHandlingFill);
 
             if (orderproxy.IsErrorProxy)
