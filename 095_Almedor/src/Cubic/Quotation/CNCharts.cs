@@ -661,7 +661,7 @@ namespace Cubic.Quotation
 		/// <param name="callback">数据响应回调</param>
 		/// <param name="timeout">超时时间(ms)</param>
 		/// <returns>返回应答的记录数</returns>
-		public override bool GetKDatas(int fromSequence, int toSequence, ChartCallback callback = null, Cubic.Connection.Timeout timeout = (Cubic.Connection.Timeout)10000)
+		public override bool GetKDatas(int fromSequence, int toSequence, ChartCallback callback = null, Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Short)
 		{
 			var req = new Protocol.MKTGetKDataREQ();
 			req.QuotationSource = Symbol.Market.Code;

@@ -69,7 +69,7 @@ namespace Cubic.Quotation
                 new QRYExchsTimeREQ	
                 {
                     GrantExchList = Code
-                }, (Timeout)10000);
+                }, Timeout.Short);
 
             // Only the first entry is used, because the request names just this market. An empty
             // answer leaves the day, status and quotation time unchanged.
@@ -129,7 +129,7 @@ namespace Cubic.Quotation
             req.QuotationSource = Code;
             req.StockBasicInfoStaticVer = staticVersion;
             req.StockBasicInfoDynamicVer = dynamicVersion;
-            var ans = ConnectionHelper.Request<MKTGetBasicInfoANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Timeout)60000);
+            var ans = ConnectionHelper.Request<MKTGetBasicInfoANS>(ConnectionCenter.ConnCenter, ConnectionService, req, Timeout.PrettyLong);
             // A missing or failed answer throws. Callers either let initialization fail or log the
             // error on resume; the version fields are left as they were.
             if (ans == null || ans.ResponseFailed()) throw new Exception("市场行情异常");

@@ -171,7 +171,7 @@ namespace Cubic.Quotation
         /// <returns>创建的K线数据集</returns>
         /// <exception cref="System.ArgumentOutOfRangeException">周期类型 - (ChartCategory)不合法.</exception>
         protected override ChartBase CreateCharts(ChartParameter parameter, ChartCallback callback = null,
-            Timeout timeout = (Timeout)20000)
+            Timeout timeout = Timeout.Long)
         {
             // The timing scope is disposed on every exit, including the early null return.
             ProcessTime process = new ProcessTime("CreateCharts", (int)timeout <= 0, 20);
@@ -267,7 +267,7 @@ namespace Cubic.Quotation
         /// </summary>
         /// <param name="timeout">超时</param>
         /// <returns></returns>
-        public override bool GetQuotation(Timeout timeout = (Timeout)10000)
+        public override bool GetQuotation(Timeout timeout = Timeout.Short)
         {
             // When ticks are already subscribed and one tick has been applied (sequence ≥ 0), the
             // pushes keep the data current and no request is sent.
@@ -325,7 +325,7 @@ namespace Cubic.Quotation
         /// </summary>
         /// <param name="timeout">超时</param>
         /// <returns></returns>
-        public override bool GetBidAsks(Timeout timeout = (Timeout)10000)
+        public override bool GetBidAsks(Timeout timeout = Timeout.Short)
         {
             if (ConnectionCenter.ConnCenter.IsSubscribed(Market.ConnectionService,
                 GetSubscribeKey(Message_BidAsk), Market.Code))

@@ -593,7 +593,7 @@ namespace Cubic.Quotation
         /// <summary>
         /// 获取从某个序号开始的一段线图数据(适用于无序数据)
         /// </summary>
-        public virtual bool GetKDatas(int fromSequence, int toSequence,ChartCallback callback=null, Connection.Timeout timeout=(Connection.Timeout)100000)
+        public virtual bool GetKDatas(int fromSequence, int toSequence,ChartCallback callback=null, Connection.Timeout timeout=Connection.Timeout.Seconds100)
         {
             return false;
         }

@@ -42,7 +42,7 @@ namespace Cubic.Quotation
 
             try
             {
-                ans = ConnectionHelper.Request<QRYBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, (Timeout)10000);
+                ans = ConnectionHelper.Request<QRYBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, Timeout.Short);
             }
             catch (System.Exception err)
             {
@@ -168,7 +168,7 @@ namespace Cubic.Quotation
             }
 
             // Unlike LoadCombos, a failed request here is not caught and propagates to the caller.
-            ans = ConnectionHelper.Request<SETBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, (Timeout)20000);
+            ans = ConnectionHelper.Request<SETBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, Timeout.Long);
 
             if (ans != null && !ConnectionHelper.ResponseFailed(ans))
             {
@@ -281,7 +281,7 @@ namespace Cubic.Quotation
                     }
                 }
 
-                ans = ConnectionHelper.Request<SETBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, (Timeout)20000);
+                ans = ConnectionHelper.Request<SETBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, Timeout.Long);
                 if (ans != null && !ConnectionHelper.ResponseFailed(ans))
                 {
                     olditem.Name = newname;
@@ -327,7 +327,7 @@ namespace Cubic.Quotation
                 var req = new SETBasketListREQ();
                 req.BasketId = deleteitem.ServerCode;
                 req.UpdateFlag = '1';
-                ans = ConnectionHelper.Request<SETBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, (Timeout)20000);
+                ans = ConnectionHelper.Request<SETBasketListANS>(ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Trade, req, Timeout.Long);
                 if (ans != null && !ConnectionHelper.ResponseFailed(ans))
                 {
                     // The server delete needs only BasketId. The local entry is removed only after

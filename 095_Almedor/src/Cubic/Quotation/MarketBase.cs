@@ -453,7 +453,7 @@ namespace Cubic.Quotation
             //通知服务器获取价差信息
             MKTGetPriceDiffReq req = new MKTGetPriceDiffReq();
             req.QuotationSource = Code;
-            var answer = ConnectionHelper.Request<MKTGetPriceDiffANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Cubic.Connection.Timeout)20000);
+            var answer = ConnectionHelper.Request<MKTGetPriceDiffANS>(ConnectionCenter.ConnCenter, ConnectionService, req, Cubic.Connection.Timeout.Long);
             // An empty or missing answer counts as failure and throws. SetPriceDiff itself
             // silently ignores an empty answer.
             if (answer.PriceDiffSetGroup == null || answer.PriceDiffSetGroup.Count() == 0)
@@ -527,7 +527,7 @@ namespace Cubic.Quotation
             //通知服务器获取汇率信息
             MKTGetExchRateReq req = new MKTGetExchRateReq();
             req.QuotationSource = Code;
-            var answer = ConnectionHelper.Request<MKTGetExchRateANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Cubic.Connection.Timeout)20000);
+            var answer = ConnectionHelper.Request<MKTGetExchRateANS>(ConnectionCenter.ConnCenter, ConnectionService, req, Cubic.Connection.Timeout.Long);
 
             // An empty answer throws here, while SetExchRate leaves the rates as they are.
             if (answer.ExchRateSetGroup == null || answer.ExchRateSetGroup.Count() == 0)
@@ -602,7 +602,7 @@ namespace Cubic.Quotation
                 req.StkID = stkIDString;
                 req.Flag = 0;   //0表示取全部
 
-                var answer = ConnectionHelper.Request<MKTGetQuotationANS>(ConnectionCenter.ConnCenter, ConnectionService, req, (Cubic.Connection.Timeout)10000);
+                var answer = ConnectionHelper.Request<MKTGetQuotationANS>(ConnectionCenter.ConnCenter, ConnectionService, req, Cubic.Connection.Timeout.Short);
 
                 if (answer.SymbolQuotationGroup != null && answer.SymbolQuotationGroup.Count() > 0)
                 {

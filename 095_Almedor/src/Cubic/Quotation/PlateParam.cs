@@ -69,7 +69,7 @@ namespace Cubic.Quotation
                 var req = new Protocol.QRYPlateInfoREQ();
                 // This waits up to 10000 for the answer. Any exception is swallowed and treated
                 // like no answer, so the class simply stays empty.
-                ans = RequestCenter.ReqCenter.Request<Protocol.QRYPlateInfoANS>(req, (Timeout)10000);
+                ans = RequestCenter.ReqCenter.Request<Protocol.QRYPlateInfoANS>(req, Timeout.Short);
                 if (ans == null) { return; }
             }
             catch (Exception) { return; }

@@ -343,7 +343,7 @@ namespace Cubic.Quotation
                        ConnectionCenter.ConnCenter,
                        (NorraBex.Service)NorraBex.Service.ConstService.Query,
                        req,
-                       (Timeout)20000);
+                       Timeout.Long);
                     if (rsp != null && rsp.QrySelfStockItemsGroup != null) {
                         foreach (var group in rsp.QrySelfStockItemsGroup) {
                             // The server returns one row per group and symbol, so a group is
@@ -660,7 +660,7 @@ namespace Cubic.Quotation
         {
             ComboMarket cm = this.GetMarket("QCI") as ComboMarket;
             if (cm != null) {
-                cm.ReloadComboSymbols((Timeout)10000);
+                cm.ReloadComboSymbols(Timeout.Short);
             }
         }
 
@@ -767,7 +767,7 @@ namespace Cubic.Quotation
                    ConnectionCenter.ConnCenter,
                    (NorraBex.Service)NorraBex.Service.ConstService.Quotation,
                    req,
-                   (Timeout)10000);         
+                   Timeout.Short);         
 
             Dictionary<SymbolBase, double> dic = new Dictionary<SymbolBase, double>();
             if (rsp != null && rsp.GetKnockPriceANSGroupGroup != null) {
@@ -807,7 +807,7 @@ namespace Cubic.Quotation
                      ConnectionCenter.ConnCenter,
                      (NorraBex.Service)NorraBex.Service.ConstService.Quotation,
                      req,
-                     (Timeout)10000);
+                     Timeout.Short);
             if (rsp != null && rsp.GetKnockPriceANSGroupGroup != null) {
                 var item = rsp.GetKnockPriceANSGroupGroup.FirstOrDefault(x => (string)x.StkID == symbol.ServerCode);
                 if (item != null) {

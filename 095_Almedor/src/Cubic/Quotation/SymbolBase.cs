@@ -2147,7 +2147,7 @@ namespace Cubic.Quotation
 
         /// <summary>创建K线数据集</summary>
         protected abstract ChartBase CreateCharts(ChartParameter parameter, ChartCallback callback = null,
-            Cubic.Connection.Timeout timeout = (Cubic.Connection.Timeout)20000);
+            Cubic.Connection.Timeout timeout = Cubic.Connection.Timeout.Long);
 
         /// <summary>创建逐笔数据集</summary>
         protected abstract TickBase CreateTicks(int pageSize);
