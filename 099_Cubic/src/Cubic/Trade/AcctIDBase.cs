@@ -363,7 +363,7 @@ namespace Cubic.Trade
                     qryReq.StartSeqNo = startSequenceNo;
                     qryReq.EndSeqNo = endSequenceNo;
 
-                    Protocol.QRYAcctOrderANS answer = ConnectionHelper.Request<Protocol.QRYAcctOrderANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, (Cubic.Connection.Timeout)10000);
+                    Protocol.QRYAcctOrderANS answer = ConnectionHelper.Request<Protocol.QRYAcctOrderANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, Cubic.Connection.Timeout.Short);
 
                     if (answer.AcctOrderInfoGroup != null && answer.AcctOrderInfoGroup.Count() > 0)
                     {
@@ -379,7 +379,7 @@ namespace Cubic.Trade
                     if (answer.AcctOrderInfoGroup == null || ((answer.AcctOrderInfoGroup != null && answer.AcctOrderInfoGroup.Count() <= (endSequenceNo - startSequenceNo))))
                     {
                         Thread.Sleep(10 * 1000);
-                        answer = ConnectionHelper.Request<Protocol.QRYAcctOrderANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, (Cubic.Connection.Timeout)10000);
+                        answer = ConnectionHelper.Request<Protocol.QRYAcctOrderANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, Cubic.Connection.Timeout.Short);
 
                         if (answer.AcctOrderInfoGroup != null && answer.AcctOrderInfoGroup.Count() > 0)
                         {

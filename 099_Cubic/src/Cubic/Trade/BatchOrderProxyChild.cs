@@ -410,7 +410,7 @@ namespace Cubic.Trade
             input.TrySplitOrder();
 
             // Waits up to 10000 ms regardless of other timeouts in this class.
-            var ans = OrderFunc(input, (Cubic.Connection.Timeout)10000);
+            var ans = OrderFunc(input, Cubic.Connection.Timeout.Short);
             if (ans == null)
             {
                 throw new BatchOrderProxyException("未收到委托应答，无法继续操作。");
@@ -489,7 +489,7 @@ namespace Cubic.Trade
                 }
 
                 // Uses a fixed 10000 ms, not the millisecondsTimeout argument.
-                return TradeCenter.TraCenter.WithdrawOrder(orderrecords, (Cubic.Connection.Timeout)10000,true);
+                return TradeCenter.TraCenter.WithdrawOrder(orderrecords, Cubic.Connection.Timeout.Short,true);
             }
             return null;
         }

@@ -400,7 +400,7 @@ namespace Cubic.Trade
         {
             // Only records that pass IsCanWithdraw(true) are withdrawn, using the same 10000
             // timeout that FillOrder uses.
-            return TradeCenter.TraCenter.WithdrawOrder(RecordList.Where(x => x != null && x.IsCanWithdraw(true)), (Timeout)10000, true);
+            return TradeCenter.TraCenter.WithdrawOrder(RecordList.Where(x => x != null && x.IsCanWithdraw(true)), Timeout.Short, true);
         }
 
         /// <summary>
@@ -436,7 +436,7 @@ namespace Cubic.Trade
             orderinput.TrySplitOrder();
             // The previous error text is cleared before each send.
             ErrorMsg = string.Empty;
-            var response = OrderFunc(orderinput, (Timeout)10000);
+            var response = OrderFunc(orderinput, Timeout.Short);
             if (response == null)
             {
                 // A missing response stops the line with an exception instead of returning null,

@@ -72,7 +72,7 @@ namespace Cubic.Trade
             {
                 QRYAcctOrderREQ qryReq = new QRYAcctOrderREQ();
                 qryReq.InternalAcctId = this.Account.InternalAcctId;
-                QRYAcctOrderANS answer = ConnectionHelper.Request<QRYAcctOrderANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, (Timeout)10000);
+                QRYAcctOrderANS answer = ConnectionHelper.Request<QRYAcctOrderANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, Timeout.Short);
 
                 if (answer.AcctOrderInfoGroup != null && answer.AcctOrderInfoGroup.Count() > 0)
                 {
@@ -97,7 +97,7 @@ namespace Cubic.Trade
             {
                 QRYNoOrderKnockExecutionREQ qryReq = new QRYNoOrderKnockExecutionREQ();
                 qryReq.InternalAcctId = this.Account.InternalAcctId;
-                QRYNoOrderKnockExecutionANS answer = ConnectionHelper.Request<QRYNoOrderKnockExecutionANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, (Timeout)10000);
+                QRYNoOrderKnockExecutionANS answer = ConnectionHelper.Request<QRYNoOrderKnockExecutionANS>(ConnectionCenter.ConnCenter, TraCenter.ConnectionService, qryReq, Timeout.Short);
 
                 // An exception on one item ends the loop and skips the remaining items, although
                 // items already added stay in the list.

@@ -111,8 +111,8 @@ namespace Cubic.Trade
                 {
                     // Quotes and bid/ask levels are refreshed, each waiting up to 10000 ms, before
                     // the strategy price is taken.
-                    symbol.GetQuotation((Cubic.Connection.Timeout)10000);
-                    symbol.GetBidAsks((Cubic.Connection.Timeout)10000);
+                    symbol.GetQuotation(Cubic.Connection.Timeout.Short);
+                    symbol.GetBidAsks(Cubic.Connection.Timeout.Short);
                     residx.OrderPrice = Cubic.Trade.OrderPrice.GetStrategyPrice(symbol,
                               temp.PriceStrategy,
                               residx.BSType, residx.OrderQty).Item1;

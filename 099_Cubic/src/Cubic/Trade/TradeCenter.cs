@@ -72,7 +72,7 @@ namespace Cubic.Trade
                             {
                                 try
                                 {
-                                    cna.Request((Timeout)60000);
+                                    cna.Request(Timeout.PrettyLong);
                                 }
                                 catch (Exception ex)
                                 {
@@ -184,7 +184,7 @@ namespace Cubic.Trade
                 if (cna != null)
                 {
                     cna.RecordChgEvent += OnRecordChgEvent;
-                    cna.Request((Timeout)60000);
+                    cna.Request(Timeout.PrettyLong);
                     _AcctIDMap[acct.InternalAcctId] = cna;
                 }
             }
@@ -210,7 +210,7 @@ namespace Cubic.Trade
                             if (cna != null)
                             {
                                 cna.RecordChgEvent += OnRecordChgEvent;
-                                cna.Request((Timeout)60000);
+                                cna.Request(Timeout.PrettyLong);
                                 _AcctIDMap[acct.InternalAcctId] = cna;
                             }
                         }
@@ -376,7 +376,7 @@ namespace Cubic.Trade
         /// </summary>
         /// <param name="input"></param>
         /// <returns></returns>
-        public OrderResponse Order(OrderInput input, Timeout timeout = (Timeout)10000)
+        public OrderResponse Order(OrderInput input, Timeout timeout = Timeout.Short)
         {
             // An empty or missing order list returns null without contacting the server, the same
             // result as a failed order.
@@ -423,7 +423,7 @@ namespace Cubic.Trade
         /// </summary>
         /// <param name="input"></param>
         /// <returns></returns>
-        public OrderResponse PreTradeOrde(OrderInput input, Timeout timeout = (Timeout)10000)
+        public OrderResponse PreTradeOrde(OrderInput input, Timeout timeout = Timeout.Short)
         {
             // Unlike Order, there is no null or empty check on input here, and BatchSerialNo and
             // OrderMode are not sent.

@@ -489,7 +489,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
             SymbolSP.Init = SymbolSP.Update = SP_Update;
             try
             {
-                SymbolSP.Subscribe(sblist, (Timeout)10000);
+                SymbolSP.Subscribe(sblist, Timeout.Short);
             }
             catch
             {
@@ -1062,7 +1062,7 @@ namespace Cubic.Trade.BaseBusiness.ApplyRedeem
 
             #region 发送委托
             var proxy = BatchOrderProxy.BatchOrderProxyCreator(
-                items, OrderMode, null, (Cubic.Connection.Timeout)20000
+                items, OrderMode, null, Cubic.Connection.Timeout.Long
                 , OrderImplementation, FillType.Type1
                 );
             #endregion

@@ -230,7 +230,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
             {
                 // Request waits up to 10 * 1000 ms = 10 seconds; a failure is logged and leaves
                 // ans null, so nothing is loaded from the server.
-                ans = RequestCenter.ReqCenter.Request(new Protocol.QRYBatchOrderREQ(), (Cubic.Connection.Timeout)(10 * 1000)) as Protocol.QRYBatchOrderANS;
+                ans = RequestCenter.ReqCenter.Request(new Protocol.QRYBatchOrderREQ(), Cubic.Connection.Timeout.Short) as Protocol.QRYBatchOrderANS;
             }
             catch (Exception ex)
             {

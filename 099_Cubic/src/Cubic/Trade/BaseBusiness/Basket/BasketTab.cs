@@ -953,7 +953,7 @@ namespace Cubic.Trade.BaseBusiness.Basket
                 if (confirmresult) return null;
             }
             //委托
-            var proxy = BatchOrderProxy.BatchOrderProxyCreator(items, OrderMode, null, (Cubic.Connection.Timeout)20000, OrderImplementation, FillType.Type1);
+            var proxy = BatchOrderProxy.BatchOrderProxyCreator(items, OrderMode, null, Cubic.Connection.Timeout.Long, OrderImplementation, FillType.Type1);
             if (proxy != null)
             {
                 rtn = proxy.FirstOrderANS;

@@ -326,7 +326,7 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                         {
                             // The order is placed on a pool thread with a 10000 timeout value so
                             // the caller is not blocked.
-                            TradeCenter.TraCenter.Order(realinput, (Cubic.Connection.Timeout)10000);
+                            TradeCenter.TraCenter.Order(realinput, Cubic.Connection.Timeout.Short);
                         }
                         catch (Exception ex)
                         {
@@ -340,7 +340,7 @@ namespace Cubic.Trade.BaseBusiness.ConditionOrder
                     {
                         try
                         {
-                            TradeCenter.TraCenter.Order(realinput, (Cubic.Connection.Timeout)10000);
+                            TradeCenter.TraCenter.Order(realinput, Cubic.Connection.Timeout.Short);
                         }
                         catch (Exception ex)
                         {

@@ -492,7 +492,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                         item.Add(order);
                     }
                 }
-                TradeCenter.TraCenter.WithdrawOrder(item, (Timeout)10000, true);
+                TradeCenter.TraCenter.WithdrawOrder(item, Timeout.Short, true);
             }
         }
         #endregion
@@ -514,7 +514,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                         item.Add(order);
                     }
                 }
-                TradeCenter.TraCenter.WithdrawOrder(item, (Timeout)10000, true);
+                TradeCenter.TraCenter.WithdrawOrder(item, Timeout.Short, true);
             }
         }
         #endregion
@@ -538,7 +538,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                         item.Add(order);
                     }
                 }
-                TradeCenter.TraCenter.WithdrawOrder(item, (Timeout)10000, true);
+                TradeCenter.TraCenter.WithdrawOrder(item, Timeout.Short, true);
             }
         }
         #endregion
@@ -560,7 +560,7 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                         item.Add(order);
                     }
                 }
-                TradeCenter.TraCenter.WithdrawOrder(item, (Timeout)10000, true);
+                TradeCenter.TraCenter.WithdrawOrder(item, Timeout.Short, true);
             }
         }
         #endregion
@@ -1522,19 +1522,19 @@ namespace Cubic.Trade.BaseBusiness.FastOrder
                 }
                 else if (result == ConfirmResult.SentAndDelete)
                 {
-                    TradeCenter.TraCenter.Order(input, (Timeout)10000);
+                    TradeCenter.TraCenter.Order(input, Timeout.Short);
                     return result;
                 }
                 else if (result == ConfirmResult.SentNotDelete)
                 {
-                    TradeCenter.TraCenter.Order(input, (Timeout)10000);
+                    TradeCenter.TraCenter.Order(input, Timeout.Short);
                     return result;
                 }
                 return result;
             }
             else//无需二次确认
             {
-                TradeCenter.TraCenter.Order(input, (Timeout)10000);
+                TradeCenter.TraCenter.Order(input, Timeout.Short);
                 // With no confirmation the order is always sent, and the trigger is treated as
                 // used up.
                 return ConfirmResult.SentAndDelete;

@@ -285,7 +285,7 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
                 }
                 else if (confirmResult == ConfirmResult.SentAndDelete)
                 {
-                    TradeCenter.TraCenter.Order(realinput, (Timeout)(10 * 1000));
+                    TradeCenter.TraCenter.Order(realinput, Timeout.Short);
                 }
                 else if (confirmResult == ConfirmResult.NotSentAndDelete || confirmResult == ConfirmResult.Cancel)
                 {
@@ -295,7 +295,7 @@ namespace Cubic.Trade.BaseBusiness.PickedOrder
             }
             else if (realinput != null)
             {
-                TradeCenter.TraCenter.Order(realinput, (Timeout)(10 * 1000));
+                TradeCenter.TraCenter.Order(realinput, Timeout.Short);
             }
 
             // Removal comes after the order is sent, so the same code cannot fire twice. It also
