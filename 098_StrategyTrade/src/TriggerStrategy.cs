@@ -325,13 +325,13 @@ namespace StrategyTrade {
                     || this.TradeStrategy.DataContext == null
                     || this.TradeStrategy.DataContext.DataSource == null)
                     return;
-                var array = this.TradeStrategy.DataContext.DataSource;
+                var bars = this.TradeStrategy.DataContext.DataSource;
 
                 // A negative bar number counts back from the end, so -1 means the latest bar.
                 if (barNum < 0)
-                    barNum = array.Count + barNum;
+                    barNum = bars.Count + barNum;
 
-                var lineData = array[barNum];
+                var lineData = bars[barNum];
                 var symbol = StrategyTradeCenter.Quotation.GetSymbol(this.TradeStrategy.StkID);
 
                 switch (Type) {
@@ -360,7 +360,7 @@ namespace StrategyTrade {
                             } else if (lineData.Close <= ExpectPrice) {
                                 // Math.Max keeps the first bar from reading index -1; on bar 0 the
                                 // previous bar is the current bar.
-                                var prevBar = array[Math.Max(0, barNum - 1)];
+                                var prevBar = bars[Math.Max(0, barNum - 1)];
                                 if (prevBar.High > ExpectPrice || lineData.High > ExpectPrice) {
                                     RaiseTriggerEvent(barNum, new StrategyTriggerInfo() { TriggerPrice = this.ExpectPrice });
                                 }
@@ -377,7 +377,7 @@ namespace StrategyTrade {
 
                                 this.TradeStrategy.RaiseTriggerPriceChanged();
                             } else if (lineData.Close >= ExpectPrice) {
-                                var prevBar = array[Math.Max(0, barNum - 1)];
+                                var prevBar = bars[Math.Max(0, barNum - 1)];
                                 if (prevBar.Low < ExpectPrice || lineData.Low < ExpectPrice) {
                                     RaiseTriggerEvent(barNum, new StrategyTriggerInfo() { TriggerPrice = this.ExpectPrice });
                                 }
