@@ -208,15 +208,15 @@ namespace Cubic.Trade
                     RecordQueryTool.Add(oi.InternalAcctId);
             }
 
-            foreach (var obj in OrderItemInfoDic.Values)
+            foreach (var itemInfo in OrderItemInfoDic.Values)
             {
                 // Only items not already listed are counted, so the completion counter matches the
                 // number of distinct item infos.
-                if (!OrderItemInfos.Contains(obj))
+                if (!OrderItemInfos.Contains(itemInfo))
                 {
                     OrderItemInfoCount++;
-                    OrderItemInfos.Add(obj);
-                    obj.SentOrder += OrderItemInfo_SentOrder;
+                    OrderItemInfos.Add(itemInfo);
+                    itemInfo.SentOrder += OrderItemInfo_SentOrder;
                 }
             }
         }
