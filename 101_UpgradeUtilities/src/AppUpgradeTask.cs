@@ -191,8 +191,7 @@ namespace UpgradeUtilities
                 }
                 // This is a fraction from 0 to 1 of compressed bytes. For example, 3000 received
                 // of 12000 gives 0.25.
-                var processePercentage = (double)this.ReceivedSize / this.TotalUpgradingSize;
-                return processePercentage;
+                return (double)this.ReceivedSize / this.TotalUpgradingSize;
             }
         }
 
@@ -237,8 +236,7 @@ namespace UpgradeUtilities
                 {
                     return 0;
                 }
-                var receivedSize = UpgradeItems.Sum(di => di.ReceivedSize);
-                return receivedSize;
+                return UpgradeItems.Sum(di => di.ReceivedSize);
             }
         }
 
