@@ -356,8 +356,7 @@ namespace QHDAP
             {
                 // Bars are contiguous, so the byte span divided by the block size is the bar
                 // count.
-                Int32 count = (firstAndLastIndex.Item2.Item2 - firstAndLastIndex.Item1.Item2 + DayLineItem.DataBlockLength) / DayLineItem.DataBlockLength;
-                return count;
+                return (firstAndLastIndex.Item2.Item2 - firstAndLastIndex.Item1.Item2 + DayLineItem.DataBlockLength) / DayLineItem.DataBlockLength;
             }
             else
                 return 0;
