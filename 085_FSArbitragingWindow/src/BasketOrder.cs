@@ -107,7 +107,7 @@ namespace FSArbitragingWindow
                 BatchSerialNo = 0;
                 // Order is passed as the send delegate and, when it succeeds, sets Answer, which
                 // the proxy info built below reads.
-                var proxy = new BatchOrderProxyMgr(GetOrderInput(req).OrderList, 14, (Cubic.Connection.Timeout)(20 * 1000),
+                var proxy = new BatchOrderProxyMgr(GetOrderInput(req).OrderList, 14, Cubic.Connection.Timeout.Long,
                     null, Order);
                 if (!proxy.IsErrorProxy)
                 {

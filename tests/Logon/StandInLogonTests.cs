@@ -73,7 +73,7 @@ namespace Cubic.Tests.Logon
                     Assert.Equal("demo", GlobalContext.UserContext.LoginID);
 
                     // What the logon does next: the service lines, the quotation center, then LoadGlobalData.
-                    center.AllServiceConnection(Service.ConstService.All, Service.ConstService.Query, (Timeout)20000);
+                    center.AllServiceConnection(Service.ConstService.All, Service.ConstService.Query, Timeout.Long);
                     QuotationCenter.Initialize(GlobalContext.ExecutionPath);
                     QuotationCenter.CreateQuotationCenter(GlobalContext.UserContext.AuthCode);
                     // LoadGlobalData pumps WPF (WPFApplication.DoEvents) and the logon's AsyncWorker tells the UI (CommonDispatcher),
@@ -107,7 +107,7 @@ namespace Cubic.Tests.Logon
 
                     // The market applies the answer as CNMarket.Initialize does (its constructor needs kernel32).
                     var market = QuotationTests.Market();
-                    var basic = ConnectionHelper.Request<MKTGetBasicInfoANS>(center, Service.ConstService.Quotation, new MKTGetBasicInfoREQ { QuotationSource = "QFF" }, (Timeout)10000);
+                    var basic = ConnectionHelper.Request<MKTGetBasicInfoANS>(center, Service.ConstService.Quotation, new MKTGetBasicInfoREQ { QuotationSource = "QFF" }, Timeout.Short);
                     typeof(CNMarketBase).GetMethod("UpdateSymbolBasicInfo", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MKTGetBasicInfoANS) }, null).Invoke(market, new object[] { basic });
                     var future = market.GetSymbol("FIF2406");
                     Assert.Equal(new object[] { 'F', "IF2406", SymbolType.Future, 1, 300, 0.2 }, new object[] { future.ExchID, future.Code, future.SymbolType, future.TradeUnit, future.ContractTimes, future.OrderPriceUnit });
@@ -118,20 +118,20 @@ namespace Cubic.Tests.Logon
                     {
                         var req = new TRDTradeOrderREQ { BatchSerialNo = 1, OrderDetailsGroup = new TRDTradeOrderREQ.OrderDetails() };
                         req.OrderDetailsGroup.Add(new TRDTradeOrderREQ.OrderDetails.OrderDetailsItem { InternalAcctId = 2001, ExchID = 'F', StkID = order.Item5, RegID = "F000000001", BSType = order.Item1, OCFlag = order.Item2, MktOrderFlag = '0', OrderPrice = order.Item3, OrderQty = order.Item4 });
-                        ConnectionHelper.Request<TRDTradeOrderANS>(center, Service.ConstService.Trade_CNF, req, (Timeout)10000);
+                        ConnectionHelper.Request<TRDTradeOrderANS>(center, Service.ConstService.Trade_CNF, req, Timeout.Short);
                     }
                     var futures = AccountCenter.Instance.GetAccount<FAccountInfo>(2001);
                     Func<string, char, FPositionRecord> held = (code, side) => futures.Position.Positions.OfType<FPositionRecord>().Single(x => x.StkID == code && x.BSType == side);
                     var funds = new QRYMultiAccountREQ { AccountInfoGroupGroup = new QRYMultiAccountREQ.AccountInfoGroup() };
                     funds.AccountInfoGroupGroup.Add(new QRYMultiAccountREQ.AccountInfoGroup.AccountInfoGroupItem { InternalAcctId = 2001 });
-                    Func<double> usable = () => ConnectionHelper.Request<QRYMultiAccountANS>(center, Service.ConstService.Query, funds, (Timeout)10000).MultiAccountGroup.Items.Single().UsableAmt;
+                    Func<double> usable = () => ConnectionHelper.Request<QRYMultiAccountANS>(center, Service.ConstService.Query, funds, Timeout.Short).MultiAccountGroup.Items.Single().UsableAmt;
                     for (int i = 0; i < 200 && Math.Round(usable(), 2) != Math.Round(futures.UsableAmt, 2); i++)
                         Thread.Sleep(100);
                     var longs = held("IF2406", 'B');
                     Assert.Equal(new[] { 74790, 74790, -120, 3520.13, 3520.2, 1, 3519.8, 1, 5400.2 }, new[] { usable(), futures.UsableAmt, longs.ClosePnl, longs.FIFOCost, longs.TdPositionCostPrice,
                         held("IF2406", 'S').RealTimePositionQty, held("IF2406", 'S').OpenAvgPrice, held("IC2406", 'B').RealTimePositionQty, held("IC2406", 'B').OpenAvgPrice }.Select(x => Math.Round(x, 2)));
                     // The API's stock position query (2013) of the futures account: no rows.
-                    Assert.Empty(ConnectionHelper.Request<QRYStockPositionANS>(center, Service.ConstService.Query, new QRYStockPositionREQ { InternalAcctId = 2001 }, (Timeout)10000).StockPositionGroupGroup.Items);
+                    Assert.Empty(ConnectionHelper.Request<QRYStockPositionANS>(center, Service.ConstService.Query, new QRYStockPositionREQ { InternalAcctId = 2001 }, Timeout.Short).StockPositionGroupGroup.Items);
                 }
                 finally
                 {

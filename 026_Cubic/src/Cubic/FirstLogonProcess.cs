@@ -77,7 +77,7 @@ namespace Cubic
 			Protocol.CubicLoginANS ans;
 			// The process is built only when SendMessage reports success; ClientType stays null if
 			// no answer came back.
-			if (SendMessage<Protocol.CubicLoginANS>(mess, (Timeout)(10 * 1000), out ans))
+			if (SendMessage<Protocol.CubicLoginANS>(mess, Timeout.Short, out ans))
 			{
 				result = new FirstLogonProcess(authcode, password, ans?.ClientType);
 			}
@@ -104,7 +104,7 @@ namespace Cubic
 			ConnectionCenter.ConnCenter.SetClientConnInfo(mess);
 
 			Protocol.CubicLoginANS result;
-			SendMessage<Protocol.CubicLoginANS>(mess, (Timeout)(10 * 1000), out result);
+			SendMessage<Protocol.CubicLoginANS>(mess, Timeout.Short, out result);
 
 			return result;
 		}
@@ -137,7 +137,7 @@ namespace Cubic
 
 			try
 			{
-				result = SendMessage<Protocol.AuthCodeActiveANS>(mess, (Timeout)(10 * 1000), out ans);
+				result = SendMessage<Protocol.AuthCodeActiveANS>(mess, Timeout.Short, out ans);
 			}
 			finally
 			{

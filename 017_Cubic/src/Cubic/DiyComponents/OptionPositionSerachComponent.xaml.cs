@@ -270,7 +270,7 @@ namespace Cubic.DiyComponents
             }
             Protocol.SyncAccountInfoREQ request = new Protocol.SyncAccountInfoREQ();
             request.InternalAcctId = AcctID.InternalAcctId;
-            Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, (Cubic.Connection.Timeout)(10 * 1000));
+            Cubic.GlobalInfo.RequestCenter.ReqCenter.Request(request, Cubic.Connection.Timeout.Short);
         }
 
         private AutoUpdatePositionLocalInfo AutoUpdatePosition;

@@ -379,7 +379,7 @@ namespace Cubic.DiyComponents
             }
             SyncAccountInfoREQ request = new SyncAccountInfoREQ();
             request.InternalAcctId = AcctID.InternalAcctId;
-            RequestCenter.ReqCenter.Request(request, (Cubic.Connection.Timeout)(10 * 1000));
+            RequestCenter.ReqCenter.Request(request, Cubic.Connection.Timeout.Short);
         }
         /// <summary>
         /// Re-runs the local search after the checkbox toggles, since IsChecked has no change

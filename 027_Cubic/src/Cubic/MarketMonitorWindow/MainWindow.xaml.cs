@@ -359,7 +359,7 @@ namespace Cubic.MarketMonitorWindow
 
                 // Blocks this timer thread up to 10 s waiting for the reply.
                 ResponseItem resItem = ConnectionCenter.ConnCenter.Request(
-                    NorraBex.Service.ConstService.Quot_CNS, reqMessage, (Cubic.Connection.Timeout)(10 * 1000));
+                    NorraBex.Service.ConstService.Quot_CNS, reqMessage, Cubic.Connection.Timeout.Short);
 
                 // 80106 is the only answer code accepted as monitor data.
                 if (resItem == null || !resItem.IsSuccess ||

@@ -150,7 +150,7 @@ namespace Cubic.Logon.FirstLogonPage
             Connection.ConnectionCenter.ConnCenter.SetClientConnInfo(req);
 
             var ans = Connection.ConnectionHelper.Request<CubicLoginANS>
-                (Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Login, req, (Cubic.Connection.Timeout)(20 * 1000));
+                (Connection.ConnectionCenter.ConnCenter, NorraBex.Service.ConstService.Login, req, Cubic.Connection.Timeout.Long);
             if (ans != null)
             {
                 LastGetPassword = Stopwatch.StartNew();
