@@ -20,7 +20,7 @@ namespace FSArbMessages
                 #region 10020001 SETFSArbAccount请求
                 // Every case follows the same pattern. A decode result of zero or less rejects the
                 // message with false and skips the handler.
-                case 10020001:
+                case SETFSArbAccountREQ.MSGCODE:
                     {
                         SETFSArbAccountREQ message = msg as SETFSArbAccountREQ;
                         if (message == null)
@@ -38,7 +38,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10020002 SETFSArbAccount应答
-                case 10020002:
+                case SETFSArbAccountANS.MSGCODE:
                     {
                         SETFSArbAccountANS message = msg as SETFSArbAccountANS;
                         if (message == null)
@@ -52,7 +52,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10020003 QRYFSArbAccount请求
-                case 10020003:
+                case QRYFSArbAccountREQ.MSGCODE:
                     {
                         QRYFSArbAccountREQ message = msg as QRYFSArbAccountREQ;
                         if (message == null)
@@ -66,7 +66,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10020004 QRYFSArbAccount应答
-                case 10020004:
+                case QRYFSArbAccountANS.MSGCODE:
                     {
                         QRYFSArbAccountANS message = msg as QRYFSArbAccountANS;
                         if (message == null)
@@ -80,7 +80,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021001 FSArbTRDOrder下单请求
-                case 10021001:
+                case FSArbTRDOrderREQ.MSGCODE:
                     {
                         FSArbTRDOrderREQ message = msg as FSArbTRDOrderREQ;
                         if (message == null)
@@ -94,7 +94,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021002 FSArbTRDTrade下单应答
-                case 10021002:
+                case FSArbTRDTradeOrderANS.MSGCODE:
                     {
                         FSArbTRDTradeOrderANS message = msg as FSArbTRDTradeOrderANS;
                         if (message == null)
@@ -108,7 +108,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021003 FSArbTRDAdjustQty 调整数量请求
-                case 10021003:
+                case FSArbTRDAdjustQtyREQ.MSGCODE:
                     {
                         FSArbTRDAdjustQtyREQ message = msg as FSArbTRDAdjustQtyREQ;
                         if (message == null)
@@ -122,7 +122,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021004 FSArbTRDAdjustQty 调整数量应答
-                case 10021004:
+                case FSArbTRDAdjustQtyANS.MSGCODE:
                     {
                         FSArbTRDAdjustQtyANS message = msg as FSArbTRDAdjustQtyANS;
                         if (message == null)
@@ -136,7 +136,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021005 FSArb 终止交提请求
-                case 10021005:
+                case FSArbStopREQ.MSGCODE:
                     {
                         FSArbStopREQ message = msg as FSArbStopREQ;
                         if (message == null)
@@ -150,7 +150,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021006 FSArb 终止交提应答
-                case 10021006:
+                case FSArbStopANS.MSGCODE:
                     {
                         FSArbStopANS message = msg as FSArbStopANS;
                         if (message == null)
@@ -164,7 +164,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021007 FSArb 合并套利组合申请请求
-                case 10021007:
+                case FSArbMergeArbitrageREQ.MSGCODE:
                     {
                         FSArbMergeArbitrageREQ message = msg as FSArbMergeArbitrageREQ;
                         if (message == null)
@@ -178,7 +178,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10021008 FSArb 合并套利组合申请应答
-                case 10021008:
+                case FSArbMergeArbitrageANS.MSGCODE:
                     {
                         FSArbMergeArbitrageANS message = msg as FSArbMergeArbitrageANS;
                         if (message == null)
@@ -192,7 +192,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10026001 FSArb 交提信息请求
-                case 10026001:
+                case QRYFSArbInfoREQ.MSGCODE:
                     {
                         QRYFSArbInfoREQ message = msg as QRYFSArbInfoREQ;
                         if (message == null)
@@ -206,7 +206,7 @@ namespace FSArbMessages
                     return true;
                 #endregion
                 #region 10026002 FSArb 交提信息应答
-                case 10026002:
+                case QRYFSArbInfoANS.MSGCODE:
                     {
                         QRYFSArbInfoANS message = msg as QRYFSArbInfoANS;
                         if (message == null)

@@ -149,7 +149,7 @@ namespace Cubic.LoginProxy
             // Only a message with code 12002 that ConnectionHelper does not flag as failed counts
             // as a successful first-stage login. A missing response, package or message also takes
             // the failure branch.
-            if(ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != 12002 || ConnectionHelper.ResponseFailed(ri.Package.Message))
+            if(ri == null || ri.Package == null || ri.Package.Message == null || ri.Package.Message.Code != CubicLoginANS.MSGCODE || ConnectionHelper.ResponseFailed(ri.Package.Message))
             {
                 string msg = ri != null && ri.Package != null && ri.Package.Message != null && ri.Package.Message.ErrorMessage != null  ? string.Format("[{0}]{1}",ri.Package.Message.ErrorMessage.ErrCode,ri.Package.Message.ErrorMessage.ErrMsg)  : ""; 
                 // Only the wrong-ID-or-password error raises the local failure counter. Other
@@ -170,7 +170,7 @@ namespace Cubic.LoginProxy
                 // A 12002 answer that still failed may carry a forward URL. It is shown in a modal
                 // browser window queued with BeginInvoke, so this callback returns first and the
                 // abort above has already run.
-                if (ri != null && ri.Package != null && ri.Package.Message != null && ri.Package.Message.Code == 12002)
+                if (ri != null && ri.Package != null && ri.Package.Message != null && ri.Package.Message.Code == CubicLoginANS.MSGCODE)
                 {
                     CubicLoginANS ans = ri.Package.Message as CubicLoginANS;
                     if (ans != null && !string.IsNullOrEmpty(ans.ForwardURL))

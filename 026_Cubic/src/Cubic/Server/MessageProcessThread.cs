@@ -75,55 +75,55 @@ namespace Cubic.Server
                             switch (data.Header.MessageCode)
                             {
                                 //查询行情消息
-                                case 1000:
+                                case QuotationQueryREQ.MSGCODE:
                                     {
                                         OnQuotationQueryREQ(session, message as QuotationQueryREQ);
                                         break;
                                     }
                                 //订阅行情消息
-                                case 1008:
+                                case QuotationSubscribeREQ.MSGCODE:
                                     {
                                         OnQuotationSubscribeREQ(session, message as QuotationSubscribeREQ);
                                         break;
                                     }
                                 //行情委托消息
-                                case 2001:
+                                case TradeOrderREQ.MSGCODE:
                                     {
                                         OnTradeOrderREQ(session, message as TradeOrderREQ);
                                         break;
                                     }
                                 //行情委托撤单
-                                case 2004:
+                                case TradeCancelOrderREQ.MSGCODE:
                                     {
                                         OnTradeCancelOrderREQ(session, message as TradeCancelOrderREQ);
                                         break;
                                     }
                                 //行情委托撤所有订单
-                                case 2005:
+                                case TradeCancelAllOrderREQ.MSGCODE:
                                     {
                                         OnTradeCancelAllOrderREQ(session, message as TradeCancelAllOrderREQ);
                                         break;
                                     }
                                 //行情委托订阅
-                                case 2003:
+                                case TradeOrderSubscribeREQ.MSGCODE:
                                     {
                                         OnTradeOrderSubscribeREQ(session, message as TradeOrderSubscribeREQ);
                                         break;
                                     }
                                     //查询账户信息
-                                case 2011:
+                                case AccountInfoReq.MSGCODE:
                                     {
                                         OnAccountInfoReq(session, message as AccountInfoReq);
                                         break;
                                     }
                                     //查询股票仓位
-                                case 2013:
+                                case QRYStockPositionReq.MSGCODE:
                                     {
                                         OnQryStockPositionReq(session, message as QRYStockPositionReq);
                                         break;
                                     }
                                     //查询期权持仓
-                                case 2015:
+                                case QRYOptionPositionReq.MSGCODE:
                                     {
                                         OnQryOptionPositionReq(session, message as QRYOptionPositionReq);
                                         break;

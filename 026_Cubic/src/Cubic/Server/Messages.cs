@@ -55,8 +55,7 @@ namespace Cubic.Server
                 case QRYStockPositionReq.MSGCODE:
                     message = JsonConvert.DeserializeObject<QRYStockPositionReq>(json);
                     break;
-                // Code 2015 maps to QRYOptionPositionReq.
-                case 2015:
+                case QRYOptionPositionReq.MSGCODE:
                     message = JsonConvert.DeserializeObject<QRYOptionPositionReq>(json);
                     break;
                 #endregion

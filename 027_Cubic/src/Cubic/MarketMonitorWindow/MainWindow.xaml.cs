@@ -363,7 +363,7 @@ namespace Cubic.MarketMonitorWindow
 
                 // 80106 is the only answer code accepted as monitor data.
                 if (resItem == null || !resItem.IsSuccess ||
-                    resItem.Package == null || resItem.Package.Message == null || resItem.Package.Message.Code != 80106u)
+                    resItem.Package == null || resItem.Package.Message == null || resItem.Package.Message.Code != MKTGetMarketMonitorDataANS.MSGCODE)
                 {
                     // These lines dereference resItem even when it may be null; the catch keeps
                     // logging from throwing.
@@ -375,7 +375,7 @@ namespace Cubic.MarketMonitorWindow
                         LogHelper.LogDebugMsg("!RI.IsSuccess:{0}", !resItem.IsSuccess);
                         LogHelper.LogDebugMsg("RI.Package == null:{0}", resItem.Package == null);
                         LogHelper.LogDebugMsg("RI.Package.Message == null:{0}", resItem.Package != null && resItem.Package.Message == null);
-                        LogHelper.LogDebugMsg("RI.Package.Message == null:{0}", !(resItem.Package.Message.Code == 80106u));
+                        LogHelper.LogDebugMsg("RI.Package.Message == null:{0}", !(resItem.Package.Message.Code == MKTGetMarketMonitorDataANS.MSGCODE));
                     }
                     catch (NullReferenceException ex)
                     {

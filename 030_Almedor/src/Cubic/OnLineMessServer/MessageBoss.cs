@@ -64,7 +64,7 @@ namespace Cubic.OnLineMessServer
                 try
                 {   
                     //委托确认，成交回报，交易结果
-                    if (e.Message.Code == 40006 || e.Message.Code == 40004 || e.Message.Code == 40002)
+                    if (e.Message.Code == TRDKnockExecutionANS.MSGCODE || e.Message.Code == TRDOrderConfirmANS.MSGCODE || e.Message.Code == TRDTradeOrderANS.MSGCODE)
                     {
                         // A trade result can expand to several rows, one per detail item, and any
                         // of them may be missing when the detail group is null.
@@ -82,7 +82,7 @@ namespace Cubic.OnLineMessServer
                     }
                    
                     //资金异常
-                    else if (e.Message.Code == 40007)
+                    else if (e.Message.Code == RTSAccountExceptionInfoANS.MSGCODE)
                     {
                         // Account exceptions are listed only when the message really is an
                         // RTSAccountExceptionInfoANS. The same type check is made again during
@@ -116,20 +116,20 @@ namespace Cubic.OnLineMessServer
             List<OnLineMessage> messages = new List<OnLineMessage>();
 
             //成交通知
-            if (rtsMessage.Code == 40006) 
+            if (rtsMessage.Code == TRDKnockExecutionANS.MSGCODE) 
             {
                 messages.Add(new OnLineMessage(rtsMessage as TRDKnockExecutionANS));
             }
 
             //委托确认
-            else if (rtsMessage.Code == 40004) 
+            else if (rtsMessage.Code == TRDOrderConfirmANS.MSGCODE) 
             {               
                     messages.Add(new OnLineMessage(rtsMessage as TRDOrderConfirmANS));
                 
             }
 
             //资金异常通知
-            else if (rtsMessage.Code == 40007)
+            else if (rtsMessage.Code == RTSAccountExceptionInfoANS.MSGCODE)
             {
                 RTSAccountExceptionInfoANS exceptionInfo = rtsMessage as RTSAccountExceptionInfoANS;
                 if (exceptionInfo != null)

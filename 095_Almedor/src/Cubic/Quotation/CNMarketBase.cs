@@ -195,7 +195,7 @@ namespace Cubic.Quotation
             MKTSubscribeTradeStatusANS ans;
             switch (Item.Package.Message.Code)
             {                
-                case 80090://市场状态通知
+                case MKTSubscribeTradeStatusANS.MSGCODE://市场状态通知
                     {
                         ans = Item.Package.Message as MKTSubscribeTradeStatusANS;
                         // Status pushes can come for other quotation sources on the same service;
@@ -241,7 +241,7 @@ namespace Cubic.Quotation
                         }
                         break;
                     }
-                case 80024:
+                case MKTGetETFListANS.MSGCODE:
                     break;
                 case 80091:
                     break;

@@ -166,10 +166,10 @@ namespace Cubic.Trade
             // returns early.
             switch (e.Message.Code)
             {
-                case 40004:
+                case Protocol.TRDOrderConfirmANS.MSGCODE:
                     Update(e.Message as Protocol.TRDOrderConfirmANS);
                     break;
-                case 40006:
+                case Protocol.TRDKnockExecutionANS.MSGCODE:
                     Update(e.Message as Protocol.TRDKnockExecutionANS);
                     break;
                 default:

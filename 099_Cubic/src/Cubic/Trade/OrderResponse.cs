@@ -48,7 +48,7 @@ namespace Cubic.Trade
             {
                 // Code 40002 is handled as a regular order answer and 40032 as a pre-arranged
                 // order answer; at most one of the two answer properties is set.
-                if (RI.Package.Message.Code == 40002)
+                if (RI.Package.Message.Code == TRDTradeOrderANS.MSGCODE)
                 {
                     TRDTradeOrderANS = RI.Package.Message as TRDTradeOrderANS;
                     if (TRDTradeOrderANS != null)
@@ -83,7 +83,7 @@ namespace Cubic.Trade
                         }
                     }
                 }
-                else if (RI.Package.Message.Code == 40032)
+                else if (RI.Package.Message.Code == TRDPreTradeOrderANS.MSGCODE)
                 {
                     TRDPreTradeOrderANS = RI.Package.Message as TRDPreTradeOrderANS;
                     if (TRDPreTradeOrderANS != null)
