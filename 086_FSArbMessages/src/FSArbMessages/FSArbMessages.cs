@@ -64,7 +64,7 @@ namespace FSArbMessages
             #region FSArbMessages
             #region 10020001 SETFSArbAccountREQ SETFSArbAccount请求
 
-            RegisterMessage(10020001u, typeof(SETFSArbAccountREQ));
+            RegisterMessage(SETFSArbAccountREQ.MSGCODE, typeof(SETFSArbAccountREQ));
             // A group number is registered together with the message that carries it. A group used
             // by several messages needs only one registration.
             RegisterDictionary(FieldNumbers.FSArbAccount, "FSArbAccount", new SETFSArbAccountREQ.FSArbAccount());
@@ -72,23 +72,23 @@ namespace FSArbMessages
 
             #region 10020002 SETFSArbAccountANS SETFSArbAccount应答
 
-            RegisterMessage(10020002u, typeof(SETFSArbAccountANS));
+            RegisterMessage(SETFSArbAccountANS.MSGCODE, typeof(SETFSArbAccountANS));
             #endregion
 
             #region 10020003 QRYFSArbAccountREQ QRYFSArbAccount请求
 
-            RegisterMessage(10020003u, typeof(QRYFSArbAccountREQ));
+            RegisterMessage(QRYFSArbAccountREQ.MSGCODE, typeof(QRYFSArbAccountREQ));
             #endregion
 
             #region 10020004 QRYFSArbAccountANS QRYFSArbAccount应答
 
-            RegisterMessage(10020004u, typeof(QRYFSArbAccountANS));
+            RegisterMessage(QRYFSArbAccountANS.MSGCODE, typeof(QRYFSArbAccountANS));
             RegisterDictionary(FieldNumbers.QueryFSArbAccount, "QueryFSArbAccount", new QRYFSArbAccountANS.QueryFSArbAccount());
             #endregion
 
             #region 10021001 FSArbTRDOrderREQ FSArbTRDOrder下单请求
 
-            RegisterMessage(10021001u, typeof(FSArbTRDOrderREQ));
+            RegisterMessage(FSArbTRDOrderREQ.MSGCODE, typeof(FSArbTRDOrderREQ));
             // An order request carries two groups, so both of their numbers must be registered
             // here.
             RegisterDictionary(FieldNumbers.FSArbOrderDetails, "FSArbOrderDetails", new FSArbTRDOrderREQ.FSArbOrderDetails());
@@ -97,50 +97,50 @@ namespace FSArbMessages
 
             #region 10021002 FSArbTRDTradeOrderANS FSArbTRDTrade下单应答
 
-            RegisterMessage(10021002u, typeof(FSArbTRDTradeOrderANS));
+            RegisterMessage(FSArbTRDTradeOrderANS.MSGCODE, typeof(FSArbTRDTradeOrderANS));
             RegisterDictionary(FieldNumbers.FSArbTradeOrderANSDetails, "FSArbTradeOrderANSDetails", new FSArbTRDTradeOrderANS.FSArbTradeOrderANSDetails());
             #endregion
 
             #region 10021003 FSArbTRDAdjustQtyREQ FSArbTRDAdjustQty 调整数量请求
 
-            RegisterMessage(10021003u, typeof(FSArbTRDAdjustQtyREQ));
+            RegisterMessage(FSArbTRDAdjustQtyREQ.MSGCODE, typeof(FSArbTRDAdjustQtyREQ));
             RegisterDictionary(FieldNumbers.FSArbAdjustQtyDetails, "FSArbAdjustQtyDetails", new FSArbTRDAdjustQtyREQ.FSArbAdjustQtyDetails());
             #endregion
 
             #region 10021004 FSArbTRDAdjustQtyANS FSArbTRDAdjustQty 调整数量应答
 
-            RegisterMessage(10021004u, typeof(FSArbTRDAdjustQtyANS));
+            RegisterMessage(FSArbTRDAdjustQtyANS.MSGCODE, typeof(FSArbTRDAdjustQtyANS));
             RegisterDictionary(FieldNumbers.FSArbAdjustQtyANSDetails, "FSArbAdjustQtyANSDetails", new FSArbTRDAdjustQtyANS.FSArbAdjustQtyANSDetails());
             #endregion
 
             #region 10021005 FSArbStopREQ FSArb 终止交提请求
 
-            RegisterMessage(10021005u, typeof(FSArbStopREQ));
+            RegisterMessage(FSArbStopREQ.MSGCODE, typeof(FSArbStopREQ));
             #endregion
 
             #region 10021006 FSArbStopANS FSArb 终止交提应答
 
-            RegisterMessage(10021006u, typeof(FSArbStopANS));
+            RegisterMessage(FSArbStopANS.MSGCODE, typeof(FSArbStopANS));
             #endregion
 
             #region 10021007 FSArbMergeArbitrageREQ FSArb 合并套利组合申请请求
 
-            RegisterMessage(10021007u, typeof(FSArbMergeArbitrageREQ));
+            RegisterMessage(FSArbMergeArbitrageREQ.MSGCODE, typeof(FSArbMergeArbitrageREQ));
             #endregion
 
             #region 10021008 FSArbMergeArbitrageANS FSArb 合并套利组合申请应答
 
-            RegisterMessage(10021008u, typeof(FSArbMergeArbitrageANS));
+            RegisterMessage(FSArbMergeArbitrageANS.MSGCODE, typeof(FSArbMergeArbitrageANS));
             #endregion
 
             #region 10026001 QRYFSArbInfoREQ FSArb 交提信息请求
 
-            RegisterMessage(10026001u, typeof(QRYFSArbInfoREQ));
+            RegisterMessage(QRYFSArbInfoREQ.MSGCODE, typeof(QRYFSArbInfoREQ));
             #endregion
 
             #region 10026002 QRYFSArbInfoANS FSArb 交提信息应答
 
-            RegisterMessage(10026002u, typeof(QRYFSArbInfoANS));
+            RegisterMessage(QRYFSArbInfoANS.MSGCODE, typeof(QRYFSArbInfoANS));
             // The info answer has four groups, and each one needs its own dictionary entry.
             RegisterDictionary(FieldNumbers.FSArbitragingInfos, "FSArbitragingInfos", new QRYFSArbInfoANS.FSArbitragingInfos());
             RegisterDictionary(FieldNumbers.FSArbStockHoldingInfos, "FSArbStockHoldingInfos", new QRYFSArbInfoANS.FSArbStockHoldingInfos());
