@@ -426,7 +426,7 @@ namespace FSArbitragingWindow
                                         }
                                         else
                                         {
-                                            listStockHolding.ToList().Add(new FSArbStockHolding() { ExchId = item.ExchID, StkId = item.StkID, ShouldQty = item.OrderQty });
+                                            this.ArbStockHolding.Add(new FSArbStockHolding() { ArbitrageNo = (int)req.ArbitrageNo, ExchId = item.ExchID, StkId = item.StkID, ShouldQty = item.OrderQty });
                                         }
 
                                         if (selectedArb.StockHolding != null)
@@ -440,7 +440,7 @@ namespace FSArbitragingWindow
                                             {
                                                 // A stock that is not held yet gets a new holding
                                                 // row carrying only the expected quantity.
-                                                selectedArb.StockHolding.Add(new FSArbStockHolding { ExchId = item.ExchID, StkId = item.StkID, ShouldQty = item.OrderQty });
+                                                selectedArb.StockHolding.Add(listStockHolding.First(p => p.StkId == item.StkID));
                                             }
                                         }
                                     }
