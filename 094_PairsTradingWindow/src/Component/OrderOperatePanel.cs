@@ -180,21 +180,22 @@ namespace PairsTradingWindow.Component
         }
 
         /// <summary>
-        /// Loading is deferred until first activation; the subscription is made after the initial
-        /// snapshot, so a process added between the two steps is picked up by the 'A' handler.
+        /// Loading is deferred until first activation; the subscription is made before the initial
+        /// snapshot, so a process added between the two steps is picked up by the 'A' handler
+        /// (which skips one the snapshot already holds).
         /// </summary>
         protected override void OnFirstActived()
         {
             base.OnFirstActived();
+            //配对操作过程信息变化事件
+            PairOrderProcess.PairOrderProcessChanged += new EventHandler<PairOrderProcessChangedEventArgs>(PairOrderProcess_PairOrderProcessChanged);
+
             foreach (var item in PairOrderProcess.PairOrderProcesses)
             {
                 AllProcesses.Add(new OrderProcessItem(item));
             }
 
             AllPairName = new ObservableCollection<string>(AllProcesses.Select(x => x.Process.PairName).Distinct());
-
-            //配对操作过程信息变化事件
-            PairOrderProcess.PairOrderProcessChanged += new EventHandler<PairOrderProcessChangedEventArgs>(PairOrderProcess_PairOrderProcessChanged);
 
             //过滤条件列表
             ProcessItems = new ObservableCollection<OrderProcessItem>(AllProcesses.Where(Filter));
