@@ -59,13 +59,16 @@ namespace PairsTradingWindow.Entity
                 using (var conn = PairManagementCore.ConnectionPool.GetConnection())
                 {
                     // Every row in the table is deleted, then the in-memory records are written
-                    // back. The table ends up with only today's loaded rows plus those added
-                    // since, and rows from other days are gone.
+                    // back, in one transaction. The table ends up with only today's loaded rows
+                    // plus those added since, and rows from other days are gone; a failed insert
+                    // leaves the table as it was.
+                    conn.BeginTransaction();
                     ModelBase<OPERATINGRECORD>.Records.Delete();
                     foreach (var infoItem in records)
                     {
                         ModelBase<OPERATINGRECORD>.Records.Insert(() => new OPERATINGRECORD { OccurTime = infoItem.OccurTime, ArbitrageNo = infoItem.ArbitrageNo, PairsName = infoItem.PairName, Operation = infoItem.Operation });
                     }
+                    conn.CommitTransaction();
                 }
             }
             catch (Exception ex)
@@ -108,7 +111,7 @@ namespace PairsTradingWindow.Entity
     {
         /// <summary>
         /// OccurTime is the primary key, so each record's time is expected to be distinct. A failed
-        /// insert is caught in Save, logged, and the remaining records are not written.
+        /// insert is caught in Save, logged, and the save is rolled back.
         /// </summary>
         [PrimaryKey(0)]
         [BLToolkit.Validation.Required]
