@@ -1,11 +1,15 @@
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Cubic.Connection;
 using Cubic.Quotation;
+using Cubic.Business;
+using Cubic.Trade;
 using TradingServer;
 using Cubic.Tests.Quotation;
 using NorraBex;
 using PairsTradingWindow.Entity;
+using PairsTradingWindow.Trade;
 using Protocol;
 using Xunit;
 
@@ -19,6 +23,30 @@ namespace Cubic.Tests.PairsTrading
             symbol.GetType().GetMethod("BroadcastQuotationCallback", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(symbol,
                 new object[] { QuotationTests.Push("QFF:03:####" + code, new MKTSubscribeQuotationANS { SequenceNo = 1, TickSequenceNo = 1, StkID = code, KnockPrice = price, KnockQty = 1 }) });
             return symbol;
+        }
+
+        private static OrderDetailItem Fill(char bsType, long qty, double amt)
+        {
+            var info = (BatchOrderProxyItemInfo)FormatterServices.GetUninitializedObject(typeof(BatchOrderProxyItemInfo));
+            typeof(BatchOrderProxyItemInfo).GetProperty("BSType").GetSetMethod(true).Invoke(info, new object[] { bsType });
+            info.TotalKnockQty = qty;
+            info.TotalKnockAmt = amt;
+            return new OrderDetailItem(info, new BatchOrderProxyMgr(), 1);
+        }
+
+        [Fact]
+        public void RealizedIncomeIsPositiveForAGainOnBothSides()
+        {
+            var symbol = Priced(QuotationTests.Market(), "IF2401", 10);
+            // Long: 300 bought for 3000, sold for 3300; short: 300 sold for 3000, bought back for 2700.
+            var longRecord = new OrderProcessPositionRecord(null, symbol, 'B', 1, 300);
+            longRecord.AddOrderItem(Fill('B', 300, 3000));
+            longRecord.AddOrderItem(Fill('S', 300, 3300));
+            Assert.Equal(300, longRecord.RealizedIncome, 9);
+            var shortRecord = new OrderProcessPositionRecord(null, symbol, 'S', 2, 300);
+            shortRecord.AddOrderItem(Fill('S', 300, 3000));
+            shortRecord.AddOrderItem(Fill('B', 300, 2700));
+            Assert.Equal(300, shortRecord.RealizedIncome, 9);
         }
 
         [Fact]

@@ -339,12 +339,12 @@ namespace PairsTradingWindow.Trade
                 // Realized income is signed so a gain is positive for both sides: long gains when
                 // sells exceed cost, short gains when buys are below cost. Example long: 300 sold
                 // for 3300 at cost 10 gives 300.
-                RealizedIncome = -(knockBSamt - knockBSQty * RealtimeCostPrice);
+                RealizedIncome = (knockBSamt - knockBSQty * RealtimeCostPrice);
             }
             else
             {
                 FloatPnl = (RealtimeCostPrice - lastprice) * CurrentQty;
-                RealizedIncome = (knockBSamt - knockBSQty * RealtimeCostPrice);
+                RealizedIncome = -(knockBSamt - knockBSQty * RealtimeCostPrice);
             }
 
             // Real-time profit subtracts all fees and both interest charges, so it can be negative
