@@ -221,6 +221,12 @@ namespace Cubic.Tests.Logon
         }
 
         [Fact]
+        public void ApiServerErrorCodesTellEmptyResultFromAccountNotLoggedIn()
+        {
+            Assert.NotEqual(Cubic.Server.ErrorMessages.InvalidAcctIdStatus.ErrCode, Cubic.Server.ErrorMessages.ReturnNullValue.ErrCode);
+        }
+
+        [Fact]
         public void ApiServerStartedAfterLogonLetsInTheLoggedOnUserOnly()
         {
             string dir = NewFolder();

@@ -79,7 +79,7 @@ namespace Cubic.Server
 
         public static readonly ErrorMessage ReturnNullValue = new ErrorMessage
         {
-            ErrCode = "0005",
+            ErrCode = "0006",
             ErrMsg = "返回数据为空"
         };
         #endregion
