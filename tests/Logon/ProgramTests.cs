@@ -262,6 +262,13 @@ namespace Cubic.Tests.Logon
                     Assert.Equal(7L, (long)answer["RequestID"]);
                     Assert.Equal("0000", (string)answer["ErrorMessage"]["ErrCode"]);
                 }
+                using (var flood = Connect(port))
+                {
+                    // A head declaring a body beyond any request's: the session is closed, not kept reading.
+                    var head = new PackageHeader { MessageCode = LoginRequest.MSGCODE, Len = uint.MaxValue }.ToBytes();
+                    flood.GetStream().Write(head, 0, head.Length);
+                    Assert.Equal(0, flood.GetStream().Read(new byte[1], 0, 1));
+                }
             }
             finally
             {

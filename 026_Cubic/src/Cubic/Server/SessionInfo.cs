@@ -32,6 +32,8 @@ namespace Cubic.Server
         internal readonly ConcurrentDictionary<string, SubscribeProxy> QuotSubscribes = new ConcurrentDictionary<string, SubscribeProxy>();
         internal static UInt32 RecvBufferLength = 4096;
         internal static UInt32 SendBufferLength = 4096;
+        // Every request is a short JSON body: a head declaring more than this closes the session.
+        internal static UInt32 MaxBodyLength = 1024 * 1024;
         private Socket Socket;
 
         public String LoginId { get; set; }
@@ -195,6 +197,8 @@ namespace Cubic.Server
                                 {
                                     PackageHeader = new PackageHeader();
                                     PackageHeader.FromBytes(RecvDataStream.ToArray());
+                                    if (PackageHeader.Len > MaxBodyLength)
+                                        throw new InvalidDataException("包体长度超出上限：" + PackageHeader.Len);
                                     if (PackageHeader.Len == 0)
                                     {
                                         request = new ReceiveData() { Session = this, Header = PackageHeader };
