@@ -431,7 +431,7 @@ namespace Cubic
                 return;
             }
 
-            if (string.Compare(LoginPwd, SureLoginPwd, true) != 0)
+            if (string.Compare(LoginPwd, SureLoginPwd, StringComparison.Ordinal) != 0)
             {
                 MessageBox.Show("密码和确认密码不一致！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
