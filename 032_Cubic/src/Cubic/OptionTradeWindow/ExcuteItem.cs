@@ -313,7 +313,7 @@ namespace Cubic.OptionTradeWindow
                         var _BOPRecord = op1.GetOPositionRecord(this.Symbol.ExchID, this.Symbol.Code, 'B', 0, OAccount.RegList[0].RegID, "SPEC");
                         var _BOpenOPRecord = op1.GetOPositionRecord(this.Symbol.ExchID, this.Symbol.Code, 'B', 1, OAccount.RegList[0].RegID, "SPEC");
                         var _SOPRecord = op1.GetOPositionRecord(this.Symbol.ExchID, this.Symbol.Code, 'S', 0, OAccount.RegList[0].RegID, "SPEC");
-                        var _SCloseOPRecord = op1.GetOPositionRecord(this.Symbol.ExchID, this.Symbol.Code, 'S', 0, OAccount.RegList[0].RegID, "SPEC");
+                        var _SCloseOPRecord = op1.GetOPositionRecord(this.Symbol.ExchID, this.Symbol.Code, 'S', 1, OAccount.RegList[0].RegID, "SPEC");
 
                         switch (this.BSFlag)
                         {

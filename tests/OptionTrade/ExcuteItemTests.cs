@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Cubic.Account;
+using Cubic.Account.Position;
+using Cubic.OptionTradeWindow;
+using Cubic.Quotation;
+using Protocol;
+using Xunit;
+using LoginItem = Protocol.QRYLoginInfoANS.LoginMultiAccount.LoginMultiAccountItem;
+using PositionItem = Protocol.QRYOptionStockPositionANS.OptionStockPositionGroup.OptionStockPositionGroupItem;
+
+namespace Cubic.Tests.OptionTrade
+{
+    public class ExcuteItemTests
+    {
+        private const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        [Fact]
+        public void APositionChangeCountsBothShortRecordsOnce()
+        {
+            if (QuotationCenter.QuotCenter == null)
+                QuotationCenter.CreateQuotationCenter("test");
+            var center = new AccountCenter();
+            var ans = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
+            var figures = new QRYMultiAccountANS.MultiAccount.MultiAccountItem
+            {
+                InternalAcctId = 9, LastModifyTime = 1, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
+            };
+            figures.MultiRegistrationGroup.Add(new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration.MultiRegistrationItem { ExchID = '1', RegID = "A1" });
+            ans.MultiAccountGroup.Add(figures);
+            center.AddAccounts(new List<LoginItem> { new LoginItem { InternalAcctId = 9, AcctID = "3001", AcctAttribute = 'O', LastLoginValidFlag = 'N' } }, ans);
+            var acct = center.GetAccount<OAccountInfo>(9);
+
+            // Long 5 + 2 and short 3 + 1 contracts, by assure flag 0 and 1.
+            var positions = new QRYOptionStockPositionANS { OptionStockPositionGroupGroup = new QRYOptionStockPositionANS.OptionStockPositionGroup() };
+            foreach (var row in new[] { Tuple.Create('B', 0, 5L), Tuple.Create('B', 1, 2L), Tuple.Create('S', 0, 3L), Tuple.Create('S', 1, 1L) })
+                positions.OptionStockPositionGroupGroup.Add(new PositionItem { ExchID = '1', StkID = "10000001", RegID = "A1", BSType = row.Item1, OptionUsedAssureFlag = (short)row.Item2, UsableQty = row.Item3 });
+            typeof(OAcctPosition).GetMethod("InitData", All).Invoke(acct.Position, new object[] { positions });
+
+            var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
+            var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000001", "" }, null);
+            var item = (ExcuteItem)FormatterServices.GetUninitializedObject(typeof(ExcuteItem));
+            typeof(ExcuteItem).GetField("symbol", All).SetValue(item, symbol);
+            typeof(ExcuteItem).GetField("bsFlag", All).SetValue(item, 'B');
+            typeof(ExcuteItem).GetProperty("OAccount", All).SetValue(item, acct);
+
+            typeof(ExcuteItem).GetMethod("Position_PositionChanged", All).Invoke(item, new object[] { null, null });
+
+            Assert.Equal(3L, item.OptionCurrentQty);
+        }
+    }
+}
