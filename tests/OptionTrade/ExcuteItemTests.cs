@@ -50,5 +50,19 @@ namespace Cubic.Tests.OptionTrade
 
             Assert.Equal(3L, item.OptionCurrentQty);
         }
+
+        [Fact]
+        public void APositionChangeOfAPutWithNoUnderlyingHoldingLeavesTheQuantity()
+        {
+            var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
+            var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000002", "" }, null);
+            var item = (ExcuteItem)FormatterServices.GetUninitializedObject(typeof(ExcuteItem));
+            typeof(ExcuteItem).GetField("symbol", All).SetValue(item, symbol);
+            typeof(ExcuteItem).GetField("cpFlag", All).SetValue(item, 'P');
+
+            typeof(ExcuteItem).GetMethod("Position_PositionChanged", All).Invoke(item, new object[] { null, null });
+
+            Assert.Equal(0L, item.ExecuteQty);
+        }
     }
 }

@@ -359,7 +359,7 @@ namespace Cubic.OptionTradeWindow
                     break;
             }
 
-            if (this.CPFlag.Equals('P'))
+            if (this.CPFlag.Equals('P') && sp != null)
             {
                 this.ExecuteQty = Math.Min(sp.UsableQty / this.Symbol.ContractTimes, this.OptionCurrentQty);
             }
