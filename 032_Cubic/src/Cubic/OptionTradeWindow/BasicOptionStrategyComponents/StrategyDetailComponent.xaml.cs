@@ -233,7 +233,7 @@ namespace Cubic.OptionTradeWindow.BasicOptionStrategyComponents
 			if (StrategyItems != null && StrategyItems.Count > 0)
 			{
 				StrategyItemVM strategyItemVm = StrategyItems.FirstOrDefault();
-				if (strategyItemVm.StrategyItem1 != null && strategyItemVm.StrategyItem2 != null) return;
+				if (strategyItemVm.StrategyItem1 == null && strategyItemVm.StrategyItem2 == null) return;
 				if (strategyItemVm.StrategyItem1.OptionSymbol.BasicStk == null) return;
 				LastSymbol = strategyItemVm.StrategyItem1.OptionSymbol.BasicStk;
 				basicProxy.Subscribe(LastSymbol, Timeout.Short);
