@@ -206,11 +206,12 @@ namespace Cubic.OptionTradeWindow
                             {
                                 foreach (var item in t.Item1.OrderList)
                                 {
+                                    if (item == null) continue;
                                     // Legs are matched by stock code alone, so two legs on the
-                                    // same code both take the first one's settings. FirstOrDefault
-                                    // returns null when nothing matches, and the next line then
-                                    // dereferences it.
+                                    // same code both take the first one's settings. A leg that
+                                    // matches no row keeps its own settings.
                                     var stockinfo = info.OrderList.FirstOrDefault(p => p.Symbol.Code == item.StkID);
+                                    if (stockinfo == null) continue;
                                     item.F_MatchCondition = stockinfo.F_MatchCondition;
                                     item.OptionUsedAssureFlag = stockinfo.OptionUsedAssureFlag;
                                     // Maps the chosen pricing-method code to the market-order flag
