@@ -391,8 +391,8 @@ namespace Cubic.DiyComponents
     }
 
     /// <summary>
-    /// A SymbolID trigger that resolves to a usable symbol stops here and is not passed to the base
-    /// class. Null values, unknown ids and symbols of type Bad are forwarded unchanged.
+    /// A SymbolID trigger that resolves to a symbol other than an option stops here and is not passed
+    /// to the base class. Option symbols, null values and unknown ids are forwarded unchanged.
     /// </summary>
     public override void OnTrigger(TriggerInfo source, string name, object value)
     {
