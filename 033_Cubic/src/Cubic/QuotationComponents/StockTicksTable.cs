@@ -331,11 +331,11 @@ namespace Cubic.QuotationComponents
             //数据量小于VisibleCount，直接添加
             if (DataSource.Count < TotalCount)
             {
-                DataSource.Add(e.Item);
-                isPageDown = true;
-
                 CommonDispatcher.Dispatcher.BeginInvoke(new Action(() =>
                 {
+                    DataSource.Add(e.Item);
+                    isPageDown = true;
+
                     this.InvalidateVisual();
                 }), new object[0]);
             }
