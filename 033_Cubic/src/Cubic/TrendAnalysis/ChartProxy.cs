@@ -62,6 +62,7 @@ namespace Cubic.TrendAnalysis
         public void SetSymbol(SymbolBase symbol, int days)
         {
             Days = days < 1 ? 1 : days;
+            _Days = Days;
 
             SetSymbol(symbol);
         }
