@@ -707,8 +707,13 @@ namespace Cubic.TradeComponents
             {
                 CurrentAccount.Position.PositionChanged -= Position_PositionChanged;
             }
+            if (AttachedSAccount != null)
+            {
+                AttachedSAccount.Position.PositionChanged -= Position_PositionChanged;
+                AttachedSAccount = null;
+            }
             // A null AcctID leaves CurrentAccount on the previous account, with its handler
-            // already removed.
+            // already removed and its attached account dropped.
             if (AcctID != null)
             {
                 CurrentAccount = AcctID;
