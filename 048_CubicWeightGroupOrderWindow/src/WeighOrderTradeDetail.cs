@@ -361,13 +361,15 @@ namespace Cubic.WeightGroupOrderWindow
         internal static void SaveWeightGroup(List<WeightOrderGroup> grouplist)
         {
             // Deleting everything first and then inserting again makes the saved set match
-            // grouplist exactly. An empty grouplist wipes all of this user's baskets. Any
-            // exception partway through, such as a group with no selected strategy, can leave the
-            // rows only partly rewritten. A group with no account yet (新建组合) has no row to
-            // write and is left out before anything is deleted.
+            // grouplist exactly. An empty grouplist wipes all of this user's baskets. The deletes
+            // and inserts share one transaction, so an exception partway through, such as a group
+            // with no selected strategy, commits nothing and leaves the stored rows as they were.
+            // A group with no account yet (新建组合) has no row to write and is left out before
+            // anything is deleted.
             grouplist = grouplist.Where(g => g.MyAccount != null).ToList();
-            using (GlobalContext.UserContext.UserDB.GetConnection())
+            using (var conn = GlobalContext.UserContext.UserDB.GetConnection())
             {
+                conn.BeginTransaction();
                 //把原来的东西全部删除了
                 //删除所有分组
                 ModelBase<WEIGHTGROUP>.Records.Delete(x => x.AUTHCODE == GlobalContext.UserContext.AuthCode);
@@ -406,6 +408,7 @@ namespace Cubic.WeightGroupOrderWindow
                         groupDetail.Insert();
                     }
                 }
+                conn.CommitTransaction();
             }
         }
 

@@ -32,6 +32,12 @@ namespace Cubic.Tests.StockRateGroupOrder
                 WeightOrderManager.SaveWeightGroup(new List<WeightOrderGroup> { new WeightOrderGroup("B"), saved });
                 using (GlobalContext.UserContext.UserDB.GetConnection())
                     Assert.Equal(new[] { "A" }, WEIGHTGROUP.Records.Select(x => x.GROUPNAME).ToList());
+                // A group loaded with a stored strategy that matches no entry has none selected:
+                // its save fails and keeps A (the tables are made once a process, so on this file).
+                var broken = new WeightOrderGroup("C") { MyAccount = saved.MyAccount, SelectedStrategy = null };
+                Assert.Throws<NullReferenceException>(() => WeightOrderManager.SaveWeightGroup(new List<WeightOrderGroup> { broken, saved }));
+                using (GlobalContext.UserContext.UserDB.GetConnection())
+                    Assert.Equal(new[] { "A" }, WEIGHTGROUP.Records.Select(x => x.GROUPNAME).ToList());
             }
             finally
             {
