@@ -76,6 +76,7 @@ namespace ETFArbitragingWindow.Chart
         {
             // Days below 1 are clamped to 1 here, whereas SetDays throws for values outside 1..5.
             Days = days<1?1:days;
+            _Days = Days;
             SetSymbol(symbol);
         }
 
