@@ -139,6 +139,63 @@ namespace Cubic.Tests.Connection
         }
 
         [Fact]
+        public void FasterLineTakesOverTheSubscriptionsOfItsService()
+        {
+            using (var oldServer = ServeLine(Service.ConstService.Quot_CNS))
+            using (var newServer = new MpsServer())
+            using (var newestServer = new MpsServer())
+            using (var resubscribed = new ManualResetEvent(false))
+            using (var resubscribedAgain = new ManualResetEvent(false))
+            {
+                Func<ManualResetEvent, Func<uint, byte[], byte[]>> watch = seen => (code, package) =>
+                {
+                    var req = new Package(package, 0).Message as SubscribeREQ;
+                    if (req != null && (int)req.Flag == 1 && req.SubscribeItemGroup.Items.Any(x => (string)x.SubscribeSymbol == "QFF:01"))
+                        seen.Set();
+                    return null;
+                };
+                oldServer.OnRequest = (code, package) => new Package(new SubscribeANS()).GetBytes();
+                newServer.OnRequest = watch(resubscribed);
+                newestServer.OnRequest = watch(resubscribedAgain);
+                Assert.True(Center.Subscribe(Service.ConstService.Quot_CNS, "QFF:01", "QFF", item => { }, (Timeout)5000).IsSuccess);
+
+                // A line built later with no slower time replaces the one before for the same service.
+                Assert.True(Center.BuildConnection(newServer.EndPoint, Service.ConstService.Quot_CNS, ConnectionType.Longconnection, false, "new", "new", (Timeout)5000));
+                Assert.True(resubscribed.WaitOne(5000));
+                Assert.True(Center.BuildConnection(newestServer.EndPoint, Service.ConstService.Quot_CNS, ConnectionType.Longconnection, false, "newest", "newest", (Timeout)5000));
+                Assert.True(resubscribedAgain.WaitOne(5000));
+                Center.Reset();
+            }
+        }
+
+        [Fact]
+        public void SubscriptionLeftOnALineThatLostOneServiceMovesWithItsOtherService()
+        {
+            using (var first = ServeLine((Service)Service.ConstService.Quot_CNS | Service.ConstService.Quot_CNF))
+            using (var second = new MpsServer())
+            using (var third = new MpsServer())
+            using (var resubscribed = new ManualResetEvent(false))
+            {
+                first.OnRequest = (code, package) => new Package(new SubscribeANS()).GetBytes();
+                third.OnRequest = (code, package) =>
+                {
+                    var req = new Package(package, 0).Message as SubscribeREQ;
+                    if (req != null && (int)req.Flag == 1 && req.SubscribeItemGroup.Items.Any(x => (string)x.SubscribeSymbol == "QFF:01"))
+                        resubscribed.Set();
+                    return null;
+                };
+                Assert.True(Center.Subscribe(Service.ConstService.Quot_CNF, "QFF:01", "QFF", item => { }, (Timeout)5000).IsSuccess);
+
+                // The first line gives up Quot_CNS and keeps the symbol; then it gives up Quot_CNF.
+                Assert.True(Center.BuildConnection(second.EndPoint, Service.ConstService.Quot_CNS, ConnectionType.Longconnection, false, "second", "second", (Timeout)5000));
+                Assert.True(Center.BuildConnection(third.EndPoint, Service.ConstService.Quot_CNF, ConnectionType.Longconnection, false, "third", "third", (Timeout)5000));
+
+                Assert.True(resubscribed.WaitOne(5000));
+                Center.Reset();
+            }
+        }
+
+        [Fact]
         public void ServiceLineLoginIsAcceptedOnTheLoginAnswer()
         {
             using (var server = new MpsServer())

@@ -239,14 +239,14 @@ namespace Cubic.Connection
                                     // Only subscriptions routed to the old line's full mask, as it
                                     // stood before removal, are looked at. Entries whose wanted
                                     // Service still overlaps what the old line keeps are pointed
-                                    // back at that old mask. The rest are collected to move
+                                    // at the mask it keeps. The rest are collected to move
                                     // elsewhere.
                                     if (key.SubConnService == oldconnservice)
                                     {
                                         if ((key.Service & conninfo.Service.Value) == 0)
                                             SubInfo.Add(key, SubscribeTable[key]);
                                         else
-                                            key.SubConnService = oldconnservice;
+                                            key.SubConnService = conninfo.Service;
                                     }
                                 }
                             }
@@ -273,6 +273,10 @@ namespace Cubic.Connection
                                 rid = 0;
                                 conninfo.ConnectionObject.SubscribeAsync(subscribe.Code, ref rid, subscribe.RequestID,
                                                                          CreatePackage(subscribe).GetBytes());
+                                // The bit is routed to the new line before the lookup, so the
+                                // lookup finds the new line and not the old one; the new line's
+                                // mask is the one it gets below.
+                                ConnectionInfoDic[subconnservice] = conn;
                                 foreach (var item in SubInfo.Keys)
                                 {
                                     // This lookup takes the dictionary lock again while it is
@@ -281,7 +285,7 @@ namespace Cubic.Connection
                                     tmpconn = GetConnectionInfo(item.Service);
                                     if (tmpconn != null && tmpconn.IsReady)
                                     {
-                                        item.SubConnService = tmpconn.Service;
+                                        item.SubConnService = tmpconn == conn ? conn.Service | service : tmpconn.Service;
                                         subscribe = new SubscribeREQ
                                         {
                                             Flag = 1,
