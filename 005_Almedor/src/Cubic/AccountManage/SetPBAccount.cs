@@ -669,7 +669,7 @@ namespace Cubic.AccountManage
                 {
                     InternalAcctId = AccountInfos[rowIndex].InternalAcctID,
                     UpdateFlag = '2',
-                    SequenceNo = rowIndex - 1
+                    SequenceNo = rowIndex
                 };
                 reqMsg.AccountInfoGroup.Items.Add(item);
 
@@ -677,7 +677,7 @@ namespace Cubic.AccountManage
                 {
                     InternalAcctId = AccountInfos[rowIndex - 1].InternalAcctID,
                     UpdateFlag = '2',
-                    SequenceNo = rowIndex
+                    SequenceNo = rowIndex + 1
                 };
                 reqMsg.AccountInfoGroup.Items.Add(neighbourItem);
 
@@ -740,13 +740,14 @@ namespace Cubic.AccountManage
 
                 var reqMsg = new Protocol.SETMultiAccountREQ();
                 reqMsg.AccountInfoGroup = new Protocol.SETMultiAccountREQ.AccountInfo();
-                // This mirrors MoveUP. The selected row takes rowIndex+1 and the row below takes
-                // rowIndex. Example: moving row 0 down sends 1 for it and 0 for the old row 1.
+                // This mirrors MoveUP. The selected row takes rowIndex+2 and the row below takes
+                // rowIndex+1, as rows are numbered from 1. Example: moving row 0 down sends 2 for
+                // it and 1 for the old row 1.
                 Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem item = new Protocol.SETMultiAccountREQ.AccountInfo.AccountInfoItem
                 {
                     InternalAcctId = this.AccountInfos[rowIndex].InternalAcctID,
                     UpdateFlag = '2',
-                    SequenceNo = rowIndex + 1
+                    SequenceNo = rowIndex + 2
                 };
                 reqMsg.AccountInfoGroup.Items.Add(item);
 
@@ -754,7 +755,7 @@ namespace Cubic.AccountManage
                 {
                     InternalAcctId = AccountInfos[rowIndex + 1].InternalAcctID,
                     UpdateFlag = '2',
-                    SequenceNo = rowIndex
+                    SequenceNo = rowIndex + 1
                 };
                 reqMsg.AccountInfoGroup.Items.Add(neighbourItem);
 
