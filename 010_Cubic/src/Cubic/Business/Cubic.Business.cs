@@ -98,9 +98,9 @@ namespace Cubic.Business
                 fsymbols = QuotationCenter.QuotCenter.AllSymbols.Where(x => x.ExchID == SelectedExchID && x.SymbolType == SymbolType.Future);
             }
             
+            var time = ChangedTime;
             if (fsymbols != null && fsymbols.Any())
             {
-                var time = ChangedTime;
                 foreach (var s in fsymbols)
                 {
                     // The first 20 matches are added at once, so the grid has rows and
@@ -163,9 +163,9 @@ namespace Cubic.Business
             // only the listed exchanges are allowed.
             var fsymbols = QuotationCenter.QuotCenter.FilterSymbols(InputText,
                 x => (x.SymbolType == SymbolType.Future && (FutureExchList.Count == 0 || FutureExchList.Contains(x.ExchID))), SymbolsSource);
+            var time = ChangedTime;
             if (fsymbols != null && fsymbols.Any())
             {
-                var time = ChangedTime;
                 foreach (var s in fsymbols)
                 {
                     // The first 20 matches are added at once, and the remainder are queued at
