@@ -726,10 +726,6 @@ namespace Cubic.TradeComponents
                         // For an 'O' account with an attached internal account, the attached
                         // SAccountInfo positions are watched too, because its frozen covered
                         // shares feed the coverable count.
-                        if (AttachedSAccount != null)
-                        {
-                            AttachedSAccount.Position.PositionChanged -= Position_PositionChanged;
-                        }
                         AttachedSAccount = AccountCenter.Instance.GetAccount<SAccountInfo>(account.AttachInternalAcctId.Value);
                         if (AttachedSAccount != null)
                         {
