@@ -190,12 +190,6 @@ namespace StrategyTrade
             {
                 context.CloseActivity();
             }
-            // When the last child in the list closes, CloseActivity runs here as well as in the
-            // else branch above.
-            if (index == Activities.Count - 1)
-            {
-                context.CloseActivity();
-            }
         }
 
         public override void Dispose()

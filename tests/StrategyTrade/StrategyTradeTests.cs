@@ -216,6 +216,26 @@ namespace Cubic.Tests.StrategyTrade
             Assert.Equal(3, rounds());
         }
 
+        private class Waiting : Activity
+        {
+            protected internal override ActivityState Execute(ActivityExecutionContext context) => ActivityState.Executing;
+        }
+
+        // A child put at the front while the last child runs is run next, and the Sequence stays open meanwhile.
+        [Fact]
+        public void ASequenceRunsAChildAddedWhileItsLastChildRuns()
+        {
+            var first = new Waiting();
+            var last = new Waiting();
+            var added = new Waiting();
+            var sequence = new Sequence { Activities = { first, last } };
+            new ActivityExecutionContext(null, null).ExecuteActivity(sequence);
+            first.Context.CloseActivity();
+            sequence.Activities.Insert(0, added);
+            last.Context.CloseActivity();
+            Assert.Equal(ActivityState.Executing + " " + ActivityState.Executing, added.State + " " + sequence.State);
+        }
+
         // As 046 StrategyTradeCanvas.Place does it: a preset, paused, in a sequence, placed on a
         // symbol through 098, then the chart's ticks set on the workflow; a completed workflow is
         // stopped (its 终止 rows written).
