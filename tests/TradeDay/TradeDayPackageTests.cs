@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using ServiceHost.Util;
 using TradeDay;
 using Xunit;
 
@@ -35,6 +36,15 @@ namespace Cubic.Tests.TradeDay
             Assert.Throws<TradeDayException>(() => package.IsTradeDay(new DateTime(2024, 1, 11)));
             Assert.Throws<TradeDayException>(() => package.TradeDayCount(new DateTime(2024, 1, 5), new DateTime(2024, 1, 3)));
             Assert.Throws<TradeDayException>(() => TradeDayPackage.CreateTradeDayPackage(package.ToBinary().Take(17).ToArray()));
+        }
+
+        // With no calendar set for the exchange, weekends are the only days off: the first trading day after
+        // Friday 2024-01-05 is Monday the 8th, and the first before that Monday is the Friday.
+        [Fact]
+        public void TheIntervalTradeDayIsTheTradeDayFound()
+        {
+            Assert.Equal(20240108, TradeDayUtil.GetIntervalTradeDay('?', 20240105, 1, false));
+            Assert.Equal(20240105, TradeDayUtil.GetIntervalTradeDay('?', 20240108, 1));
         }
     }
 }

@@ -173,11 +173,10 @@ namespace ServiceHost.Util
             DateTime dt = new DateTime(y, m, d);
             while (true)
             {
-                // The base day counts toward interval when it is a trading day, and dt has already
-                // moved one step further, so the returned day is one past the Nth trading day
-                // found.
-                bool isTradeDay = IsTradeDay(exchid, dt);
+                // dt steps before it is checked, so the base day does not count and the returned
+                // day is the Nth trading day found.
                 dt = isPrevious ? dt.AddDays(-1) : dt.AddDays(1);
+                bool isTradeDay = IsTradeDay(exchid, dt);
 
                 if (isTradeDay)
                 {
