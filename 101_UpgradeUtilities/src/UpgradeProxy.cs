@@ -336,6 +336,8 @@ namespace UpgradeUtilities
             catch (Exception ex)
             {
                 LogHelper.LogMsg(string.Format("处理升级任务异常, {0}", ex.ToString()));
+                // The worker ends here too, so the next task starts a new one and CancelAll returns.
+                _processThreadExitEvent.Set();
             }
         }
 

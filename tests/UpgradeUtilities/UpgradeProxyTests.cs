@@ -79,6 +79,21 @@ namespace Cubic.Tests.UpgradeUtilities
             }
         }
 
+        // A task that throws (here its status listener) ends the worker, which still signals its end, so CancelAll returns.
+        [Fact]
+        public void CancelAllReturnsAfterATaskThrew()
+        {
+            var proxy = (UpgradeProxy)Activator.CreateInstance(typeof(UpgradeProxy), true);
+            var appList = "<Apps><App Type=\"Extension\" Id=\"broken\" Name=\"Broken\"><File Name=\"broken.txt\" /></App></Apps>";
+            var app = AppListParser.Parse(new MemoryStream(Encoding.UTF8.GetBytes(appList)), false).Single();
+            var task = proxy.GenerateUpgradeTask(app);
+            var reached = new ManualResetEvent(false);
+            task.PropertyChanged += (s, e) => { reached.Set(); throw new InvalidOperationException(); };
+            proxy.EnqueueUpgradeTasks(new[] { task });
+            Assert.True(reached.WaitOne(5000));
+            Assert.True(System.Threading.Tasks.Task.Run(() => proxy.CancelAll()).Wait(5000));
+        }
+
         private static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
