@@ -328,7 +328,6 @@ namespace UpgradeUtilities
                     }
                     else
                     {
-                        _processThreadExitEvent.Set();
                         break;
                     }
                 }
@@ -353,6 +352,9 @@ namespace UpgradeUtilities
                 }
                 else
                 {
+                    // The worker ends on an empty queue: its end is signalled under the lock, so a
+                    // task enqueued after this starts a new worker.
+                    _processThreadExitEvent.Set();
                     return null;
                 }
             }
