@@ -196,6 +196,30 @@ namespace Cubic.Tests.Connection
         }
 
         [Fact]
+        public void RemovedServiceIsNotSubscribedAgainOnTheLineThatGivesItUp()
+        {
+            using (var server = ServeLine((Service)Service.ConstService.Quot_CNS | Service.ConstService.Quot_CNF))
+            {
+                int subscribes = 0;
+                server.OnRequest = (code, package) =>
+                {
+                    var req = new Package(package, 0).Message as SubscribeREQ;
+                    if (req != null && (int)req.Flag == 1 && req.SubscribeItemGroup.Items.Any(x => (string)x.SubscribeSymbol == "QFF:01"))
+                        Interlocked.Increment(ref subscribes);
+                    return code == QRYGLBREQ.MSGCODE ? Glb("center") : new Package(new SubscribeANS()).GetBytes();
+                };
+                Assert.True(Center.Subscribe(Service.ConstService.Quot_CNF, "QFF:01", "QFF", item => { }, (Timeout)5000).IsSuccess);
+
+                // The line keeps Quot_CNS; a request on it is answered after all sent before it.
+                Center.RemoveConnection(Service.ConstService.Quot_CNF);
+                Assert.True(Center.Request(Service.ConstService.Quot_CNS, new QRYGLBREQ { Flag = 1 }, (Timeout)5000).IsSuccess);
+
+                Assert.Equal(1, subscribes);
+                Center.Reset();
+            }
+        }
+
+        [Fact]
         public void ServiceLineLoginIsAcceptedOnTheLoginAnswer()
         {
             using (var server = new MpsServer())

@@ -811,6 +811,9 @@ namespace Cubic.Connection
                             }
                             rid = 0;
                             connInfo.ConnectionObject.SubscribeAsync(subscribe.Code, ref rid, subscribe.RequestID, CreatePackage(subscribe).GetBytes());
+                            // The bit's slot is emptied before the lookup, so the lookup does not
+                            // find the line that is giving the bit up.
+                            ConnectionInfoDic[serv] = null;
                             foreach (var item in SubInfo.Keys)
                             {
                                 tempConnInfo = GetConnectionInfo(item.Service);
