@@ -220,6 +220,32 @@ namespace Cubic.Tests.Connection
         }
 
         [Fact]
+        public void SubscriptionLeftOnALineThatWasRemovedFromOneServiceMovesWithItsOtherService()
+        {
+            using (var first = ServeLine((Service)Service.ConstService.Quot_CNS | Service.ConstService.Quot_CNF))
+            using (var second = new MpsServer())
+            using (var resubscribed = new ManualResetEvent(false))
+            {
+                first.OnRequest = (code, package) => new Package(new SubscribeANS()).GetBytes();
+                second.OnRequest = (code, package) =>
+                {
+                    var req = new Package(package, 0).Message as SubscribeREQ;
+                    if (req != null && (int)req.Flag == 1 && req.SubscribeItemGroup.Items.Any(x => (string)x.SubscribeSymbol == "QFF:01"))
+                        resubscribed.Set();
+                    return null;
+                };
+                Assert.True(Center.Subscribe(Service.ConstService.Quot_CNF, "QFF:01", "QFF", item => { }, (Timeout)5000).IsSuccess);
+
+                // Quot_CNS is removed from the first line, which keeps the symbol; then a new line takes Quot_CNF.
+                Center.RemoveConnection(Service.ConstService.Quot_CNS);
+                Assert.True(Center.BuildConnection(second.EndPoint, Service.ConstService.Quot_CNF, ConnectionType.Longconnection, false, "second", "second", (Timeout)5000));
+
+                Assert.True(resubscribed.WaitOne(5000));
+                Center.Reset();
+            }
+        }
+
+        [Fact]
         public void ServiceLineLoginIsAcceptedOnTheLoginAnswer()
         {
             using (var server = new MpsServer())

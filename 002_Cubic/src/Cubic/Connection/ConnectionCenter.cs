@@ -790,7 +790,7 @@ namespace Cubic.Connection
                                     if ((key.Service & connInfo.Service.Value) == 0)
                                         SubInfo.Add(key, SubscribeTable[key]);
                                     else
-                                        key.SubConnService = subinfokey;
+                                        key.SubConnService = connInfo.Service;
                                 }
                             }
                         }
