@@ -19,8 +19,8 @@ namespace Cubic.CommonComponents
     public class DetailSymbolBS : FloatingWindow
     {
         /// <summary>
-        /// These fields cover last/close/volume, five price and quantity levels each side, and
-        /// status. The depth bars read these quantities.
+        /// These fields cover last/close/volume, inner and outer volume, five price and quantity
+        /// levels each side, and status. The ratio bar and the depth bars read these quantities.
         /// </summary>
         private static Quotation.SymbolField[] SubscribeFields = new Quotation.SymbolField[]
         {
@@ -29,6 +29,8 @@ namespace Cubic.CommonComponents
             SymbolField.KnockPrice,
             SymbolField.ClosePrice,
             SymbolField.TotalKnockQty,
+            SymbolField.InnerVolume,
+            SymbolField.OuterVolume,
             SymbolField.SellPrice1,
             SymbolField.SellQty1,
             SymbolField.SellPrice2,

@@ -272,7 +272,8 @@ namespace Cubic.DiyComponents
         #region Field SubscribeFields
         /// <summary>
         /// This is the field set requested for every subscription: prices, five levels of bid and
-        /// ask price and quantity, and summary values. It is static and shared by all instances.
+        /// ask price and quantity, inner and outer volume for the ratio bar, and summary values. It
+        /// is static and shared by all instances.
         /// </summary>
         private static readonly SymbolField[] SubscribeFields = new[]
             {
@@ -281,6 +282,8 @@ namespace Cubic.DiyComponents
                 SymbolField.KnockAvgPrice,
                 SymbolField.TotalKnockQty,
                 SymbolField.OpenPosition,
+                SymbolField.InnerVolume,
+                SymbolField.OuterVolume,
                 SymbolField.BuyPrice1,
                 SymbolField.BuyPrice2,
                 SymbolField.BuyPrice3,

@@ -51,6 +51,8 @@ namespace Cubic.QuotationComponents
         SymbolField.TradeStatus, 
         SymbolField.KnockPrice,
         SymbolField.TotalKnockQty,
+        SymbolField.InnerVolume,
+        SymbolField.OuterVolume,
         SymbolField.BuyPrice1,
         SymbolField.BuyPrice2,
         SymbolField.BuyPrice3,
