@@ -368,6 +368,7 @@ namespace Cubic.DiyComponents
       this.MyConfig.PropertyChanged += new PropertyChangedEventHandler(this.MyConfig_PropertyChanged);
       this.BuyAreaFlag = this.MyConfig.BuyAreaCategory;
       this.SellAreaFlag = this.MyConfig.SellAreaCategory;
+      this.KnockAreaFlag = this.MyConfig.KnockAreaCategory;
       this.OptionBS5_SymbolIdChanged();
     }
 
