@@ -300,18 +300,19 @@ namespace Cubic.OptionQuotationWindow
             List<OptionInfo> rst = new List<OptionInfo>();
             ExDouble zero = 0;
             //put options below forward price
-            for (int i = 0; i < optionsByMonth.Count; i++)
+            for (int i = optionsByMonth.Count - 1; i >= 0; i--)
             {
-                int preIndex = i, afterIndex = i + 1;
-                // For the last row, the "next" index is clamped to the row itself, so the stop
+                int preIndex = i, afterIndex = i - 1;
+                // For the lowest row, the "next" index is clamped to the row itself, so the stop
                 // test there looks at a single zero bid.
-                if (afterIndex >= optionsByMonth.Count)
+                if (afterIndex < 0)
                 {
-                    afterIndex = optionsByMonth.Count - 1;
+                    afterIndex = 0;
                 }
-                // The scan stops at the first pair of adjacent rows that both have a zero put bid.
-                // Any strike after that point is never included, even one with a quote.
-                if (optionsByMonth[preIndex].PutBidPrice == zero && optionsByMonth[afterIndex].PutBidPrice == zero) //0/0  two continious strikes, the former and the latter strike, where bid price is zero
+                // The scan runs down from the forward strike and stops at the first pair of adjacent
+                // rows below it that both have a zero put bid. Any lower strike is never included,
+                // even one with a quote.
+                if (optionsByMonth[i].Strike < forwardPrice.Strike && optionsByMonth[preIndex].PutBidPrice == zero && optionsByMonth[afterIndex].PutBidPrice == zero) //0/0  two continious strikes, the former and the latter strike, where bid price is zero
                 {
                     break;
                 }
@@ -356,10 +357,8 @@ namespace Cubic.OptionQuotationWindow
                 {
                     afterIndex = optionsByMonth.Count - 1;
                 }
-                // This stop test runs from index 0, not from the forward strike. Two adjacent zero
-                // call bids among low strikes therefore end the call scan before any call above
-                // the forward strike is reached.
-                if (optionsByMonth[preIndex].CallBidPrice == zero && optionsByMonth[afterIndex].CallBidPrice == zero) //0/0  two continious strikes, the former and the latter strike, where bid price is zero
+                // The stop test applies only above the forward strike, scanning upward from it.
+                if (optionsByMonth[i].Strike > forwardPrice.Strike && optionsByMonth[preIndex].CallBidPrice == zero && optionsByMonth[afterIndex].CallBidPrice == zero) //0/0  two continious strikes, the former and the latter strike, where bid price is zero
                 {
                     break;
                 }
