@@ -436,7 +436,7 @@ namespace Cubic.OptionTradeWindow
 			{
 				productIds = productIds + productConst.InteriorId + "^";
 			}
-			ProductIdFilter = productIds.Substring(0, productIds.Length - 1);
+			ProductIdFilter = productIds.TrimEnd('^');
 			// The account handler runs before the counts below, because it is what fills SAcctID
 			// from the option account and puts the position handler on both accounts.
 			AcctIDChanged += new PropertyChangedHandler(FrozenOrder_AcctIDChanged);
