@@ -271,7 +271,7 @@ namespace Cubic.OptionTradeWindow
             // Does nothing when ArbitrageNo is null. Otherwise it needs a non-empty order list
             // and, for an existing strategy, a non-null ArbitrageStatus.
             CreateOrUpdateStrategyInfo(input.OrderList);
-            Init(mgr, ArbitrageNo, arbitrageStatus, strategyId, this.OrderQty);
+            Init(mgr, ArbitrageNo, ArbitrageStatus, strategyId, this.OrderQty);
         }
 
         private void CreateOrUpdateStrategyInfo(List<OrderItem> orderitems)
