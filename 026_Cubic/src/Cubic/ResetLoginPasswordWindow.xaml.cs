@@ -491,13 +491,24 @@ namespace Cubic
                 return;
             prevLoginId = AccountName;
 
-            ConnectionCenter.ConnCenter.CreateLogonSocket();
-            CubicLoginREQ req = new CubicLoginREQ();
-            req.LoginID = this.AccountName;
-            req.LoginMode = 'E';
-            ConnectionCenter.ConnCenter.SetClientConnInfo(req);
+            CubicLoginANS ans;
+            try
+            {
+                ConnectionCenter.ConnCenter.CreateLogonSocket();
+                CubicLoginREQ req = new CubicLoginREQ();
+                req.LoginID = this.AccountName;
+                req.LoginMode = 'E';
+                ConnectionCenter.ConnCenter.SetClientConnInfo(req);
 
-            CubicLoginANS ans = ConnectionHelper.Request<CubicLoginANS>(ConnectionCenter.ConnCenter, ConstService.Login, req);
+                ans = ConnectionHelper.Request<CubicLoginANS>(ConnectionCenter.ConnCenter, ConstService.Login, req);
+            }
+            catch (Exception ex)
+            {
+                prevLoginId = null;     // 验证未完成，同一账号可再次验证
+                AccountValidate(false);
+                MessageBox.Show(ex.Message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             if ((ConnectionHelper.ResponseFailed(ans) == true) || (ans.AuthCodeType == null))
             {
                 AccountValidate(false); //账号验证失败，退出
