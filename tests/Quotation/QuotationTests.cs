@@ -60,6 +60,14 @@ namespace Cubic.Tests.Quotation
         }
 
         [Fact]
+        public void ANightSessionPastMidnightCountsItsMinutes()
+        {
+            var symbol = new CNFSymbol(Market(), "A", "A") { MarketTime = "2100^0230^0900^1130^1330^1500" };
+            // 330 minutes at night, 150 in the morning and 90 in the afternoon.
+            Assert.Equal(570, symbol.GetTotalMinutes());
+        }
+
+        [Fact]
         public void MarketStatusPushIsReadFromItsCharCode()
         {
             var market = Market();

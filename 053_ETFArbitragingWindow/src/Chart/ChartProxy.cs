@@ -131,14 +131,16 @@ namespace ETFArbitragingWindow.Chart
                         DateTimeHelper.Now.Month, DateTimeHelper.Now.Day, x / 100, x % 100, 0);
                 }).ToList();
                 // Times pair up as open/close, so only odd indexes add minutes: 930,1130,1300,1500
-                // gives 120+120=240.
+                // gives 120+120=240. A pair that crosses midnight (2100,0230) adds a day.
                 if (Symbol.GetMarketTime().Count % 2 == 0)
                 {
                     for (int i = 0; i < markettime.Count; i++)
                     {
                         if (i != 0 && i % 2 == 1)
                         {
-                            mt += (int)(markettime[i] - markettime[i - 1]).TotalMinutes;
+                            var span = markettime[i] - markettime[i - 1];
+                            if (span < TimeSpan.Zero) span += TimeSpan.FromDays(1);
+                            mt += (int)span.TotalMinutes;
                         }
                     }
                 }

@@ -125,8 +125,8 @@ namespace Cubic.TrendAnalysis
                 //获取总分钟.
                 int minutes = 0;
                 // Each HHMM value is split with x / 100 for the hour and x % 100 for the minute,
-                // and placed on today's date. A pair that crosses midnight would give a negative
-                // span here.
+                // and placed on today's date. A pair that crosses midnight (2100,0230) gives a
+                // negative span, so a day is added to it.
                 List<DateTime> times = Symbol.GetMarketTime().Select(x =>
                 {
                     DateTime now = DateTimeHelper.Now;
@@ -142,6 +142,7 @@ namespace Cubic.TrendAnalysis
                         if (i % 2 == 1)
                         {
                             TimeSpan session = times[i] - times[i - 1];
+                            if (session < TimeSpan.Zero) session += TimeSpan.FromDays(1);
                             minutes += (int)session.TotalMinutes;
                         }
                     }

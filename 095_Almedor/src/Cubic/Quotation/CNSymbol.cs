@@ -1649,10 +1649,11 @@ namespace Cubic.Quotation
                 for (int i = 0; i < list.Count; i++)
                 {
                     // Only odd indexes close a session; each adds close minus open. 09:30–11:30
-                    // plus 13:00–15:00 gives 240.
+                    // plus 13:00–15:00 gives 240. A session that crosses midnight adds a day.
                     if (i != 0 && i % 2 == 1)
                     {
                         TimeSpan v = list[i] - list[i - 1];
+                        if (v < TimeSpan.Zero) v += TimeSpan.FromDays(1);
                         totalMinutes += (int) (v.TotalMinutes);
                     }
                 }
