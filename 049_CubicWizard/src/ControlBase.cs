@@ -1275,6 +1275,10 @@ namespace Cubic.Wizard
             this.AddHandler(LazyLoadedControl.ControlLoadedEvent, new RoutedEventHandler(OnLazyControlLoaded), false);
             this.RegisterToParentControlBase();
             FocusScopeHelper.SetIsFocusScope(this, this.IsFocusScope);
+            if (this.IsBusy)
+            {
+                OnIsBusyChanged();
+            }
             OnLoaded();
         }
 
@@ -1878,15 +1882,23 @@ namespace Cubic.Wizard
 
         protected virtual void OnIsBusyChanged()
         {
-            // The adorner is created on the first change to true and then reused. Later changes
-            // only switch IsActived.
+            // The adorner is created on the first change to true under an adorner layer and then
+            // reused. Later changes only switch IsActived. Before the control has a layer nothing
+            // is shown; Loaded applies a busy state set before then.
             if (this.IsBusy && this.BusyAdorner == null)
             {
                 System.Windows.Documents.AdornerLayer layer = System.Windows.Documents.AdornerLayer.GetAdornerLayer(this);
+                if (layer == null)
+                {
+                    return;
+                }
                 this.BusyAdorner = new ControlBaseBusyAdorner(this);
                 layer.Add(this.BusyAdorner);
             }
-            this.BusyAdorner.IsActived = this.IsBusy;
+            if (this.BusyAdorner != null)
+            {
+                this.BusyAdorner.IsActived = this.IsBusy;
+            }
         }
 
         [XmlIgnore]
