@@ -77,13 +77,13 @@ namespace Formula
 
             try
             {
-                // The only type coercion is from numeric to boolean; any other mismatch returns
-                // the result unchanged.
+                // The only type coercion is from a numeric line (or a subclass such as a parameter)
+                // to boolean; any other mismatch returns the result unchanged.
                 if (toType != null && result != null)
                 {
                     if (!toType.IsAssignableFrom(result.GetType()))
                     {
-                        if (toType == typeof(BooleanLine) && result.GetType() == typeof(NumericLine))
+                        if (toType == typeof(BooleanLine) && result is NumericLine)
                         {
                             result = (BooleanLine)(NumericLine)result;
                         }

@@ -95,6 +95,16 @@ H:G*2+VOL,VOLSTICK;");
         }
 
         [Fact]
+        public void AFunctionResultServesAsACondition()
+        {
+            var index = new ExtendIndex("M", "A:IIF(MOD(CLOSE,2),1,-1);");
+            Assert.True(index.IsValid(), index.ErrorInfo);
+            index.DataContext.AttachToDataSource(Bars("A", new double[] { 0, 0, 0, 10, 0 }, new double[] { 0, 0, 0, 11, 0 }));
+            // A non-zero remainder is true.
+            Assert.Equal(new[] { -1, 1d }, Values(index, "A", 2));
+        }
+
+        [Fact]
         public void SyntaxErrorGivesRowAndColumn()
         {
             var index = new ExtendIndex("E", "A:MA(CLOSE,5);\nB:CLOSE+*2;\nC:NOSUCH(1);");
