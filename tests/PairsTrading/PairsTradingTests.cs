@@ -50,6 +50,24 @@ namespace Cubic.Tests.PairsTrading
         }
 
         [Fact]
+        public void UpdatesWhileOrdersAreAddedOnAnotherThreadDoNotThrow()
+        {
+            var record = new OrderProcessPositionRecord(null, Priced(QuotationTests.Market(), "IF2401", 10), 'B', 1, 300);
+            System.Exception failure = null;
+            var adder = new System.Threading.Thread(() =>
+            {
+                try { for (int i = 0; i < 3000; i++) record.AddOrderItem(Fill('B', 1, 10)); }
+                catch (System.Exception ex) { failure = ex; }
+            });
+            adder.Start();
+            // A quote update recomputes the record while orders are still being added.
+            try { while (adder.IsAlive) record.SetShouldQty(300); }
+            catch (System.Exception ex) { failure = failure ?? ex; }
+            adder.Join();
+            Assert.Null(failure);
+        }
+
+        [Fact]
         public void EditorSpreadsAndWeightsFollowTheBasketValues()
         {
             var market = QuotationTests.Market();

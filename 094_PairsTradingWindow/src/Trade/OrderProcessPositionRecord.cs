@@ -271,31 +271,36 @@ namespace PairsTradingWindow.Trade
 
             // Same-side fills open and raise the position; opposite-side fills close and lower it.
             // Fees are split by actual buy/sell side, not by open/close.
-            foreach (OrderDetailItem item in OrderItems)
+            // The set is read under the same lock AddOrderItem takes, as quote updates come on
+            // another thread.
+            lock (OrderItems)
             {
-                if (item.ItemInfo.BSType == BSType)
+                foreach (OrderDetailItem item in OrderItems)
                 {
-                    knockOutOrderQty += item.ItemInfo.TotalKnockQty;
-                    knockouttotalamt += item.ItemInfo.TotalKnockAmt;
-                    knockoutCurrentQty += item.ItemInfo.TotalKnockQty;
-                }
-                else//平仓单
-                {
-                    knockOutOrderQty -= item.ItemInfo.TotalKnockQty;
-                    // Closing orders reduce usable quantity by their full order quantity, filled
-                    // or not, so a pending close already locks the shares.
-                    knockOutBSQty += item.ItemInfo.OrigOrderQty;
-                    knockBSQty += item.ItemInfo.TotalKnockQty;
-                    knockBSamt += item.ItemInfo.TotalKnockAmt;
-                }
+                    if (item.ItemInfo.BSType == BSType)
+                    {
+                        knockOutOrderQty += item.ItemInfo.TotalKnockQty;
+                        knockouttotalamt += item.ItemInfo.TotalKnockAmt;
+                        knockoutCurrentQty += item.ItemInfo.TotalKnockQty;
+                    }
+                    else//平仓单
+                    {
+                        knockOutOrderQty -= item.ItemInfo.TotalKnockQty;
+                        // Closing orders reduce usable quantity by their full order quantity, filled
+                        // or not, so a pending close already locks the shares.
+                        knockOutBSQty += item.ItemInfo.OrigOrderQty;
+                        knockBSQty += item.ItemInfo.TotalKnockQty;
+                        knockBSamt += item.ItemInfo.TotalKnockAmt;
+                    }
 
-                if (item.ItemInfo.BSType == 'B')
-                {
-                    tdbuyfee += item.ItemInfo.TotalCommission;
-                }
-                else
-                {
-                    tdsellfee += item.ItemInfo.TotalCommission;
+                    if (item.ItemInfo.BSType == 'B')
+                    {
+                        tdbuyfee += item.ItemInfo.TotalCommission;
+                    }
+                    else
+                    {
+                        tdsellfee += item.ItemInfo.TotalCommission;
+                    }
                 }
             }
 
