@@ -116,8 +116,8 @@ namespace FSArbitragingWindow
                     }
 
                     // Only the confirmed non-running items get a stop request, one per arbitrage,
-                    // each with a 10000 timeout. A failure on one is logged and the loop goes on
-                    // to the next.
+                    // each with a 10000 timeout. A failure on one is logged and shown, its row is
+                    // kept, and the loop goes on to the next.
                     foreach (FSArbitraging item in arbitrageingList)
                     {
                         FSArbStopREQ req = new FSArbStopREQ();
@@ -132,11 +132,11 @@ namespace FSArbitragingWindow
                         catch (Exception ex)
                         {
                             LogHelper.LogErrMsg(ex, "期现套利终止失败，套利号{0}", req.ArbitrageNo);
+                            MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                            continue;
                         }
 
-                        // The row is removed locally even when the stop request threw, because the
-                        // catch above only logs. The list shows what the user confirmed, not what
-                        // the server accepted.
+                        // The row is removed locally only after the server answered the stop.
                         ArbitragingList.Remove(ArbitragingList.FirstOrDefault(x => x.ArbitrageNo == item.ArbitrageNo));
                         if (ArbitragingOrderProxys.Any(x => x.ArbitragingNo == item.ArbitrageNo))
                         {
