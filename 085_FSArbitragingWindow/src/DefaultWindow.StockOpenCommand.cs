@@ -320,7 +320,7 @@ namespace FSArbitragingWindow
                         if (GlobalInfo.IsAdjustOnly == 'Y')
                         {
                             //计算模型持仓
-                            foreach (var group in confirmStockList)
+                            foreach (var group in confirmStockList.ToList())
                             {
                                 var request = new FSArbMessages.FSArbTRDAdjustQtyREQ();
                                 request.FutureInternalAcctId = group.FutureInternalAcctId;
@@ -360,8 +360,8 @@ namespace FSArbitragingWindow
                                     try
                                     {
                                         // This call blocks the UI thread for up to 10 seconds. On
-                                        // failure, the exception is logged and no local quantities
-                                        // change for this arbitrage.
+                                        // failure, the exception is logged and shown, no local
+                                        // quantities change, and the arbitrage's buys are not sent.
                                         var response = ConnectionHelper.Request<FSArbMessages.FSArbTRDAdjustQtyANS>(BusinessCenter.ConnectionCenter, NorraBex.Service.ConstService.Trade, request, Timeout.Short);
                                         var selecthold = this.ArbStockHolding.Where(p => p.ArbitrageNo == group.ArbitrageNo);
                                         var selectarb = this.ArbitragingList.FirstOrDefault(p => p.ArbitrageNo == group.ArbitrageNo);
@@ -398,6 +398,8 @@ namespace FSArbitragingWindow
                                     catch (Exception ex)
                                     {
                                         LogHelper.LogErrMsg(ex, "期现套利调仓失败，套利号{0}", request.ArbitrageNo);
+                                        MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                                        confirmStockList.Remove(group);
                                     }
                                     
                                 }
@@ -415,7 +417,8 @@ namespace FSArbitragingWindow
                             foreach (var group in confirmStockList)
                             {
                                 // In adjust-only mode, sells were already booked above, so only
-                                // groups with buy lines produce order requests.
+                                // groups with buy lines produce order requests. A group whose
+                                // adjust failed was dropped above.
                                 if (group.DetailInfos.Count(x => x.BSType == 'B') > 0)
                                 {
                                     // These lists are reused per group. Their items are copied
