@@ -274,33 +274,31 @@ namespace PairsTradingWindow.Trade
             // The set is read under the same lock AddOrderItem takes, as quote updates come on
             // another thread.
             lock (OrderItems)
+            foreach (OrderDetailItem item in OrderItems)
             {
-                foreach (OrderDetailItem item in OrderItems)
+                if (item.ItemInfo.BSType == BSType)
                 {
-                    if (item.ItemInfo.BSType == BSType)
-                    {
-                        knockOutOrderQty += item.ItemInfo.TotalKnockQty;
-                        knockouttotalamt += item.ItemInfo.TotalKnockAmt;
-                        knockoutCurrentQty += item.ItemInfo.TotalKnockQty;
-                    }
-                    else//平仓单
-                    {
-                        knockOutOrderQty -= item.ItemInfo.TotalKnockQty;
-                        // Closing orders reduce usable quantity by their full order quantity, filled
-                        // or not, so a pending close already locks the shares.
-                        knockOutBSQty += item.ItemInfo.OrigOrderQty;
-                        knockBSQty += item.ItemInfo.TotalKnockQty;
-                        knockBSamt += item.ItemInfo.TotalKnockAmt;
-                    }
+                    knockOutOrderQty += item.ItemInfo.TotalKnockQty;
+                    knockouttotalamt += item.ItemInfo.TotalKnockAmt;
+                    knockoutCurrentQty += item.ItemInfo.TotalKnockQty;
+                }
+                else//平仓单
+                {
+                    knockOutOrderQty -= item.ItemInfo.TotalKnockQty;
+                    // Closing orders reduce usable quantity by their full order quantity, filled
+                    // or not, so a pending close already locks the shares.
+                    knockOutBSQty += item.ItemInfo.OrigOrderQty;
+                    knockBSQty += item.ItemInfo.TotalKnockQty;
+                    knockBSamt += item.ItemInfo.TotalKnockAmt;
+                }
 
-                    if (item.ItemInfo.BSType == 'B')
-                    {
-                        tdbuyfee += item.ItemInfo.TotalCommission;
-                    }
-                    else
-                    {
-                        tdsellfee += item.ItemInfo.TotalCommission;
-                    }
+                if (item.ItemInfo.BSType == 'B')
+                {
+                    tdbuyfee += item.ItemInfo.TotalCommission;
+                }
+                else
+                {
+                    tdsellfee += item.ItemInfo.TotalCommission;
                 }
             }
 
