@@ -177,7 +177,7 @@ namespace Cubic.OptionQuotationWindow
                     // Bar 0 only seeds the values, and the table starts with bar 1.
                     i = 1;
                     lastLastPosit = (long)ans.KDataDetail2Group.Items[0].OpenPosition;
-                    lastPosit = (long)ans.KDataDetail2Group.Items[0].OpenPosition;
+                    lastPosit = 0;
                     lastPrice = (double)ans.KDataDetail2Group.Items[0].Closeprice;
                 }
                 else/*没有则从第一条开始*/
