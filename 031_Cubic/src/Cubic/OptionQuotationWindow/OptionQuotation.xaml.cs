@@ -867,9 +867,8 @@ namespace Cubic.OptionQuotationWindow
 
             //寻找底层资产
             var underlyingSymbol = SelectedOptions.Select(x => x.BasicStk).FirstOrDefault(x => !ReferenceEquals(x, null));
-            // Reference comparison: the underlying is resubscribed and the closest strike
-            // recomputed only when a different object arrives. Changing only the options under the
-            // same underlying keeps the old ClosestExecPrice.
+            // Reference comparison: the underlying is resubscribed only when a different object
+            // arrives. The closest strike is recomputed on every rebuild of the rows.
             if (!ReferenceEquals(UnderlyingSymbol, underlyingSymbol))
             {
                 // The old subscription is dropped before the new symbol is stored, so the old
@@ -883,6 +882,7 @@ namespace Cubic.OptionQuotationWindow
 				{
 					_underlyingSubscribeProxy.SubscribeAsync(UnderlyingSymbol);
 				}                
+            }
                 if (UnderlyingSymbol != null && OptionQuotationDatas.Count > 0)
                 {
                     // ClosestExecPrice is measured against ClosePrice, while the IsJustPrice
@@ -895,7 +895,6 @@ namespace Cubic.OptionQuotationWindow
                 {
                     ClosestExecPrice = 0;
                 }
-            }
 
             // Bar widths are computed once here for the rebuilt rows. After that they are
             // recomputed on every option quote update.

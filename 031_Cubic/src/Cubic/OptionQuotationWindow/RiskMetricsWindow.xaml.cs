@@ -195,20 +195,20 @@ namespace Cubic.OptionQuotationWindow
                 {
                     _underlyingSubscribeProxy.SubscribeAsync(UnderlyingSymbol);
                 }
+            }
 
                 if (UnderlyingSymbol != null && RiskMetricsWindowDatas.Count != 0)
                 {
                     // This uses the underlying's close price, while IsJustPrice below uses the
                     // last price, so the two can mark different strikes. Example: strikes 2.5,
-                    // 2.6, 2.7 with a close of 2.63 gives 2.6. It is recomputed only when the
-                    // underlying symbol changes.
+                    // 2.6, 2.7 with a close of 2.63 gives 2.6. It is recomputed on every rebuild
+                    // of the rows.
                     ClosestExecPrice = (RiskMetricsWindowDatas.OrderBy(x => Math.Abs(x.ExecPrice - UnderlyingSymbol.ClosePrice))).FirstOrDefault().ExecPrice;
                 }
                 else
                 {
                     ClosestExecPrice = 0;
                 }
-            }
             // Option quotes are always fully dropped and resubscribed for the current selection.
             _optionsSubscribeProxy.UnSubscribeAll();
             _optionsSubscribeProxy.SubscribeAsync(SelectedOptions.ToArray());
