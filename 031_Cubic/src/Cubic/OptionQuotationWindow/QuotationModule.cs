@@ -112,10 +112,10 @@ namespace Cubic.OptionQuotationWindow
         {
             var yearMonthOptionDict = PrepareMonthlyOptions(options, occurTime);
             // Relies on the dictionary yielding keys in insertion order, which is ascending expiry
-            // because of the OrderBy in PrepareMonthlyOptions. With a single expiry, First and
-            // Last are the same list.
+            // because of the OrderBy in PrepareMonthlyOptions. The next term is the second expiry;
+            // with a single expiry, both are the same list.
             List<OptionQuotationData> month1Options = yearMonthOptionDict.Values.First();
-            List<OptionQuotationData> month2Options = yearMonthOptionDict.Values.Last();
+            List<OptionQuotationData> month2Options = yearMonthOptionDict.Values.Take(2).Last();
             var VIXOfMonth = ComputeVIXImpl(month1Options, occurTime);
             var VIXOfNextMonth = ComputeVIXImpl(month2Options, occurTime);
             return CalculateVIXByVolatility(VIXOfMonth, VIXOfNextMonth);
