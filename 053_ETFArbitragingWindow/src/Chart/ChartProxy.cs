@@ -226,6 +226,8 @@ namespace ETFArbitragingWindow.Chart
         {
             // One lock guards DataSource across refresh, ticks and snapshots. OnRefresh handlers
             // run while it is held.
+            try
+            {
             lock (((ICollection)DataSource).SyncRoot)
             {
                 GetSource();
@@ -234,6 +236,11 @@ namespace ETFArbitragingWindow.Chart
                 {
                     OnRefresh();
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.LogErrMsg("OnRefreshData ex:{0}", ex);
             }
 
         }

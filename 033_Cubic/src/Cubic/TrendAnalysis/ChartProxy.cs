@@ -217,6 +217,8 @@ namespace Cubic.TrendAnalysis
 
         private void OnRefreshData()
         {
+            try
+            {
             if (ChartBase == null || ChartBase.IsDisposed) return;
             GetSource();
 
@@ -227,6 +229,11 @@ namespace Cubic.TrendAnalysis
 
             SynchronizationRefresh();
             #endregion
+            }
+            catch (Exception ex)
+            {
+                LogHelper.LogErrMsg("OnRefreshData ex:{0}", ex);
+            }
         }
 
         /// <summary>
