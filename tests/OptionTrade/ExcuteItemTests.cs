@@ -64,5 +64,41 @@ namespace Cubic.Tests.OptionTrade
 
             Assert.Equal(0L, item.ExecuteQty);
         }
+
+        [Fact]
+        public void AnOptionAccountWithNoAttachedStockAccountStillCountsItsContracts()
+        {
+            var item = NewItem(12, Tuple.Create('B', 0, 5L), Tuple.Create('B', 1, 2L), Tuple.Create('S', 0, 3L), Tuple.Create('S', 1, 1L));
+
+            Assert.Equal(3L, item.OptionCurrentQty);
+        }
+
+        // An option account (no attached stock account) holding the given rows of one option,
+        // and the item the private constructor makes for that option.
+        private static ExcuteItem NewItem(long acctId, params Tuple<char, int, long>[] rows)
+        {
+            if (QuotationCenter.QuotCenter == null)
+                QuotationCenter.CreateQuotationCenter("test");
+            var center = new AccountCenter();
+            var ans = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
+            var figures = new QRYMultiAccountANS.MultiAccount.MultiAccountItem
+            {
+                InternalAcctId = acctId, LastModifyTime = 1, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
+            };
+            figures.MultiRegistrationGroup.Add(new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration.MultiRegistrationItem { ExchID = '1', RegID = "A1" });
+            ans.MultiAccountGroup.Add(figures);
+            center.AddAccounts(new List<LoginItem> { new LoginItem { InternalAcctId = acctId, AcctID = "3001", AcctAttribute = 'O', LastLoginValidFlag = 'N' } }, ans);
+            var acct = center.GetAccount<OAccountInfo>(acctId);
+            var positions = new QRYOptionStockPositionANS { OptionStockPositionGroupGroup = new QRYOptionStockPositionANS.OptionStockPositionGroup() };
+            foreach (var row in rows)
+                positions.OptionStockPositionGroupGroup.Add(new PositionItem { ExchID = '1', StkID = "10000003", RegID = "A1", BSType = row.Item1, OptionUsedAssureFlag = (short)row.Item2, UsableQty = row.Item3 });
+            typeof(OAcctPosition).GetMethod("InitData", All).Invoke(acct.Position, new object[] { positions });
+
+            var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
+            var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000003", "" }, null);
+            typeof(CNOSymbol).GetField("basicStk", All).SetValue(symbol, Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "1600000", "" }, null));
+            var acctID = Activator.CreateInstance(typeof(Cubic.Trade.CNAcctID), All, null, new object[] { acct }, null);
+            return (ExcuteItem)Activator.CreateInstance(typeof(ExcuteItem), All, null, new object[] { acctID, symbol, 'B', 'C' }, null);
+        }
     }
 }

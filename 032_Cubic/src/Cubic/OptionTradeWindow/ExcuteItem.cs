@@ -249,9 +249,10 @@ namespace Cubic.OptionTradeWindow
             }
 
             SPositionRecord sp = null;
-            // The securities account is reached through the option account's attached id. The
-            // option account must exist, and the id must have a value, or .Value throws.
-            this.SAccount = AccountCenter.Instance.GetAccount<SAccountInfo>(this.OAccount.AttachInternalAcctId.Value);
+            // The securities account is reached through the option account's attached id. With no
+            // option account, or no attached id, SAccount stays null.
+            if (this.OAccount != null && this.OAccount.HasAttachInternalAcctId)
+                this.SAccount = AccountCenter.Instance.GetAccount<SAccountInfo>(this.OAccount.AttachInternalAcctId.Value);
 
             if (this.SAccount != null)
             {
@@ -274,7 +275,7 @@ namespace Cubic.OptionTradeWindow
 
             switch (this.CPFlag)
             {
-                case 'C':
+                case 'C' when this.OAccount != null:
                     // Calls are capped by cash and by net contracts. Example: UsableAmt 10000 /
                     // ExecPrice 3.3 = 3030.3, which rounds to 3030, and the minimum with 3
                     // contracts gives 3. Math.Round uses banker's rounding by default, so 2.5
@@ -354,7 +355,7 @@ namespace Cubic.OptionTradeWindow
 
             switch (this.CPFlag)
             {
-                case 'C':
+                case 'C' when this.OAccount != null:
                     this.ExecuteQty = Math.Min((Int64)Math.Round(this.OAccount.UsableAmt / symbol.ExecPrice, 0), this.OptionCurrentQty);
                     break;
             }
