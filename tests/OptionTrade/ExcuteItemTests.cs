@@ -73,6 +73,14 @@ namespace Cubic.Tests.OptionTrade
             Assert.Equal(3L, item.OptionCurrentQty);
         }
 
+        [Fact]
+        public void AMissingFlagOneRecordCountsAsNoContracts()
+        {
+            var item = NewItem(13, Tuple.Create('B', 0, 5L), Tuple.Create('S', 0, 3L));
+
+            Assert.Equal(2L, item.OptionCurrentQty);
+        }
+
         // An option account (no attached stock account) holding the given rows of one option,
         // and the item the private constructor makes for that option.
         private static ExcuteItem NewItem(long acctId, params Tuple<char, int, long>[] rows)

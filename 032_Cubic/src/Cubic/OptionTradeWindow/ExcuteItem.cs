@@ -240,8 +240,8 @@ namespace Cubic.OptionTradeWindow
                             // the two records of each side added together. Example: B 5 + 2 and S
                             // 3 + 1 give 7 - 4 = 3. The result can be negative. It is set only
                             // when both the B and S records with 0 are found; otherwise it stays
-                            // at 0.
-                            this.OptionCurrentQty = (_BOPRecord.UsableQty + _BOpenOPRecord.UsableQty) - (_SOPRecord.UsableQty+_SOpenOPRecord.UsableQty);
+                            // at 0. A missing record with 1 counts as 0.
+                            this.OptionCurrentQty = (_BOPRecord.UsableQty + (_BOpenOPRecord == null ? 0 : _BOpenOPRecord.UsableQty)) - (_SOPRecord.UsableQty + (_SOpenOPRecord == null ? 0 : _SOpenOPRecord.UsableQty));
                         }
                         
                     }
@@ -328,7 +328,7 @@ namespace Cubic.OptionTradeWindow
 
                         if (_BOPRecord != null && _SOPRecord != null)
                         {
-                            this.OptionCurrentQty = (_BOPRecord.UsableQty + _BOpenOPRecord.UsableQty) - (_SOPRecord.UsableQty+_SCloseOPRecord.UsableQty);
+                            this.OptionCurrentQty = (_BOPRecord.UsableQty + (_BOpenOPRecord == null ? 0 : _BOpenOPRecord.UsableQty)) - (_SOPRecord.UsableQty + (_SCloseOPRecord == null ? 0 : _SCloseOPRecord.UsableQty));
                         }                       
                     }                    
                 }
