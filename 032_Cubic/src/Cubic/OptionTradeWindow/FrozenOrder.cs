@@ -497,7 +497,7 @@ namespace Cubic.OptionTradeWindow
 			// Position events are marshalled onto the UI dispatcher, because the dependency
 			// properties set here belong to the window's thread.
 			CommonDispatcher.Dispatcher.BeginInvoke(new Action(() => {
-				OAcctPosition oAcctPosition = AcctID.Position as OAcctPosition;
+				OAcctPosition oAcctPosition = AcctID == null ? null : AcctID.Position as OAcctPosition;
 				if (oAcctPosition != null)
 				{
 					// This resets to zero before summing, so repeated events don't accumulate
