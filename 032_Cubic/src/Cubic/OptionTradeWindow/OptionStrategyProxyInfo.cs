@@ -995,9 +995,9 @@ namespace Cubic.OptionTradeWindow
                 {
                     if (item.IsChecked && item.Item != null && item.Item.CanFillOrder())
                     {
-                        // Futures legs whose side strategy is "MP" go at market; every other leg
+                        // Option legs whose side strategy is "MP" go at market; every other leg
                         // goes as a limit order at GetPrice.
-                        if (item.Item.Symbol.SymbolType == SymbolType.Future)
+                        if (item.Item.Symbol.SymbolType == SymbolType.Option)
                         {
                             if ((item.Item.BSType == 'B' && config.OBuyPriceStrategy == "MP") || (item.Item.BSType == 'S' && config.OSellPriceStrategy == "MP"))
                             {
