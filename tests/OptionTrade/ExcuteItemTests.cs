@@ -68,7 +68,7 @@ namespace Cubic.Tests.OptionTrade
         [Fact]
         public void AnOptionAccountWithNoAttachedStockAccountStillCountsItsContracts()
         {
-            var item = NewItem(12, Tuple.Create('B', 0, 5L), Tuple.Create('B', 1, 2L), Tuple.Create('S', 0, 3L), Tuple.Create('S', 1, 1L));
+            var item = NewItem(12, 'B', Tuple.Create('B', 0, 5L), Tuple.Create('B', 1, 2L), Tuple.Create('S', 0, 3L), Tuple.Create('S', 1, 1L));
 
             Assert.Equal(3L, item.OptionCurrentQty);
         }
@@ -76,14 +76,22 @@ namespace Cubic.Tests.OptionTrade
         [Fact]
         public void AMissingFlagOneRecordCountsAsNoContracts()
         {
-            var item = NewItem(13, Tuple.Create('B', 0, 5L), Tuple.Create('S', 0, 3L));
+            var item = NewItem(13, 'B', Tuple.Create('B', 0, 5L), Tuple.Create('S', 0, 3L));
 
             Assert.Equal(2L, item.OptionCurrentQty);
         }
 
+        [Fact]
+        public void ACoveredShortWithNoFlagZeroRecordStillGivesAnItem()
+        {
+            var item = NewItem(14, 'S', Tuple.Create('S', 1, 2L));
+
+            Assert.Null(item.OptionInOutMoneyFlag);
+        }
+
         // An option account (no attached stock account) holding the given rows of one option,
-        // and the item the private constructor makes for that option.
-        private static ExcuteItem NewItem(long acctId, params Tuple<char, int, long>[] rows)
+        // and the item the private constructor makes for that option and side.
+        private static ExcuteItem NewItem(long acctId, char bsFlag, params Tuple<char, int, long>[] rows)
         {
             if (QuotationCenter.QuotCenter == null)
                 QuotationCenter.CreateQuotationCenter("test");
@@ -106,7 +114,7 @@ namespace Cubic.Tests.OptionTrade
             var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000003", "" }, null);
             typeof(CNOSymbol).GetField("basicStk", All).SetValue(symbol, Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "1600000", "" }, null));
             var acctID = Activator.CreateInstance(typeof(Cubic.Trade.CNAcctID), All, null, new object[] { acct }, null);
-            return (ExcuteItem)Activator.CreateInstance(typeof(ExcuteItem), All, null, new object[] { acctID, symbol, 'B', 'C' }, null);
+            return (ExcuteItem)Activator.CreateInstance(typeof(ExcuteItem), All, null, new object[] { acctID, symbol, bsFlag, 'C' }, null);
         }
     }
 }

@@ -223,14 +223,14 @@ namespace Cubic.OptionTradeWindow
                         var _SOpenOPRecord = op1.GetOPositionRecord(this.Symbol.ExchID, this.Symbol.Code, 'S', 1, OAccount.RegList[0].RegID, "SPEC");
 
                         // Only 'B' takes moneyness from the buy record. Any other flag takes it
-                        // from the sell record.
+                        // from the sell record. With no such record it stays unset.
                         switch (this.BSFlag)
                         {
                             case 'B':
-                                this.OptionInOutMoneyFlag = _BOPRecord.OptionInOutMoneyFlag.ToString();
+                                this.OptionInOutMoneyFlag = _BOPRecord == null ? null : _BOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                             default:
-                                this.OptionInOutMoneyFlag = _SOPRecord.OptionInOutMoneyFlag.ToString();
+                                this.OptionInOutMoneyFlag = _SOPRecord == null ? null : _SOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                         }
 
@@ -319,10 +319,10 @@ namespace Cubic.OptionTradeWindow
                         switch (this.BSFlag)
                         {
                             case 'B':
-                                this.OptionInOutMoneyFlag = _BOPRecord.OptionInOutMoneyFlag.ToString();
+                                this.OptionInOutMoneyFlag = _BOPRecord == null ? null : _BOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                             default:
-                                this.OptionInOutMoneyFlag = _SOPRecord.OptionInOutMoneyFlag.ToString();
+                                this.OptionInOutMoneyFlag = _SOPRecord == null ? null : _SOPRecord.OptionInOutMoneyFlag.ToString();
                                 break;
                         }
 
