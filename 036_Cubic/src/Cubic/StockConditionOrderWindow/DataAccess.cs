@@ -16,9 +16,12 @@ namespace Cubic.StockConditionOrderWindow
 {
 	static class DataAccess
 	{
+		private static Dictionary<bool, List<STOCKCONDITIONORDER>> UnresolvedRecords = new Dictionary<bool, List<STOCKCONDITIONORDER>>();
+
 		internal static ObservableCollection<ConditionOrderItem> GetData(bool isCreditMode)
 		{
 			var ConditionOrderItems = new ObservableCollection<ConditionOrderItem>();
+			UnresolvedRecords[isCreditMode] = new List<STOCKCONDITIONORDER>();
 			IQueryable<STOCKCONDITIONORDER> results;
 			using (DBConnection conn = GlobalContext.UserContext.UserDB.GetConnection())
 			{
@@ -55,7 +58,7 @@ namespace Cubic.StockConditionOrderWindow
 							item.OrderQty = result.OrderQty;
 							item.SourceSymbol = QuotationCenter.QuotCenter.GetSymbol(result.SourceSymbolID);
 							// Items whose source symbol can't be resolved are dropped from the
-							// list.
+							// list and kept aside, per mode, so that SaveData writes them back.
 							if (item.SourceSymbol != null)
 							{
 								item.KnockPrice = new CKnockPrice();
@@ -81,6 +84,8 @@ namespace Cubic.StockConditionOrderWindow
 
 								ConditionOrderItems.Add(item);
 							}
+							else
+								UnresolvedRecords[isCreditMode].Add(result);
 						}
 					}
 					catch (Exception ex)
@@ -189,6 +194,13 @@ namespace Cubic.StockConditionOrderWindow
 					stockConOrder.Warning = item.Warning;
 					stockConOrder.Insert();
 				}
+
+				List<STOCKCONDITIONORDER> unresolved;
+				// Records GetData kept aside are written back when their account was cleared above.
+				if (UnresolvedRecords.TryGetValue(isCreditMode, out unresolved))
+					foreach (var record in unresolved)
+						if (record.AuthCode == GlobalContext.UserContext.AuthCode && accountInfos != null && accountInfos.Any(a => a.InternalAcctId == record.InternalAcctId && a.AcctAttribute == (isCreditMode ? ACCOUNTTYPE.SPOT : ACCOUNTTYPE.CASHFLOW) && a.IsLoginCheck))
+							record.Insert();
 
 				conn.CommitTransaction();
 			}
