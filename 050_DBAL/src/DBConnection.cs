@@ -466,14 +466,14 @@ namespace DBAL
                 }
                 // An error with no number is never mapped and falls to the pool-wide disconnect.
                 var _DataException = ErrorNumber == -1 ? null : DBALException.ParseBLToolkitDataException(this.DataProvider.Name, ex);
-                // Only a duplicate-key error is thrown as a typed exception. Every other error,
-                // including the null and connection-error mappings, disconnects this connection
-                // and every idle connected one in the pool.
+                // Only a duplicate-key error is thrown as a typed exception. A connection error
+                // (the null and connection-error mappings) disconnects this connection and every
+                // idle connected one in the pool; other errors leave the connections as they are.
                 if (_DataException is DBPrimaryKeyDuplicate)
                 {
                     if (_DataException != null) throw _DataException;
                 }
-                else
+                else if (_DataException == null || _DataException is DBConnectionException)
                 {
                     if (this.DBConnectionPool != null)
                     {
