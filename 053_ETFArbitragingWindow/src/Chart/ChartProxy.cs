@@ -215,8 +215,9 @@ namespace ETFArbitragingWindow.Chart
         /// </summary>
         void QuotCenter_MarketStatusChangedEvent(object sender, MarketStatusChangedArgs e)
         {
-            // Reacts only to its own market opening, so a new trading day reloads bars and ranges.
-            if (Symbol != null && Symbol.Market == e.Market && e.Market.Status == MarketStatus.Open)
+            // Reacts only to its own market opening, once its chart has arrived, so a new trading
+            // day reloads bars and ranges.
+            if (Symbol != null && ChartBase != null && Symbol.Market == e.Market && e.Market.Status == MarketStatus.Open)
             {
                 OnRefreshData();
             }
