@@ -416,8 +416,8 @@ namespace ETFArbitragingWindow.Chart
                     DayChartBase = Symbol.GetCharts(new ChartParameter(ChartCategory.Daily, 1, (uint)_Days), Timeout.Short);
                 }
                 // Reads the bar just before the shown days: 6 day bars with ActualDays 2 reads
-                // index 3.
-                if (DayChartBase.Count > 2)
+                // index 3. A failed download (null) leaves the day prices as they were.
+                if (DayChartBase != null && DayChartBase.Count > 2)
                 {
                     DayClosePrice = DayChartBase[DayChartBase.Count - ActualDays - 1].ClosePrice;
                     DayOpenPrice = DayChartBase[DayChartBase.Count - ActualDays - 1].OpenPrice;
