@@ -501,13 +501,16 @@ namespace ETFArbitragingWindow.Chart
                 DayOpenPrice = Symbol.OpenPrice;
             }
             // Day prices are set first because InitBaseInfo reads DayClosePrice for multi-day
-            // views.
-            GetSource();
-            //计算当前数据
-            InitBaseInfo();
-            if (OnRefresh != null && Symbol != null)
+            // views. The rebuild takes the lock the tick handler takes.
+            lock (((ICollection)DataSource).SyncRoot)
             {
-                OnRefresh();
+                GetSource();
+                //计算当前数据
+                InitBaseInfo();
+                if (OnRefresh != null && Symbol != null)
+                {
+                    OnRefresh();
+                }
             }
         }
 
