@@ -162,6 +162,7 @@ namespace FSArbitragingWindow
                     if (SelectedItem != null)
                     {
                         var arbitragingDetail = new ArbitragingDetail();
+                        var arbitrage = SelectedItem;
                         arbitragingDetail.ArbitrageNo = SelectedItem.ArbitrageNo;
                         arbitragingDetail.ComboSymbolName = SelectedItem.BasketName;
                         arbitragingDetail.ConvertQty = SelectedItem.ConvertQty;
@@ -175,7 +176,7 @@ namespace FSArbitragingWindow
 
                         // Mirrors Add, Remove and Replace on the source stock holdings into the
                         // detail window's own copy, so the window stays live while it is open. A
-                        // Reset rebuilds the copy from SelectedItem.StockHolding.
+                        // Reset rebuilds the copy from the opened arbitrage's StockHolding.
                         NotifyCollectionChangedEventHandler stockCollectionChangeHandler = (o, e) =>
                         {
                             if (e.Action == NotifyCollectionChangedAction.Add)
@@ -205,10 +206,10 @@ namespace FSArbitragingWindow
                             }
                             else if (e.Action == NotifyCollectionChangedAction.Reset)
                             {
-                                // On Reset the copy is rebuilt from the current SelectedItem,
-                                // which may no longer be the arbitrage the window was opened for.
+                                // On Reset the copy is rebuilt from the arbitrage the window was
+                                // opened for, whatever row is selected now.
                                 arbitragingDetail.StockHoldingList =
-                                    new ManualSortedObservableCollection<FSArbStockHolding>(SelectedItem.StockHolding);
+                                    new ManualSortedObservableCollection<FSArbStockHolding>(arbitrage.StockHolding);
                             }
                         };
                         // Same mirroring as the stock handler, applied to the futures holdings.
@@ -242,7 +243,7 @@ namespace FSArbitragingWindow
                             else if (e.Action == NotifyCollectionChangedAction.Reset)
                             {
                                 arbitragingDetail.FutureHoldingList =
-                                    new ObservableCollection<FSArbFutureHolding>(SelectedItem.FutureHolding);
+                                    new ObservableCollection<FSArbFutureHolding>(arbitrage.FutureHolding);
                             }
                         };
 
@@ -256,12 +257,12 @@ namespace FSArbitragingWindow
                         SelectedItem.FutureHolding.CollectionChanged += futureCollectionChangeHandler;
 
                         // When the detail window is disposed, the handlers come off the holding
-                        // collections so they stop feeding that window. SelectedItem is read again
-                        // at that moment, so this detaches from whatever item is selected then.
+                        // collections so they stop feeding that window. They come off the arbitrage
+                        // the window was opened for, whatever row is selected then.
                         arbitragingDetail.Disposed += (o, e) =>
                         {
-                            SelectedItem.StockHolding.CollectionChanged -= stockCollectionChangeHandler;
-                            SelectedItem.FutureHolding.CollectionChanged -= futureCollectionChangeHandler;
+                            arbitrage.StockHolding.CollectionChanged -= stockCollectionChangeHandler;
+                            arbitrage.FutureHolding.CollectionChanged -= futureCollectionChangeHandler;
                         };
 
                         // The second argument is false here. Its effect is defined by Show, not in
