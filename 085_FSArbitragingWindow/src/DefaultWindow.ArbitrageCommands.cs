@@ -625,10 +625,10 @@ namespace FSArbitragingWindow
                                             // line.
                                             if (itemHeld.ShouldQty - itemHeld.FinishedQty > 0)
                                             {
-                                                // When SharesPerHand is 0, the quantity is ShouldQty
-                                                // times OrderQty, with no deduction of the finished
-                                                // amount. Otherwise it is the outstanding amount
-                                                // times SharesPerHand times OrderQty. Example:
+                                                // When SharesPerHand is 0, the quantity is the
+                                                // outstanding amount times OrderQty. Otherwise it
+                                                // is the outstanding amount times SharesPerHand
+                                                // times OrderQty. Example:
                                                 // ShouldQty 5, FinishedQty 2, SharesPerHand 1,
                                                 // OrderQty 2 gives 6 before sell-lot rounding.
                                                 req.FSArbOrderDetailsGroup.Items.Add(new FSArbTRDOrderREQ.FSArbOrderDetails.FSArbOrderDetailsItem()
@@ -639,7 +639,7 @@ namespace FSArbitragingWindow
                                                     OrderPrice = Convert.ToDouble(OrderPrice.GetStrategyPrice(item.Symbol, GlobalInfo.Config.FSellPriceStrategy, 'O').Item1),
                                                     OrderQty = OrderQtyHelper
                                                         .RoundSellQty(itemHeld.SharesPerHand == 0
-                                                        ? (itemHeld.ShouldQty) * SelectedItem.OrderQty
+                                                        ? (itemHeld.ShouldQty - itemHeld.FinishedQty) * SelectedItem.OrderQty
                                                         : (itemHeld.ShouldQty - itemHeld.FinishedQty) * itemHeld.SharesPerHand * SelectedItem.OrderQty, item.Symbol, UserHelper.GetQtyType(), default(bool?)),
                                                 });
                                             }
