@@ -343,9 +343,10 @@ namespace FSArbitragingWindow
                         req.Source = 'C';
                         req.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
                         // The basket is found by matching ServerCode without its first character
-                        // against BasketId, the same prefix rule that Search uses.
+                        // against BasketId, the same prefix rule that Search uses. Without a match
+                        // the command stops and says so.
                         var basketItems =
-                            CustomComboSymbol.CustomComboSymbols.FirstOrDefault(p => p.ServerCode.Substring(1) == SelectedItem.BasketId).Items;
+                            CustomComboSymbol.CustomComboSymbols.FirstOrDefault(p => p.ServerCode.Substring(1) == SelectedItem.BasketId)?.Items;
                         if (basketItems != null)
                         {
                             foreach (var item in basketItems)
@@ -375,6 +376,11 @@ namespace FSArbitragingWindow
                                     }
                                 }
                             }
+                        }
+                        else
+                        {
+                            MessageBox.Show("未找到该笔套利的现货组合！", "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                            return;
                         }
 
                         if (req != null && req.FSArbOrderDetailsGroup.Items.Count > 0)
