@@ -615,7 +615,7 @@ namespace FSArbitragingWindow
                         req.FSArbOrderDetailsGroup = new FSArbTRDOrderREQ.FSArbOrderDetails();
                         var basketItems =
                             CustomComboSymbol.CustomComboSymbols
-                            .FirstOrDefault(p => p.ServerCode.Substring(1) == SelectedItem.BasketId).Items;
+                            .FirstOrDefault(p => p.ServerCode.Substring(1) == SelectedItem.BasketId)?.Items;
                         if (basketItems != null)
                         {
                             foreach (var item in basketItems)
@@ -653,6 +653,11 @@ namespace FSArbitragingWindow
                                     }
                                 }
                             }
+                        }
+                        else
+                        {
+                            MessageBox.Show("未找到该笔套利的现货组合！", "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                            return;
                         }
 
                         // Unlike the stock top-up, this call has no try/catch here, so any failure
