@@ -660,11 +660,19 @@ namespace FSArbitragingWindow
                             return;
                         }
 
-                        // Unlike the stock top-up, this call has no try/catch here, so any failure
-                        // of GroupOrder propagates out of the command.
+                        // A failure of GroupOrder is shown and leaves info null, as is a cancelled
+                        // confirmation, so the proxy and status updates below are skipped.
                         OrderManager manager = OrderManager.GetInstance(this);
 
-                        var info = manager.GroupOrder(req, OrderTypeInfo.S);
+                        Tuple<OrderProxyInfo, FSArbTRDTradeOrderANS> info = null;
+                        try
+                        {
+                            info = manager.GroupOrder(req, OrderTypeInfo.S);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, "期现套利", MessageBoxButton.OK, MessageBoxImage.Error);
+                        }
 
 
                         this.IsStockAvailable = false;
@@ -673,7 +681,7 @@ namespace FSArbitragingWindow
                         this.IsProxyItemTabSelected = true;
                         this.OrderInfoVisible = Visibility.Visible;
 
-                        if (req != null)
+                        if (info != null)
                         {
                             this.SelectedOrderProxy = info.Item1;
                             this.SelectedOrderProxy.IsOnlyShowRunning = IsChecked;
