@@ -962,9 +962,9 @@ namespace PairsTradingWindow
             {
                 return;
             }
-            // The change is applied to the selected row while validation checks against the
-            // editing row. Clearing EditingSymbolGroupItemG1 ends edit mode.
-            SymbolPairEditor.ModifyG1(SelectedSymbolGroupItemG1, SymbolIdG1, AmountG1.Value);
+            // The change is applied to the editing row, the one validation checks against, even
+            // if another row is selected now. Clearing EditingSymbolGroupItemG1 ends edit mode.
+            SymbolPairEditor.ModifyG1(EditingSymbolGroupItemG1, SymbolIdG1, AmountG1.Value);
             EditingSymbolGroupItemG1 = null;
         }
 
@@ -1010,9 +1010,9 @@ namespace PairsTradingWindow
                 return;
             }
 
-            // The change is applied to the selected row while validation checks against the
-            // editing row. Clearing EditingSymbolGroupItemG2 ends edit mode.
-            SymbolPairEditor.ModifyG2(SelectedSymbolGroupItemG2, SymbolIdG2, AmountG2.Value);
+            // The change is applied to the editing row, the one validation checks against, even
+            // if another row is selected now. Clearing EditingSymbolGroupItemG2 ends edit mode.
+            SymbolPairEditor.ModifyG2(EditingSymbolGroupItemG2, SymbolIdG2, AmountG2.Value);
             EditingSymbolGroupItemG2 = null;
         }
 
