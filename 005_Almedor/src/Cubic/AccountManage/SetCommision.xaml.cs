@@ -680,8 +680,8 @@ namespace Cubic.AccountManage
         {
             DataGridCell cell;
             // Display index 0 is the operation column, so movement wraps from the last column (9)
-            // back to 1.
-            int index = CommisionDataGrid.CurrentCell.Column.DisplayIndex + 1;
+            // back to 1. With no current cell the operation cell of the selected row is focused.
+            int index = (CommisionDataGrid.CurrentCell.Column?.DisplayIndex ?? -1) + 1;
             if (index >= 10)
             {
                 index = 1;
@@ -711,7 +711,7 @@ namespace Cubic.AccountManage
             else
             {
                 cell = ControlHelper.GetJustCell(CommisionDataGrid, CommisionDataGrid.SelectedIndex, index);
-                cell.Focus();
+                cell?.Focus();
             }
         }
 

@@ -833,12 +833,17 @@ namespace Cubic.AccountManage
 
         private void TabNext(Key keyName)
         {
-            // DisplayIndex + 1 is 0 only when no column is current (DisplayIndex -1). In that case
-            // a cell is focused first so that CurrentCell has a column.
-            int columnIdx = this.AcctDataGrid.CurrentCell.Column.DisplayIndex + 1;
+            // columnIdx is 0 only when no cell is current (no column). In that case the first cell
+            // of the selected row is focused so that CurrentCell has a column; with no row
+            // selected there is no cell to move to.
+            int columnIdx = (this.AcctDataGrid.CurrentCell.Column?.DisplayIndex ?? -1) + 1;
             if (columnIdx == 0)
             {
                 var cell = ControlHelper.GetJustCell(this.AcctDataGrid, this.AcctDataGrid.SelectedIndex, columnIdx);
+                if (cell == null)
+                {
+                    return;
+                }
                 cell.Focus();
                 columnIdx = AcctDataGrid.CurrentCell.Column.DisplayIndex + 1;
             }
