@@ -603,19 +603,22 @@ namespace Cubic.BankSecuritiesTransferWindow
 			CommonDispatcher.Dispatcher.BeginInvoke(new Action(delegate()
 			{
 				TransferDetail detail;
+				// The push is filed under its own account, the sender: the shown rows when that
+				// account is the selected one, else only its cached rows.
+				var acct = (AccountInfo)sender;
+				IEnumerable<TransferDetail> rows = acct == AcctID ? TransferDetails : _allAccountsTransferDetail.ContainsKey(acct) ? _allAccountsTransferDetail[acct] : new List<TransferDetail>();
 				/// 优先通过SerialNo找，但是如果由其它终端下单则判断不到，所以用ContractNo辅助查找
 				if (ans.OrigSerialNo != 0)
 				{
-                    detail = TransferDetails.FirstOrDefault(x => x.OrigSerialNo == (long)ans.OrigSerialNo);
+                    detail = rows.FirstOrDefault(x => x.OrigSerialNo == (long)ans.OrigSerialNo);
 				}
 				else
 				{
-                    detail = TransferDetails.FirstOrDefault(x => x.ContractNo == ans.ContractNo);
+                    detail = rows.FirstOrDefault(x => x.ContractNo == ans.ContractNo);
 				}
 
-				// A notification that matches no visible row becomes a new row. It is added both
-				// to the visible list and to the cache under whatever AcctID is selected when the
-				// dispatcher runs this.
+				// A notification that matches none of its account's rows becomes a new row. It is
+				// added to that account's cache, and to the visible list when the account is shown.
 				if (detail == null)
 				{
 					detail = new TransferDetail()
@@ -638,13 +641,16 @@ namespace Cubic.BankSecuritiesTransferWindow
 					{
 						detail.BankBalance = (Double)ans.BankBalance;
 					}
-					TransferDetails.Add(detail);
-
-					if (!_allAccountsTransferDetail.ContainsKey(AcctID))
+					if (acct == AcctID)
 					{
-						_allAccountsTransferDetail[AcctID] = new List<TransferDetail>();
+						TransferDetails.Add(detail);
 					}
-					_allAccountsTransferDetail[AcctID].Add(detail);
+
+					if (!_allAccountsTransferDetail.ContainsKey(acct))
+					{
+						_allAccountsTransferDetail[acct] = new List<TransferDetail>();
+					}
+					_allAccountsTransferDetail[acct].Add(detail);
 				}
 				else
 				{
