@@ -504,13 +504,13 @@ namespace ETFArbitragingWindow.Chart
             // views. The rebuild takes the lock the tick handler takes.
             lock (((ICollection)DataSource).SyncRoot)
             {
-                GetSource();
-                //计算当前数据
-                InitBaseInfo();
-                if (OnRefresh != null && Symbol != null)
-                {
-                    OnRefresh();
-                }
+            GetSource();
+            //计算当前数据
+            InitBaseInfo();
+            if (OnRefresh != null && Symbol != null)
+            {
+                OnRefresh();
+            }
             }
         }
 
