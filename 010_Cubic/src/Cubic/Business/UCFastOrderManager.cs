@@ -160,7 +160,7 @@ namespace Cubic.Business
         }
 
         /// <summary>
-        /// On any refusal the user picks between NotSure, which keeps watching the trigger
+        /// On any refusal the user picks between NotSentNotDelete, which keeps watching the trigger
         /// condition, and Cancel, which drops it. The prompt defaults to No, so Cancel.
         /// </summary>
         public ConfirmResult TouchOrderTradeConfirmation(OrderInput input, Cubic.Quotation.SymbolBase symbol, string compareRelation, double compareValue, TouchedPriceOrderMode mode, int touchedorderticks)
