@@ -20,24 +20,8 @@ namespace Cubic.Tests.OptionTrade
         [Fact]
         public void APositionChangeCountsBothShortRecordsOnce()
         {
-            if (QuotationCenter.QuotCenter == null)
-                QuotationCenter.CreateQuotationCenter("test");
-            var center = new AccountCenter();
-            var ans = new QRYMultiAccountANS { MultiAccountGroup = new QRYMultiAccountANS.MultiAccount() };
-            var figures = new QRYMultiAccountANS.MultiAccount.MultiAccountItem
-            {
-                InternalAcctId = 9, LastModifyTime = 1, MultiRegistrationGroup = new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration()
-            };
-            figures.MultiRegistrationGroup.Add(new QRYMultiAccountANS.MultiAccount.MultiAccountItem.MultiRegistration.MultiRegistrationItem { ExchID = '1', RegID = "A1" });
-            ans.MultiAccountGroup.Add(figures);
-            center.AddAccounts(new List<LoginItem> { new LoginItem { InternalAcctId = 9, AcctID = "3001", AcctAttribute = 'O', LastLoginValidFlag = 'N' } }, ans);
-            var acct = center.GetAccount<OAccountInfo>(9);
-
             // Long 5 + 2 and short 3 + 1 contracts, by assure flag 0 and 1.
-            var positions = new QRYOptionStockPositionANS { OptionStockPositionGroupGroup = new QRYOptionStockPositionANS.OptionStockPositionGroup() };
-            foreach (var row in new[] { Tuple.Create('B', 0, 5L), Tuple.Create('B', 1, 2L), Tuple.Create('S', 0, 3L), Tuple.Create('S', 1, 1L) })
-                positions.OptionStockPositionGroupGroup.Add(new PositionItem { ExchID = '1', StkID = "10000001", RegID = "A1", BSType = row.Item1, OptionUsedAssureFlag = (short)row.Item2, UsableQty = row.Item3 });
-            typeof(OAcctPosition).GetMethod("InitData", All).Invoke(acct.Position, new object[] { positions });
+            var acct = NewAccount(9, "10000001", Tuple.Create('B', 0, 5L), Tuple.Create('B', 1, 2L), Tuple.Create('S', 0, 3L), Tuple.Create('S', 1, 1L));
 
             var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
             var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000001", "" }, null);
@@ -89,9 +73,21 @@ namespace Cubic.Tests.OptionTrade
             Assert.Null(item.OptionInOutMoneyFlag);
         }
 
-        // An option account (no attached stock account) holding the given rows of one option,
-        // and the item the private constructor makes for that option and side.
+        // The item the private constructor makes for one option and side, on an option account
+        // (no attached stock account) holding the given rows of that option.
         private static ExcuteItem NewItem(long acctId, char bsFlag, params Tuple<char, int, long>[] rows)
+        {
+            var acct = NewAccount(acctId, "10000003", rows);
+            var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
+            var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000003", "" }, null);
+            typeof(CNOSymbol).GetField("basicStk", All).SetValue(symbol, Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "1600000", "" }, null));
+            var acctID = Activator.CreateInstance(typeof(Cubic.Trade.CNAcctID), All, null, new object[] { acct }, null);
+            return (ExcuteItem)Activator.CreateInstance(typeof(ExcuteItem), All, null, new object[] { acctID, symbol, bsFlag, 'C' }, null);
+        }
+
+        // An option account (no attached stock account) holding the given rows (side, assure
+        // flag, usable quantity) of one option.
+        private static OAccountInfo NewAccount(long acctId, string stkId, params Tuple<char, int, long>[] rows)
         {
             if (QuotationCenter.QuotCenter == null)
                 QuotationCenter.CreateQuotationCenter("test");
@@ -107,14 +103,9 @@ namespace Cubic.Tests.OptionTrade
             var acct = center.GetAccount<OAccountInfo>(acctId);
             var positions = new QRYOptionStockPositionANS { OptionStockPositionGroupGroup = new QRYOptionStockPositionANS.OptionStockPositionGroup() };
             foreach (var row in rows)
-                positions.OptionStockPositionGroupGroup.Add(new PositionItem { ExchID = '1', StkID = "10000003", RegID = "A1", BSType = row.Item1, OptionUsedAssureFlag = (short)row.Item2, UsableQty = row.Item3 });
+                positions.OptionStockPositionGroupGroup.Add(new PositionItem { ExchID = '1', StkID = stkId, RegID = "A1", BSType = row.Item1, OptionUsedAssureFlag = (short)row.Item2, UsableQty = row.Item3 });
             typeof(OAcctPosition).GetMethod("InitData", All).Invoke(acct.Position, new object[] { positions });
-
-            var market = (CNOMarket)FormatterServices.GetUninitializedObject(typeof(CNOMarket));
-            var symbol = (CNOSymbol)Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "110000003", "" }, null);
-            typeof(CNOSymbol).GetField("basicStk", All).SetValue(symbol, Activator.CreateInstance(typeof(CNOSymbol), All, null, new object[] { market, "1600000", "" }, null));
-            var acctID = Activator.CreateInstance(typeof(Cubic.Trade.CNAcctID), All, null, new object[] { acct }, null);
-            return (ExcuteItem)Activator.CreateInstance(typeof(ExcuteItem), All, null, new object[] { acctID, symbol, bsFlag, 'C' }, null);
+            return acct;
         }
     }
 }
